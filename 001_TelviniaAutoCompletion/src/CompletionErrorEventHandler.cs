@@ -1,0 +1,4 @@
+namespace Telvinia.AutoCompletion
+{
+    public delegate void CompletionErrorEventHandler(object sender, CompletionErrorEventArgs args);
+}

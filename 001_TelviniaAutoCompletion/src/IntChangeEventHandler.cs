@@ -1,0 +1,4 @@
+namespace Telvinia.AutoCompletion
+{
+    public delegate void IntChangeEventHandler(object sender, IntChangeEventArgs e);
+}

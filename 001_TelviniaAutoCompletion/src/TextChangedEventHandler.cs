@@ -1,0 +1,4 @@
+namespace Telvinia.AutoCompletion
+{
+    public delegate void TextChangedEventHandler(object sender, TextChangedEventArgs ea);
+}

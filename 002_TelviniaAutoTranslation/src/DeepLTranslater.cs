@@ -1,0 +1,152 @@
+using Telvinia.Component;
+using Telvinia.Data.Base;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Resources;
+using System.Threading;
+using Telvinia.Resources;
+
+namespace Telvinia.AutoTranslation {
+	/// <summary>
+	/// translater for DeepL
+	/// </summary>
+	public class DeepLTranslater : BaseTranslater {
+		/// <summary>
+		/// masker for http add-on parameters remove add them back later
+		/// </summary>
+		private readonly MaskerHTTP mhttp = new MaskerHTTP();
+		/// <summary>
+		/// masker for JSON content, remove add them back later
+		/// </summary>
+		private readonly MaskerJSON mjson = new MaskerJSON();
+
+		public override TranslationServices Service => TranslationServices.DeepL;
+
+		/// <summary>
+		/// constructor swith api key like "YOUR_DEEPL_API_KEY"
+		/// </summary>
+		/// <param name="apikey"></param>
+		public DeepLTranslater(string apikey) : base(apikey) { }
+
+		/// <summary>
+		/// define template for request, the following entries must be introduced:
+		/// {0} source text
+		/// {1} source culture 2letter ISO-code with capital letters
+		/// {2} target culture 2letter ISO-code with capital letters
+		/// {3} api key 
+		/// {4} preserve format: 1 or 0
+		/// {5} split sentences: 1 or 0
+		/// </summary>
+		public string template =>
+            @"https://api.deepl.com/v1/translate?text={0}&source_lang={1}&target_lang={2}&auth_key={3}&preserve_formatting={4}&split_sentences={5}";
+
+        /// <summary>
+		/// build request for DeepL with standard template
+		/// </summary>
+		/// <param name="srccul"></param>
+		/// <param name="tgtcul"></param>
+		/// <param name="srctxt"></param>
+		/// <param name="preserveFormat"></param>
+		/// <param name="splitsent"></param>
+		/// <returns></returns>
+		public string BuildReq(string srccul, string tgtcul, string srctxt, bool preserveFormat, bool splitsent) => string.Format(
+			template, srctxt, srccul, tgtcul, ApiKey, preserveFormat ? "1" : "0", splitsent ? "1" : "0");
+
+		public string sentreal(string s) {
+			var http = (HttpWebRequest)WebRequest.Create(s);
+			http.ContentType = "text/html; charset=utf-8";
+			string res;
+			using (var data = http.GetResponse().GetResponseStream()) {
+				using (var translationPure = new StreamReader(data)) {
+					res = translationPure.ReadToEnd();
+				}
+			}
+			return res;
+		}
+
+		/// <summary>
+		/// try to interpret anwser string from DeepL interface
+		/// </summary>
+		/// <param name="s">the string being the answer of DeepL</param>
+		/// <returns>either the translated string or null, if translation failed for some reasoon or other</returns>
+		public string parseJSON(string s) {
+			if (string.IsNullOrEmpty(s)) return null;
+			var r = new JReader(s, true);
+			List<string> ll;
+			if (s.Contains("\"message\":")) {
+				var i = new JDeepMsg(r.o as JObj);
+				ll = new List<string> {
+					// because of remote comm, we don't send submittetd message to calling place, only throw to log facilities locally on server
+					i.Msg
+				};
+			} else if (s.Contains("{\"translations\":")) {
+				var h = new JDeepTransl(r.o as JObj);
+				ll = h.rets.Where(p => !string.IsNullOrEmpty(p.detected)).Select(p => p.text).ToList();
+			} else return null;
+			return ll.FirstOrDefault();
+		}
+
+		public override void DoWork2(TrnReqRemote tr) {
+			try {
+
+				var srcCultureIonteract = CulFac.FromIETF(tr.cp.Src.IetfLanguageTag.Substring(0, 2), false);
+				var tgtCultureIinteract = CulFac.FromIETF(tr.cp.Tgt.IetfLanguageTag.Substring(0, 2), false);
+				string toSend = mhttp.enmask(tr.stxt);
+				if (!(Culs3.Contains(srcCultureIonteract) && Culs3.Contains(tgtCultureIinteract))) {
+					tr.Result = TranlateResultEnum.CultureUnavailable;
+					return;
+
+                }
+				string lsrci = srcCultureIonteract.IetfLanguageTag.ToUpper();
+				string ltgti = tgtCultureIinteract.IetfLanguageTag.ToUpper(); //translate endpoint needs capital letters
+				var url = BuildReq(lsrci, ltgti, toSend, true, false);
+
+				string translationPure = "";
+				
+					try {
+						translationPure = sentreal(url);
+					} catch (WebException x) {
+						if (x.Message.Contains("(403) Forbidden")) {
+							tr.Result = TranlateResultEnum.WrongAPIKey;
+							return;
+						} else if (x.Message.Contains("(400)")) {
+							tr.Result = TranlateResultEnum.Invalid;
+							return;
+						} else if (x.Message.Contains("(413)")) {
+							tr.Result = TranlateResultEnum.TooLarge;
+							return;
+						} else if (x.Message.Contains("(429)")) {
+							tr.Result = TranlateResultEnum.TooManyRequests;
+							return;
+						} else if (x.Message.Contains("(456)")) {
+							tr.Result = TranlateResultEnum.LimitExceeded;
+							return;
+						}
+					} catch (Exception) {
+						throw;
+					}
+				
+				var us = parseJSON(translationPure);
+				string result = mjson.unmask(us ?? string.Empty);
+
+                tr.Result = new TranslationResult(result);
+			} catch (ThreadAbortException e) {
+				tr.Result = TranlateResultEnum.Invalid;
+			} catch (Exception e) {
+				tr.Result = TranlateResultEnum.Invalid;
+				ErrorManager.Write("DeepL translation thread aborted", ErrorType.Information);
+			}
+		}
+
+		/// <summary>
+		/// from Deepl semi-official statement
+		/// </summary>
+		/// <returns></returns>
+		public override List<string> createIETFs() => new List<string> {
+			"en", "de", "fr", "es", "it", "nl", "pl"
+		};
+	}
+}

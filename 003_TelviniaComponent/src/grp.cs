@@ -1,0 +1,10 @@
+using System.Windows.Forms;
+
+namespace Telvinia.Component
+{
+public class grp
+{
+	public FormStack fs;
+	public ErrHnd eh;
+}
+}

@@ -1,0 +1,32 @@
+using System;
+
+namespace  Telvinia.Data {
+    public interface IDocSegmentRO : IComparable {
+        Base.DocPosAbsRO StartPos { get; }
+
+        Base.DocPosAbsRO StopPos { get; }
+
+
+        int Start { get; }
+
+
+        int Stop { get; }
+
+        int ID { get; }
+
+
+        int Length { get; }
+
+        bool NotEmpty { get; }
+
+        bool Empty { get; }
+
+        event EventHandler Changed;
+
+        void Select(int ooffset, int noffset);
+        void Reset();
+
+        bool Intersects(IDocSegmentRO seg);
+        bool Intersects(int i1, int i2);
+    }
+}

@@ -1,0 +1,288 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using Telvinia.Component;
+
+namespace Telvinia.Data.Base;
+
+public abstract class CacheExtendBase<K, R, T, V, C, U> where C : DataRowCacheBase<K, T, R> where U : CacheUpdaterIF<K, T, V, C>
+{
+    public const int SLEEP = 250;
+
+    public const int WRKCNT = 1;
+
+    internal readonly QueueEx<R> workerQPri = new QueueEx<R>();
+
+    internal readonly QueueEx<R> workerQSec = new QueueEx<R>();
+
+    private BGW bw;
+
+    public abstract void ChcRem();
+
+    public abstract void ChcSet();
+
+    protected abstract void ClearData();
+
+    protected abstract void disposeAll();
+
+    protected abstract void generateAll();
+
+    protected abstract void enqAll();
+
+    public abstract K RowToID(R r);
+
+    public abstract K INVALID { get; }
+
+    public abstract bool eq(K k1, K k2);
+
+    public V Wrk2(K k)
+    {
+        return updater.RecheckRow(k);
+    }
+
+    public bool go2(K k)
+    {
+        return updater.NeedsUpdate(k);
+    }
+
+    public U updater { get; private set; }
+
+    public void SetUpdater(U u)
+    {
+        if (u == null && updater == null)
+        {
+            return;
+        }
+        if (u == null)
+        {
+            disposeAll();
+            updater = u;
+        }
+        else
+        {
+            updater = u;
+            generateAll();
+        }
+    }
+
+    public virtual void InvalidateAll()
+    {
+        if (updater != null)
+        {
+            lock (this)
+            {
+                ClearQ();
+                ClearData();
+                enqAll();
+                Monitor.PulseAll(this);
+            }
+        }
+    }
+
+    public C ChcTrn_ => updater.ChcTrn_;
+
+    public bool queueNewRowsToWorker { get; set; }
+
+    public bool isValid(K k)
+    {
+        return eq(k, INVALID);
+    }
+
+    protected void startBW()
+    {
+        ChcSet();
+        Stopped = false;
+        bw = crebgw();
+        bw.RunWorkerAsync();
+    }
+
+    protected void stopBW()
+    {
+        Stopped = true;
+        lock (this)
+        {
+            Monitor.PulseAll(this);
+        }
+        ChcRem();
+        bw.Dispose();
+        bw = null;
+    }
+
+    public BGW crebgw()
+    {
+        BGW bGW = new BGW
+        {
+            WorkerReportsProgress = false
+        };
+        bGW.DoWork += workerMainLoop;
+        bGW.WorkerSupportsCancellation = true;
+        return bGW;
+    }
+
+    public List<BGW> crebgws()
+    {
+        List<BGW> list = new List<BGW>();
+        for (int i = 0; i < 1; i++)
+        {
+            list.Add(crebgw());
+        }
+        return list;
+    }
+
+    public bool Stopped { get; private set; }
+
+    private void workerMainLoop(object sender, EventArgs ea)
+    {
+        Thread.CurrentThread.Name = "TE Cache BGW";
+        int num = 0;
+        while (!Stopped)
+        {
+            num++;
+            try
+            {
+                bool flag = false;
+                V arg = default(V);
+                K val = INVALID;
+                R val2 = default(R);
+                lock (this)
+                {
+                    if (Stopped)
+                    {
+                        break;
+                    }
+                    bool flag2 = !workerQPri.isEmpty;
+                    bool flag3 = !workerQSec.isEmpty;
+                    if (flag2 || flag3)
+                    {
+                        val2 = (flag2 ? workerQPri.DequeueFront() : workerQSec.DequeueFront());
+                        val = RowToID(val2);
+                        _ = updater;
+                        flag = updater != null && !updater.NeedsUpdate(val);
+                        if (flag)
+                        {
+                            arg = Wrk2(val);
+                        }
+                    }
+                }
+                if (isValid(val))
+                {
+                    Thread.Sleep((workerQPri.isEmpty && workerQSec.isEmpty) ? 250 : 1);
+                }
+                else if (!Stopped && flag)
+                {
+                    onClcFin(val, arg);
+                }
+            }
+            catch (ThreadAbortException)
+            {
+                break;
+            }
+        }
+    }
+
+    public void QSetPriRowsModelA(IEnumerable<R> rows2)
+    {
+        lock (this)
+        {
+            List<R> list = new List<R>();
+            List<R> list2 = new List<R>();
+            list2.AddRange(workerQPri.All);
+            list2.AddRange(workerQSec.All);
+            foreach (R item in rows2)
+            {
+                if (list2.Contains(item))
+                {
+                    list.Add(item);
+                    list2.Remove(item);
+                }
+            }
+            workerQPri.Clear();
+            workerQSec.Clear();
+            for (int num = 0; num < list.Count; num++)
+            {
+                workerQPri.EnQueueFront(list[list.Count - 1 - num]);
+            }
+            for (int num2 = 0; num2 < list2.Count; num2++)
+            {
+                workerQSec.EnQueueFront(list2[list2.Count - 1 - num2]);
+            }
+        }
+    }
+
+    public void QRowsSec(List<R> rows)
+    {
+        lock (this)
+        {
+            for (int num = 0; num < rows.Count; num++)
+            {
+                workerQSec.EnQueueFront(rows[rows.Count - 1 - num]);
+            }
+        }
+    }
+
+    public void QRowsPri(List<R> rows)
+    {
+        lock (this)
+        {
+            for (int num = 0; num < rows.Count; num++)
+            {
+                workerQPri.EnQueueFront(rows[rows.Count - 1 - num]);
+            }
+        }
+    }
+
+    protected void QRowNew(R row)
+    {
+        if (queueNewRowsToWorker)
+        {
+            lock (this)
+            {
+                workerQPri.EnqueueEnd(row);
+            }
+        }
+    }
+
+    public void QRowPriStart(int rowi)
+    {
+        lock (this)
+        {
+            workerQPri.EnQueueFront(ChcTrn_.getRowFiltered(rowi));
+        }
+    }
+
+    public void QRowPri(int rowi)
+    {
+        lock (this)
+        {
+            workerQPri.EnqueueEnd(ChcTrn_.getRowFiltered(rowi));
+        }
+    }
+
+    protected void removeItemFromQ(R row)
+    {
+        lock (this)
+        {
+            workerQPri.Remove(row);
+            workerQSec.Remove(row);
+        }
+    }
+
+    public void ClearQ()
+    {
+        if (workerQPri != null)
+        {
+            lock (this)
+            {
+                workerQPri.Clear();
+                workerQSec.Clear();
+            }
+        }
+    }
+
+    public event Action<K, V> evClcFin;
+
+    protected void onClcFin(K rowID, V v)
+    {
+        this.evClcFin?.Invoke(rowID, v);
+    }
+}

@@ -1,0 +1,9 @@
+using Telvinia.Component;
+
+namespace Telvinia.Data.Base
+{
+  public interface CodingMapperIF
+  {
+    System.Text.Encoding this[int i] { get; }
+  }
+}

@@ -1,0 +1,21 @@
+using System;
+using DC = Telvinia.Component.TelviniaConvert;
+using DCE = Telvinia.Component.TelviniaEx;
+
+namespace Telvinia.Data.Base {
+  public static class ExHelper0001 {
+    /// <summary>
+    /// Wie normale Convertierung - nur besser lesbar.
+    /// </summary>
+    public static Guid ToGuid(this object o) {
+      if (o == null || o is System.DBNull) {
+        return System.Guid.Empty;
+      } else if (o is Guid) {
+        return (Guid)o;
+      } else {
+        throw new ArgumentException("Invalid conversion to Guid");
+      }
+    }
+
+  }
+}

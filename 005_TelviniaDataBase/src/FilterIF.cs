@@ -1,0 +1,7 @@
+namespace Telvinia.Data.Base
+{
+    public interface FilterIF<T>
+    {
+        bool Test(T t);
+    }
+}

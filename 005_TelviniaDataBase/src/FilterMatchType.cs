@@ -1,0 +1,7 @@
+namespace Telvinia.Data.Base
+{
+    public enum FilterMatchType
+    {
+        FromStart, FromEnd, Indifferent, Complete
+    }
+}

@@ -1,0 +1,9 @@
+namespace Telvinia.Data.Base.FromData
+{
+  internal class aszdasfzs
+  {
+    public aszdasfzs()
+    {
+    }
+  }
+}//ns

@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using Telvinia.Component;
+using Telvinia.Resources;
+
+namespace Telvinia.Data.Base {
+    public class CtxTbl : DataTbl<CtxTbl, CtxRow> { public CtxTbl(IEnumerable<CtxRow> rs) : base(null, rs) { } }
+
+    public class CtxRow : DataRowItemArray<CtxRow, CtxTbl> {
+        public CtxRow() { }
+        public CtxRow(int id, string typ, string title, string dsc, bool hasContent) {
+            ID = id;
+            Typ = typ;
+            Title = title;
+            Dsc = dsc;
+            this.hasContent = hasContent;
+        }
+        public int ID { get; private set; }
+        public string Typ { get; private set; }
+        public string Title { get; private set; }
+        public string Dsc { get; private set; }
+        public bool hasContent { get; private set; }
+
+        protected override List<object> getOS() { return new List<object>() { ID, Typ, Title, Dsc, hasContent }; }
+
+        public void load(ContentStream content, byte[] data) {
+            ID = content.Id;
+            Typ = content.Typ;
+            Title = content.Title;
+            Dsc = content.Dsc;
+            hasContent = data.Length != 0;
+            updOS();
+        }
+    }
+}

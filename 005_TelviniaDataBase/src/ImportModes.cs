@@ -1,0 +1,7 @@
+namespace Telvinia.Data.Base
+{
+    public enum ImportModes
+    {
+        LastChanged, External, Internal, Manual
+    }
+}

@@ -1,0 +1,13 @@
+namespace Telvinia.Data.Base
+{
+    public interface PluginCvIF : PluginIF
+    {
+        CvCsToComIF CvCre();
+        FmtEnum Fmt {get;}
+    }
+    public interface PluginIF
+    {
+        string Name { get; }
+        string Frdl { get; }
+    }
+}

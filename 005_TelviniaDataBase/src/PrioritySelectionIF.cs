@@ -1,0 +1,7 @@
+namespace Telvinia.Data.Base
+{
+    public interface PrioritySelectionIF
+    {
+        bool Test(int p);
+    }
+}

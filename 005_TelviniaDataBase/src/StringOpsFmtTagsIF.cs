@@ -1,0 +1,9 @@
+namespace Telvinia.Data.Base
+{
+    public interface StringOpsFmtTagsIF
+    {
+        string Clear(string s);
+        string[] All { get;}
+        string[] Duplicates { get;}
+    }
+}

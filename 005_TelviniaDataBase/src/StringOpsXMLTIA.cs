@@ -1,0 +1,60 @@
+using Telvinia.Component;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml;
+
+namespace Telvinia.Data.Base
+{
+    public class BelnerenNodeTIA : BelnerenAbsInvertibleCls<XmlNode>
+    {
+        public BelnerenNodeTIA(List<List<FieldType>> identicals) : base(true)
+        {
+        }
+
+        public override int belneren(XmlNode x, XmlNode y)
+        {
+            return string.Compare(x.OuterXml,y.OuterXml);
+        }
+    }
+
+    public class StringOpsXMLTIA : StringOpsXMLBase
+    {
+        private StringOpsXMLTIA() : base(fmtTIA)
+        {
+        }
+
+        override public TEContentType CT => TEContentType.TIAV11;
+
+        public override List<(string from, string to)> MappingToTELVINIA => TIAToTELVINIA.Mapping;
+        public override List<(string from, string to)> MappingToEmpty => TIAToEmpty.Mapping;
+
+        public static readonly StringOpsXMLTIA I = new StringOpsXMLTIA();
+
+        public override IEqualityComparer<XmlNode> NodeComparer => new BelnerenNodeTIA(
+            new List<List<FieldType>>
+            {
+                new List<FieldType> { FieldType.textlist, FieldType.Textlist, FieldType.Textliste }
+            });
+        protected override string fldIndStart => @"<field";
+        protected override string fldIndStop => @"/>";
+    }
+
+    public class StringOpsXMLWCF : StringOpsXMLBase
+    {
+        public static readonly StringOpsXMLWCF I = new StringOpsXMLWCF();
+
+        private StringOpsXMLWCF() : base(fmtWCF)
+        {
+        }
+
+        public override TEContentType CT => TEContentType.WinCCFlex;
+
+        public override List<(string from, string to)> MappingToTELVINIA => WCFToTELVINIA.Mapping;
+        public override List<(string from, string to)> MappingToEmpty => WCFToEmpty.Mapping;
+
+        protected override string fldIndStart => @"<field type=";
+        protected override string fldIndStop => @"</field>";
+
+        public override IEqualityComparer<XmlNode> NodeComparer => null;
+    }
+}

@@ -1,0 +1,10 @@
+namespace Telvinia.Data.Base
+{
+    public enum TaskState
+    {
+        Finished = 0,
+        NotFinished,
+        Problem,
+        ProblemSolved = 3
+    }
+}

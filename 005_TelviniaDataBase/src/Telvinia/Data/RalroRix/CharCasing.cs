@@ -1,0 +1,9 @@
+namespace Telvinia.Data.RalroRix
+{
+    public enum CharCasing
+    {
+        Upper,
+        Lower,
+        None
+    }
+}

@@ -1,0 +1,4 @@
+namespace Telvinia.Str
+{
+    public delegate string buildString(string s, WordEntryEx e);
+}

@@ -1,0 +1,8 @@
+namespace Telvinia.Data.Base
+{
+    public enum TermCompEnum
+    {
+        TextAscending,
+        TextDescending,
+    }
+}

@@ -1,0 +1,7 @@
+namespace Telvinia.Data.Base
+{
+    public interface TermMatcherIF
+    {
+        RelMatchCollIF getAllMatches(DocSplitPair dsp);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Telvinia.Data.Base
+{
+    public interface TrmFilterIF
+    {
+        bool TestSrc(TrmIF t);
+    }
+}

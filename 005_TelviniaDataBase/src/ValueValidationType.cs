@@ -1,0 +1,9 @@
+namespace Telvinia.Data.Base
+{
+    public enum ValueValidationType
+    {
+        Invalid,
+        InvalidConstraint,
+        Valid,
+    }
+}

@@ -1,0 +1,10 @@
+namespace Telvinia.Data.Base
+{
+    public enum XMLNewLineEnum
+    {
+        undefined,
+        noNewLines,
+        outerOnly,
+        outerAndInner,
+    }
+}

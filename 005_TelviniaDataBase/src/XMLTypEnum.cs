@@ -1,0 +1,10 @@
+namespace Telvinia.Data.Base
+{
+    public enum XMLTypEnum
+    {
+        Txt,
+        Tag,
+        Com,
+        DT,
+    }
+}

@@ -1,0 +1,7 @@
+namespace Telvinia.Data.Base
+{
+    public interface DocIF
+    {
+        SrcData Src { get; set; }
+    }
+}

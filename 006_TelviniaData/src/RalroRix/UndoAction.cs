@@ -1,0 +1,18 @@
+using Telvinia.Data.Base;
+
+namespace Telvinia.Data.RalroRix
+{
+    public abstract class UndoAction
+    {
+        /// <summary>
+        /// quered actions are skipped and not returned to the client
+        /// </summary>
+        public bool IsQueued { get; }
+        public abstract DocPosAbs Undo(DocumentIF document);
+        public abstract DocPosAbs Redo(DocumentIF document);
+        public UndoAction(bool queued = false)
+        {
+            IsQueued = queued;
+        }
+    }
+}

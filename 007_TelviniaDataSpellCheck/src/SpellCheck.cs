@@ -1,0 +1,208 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Text;
+
+namespace Telvinia.Data.SpellCheck
+{
+    public class SpellCheck : IDisposable, SpellCheckIF
+    {
+        private readonly IntPtr context;
+
+        public bool loading { get; private set; }
+
+        public event Action WordAdded;
+
+        public event Action WordIgnored;
+
+        private readonly List<string> ownwords = new List<string>();
+
+        public SpellCheck(string dictfile, string afffile)
+        {
+            context = HunspellWrappers.hunspell_initialize(afffile, dictfile);
+            string text = Marshal.PtrToStringAnsi(HunspellWrappers.hunspell_get_dic_encoding(context)).ToLowerInvariant();
+            switch (text)
+            {
+                case "microsoft-cp1251":
+                    text = "windows-1251";
+                    break;
+                case "iscii-devanagari":
+                    text = "x-iscii-de";
+                    break;
+            }
+
+            if (text.StartsWith("iso") && !text.StartsWith("iso-"))
+            {
+                text = text.Replace("iso", "iso-");
+            }
+
+            if (text == "tis620-2533")
+            {
+                text = "iso-8859-11";
+            }
+
+            try
+            {
+                Encoding = Encoding.GetEncoding(text);
+            }
+            catch (ArgumentException)
+            {
+                Encoding = Encoding.UTF8;
+            }
+        }
+
+        public Encoding Encoding { get; }
+
+        public bool HasChanged { get; private set; }
+
+        private string ConvertFromUnicode(string text)
+        {
+            StringBuilder stringBuilder = new StringBuilder();
+            foreach (byte b in Encoding.GetBytes(text))
+            {
+                stringBuilder = stringBuilder.Append(Convert.ToChar(b));
+            }
+
+            return stringBuilder.ToString();
+        }
+
+        private string ConvertToUnicode(string text)
+        {
+            if (text.Length == 0)
+            {
+                return "";
+            }
+
+            List<byte> list = new List<byte>();
+            string text2 = text;
+            for (int i = 0; i < text2.Length; i++)
+            {
+                int num = Convert.ToInt32(text2[i]);
+                if (num < 256)
+                {
+                    list.Add((byte)num);
+                    continue;
+                }
+
+                list.Add(63);
+            }
+
+            string text3 = Encoding.GetString(list.ToArray());
+            if (text3.Length > 0 && text3[text3.Length - 1] == '\0')
+            {
+                text3 = text3.Substring(0, text3.Length - 1);
+            }
+
+            return text3;
+        }
+
+        public bool Check(string s)
+        {
+            return HunspellWrappers.hunspell_spell(context, ConvertFromUnicode(s));
+        }
+
+        public List<string> Suggest(string s)
+        {
+            return StemSugg(s, stem: false);
+        }
+
+        public List<string> Stem(string s)
+        {
+            return StemSugg(s, stem: true);
+        }
+
+        public List<string> StemSugg(string s, bool stem)
+        {
+            List<string> list = new List<string>();
+            s = ConvertFromUnicode(s);
+            int num;
+            IntPtr suggs;
+            if (stem)
+            {
+                num = HunspellWrappers.hunspell_stem(context, s, out suggs);
+            }
+            else
+            {
+                num = HunspellWrappers.hunspell_suggest(context, s, out suggs);
+            }
+
+            for (int i = 0; i < num; i++)
+            {
+                list.Add(ConvertToUnicode(Marshal.PtrToStringAnsi(Marshal.ReadIntPtr(suggs, i * Marshal.SizeOf(typeof(IntPtr))))));
+            }
+
+            HunspellWrappers.hunspell_suggest_free(context, suggs, num);
+            return list;
+        }
+
+        public void Add(string s)
+        {
+            if (ownwords.Contains(s))
+            {
+                return;
+            }
+
+            HunspellWrappers.hunspell_add(context, ConvertFromUnicode(s));
+            ownwords.Add(s);
+            HasChanged = true;
+            if (!loading)
+            {
+                OnWordAdded(EventArgs.Empty);
+            }
+        }
+
+        public void Ignore(string s)
+        {
+            HunspellWrappers.hunspell_add(context, ConvertFromUnicode(s));
+            OnWordIgnored(EventArgs.Empty);
+        }
+
+        public void SaveOwn(string file)
+        {
+            StreamWriter streamWriter = new StreamWriter(file);
+            foreach (string ownword in ownwords)
+            {
+                streamWriter.WriteLine(ownword);
+            }
+
+            streamWriter.Flush();
+            streamWriter.Close();
+        }
+
+        public void LoadOwn(string file)
+        {
+            loading = true;
+            try
+            {
+                StreamReader streamReader = new StreamReader(file);
+                string text;
+                while ((text = streamReader.ReadLine()) != null)
+                {
+                    Add(text);
+                }
+
+                streamReader.Close();
+            }
+            finally
+            {
+                loading = false;
+            }
+        }
+
+        protected virtual void OnWordAdded(EventArgs e)
+        {
+            this.WordAdded?.Invoke();
+        }
+
+        protected virtual void OnWordIgnored(EventArgs e)
+        {
+            this.WordIgnored?.Invoke();
+        }
+
+        public void Dispose()
+        {
+            HunspellWrappers.hunspell_uninitialize(context);
+        }
+    }
+}

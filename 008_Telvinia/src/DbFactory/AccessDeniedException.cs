@@ -1,0 +1,11 @@
+using System;
+
+namespace Telvinia.DbFactory
+{
+    public class AccessDeniedException : Exception
+    {
+        public AccessDeniedException(Exception inner) : base("Access denied", inner)
+        {
+        }
+    }
+}

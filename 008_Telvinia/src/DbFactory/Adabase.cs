@@ -1,0 +1,6 @@
+namespace Telvinia.DbFactory
+{
+    public class Adabase
+    {
+    }
+}

@@ -1,0 +1,42 @@
+using System;
+using System.IO;
+
+namespace Telvinia.Belneren.IOStream
+{
+    public class CompressedMemoryStream : MemoryStream
+    {
+        public CompressedMemoryStream() : base() { }
+        public CompressedMemoryStream(Byte[] data) : base (data){}
+        public CompressedMemoryStream(Stream stream)
+        {
+            Byte[] data = new byte[stream.Length];
+            var filelen =(uint) stream.Read(data, 0, data.Length);
+            Write(data, 0, (int)filelen);
+        }
+
+        public byte[] GetUncompressedData()
+        {
+            Seek(0, SeekOrigin.Begin);
+            var filedata = new Byte[Length];
+            var insize = (uint)Read(filedata, 0, (int)Length);
+            var outsize =(uint)CompressionWrappers.CalcDecompressSize(filedata, (uint) Length);
+            var uncompressedData = new byte[outsize];
+            if (!CompressionWrappers.DecompressData(filedata, insize, uncompressedData, ref outsize))
+                throw new IOException("could not decompress the data");
+            return uncompressedData;
+        }
+
+        public void WriteCompressedData(byte[] data)
+        {
+            Seek(0, SeekOrigin.Begin);
+            uint datalen;
+            datalen = (uint)CompressionWrappers.CalcCompressSize(data, (uint)data.Length);
+            var CompressedData = new Byte[datalen];
+            if (!CompressionWrappers.CompressData(data, (uint)data.Length, CompressedData, ref datalen))
+                throw new IOException("could not compress the data");
+            SetLength(datalen);
+            Write(CompressedData, 0, (int)datalen);
+        }
+
+    }
+}

@@ -1,0 +1,10 @@
+namespace Rtf
+{
+    class DocumentFormat
+    {
+        public DocumentFormat()
+        {
+        }
+
+    }
+}

@@ -1,0 +1,7 @@
+namespace Rtf
+{
+    abstract class ParaGraph : BodyElement
+    {
+        protected ParaGraph() { }
+    }
+}

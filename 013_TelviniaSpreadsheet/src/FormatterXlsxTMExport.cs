@@ -1,0 +1,51 @@
+using Telvinia.Component;
+using Telvinia.Data.Base;
+using OfficeOpenXml;
+using OfficeOpenXml.ConditionalFormatting;
+using OfficeOpenXml.DataValidation;
+using System;
+using System.Drawing;
+
+namespace Telvinia.Spreadsheet
+{
+    public class FormatterXlsxTMExport
+    {
+        public const int SigRow = 2;
+        public const int headrow = 5;
+        public const int startrow = 6;
+
+        static (XLXValList, XlxDocFmt) All(ExcelPackage epp, string dbn, bool term, int w, int count)
+        {
+            var lv = new XLXValList();
+            lv.Add(1, SigRow, "Export " + (term ? "Terminologie:" : "Translation memory:"));
+            lv.Add(2, SigRow, dbn);
+
+            lv.Add(1, SigRow + 1, "Datum");
+            lv.Add(2, SigRow + 1, DateTime.Now.ToString("dd.MM.yyyy"));
+
+            var rrow = new XlxRange(1, headrow, w, 1);
+
+            var l = new XLXFmtList(new XLXAddFmt[] {
+                 new XLXAddFmt(rrow, new XLXFmt(default(System.Drawing.Color), FontFlags.B, EnumLineType.Thin, null, EnumTxtAlign.Center, EnumTxtAlign.Undef)),
+                 new XLXAddFmt(new XlxRange(1, SigRow, 2, 2), FontFlags.BI)
+            });
+
+            if (count < 65535)
+                for (int i = startrow; i < startrow + count; i++)
+                    l.Add(new XlxRange(1, i, w, 1), new XLXFmt((i % 2 == 0 ? default(System.Drawing.Color) : System.Drawing.Color.LightGray)));
+
+            var xlxDocFmt = new XlxDocFmt(l, true);
+            xlxDocFmt.AddColWidthsRange(32, 1, w);
+
+            new ExtracInjecXlxEPP(null).Inject(epp, lv, PrgSinkDummy.I);
+            new ExtracInjecXlxFmtEPP(null).Inject(epp, xlxDocFmt, PrgSinkDummy.I);
+            return (lv, xlxDocFmt);
+
+        }
+        public static void All(SpreadSheetBase outFile, string dbn, bool term, int w, int count)
+        {
+            var xoutFile = (outFile as SpreadsheetXML);
+            All(xoutFile.EPP, dbn, term, w, count);
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace Telvinia.TE.Components.Search
+{
+    public enum SearchAction
+    {
+        Close,
+        Find,
+        Replace,
+        ReplaceAll
+    }
+    public enum ModusSearch
+    {
+        Search,
+        Replace
+    }
+}

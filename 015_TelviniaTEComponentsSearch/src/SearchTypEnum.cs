@@ -1,0 +1,7 @@
+namespace Telvinia.TE.Components.Search
+{
+    public enum SearchTypEnum
+    {
+        Plain, Regex, Wildcard, codepage
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace Telvinia.TE.DataSource
+{
+	public class AutoTranslateException : Exception
+	{
+		public int ErrorCode { get; protected set; }
+
+		public AutoTranslateException(int code)
+		{
+			ErrorCode = code;
+		}
+
+	}
+}

@@ -1,0 +1,65 @@
+using System;
+using System.Data;
+
+
+using Telvinia.Data.Base;
+using Telvinia.Ops.Auto.Translate;
+using Telvinia.UIForms.TE;
+
+namespace Telvinia.TE.DataSource
+{
+	/// <summary>
+	/// One row object
+	/// </summary>
+	public class BareAutoTranslate : AbsBareOpDelegate
+	{
+		protected internal BulkOpAutoTranslate bulkOp;
+
+		public override void rowDel(DataRow row, IBulkDelegateCallbackSource paraCB)
+		{
+			try
+			{
+				TEContentType ct = row.getCT();
+				string rawSrc = StringOpsXML.TagXMLToTelviniaFT(ct, row.getTxtsRaw(paraCB.Callback.Culs).Src);
+				
+				frmAutoTranslate form = bulkOp.Dialog as frmAutoTranslate;
+
+				if (!form.ReplaceExistingTexts)  // if replace existing texts not checked
+				{
+					string checkTarget = row.getTxtTT(paraCB.Callback.Culs.Tgt);
+					if (checkTarget != "")
+					{
+						return;  // do not translate
+					}
+				}
+
+				string translatedText = bulkOp.at.Translate(rawSrc);
+				if (translatedText.Equals("__400NoAPIkey__"))
+				{
+					throw new AutoTranslateException(1);
+				}
+				if (translatedText.Equals("__403limitexceeded__"))
+				{
+					throw new AutoTranslateException(2);
+				}
+				if (translatedText.Equals("__400APIkeyinvalid__"))
+				{
+					throw new AutoTranslateException(3);
+				}
+
+				if (ct.hasTags())
+				{
+					translatedText = StringOpsXML.XFerTags(ct, rawSrc, translatedText);
+				}
+
+				row.setTxtRaw(paraCB.Callback.Culs.Tgt, translatedText);
+
+			}
+			catch (Exception)
+			{
+			}
+
+		}
+
+	}
+}

@@ -1,0 +1,13 @@
+using Telvinia.Data.Base;
+
+namespace Telvinia.TE.DataSource
+{
+	public class BareEditStateApproved : AbstractBareEditState
+	{
+		public BareEditStateApproved()
+			: base(EditState.APPROVED)
+		{
+		}
+
+	}
+}

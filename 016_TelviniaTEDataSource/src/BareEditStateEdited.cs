@@ -1,0 +1,14 @@
+using Telvinia.Data.Base;
+
+namespace Telvinia.TE.DataSource
+{
+	public class BareEditStateEdited : AbstractBareEditState
+	{
+
+		public BareEditStateEdited()
+			: base(EditState.EDITED)
+		{
+		}
+
+	}
+}

@@ -1,0 +1,13 @@
+using Telvinia.Data.Base;
+
+namespace Telvinia.TE.DataSource
+{
+	public class BareEditStateNeedCorr : AbstractBareEditState
+	{
+		public BareEditStateNeedCorr()
+			: base(EditState.NEED_CORR)
+		{
+		}
+
+	}
+}

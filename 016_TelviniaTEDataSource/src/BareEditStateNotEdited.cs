@@ -1,0 +1,13 @@
+using Telvinia.Data.Base;
+
+namespace Telvinia.TE.DataSource
+{
+	public class BareEditStateNotEdited : AbstractBareEditState
+	{
+		public BareEditStateNotEdited()
+			: base(EditState.NOT_EDITED)
+		{
+		}
+
+	}
+}

@@ -1,0 +1,13 @@
+using Telvinia.Data.Base;
+
+namespace Telvinia.TE.DataSource
+{
+	public class BareEditStateQuestion : AbstractBareEditState
+	{
+		public BareEditStateQuestion()
+			: base(EditState.QUESTION)
+		{
+		}
+
+	}
+}

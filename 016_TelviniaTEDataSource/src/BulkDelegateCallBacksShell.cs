@@ -1,0 +1,40 @@
+using System.Collections.Generic;
+using System.Data;
+
+
+using Telvinia.Component;
+using Telvinia.Data.Base;
+
+using Telvinia.Data.RalroRix.Profiles;
+
+namespace Telvinia.TE.DataSource
+{
+	public class BulkDelegateCallBacksShell : BulkDelegateCallBacksBase
+	{
+		public BulkDelegateCallBacksShell(SessionIF s, DSIF ds, TranslationMemoryIF tm)
+			: base(s, tm)
+		{
+			this.DS = ds;
+		}
+
+		public override List<FilterAbs<DataRow>> Filters =>
+			null;
+
+
+		public override int RowCount => DS.GetTranslations().Rows.Count;
+
+
+		public override bool HasFilters => false;
+
+		public override void ClearFilters()
+		{
+		}
+
+		public override DataRow getRow(int rowi)
+		{
+			return DS.GetTranslations().Rows[rowi];
+		}
+
+		public override DSIF DS { get; }
+	}
+}

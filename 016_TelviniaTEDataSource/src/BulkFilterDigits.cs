@@ -1,0 +1,14 @@
+using Telvinia.UIForms;
+using System.Windows.Forms;
+
+namespace Telvinia.TE.DataSource
+{
+    public class BulkFilterDigits : AbsBulkFilterDelegate<Form>
+    {
+        public BulkFilterDigits() :base(FilterBits.Digits, "mnuViewFilterDigits") { }
+        protected override void PrepareFilter()
+        {
+            Delegate = new FilterSimilarity(Data.Base.SimilarityType.Equal, null, null, para.Culs, true);
+        }
+    }
+}

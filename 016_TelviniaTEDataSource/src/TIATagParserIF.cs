@@ -1,0 +1,5 @@
+namespace Telvinia.TE.DataSource {
+	public interface TIATagParserIF {
+		TIATagParserResult Parse(string s);
+	}
+}

@@ -1,0 +1,20 @@
+using System;
+using Telvinia.Component;
+using Telvinia.Data.Base;
+
+namespace Telvinia.TE.DataSource.CVMore
+{
+    public class CVJCATIAAll : CvCsToComAbs<XROOTAgg, TIAAll>
+    {
+        public static readonly CVJCATIAAll Instance = new CVJCATIAAll();
+        public static readonly CvCsToXml XML = new CvCsToXml(XmlWsEnum.Default, null, XMLConf.JCATIA);
+
+
+        private CVJCATIAAll()
+            : base(new FileAggregatorJCATIA(), FileExtEnum.Xls, FmtEnum.TIAAllImages)
+        { }
+        protected override CvIFDoc<StreamSourceIF, XROOTAgg> cvRaw => XML;
+        protected override CvIFDoc<XROOTAgg, TIAAll> cvApp => CvXmlToXJCATIAAll.Instance;
+        protected override CvIFDoc<TIAAll, CommonDoc> cvCom => throw new NotImplementedException();
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+using Telvinia.Component;
+using Telvinia.Data.Base;
+
+namespace Telvinia.TE.DataSource.CVMore
+{
+    public class CVJCATIAPrjInf : CvCsToComAbs<XROOTAgg, TIAPrjInf>
+    {
+        public static readonly CVJCATIAPrjInf Instance = new CVJCATIAPrjInf();
+        public static readonly CvCsToXml XML = new CvCsToXml(XmlWsEnum.Default, null, XMLConf.JCATIA);
+
+
+        private CVJCATIAPrjInf()
+            : base(new FileAggregatorJCATIA(), FileExtEnum.Xls, FmtEnum.TIAPrjInf)
+        { }
+
+        protected override CvIFDoc<StreamSourceIF, XROOTAgg> cvRaw => XML;
+        protected override CvIFDoc<XROOTAgg, TIAPrjInf> cvApp => CvXmlToXJCATIAPrj.Instance;
+        protected override CvIFDoc<TIAPrjInf, CommonDoc> cvCom => throw new NotImplementedException();
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+using Telvinia.Component;
+using Telvinia.Data.Base;
+
+namespace Telvinia.TE.DataSource.CVMore
+{
+    public class CVJCATIATL : CvCsToComAbs<XROOTAgg, TIATL_s>
+    {
+        public static readonly CVJCATIATL Instance = new CVJCATIATL();
+        public static readonly CvCsToXml XML = new CvCsToXml(XmlWsEnum.Default, null, XMLConf.JCATIA);
+
+        public CVJCATIATL()
+            : base(new FileAggregatorJCATIA(), FileExtEnum.Xls, FmtEnum.TIAAllTextlists)
+        { }
+        protected override CvIFDoc<StreamSourceIF, XROOTAgg> cvRaw => XML;
+        protected override CvIFDoc<XROOTAgg, TIATL_s> cvApp => CvXmlToXJCATIATL_.Instance;
+        protected override CvIFDoc<TIATL_s, CommonDoc> cvCom => throw new NotImplementedException();
+    }
+}

@@ -1,0 +1,57 @@
+using System.Collections.Generic;
+using System.Linq;
+using Telvinia.Component;
+using Telvinia.Data.Base;
+
+namespace Telvinia.TE.DataSource.CVMore {
+    public class CVXlxToBelvotor : CvIFDoc<XlxDocAgg, DocBelvotor>
+    {
+        private readonly CulPair cp;
+        static readonly int[] defs = new int[] { 5,6 };
+
+
+        public CVXlxToBelvotor(CulPair cp) { 
+            this.cp = cp;
+        }
+
+        public DocBelvotor Vice(XlxDocAgg dagg, PrgSinkIF ps, DocHook<XlxDocAgg, DocBelvotor> hook = null)
+        {
+            var d = dagg.First; 
+            var rows = new List<RowBelvotor>(); 
+            var header = true; 
+            foreach(var r in d.Rows)
+            {
+                if(header) header = false; 
+                else {
+                    var s = r.GetRange(0, 5); 
+                    var vrow = viceRow(s); 
+                    rows.Add(vrow); 
+                }
+            }
+            return new DocBelvotor(cp, d.Src.First, rows); 
+        }
+
+        public XlxDocAgg Vers(DocBelvotor d, PrgSinkIF ps)
+        {
+            var dxlx = new List<XlxRow>();
+            int i = 1; 
+            foreach(var r in d.Rows)
+            {
+                dxlx.Add(new XlxRow(new XlxKey(0, i++), r.oName, r.oType, r.pName, r.script, r.ObjectId.ToString())); 
+            }
+            return new XlxDocAgg(new XlxDoc("qry_Script", null, d.Src.First, dxlx)); 
+        }
+
+        public RowBelvotor viceRow(List<string> s)
+        {
+            var defs = Sylenor.getDefs( s[3]); 
+
+            var defs2 = new SortedDictionary<int,string>(); 
+            foreach(var def in CVXlxToBelvotor.defs) {  defs2.Add(def, null);  }
+            foreach(var def in defs.Keys)  { defs2[def] = defs[def]; }
+            int val = System.Int32.Parse(s[4]); 
+            var dRetRow = new RowBelvotor(val.ToString(), s[0], s[1], s[2], defs2[5], defs2[6], defs2.ContainsKey(7) ? defs2[7] : null, defs2.ContainsKey(1) ? defs2[1] : null, s[3]); 
+            return dRetRow; 
+        }
+    }
+}

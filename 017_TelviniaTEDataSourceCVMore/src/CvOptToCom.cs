@@ -1,0 +1,50 @@
+using System.Collections.Generic;
+using System.Linq;
+using Telvinia.Component;
+using Telvinia.Data.Base;
+
+namespace Telvinia.TE.DataSource.CVMore {
+    public class CvOptToCom : CvDocAbs<OptDoc, CommonDoc>
+    {
+        private readonly CulPair cp;
+
+        public CvOptToCom(CulPair cp) : base(CvConf.getToCommon(FmtEnum.TE_Calulux)) {
+            this.cp = cp;
+        }
+
+        public OptSplitRow VersRow(CommonRow r) {
+            var key = new OptKey(r.prps[RowPrpEnum.provenanceAndKey]);
+            var sep = r.prps[RowPrpEnum.Rem];
+            return new OptSplitRow(key, sep, r.Clls[0].txt, r.Clls[1].txt);
+        }
+
+        public CommonRow ViceRow(OptSplitRow r) {
+            var prp = new RowDic();
+            prp.Add(RowPrpEnum.provenanceAndKey, r.key.ToString());
+            prp.Add(RowPrpEnum.Rem, r.Sep);
+            return new CommonRow(prp, r.culclls.Select(p => new CommonCll(null, p)).ToList());
+        }
+
+        public override CommonDoc Vice(OptDoc d, PrgSinkIF upd, DocHook<OptDoc, CommonDoc> hook = null)
+        {
+            var rows = new List<CommonRow>();
+            foreach(var r in d.Rows) { rows.Add(ViceRow(r)); }
+            var cols = new CommonHead();
+            cols.Add(cp.Src);
+            cols.Add(cp.Tgt);
+            var sheets = PFEscProps.I.EncodeList(d.Sheetnames);
+
+            var prp = new DocDic();
+            prp.Add(DocPrpEnum.CalculuxWorkSheetList, sheets);
+            var doc = CommonDoc.fromFmtOther(prp, d.Src, cols.Clls, rows);
+            return doc;
+        }
+
+        public override OptDoc Vers(CommonDoc d, PrgSinkIF upd)
+        {
+            var sheets = d.Rows.Select(p => VersRow(p)).ToList();
+            var sheetnames = PFEscProps.I.DecodeListStr(d.prps[DocPrpEnum.CalculuxWorkSheetList], true);
+            return new OptDoc(sheetnames, d.Src.First, sheets);
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using System.Linq;
+using Telvinia.Component;
+using Telvinia.Data.Base;
+
+namespace Telvinia.TE.DataSource.CVMore {
+    public class CvXlxGrpToCom : CvDocAbs<DocXlxGrp, CommonDoc> {
+        public CvXlxGrpToCom() : base(CvConf.getToCommon(FmtEnum.XlxGrp)) { }
+
+        public override CommonDoc Vice(DocXlxGrp d, PrgSinkIF ps, DocHook<DocXlxGrp, CommonDoc> hook = null) {
+            DocDic dd = new DocDic();
+            dd.Add(DocPrpEnum.SheetNames, PFEscProps.I.EncodeList(d.SheeetNames));
+
+            var rows = d.Rows.Select(p => viceRow(p)).ToList();
+            var cols = d.Head.Select(p=>new CommonCol(null,p)).ToList();
+            return CommonDoc.fromFmtOther(dd, d.Src, cols, rows);
+        }
+        private CommonRow viceRow(RowDocXlx r) {
+            RowDic d = new RowDic();
+            d.Add(RowPrpEnum.IdGen, r.id);
+            var clls = r.culclls.Select(p => new CommonCll(null, p)).ToList();
+            return new CommonRow(d, clls);
+        }
+        public override DocXlxGrp Vers(CommonDoc d, PrgSinkIF ps) {
+            var rows = d.Rows.Select(p => versRow(p)).ToList();
+            return new DocXlxGrp( int.MinValue, d.Culs, d.Src.First, PFEscProps.I.DecodeListStr(d.prps[DocPrpEnum.SheetNames], true), rows);
+        }
+
+        private RowDocXlx versRow(CommonRow r) {
+            var r1 = new XlxKey(r.prps[RowPrpEnum.IdGen].Trim(':'));
+            var r2 = r.Clls.Select(p => p.txt).ToList();
+            return new RowDocXlx(r1, r2);
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+using Telvinia.Component;
+using Telvinia.Data.Base;
+
+namespace Telvinia.TE.DataSource.CVMore
+{
+    public class CvXmlToXJCATIAAll : CvDocAbs<XROOTAgg, TIAAll>
+    {
+        public static readonly CvXmlToXJCATIAAll Instance = new CvXmlToXJCATIAAll();
+        private CvXmlToXJCATIAAll() : base(new CvConf(FileExtEnum.Xls, FmtEnum.TIAAll))
+        { }
+
+        public override XROOTAgg Vers(TIAAll d, PrgSinkIF ps)
+        {
+            throw new NotImplementedException();
+        }
+
+        public override TIAAll Vice(XROOTAgg d, PrgSinkIF ps, DocHook<XROOTAgg, TIAAll> hook = null)
+        {
+            TIAImgs imgs = CvXmlToXJCATIAImg.Instance.Vice(d, ps);
+            TIATL_s tls = CvXmlToXJCATIATL_.Instance.Vice(d, ps);
+            TIAAll ret = new TIAAll(null, imgs, tls);
+            return ret;
+        }
+    }
+}

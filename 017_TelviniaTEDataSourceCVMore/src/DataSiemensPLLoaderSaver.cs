@@ -1,0 +1,30 @@
+using System.Linq;
+
+using Telvinia.Component;
+using Telvinia.Data.Base;
+using Telvinia.TE.DataSource.IntouchXml;
+
+namespace Telvinia.TE.DataSource.CVMore
+{
+	public class DataSiemensPLLoaderSaver : JSONLoaderSaverAbsAng<DataSiemensPL>
+	{
+		public override DataSiemensPL FromJSON(JObj j, string json)
+		{
+			var cp = ExCulPair.ToJSONCulPair(j);
+			var tuple2 = getCheckedTypVer(j, "Siemens PM", 1.0);
+			string typ = tuple2.Item1;
+			double ver = tuple2.Item2;
+			var tupleBase = fromJSONBase(j, json);
+			string name = tupleBase.Item1;
+			bool allowDBDrops = tupleBase.Item3;
+			string tm = tupleBase.Item4;
+			string klk = tupleBase.Item5;
+			var tuple1 = ExDBProperties.fromJSONDBPropsAccess(j, cp, "Datenbank");
+			DBPropertiesEx dbp = tuple1.Item1;
+			DBAccess dbac = tuple1.Item2;
+			var fldRt = j.getArrStr("Ordner").ToList();
+			var ext = j.getJStr("Dateiendung").toEnumFileExt();
+			return new DataSiemensPL(typ, ver, dbac, cp, dbp, name, fldRt, ext, tm, klk, allowDBDrops);
+		}
+	}
+}

@@ -1,0 +1,8 @@
+using Telvinia.Component;
+using Telvinia.Data.Base;
+namespace Telvinia.TE.DataSource.CVMore {
+    public class RowBelvotorFac {
+
+
+        }
+	}

@@ -1,0 +1,125 @@
+using Telvinia.Component;
+using Telvinia.Data.Base;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Telvinia.TE.DataSource.IntouchXml
+{
+    internal class CvIntToCom : CvDocAbs<IntDoc, CommonDoc>
+    {
+        private CvIntToCom()
+          : base(CvConf.getToCommon(FmtEnum.IntouchWin))
+        {
+        }
+
+        private CllDic viceCllAtts(IntCll c)
+        {
+            CllDic cllDic = new CllDic();
+            cllDic.Add(CllPrpEnum.LangID, c.langid.ToString());
+            CllDic attBase = cllDic;
+            if (c.font != null)
+            {
+                attBase.Add(CllPrpEnum.FontIntouch, c.font.ToString());
+            }
+
+            return attBase;
+        }
+
+        private RowDic viceRowAtts(IntRow intr)
+        {
+            RowDic rowDic = new RowDic();
+            rowDic.Add(RowPrpEnum.Context, intr.Context);
+            rowDic.Add(RowPrpEnum.PhraseID, intr.PhraseID);
+            return rowDic;
+        }
+
+        private CommonCll ViceCell(IntCll cll)
+        {
+            return new CommonCll(this.viceCllAtts(cll), cll.text);
+        }
+
+        private IntCll VersCell(CommonCll cll)
+        {
+            return new IntCll(cll.txt, cll.prps.ContainsKey(CllPrpEnum.FontIntouch) ? new FontSimpleEx(cll.prps[CllPrpEnum.FontIntouch]) : (FontSimpleEx)null, int.Parse(cll.prps[CllPrpEnum.LangID]));
+        }
+
+        private CommonRow viceRow(IntRow intr)
+        {
+            return new CommonRow(this.viceRowAtts(intr), new List<CommonCll>()
+      {
+        this.ViceCell(intr.src),
+        this.ViceCell(intr.tgt)
+      });
+        }
+
+        private IntRow VersRow(CommonRow d)
+        {
+            return new IntRow(this.VersCell(d.Clls[0]), this.VersCell(d.Clls[1]), d.prps[RowPrpEnum.Context], d.prps[RowPrpEnum.PhraseID]);
+        }
+
+        public override CommonDoc Vice(IntDoc d, PrgSinkIF ps, DocHook<IntDoc, CommonDoc> hook = null)
+        {
+            ps.Reset("Converting Intouch Rows to Cache ", d.Rows.Count);
+            List<CommonRow> list = d.Rows.Select(p => this.viceRow(p)).ToList();
+            ps.Reset("Decoding Intouch Props...", d.Rows.Count);
+            string encDicStr = PFEscProps.I.EncodeDicStr((IDictionary<string, string>)d.aopPrps);
+            DocDic docDic1 = new DocDic();
+            docDic1.Add(DocPrpEnum.RowPrpOru, encDicStr);
+            DocDic docBase = docDic1;
+            ps.Reset("Converting Intouch Header...", d.Rows.Count);
+            if (d.Head != null)
+            {
+                string encList = PFEscProps.I.EncodeList((IEnumerable<string>)new List<string>()
+        {
+          d.Head.PhraseID.ToString(),
+          d.Head.Context.ToString()
+        });
+                docBase.Add(DocPrpEnum.RowHeaderPrpOru, encList);
+            }
+
+            List<CommonCol> cols;
+            if (d.Head != null)
+            {
+                cols = new List<CommonCol>();
+                cols.Add(new CommonCol(this.ViceCell(d.Head.src), CulFac.FromLCID(d.Rows.First<IntRow>().src.langid, false)));
+                cols.Add(new CommonCol(this.ViceCell(d.Head.tgt), CulFac.FromLCID(d.Rows.First<IntRow>().tgt.langid, false)));
+            }
+            else
+            {
+                cols = new List<CommonCol>();
+                cols.Add(new CommonCol((CommonCll)null, CulFac.FromLCID(d.Rows.First<IntRow>().src.langid, false)));
+                cols.Add(new CommonCol((CommonCll)null, CulFac.FromLCID(d.Rows.First<IntRow>().tgt.langid, false)));
+            }
+
+            return CommonDoc.fromFmtOther(docBase, d.Src, cols, list);
+        }
+
+        public override IntDoc Vers(CommonDoc d, PrgSinkIF ps)
+        {
+            ps.Reset("Converting Cache to Intouch ", d.Rows.Count);
+            List<IntRow> list = d.Rows.Select<CommonRow, IntRow>(p =>
+            {
+                ps.Inc();
+                if (ps.CancellationPending)
+                {
+                    this.ThrowCancelVers(d.Src.First, ps.Index);
+                }
+
+                return this.VersRow(p);
+            }).ToList<IntRow>();
+            ps.Reset("Encoding Intouch Props...", d.Rows.Count);
+            IntRowHead itr = (IntRowHead)null;
+            if (d.prps.ContainsKey(DocPrpEnum.RowHeaderPrpOru))
+            {
+                List<string> stringList = PFEscProps.I.DecodeListStr(d[DocPrpEnum.RowHeaderPrpOru], true);
+                itr = new IntRowHead(this.VersCell(d.Head.Clls[0].cll), this.VersCell(d.Head.Clls[1].cll), stringList[1], stringList[0]);
+            }
+
+            Dictionary<string, string> dictionary = PFEscProps.I.DecodeDicStr(d[DocPrpEnum.RowPrpOru]);
+            return new IntDoc(d.Src.First, dictionary, itr, list);
+        }
+
+        public static readonly CvIntToCom I = new CvIntToCom();
+    }
+}

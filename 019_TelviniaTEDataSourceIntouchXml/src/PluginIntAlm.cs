@@ -1,0 +1,14 @@
+using Telvinia.Data.Base;
+
+namespace Telvinia.TE.DataSource.IntouchXml
+{
+    public class PluginIntAlm : PluginCvTrnAbs
+    {
+        public PluginIntAlm()
+          : base(FmtEnum.IntouchAlm)
+        {
+        }
+
+        public override CvCsToComIF CvCre() => (CvCsToComIF)CvCsToComIntAlm.I;
+    }
+}

@@ -1,0 +1,14 @@
+using Telvinia.Data.Base;
+
+namespace Telvinia.TE.DataSource.IntouchXml
+{
+    public class PluginIntWin : PluginCvTrnAbs
+    {
+        public PluginIntWin()
+          : base(FmtEnum.IntouchWin)
+        {
+        }
+
+        public override CvCsToComIF CvCre() => (CvCsToComIF)CvCsToComIntWin.I;
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+using Telvinia.Component;
+
+namespace Telvinia.TE.LicenseCheck
+{
+  public enum EnumPrgStyle : long { Te = 0, TeExt = 1, TeNet = 2, TeNetExt = 3, TeEnterprise = 4 }
+
+  public static class ExPrgStyle
+  {
+    public static EnumPrgStyle toPrgStyle(this string s) => Component.ExEnum.toEnum<EnumPrgStyle>(s);
+
+    public static string getFrdly(this EnumPrgStyle ps)
+    {
+      switch (ps)
+      {
+        case EnumPrgStyle.Te: return String.Empty;
+        case EnumPrgStyle.TeExt: return "Extended";
+        case EnumPrgStyle.TeNet: return "Net";
+        case EnumPrgStyle.TeNetExt: return "Net Extended";
+        case EnumPrgStyle.TeEnterprise: return "Enterprise";
+      }
+      return String.Empty;
+    }
+
+    public static bool isExtNetExtOrEnt(this EnumPrgStyle ps) => ps == EnumPrgStyle.TeExt || ps.isNetExtOrEnt();
+    public static bool isNetExtOrEnt(this EnumPrgStyle ps) => ps == EnumPrgStyle.TeNetExt || ps == EnumPrgStyle.TeEnterprise;
+  }
+}

@@ -1,0 +1,7 @@
+namespace Telvinia.UIForms
+{
+    public class IconCollection
+    {
+        public IconCollection() { }
+    }
+}
