@@ -108,7 +108,7 @@ namespace Telvinia.UIForms
       if(invalid==markInvalids.ContainsKey(i)) return;
       if(invalid) markInvalids.Add(i,int.MinValue);
       else markInvalids.Remove(i);
-      InvalidateRow(RowCount-1);
+      InvalidateRow(i);
     }
     private void invUpdateInds(int rem) {
       if(markInvalids.ContainsKey(rem)) markInvalids.Remove(rem);
@@ -121,6 +121,8 @@ namespace Telvinia.UIForms
       T temp=List[i1];
       List[i1]=List[i2];
       List[i2]=temp;
+      Shown[i1]=List[i1];
+      Shown[i2]=List[i2];
       this.Refresh();
       CurrentCell=this[CurrentCell.ColumnIndex,i1];
     }
@@ -135,7 +137,7 @@ namespace Telvinia.UIForms
     public void Rem() {
       if(CurrentRow==null) return;
       int r=CurrentCell.RowIndex;
-      List.RemoveAt(r);
+      List.Remove(Shown[r]);
       Shown.RemoveAt(r);
       invUpdateInds(r);
       RowCount--;

@@ -23,8 +23,8 @@ namespace Telvinia.UIForms
           if(ExString.exIsNullOrWS(sn)) throw new HostArgumentException();
           ExtFullDBAddress.GetServerAndPort(sn);
         } catch(HostArgumentException) { erron=true; } catch(Exception) { throw; }
-        setValid(RowCount-1,erron);
-        this[e.ColumnIndex,e.RowIndex].ErrorText=(e.Cancel?"Server name must not be empty":"");
+        setValid(e.RowIndex,erron);
+        this[e.ColumnIndex,e.RowIndex].ErrorText=(erron?"Server name must not be empty":"");
       }
     }
 

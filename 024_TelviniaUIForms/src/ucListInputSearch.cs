@@ -22,7 +22,7 @@ namespace Telvinia.UIForms {
     public event Action evTxtChg; protected void onTxtChg() { if (!susp && evTxtChg != null) evTxtChg(); }
     public event Action evChg;    protected void onChg()    { if (!susp && evChg    != null) evChg();   }
     public event Action evEdit;    protected void onEdit()    { evEdit?.Invoke();   }
-    public void SetDefaultFocus() { tb.SelectionLength = 0; tb.SelectionStart = tb.Text.Length; tb.Select(); }
+    public void SetDefaultFocus() { tb.SelectionLength = 0; tb.SelectionStart = tb.Val.Length; tb.Select(); }
     void hKeyTB(object o, KeyEventArgs e) { var ind = 0; switch (e.KeyCode) {
         case Keys.Down:     ind = SelectedIndex + 1; break;
         case Keys.Up:       ind = SelectedIndex - 1; break;
@@ -36,7 +36,7 @@ namespace Telvinia.UIForms {
     public T LastItem { get; private set; } [Browsable(false)] public IEqualityComparer<T> Comparer { get; set; }
     void hChg() { if (Comparer.Equals(LastItem, SelectedItem)) return; onEdit(); LastItem = SelectedItem; }
     [Browsable(false)] public int SelectedIndex { get { return lb.SelectedIndex; } set { lb.SelectedIndex = value; } }
-    [Browsable(false)] public T SelectedItem {    get { return lb.SelectedItem != null ? (T)lb.SelectedItem : default(T); }  set { SelectedIndex = ItemsAll.IndexOf(ItemsAll.Where(p => p.Equals(value)).FirstOrDefault()); } }
+    [Browsable(false)] public T SelectedItem {    get { return lb.SelectedItem != null ? (T)lb.SelectedItem : default(T); }  set { SelectedIndex = ItemsCurr.IndexOf(ItemsCurr.Where(p => p.Equals(value)).FirstOrDefault()); } }
     [Browsable(false)] public List<T> ItemsAll {   get { var x = items_; return x == null ? null : x.ToList(); } 
       set { items_ = value == null ? null : value; updList(); } }
     public List<T> ItemsCurr { get; set; }
