@@ -96,7 +96,7 @@ namespace Telvinia.AutoTranslation {
 				var tgtCultureIinteract = CulFac.FromIETF(tr.cp.Tgt.IetfLanguageTag.Substring(0, 2), false);
 				string toSend = mhttp.enmask(tr.stxt);
 				if (!(Culs3.Contains(srcCultureIonteract) && Culs3.Contains(tgtCultureIinteract))) {
-					tr.Result = TranlateResultEnum.CultureUnavailable;
+					tr.Result = TranlateResultEnum.__cultureUnavailable__;
 					return;
 
                 }
@@ -110,19 +110,19 @@ namespace Telvinia.AutoTranslation {
 						translationPure = sentreal(url);
 					} catch (WebException x) {
 						if (x.Message.Contains("(403) Forbidden")) {
-							tr.Result = TranlateResultEnum.WrongAPIKey;
+							tr.Result = TranlateResultEnum.__APIkeyinvalid__;
 							return;
 						} else if (x.Message.Contains("(400)")) {
-							tr.Result = TranlateResultEnum.Invalid;
+							tr.Result = TranlateResultEnum.__NIL__;
 							return;
 						} else if (x.Message.Contains("(413)")) {
-							tr.Result = TranlateResultEnum.TooLarge;
+							tr.Result = TranlateResultEnum.__Toolarge__;
 							return;
 						} else if (x.Message.Contains("(429)")) {
-							tr.Result = TranlateResultEnum.TooManyRequests;
+							tr.Result = TranlateResultEnum.__Toomanyrequests__;
 							return;
 						} else if (x.Message.Contains("(456)")) {
-							tr.Result = TranlateResultEnum.LimitExceeded;
+							tr.Result = TranlateResultEnum.__limitexceeded__;
 							return;
 						}
 					} catch (Exception) {
@@ -134,9 +134,9 @@ namespace Telvinia.AutoTranslation {
 
                 tr.Result = new TranslationResult(result);
 			} catch (ThreadAbortException e) {
-				tr.Result = TranlateResultEnum.Invalid;
+				tr.Result = TranlateResultEnum.__NIL__;
 			} catch (Exception e) {
-				tr.Result = TranlateResultEnum.Invalid;
+				tr.Result = TranlateResultEnum.__NIL__;
 				ErrorManager.Write("DeepL translation thread aborted", ErrorType.Information);
 			}
 		}

@@ -36,7 +36,7 @@ namespace Telvinia.AutoTranslation {
 
         public override void DoWork2(TrnReqRemote tr) {
 			if (string.IsNullOrEmpty(ApiKey)) {
-				tr.Result = TranlateResultEnum.NoAPIKey;
+				tr.Result = TranlateResultEnum.__NoAPIkey__;
 				return;
 			}
 
@@ -66,7 +66,7 @@ namespace Telvinia.AutoTranslation {
 				}
 
 				//4. tatsächeliche Übersetzung rausziehen
-				if (translationPure == null) tr.Result = TranlateResultEnum.Invalid;
+				if (translationPure == null) tr.Result = TranlateResultEnum.__NIL__;
 				else if (translationPure.IndexOf("Text\": \"") != -1) //Normale Übersetzung
 				{
 					string translation = HttpUtility.HtmlDecode(translationPure.Substring(translationPure.IndexOf("Text\": \"") + 8,
@@ -75,24 +75,24 @@ namespace Telvinia.AutoTranslation {
 					                                                    tr.Result = new TranslationResult(translation);
 				} else if (translationPure.IndexOf("\"reason\": \"forbidden\"") != -1) //forbiddenfehler
 				{
-					tr.Result = TranlateResultEnum.Forbidden;
+					tr.Result = TranlateResultEnum.__forbidden__;
 				} else if (translationPure.IndexOf("API key not valid") != -1) //invalid API-Key
 				{
-					tr.Result = TranlateResultEnum.WrongAPIKey;
+					tr.Result = TranlateResultEnum.__APIkeyinvalid__;
 				} else if (translationPure.IndexOf("Daily Limit Exceeded") != -1) //daily limit exceeded
 				{
-					tr.Result = TranlateResultEnum.LimitExceeded;
+					tr.Result = TranlateResultEnum.__limitexceeded__;
 				} else if (translationPure.IndexOf("\"reason\": \"invalid\"") != -1) //invalid request
 				{
-					tr.Result = TranlateResultEnum.Invalid;
+					tr.Result = TranlateResultEnum.__NIL__;
 				} else {
-					tr.Result = TranlateResultEnum.Invalid;
+					tr.Result = TranlateResultEnum.__NIL__;
 				}
 			} catch (ThreadAbortException e) {
-				tr.Result = TranlateResultEnum.Invalid;
+				tr.Result = TranlateResultEnum.__NIL__;
 				ErrorManager.Write("Google translation thread aborted", ErrorType.Information);
 			} catch (Exception e) {
-				tr.Result = TranlateResultEnum.Invalid;
+				tr.Result = TranlateResultEnum.__NIL__;
 			}
 		}
 	}

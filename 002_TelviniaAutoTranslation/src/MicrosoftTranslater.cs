@@ -15,7 +15,7 @@ namespace Telvinia.AutoTranslation {
 		public MicrosoftTranslater() : base(null) { }
 
 		public override void DoWork2(TrnReqRemote tr) {
-			if (Culs3.Count == 0) tr.Result = new TranslationResult(TranlateResultEnum.langListMissing);
+			if (Culs3.Count == 0) tr.Result = new TranslationResult(TranlateResultEnum.__langListMissing__);
 
 			try {
 
@@ -46,10 +46,10 @@ namespace Telvinia.AutoTranslation {
 
 				tr.Result = new TranslationResult(translation);
 			} catch (ThreadAbortException e) {
-				tr.Result = new TranslationResult(TranlateResultEnum.Invalid);
+				tr.Result = new TranslationResult(TranlateResultEnum.__NIL__);
 				ErrorManager.Write("Microsoft translation aborted", ErrorType.Information);
 			} catch (Exception e) {
-				tr.Result = new TranslationResult(TranlateResultEnum.Invalid);
+				tr.Result = new TranslationResult(TranlateResultEnum.__NIL__);
 			}
 		}
 

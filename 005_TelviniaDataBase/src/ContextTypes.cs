@@ -16,6 +16,11 @@ namespace Telvinia.Data.Base
     Replace = 128,
     Filter = 256,
     Print = 512,
+    NoneTranslatable = 1024,
+    MainFormWindow = 2048,
+    DataSource = 4096,
+    TranslationMemory = 8192,
+    Bilingual = 16384,
     Anything = int.MaxValue
   }
 }//ns

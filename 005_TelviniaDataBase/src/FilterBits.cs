@@ -22,5 +22,6 @@ namespace Telvinia.Data.Base
         ChangesToRevision   = 0x04000,
         FormatMatch         = 0x08000,
         TagMatch            = 0x10000,
+        EmptyterminologyHits= 0x20000,
     }
 }

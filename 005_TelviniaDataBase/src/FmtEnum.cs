@@ -41,6 +41,8 @@ namespace Telvinia.Data.Base
         streichliste_v1_jca,
         prjinfo_jca,
         xlxgrp,
-        shellprojektfile
+        shellprojektfile,
+        NV_Z9,
+        PFTableEscaped
     }
 }

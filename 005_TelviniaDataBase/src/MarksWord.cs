@@ -19,7 +19,7 @@ namespace Telvinia.Data.Base
         /// <summary>
         /// Maps true to keepMin and false to keepMax.
         /// </summary>
-        private MarksWord(WordEntryEx we, int percent, WordMatchType matchType, bool keepMin) : this(we, percent, matchType, keepMin ? KeepPerc.keepMin : KeepPerc.keepMax) { }
+        private MarksWord(WordEntryEx we, int percent, WordMatchType matchType, bool keepMin) : this(we, percent, matchType, keepMin ? KeepPerc.min : KeepPerc.max) { }
         public MarksWord(WordEntryEx we, int percent, WordMatchType matchType, KeepPerc keepMin)
         : base(we.offset, we.word, we.leadingWS, we.trailingWS, we.prefix, we.suffix, we.LineNumber, we.WordIndexLine, we.LineOffset, we.wordIndexDoc)
         {
@@ -64,7 +64,7 @@ namespace Telvinia.Data.Base
         /// </summary>
         private int calcNewPerc(int oldVal, int newVal)
         {
-            return oldVal < 0 ? newVal : (this.keepMin == KeepPerc.keepMin) ? Math.Min(newVal, oldVal) : Math.Max(newVal, oldVal);
+            return oldVal < 0 ? newVal : (this.keepMin == KeepPerc.min) ? Math.Min(newVal, oldVal) : Math.Max(newVal, oldVal);
         }
         public WordMatchType matchType { get; protected set; }
         public int linePercent { get; private set; }

@@ -8,5 +8,7 @@ namespace Telvinia.Data.Base
         FacTalk = 2,
         TIAV11 = 3,
         TIA = 3,
+        Multiline = 4,
+        TextLine = 5,
     }
 }

@@ -57,7 +57,7 @@ namespace Telvinia.Data.Base {
     public bool IsSupportedEditState(EditState state) {
       switch (TaskID) {
         case TaskType.Preparation:
-          return (state == EditState.Pending || state == EditState.Edited);
+          return (state == EditState.NotEdited || state == EditState.Edited);
 
         case TaskType.PreTranslation:
           return true;

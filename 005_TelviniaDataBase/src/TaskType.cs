@@ -10,6 +10,7 @@ namespace Telvinia.Data.Base
 
         Correction,
         Revision,
+        PreTranslation = 7,
 
         ReadOnly = 999,
     }

@@ -15,5 +15,6 @@ namespace Telvinia.Data.Base
         matchable     = Term | Abbreviation,
         trmNot        = Term | NotTerm,
         abbNot        = Abbreviation | NotTerm,
+        StyleSheet    = 0B_0001_0000_0000_0000,
     }
 }

@@ -5,5 +5,6 @@ namespace Telvinia.Data.Base
         Invalid,
         InvalidConstraint,
         Valid,
+        NODATASOURCE,
     }
 }

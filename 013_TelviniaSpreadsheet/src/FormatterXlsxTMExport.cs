@@ -26,7 +26,7 @@ namespace Telvinia.Spreadsheet
             var rrow = new XlxRange(1, headrow, w, 1);
 
             var l = new XLXFmtList(new XLXAddFmt[] {
-                 new XLXAddFmt(rrow, new XLXFmt(default(System.Drawing.Color), FontFlags.B, EnumLineType.Thin, null, EnumTxtAlign.Center, EnumTxtAlign.Undef)),
+                 new XLXAddFmt(rrow, new XLXFmt(default(System.Drawing.Color), FontFlags.B, EnumLineType.solid, null, EnumTxtAlign.Center, EnumTxtAlign.VOID)),
                  new XLXAddFmt(new XlxRange(1, SigRow, 2, 2), FontFlags.BI)
             });
 

@@ -5,7 +5,7 @@ namespace Telvinia.TE.DataSource
 	public class BareEditStateApproved : AbstractBareEditState
 	{
 		public BareEditStateApproved()
-			: base(EditState.APPROVED)
+			: base(EditState.Approved)
 		{
 		}
 

@@ -6,7 +6,7 @@ namespace Telvinia.TE.DataSource
 	{
 
 		public BareEditStateEdited()
-			: base(EditState.EDITED)
+			: base(EditState.Edited)
 		{
 		}
 

@@ -5,7 +5,7 @@ namespace Telvinia.TE.DataSource
 	public class BareEditStateNeedCorr : AbstractBareEditState
 	{
 		public BareEditStateNeedCorr()
-			: base(EditState.NEED_CORR)
+			: base(EditState.NeedsCorrection)
 		{
 		}
 

@@ -5,7 +5,7 @@ namespace Telvinia.TE.DataSource
 	public class BareEditStateNotEdited : AbstractBareEditState
 	{
 		public BareEditStateNotEdited()
-			: base(EditState.NOT_EDITED)
+			: base(EditState.NotEdited)
 		{
 		}
 

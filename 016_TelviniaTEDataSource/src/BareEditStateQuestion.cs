@@ -5,7 +5,7 @@ namespace Telvinia.TE.DataSource
 	public class BareEditStateQuestion : AbstractBareEditState
 	{
 		public BareEditStateQuestion()
-			: base(EditState.QUESTION)
+			: base(EditState.Question)
 		{
 		}
 

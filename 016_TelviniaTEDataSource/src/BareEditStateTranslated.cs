@@ -5,7 +5,7 @@ namespace Telvinia.TE.DataSource
 	public class BareEditStateTranslated : AbstractBareEditState
 	{
 		public BareEditStateTranslated()
-			: base(EditState.TRANSLATED)
+			: base(EditState.Translated)
 		{
 		}
 

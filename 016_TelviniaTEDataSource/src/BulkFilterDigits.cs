@@ -5,10 +5,10 @@ namespace Telvinia.TE.DataSource
 {
     public class BulkFilterDigits : AbsBulkFilterDelegate<Form>
     {
-        public BulkFilterDigits() :base(FilterBits.Digits, "mnuViewFilterDigits") { }
+        public BulkFilterDigits() :base(Data.Base.FilterBits.Digits, "mnuViewFilterDigits") { }
         protected override void PrepareFilter()
         {
-            Delegate = new FilterSimilarity(Data.Base.SimilarityType.Equal, null, null, para.Culs, true);
+            Delegate = new FilterSimilarity(Data.Base.SimilarityType.Digits, null, null, para.Culs, true);
         }
     }
 }

@@ -7,7 +7,7 @@ namespace Telvinia.TE.DataSource
 {
     public class BulkFilterLengthAbs : AbsBulkFilterDelegate<frmLengthFilterAbs>
     {
-        public BulkFilterLengthAbs() : base(FilterBits.Length, "mnuViewFilterLengthAbs") { }
+        public BulkFilterLengthAbs() : base(FilterBits.TextLength, "mnuViewFilterLengthAbs") { }
 
         public override void PrepareDialog()
         {

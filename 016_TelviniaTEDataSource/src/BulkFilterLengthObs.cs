@@ -5,7 +5,7 @@ namespace Telvinia.TE.DataSource
 {
     public class BulkFilterLengthObs : AbsBulkFilterDelegate<frmLengthFilterOBS>
     {
-        public BulkFilterLengthObs() : base(FilterBits.Length, "mnuViewFilterLength") { }
+        public BulkFilterLengthObs() : base(FilterBits.TextLength, "mnuViewFilterLength") { }
 
         public override void PrepareDialog()
         {

@@ -5,7 +5,7 @@ namespace Telvinia.TE.DataSource
     public class BulkFilterLengthRel : AbsBulkFilterDelegate<frmLengthFilterRel>
     {
 
-        public BulkFilterLengthRel() : base(FilterBits.Length, "mnuViewFilterLengthRel")
+        public BulkFilterLengthRel() : base(Data.Base.FilterBits.TextLength, "mnuViewFilterLengthRel")
         { }
 
         public override void PrepareDialog()

@@ -11,7 +11,7 @@ namespace Telvinia.TE.DataSource
     private frmSimilarityFilter dialog;
 
     public BulkFilterPunkt() :
-      base(FilterBits.SimilaritySymbols, "mnuViewFilterPunctuation")
+      base(FilterBits.Punctuation, "mnuViewFilterPunctuation")
     { }
 
 
@@ -53,9 +53,9 @@ namespace Telvinia.TE.DataSource
     protected override void PrepareFilter()
     {
       if (dialog.WantsString)
-        Delegate = new FilterSimilarity(SimilarityType.String, null, dialog.Strings, para.Culs, dialog.UseASCII);
+        Delegate = new FilterSimilarity(SimilarityType.Strings, null, dialog.Strings, para.Culs, dialog.UseASCII);
       else
-        Delegate = new FilterSimilarity(SimilarityType.Character, dialog.Characters, null, para.Culs, dialog.UseASCII);
+        Delegate = new FilterSimilarity(SimilarityType.Characters, dialog.Characters, null, para.Culs, dialog.UseASCII);
     }
   }
 }

@@ -11,7 +11,7 @@ namespace Telvinia.TE.DataSource
     }
 
     public BulkFilterSimilTrans() :
-      base(FilterBits.SimilarSourceText, "mnuViewFilterSimTranslation")
+      base(FilterBits.SimTranslation, "mnuViewFilterSimTranslation")
     { }
   }
 }

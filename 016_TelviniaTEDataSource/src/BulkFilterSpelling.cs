@@ -7,7 +7,7 @@ namespace Telvinia.TE.DataSource
   public class BulkFilterSpelling : AbsBulkFilterDelegateNoForm
   {
     public BulkFilterSpelling()
-      : base(FilterBits.MisspelledWords, "mnuViewFilterSpelling") { }
+      : base(FilterBits.Spelling, "mnuViewFilterSpelling") { }
 
     protected override void PrepareFilter()
     {

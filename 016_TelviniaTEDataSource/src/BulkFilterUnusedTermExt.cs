@@ -9,7 +9,7 @@ namespace Telvinia.TE.DataSource
     private ucTrmFilterPriAndTyp uc2;
 
     public BulkFilterUnusedTermExt()
-      : base(FilterBits.UnusedComplexterminologyHits, "mnuViewFilterUnusedTerminology", true)
+      : base(FilterBits.UnusedTerminology, "mnuViewFilterUnusedTerminology", true)
     { }
 
     public override void PrepareDialog()

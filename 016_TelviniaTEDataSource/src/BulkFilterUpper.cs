@@ -8,7 +8,7 @@ namespace Telvinia.TE.DataSource
   {
 
     public BulkFilterUpper()
-      : base(FilterBits.UppercaseText, "mnuViewFilterUppercase") { }
+      : base(FilterBits.Uppercase, "mnuViewFilterUppercase") { }
 
     public override void PrepareDialog()
     {

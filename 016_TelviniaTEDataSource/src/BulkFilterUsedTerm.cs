@@ -5,7 +5,7 @@ namespace Telvinia.TE.DataSource
   public class BulkFilterUsedTerm : BFTrmBase
   {
     public BulkFilterUsedTerm()
-      : base(FilterBits.UsedterminologyHits, "mnuViewFilterUsedTerminology", false) { }
+      : base(FilterBits.UsedTerminology, "mnuViewFilterUsedTerminology", false) { }
 
     protected override void PrepareFilter()
     {

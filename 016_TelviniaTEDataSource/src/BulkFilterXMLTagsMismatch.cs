@@ -6,7 +6,7 @@ namespace Telvinia.TE.DataSource
   public class BulkFilterXMLTagsMismatch : AbsBulkFilterDelegateNoForm
   {
     public BulkFilterXMLTagsMismatch() :
-      base(FilterBits.XMLtagsMismatch, "mnuViewFilterTagsMismatch")
+      base(FilterBits.TagMatch, "mnuViewFilterTagsMismatch")
     { }
 
     protected override void PrepareFilter()

@@ -324,10 +324,10 @@ namespace Telvinia.TE.DataSource
                 string format = "";
                 switch (backupformat)
                 {
-                    case BackupFileFormat.TestEditorBackup:
+                    case BackupFileFormat.BakCsv:
                         format = @"{0}.{1:D3}{2}{3}";
                         break;
-                    case BackupFileFormat.DivisibleIBackup:
+                    case BackupFileFormat.CsvBak:
                         format = @"{0}{3}.{1:D3}{2}";
                         break;
                     default:
@@ -348,10 +348,10 @@ namespace Telvinia.TE.DataSource
             String format = "";
             switch (backupformat)
             {
-                case BackupFileFormat.TestEditorBackup:
+                case BackupFileFormat.BakCsv:
                     format = @"{0}.{1:D3}{2}{3}";
                     break;
-                case BackupFileFormat.DivisibleIBackup:
+                case BackupFileFormat.CsvBak:
                     format = @"{0}{3}.{1:D3}{2}";
                     break;
                 default:

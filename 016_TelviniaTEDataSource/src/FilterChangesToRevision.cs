@@ -8,7 +8,7 @@ namespace Telvinia.TE.DataSource
     {
         private frmRevisionSelection dlg;
 
-        public BulkFilterLastRev() : base(FilterBits.RevisionChanges, "mnuViewFilterChangesToRevision") { }
+        public BulkFilterLastRev() : base(FilterBits.ChangesToRevision, "mnuViewFilterChangesToRevision") { }
         
         public override frmRevisionSelection Dialog => dlg;
 

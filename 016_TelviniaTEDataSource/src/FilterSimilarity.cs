@@ -31,13 +31,13 @@ namespace Telvinia.TE.DataSource
       var src = row.getTxtsTT(cp);
       switch (type)
       {
-        case SimilarityType.Number:
+        case SimilarityType.Digits:
           return !SimFilter.CheckDigits(src.Src, src.Tgt);
 
-        case SimilarityType.Character:
+        case SimilarityType.Characters:
           return !SimFilter.CheckCharacters(src.Src, src.Tgt);
 
-        case SimilarityType.String:
+        case SimilarityType.Strings:
           return !SimFilter.CheckStrings(src.Src, src.Tgt);
       }
       throw new InvalidEnumArgumentException("type", (int)type, typeof(SimilarityType));

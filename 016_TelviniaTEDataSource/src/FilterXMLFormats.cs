@@ -5,7 +5,7 @@ namespace Telvinia.TE.DataSource
 {
     public class BulkFilterXMLFormats : AbsBulkFilterDelegateNoForm
     {
-        public BulkFilterXMLFormats() : base(FilterBits.XMLFormat, "mnuViewFilterFormats") { }
+        public BulkFilterXMLFormats() : base(FilterBits.FormatMatch, "mnuViewFilterFormats") { }
 
         protected override void PrepareFilter()
         {

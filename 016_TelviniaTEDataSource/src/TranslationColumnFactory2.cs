@@ -38,7 +38,7 @@ namespace Telvinia.TE.DataSource {
 
 		public ColDef Add(string name, string disp, object def, string xml, bool intern)
 		{
-			return this.Add(name, ColDefTbl.imp, disp, def, xml, intern);
+			return this.Add(name, ColDefTbl.intern, disp, def, xml, intern);
 		}
 
 		public ColDef Add(string name, ColDefTbl tbl, string disp, object def, string xml, bool intern)
@@ -54,8 +54,8 @@ namespace Telvinia.TE.DataSource {
 		}
 
 		public void AddFieldsVirtForPG() {
-			this.Table.Find("id").setTbl(ColDefTbl.hid);
-			this.Table.Find("translatable").setTbl(ColDefTbl.hid);
+			this.Table.Find("id").setTbl(ColDefTbl.Head);
+			this.Table.Find("translatable").setTbl(ColDefTbl.Head);
 		}
 
 		public void AddFieldsVirt()
@@ -206,38 +206,38 @@ namespace Telvinia.TE.DataSource {
 
 		public void TrnChg()
 		{
-			this.Add("rowchg", ColDefTbl.imp, "rowchg", false, "", false);
+			this.Add("rowchg", ColDefTbl.intern, "rowchg", false, "", false);
 		}
 
 		public void TrnNew()
 		{
-			this.Add("rownew", ColDefTbl.imp, "rownew", true, "", false);
+			this.Add("rownew", ColDefTbl.intern, "rownew", true, "", false);
 		}
 
 		public void CompressID()
 		{
-			this.Add("compressid", ColDefTbl.imp, "compressid", 1, "", false);
+			this.Add("compressid", ColDefTbl.intern, "compressid", 1, "", false);
 		}
 
 		public void CmprCnt()
 		{
-			this.Add("compressed", ColDefTbl.imp, "compressed", 0, "", false);
+			this.Add("compressed", ColDefTbl.intern, "compressed", 0, "", false);
 		}
 
 		public void Ambiguous()
 		{
-			this.Add("isambiguous", ColDefTbl.virt, "isambiguous", false, "", false);
+			this.Add("isambiguous", ColDefTbl.Expand, "isambiguous", false, "", false);
 		}
 
 
 		public void Uncompressed()
 		{
-			this.Add("uncompressed", ColDefTbl.virt, "uncompressed", false, "", false);
+			this.Add("uncompressed", ColDefTbl.Expand, "uncompressed", false, "", false);
 		}
 
 		public void Marks()
 		{
-			this.Add("marks", ColDefTbl.imp, "marks", null, null, true);
+			this.Add("marks", ColDefTbl.intern, "marks", null, null, true);
 		}
 	}
 }

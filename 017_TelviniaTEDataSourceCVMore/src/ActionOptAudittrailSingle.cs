@@ -112,7 +112,7 @@ namespace Telvinia.TE.DataSource.CVMore
             var l = new XLXValList();
             foreach (var p in C.Rows)
             {
-                var k = new XlxKey(p.prps[RowPrpEnum.Schlusselzahl]);
+                var k = new XlxKey(p.prps[RowPrpEnum.sheetrow]);
                 var subst = Fmts[k.sheet][1];
                 l.Add(new XLXAddVal(new XlxAddr(k.sheet, subst, k.row, false),
                     p.Clls.Last()));

@@ -48,16 +48,16 @@ namespace Telvinia.TE.DataSource.CVMore {
 
         private CommonRow viceRow(RowBelvotor r) 
         {
-            var rowprps = new SortedDictionary<RowPrpEnum, string>(){ {RowPrpEnum.Script, r.script}, {RowPrpEnum.OcoID, r.ObjectId},
-                {RowPrpEnum.OcoType, r.oType}, {RowPrpEnum.OcoName, r.oName}, {RowPrpEnum.PcoName, r.pName} };
-            if(r.Image != null) rowprps.Add(RowPrpEnum.Graphics,  r.Image);
+            var rowprps = new SortedDictionary<RowPrpEnum, string>(){ {RowPrpEnum.script, r.script}, {RowPrpEnum.oID, r.ObjectId},
+                {RowPrpEnum.oTyp, r.oType}, {RowPrpEnum.oName, r.oName}, {RowPrpEnum.pName, r.pName} };
+            if(r.Image != null) rowprps.Add(RowPrpEnum.image,  r.Image);
 
             return new CommonRow(new RowDic(rowprps), r.CultureCells.Select(p => new CommonCll(null, p)).ToList());
         }
 
         private RowBelvotor versRow(CommonRow r)
         {
-            var script = r.prps[RowPrpEnum.Script];
+            var script = r.prps[RowPrpEnum.script];
             var defs = Sylenor.getDefs( script);    
             if( defs.ContainsKey(5) && defs[5].exIsNotNullOrEmpty() && defs[5] != r.Clls[0].txt) throw null; 
 
@@ -70,8 +70,8 @@ namespace Telvinia.TE.DataSource.CVMore {
             {
                 throw null; 
             }
-            var RowBelvotor = new RowBelvotor(r.prps[RowPrpEnum.OcoID], r.prps[RowPrpEnum.OcoName], r.prps[RowPrpEnum.OcoType], r.prps[RowPrpEnum.PcoName],
-                r.Clls[0].txt, r.Clls[1].txt, r.prps.ContainsKey(RowPrpEnum.Graphics) ? r.prps[RowPrpEnum.Graphics] : null,  null , script);
+            var RowBelvotor = new RowBelvotor(r.prps[RowPrpEnum.oID], r.prps[RowPrpEnum.oName], r.prps[RowPrpEnum.oTyp], r.prps[RowPrpEnum.pName],
+                r.Clls[0].txt, r.Clls[1].txt, r.prps.ContainsKey(RowPrpEnum.image) ? r.prps[RowPrpEnum.image] : null,  null , script);
             return RowBelvotor;
         }
     }

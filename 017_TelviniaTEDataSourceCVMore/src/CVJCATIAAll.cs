@@ -7,11 +7,11 @@ namespace Telvinia.TE.DataSource.CVMore
     public class CVJCATIAAll : CvCsToComAbs<XROOTAgg, TIAAll>
     {
         public static readonly CVJCATIAAll Instance = new CVJCATIAAll();
-        public static readonly CvCsToXml XML = new CvCsToXml(XmlWsEnum.Default, null, XMLConf.JCATIA);
+        public static readonly CvCsToXml XML = new CvCsToXml(XmlWsEnum.None, null, XMLConf.JCATIA);
 
 
         private CVJCATIAAll()
-            : base(new FileAggregatorJCATIA(), FileExtEnum.Xls, FmtEnum.TIAAllImages)
+            : base(new FileAggregatorJCATIA(), FileExtEnum.Xls, FmtEnum.jcatiaimg)
         { }
         protected override CvIFDoc<StreamSourceIF, XROOTAgg> cvRaw => XML;
         protected override CvIFDoc<XROOTAgg, TIAAll> cvApp => CvXmlToXJCATIAAll.Instance;

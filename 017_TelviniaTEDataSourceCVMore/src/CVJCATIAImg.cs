@@ -7,11 +7,11 @@ namespace Telvinia.TE.DataSource.CVMore
     public class CVJCATIAImg : CvCsToComAbs<XROOTAgg, TIAImgs>
     {
         public static readonly CVJCATIAImg Instance = new CVJCATIAImg();
-        public static readonly CvCsToXml XML = new CvCsToXml(XmlWsEnum.Default, null, XMLConf.JCATIA);
+        public static readonly CvCsToXml XML = new CvCsToXml(XmlWsEnum.None, null, XMLConf.JCATIA);
 
 
         private CVJCATIAImg()
-            : base(new FileAggregatorJCATIA(), FileExtEnum.Xls, FmtEnum.TIAAllImages)
+            : base(new FileAggregatorJCATIA(), FileExtEnum.Xls, FmtEnum.jcatiaimg)
         { }
 
         protected override CvIFDoc<StreamSourceIF, XROOTAgg> cvRaw => XML;

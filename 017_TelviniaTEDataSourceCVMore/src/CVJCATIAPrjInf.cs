@@ -7,11 +7,11 @@ namespace Telvinia.TE.DataSource.CVMore
     public class CVJCATIAPrjInf : CvCsToComAbs<XROOTAgg, TIAPrjInf>
     {
         public static readonly CVJCATIAPrjInf Instance = new CVJCATIAPrjInf();
-        public static readonly CvCsToXml XML = new CvCsToXml(XmlWsEnum.Default, null, XMLConf.JCATIA);
+        public static readonly CvCsToXml XML = new CvCsToXml(XmlWsEnum.None, null, XMLConf.JCATIA);
 
 
         private CVJCATIAPrjInf()
-            : base(new FileAggregatorJCATIA(), FileExtEnum.Xls, FmtEnum.TIAPrjInf)
+            : base(new FileAggregatorJCATIA(), FileExtEnum.Xls, FmtEnum.jcatiaprj)
         { }
 
         protected override CvIFDoc<StreamSourceIF, XROOTAgg> cvRaw => XML;

@@ -7,10 +7,10 @@ namespace Telvinia.TE.DataSource.CVMore
     public class CVJCATIATL : CvCsToComAbs<XROOTAgg, TIATL_s>
     {
         public static readonly CVJCATIATL Instance = new CVJCATIATL();
-        public static readonly CvCsToXml XML = new CvCsToXml(XmlWsEnum.Default, null, XMLConf.JCATIA);
+        public static readonly CvCsToXml XML = new CvCsToXml(XmlWsEnum.None, null, XMLConf.JCATIA);
 
         public CVJCATIATL()
-            : base(new FileAggregatorJCATIA(), FileExtEnum.Xls, FmtEnum.TIAAllTextlists)
+            : base(new FileAggregatorJCATIA(), FileExtEnum.Xls, FmtEnum.jcatiatl)
         { }
         protected override CvIFDoc<StreamSourceIF, XROOTAgg> cvRaw => XML;
         protected override CvIFDoc<XROOTAgg, TIATL_s> cvApp => CvXmlToXJCATIATL_.Instance;

@@ -302,7 +302,7 @@ namespace Telvinia.TE.DataSource.CVMore
 		public Cul Cul { get; }
 		public DocRDL( Cul c, string fn, IEnumerable<RowRDL> rows ) : this( c, fn, rows.ToList() ) { }
 		public DocRDL( Cul c, string fn, List<RowRDL> rows )
-			: base( new SrcData( fn.exToList(), FmtEnum.RDL ) )
+			: base( new SrcData( fn.exToList(), FmtEnum.rdl ) )
 		{
 			Cul = c;
 			Rows = rows;

@@ -11,7 +11,7 @@ namespace Telvinia.TE.DataSource.CVMore {
         public CulPair CulPair { get; private set; }
 
         public CvCsToComOpt(bool rem, CulPair cp, sheetToColDiff stc)
-                                            : base(FileAggregatorSingleFile.I, FileExtEnum.xlsx, FmtEnum.TE_Calulux)
+                                            : base(FileAggregatorSingleFile.I, FileExtEnum.xlsx, FmtEnum.optima)
         {
             this.CulPair = cp;
             cvcstoxlx = new CvCsToXlx(rem, stc);

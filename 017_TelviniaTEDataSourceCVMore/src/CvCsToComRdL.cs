@@ -15,12 +15,12 @@ namespace Telvinia.TE.DataSource.CVMore
         public Cul TreatCul => Src ? Culs.Src : Culs.Tgt;
 
         protected override CvIFDoc<StreamSourceIF, XROOTAgg> cvRaw { get;} 
-            = new CvCsToXml(XmlWsEnum.Dat, 
+            = new CvCsToXml(XmlWsEnum.Restore, 
                 XMLConf.Std);
 
         public CVCSToComRDL(CulPair c, bool src) : base(
             FileAggregatorSingleFile.I,
-            FileExtEnum.json, FmtEnum.RDL)
+            FileExtEnum.json, FmtEnum.rdl)
         {
             Culs = c;
             Src = src;
@@ -56,7 +56,7 @@ namespace Telvinia.TE.DataSource.CVMore
         RowRDL versRow(CommonRow r, int coli)
         {
             var xp = PFEscXPSegs.I.Vers(r
-                .prps[RowPrpEnum.winxpath]);
+                .prps[RowPrpEnum.path]);
             var r2 = new RowRDL(xp, 
                 r.Clls[coli].txt);
             return r2;
@@ -85,7 +85,7 @@ namespace Telvinia.TE.DataSource.CVMore
             var xp = PFEscXPSegs.I.Vice(r.Path);
 
             var rd = new RowDic(new Dictionary<RowPrpEnum, string>(){
-                {RowPrpEnum.winxpath, xp }});
+                {RowPrpEnum.path, xp }});
 
             var cc = new CommonCll(null, r.Txt);
             var ce = new CommonCll(null,null);

@@ -8,20 +8,20 @@ namespace Telvinia.TE.DataSource.CVMore {
     {
         private readonly CulPair cp;
 
-        public CvOptToCom(CulPair cp) : base(CvConf.getToCommon(FmtEnum.TE_Calulux)) {
+        public CvOptToCom(CulPair cp) : base(CvConf.getToCommon(FmtEnum.optima)) {
             this.cp = cp;
         }
 
         public OptSplitRow VersRow(CommonRow r) {
-            var key = new OptKey(r.prps[RowPrpEnum.provenanceAndKey]);
-            var sep = r.prps[RowPrpEnum.Rem];
+            var key = new OptKey(r.prps[RowPrpEnum.rowid]);
+            var sep = r.prps[RowPrpEnum.Separator];
             return new OptSplitRow(key, sep, r.Clls[0].txt, r.Clls[1].txt);
         }
 
         public CommonRow ViceRow(OptSplitRow r) {
             var prp = new RowDic();
-            prp.Add(RowPrpEnum.provenanceAndKey, r.key.ToString());
-            prp.Add(RowPrpEnum.Rem, r.Sep);
+            prp.Add(RowPrpEnum.rowid, r.key.ToString());
+            prp.Add(RowPrpEnum.Separator, r.Sep);
             return new CommonRow(prp, r.culclls.Select(p => new CommonCll(null, p)).ToList());
         }
 
@@ -35,7 +35,7 @@ namespace Telvinia.TE.DataSource.CVMore {
             var sheets = PFEscProps.I.EncodeList(d.Sheetnames);
 
             var prp = new DocDic();
-            prp.Add(DocPrpEnum.CalculuxWorkSheetList, sheets);
+            prp.Add(DocPrpEnum.sheetnames, sheets);
             var doc = CommonDoc.fromFmtOther(prp, d.Src, cols.Clls, rows);
             return doc;
         }
@@ -43,7 +43,7 @@ namespace Telvinia.TE.DataSource.CVMore {
         public override OptDoc Vers(CommonDoc d, PrgSinkIF upd)
         {
             var sheets = d.Rows.Select(p => VersRow(p)).ToList();
-            var sheetnames = PFEscProps.I.DecodeListStr(d.prps[DocPrpEnum.CalculuxWorkSheetList], true);
+            var sheetnames = PFEscProps.I.DecodeListStr(d.prps[DocPrpEnum.sheetnames], true);
             return new OptDoc(sheetnames, d.Src.First, sheets);
         }
     }

@@ -9,15 +9,15 @@ namespace Telvinia.TE.DataSource.CVMore
 	{
 		public static readonly CvSPLToCom Default = new CvSPLToCom();
 
-		public CvSPLToCom() : base(CvConf.getToCommon(FmtEnum.Common))
+		public CvSPLToCom() : base(CvConf.getToCommon(FmtEnum.common))
 		{ }
 
 		public override CommonDoc Vice(DocSiemensPL d, PrgSinkIF ps, DocHook<DocSiemensPL, CommonDoc> hook = null)
 		{
 			DocDic prps = new DocDic
 			{
-				{ DocPrpEnum.names, PFEscProps.I.EncodeList(d.Sheetnames) },
-				{ DocPrpEnum.colignore, PFEscProps.I.EncodeList(d.IgnoredCols) }
+				{ DocPrpEnum.sheetnames, PFEscProps.I.EncodeList(d.Sheetnames) },
+				{ DocPrpEnum.ignColInds, PFEscProps.I.EncodeList(d.IgnoredCols) }
 			};
 
 			List<CommonRow> rows = d.Rows.Select(p => viceRow(p)).ToList();
@@ -29,9 +29,9 @@ namespace Telvinia.TE.DataSource.CVMore
 		{
 			RowDic prps = new RowDic
 			{
-				{ RowPrpEnum.id, r.id },
-				{ RowPrpEnum.key, r.key.ToString() },
-				{ RowPrpEnum.xtrCells, PFEscProps.I.EncodeList(r.IgnoredClls) }
+				{ RowPrpEnum.rowid, r.id },
+				{ RowPrpEnum.sheetrow, r.key.ToString() },
+				{ RowPrpEnum.ignoredCols, PFEscProps.I.EncodeList(r.IgnoredClls) }
 			};
 
 			List<CommonCll> clls = r.CultureClls.Select(p => new CommonCll(null, p)).ToList();
@@ -42,9 +42,9 @@ namespace Telvinia.TE.DataSource.CVMore
 		{
 			List<RowSiemensPL> rows = d.Rows.Select(p => versRow(p)).ToList();
 			return new DocSiemensPL(
-				PFEscProps.I.DecodeListInt(d.prps[DocPrpEnum.colignore], true),
+				PFEscProps.I.DecodeListInt(d.prps[DocPrpEnum.ignColInds], true),
 					d.Culs,
-					PFEscProps.I.DecodeListStr(d.prps[DocPrpEnum.names], true),
+					PFEscProps.I.DecodeListStr(d.prps[DocPrpEnum.sheetnames], true),
 				d.Src.First,
 				rows);
 		}
@@ -52,9 +52,9 @@ namespace Telvinia.TE.DataSource.CVMore
 		private RowSiemensPL versRow(CommonRow r)
 		{
 			return new RowSiemensPL(
-					PFEscProps.I.DecodeListStr(r.prps[RowPrpEnum.xtrCells], true),
-					r.prps[RowPrpEnum.id],
-					new XlxKey(r.prps[RowPrpEnum.key]),
+					PFEscProps.I.DecodeListStr(r.prps[RowPrpEnum.ignoredCols], true),
+					r.prps[RowPrpEnum.rowid],
+					new XlxKey(r.prps[RowPrpEnum.sheetrow]),
 					r.Clls.Select(p => p.txt).ToList()
 					);
 		}

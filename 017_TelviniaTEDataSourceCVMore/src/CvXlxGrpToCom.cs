@@ -4,11 +4,11 @@ using Telvinia.Data.Base;
 
 namespace Telvinia.TE.DataSource.CVMore {
     public class CvXlxGrpToCom : CvDocAbs<DocXlxGrp, CommonDoc> {
-        public CvXlxGrpToCom() : base(CvConf.getToCommon(FmtEnum.XlxGrp)) { }
+        public CvXlxGrpToCom() : base(CvConf.getToCommon(FmtEnum.xlxgrp)) { }
 
         public override CommonDoc Vice(DocXlxGrp d, PrgSinkIF ps, DocHook<DocXlxGrp, CommonDoc> hook = null) {
             DocDic dd = new DocDic();
-            dd.Add(DocPrpEnum.SheetNames, PFEscProps.I.EncodeList(d.SheeetNames));
+            dd.Add(DocPrpEnum.sheetnames, PFEscProps.I.EncodeList(d.SheeetNames));
 
             var rows = d.Rows.Select(p => viceRow(p)).ToList();
             var cols = d.Head.Select(p=>new CommonCol(null,p)).ToList();
@@ -16,17 +16,17 @@ namespace Telvinia.TE.DataSource.CVMore {
         }
         private CommonRow viceRow(RowDocXlx r) {
             RowDic d = new RowDic();
-            d.Add(RowPrpEnum.IdGen, r.id);
+            d.Add(RowPrpEnum.rowid, r.id);
             var clls = r.culclls.Select(p => new CommonCll(null, p)).ToList();
             return new CommonRow(d, clls);
         }
         public override DocXlxGrp Vers(CommonDoc d, PrgSinkIF ps) {
             var rows = d.Rows.Select(p => versRow(p)).ToList();
-            return new DocXlxGrp( int.MinValue, d.Culs, d.Src.First, PFEscProps.I.DecodeListStr(d.prps[DocPrpEnum.SheetNames], true), rows);
+            return new DocXlxGrp( int.MinValue, d.Culs, d.Src.First, PFEscProps.I.DecodeListStr(d.prps[DocPrpEnum.sheetnames], true), rows);
         }
 
         private RowDocXlx versRow(CommonRow r) {
-            var r1 = new XlxKey(r.prps[RowPrpEnum.IdGen].Trim(':'));
+            var r1 = new XlxKey(r.prps[RowPrpEnum.rowid].Trim(':'));
             var r2 = r.Clls.Select(p => p.txt).ToList();
             return new RowDocXlx(r1, r2);
         }

@@ -8,7 +8,7 @@ namespace Telvinia.TE.DataSource.CVMore {
     {
         private sheetToColDiff d;
 
-        public CvXlxToOpt(sheetToColDiff d) : base(new CvConf(FileExtEnum.xlsx, FmtEnum.TE_Calulux)) {
+        public CvXlxToOpt(sheetToColDiff d) : base(new CvConf(FileExtEnum.xlsx, FmtEnum.optima)) {
             this.d = d; 
             }
 

@@ -149,7 +149,7 @@ namespace Telvinia.TE.DataSource.CVMore
 
     public class CVCSToComOptPara :CvCsToComAbs<LinesDocAgg, OptParas>
     {
-        public CVCSToComOptPara(CulPair cp,bool owSrc) : base(FileAggregatorSingleFile.I, FileExtEnum.txt, FmtEnum.Optparas)
+        public CVCSToComOptPara(CulPair cp,bool owSrc) : base(FileAggregatorSingleFile.I, FileExtEnum.txt, FmtEnum.optPara)
         {
             cvApp = new CvLinesToOptPara(cp,owSrc);
         }

@@ -14,7 +14,7 @@ namespace Telvinia.TE.DataSource.CVMore
         public List<int> IgnoredCols { get; } = new List<int>();
 
         public DocSiemensPL(List<int> ignCols, List<Cul> culs, List<string> sns, string name, List<RowSiemensPL> rows)
-            : base(SrcData.FromSingleFile(name, FmtEnum.SiemensPL))
+            : base(SrcData.FromSingleFile(name, FmtEnum.siemenspl))
         {
             IgnoredCols.AddRange(ignCols);
             this.Culs = culs;

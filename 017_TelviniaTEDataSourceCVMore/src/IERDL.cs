@@ -32,7 +32,7 @@ namespace Telvinia.TE.DataSource.CVMore
 
          DocHookRDLReplaceTargetRDL cb = new DocHookRDLReplaceTargetRDL(new CVRDLToCom(cp, false).Vers(docAngloXls, ps));
 
-         CvIFDoc<StreamSourceIF, XROOTAgg> cv = new CvCsToXml(XmlWsEnum.Yes, XMLConf.Std);
+         CvIFDoc<StreamSourceIF, XROOTAgg> cv = new CvCsToXml(XmlWsEnum.Restore, XMLConf.Std);
          XROOTAgg rdl = cv.exLoadFromFile(fnori, ps);
          ExCommonDoc.ConvFile(rdl, new FileMapperSingle(Path.GetFileName(fnori), Path.GetFileName(fnSave)), new FileMapperSingle(fnori, fnSave));
          treatRDL(rdl, cb);

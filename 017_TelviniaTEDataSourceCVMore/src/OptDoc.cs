@@ -6,7 +6,7 @@ using System.Collections.Generic;
 namespace Telvinia.TE.DataSource.CVMore {
     public class OptDoc : DocAbs<OptSplitRow> {
         public List<string> Sheetnames { get; protected set; }
-        public OptDoc(List<string> sns, string name, List<OptSplitRow> rows) : base(SrcData.FromSingleFile(name, FmtEnum.OPTKey)) {           
+        public OptDoc(List<string> sns, string name, List<OptSplitRow> rows) : base(SrcData.FromSingleFile(name, FmtEnum.optima)) {           
             this.Sheetnames = sns;            
             this.Rows = rows;
         }

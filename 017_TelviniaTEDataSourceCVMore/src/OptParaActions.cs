@@ -51,7 +51,7 @@ namespace Telvinia.TE.DataSource.CVMore
                     var cd = cv2.Load(p1.FullName, ps);
                     int rowi = 0;
 
-                    fnToRaw.Add(p1.Name, cd.prps[DocPrpEnum.fileFullPath]);
+                    fnToRaw.Add(p1.Name, cd.prps[DocPrpEnum.rawOriDoc]);
                     cd.Rows.ForEach(p => allRows.Add(viceRow(p, p1.Name, rowi++)));
                     ps.Inc();
                 
@@ -66,7 +66,7 @@ namespace Telvinia.TE.DataSource.CVMore
             var fullOut = Path.Combine(RootPath, "02", fnOut);
       
             DocDic dic = new DocDic();
-            dic.Add(DocPrpEnum.fileFullPath, PFEscProps.I.EncodeDicStr(fnToRaw));
+            dic.Add(DocPrpEnum.rawOriDoc, PFEscProps.I.EncodeDicStr(fnToRaw));
             var cd2 = CommonDoc.fromFmtTE(
                 dic
             , new SrcData(fnOut.exToList(), FmtEnum.PFTableEscaped)
@@ -80,9 +80,9 @@ namespace Telvinia.TE.DataSource.CVMore
         CommonRow viceRow(CommonRow r, string fn, int rowi)
         {
             var dic = new RowDic();
-            dic.Add(RowPrpEnum.CommonDocName, fn);
-            dic.Add(RowPrpEnum.DKOrigRow, rowi.ToString());
-            dic.Add(RowPrpEnum.Kst, fn + rowi.ToString());
+            dic.Add(RowPrpEnum.oriFilename, fn);
+            dic.Add(RowPrpEnum.oriRowNo, rowi.ToString());
+            dic.Add(RowPrpEnum.rowid, fn + rowi.ToString());
             return new CommonRow(dic, r.Clls);
         }
 
@@ -100,7 +100,7 @@ namespace Telvinia.TE.DataSource.CVMore
             var dic = splitRows(cdAll);
             
             Dictionary<string, string> fnToRaw = new Dictionary<string, string>();
-            fnToRaw = PFEscProps.I.DecodeDicStr(cdAll.prps[DocPrpEnum.fileFullPath]);
+            fnToRaw = PFEscProps.I.DecodeDicStr(cdAll.prps[DocPrpEnum.rawOriDoc]);
         
             ProjektFilesFolder.getFilesIn().ForEach(
                 p1 =>
@@ -113,7 +113,7 @@ namespace Telvinia.TE.DataSource.CVMore
                     rows.Sort(BelnerenCommonrowPrpIntOriRow.A);
 
                     DocDic dic2 = new DocDic();
-                    dic2.Add(DocPrpEnum.fileFullPath, fnToRaw[p1.Name]);
+                    dic2.Add(DocPrpEnum.rawOriDoc, fnToRaw[p1.Name]);
 
                     var cd2 = CommonDoc.fromFmtTE(dic2
                         ,new SrcData(p1.Name.exToList(), FmtEnum.PFTableEscaped)
@@ -132,11 +132,11 @@ namespace Telvinia.TE.DataSource.CVMore
 
             foreach (var row in cdAll.Rows)
             {
-                var fn = row.prps[RowPrpEnum.CommonDocName];
+                var fn = row.prps[RowPrpEnum.oriFilename];
                 if (!res.ContainsKey(fn))
                     res.Add(fn, new  Dictionary<int, CommonRow>());
 
-                res[fn].Add(int.Parse(row.prps[RowPrpEnum.DKOrigRow]), row);
+                res[fn].Add(int.Parse(row.prps[RowPrpEnum.oriRowNo]), row);
             }
 
             return res;

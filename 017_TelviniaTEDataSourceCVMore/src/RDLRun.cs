@@ -10,6 +10,6 @@ namespace Telvinia.TE.DataSource.CVMore
 
       public override CvCsToComIF Conv { get { return new CVCSToComRDL(Data.Culs, true); } }
       public override ProjektFilesVV vvFiles { get { return Data.ProjektFile; } }
-      public override TestCopyEnum CopyOp { get {  return TestCopyEnum.No; } }
+      public override TestCopyEnum CopyOp { get {  return TestCopyEnum.None; } }
    }
 }

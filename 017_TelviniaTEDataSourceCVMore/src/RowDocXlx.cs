@@ -24,7 +24,7 @@ namespace Telvinia.TE.DataSource.CVMore {
         public List<Cul> Head { get; protected set; }
         public List<String> SheeetNames { get; private set; }
 
-        public DocXlxGrp(int cnt, List<Cul> culs, String fn, List<String> sheetnames, List<RowDocXlx> rows) : base(new SrcData(fn.exToList(), FmtEnum.XlxGrp)) {
+        public DocXlxGrp(int cnt, List<Cul> culs, String fn, List<String> sheetnames, List<RowDocXlx> rows) : base(new SrcData(fn.exToList(), FmtEnum.xlxgrp)) {
             Head = culs;
             Rows = rows;
             SheeetNames = sheetnames;

@@ -11,7 +11,7 @@ namespace Telvinia.TE.DataSource.CVMore
         {
             this.imgs = imgs;
             this.tls = tls;
-            Src = new SrcData(src.exToList(), FmtEnum.TIAAll);
+            Src = new SrcData(src.exToList(), FmtEnum.jcatiaall);
         }
 
         public SrcData Src { get; set; }

@@ -6,7 +6,7 @@ namespace Telvinia.TE.DataSource.CVMore
 {
     public class TIAImgs : DocAbs<TIAImg>
     {
-        public TIAImgs(List<string> Keys, List<TIAImg> list) : base(Keys, FmtEnum.TIAAllImages)
+        public TIAImgs(List<string> Keys, List<TIAImg> list) : base(Keys, FmtEnum.jcatiaimg)
         {
             Rows = list;
         }

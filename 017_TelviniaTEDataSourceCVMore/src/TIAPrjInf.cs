@@ -8,7 +8,7 @@ namespace Telvinia.TE.DataSource.CVMore
     {
         public TIAPrjInf(string fn, string name, List<string> imgs, List<string> tl_s)
         {
-            Src = new SrcData(fn.exToList(), FmtEnum.TIAPrjInf);
+            Src = new SrcData(fn.exToList(), FmtEnum.jcatiaprj);
             Imgs = imgs;
             Tl_s = tl_s;
             hmiName = name;

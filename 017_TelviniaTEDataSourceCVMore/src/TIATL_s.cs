@@ -6,7 +6,7 @@ namespace Telvinia.TE.DataSource.CVMore
 {
     public class TIATL_s : DocAbs<TIATL_>
     {
-        public TIATL_s(List<string> Keys, List<TIATL_> list):base(Keys, FmtEnum.TIAAllTextlists)
+        public TIATL_s(List<string> Keys, List<TIATL_> list):base(Keys, FmtEnum.jcatiatl)
         {
             Rows = list;
         }

@@ -10,13 +10,13 @@ namespace Telvinia.TE.DataSource.CVMore
 {
     public class CvOptParaToCom : CvDocAbs<OptParas, CommonDoc>
     {
-        public CvOptParaToCom() : base(CvConf.getToCommon(Data.Base.FmtEnum.OptPara_FT))
+        public CvOptParaToCom() : base(CvConf.getToCommon(Data.Base.FmtEnum.optPara))
         {
         }
         public override OptParas Vers(CommonDoc d, PrgSinkIF ps)
         {
             var cc = new CulPair(d.Culs[0], d.Culs[1]);
-            var ret = new OptParas(d.Src.First, d.prps[DocPrpEnum.doc], cc);
+            var ret = new OptParas(d.Src.First, d.prps[DocPrpEnum.rawOriDoc], cc);
             ret.Rows.AddRange(d.Rows.Select(versRow).ToList());
             return ret;
         }
@@ -26,7 +26,7 @@ namespace Telvinia.TE.DataSource.CVMore
             ch.Add(d.CulPair.Src);
             ch.Add(d.CulPair.Tgt);
             var dd = new DocDic();
-            dd.Add(DocPrpEnum.doc, d.Document);
+            dd.Add(DocPrpEnum.rawOriDoc, d.Document);
             var r = d.Rows.Select(viceRow).ToList();
             return CommonDoc.fromFmtOther(dd, d.Src, ch.Clls, r);
         }
@@ -34,23 +34,23 @@ namespace Telvinia.TE.DataSource.CVMore
         {
             var s = p.Clls[0];
             var t = p.Clls[1];
-            return new OptParaRow(s.getInt(CllPrpEnum.Idx), t.getInt(CllPrpEnum.Idx), s.getInt(CllPrpEnum.Line), t.getInt(CllPrpEnum.Line), s.txt, t.txt);
+            return new OptParaRow(s.getInt(CllPrpEnum.oriID), t.getInt(CllPrpEnum.oriID), s.getInt(CllPrpEnum.oriLine), t.getInt(CllPrpEnum.oriLine), s.txt, t.txt);
         }
         CommonRow viceRow(OptParaRow p)
         {
 
             return new CommonRow(null, new List<CommonCll>()
       {
-        new CommonCll(new CllDic(new List<(CllPrpEnum,string)>() { (CllPrpEnum.Idx, p.IDPair.Src.ToString()),
-          (CllPrpEnum.Line, p.LinePair.Src.ToString())  }), p.TxtPair.Src),
-        new CommonCll(new CllDic(new List<(CllPrpEnum,string)>() { (CllPrpEnum.Idx, p.IDPair.Tgt.ToString()),
-          (CllPrpEnum.Line, p.LinePair.Tgt.ToString()) }), p.TxtPair.Tgt)
+        new CommonCll(new CllDic(new List<(CllPrpEnum,string)>() { (CllPrpEnum.oriID, p.IDPair.Src.ToString()),
+          (CllPrpEnum.oriLine, p.LinePair.Src.ToString())  }), p.TxtPair.Src),
+        new CommonCll(new CllDic(new List<(CllPrpEnum,string)>() { (CllPrpEnum.oriID, p.IDPair.Tgt.ToString()),
+          (CllPrpEnum.oriLine, p.LinePair.Tgt.ToString()) }), p.TxtPair.Tgt)
       });
         }
     }
     public class CvLinesToOptPara : CvDocAbs<LinesDocAgg, OptParas>
     {
-        public CvLinesToOptPara(CulPair cp, bool owSrc) : base(new CvConf(FileExtEnum.TXT, FmtEnum.OptPara_FT))
+        public CvLinesToOptPara(CulPair cp, bool owSrc) : base(new CvConf(FileExtEnum.TXT, FmtEnum.optPara))
         {
             this.cp = cp;
             this.owSrc = owSrc;
@@ -121,7 +121,7 @@ namespace Telvinia.TE.DataSource.CVMore
   public class OptParas : DocAbs<OptParaRow>
   {
     public CulPair CulPair { get; }
-    public OptParas(string fn, string doc, CulPair cp) : base(fn.exToList(), Data.Base.FmtEnum.OptPara_FT)
+    public OptParas(string fn, string doc, CulPair cp) : base(fn.exToList(), Data.Base.FmtEnum.optPara)
     {
       this.CulPair = cp;
       this.Document = doc;

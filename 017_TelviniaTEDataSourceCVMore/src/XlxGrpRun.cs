@@ -14,7 +14,7 @@ namespace Telvinia.TE.DataSource.CVMore
 
         public override ProjektFilesVV vvFiles => ttf1;
 
-        public override TestCopyEnum CopyOp => TestCopyEnum.none;
+        public override TestCopyEnum CopyOp => TestCopyEnum.None;
 
         public XlxGrpRun(string fld, string fn, CvCsToComXlxGrp cv)
             : this(ProjektFilesVV.PartDSingleF(FileExtEnum.xlsx, fld, ProjektFilesVVPaths.part4v2, fn), cv)

@@ -11,7 +11,7 @@ namespace Telvinia.TE.DataSource
 {
     public abstract class DSAdapter : FileDataSource
     {
-        public DSAdapter(string fn) : base(fn, "IntouchXML", ApplicationType.INTOUCH, FileType.xml, 2, false, false, false, false)
+        public DSAdapter(string fn) : base(fn, "IntouchXML", ApplicationType.IntouchXML, FileType.XML, 2, false, false, false, false)
         { }
 
         private CommonDoc doc;
@@ -146,16 +146,16 @@ namespace Telvinia.TE.DataSource
 
             foreach (var v in doc.Rows)
             {
-                string src = v.prps[RowPrpEnum.CONLOB];
+                string src = v.prps[RowPrpEnum.ctx];
 
-                List<string> spl = v.prps[RowPrpEnum.CONLOB].exSplit(';');
+                List<string> spl = v.prps[RowPrpEnum.ctx].exSplit(';');
 
                 if (IntouchInterpretation.textcheck(spl)) text1.Add(src);
 
-                FontSimpleEx f = new FontSimpleEx(v.Clls[0].prps[CllPrpEnum.FONT]);
+                FontSimpleEx f = new FontSimpleEx(v.Clls[0].prps[CllPrpEnum.fnt]);
                 string[] s = { v.Clls[0].txt,
                                v.Clls[1].txt,
-                               v.prps[RowPrpEnum.CONLOBNR],
+                               v.prps[RowPrpEnum.rowid],
                                IntouchInterpretation.exDSIntGetTxtTyp(spl),
                                f.ToString(),
                                (cols.hasWinName)?(IntouchInterpretation.exDSIntGetWinName(spl)):(null),
@@ -175,7 +175,7 @@ namespace Telvinia.TE.DataSource
 
         protected internal override DataRow loadRow(string[] clls, int rowi)
         {
-            TrnTxts t1 = new TrnTxts(TEContentType.STRING);
+            TrnTxts t1 = new TrnTxts(TEContentType.Text);
             Dictionary<string, int> colMap = doc.getCulMappping();
             foreach (CultureEntry col in CulCol.getAllCuls())
             {

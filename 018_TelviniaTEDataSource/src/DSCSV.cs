@@ -167,7 +167,7 @@ namespace Telvinia.TE.DataSource
         public DSDummy(string un, string fn, byte crc, TEContentType ct, CulPair cp, params TxtPair[] tp) : this(un, fn, crc, ct, cp, tp.ToList())
         { }
 
-        public DSDummy(string un, string fn, byte crc, TEContentType ct, CulPair cp, List<TxtPair> tps) : base(fn, "", ApplicationType.OTHER, FileType.SINGLE, 2, false, false, false, false)
+        public DSDummy(string un, string fn, byte crc, TEContentType ct, CulPair cp, List<TxtPair> tps) : base(fn, "", ApplicationType.Unknown, FileType.Unknown, 2, false, false, false, false)
         {
             this.ct = ct;
             this.cp = cp;
@@ -267,7 +267,7 @@ namespace Telvinia.TE.DataSource
     public class DSEplanNeu : DSCSV2
     {
         public const string COMMENT = "COMMENT";
-        public DSEplanNeu(string fn) : base(CSVConf.eplanneu001, fn, "EPLAN_002", ApplicationType.EPLAN, FileType.csv, 3, false, false, false, false)
+        public DSEplanNeu(string fn) : base(CSVConf.eplanneu001, fn, "EPLAN_002", ApplicationType.EPlanNeu, FileType.CSV, 3, false, false, false, false)
         { }
 
         public static readonly Regex CUL = new Regex("[a-z]{2}_[A-Z]{2,3}", RegexOptions.Compiled);

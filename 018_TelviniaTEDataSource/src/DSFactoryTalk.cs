@@ -13,7 +13,7 @@ namespace Telvinia.TE.DataSource
     public class DSFactoryTalk : DSXLX<SpreadsheetXML>
     {
         public const int COL1 = 5;
-        public DSFactoryTalk(string fn) : base(fn, null, ApplicationType.TE, FileType.FT_DT_43FACTORYT, int.MinValue, false, false, false, false) { FirstLine = 2; }
+        public DSFactoryTalk(string fn) : base(fn, null, ApplicationType.FacTalk, FileType.XLSX, int.MinValue, false, false, false, false) { FirstLine = 2; }
 
         public override bool Open(PrgSinkIF ps)
         {
@@ -87,7 +87,7 @@ namespace Telvinia.TE.DataSource
 
         protected internal override DataRow loadRow(string[] clls, int rowi)
         {
-            TrnTxts tts = new TrnTxts(TEContentType.TERow);
+            TrnTxts tts = new TrnTxts(TEContentType.FacTalk);
             bool isRefT;
 
             foreach (Cul cl in cols.Culs)

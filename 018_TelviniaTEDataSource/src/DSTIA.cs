@@ -29,7 +29,7 @@ namespace Telvinia.TE.DataSource
         /// </summary>
         /// <param name="filename">The filename.</param>
         public DSTIA(string filename,  bool forDB)
-            : base( filename, "WinCCTIADataSource", ApplicationType.WinCCTIAPro, FileType.eSafe, -1, false, false, true, false )
+            : base( filename, "WinCCTIADataSource", ApplicationType.TIA, FileType.XLSX, -1, false, false, true, false )
             {
             this.FirstLine = 2;
             this.forDB = forDB;
@@ -166,7 +166,7 @@ namespace Telvinia.TE.DataSource
             {
             try
                 {
-                TrnTxts cul_txts = new (TEContentType.TIACulXLS);
+                TrnTxts cul_txts = new (TEContentType.TIAV11);
                 int coli = startCol;
                 int tagErrCnt = 0;
                 List<TIATagParserResult> tagInfos = new();

@@ -211,7 +211,7 @@ namespace Telvinia.TE.DataSource
             {
             clls = ExtDSGetTrn.exDSWCC7hClls(clls);
             int cul_index = 0;
-            TrnTxts newrow = new (TEContentType.WinCC7);
+            TrnTxts newrow = new (TEContentType.Text);
             foreach (CultureEntry c in this.CulCol.getAllCuls())
                 {
                 try

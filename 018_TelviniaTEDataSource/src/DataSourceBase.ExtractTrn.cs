@@ -35,7 +35,7 @@ namespace Telvinia.TE.DataSource
       {
         return TEContentType.WinCCFlex;
       }
-      return TEContentType.NotSpecified;
+      return TEContentType.Text;
     }
 
     public static TrnTxts exDSGetTrnTxts( this string val)

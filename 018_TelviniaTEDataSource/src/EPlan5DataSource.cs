@@ -13,7 +13,7 @@ namespace Telvinia.TE.DataSource
         public static CSVConf2 CSV = new CSVConf2(',', false, false);
 
         public EPlan5DataSource(string filename)
-            : base(filename, "EPlan5DataSource", ApplicationType.EP5, FileType.FILETYPE_EP5CSV, -1, false, false, false, false)
+            : base(filename, "EPlan5DataSource", ApplicationType.EPlan5, FileType.EPLAN5, -1, false, false, false, false)
         {
             FirstLine = 1;
             Sep = ',';
@@ -83,7 +83,7 @@ namespace Telvinia.TE.DataSource
         protected internal override DataRow loadRow(string[] clls, int rowi)
         {
             int j = 0;
-            TrnTxts tts = new TrnTxts(TEContentType.TEDefault);
+            TrnTxts tts = new TrnTxts(TEContentType.Text);
 
             foreach (var x in CulCol.getAllCuls())
                tts.Add(x, hloadCll(clls[j++],x));

@@ -28,7 +28,7 @@ namespace Telvinia.TE.DataSource
     /// </summary>
     /// <param name="filename">Full name of the file.</param>
     public IntouchDataSource(string filename)
-      : base(filename, "IntouchDataSource", ApplicationType.TermDesigner, FileType.Text, 3, false, false, false, false)
+      : base(filename, "IntouchDataSource", ApplicationType.InTouch, FileType.CSV, 3, false, false, false, false)
     {
       StartCol = -1;
       FirstLine = 2;
@@ -183,7 +183,7 @@ namespace Telvinia.TE.DataSource
     /// <returns>New DataRow</returns>
     protected internal override DataRow loadRow(string[] clls, int rowi)
     {
-      var ctxts = new TrnTxts(TEContentType.Normal);
+      var ctxts = new TrnTxts(TEContentType.Text);
       int k = 0;
       foreach (CultureEntry cul in CulCol.getAllCuls())
       {      

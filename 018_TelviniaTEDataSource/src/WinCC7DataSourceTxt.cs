@@ -5,7 +5,7 @@ namespace Telvinia.TE.DataSource
     public class WinCC7DataSourceTxt : WinCC7DataSource
     {
         public WinCC7DataSourceTxt(string fn, bool pdl)
-            : base(fn, FileType.Txt, pdl)
+            : base(fn, FileType.TXT, pdl)
         {
         }
 

@@ -15,7 +15,7 @@ namespace Telvinia.TE.DataSource
         private SheetBase newsheet;
 
         public WinCCFlex2005XLSDataSource(string filename)
-            : base(filename, "WinCCFlex2005XLSDataSource", ApplicationType.WinCC_FlexibleXLS, FileType.XLS, 3, false, false, true, false) { }
+            : base(filename, "WinCCFlex2005XLSDataSource", ApplicationType.WinCCFlex2005, FileType.XLS, 3, false, false, true, false) { }
 
 
         private void OpenXLS(string filename)

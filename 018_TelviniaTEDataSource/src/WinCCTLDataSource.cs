@@ -16,7 +16,7 @@ namespace Telvinia.TE.DataSource
             : base
             (
                 filename,
-                "WinCCTLDataSource", ApplicationType.WinCCTL_CSV, FileType.Ext,
+                "WinCCTLDataSource", ApplicationType.WinCCTL, FileType.CSV,
                 3, false, false, false, false
             )
         {
@@ -161,7 +161,7 @@ namespace Telvinia.TE.DataSource
         protected internal override DataRow loadRow(string[] clls, int rowi)
         {
             int j = 0;
-            var txts = new TrnTxts(TEContentType.Plaintext);
+            var txts = new TrnTxts(TEContentType.Text);
 
             foreach (var culi in CulCol.getAllCuls())
             {

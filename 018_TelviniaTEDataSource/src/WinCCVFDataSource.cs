@@ -30,7 +30,7 @@ namespace Telvinia.TE.DataSource
             : base
             (
                 filename,
-                "WinCCVFDataSource", ApplicationType.WinCCVF_CSV, FileType.Ext,
+                "WinCCVFDataSource", ApplicationType.WinCCVF, FileType.CSV,
                 3, false, true, false, false
             )
         {
@@ -332,7 +332,7 @@ namespace Telvinia.TE.DataSource
         protected internal override DataRow loadRow(string[] clls, int rowi)
         {
             var fonts = new Dictionary<Cul, FontSimpleEx>();
-            var txts = new TrnTxts(TEContentType.Plaintext);
+            var txts = new TrnTxts(TEContentType.Text);
 
             bool isTooltip = clls[cols.colTxtTyp] == "T";
             if (isTooltip)

@@ -7,7 +7,7 @@ namespace Telvinia.TE.DataSource.IntouchXml
     public class CvCsToComIntAlm : CvCsToComInt
     {
         private CvCsToComIntAlm()
-          : base(FmtEnum.IntouchAlm)
+          : base(FmtEnum.intouchxmlalm)
         {
         }
 
@@ -20,37 +20,37 @@ namespace Telvinia.TE.DataSource.IntouchXml
     {
       {
         "xml",
-        XMLNewLineEnum.Before
+        XMLNewLineEnum.outerOnly
       },
       {
         "ArrayOfAlarmCommentPhraseItem",
-        XMLNewLineEnum.Both
+        XMLNewLineEnum.outerAndInner
       },
       {
         "AlarmCommentPhraseItem",
-        XMLNewLineEnum.Both
+        XMLNewLineEnum.outerAndInner
       },
       {
         "Translation",
-        XMLNewLineEnum.Before
+        XMLNewLineEnum.outerOnly
       },
       {
         "Context",
-        XMLNewLineEnum.Before
+        XMLNewLineEnum.outerOnly
       },
       {
         "PhraseID",
-        XMLNewLineEnum.Before
+        XMLNewLineEnum.outerOnly
       },
       {
         "LanguageID",
-        XMLNewLineEnum.Before
+        XMLNewLineEnum.outerOnly
       },
       {
         "ForeignLanguageID",
-        XMLNewLineEnum.Before
+        XMLNewLineEnum.outerOnly
       }
     };
-        public static readonly CvCsToXml IIntALm = new CvCsToXml(XmlWsEnum.uTF8_BOM_LF_RN, iintalm, XMLConf.Intouch, PureString);
+        public static readonly CvCsToXml IIntALm = new CvCsToXml(XmlWsEnum.Generate, iintalm, XMLConf.Intouch, PureString);
     }
 }

@@ -6,7 +6,7 @@ namespace Telvinia.TE.DataSource.IntouchXml
     public class CvCsToComIntWin : CvCsToComInt
     {
         private CvCsToComIntWin()
-          : base(FmtEnum.IntouchWin)
+          : base(FmtEnum.intouchxmlwin)
         {
         }
 
@@ -19,61 +19,61 @@ namespace Telvinia.TE.DataSource.IntouchXml
     {
       {
         "xml",
-        XMLNewLineEnum.Before
+        XMLNewLineEnum.outerOnly
       },
       {
         "ArrayOfPhraseItem",
-        XMLNewLineEnum.Both
+        XMLNewLineEnum.outerAndInner
       },
       {
         "PhraseItem",
-        XMLNewLineEnum.Both
+        XMLNewLineEnum.outerAndInner
       },
       {
         "Translation",
-        XMLNewLineEnum.Before
+        XMLNewLineEnum.outerOnly
       },
       {
         "TranslatedFontName",
-        XMLNewLineEnum.Before
+        XMLNewLineEnum.outerOnly
       },
       {
         "TranslatedFontProperty",
-        XMLNewLineEnum.Before
+        XMLNewLineEnum.outerOnly
       },
       {
         "TranslatedFontSize",
-        XMLNewLineEnum.Before
+        XMLNewLineEnum.outerOnly
       },
       {
         "BaseFontName",
-        XMLNewLineEnum.Before
+        XMLNewLineEnum.outerOnly
       },
       {
         "BaseFontProperty",
-        XMLNewLineEnum.Before
+        XMLNewLineEnum.outerOnly
       },
       {
         "BaseFontSize",
-        XMLNewLineEnum.Before
+        XMLNewLineEnum.outerOnly
       },
       {
         "Context",
-        XMLNewLineEnum.Before
+        XMLNewLineEnum.outerOnly
       },
       {
         "PhraseID",
-        XMLNewLineEnum.Before
+        XMLNewLineEnum.outerOnly
       },
       {
         "LanguageID",
-        XMLNewLineEnum.Before
+        XMLNewLineEnum.outerOnly
       },
       {
         "ForeignLanguageID",
-        XMLNewLineEnum.Before
+        XMLNewLineEnum.outerOnly
       }
     };
-        public static readonly CvCsToXml IIntWin = new CvCsToXml(XmlWsEnum.uTF8_BOM_LF_RN, iintWin, XMLConf.Intouch, PureString);
+        public static readonly CvCsToXml IIntWin = new CvCsToXml(XmlWsEnum.Generate, iintWin, XMLConf.Intouch, PureString);
     }
 }

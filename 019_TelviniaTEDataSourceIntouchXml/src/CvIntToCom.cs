@@ -9,18 +9,18 @@ namespace Telvinia.TE.DataSource.IntouchXml
     internal class CvIntToCom : CvDocAbs<IntDoc, CommonDoc>
     {
         private CvIntToCom()
-          : base(CvConf.getToCommon(FmtEnum.IntouchWin))
+          : base(CvConf.getToCommon(FmtEnum.intouchxmlwin))
         {
         }
 
         private CllDic viceCllAtts(IntCll c)
         {
             CllDic cllDic = new CllDic();
-            cllDic.Add(CllPrpEnum.LangID, c.langid.ToString());
+            cllDic.Add(CllPrpEnum.cul, c.langid.ToString());
             CllDic attBase = cllDic;
             if (c.font != null)
             {
-                attBase.Add(CllPrpEnum.FontIntouch, c.font.ToString());
+                attBase.Add(CllPrpEnum.fnt, c.font.ToString());
             }
 
             return attBase;
@@ -29,8 +29,8 @@ namespace Telvinia.TE.DataSource.IntouchXml
         private RowDic viceRowAtts(IntRow intr)
         {
             RowDic rowDic = new RowDic();
-            rowDic.Add(RowPrpEnum.Context, intr.Context);
-            rowDic.Add(RowPrpEnum.PhraseID, intr.PhraseID);
+            rowDic.Add(RowPrpEnum.ctx, intr.Context);
+            rowDic.Add(RowPrpEnum.rowid, intr.PhraseID);
             return rowDic;
         }
 
@@ -41,7 +41,7 @@ namespace Telvinia.TE.DataSource.IntouchXml
 
         private IntCll VersCell(CommonCll cll)
         {
-            return new IntCll(cll.txt, cll.prps.ContainsKey(CllPrpEnum.FontIntouch) ? new FontSimpleEx(cll.prps[CllPrpEnum.FontIntouch]) : (FontSimpleEx)null, int.Parse(cll.prps[CllPrpEnum.LangID]));
+            return new IntCll(cll.txt, cll.prps.ContainsKey(CllPrpEnum.fnt) ? new FontSimpleEx(cll.prps[CllPrpEnum.fnt]) : (FontSimpleEx)null, int.Parse(cll.prps[CllPrpEnum.cul]));
         }
 
         private CommonRow viceRow(IntRow intr)
@@ -55,7 +55,7 @@ namespace Telvinia.TE.DataSource.IntouchXml
 
         private IntRow VersRow(CommonRow d)
         {
-            return new IntRow(this.VersCell(d.Clls[0]), this.VersCell(d.Clls[1]), d.prps[RowPrpEnum.Context], d.prps[RowPrpEnum.PhraseID]);
+            return new IntRow(this.VersCell(d.Clls[0]), this.VersCell(d.Clls[1]), d.prps[RowPrpEnum.ctx], d.prps[RowPrpEnum.rowid]);
         }
 
         public override CommonDoc Vice(IntDoc d, PrgSinkIF ps, DocHook<IntDoc, CommonDoc> hook = null)
@@ -65,7 +65,7 @@ namespace Telvinia.TE.DataSource.IntouchXml
             ps.Reset("Decoding Intouch Props...", d.Rows.Count);
             string encDicStr = PFEscProps.I.EncodeDicStr((IDictionary<string, string>)d.aopPrps);
             DocDic docDic1 = new DocDic();
-            docDic1.Add(DocPrpEnum.RowPrpOru, encDicStr);
+            docDic1.Add(DocPrpEnum.aop, encDicStr);
             DocDic docBase = docDic1;
             ps.Reset("Converting Intouch Header...", d.Rows.Count);
             if (d.Head != null)
@@ -75,7 +75,7 @@ namespace Telvinia.TE.DataSource.IntouchXml
           d.Head.PhraseID.ToString(),
           d.Head.Context.ToString()
         });
-                docBase.Add(DocPrpEnum.RowHeaderPrpOru, encList);
+                docBase.Add(DocPrpEnum.head, encList);
             }
 
             List<CommonCol> cols;
@@ -110,13 +110,13 @@ namespace Telvinia.TE.DataSource.IntouchXml
             }).ToList<IntRow>();
             ps.Reset("Encoding Intouch Props...", d.Rows.Count);
             IntRowHead itr = (IntRowHead)null;
-            if (d.prps.ContainsKey(DocPrpEnum.RowHeaderPrpOru))
+            if (d.prps.ContainsKey(DocPrpEnum.head))
             {
-                List<string> stringList = PFEscProps.I.DecodeListStr(d[DocPrpEnum.RowHeaderPrpOru], true);
+                List<string> stringList = PFEscProps.I.DecodeListStr(d[DocPrpEnum.head], true);
                 itr = new IntRowHead(this.VersCell(d.Head.Clls[0].cll), this.VersCell(d.Head.Clls[1].cll), stringList[1], stringList[0]);
             }
 
-            Dictionary<string, string> dictionary = PFEscProps.I.DecodeDicStr(d[DocPrpEnum.RowPrpOru]);
+            Dictionary<string, string> dictionary = PFEscProps.I.DecodeDicStr(d[DocPrpEnum.aop]);
             return new IntDoc(d.Src.First, dictionary, itr, list);
         }
 

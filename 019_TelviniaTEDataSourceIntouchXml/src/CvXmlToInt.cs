@@ -18,7 +18,7 @@ namespace Telvinia.TE.DataSource.IntouchXml
         public const string zzz = null;
 
         protected CvXmlToInt(string tagArray, string tagPhrase, bool hasFonts)
-          : base(new CvConf(FileExtEnum.XML, FmtEnum.IntouchWin))
+          : base(new CvConf(FileExtEnum.XML, FmtEnum.intouchxmlwin))
         {
             this.hasFonts = hasFonts;
             this.tagArray = tagArray;
@@ -107,7 +107,7 @@ namespace Telvinia.TE.DataSource.IntouchXml
             return new IntCll(pi.Element("Translation").Value.useLF_RN(), viceFntTgt(pi), int.Parse(pi.Element("ForeignLanguageID").Value));
         }
 
-        public FmtEnum IntouchFmt => !hasFonts ? FmtEnum.IntouchAlm : FmtEnum.IntouchWin;
+        public FmtEnum IntouchFmt => !hasFonts ? FmtEnum.intouchxmlalm : FmtEnum.intouchxmlwin;
 
         private List<IntRow> viceRows(
           XTag array,

@@ -17,7 +17,7 @@ namespace Telvinia.TE.DataSource.IntouchXml
           Dictionary<string, string> aopPrps,
           IntRowHead head,
           List<IntRow> rows)
-          : base(src.exToList<string>(), FmtEnum.IntouchWin)
+          : base(src.exToList<string>(), FmtEnum.intouchxmlwin)
         {
             this.aopPrps = aopPrps;
             this.Head = head;

@@ -5,7 +5,7 @@ namespace Telvinia.TE.DataSource.IntouchXml
     public class PluginIntAlm : PluginCvTrnAbs
     {
         public PluginIntAlm()
-          : base(FmtEnum.IntouchAlm)
+          : base(FmtEnum.intouchxmlalm)
         {
         }
 

@@ -5,7 +5,7 @@ namespace Telvinia.TE.DataSource.IntouchXml
     public class PluginIntWin : PluginCvTrnAbs
     {
         public PluginIntWin()
-          : base(FmtEnum.IntouchWin)
+          : base(FmtEnum.intouchxmlwin)
         {
         }
 

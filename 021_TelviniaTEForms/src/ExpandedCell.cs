@@ -135,7 +135,7 @@ namespace Telvinia.TE.Forms
             set
             {
                 ct_ = value;
-                TextParserIF parser = ExTEContentType.GetParser(ct_);
+                TextParserIF parser = Telvinia.Data.RalroRix.ExTEContentType.GetParser(ct_);
                 TETBTgt.ContentType = ct_;
                 TETBTgt.Parser = parser;
                 TETBTgt.KeepImages = true;
@@ -461,7 +461,7 @@ namespace Telvinia.TE.Forms
 
                 if (sett.RTL) tb.RightToLeft = RightToLeft.Yes;
 
-                tb.Parser = ExTEContentType.GetParser(ct_);
+                tb.Parser = Telvinia.Data.RalroRix.ExTEContentType.GetParser(ct_);
 
                 CreateContextMenu(tb);
 

@@ -53,7 +53,7 @@ namespace Telvinia.TE.Forms
 
             foreach (DataGridViewRow row in dgv_.Rows)
             {
-                var parser = ExTEContentType.GetParser(ExDGV.getCT(row));
+                var parser = Telvinia.Data.RalroRix.ExTEContentType.GetParser(ExDGV.getCT(row));
                 foreach (DataGridViewCell c in row.Cells)
                 {
                     check2(c, parser, c.RowIndex, c.ColumnIndex);
@@ -73,7 +73,7 @@ namespace Telvinia.TE.Forms
                 throw new ArgumentException("coli");
             }
 
-            var parser = ExTEContentType.GetParser(ExDGV.getCT(dgv_, rowi));
+            var parser = Telvinia.Data.RalroRix.ExTEContentType.GetParser(ExDGV.getCT(dgv_, rowi));
             var c = dgv_[coli, rowi];
             check2(c, parser, rowi, coli);
         }
@@ -113,7 +113,7 @@ namespace Telvinia.TE.Forms
             }
 
             var row = dgv_.Rows[rowi];
-            var parser = ExTEContentType.GetParser(ExDGV.getCT(row));
+            var parser = Telvinia.Data.RalroRix.ExTEContentType.GetParser(ExDGV.getCT(row));
             foreach (var c in cols_)
             {
                 check2(row.Cells[c.Index], parser, rowi, c.Index);

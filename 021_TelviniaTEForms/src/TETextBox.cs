@@ -34,7 +34,7 @@ namespace Telvinia.TE.Forms
         /// <summary>
         /// Starts as the simple-text parser; Parse and GetData use whichever parser is set.
         /// </summary>
-        private TextParserIF parser = Data.RalroRix.ExTEContentType.GetParser(Data.Base.TEContentType.SIMPLETEXT);
+        private TextParserIF parser = Data.RalroRix.ExTEContentType.GetParser(Data.Base.TEContentType.Text);
 
         #endregion
 
@@ -311,7 +311,7 @@ namespace Telvinia.TE.Forms
         {
             // A null string gives a DocumentFactory document of UNDEFINED type instead of parsed
             // content.
-            DocumentIF doc = (data != null) ? Parser.RawToDoc(data) : DocumentFactory.Create(Data.Base.TEContentType.UNDEFINED);
+            DocumentIF doc = (data != null) ? Parser.RawToDoc(data) : DocumentFactory.Create(Data.Base.TEContentType.Unknown);
             // The new document takes the session callbacks plus this control's font and colours as
             // its default format.
             doc.SessionDocumentFormat = SessionDocFormats;

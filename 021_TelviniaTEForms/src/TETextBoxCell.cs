@@ -151,7 +151,7 @@ namespace Telvinia.TE.Forms
                 throw new ArgumentNullException("cellStyle");
             if (DataGridView == null || rowIndex < 0 || this.OwningColumn == null)
                 return Rectangle.Empty;
-            TextParserIF parser = Telvinia.Data.RalroRix.ExTEContentType.GetParser(TEContentType.TEXT);
+            TextParserIF parser = Telvinia.Data.RalroRix.ExTEContentType.GetParser(TEContentType.Text);
             // When the column uses content types, the row's type chooses the parser; otherwise the
             // plain text parser is kept.
             if (((TETextBoxColumn)OwningColumn).UseContentType)
@@ -189,7 +189,7 @@ namespace Telvinia.TE.Forms
             base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
             TETextBoxEditingControl editingControl = this.DataGridView.EditingControl as TETextBoxEditingControl;
             TETextBoxColumn teColumn = this.OwningColumn as TETextBoxColumn;
-            TEContentType contentType = TEContentType.TEXT;
+            TEContentType contentType = TEContentType.Text;
             if (teColumn.UseContentType)
                 contentType = this.DataGridView["contenttype", rowIndex].Value.toContentType();
             editingControl.ContentType = contentType;
@@ -274,7 +274,7 @@ namespace Telvinia.TE.Forms
         /// </summary>
         public TextParserIF GetParser(int rowIndex, ref object formattedValue, DataGridViewCellStyle cellStyle)
         {
-            TextParserIF textParserIf = Telvinia.Data.RalroRix.ExTEContentType.GetParser(TEContentType.TEXT);
+            TextParserIF textParserIf = Telvinia.Data.RalroRix.ExTEContentType.GetParser(TEContentType.Text);
             if (this.tecolumn != null && this.tecolumn.UseContentType)
             {
                 if (this.DataGridView["contenttype", rowIndex] == null)

@@ -40,7 +40,7 @@ namespace Telvinia.TE.Ops
             {
                 if (fds.HasLengthInfo)
                 {
-                    s.DS.IniObject.Display.HIGHLIGHTMODE = HighlightMode.bylength;
+                    s.DS.IniObject.Display.HIGHLIGHTMODE = HighlightMode.LengthInfo;
                 }     
                 fds.Close();
             }

@@ -168,7 +168,7 @@ namespace Telvinia.TE.Ops
                                 {
                                     status = term.Txt;
                                 }
-                                else if (term.Typ == TermType.Mystakenun)
+                                else if (term.Typ == TermType.Description)
                                 {
                                     dsc = term.Txt;
                                 }
@@ -204,7 +204,7 @@ namespace Telvinia.TE.Ops
                                 {
                                     status = term.Txt;
                                 }
-                                else if (term.Typ == TermType.Mystakenun)
+                                else if (term.Typ == TermType.Description)
                                 {
                                     dsc = term.Txt;
                                 }
@@ -214,7 +214,7 @@ namespace Telvinia.TE.Ops
                                 }
                                 sheet.SetValue(newline, 10, term.UID.ToString());
                                 sheet.SetFont(newline, 10, FBoldGray);
-                                if (term.Typ == TermType.Forbidden)
+                                if (term.Typ == TermType.NotTerm)
                                 {
                                     sheet.SetValue(newline, 8, "x");
                                 }

@@ -124,7 +124,7 @@ namespace Telvinia.TE.Ops
 
             if (tm.hl.lengthcheck)
             {
-                if (tm.hl.lengthcheckMode == HighlightMode.Relative)
+                if (tm.hl.lengthcheckMode == HighlightMode.Comparative)
                 {
                     sheet.SetValues(1, new[]
                     {
@@ -195,11 +195,11 @@ namespace Telvinia.TE.Ops
                     }
                     // else no absolute highlight value->nothing to do
                 }
-                else if (hl.lengthcheckMode == HighlightMode.Relative)
+                else if (hl.lengthcheckMode == HighlightMode.Comparative)
                 {
                     sheet.SetLengthCheck(rowi, 2, rowi, 1, highlightcol);
                 }
-                else if (hl.lengthcheckMode == HighlightMode.CharsRef &&
+                else if (hl.lengthcheckMode == HighlightMode.LengthInfo &&
                     hasLenRef && !lenRef.exIsNullOrEmpty() &&
                     lenRef.StartsWith("maxchars"))
                 {

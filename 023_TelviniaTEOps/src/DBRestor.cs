@@ -92,7 +92,7 @@ namespace Telvinia.TE.Ops
 				{
 					if (!tem.DeleteDatabase("trans_"+dbaddr.dbname))
 						throw new Exception();
-					tem.CreateDatabase(dbaddr.dbname,EnumTelviniaDBType.trans,true);
+					tem.CreateDatabase(dbaddr.dbname,EnumTelviniaDBType.Translation,true);
 					var tcd=dbaddr.NewDB("trans_"+dbaddr.dbname);
 					RestoreDatabase(buff1,tcd,tem.Creds,pgrestore1,out e,out errtxt);
 					if (e!=0)
@@ -102,7 +102,7 @@ namespace Telvinia.TE.Ops
 				{
 					if (!tem.DeleteDatabase("term_"+n1))
 						throw new Exception();
-					tem.CreateDatabase(n1,EnumTelviniaDBType.term,true);
+					tem.CreateDatabase(n1,EnumTelviniaDBType.Terminology,true);
 					var tcd=dbaddr.NewDB("term_"+n1);
 					RestoreDatabase(buff3,tcd,tem.Creds,pgrestore1,out e,out errtxt);
 					if (e!=0)
@@ -112,7 +112,7 @@ namespace Telvinia.TE.Ops
 				{
 					if (!tem.DeleteDatabase("tm_"+n3))
 						throw new Exception();
-					tem.CreateDatabase(n3,EnumTelviniaDBType.tm,true);
+					tem.CreateDatabase(n3,EnumTelviniaDBType.TranslationMemory,true);
 					var tcd=dbaddr.NewDB("tm_"+n3);
 					RestoreDatabase(buff5,tcd,tem.Creds,pgrestore1,out e,out errtxt);
 					if (e!=0)

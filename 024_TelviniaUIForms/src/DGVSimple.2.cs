@@ -33,7 +33,7 @@ namespace Telvinia.UIForms {
     public class DGVSimpleTMMetaData : DGVDBSelect<MetaDataBaseSelect> {
         public override List<(string, int, bool)> Cols => new List<(string, int, bool)> { COLDB, COLVersion, COLTxtCnt, ColCrd };
         public override List<string> FilCols => new List<string> { Datenbank };
-        public override BelnerenAbs<MetaDataBaseSelect> getSorter() => SortDir == SortOrderEnum.A ? Cmps[SortCol].Item1 : Cmps[SortCol].Item2;
+        public override BelnerenAbs<MetaDataBaseSelect> getSorter() => SortDir == SortOrderEnum.Ascending ? Cmps[SortCol].Item1 : Cmps[SortCol].Item2;
         public List<(BelnerenAbs<MetaDataBaseSelect>, BelnerenAbs<MetaDataBaseSelect>)> Cmps = new List<(BelnerenAbs<MetaDataBaseSelect>, BelnerenAbs<MetaDataBaseSelect>)> { (BelnerenMetaDataTMSelectName.A , BelnerenMetaDataTMSelectName.D),
                                                                                                                             ( BelnerenMetaDataTMSelectVersion.A, BelnerenMetaDataTMSelectVersion.D),
                                                                                                                             ( BelnerenMetaDataTMSelectTxtCnt.A,BelnerenMetaDataTMSelectTxtCnt.D),
@@ -110,6 +110,6 @@ namespace Telvinia.UIForms {
 
         public override System.Boolean maySort(Int32 coli) => coli < Cols.Count - 1;
 
-        public override BelnerenAbs<MetaDataTrnSelect> getSorter() => SortDir == SortOrderEnum.A ? Cmps[SortCol].Item1 : Cmps[SortCol].Item2;
+        public override BelnerenAbs<MetaDataTrnSelect> getSorter() => SortDir == SortOrderEnum.Ascending ? Cmps[SortCol].Item1 : Cmps[SortCol].Item2;
     }
 }

@@ -29,7 +29,7 @@ namespace Telvinia.UIForms
     [Browsable(false)]
     public List<Func<T,bool> > Filters { get; set; }
     private Func< T > creNew { get; }
-    (int ind,SortOrderEnum cm) sort = (0,SortOrderEnum.none);
+    (int ind,SortOrderEnum cm) sort = (0,SortOrderEnum.None);
     BelnerenAbs< T > belneren;
     SortedDictionary< int,int > markInvalids {get;}=new SortedDictionary< int,int >();
     public Func<T,int,object > evCVNeed=null;
@@ -89,9 +89,9 @@ namespace Telvinia.UIForms
     public void SortClick(int coli) {
       if(!maySort(coli)) return;
       Columns[sort.ind].HeaderCell.SortGlyphDirection=SortOrder.None;
-      sort=(coli,coli==sort.ind?sort.cm.Next():SortOrderEnum.asc);
+      sort=(coli,coli==sort.ind?sort.cm.Next():SortOrderEnum.Ascending);
       Columns[sort.ind].HeaderCell.SortGlyphDirection=sort.cm.toWF();
-      if(sort.cm==SortOrderEnum.none){
+      if(sort.cm==SortOrderEnum.None){
         if(belneren==null) return;
         belneren=null;
       }else{

@@ -22,7 +22,7 @@ namespace Telvinia.UIForms
       (BelnerenMetaDataTermiSelectTxtCnt.A,BelnerenMetaDataTermiSelectTxtCnt.D),
       (BelnerenMetaDataTermiSelectChd.A,BelnerenMetaDataTermiSelectChd.D)
     };
-    public override BelnerenAbs<MetaDataTermiSelect> getSorter() => (SortDir==SortOrderEnum.asc)?Cmps[SortCol].a:Cmps[SortCol].d;
+    public override BelnerenAbs<MetaDataTermiSelect> getSorter() => (SortDir==SortOrderEnum.Ascending)?Cmps[SortCol].a:Cmps[SortCol].d;
 
     public override void FilterSet(string txt,string col,bool begin) {
       if(txt.exIsNullOrEmpty() || col==null) {

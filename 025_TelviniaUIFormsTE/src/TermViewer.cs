@@ -304,10 +304,10 @@ namespace Telvinia.UIForms.TE
 				{
 					if ((e.KeyState & 8) == 8)
 					{
-						termi.AddTrm(TermType.IsEnforcedForm,
+						termi.AddTrm(TermType.Abbreviation,
 						             (string)e.Data.GetData(typeof(System.String)),
 						             cultureTo,
-						             "", PartOfSpeech.Undefined, "", 50,
+						             "", PartOfSpeech.Unspecified, "", 50,
 						             show_trm.TrmIF.rel);
 					}
 					else
@@ -430,7 +430,7 @@ namespace Telvinia.UIForms.TE
 			{
 				if (t.Cul.IsSameLng(targetculture))
 				{
-					if (t.Typ != TermType.IsTypicalTarget)
+					if (t.Typ != TermType.NotTerm)
 					{
 						string comparestr2 = t.Txt;
 						bool stringIsEnf = comparestr2.ToUpper(targetculture).Equals(comparestr2);
@@ -440,7 +440,7 @@ namespace Telvinia.UIForms.TE
 							string comparestr1 = targettext.ToLower(targetculture);
 							string comparestr3 = comparestr2.ToLower(targetculture);
 							
-							if (t.Typ == TermType.IsEnforcedForm && stringIsEnf)
+							if (t.Typ == TermType.Abbreviation && stringIsEnf)
 							{
 								comparestr1 = targettext;
 								comparestr3 = comparestr2;
@@ -459,7 +459,7 @@ namespace Telvinia.UIForms.TE
 								string comparestr3 = comparestr2.ToLower(targetculture);
 								bool tempIsEnf = temp.ToUpper(targetculture).Equals(temp);
 
-								if (t.Typ == TermType.IsEnforcedForm && (stringIsEnf || tempIsEnf))
+								if (t.Typ == TermType.Abbreviation && (stringIsEnf || tempIsEnf))
 								{
 									comparestr1 = temp;
 									comparestr3 = comparestr2;
@@ -489,7 +489,7 @@ namespace Telvinia.UIForms.TE
 				string strCompare1 = tp.Src.ToLower(cp.Src);
 				string strCompare2 = term_txt.ToLower(cp.Src);
 
-				if (term.Typ == TermType.IsEnforcedForm && termIsEnf)
+				if (term.Typ == TermType.Abbreviation && termIsEnf)
 				{
 					strCompare1 = tp.Src;
 					strCompare2 = term_txt;
@@ -517,7 +517,7 @@ namespace Telvinia.UIForms.TE
 					string strCompare2 = term_txt.ToLower(cp.Src);
 					bool srcIsEnf = srcword.ToUpper(cp.Src).Equals(srcword);
 
-					if (term.Typ == TermType.IsEnforcedForm && (termIsEnf || srcIsEnf))
+					if (term.Typ == TermType.Abbreviation && (termIsEnf || srcIsEnf))
 					{
 						strCompare1 = srcword;
 						strCompare2 = term_txt;
@@ -567,7 +567,7 @@ namespace Telvinia.UIForms.TE
 			foreach (TrmIF term in termi.TC.Trms)
 			{
                 try {
-					if (term.Cul.IsSameLng(cp.Src) && term.Typ != TermType.IsTypicalTarget)
+					if (term.Cul.IsSameLng(cp.Src) && term.Typ != TermType.NotTerm)
 					{
 						((Trm)term).MatchPercent = 0;
 
@@ -763,7 +763,7 @@ namespace Telvinia.UIForms.TE
 						tempfont, termBrush, new Rectangle(OFFSET_TERM, py + padd_y - scroll_y, Width - OFFSET_TERM, MAX_ENTRY_HEIGHT),
 					             StringFormat.GenericTypographic);
 
-					if (t.Typ == TermType.IsTypicalTarget)
+					if (t.Typ == TermType.NotTerm)
 					{
 						g.DrawImage(Telvinia.Resources.Resources.term_unwort,
 						            new Rectangle(OFFSET_TERM + (int)drawpos.Width + 2, py + padd_y - scroll_y, 16, 16));

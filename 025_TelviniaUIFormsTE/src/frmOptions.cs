@@ -407,24 +407,24 @@ namespace Telvinia.UIForms.TE
                 switch (brabevioBackupFormat.SelectedIndex)
                 {
                     case 0:
-                        return BackupFileFormat.DOT_NUM_DOT_BAK;
+                        return BackupFileFormat.BakCsv;
 
                     case 1:
-                        return BackupFileFormat.DOT_EXT_DOT_NUM_BAK;
+                        return BackupFileFormat.CsvBak;
 
                     default:
-                        return BackupFileFormat.NONE;
+                        return BackupFileFormat.Unknown;
                 }
             }
             private set
             {
                 switch (value)
                 {
-                    case BackupFileFormat.DOT_NUM_DOT_BAK:
+                    case BackupFileFormat.BakCsv:
                         brabevioBackupFormat.SelectedIndex = 0;
                         break;
 
-                    case BackupFileFormat.DOT_EXT_DOT_NUM_BAK:
+                    case BackupFileFormat.CsvBak:
                         brabevioBackupFormat.SelectedIndex = 1;
                         break;
 

@@ -166,7 +166,7 @@ namespace Telvinia.UIForms.TE
 
             // The HighlightMode setter checks the matching radio button; a value that matches none
             // of its three cases leaves the radio buttons as they are.
-            HighlightMode = ExHighlightMode.toHighlightMode(wrd, HighlightMode.THRESHOLD);
+            HighlightMode = ExHighlightMode.toHighlightMode(wrd, HighlightMode.Comparative);
             // Both numeric setters clamp the stored value into the spin box's range, for example a
             // stored percent of 700 becomes 500.
             HighlightPercent = ini.Display.HIGHLIGHTPERCENT;
@@ -288,10 +288,10 @@ namespace Telvinia.UIForms.TE
                 // Absolute is tested first and then threshold; if neither radio is checked, the
                 // result falls through to DSLENGTH.
                 if (radioHighlightAbsolute.Checked)
-                    return HighlightMode.ABSOLUTE;
+                    return HighlightMode.Absolute;
                 else if (radioHighlightThreshold.Checked)
-                    return HighlightMode.THRESHOLD;
-                return HighlightMode.DSLENGTH;
+                    return HighlightMode.Comparative;
+                return HighlightMode.LengthInfo;
             }
             set
             {
@@ -299,13 +299,13 @@ namespace Telvinia.UIForms.TE
                 // two.
                 switch (value)
                 {
-                    case HighlightMode.THRESHOLD:
+                    case HighlightMode.Comparative:
                         radioHighlightThreshold.Checked = true;
                         break;
-                    case HighlightMode.ABSOLUTE:
+                    case HighlightMode.Absolute:
                         radioHighlightAbsolute.Checked = true;
                         break;
-                    case HighlightMode.DSLENGTH:
+                    case HighlightMode.LengthInfo:
                         radioHighlightLengthInfo.Checked = true;
                         break;
                 }

@@ -14,7 +14,7 @@ namespace Telvinia.UIForms.TE
     public partial class ucFilterComprTags :
         UserControl
     {
-        private static ComprStateEnum DEF = ComprStateEnum.Excluded;
+        private static ComprStateEnum DEF = ComprStateEnum.NONE;
 
         public ucFilterComprTags()
         {

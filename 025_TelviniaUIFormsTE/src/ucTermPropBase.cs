@@ -111,10 +111,10 @@ public class ucTermPropEditor : ucTermPropBase {
 			if (trm_ == value) return;
 			susp             = true;
 			trm_             =  value;
-			ucBRABEVIOTyp.SelectedItem = value==null?TermType.SYS:trm_.Typ;
+			ucBRABEVIOTyp.SelectedItem = value==null?TermType.Term:trm_.Typ;
 			ucTxtTxt. Val         = value == null ? null       :trm_.Txt; 
 			ucTxtCat. Val         = value == null ? null       :trm_.Cat;
-			ucBRABEVIOPos.SelectedItem = value==null?PartOfSpeech.SYS:trm_.POS;
+			ucBRABEVIOPos.SelectedItem = value==null?PartOfSpeech.Unspecified:trm_.POS;
 			ucTxtCom. Val         = value == null ? null       :trm_.Dsc;
 			ucBRABEVIOTyp. Enabled		= ucTxtTxt.  Enabled = ucTxtCat. Enabled = ucBRABEVIOPos.Enabled = ucTxtCom. Enabled = (trm_!=null);
 			susp             = false;
@@ -142,10 +142,10 @@ public class ucTermPropEditorEx : ucTermPropBase {
 			if (trm_ == value) return;
 			susp             = true;
 			trm_             =  value;
-			ucBRABEVIOTyp.SelectedItem = value==null?TermType.SYS:trm_.Typ;
+			ucBRABEVIOTyp.SelectedItem = value==null?TermType.Term:trm_.Typ;
 			ucTxtTxt. Val         = value == null ? null       :trm_.Txt; 
 			ucTxtCat. Val         = value == null ? null       :trm_.Cat;
-			ucBRABEVIOPos.SelectedItem = value==null?PartOfSpeech.SYS:trm_.POS;
+			ucBRABEVIOPos.SelectedItem = value==null?PartOfSpeech.Unspecified:trm_.POS;
 			ucTxtCom. Val         = value == null ? null       :trm_.Dsc;
 			ucBRABEVIOCul.SelectedItem = value==null?null:trm_.Cul;
 			ucCrd.   Val          = value == null ? max         :trm_.CreateDate;

@@ -59,7 +59,7 @@ namespace Telvinia.UIForms.TE {
 
     [System.ComponentModel.Browsable (false)]
     public FilterMatchType MatchType {
-      get { return rbSearchText.Checked ? ExFilterMatchType.toFilterMatchType (cbxType.SelectedItem as string) : FilterMatchType.noer; }
+      get { return rbSearchText.Checked ? ExFilterMatchType.toFilterMatchType (cbxType.SelectedItem as string) : FilterMatchType.Complete; }
       set { cbxType.SelectedItem = ExFilterMatchType.ToFriendly (value); }
     }
 
@@ -81,7 +81,7 @@ namespace Telvinia.UIForms.TE {
       foreach (var r in Enum.GetValues (typeof (FilterMatchType))) {
         cbxType.Items.Add (ExFilterMatchType.ToFriendly ((FilterMatchType)r));
       }
-      cbxType.SelectedItem = ExFilterMatchType.ToFriendly (FilterMatchType.times);
+      cbxType.SelectedItem = ExFilterMatchType.ToFriendly (FilterMatchType.Indifferent);
       // Subscribed after the default selection, so that first selection doesn't run the handler.
       cbxType.SelectedIndexChanged += cbxType_SelectedIndexChanged;
     }

@@ -28,8 +28,8 @@ namespace Telvinia.UIForms.TE
 			lo.Wrap(cList.ToArray());
 		}
 		public List<TermType> Typs => ucTyps.Selection;
-		public bool revNons => Typs.Contains(TermType.NON);
-		public bool revNorms => Typs.Contains(TermType.TRMN) || Typs.Contains(TermType.TRMU);
+		public bool revNons => Typs.Contains(TermType.NotTerm);
+		public bool revNorms => Typs.Contains(TermType.Term) || Typs.Contains(TermType.Abbreviation);
 		public PrioritySelectionIF MinPri => new PrioritySelectionGTE(nmThrshhld.ValInt);
 		public List<Cul> TgtCuls => ucCuls.Selection;
 	}

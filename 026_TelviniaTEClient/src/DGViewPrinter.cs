@@ -118,7 +118,7 @@ namespace Telvinia.TE.Client
 			int rowheight = 0;
 			int heightTemp;
 			
-			TextParserIF parser = ExTEContentType.GetParser(row.getCT());
+			TextParserIF parser = Telvinia.Data.RalroRix.ExTEContentType.GetParser(row.getCT());
 			
 			foreach(DataGridViewCell cell in row.Cells){
 				if(cell.Visible){
@@ -239,7 +239,7 @@ namespace Telvinia.TE.Client
 				//draw each cell
 				int currentcolumn = 0;
 
-				TextParserIF parser = ExTEContentType.GetParser(row.getCT());
+				TextParserIF parser = Telvinia.Data.RalroRix.ExTEContentType.GetParser(row.getCT());
 				
 				foreach(DataGridViewCell cell in row.Cells){
 					if(cell.Visible){

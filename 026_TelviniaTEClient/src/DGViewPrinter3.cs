@@ -162,7 +162,7 @@ namespace Telvinia.TE.Client
 			DataGridViewRow row = dgv.Rows[i];
             SizeF size = new SizeF(0, bounds.Height - headerHeight);
             int max = 0;
-            TextParserIF parser = ExTEContentType.GetParser(ExDGV.getCT(row));
+            TextParserIF parser = Telvinia.Data.RalroRix.ExTEContentType.GetParser(ExDGV.getCT(row));
             foreach (DataGridViewCell cell in row.Cells)
             {
                 if (skipCell(cell))
@@ -269,7 +269,7 @@ namespace Telvinia.TE.Client
 				cBounds.Height = rowHeight;
 
                 int i = 0;
-                TextParserIF parser = ExTEContentType.GetParser(ExDGV.getCT(r));
+                TextParserIF parser = Telvinia.Data.RalroRix.ExTEContentType.GetParser(ExDGV.getCT(r));
 				foreach (DataGridViewCell cell in r.Cells)
 				{
                     if (skipCell(cell))

@@ -71,7 +71,7 @@ namespace Telvinia.TE.Client
         private void releaseTerminology()
         {
             // idempotent
-            if (Session_.CacheTrnTrmMarkAsync.TermCheckMode != TermCheckMode.HideUnderlines &&
+            if (Session_.CacheTrnTrmMarkAsync.TermCheckMode != TermCheckMode.NONE &&
                 this.hasSelTC && ChcTrn_ != null)
             {
                 Session_.CacheTrnTrmMarkAsync.SetUpdater(null);

@@ -229,7 +229,7 @@ namespace Telvinia.TE.Client
 
         private void AddTranslatedText(BaseTranslater t, int index)
         {
-            if (t.Query.Result.Code != TranlateResultEnum.OK)
+            if (t.Query.Result.Code != TranlateResultEnum.__OK__)
             {
                 dgv_[4, index].Value = StringOpsXML.ConvertText(ct__, t.Query.Result.ErrorTxt());
                 dgv_[4, index].Style.ForeColor = Color.DarkGray;

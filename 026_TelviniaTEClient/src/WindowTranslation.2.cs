@@ -250,7 +250,7 @@ namespace Telvinia.TE.Client {
         bool CheckLength(string target, string source) {
             if (HLRowwise) {
                 switch (HLMode) {
-                case HighlightMode.Percent: {
+                case HighlightMode.Comparative: {
                     string[] lines_org = source.Split(new string[] { "\r\n" }, StringSplitOptions.None);
                     string[] lines_tgt = target.Split(new string[] { "\r\n" }, StringSplitOptions.None);
                     for (int i = 0; i < lines_tgt.Length; i++) {
@@ -277,7 +277,7 @@ namespace Telvinia.TE.Client {
             }
             else {
                 switch (HLMode) {
-                case HighlightMode.Percent: {
+                case HighlightMode.Comparative: {
                     int orgLength = source.Replace("\r\n", "").Length;
                     if (target.Replace("\r\n", "").Length > HLPerc * orgLength / 100) { return true; }
                     break;
@@ -323,7 +323,7 @@ namespace Telvinia.TE.Client {
             _editContext.CurChars = targetDoc.GetText().Replace("\r\n", "").Length;
 
             switch (HLMode) {
-                case HighlightMode.Block: {
+                case HighlightMode.LengthInfo: {
                         LengthInfo linf = null;
 
                         var row = CurrentRowByRow;
@@ -344,7 +344,7 @@ namespace Telvinia.TE.Client {
                         }
                         break;
                     }
-                case HighlightMode.Percent: {
+                case HighlightMode.Comparative: {
                     DocumentIF sourceDoc = CurrentRowByRow.getCT().CreateDocument(dgv_.CurrentRow.Cells[colSrcs[0].Index].Value as string ?? "");
                     if (dgvS_.sessionCompareLines) {
                         if (dgv_.IsCurrentCellInEditMode && dgv_.CurrentCell.OwningColumn == colTgt && dgv_.EditingControl is TETextBoxEditingControl) {
@@ -368,7 +368,7 @@ namespace Telvinia.TE.Client {
             DataRow currentDataRow = ChcTrn_.getRowFiltered(currentRowIndex);
             if (!dgv_.CurrentCell.OwningColumn.Name.Equals(DS_.CulCol.Tgt.GetEffColName())) { return false; }
 
-            if (HLMode == HighlightMode.Block) {
+            if (HLMode == HighlightMode.LengthInfo) {
                 LengthInfo linf = DS_.GetLengthInfo(currentDataRow.getLenRef() ?? "");
                 if (linf == null) { return false; }
                 string text = d.GetText().Replace("\r\n", "");

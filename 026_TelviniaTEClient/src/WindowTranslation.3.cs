@@ -337,7 +337,7 @@ namespace Telvinia.TE.Client
                 }
                 else
                 {
-                    curSrtDir = SortOrderEnum.Asc;
+                    curSrtDir = SortOrderEnum.Ascending;
                 }
                 SortTranslationGridSynced( dgv_.Columns[ e.ColumnIndex ], curSrtDir );
             }
@@ -494,7 +494,7 @@ namespace Telvinia.TE.Client
                     {
                         if ( Ini_.Display.HIGHLIGHT )
                         {
-                            if ( Ini_.Display.getHLM1( DS_ ) == HighlightMode.Length.ToString() && DS_.HasLengthInfo )
+                            if ( Ini_.Display.getHLM1( DS_ ) == HighlightMode.LengthInfo.ToString() && DS_.HasLengthInfo )
                             {
                                 ( ( TETextBoxColumn ) col ).LengthCheck = true;
                                 ( ( TETextBoxColumn ) col ).LengthInfo = DS_.LengthInfos;

@@ -61,7 +61,7 @@ namespace Telvinia.TE.Client
       {
         if (!tetbc.IsReadOnly)
         {
-          TextParserIF   tp = ExTEContentType.GetParser(ExTEContentType.toContentType(dgv_["contenttype", dgv_.CurrentCell.RowIndex].Value));
+          TextParserIF   tp = Telvinia.Data.RalroRix.ExTEContentType.GetParser(Telvinia.Data.Base.ExTEContentType.toContentType(dgv_["contenttype", dgv_.CurrentCell.RowIndex].Value));
           DocumentIF     adoc = tp.RawToDoc(dgv_.CurrentCell.FormattedValue.ToString());
 
           oldText = adoc.GetText();
@@ -131,7 +131,7 @@ namespace Telvinia.TE.Client
       // hier ist Cursor im Grid, nicht im Edit-Mode da geht Grid ueber sein Clipboard 
       if (dgv_.CurrentCell is TETextBoxCell)
       {
-        TextParserIF tp = ExTEContentType.GetParser(ExTEContentType.toContentType(dgv_["contenttype", dgv_.CurrentCell.RowIndex].Value));
+        TextParserIF tp = Telvinia.Data.RalroRix.ExTEContentType.GetParser(Telvinia.Data.Base.ExTEContentType.toContentType(dgv_["contenttype", dgv_.CurrentCell.RowIndex].Value));
         DocumentIF adoc = tp.RawToDoc(dgv_.CurrentCell.FormattedValue.ToString());
         string atxt = adoc.GetText();
         DataObject adob = new DataObject();
@@ -224,7 +224,7 @@ namespace Telvinia.TE.Client
 
       if (dgv_.CurrentCell is TETextBoxCell)
       {
-        TextParserIF t = ExTEContentType.GetParser(ExTEContentType.toContentType(dgv_["contenttype", dgv_.CurrentCell.RowIndex].Value));
+        TextParserIF t = Telvinia.Data.RalroRix.ExTEContentType.GetParser(Telvinia.Data.Base.ExTEContentType.toContentType(dgv_["contenttype", dgv_.CurrentCell.RowIndex].Value));
         DocumentIF doc = t.RawToDoc(dgv_.CurrentCell.FormattedValue.ToString());
 
         if (null != adoc)

@@ -201,7 +201,7 @@ namespace Telvinia.TE.Client
                     var tb = (TETextBoxEditingControl)dgv_.EditingControl;
                     if (tb.Document.ContentType == type)
                     {
-                        var doc = ExTEContentType.GetParser(type).RawToDoc(value);
+                        var doc = Telvinia.Data.RalroRix.ExTEContentType.GetParser(type).RawToDoc(value);
                         tb.Document.Clear();
                         tb.Document.Merge(doc, DocPosFac.Create(0, 0), true);
                     }

@@ -286,7 +286,7 @@ namespace Telvinia.TE.Client
 
         private void updateTermOnRowEnter(object o, DataGridViewCellEventArgs e)
         {
-            if (hasSelTC && Session_.CacheTrnTrmMarkAsync.TermCheckMode == TermCheckMode.LIVE)
+            if (hasSelTC && Session_.CacheTrnTrmMarkAsync.TermCheckMode == TermCheckMode.ROW)
             {
                 Session_.CacheTrnTrmMarkAsync.ClearQ();
                 Session_.CacheTrnTrmMarkAsync.QRowPri(e.RowIndex);
@@ -303,7 +303,7 @@ namespace Telvinia.TE.Client
                 updateMaxtoStatusbar(null);
                 onEditContextChanged();
             }
-            if (Session_.CacheTrnTrmMarkAsync.TermCheckMode == TermCheckMode.POST || !hasSelTC) return;
+            if (Session_.CacheTrnTrmMarkAsync.TermCheckMode == TermCheckMode.ALL || !hasSelTC) return;
             dgv_.Rows[e.RowIndex].Cells["marks"].Value = null;
             JobListUpdTermMark.SyncedEnqueueNoBlock(createJobUpdTrmMrk(e.RowIndex));
         }
@@ -322,7 +322,7 @@ namespace Telvinia.TE.Client
         private void reCheckAndUpdateRowTextArea(int dgvrow, string translationText) { if (TermCheckOnEdit) reCheckAndUpdateRowTextArea(dgvrow, translationText, true); }
         private void reCheckAndUpdateRowTextArea(int rowi, string translationText, bool isParsed) //updates only the current row
         {
-            if (Session_.CacheTrnTrmMarkAsync.TermCheckMode == TermCheckMode.POST) return;
+            if (Session_.CacheTrnTrmMarkAsync.TermCheckMode == TermCheckMode.ALL) return;
             var translationText_ = translationText ?? getTxtTgt(rowi) ?? "";
             if (dgv_.CurrentCell.OwningColumn == colTgt)
             {

@@ -493,9 +493,9 @@ namespace Telvinia.TE.Client
 
 			if (srtcoli == column.Index)
 			{
-				if (order == SortOrderEnum.No_Sort)
+				if (order == SortOrderEnum.None)
 				{
-					column.HeaderCell.SortGlyphDirection = SortOrderEnum.No_Sort.toWF();
+					column.HeaderCell.SortGlyphDirection = SortOrderEnum.None.toWF();
 					ChcTM_.ResetSort();
 					srtcoli = -1;
 				}
@@ -504,7 +504,7 @@ namespace Telvinia.TE.Client
 			{
 				if (srtcoli != -1)
 				{
-					dgv_.Columns[srtcoli].HeaderCell.SortGlyphDirection = SortOrderEnum.No_Sort.toWF();
+					dgv_.Columns[srtcoli].HeaderCell.SortGlyphDirection = SortOrderEnum.None.toWF();
 				}
 				srtcoli = column.Index;
 				srtdir = order;
@@ -786,7 +786,7 @@ namespace Telvinia.TE.Client
 
 				for (int i = startrow; i < n; i++)
 				{
-					Data.RalroRix.DocumentIF document = ExTEContentType.GetParser(cache.getRowFiltered(i).ct).RawToDoc(cache.getProp(i, name).ToString());
+					Data.RalroRix.DocumentIF document = Telvinia.Data.RalroRix.ExTEContentType.GetParser(cache.getRowFiltered(i).ct).RawToDoc(cache.getProp(i, name).ToString());
 					if (matchword)
 					{
 						var crntTxt = document.GetText();

@@ -233,7 +233,7 @@ namespace Telvinia.TE.Client
          {
             return;
          }
-         Session_.TaskRights = new TaskRights(Session_.TEMaster.GetUserWithEffectiveRights(Session_.Username, Guid.Empty, Guid.Empty), TaskType.Unknown);
+         Session_.TaskRights = new TaskRights(Session_.TEMaster.GetUserWithEffectiveRights(Session_.Username, Guid.Empty, Guid.Empty), TaskType.Invalid);
          UpdateMenuStates();
          UpdateStatusStrip();
       }
@@ -247,7 +247,7 @@ namespace Telvinia.TE.Client
          {
             return;
          }
-         Session_.TaskRights = new TaskRights(Session_.TEMaster.GetUserWithEffectiveRights(Session_.Username, Guid.Empty, Guid.Empty), TaskType.Unknown);
+         Session_.TaskRights = new TaskRights(Session_.TEMaster.GetUserWithEffectiveRights(Session_.Username, Guid.Empty, Guid.Empty), TaskType.Invalid);
          UpdateMenuStates();
          UpdateStatusStrip();
       }
@@ -464,7 +464,7 @@ namespace Telvinia.TE.Client
          this.mruList.Add(filename);
          Text = ExLngTxts.ExlngDefTxt("frmMain.frmMain") + " - " + Session_.DS.Filename;
          tssLabelUser.Text = Session_.Username;
-         if (Session_.TaskRights.TaskType != TaskType.Unknown)
+         if (Session_.TaskRights.TaskType != TaskType.Invalid)
          {
             tssLabelTask.Text = ExLngTxts.ExlngDefTxt("TaskType." + Session_.TaskRights.TaskType.ToString());
          }
@@ -619,7 +619,7 @@ namespace Telvinia.TE.Client
                   {
                      return;
                   }
-                  Session_.TaskRights = new TaskRights(Session_.TEMaster.GetUserWithEffectiveRights(Session_.Username, Guid.Empty, Guid.Empty), TaskType.Unknown);
+                  Session_.TaskRights = new TaskRights(Session_.TEMaster.GetUserWithEffectiveRights(Session_.Username, Guid.Empty, Guid.Empty), TaskType.Invalid);
                }
 
                if (Session_.TEMaster.TranslationDatabaseExists(fulldbaddr.dbname))

@@ -44,7 +44,7 @@ namespace Telvinia.TE.Client
                 return false;
             }
 
-            if (Session_.DS.ApplicationType == ApplicationType.DataBase && Session_.DS.CulCol.Count == 0)
+            if (Session_.DS.ApplicationType == ApplicationType.PostGreSQL && Session_.DS.CulCol.Count == 0)
             {
                 CloseSplash();
                 if (ExTEMessageBoxIF.ActiveUIFB.ShowYesNo("msgBox.Info", "info.AskEmptyDatabase"))
@@ -484,7 +484,7 @@ namespace Telvinia.TE.Client
             string language = "";
             string DSAppTypes = null; //can be several types in case of DBType and if kind of files differ
 
-            if (Session_.DS.ApplicationType != ApplicationType.DataBase)
+            if (Session_.DS.ApplicationType != ApplicationType.PostGreSQL)
             {
                 appIsValid = LicData.I.IsValid(Session_.DS.ApplicationType, null);
                 DSAppTypes = ExApplicationType.toAppVisual(Session_.DS.ApplicationType);
@@ -502,7 +502,7 @@ namespace Telvinia.TE.Client
                 }
             }
 
-            bool langIsValid = LicData.I.IsValid(ApplicationType.TargetDataForLanguageChecking, Session_.DS.EffTgtCul);
+            bool langIsValid = LicData.I.IsValid(ApplicationType.NULL, Session_.DS.EffTgtCul);
             if (Session_.DS.EffTgtCul != null)
             {
                 List<EnumLicLng> list = LanguageToGroup.GetLanguageGroup(Session_.DS.EffTgtCul.Name);

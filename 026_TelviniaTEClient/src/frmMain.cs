@@ -350,7 +350,7 @@ namespace Telvinia.TE.Client
                 Session_.TEMaster = TEMaster;
                 Session_.TaskRights = new TaskRights(
                                         Session_.TEMaster.GetUserWithEffectiveRights(Session_.Username,
-                                                Guid.Empty, Guid.Empty), TaskType.N);
+                                                Guid.Empty, Guid.Empty), TaskType.Invalid);
                 UpdateMenuStates(null);
             }
 
@@ -419,7 +419,7 @@ namespace Telvinia.TE.Client
 
                         Session_.TEMaster = TEMaster;
                         Session_.TaskRights = new TaskRights(Session_.TEMaster.GetUserWithEffectiveRights(Session_.Username,
-                                          Guid.Empty, Guid.Empty), TaskType.N);
+                                          Guid.Empty, Guid.Empty), TaskType.Invalid);
                     }
 
                     OpenDB(addr.dbname, false, false);

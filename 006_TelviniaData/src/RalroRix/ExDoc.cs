@@ -1,4 +1,3 @@
-using Telvinia.ExMisc;
 using Telvinia.Data;
 using Telvinia.Data.Base;
 

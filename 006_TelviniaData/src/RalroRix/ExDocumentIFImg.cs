@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Telvinia.Data.Document;
 using Telvinia.Data.Base;
 
 namespace Telvinia.Data.RalroRix

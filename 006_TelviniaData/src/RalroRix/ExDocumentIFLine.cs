@@ -1,4 +1,3 @@
-using Telvinia.Data.Document;
 using Telvinia.Data.Base;
 
 namespace Telvinia.Data.RalroRix

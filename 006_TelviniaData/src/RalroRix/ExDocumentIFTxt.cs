@@ -32,7 +32,7 @@ namespace Telvinia.Data.RalroRix
 
         public static DocPosAbs Insert(this DocumentIF doc, DocPosAbs pos, string text)
         {
-            return doc.Insert(pos, text, longLine: false);
+            return doc.Insert(pos, text, false);
         }
 
         public static DocPosAbs InsertWONLCR(this DocumentIF doc, int offset, string text)

@@ -8,10 +8,10 @@ namespace Telvinia.Data.RalroRix
         {
             switch (ct)
             {
-                case TEContentType.Formatted: return new TextParserWCF();
-                case TEContentType.Formatted2: return new TextParserTIA();
+                case TEContentType.WinCCFlex: return new TextParserWCF();
+                case TEContentType.TIAV11: return new TextParserTIA();
                 case TEContentType.FacTalk: return new TextParserFacTalk();
-                case TEContentType.TextOnly: return new TextParserText();
+                case TEContentType.Text: return new TextParserText();
                 default: return new TextParserText();
             }
         }

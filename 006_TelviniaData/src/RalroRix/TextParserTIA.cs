@@ -9,7 +9,7 @@ namespace Telvinia.Data.RalroRix
 {
     public class TextParserTIA : TextParserXMLBase<FieldImageTIA>
     {
-        public TextParserTIA() : base(TEContentType.Formatted2) { }
+        public TextParserTIA() : base(TEContentType.TIAV11) { }
         public override string FlashTag { get => "blink"; }
 
         protected override FieldType getFieldType(string type)
@@ -29,7 +29,7 @@ namespace Telvinia.Data.RalroRix
             xmlFragment.Read();
 
             int index = xmlFragment.MoveToAttribute("ref") ? System.Xml.XmlConvert.ToInt32(xmlFragment.Value) : -1;
-            FieldType type = xmlFragment.MoveToAttribute("type") ? getFieldType(xmlFragment.Value) : FieldType.InvalidReference;
+            FieldType type = xmlFragment.MoveToAttribute("type") ? getFieldType(xmlFragment.Value) : FieldType.INVALIDREF;
             string name = xmlFragment.MoveToAttribute("name") ? xmlFragment.Value : "";
             int length = xmlFragment.MoveToAttribute("length") ? System.Xml.XmlConvert.ToInt32(xmlFragment.Value) : -1;
             Font curfont = new Font("Courier New", DefaultFont.Size);

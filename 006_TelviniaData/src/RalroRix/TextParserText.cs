@@ -4,10 +4,10 @@ namespace Telvinia.Data.RalroRix
 {
     internal class TextParserText : TextParserBase
     {
-        public TextParserText() : base(TEContentType.TextOnly) { }
+        public TextParserText() : base(TEContentType.Text) { }
         public override DocumentIF RawToDoc(string data)
         {
-            var res = new Document(TEContentType.TextOnly, DefaultFont, DefaultBackColor, DefaultForeColor);
+            var res = new Document(TEContentType.Text, DefaultFont, DefaultBackColor, DefaultForeColor);
             ExDocumentIFTxt.Insert(res, 0, 0, data);
             return res;
         }

@@ -12,7 +12,7 @@ namespace Telvinia.Data.RalroRix
     {
         public List<string> Placeholders { get; } = new List<string>();
 
-        public TextParserWCF() : base(TEContentType.Formatted) { }
+        public TextParserWCF() : base(TEContentType.WinCCFlex) { }
 
         public override string FlashTag
         {
@@ -63,7 +63,7 @@ namespace Telvinia.Data.RalroRix
                     var t = getFieldType(read.Value);
                     switch (t)
                     {
-                        case FieldType.UShortField:
+                        case FieldType.tag:
                             while (read.Read())
                             {
                                 if(read.NodeType == XmlNodeType.EndElement)
@@ -83,7 +83,7 @@ namespace Telvinia.Data.RalroRix
                                 }
                             }
                             break;
-                        case FieldType.UShortListField:
+                        case FieldType.textlist:
                             while (read.Read())
                             {
                                 if (read.NodeType == XmlNodeType.EndElement)
@@ -101,7 +101,7 @@ namespace Telvinia.Data.RalroRix
                             }
 
                             break;
-                        case FieldType.Placeholder:
+                        case FieldType.placeholder:
                             while (read.Read())
                             {
                                 if (read.NodeType == XmlNodeType.EndElement)
@@ -117,7 +117,7 @@ namespace Telvinia.Data.RalroRix
                             break;
 
                         default:
-                        case FieldType.InvalidReference:
+                        case FieldType.INVALIDREF:
                             while (read.Read() && !(read.NodeType == XmlNodeType.EndElement && read.Name == "field")) { }
                             break;
                     }

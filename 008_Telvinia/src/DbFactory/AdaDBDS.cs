@@ -399,7 +399,7 @@ values ('{0}', '{1}', {2}, {3}, '{4}', '{5}', '{6}', '{7}', '{8}')",
                     else if (getESCRHUD) 
                         cols.Add(ExString.exFmt("t{0}.{1} as \"{2}\"", ietfToIndex[cs.Cul], cs.Typ, n));
                 }
-                else if (cd.cdTbl != ColDefTbl.Misc && cd.cdTbl != ColDefTbl.Virtual)
+                else if (cd.cdTbl != ColDefTbl.intern && cd.cdTbl != ColDefTbl.Expand)
                     throw null;
             }
             return cols;

@@ -137,7 +137,7 @@ namespace Telvinia.DbFactory
     
     public List<MetaDataTrnSelect> getMetaDataTrns(SessionIF s)
     {
-      List<string> dbNames = s.TEMaster.GetDatabaseList(EnumTelviniaDBType.Projectfile);
+      List<string> dbNames = s.TEMaster.GetDatabaseList(EnumTelviniaDBType.Translation);
       Dictionary<string, MetaDataTrnSelect> mds = getMetaDataTrnsviaMetaInfo(s).ExExpandValsNrm(p => p.Name);
       return dbNames.Select(p => mds.ContainsKey(p) ? mds[p] : new MetaDataTrnSelect(p)).ToList();
     }

@@ -274,7 +274,7 @@ or id=(select targetid from tbl_tm_entries where id=:id);
 		/// </summary>
 		public List<TUIF> selTUsCC(PrgSinkIF? ps, DbFacIF dbf, DbTransaction dba
 							, CulPair cp, bool? tmp=null
-							, TEContentType ct = TEContentType.None
+							, TEContentType ct = TEContentType.Unknown
 							, string? srctxt=null, string? tgttxt=null, string? prj=null) {
 			DbCommand	cmd	= ExtDB.CreateCommand(dba, this.ConcStatement(
 				fullsel,
@@ -282,7 +282,7 @@ or id=(select targetid from tbl_tm_entries where id=:id);
 				where,
 				andCulCul,
 				(tmp == null) ? null : andTmp,
-				(ct == TEContentType.None) ? null : andCT,
+				(ct == TEContentType.Unknown) ? null : andCT,
 				(srctxt == null) ? null : andSrcTxt,
 				(tgttxt == null) ? null : andTgtTxt,
 				(prj == null) ? null : andPrj,
@@ -294,7 +294,7 @@ or id=(select targetid from tbl_tm_entries where id=:id);
 			if (tmp != null) {
 				cmd.Parameters.Add(dbf.CreateParameter("tmp", System.Data.DbType.Boolean, tmp));
 			}
-			if (ct != TEContentType.None) {
+			if (ct != TEContentType.Unknown) {
 				cmd.Parameters.Add(dbf.CreateParameter("ct", System.Data.DbType.String, ct.ToString()));
 			}
 			if (srctxt != null) {
@@ -314,7 +314,7 @@ or id=(select targetid from tbl_tm_entries where id=:id);
 		/// </summary>
 		public TUIF? selTUCC(DbFacIF dbf, DbTransaction dba
 							, CulPair cp, bool? tmp
-							, TEContentType ct = TEContentType.None
+							, TEContentType ct = TEContentType.Unknown
 							, string? srctxt=null, string? tgttxt=null, string? prj=null) {
 			DbCommand	cmd	= ExtDB.CreateCommand(dba, this.ConcStatement(
 				fullsel,
@@ -322,7 +322,7 @@ or id=(select targetid from tbl_tm_entries where id=:id);
 				where,
 				andCulCul,
 				(tmp == null) ? null : andTmp,
-				(ct == TEContentType.None) ? null : andCT,
+				(ct == TEContentType.Unknown) ? null : andCT,
 				(srctxt == null) ? null : andSrcTxt,
 				(tgttxt == null) ? null : andTgtTxt,
 				(prj == null) ? null : andPrj,
@@ -334,7 +334,7 @@ or id=(select targetid from tbl_tm_entries where id=:id);
 			if (tmp != null) {
 				cmd.Parameters.Add(dbf.CreateParameter("tmp", System.Data.DbType.Boolean, tmp));
 			}
-			if (ct != TEContentType.None) {
+			if (ct != TEContentType.Unknown) {
 				cmd.Parameters.Add(dbf.CreateParameter("ct", System.Data.DbType.String, ct.ToString()));
 			}
 			if (srctxt != null) {
@@ -351,7 +351,7 @@ or id=(select targetid from tbl_tm_entries where id=:id);
 
 		public bool hasEntryCC(DbFacIF dbf, DbTransaction dba
 							, CulPair cp, bool? tmp = null
-							, TEContentType ct = TEContentType.None
+							, TEContentType ct = TEContentType.Unknown
 							, string? srctxt=null, string? tgttxt=null, string? prj=null) {
 			DbCommand	cmd	= ExtDB.CreateCommand(dba, this.ConcStatement(
 				selAster,
@@ -360,7 +360,7 @@ or id=(select targetid from tbl_tm_entries where id=:id);
 				andJoinIDs,
 				andCulCul,
 				(tmp == null) ? null : andTmp,
-				(ct == TEContentType.None) ? null : andCT,
+				(ct == TEContentType.Unknown) ? null : andCT,
 				(srctxt == null) ? null : andSrcTxt,
 				(tgttxt == null) ? null : andTgtTxt,
 				(prj == null) ? null : andPrj
@@ -371,7 +371,7 @@ or id=(select targetid from tbl_tm_entries where id=:id);
 			if (tmp != null) {
 				cmd.Parameters.Add(dbf.CreateParameter("tmp", System.Data.DbType.Boolean, tmp));
 			}
-			if (ct != TEContentType.None) {
+			if (ct != TEContentType.Unknown) {
 				cmd.Parameters.Add(dbf.CreateParameter("ct", System.Data.DbType.String, ct.ToString()));
 			}
 			if (srctxt != null) {
@@ -563,9 +563,9 @@ te.contenttype = :ct and te.istemporary");
 		public Dictionary<TEContentType, Dictionary<string, List<Guid>>> DEBUGSelCTToSrcTxtToGid(PrgSinkIF? ps, DbFacIF dbf, DbTransaction dba, Cul src) {
 			var r = this.getCTSrcGrpID(ps, dbf, dba, src);
 			var rr = new Dictionary<TEContentType, Dictionary<string, List<Guid>>>() {
-				{TEContentType.Undeclared, new Dictionary<string, List<Guid>>()},
+				{TEContentType.Unknown, new Dictionary<string, List<Guid>>()},
 				{TEContentType.Multiline, new Dictionary<string, List<Guid>>()},
-				{TEContentType.PlainText, new Dictionary<string, List<Guid>>()},
+				{TEContentType.Text, new Dictionary<string, List<Guid>>()},
 				{TEContentType.TextLine, new Dictionary<string, List<Guid>>()}
 			};
 			foreach ((var ct, var s, var g) in r) {
@@ -609,9 +609,9 @@ where ts.culture=:srccul");
 				, DbFacIF dbf, DbTransaction dba, Cul src) {
 			var r = this.getCTSrcGrpID(ps, dbf, dba, src);
 			var rr = new Dictionary<TEContentType, Dictionary<Guid, List<string>>>() {
-				{TEContentType.Undeclared, new Dictionary<Guid, List<string>>()},
+				{TEContentType.Unknown, new Dictionary<Guid, List<string>>()},
 				{TEContentType.Multiline, new Dictionary<Guid, List<string>>()},
-				{TEContentType.PlainText, new Dictionary<Guid, List<string>>()},
+				{TEContentType.Text, new Dictionary<Guid, List<string>>()},
 				{TEContentType.TextLine, new Dictionary<Guid, List<string>>()}
 			};
 			foreach ((var ct, var s, var g) in r) {

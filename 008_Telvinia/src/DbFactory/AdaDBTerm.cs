@@ -115,7 +115,7 @@ namespace Telvinia.DbFactory {
 				dr["cru"] is DBNull ? null : (string)dr["cru"],
 				CulFac.FromIETF((string)dr["cul"]),
 				dr["cat"] is DBNull ? null : (string)dr["cat"],
-				dr["pos"].ToString() == "" ? PartOfSpeech.XXX : ExtPartOfSpeech.toEnumPOS((string)dr["pos"]),
+				dr["pos"].ToString() == "" ? PartOfSpeech.Unspecified : ExtPartOfSpeech.toEnumPOS((string)dr["pos"]),
 				dr["com"] is DBNull ? null : (string)dr["com"],
 				dr["pri"] is DBNull ? 50 : (int)dr["pri"]) {
 					rel = rels[(Guid)dr["rel"]]
@@ -134,7 +134,7 @@ namespace Telvinia.DbFactory {
 				dr["cru"] is DBNull ? null : (string)dr["cru"],
 				CulFac.FromIETF((string)dr["cul"]),
 				dr["cat"] is DBNull ? null : (string)dr["cat"],
-				dr["pos"].ToString() == "" ? PartOfSpeech.XXX : ExtPartOfSpeech.toEnumPOS((string)dr["pos"]),
+				dr["pos"].ToString() == "" ? PartOfSpeech.Unspecified : ExtPartOfSpeech.toEnumPOS((string)dr["pos"]),
 				dr["com"] is DBNull ? null : (string)dr["com"],
 				dr["pri"] is DBNull ? 50 : (int)dr["pri"]);
 		}

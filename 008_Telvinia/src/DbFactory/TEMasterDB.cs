@@ -1174,7 +1174,7 @@ order by t1.id;");
                                 cmd3.Parameters.Add(dbf__.CreateParameter("taskid", DbType.Guid, taskdefinition.TaskDefinitionId));
                                 cmd3.Parameters.Add(dbf__.CreateParameter("tgtlangid", DbType.Guid, targetlanguageid));
                                 cmd3.Parameters.Add(dbf__.CreateParameter("ntotal", DbType.Int32, GetNumberOfTexts(db.DatabasenameInternal, db.ServerPort, cr)));
-                                cmd3.Parameters.Add(dbf__.CreateParameter("taskstate", DbType.String, TaskState.open.ToString()));
+                                cmd3.Parameters.Add(dbf__.CreateParameter("taskstate", DbType.String, TaskState.NotFinished.ToString()));
                                 cmd3.Parameters.Add(dbf__.CreateParameter("startdate", DbType.DateTime, now));
                                 cmd3.Parameters.Add(dbf__.CreateParameter("duration", DbType.Double, duration));
                                 cmd3.Parameters.Add(dbf__.CreateParameter("createuser", DbType.String, Creds.un));
@@ -1289,7 +1289,7 @@ order by t1.id;");
                 newTask.DatabaseId = db.Id;
                 newTask.TargetLanguageId = targetlangid;
                 newTask.TextNTotal = GetNumberOfTexts(db.DatabasenameInternal, db.ServerPort, cr);
-                newTask.TaskState = TaskState.open;
+                newTask.TaskState = TaskState.NotFinished;
                 newTask.StartDate = starttime;
                 newTask.Duration = task.TaskDuration;
                 AddTask(newTask, roles);
@@ -1569,7 +1569,7 @@ order by t1.id;");
         {
 
             var ret = new List<Database>();
-            foreach (var item in GetDatabaseList(EnumTelviniaDBType.DB_MASTER)) {
+            foreach (var item in GetDatabaseList(EnumTelviniaDBType.All)) {
                 if (item.StartsWith("trans_")) {
                     var db = GetNewDatabase(Guid.NewGuid(), item, ServerPort);
                     ret.Add(db);
@@ -1592,7 +1592,7 @@ order by t1.id;");
         public Database CreateDatabase(string dbname, int version, string versiontext)
         {
             try {
-                CreateDatabase($"{dbname}_V{version}", EnumTelviniaDBType.DB_TRANSLATION, false);
+                CreateDatabase($"{dbname}_V{version}", EnumTelviniaDBType.Translation, false);
             } catch (Exception x) {
                 Log("CreateDatabase() Exception:" + x.ToString());
                 return null;
@@ -1773,8 +1773,8 @@ order by t1.id;");
                     if (openfollowingtasks) {
                         var t = GetTask(taskid);
                         while ((t = GetNextTask(t.Id)) != null) {
-                            if (t.TaskState == TaskState.finished)
-                                UpdateTaskStateInternal(t.Id, TaskState.open, trans);
+                            if (t.TaskState == TaskState.Finished)
+                                UpdateTaskStateInternal(t.Id, TaskState.NotFinished, trans);
                         }
                     }
                     trans.Commit();
@@ -1790,7 +1790,7 @@ order by t1.id;");
         private void UpdateTaskStateInternal(Guid taskid, TaskState newstate, DbTransaction action)
         {
             DbCommand cmd;
-            if (newstate != TaskState.finished) {
+            if (newstate != TaskState.Finished) {
                 cmd = action.CreateCommand("update tbl_tasks set (taskstate, changeuser, changedate)=(:taskstate, :changeuser, :changedate) where id=:id;");
             } else {
                 cmd = action.CreateCommand("update tbl_tasks set (taskstate, finishdate, changeuser, changedate)=(:taskstate, :finishdate, :changeuser, :changedate) where id=:id;");
@@ -1838,7 +1838,7 @@ order by t1.id;");
             using (DbConnection conn = dbf__.OpenConnection()) {
                 DbCommand cmd;
                 if (onlyfinished)
-                    cmd = conn.CreateCommand($"select count(*) from tbl_tasks where projectid=:projectid and taskstate='{TaskState.finished.ToString()}';");
+                    cmd = conn.CreateCommand($"select count(*) from tbl_tasks where projectid=:projectid and taskstate='{TaskState.Finished.ToString()}';");
                 else
                     cmd = conn.CreateCommand("select count(*) from tbl_tasks where projectid=:projectid;");
                 cmd.Parameters.Add(dbf__.CreateParameter("projectid", DbType.Guid, projectid));
@@ -2287,10 +2287,10 @@ order by t1.id;");
         public string GetStatusText(TaskState taskstate)
         {
             switch (taskstate) {
-                case TaskState.finished: return "Abgeschlossen";
-                case TaskState.open: return "Offen";
-                case TaskState.question: return "Frage";
-                case TaskState.questionanswered: return "Frage beantwortet";
+                case TaskState.Finished: return "Abgeschlossen";
+                case TaskState.NotFinished: return "Offen";
+                case TaskState.Problem: return "Frage";
+                case TaskState.ProblemSolved: return "Frage beantwortet";
                 default: return "unbekannt";
             }
         }

@@ -36,11 +36,11 @@ namespace CVMore
 
         private static readonly SortedDictionary<string, XMLNewLineEnum> nameToNL = new SortedDictionary<string, XMLNewLineEnum>
         {
-              { SpecificField, XMLNewLineEnum.NewLine_Start_And_End}
-            , { Entry, XMLNewLineEnum.NewLine_Start }
+              { SpecificField, XMLNewLineEnum.outerAndInner}
+            , { Entry, XMLNewLineEnum.outerOnly }
         };
 
-        private static readonly CvCsToXml cv2xml = new CvCsToXml(XmlWsEnum.xmlWsNone,nameToNL,XMLConf.boschxml,new List<string>());
+        private static readonly CvCsToXml cv2xml = new CvCsToXml(XmlWsEnum.None,nameToNL,XMLConf.boschxml,new List<string>());
 
         public List<Cul> culs2 { get; private set; } 
         public int ColumnNo { get; private set; }

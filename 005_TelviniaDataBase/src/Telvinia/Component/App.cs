@@ -22,7 +22,14 @@ public enum ApplicationType
   EPlanNeu = 17,
   IxdalinXML = 18,
   FacTalk = 19,
-  NULL = 20
+  NULL = 20,
+  BSH_Xml = 21,
+  DIOConfiguration = 22,
+  FormsDesignerXml = 23,
+  VaSiSDRControlFile = 24,
+  Descriptor = 25,
+  ExtDS = 26,
+  OSProject = 27
 }
 
 #region constants for local test
@@ -49,6 +56,7 @@ public enum TestStepsEnum
   , copyAP
   , copyTE
   , cpAll
+  , DelEx
 }
 }
 

@@ -70,14 +70,14 @@ namespace Telvinia.TE.Ops
 
         public static string[] CreateTMXMLExport(TrmExpData ca)
         {
-            return CreateExport(EnumTelviniaDBType.Termextract, "exportTmTmx",
+            return CreateExport(EnumTelviniaDBType.TranslationMemory, "exportTmTmx",
                 ca.DBAddress.ServerPort, ca.PGCredentials,
                 ca.DBAddress.dbname, ca.cp, ca.TgtFile, ca.LogFile, ca.MasqUser);
         }
 
         public static string[] CreateTMXLXExport(TrmExpData ca)
         {
-            return CreateExport(EnumTelviniaDBType.Termextract, "exportTmXlsx",
+            return CreateExport(EnumTelviniaDBType.TranslationMemory, "exportTmXlsx",
                 ca.DBAddress.ServerPort, ca.PGCredentials,
                 ca.DBAddress.dbname, ca.cp, ca.TgtFile, ca.LogFile, ca.MasqUser);
         }

@@ -92,7 +92,7 @@ namespace Telvinia.TE.DataSource {
         }
 
         public static PostgreSQLDataSource CreatePGDSSilent(SessionIF s, string dbn, string scriptsFolder=null) {
-            s.TEMaster.CreateDatabase(dbn, EnumTelviniaDBType.EUAC, false);
+            s.TEMaster.CreateDatabase(dbn, EnumTelviniaDBType.Translation, false);
 
             PostgreSQLDataSource pgds = new PostgreSQLDataSource(s, s.TEMaster, dbn);
 

@@ -325,7 +325,7 @@ namespace Telvinia.TE.DataSource
             {
                 try
                 {
-                    s.TEMaster.CreateDatabase(txt, EnumTelviniaDBType.TM, false);
+                    s.TEMaster.CreateDatabase(txt, EnumTelviniaDBType.TranslationMemory, false);
                     var pgtm = new PostgresDBTranslationMemory(s, s.TEMaster, txt);
                     pgtm.PrepareTranslationMemory(src);
                     return pgtm;
@@ -357,7 +357,7 @@ namespace Telvinia.TE.DataSource
 
         public static string getUITMNameOpen(TEMasterDBIF tem)
         {
-            frmOpenTM openTM = new frmOpenTM(tem.GetDatabaseList(EnumTelviniaDBType.TM), null);
+            frmOpenTM openTM = new frmOpenTM(tem.GetDatabaseList(EnumTelviniaDBType.TranslationMemory), null);
 
             if (openTM.ShowDialog() != DialogResult.OK || openTM.Val == null)
             {
@@ -387,7 +387,7 @@ namespace Telvinia.TE.DataSource
 
         public static TranslationMemoryIF OpenTM(SessionIF s)
         {
-            frmOpenTM openTM = new frmOpenTM(s.TEMaster.GetDatabaseList(EnumTelviniaDBType.TM), null);
+            frmOpenTM openTM = new frmOpenTM(s.TEMaster.GetDatabaseList(EnumTelviniaDBType.TranslationMemory), null);
             if (openTM.ShowDialog() != DialogResult.OK || openTM.Val == null)
             {
                 return null;
@@ -530,7 +530,7 @@ namespace Telvinia.TE.DataSource
         {
             try
             {
-                s.TEMaster.CreateDatabase(db, EnumTelviniaDBType.TM, false);
+                s.TEMaster.CreateDatabase(db, EnumTelviniaDBType.TranslationMemory, false);
                 var pgtm = new PostgresDBTranslationMemory(s, s.TEMaster, db);
                 pgtm.PrepareTranslationMemory(src);
                 return pgtm;

@@ -16,7 +16,7 @@ namespace Telvinia.TE.DataSource
         public static PostgresDBTerminology CreateUpgradeTermiUncaught2(TEMasterDBIF tem, Cul cul, string name, PrgSinkIF ps)
         {
             // Create a new Database for the terminology
-            tem.CreateDatabase(name, EnumTelviniaDBType.TermiPG, false);
+            tem.CreateDatabase(name, EnumTelviniaDBType.Terminology, false);
             PostgresDBTerminology pgtl = new PostgresDBTerminology(tem, name);
             // prepare terminology setting Project language and Table column infos
             pgtl.PrepareTerminology(cul);

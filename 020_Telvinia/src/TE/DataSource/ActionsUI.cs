@@ -46,13 +46,13 @@ namespace Telvinia.TE.DataSource
             foreach (DSFileIF f in fsNew)
             {
                 SourceExistState fe = dbds.FileExists(f);
-                if (fe == SourceExistState.YesWithSameRevision)
+                if (fe == SourceExistState.Identical)
                 {
                     ExTEMessageBoxIF.ActiveUIFB.ShowInfo(
                         "frmMain.ImportFileExists");
                     continue;
                 }
-                else if (fe == SourceExistState.YesWithDifferentRevision)
+                else if (fe == SourceExistState.CRCMismatch)
                 {
                     if (!ExTEMessageBoxIF.ActiveUIFB.ShowYesNo(
                         "msgBox.Warning", "frmMain.ImportFileDiffers"))

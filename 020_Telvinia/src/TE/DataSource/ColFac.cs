@@ -12,14 +12,14 @@ namespace Telvinia.TE.DataSource
         {
             return new List<ColDef>()
             {
-                new ColDef("id", ColDefTbl.TransOfDs, "id", "", "", false),
-                new ColDef("contenttype", ColDefTbl.TransOfDs, "contenttype", "", "", false),
-                new ColDef("sourceculture", ColDefTbl.TransOfDs, "sourceculture", "", "", false),
-                new ColDef(cp.Src.ColNameText, ColDefTbl.TransOfDs, cp.Src.DisplayName, "", "", false),
-                new ColDef("targetculture", ColDefTbl.TransOfDs, "targetculture", "", "", false),
-                new ColDef(cp.Tgt.ColNameText, ColDefTbl.TransOfDs, cp.Tgt.DisplayName, "", "", false),
-                new ColDef("changedate", ColDefTbl.TransOfDs, "changedate", "", "", false),
-                new ColDef("source", ColDefTbl.TransOfDs, "source", "", "", false),
+                new ColDef("id", ColDefTbl.tm, "id", "", "", false),
+                new ColDef("contenttype", ColDefTbl.tm, "contenttype", "", "", false),
+                new ColDef("sourceculture", ColDefTbl.tm, "sourceculture", "", "", false),
+                new ColDef(cp.Src.ColNameText, ColDefTbl.tm, cp.Src.DisplayName, "", "", false),
+                new ColDef("targetculture", ColDefTbl.tm, "targetculture", "", "", false),
+                new ColDef(cp.Tgt.ColNameText, ColDefTbl.tm, cp.Tgt.DisplayName, "", "", false),
+                new ColDef("changedate", ColDefTbl.tm, "changedate", "", "", false),
+                new ColDef("source", ColDefTbl.tm, "source", "", "", false),
             };
         }
         public List<ColDef> Rows { get; private set; }

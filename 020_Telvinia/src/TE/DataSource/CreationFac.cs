@@ -70,7 +70,7 @@ namespace Telvinia.TE.DataSource
             if (((Data.Base.SessionIF1)s).TEMaster == null)
                 return new List<string>();
 
-            return ((Data.Base.SessionIF1)s).TEMaster.GetDatabaseList(Data.Base.EnumTelviniaDBType.TERMINOLOGY).Where(p => !connecteddbnames.Any(p2 => p2.Equals(p))).ToList();
+            return ((Data.Base.SessionIF1)s).TEMaster.GetDatabaseList(Data.Base.EnumTelviniaDBType.Terminology).Where(p => !connecteddbnames.Any(p2 => p2.Equals(p))).ToList();
         }
 
         protected override Data.Base.TerminologyIF Cre2(string txt, PrgSinkIF ps)
@@ -78,7 +78,7 @@ namespace Telvinia.TE.DataSource
             var localdbmanager = new TrmPostgresFac(((Data.Base.SessionIF1)s).TEMaster, txt);
             localdbmanager.Cre(s.DS.EffSrcCul);
 
-            ((Data.Base.SessionIF1)s).TEMaster.CreateDatabase(txt, Data.Base.EnumTelviniaDBType.TERMINOLOGY, false);
+            ((Data.Base.SessionIF1)s).TEMaster.CreateDatabase(txt, Data.Base.EnumTelviniaDBType.Terminology, false);
             var res = new PostgresDBTerminology(((Data.Base.SessionIF1)s).TEMaster, txt);
             return res;
         }

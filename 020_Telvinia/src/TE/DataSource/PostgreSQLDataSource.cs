@@ -64,9 +64,9 @@ namespace Telvinia.TE.DataSource
 
         public override bool SupportsWinCCTags => true;
 
-        public override ApplicationType ApplicationType => ApplicationType.PG_REST;
+        public override ApplicationType ApplicationType => ApplicationType.PostGreSQL;
 
-        public override FileType FileType => FileType.PG;
+        public override FileType FileType => FileType.POSTGRESQL;
 
 
 		public override bool CanChangeFonts { get { return false; } }
@@ -275,7 +275,7 @@ namespace Telvinia.TE.DataSource
                 if (CulColDS.HasEffCul(refculture))
                 {
                     string rawsrc = ExDataRow.getTxtRaw(dbtrns, refculture);
-                    if (ExTEContentType.hasTags(ct))
+                    if (Telvinia.Data.Base.ExTEContentType.hasTags(ct))
                     {
                         rawsrc = StringOpsXML.TagNatToTelviniaTT(ct, rawsrc);
                     }
@@ -854,7 +854,7 @@ namespace Telvinia.TE.DataSource
                 {
                     foreach (DataRow rw in rows){
                         if (!IsCellLockedByOther(TblTD.tbl_translation_name, (int)rw[TblTD.tbl_translation_datafield_id], TblTD.tbl_translation_datafield_txt, cul.Name)){
-                            TextParserIF tp = ExTEContentType.GetParser(ExDataRow.getCT(rw));
+                            TextParserIF tp = Telvinia.Data.RalroRix.ExTEContentType.GetParser(ExDataRow.getCT(rw));
                             string raw = ExDataRow.getTxtRaw(rw, cul);
                             DocumentIF doc = tp.RawToDoc(raw);
                             doc.ClearText();
@@ -888,16 +888,16 @@ namespace Telvinia.TE.DataSource
             }
 
             DataTable dt = ExtDB.exFillAll(dbf__, TblDS.tbl_datasource_name);
-            var retVal = SourceExistState.Not_Existend;
+            var retVal = SourceExistState.No;
             foreach (DataRow dr in dt.Rows)
             {
                 if ((string)dr[TblDS.tbl_datasource_datafield_sourcefilename] == fileds.Filename)
                 {
                     return (long)dr[TblDS.tbl_datasource_datafield_sourcefilecrc] == filecrc ? 
-						SourceExistState.Existend_SameCrc : 
-						SourceExistState.Existend_DifferentCRC;
+						SourceExistState.Identical : 
+						SourceExistState.CRCMismatch;
                 }
-                retVal = SourceExistState.Existend_DifferentFilename;
+                retVal = SourceExistState.No;
             }
             return retVal;
         }
@@ -1445,7 +1445,7 @@ namespace Telvinia.TE.DataSource
 						SimTrnDS stds = new SimTrnDS((string)dr[0], (int)dr[1]
 							, new TxtPair((string)dr[3], (string)dr[5])
 							, new CulPair(CulFac.FromIETF((string)dr[2]), CulFac.FromIETF((string)dr[4]))
-							, (string)dr[6], ExTEContentType.toContentType((string)dr[7]));
+							, (string)dr[6], Telvinia.Data.Base.ExTEContentType.toContentType((string)dr[7]));
 						ret.Add(stds);
 					}
 				}
@@ -1537,9 +1537,9 @@ namespace Telvinia.TE.DataSource
                     throw new DataSourceException(string.Format("wrong column format: {0}", colname));
                 }
 				if (!StringOpsDta.isDtaES(colname) && !StringOpsDta.isDtaFlags(colname)
-                    && row.getEditState(colSplit.Cul) == EditState.None && StringOpsDta.isDtaTrn(colname)){
+                    && row.getEditState(colSplit.Cul) == EditState.NotEdited && StringOpsDta.isDtaTrn(colname)){
 					if (StringOpsXML.TagXMLToTelvinia(ct, v as string ?? "", true, true).exIsNotNullOrWS()){
-                        row.setEditState(colSplit.Cul, EditState.AutoRelabeld);
+                        row.setEditState(colSplit.Cul, EditState.Edited);
                         OnDataChanged(tid, "editstate|" + colSplit.Cul);
                     }
                 }
@@ -1713,7 +1713,7 @@ namespace Telvinia.TE.DataSource
 					{
 						var type = dr["dictionarytype"].toDictType();
 						string name = dr["dictionary"].ToString();
-						if (type == DictionaryType.TRM)
+						if (type == DictionaryType.PGTerm)
 							ret.Add(name, type);
 					}
 				}
@@ -1723,7 +1723,7 @@ namespace Telvinia.TE.DataSource
 
         public override ValueValidationType IsValidValue(string column, object value)
         {
-            return ValueValidationType.Invalidated;
+            return ValueValidationType.Invalid;
         }
 
         public override void SetFonts(Dictionary<CultureEntry, FontSimpleEx> fonts, bool backup, BackupFileFormat format, PrgSinkIF ps)

@@ -27,7 +27,7 @@ namespace Telvinia.TE.DataSource
 
 		#region constructor
 		public PostgresDBTerminology(TEMasterDBIF temaster, string n)
-			: base(n, $"{n}@{temaster.ServerPort}", $"{n} on {temaster.ServerPort}", DictionaryType.TermCollection, temaster.Creds.un, CURRENT_DB_VERSION)
+			: base(n, $"{n}@{temaster.ServerPort}", $"{n} on {temaster.ServerPort}", DictionaryType.PGTerm, temaster.Creds.un, CURRENT_DB_VERSION)
 		{
 			master__ = temaster;
 			dbf = ExtTEMasterDBIF.GetTelviniaDbFactoryTrm(master__, n);
@@ -273,7 +273,7 @@ namespace Telvinia.TE.DataSource
 										string t = nstng.Attributes["type"].Value;
 										switch (nstng.InnerText)
 										{
-											case "abbreviation": if (t == "termType") trm.Typ = TermType.Acronym; break;
+											case "abbreviation": if (t == "termType") trm.Typ = TermType.Abbreviation; break;
 											case "notterm": if (t == "termType") trm.Typ = TermType.NotTerm; break;
 										}
 										switch (nstng.InnerText)
@@ -323,11 +323,11 @@ namespace Telvinia.TE.DataSource
 									string question = string.Format(ExLngTxts.ExlngDefTxt("Terminology.ImportTermYesNo"),
 										trmvor.Txt, trmvor.Typ, trmvor.Cul.Name, trmvor.Cat, trmvor.POS,
 										trm.Txt, trm.Typ, trm.Cul.Name, trm.Cat, trm.POS);
-									if (importmode == ImportModes.YoungestDB
-									|| importmode == ImportModes.CurrentDB && trmvor.ChangeDate <= exportdate
-									|| importmode == ImportModes.ImportDB && trm.ChangeDate > trmvor.ChangeDate
-									|| importmode == ImportModes.Interactive && trmvor.ChangeDate < exportdate
-									|| importmode == ImportModes.Interactive && trmvor.ChangeDate > exportdate && MessageBox.Show(question, "", MessageBoxButtons.YesNo) == DialogResult.Yes)
+									if (importmode == ImportModes.External
+									|| importmode == ImportModes.Internal && trmvor.ChangeDate <= exportdate
+									|| importmode == ImportModes.LastChanged && trm.ChangeDate > trmvor.ChangeDate
+									|| importmode == ImportModes.Manual && trmvor.ChangeDate < exportdate
+									|| importmode == ImportModes.Manual && trmvor.ChangeDate > exportdate && MessageBox.Show(question, "", MessageBoxButtons.YesNo) == DialogResult.Yes)
 									{
 										updTrmSrc_(trm);
 									}

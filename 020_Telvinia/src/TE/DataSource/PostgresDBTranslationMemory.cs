@@ -33,7 +33,7 @@ namespace Telvinia.TE.DataSource
         public override string Name { get { return DBName + '@' + TEMaster.ServerPort; } }
         public string DBName { get; private set; }
         public override int LatestVersion { get { return CURRENT_DB_VERSION; } }
-        public override DictionaryType Type { get { return DictionaryType.DATABASE; } }
+        public override DictionaryType Type { get { return DictionaryType.PGTM; } }
 
         public override void Open(PrgSinkIF ps)
         {
@@ -137,9 +137,9 @@ namespace Telvinia.TE.DataSource
                         try
                         {
                             if (entry != null && !entry.TUVPair.TxtPair.Tgt.exIsNullOrEmpty())
-                                OnDataChangedEx(new TMDataChangedEventArgs(entry.exToArray(), TMDataChangeActions.REMOVE));
+                                OnDataChangedEx(new TMDataChangedEventArgs(entry.exToArray(), TMDataChangeActions.Removal));
 
-                            OnDataChangedEx(new TMDataChangedEventArgs(new TUTE(entry == null ? tuidTempOrPrj : entry.tuid, tp.txts, tp.culs, ct, prj, true, chd, TEMaster.Creds.un, chd, TEMaster.Creds.un).exToArray(), TMDataChangeActions.ADD));
+                            OnDataChangedEx(new TMDataChangedEventArgs(new TUTE(entry == null ? tuidTempOrPrj : entry.tuid, tp.txts, tp.culs, ct, prj, true, chd, TEMaster.Creds.un, chd, TEMaster.Creds.un).exToArray(), TMDataChangeActions.Addition));
                         }
                         catch (Exception e)
                         {

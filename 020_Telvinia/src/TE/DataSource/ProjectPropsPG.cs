@@ -40,7 +40,7 @@ namespace Telvinia.TE.DataSource
                         {
                             DictionaryType dt = rd["dictionarytype"].toDictType();
                             string name = rd["dictionary"].ToString();
-                            if (dt == DictionaryType.TM)
+                            if (dt == DictionaryType.PGTM)
                             {
                                 tm__ = ActionsTM.getPGTM(s, name);
                             }
@@ -64,7 +64,7 @@ namespace Telvinia.TE.DataSource
                         {
                             DictionaryType dt = rd["dictionarytype"].toDictType();
                             string name = rd["dictionary"].ToString();
-                            if (dt == DictionaryType.TERMI)
+                            if (dt == DictionaryType.PGTerm)
                             {
                                 // add termilogy
                                 ret.Add(new PostgresDBTerminology(TEMaster,

@@ -275,8 +275,8 @@ namespace Telvinia.TE.DataSource
         private void UpgradeToVersion4(DbTransaction dba)
         {
             ExtDB.CreateCommand(dba, "alter table tbl_tm_entries add contenttype text").ExecuteNonQuery();
-            ExtDB.CreateCommand(dba, "update tbl_tm_entries set contenttype='" + TEContentType.PLAINTEXT + "' where isxml=false").ExecuteNonQuery();
-            ExtDB.CreateCommand(dba, "update tbl_tm_entries set contenttype='" + TEContentType.XML + "' where isxml=true").ExecuteNonQuery();
+            ExtDB.CreateCommand(dba, "update tbl_tm_entries set contenttype='" + TEContentType.Text + "' where isxml=false").ExecuteNonQuery();
+            ExtDB.CreateCommand(dba, "update tbl_tm_entries set contenttype='" + TEContentType.WinCCFlex + "' where isxml=true").ExecuteNonQuery();
             ExtDB.CreateCommand(dba, "alter table tbl_tm_entries drop isxml").ExecuteNonQuery();
         }
 

@@ -176,7 +176,7 @@ namespace Telvinia.TE.DataSource
                     if ( reader3[ "txt" ].ToString() != "" )
                     {
                         SubTerm_V4 item = new SubTerm_V4();
-                        item.Type = TermType.Comment;
+                        item.Type = TermType.Description;
                         item.Text = reader3[ "txt" ].ToString();
                         item.CreateDate = Convert.ToDateTime( (reader3[ "createdate" ].ToString() == "") ? DateTime.Now : reader3[ "createdate" ] );
                         item.CreateUser = ( reader3[ "createusr" ].ToString() == "" ) ? tem.Creds.un : reader3[ "createusr" ].ToString();

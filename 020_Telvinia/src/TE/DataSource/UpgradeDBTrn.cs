@@ -290,11 +290,11 @@ namespace Telvinia.TE.DataSource
                     || appType == ApplicationType.VaSiSDRControlFile.ToString())
                     && StringOpsXML.StartsEndsWithTextTag(tstring))
                     {
-                        toParse.Add((Convert.ToInt32(r["id"]), TEContentType.TStringXML));
+                        toParse.Add((Convert.ToInt32(r["id"]), TEContentType.WinCCFlex));
                     }
                     else
                     {
-                        toParse.Add((Convert.ToInt32(r["id"]), TEContentType.String));
+                        toParse.Add((Convert.ToInt32(r["id"]), TEContentType.Text));
                     }
                 }
             }
@@ -331,11 +331,11 @@ namespace Telvinia.TE.DataSource
                     || appType == ApplicationType.VaSiSDRControlFile.ToString())
                     && StringOpsXML.StartsEndsWithTextTag(tstring))
                     {
-                        toParseRev.Add(((int)r["id"], r["rev_id"], TEContentType.TStringXML));
+                        toParseRev.Add(((int)r["id"], r["rev_id"], TEContentType.WinCCFlex));
                     }
                     else
                     {
-                        toParseRev.Add(((int)r["id"], r["rev_id"], TEContentType.String));
+                        toParseRev.Add(((int)r["id"], r["rev_id"], TEContentType.Text));
                     }
                 }
             }

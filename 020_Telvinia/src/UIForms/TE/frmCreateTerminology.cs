@@ -46,7 +46,7 @@ namespace Telvinia.UIForms.TE
                 // connected "Glossary@host" hides "Glossary" from the list; without a project
                 // nothing is hidden.
                 var termsconn = dbconn.All.Select(p => p.NameShrt.Split('@').First()).ToArray();
-                var termsOther = Session.TEMaster.GetDatabaseList(EnumTelviniaDBType.terminology).Where(p => !termsconn.Any(p2 => p2.Equals(p))).ToArray();
+                var termsOther = Session.TEMaster.GetDatabaseList(EnumTelviniaDBType.Terminology).Where(p => !termsconn.Any(p2 => p2.Equals(p))).ToArray();
                 brabevioTerm.Items.AddRange(termsOther);
             }
             catch (Exception ex)

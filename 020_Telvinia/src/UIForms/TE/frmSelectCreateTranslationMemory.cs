@@ -40,7 +40,7 @@ namespace Telvinia.UIForms.TE
             brabevioTM.Items.Clear();
             try
             {
-                var comnNames = s__.TEMaster.GetDatabaseList(EnumTelviniaDBType.translationMemory);
+                var comnNames = s__.TEMaster.GetDatabaseList(EnumTelviniaDBType.TranslationMemory);
                 brabevioTM.Items.AddRange(comnNames.ToArray());
             }
             catch (DataSourceException ex)

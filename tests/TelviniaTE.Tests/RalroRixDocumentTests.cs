@@ -1,0 +1,49 @@
+using Telvinia.Data.Base;
+using Telvinia.Data.RalroRix;
+using Telvinia.TE.Components;
+using Xunit;
+
+namespace TelviniaTE.Tests
+{
+    // The editor's cell document (006): a formatted cell is parsed by the parser its content type
+    // names, edited as plain text with fields kept as images, and written back as the same markup.
+    public class RalroRixDocumentTests
+    {
+        const string WCF = "<text>motor <b>start</b> <field type=\"tag\"><handle>7</handle><length>4</length></field> ok</text>";
+
+        [Fact]
+        public void FormattedCellParsesToTextAndWritesBackUnchanged()
+        {
+            TextParserIF p = TEContentType.WinCCFlex.GetParser();
+            DocumentIF doc = p.RawToDoc(WCF);
+            Assert.Equal("motor start  ok", doc.GetText());
+            Assert.Single(ExDocumentIFImg.GetImagePositions(doc));
+            Assert.Equal(WCF, p.DocToRaw(doc));
+        }
+
+        [Fact]
+        public void CaseOperationsChangeOnlyTheTextKeepingFormatsAndFields()
+        {
+            TextParserIF p = TEContentType.WinCCFlex.GetParser();
+            DocumentIF doc = p.RawToDoc(WCF);
+            Cul de = CulFac.FromIETF("de-DE");
+
+            doc.CapitalizeWords(de);
+            Assert.Equal(WCF.Replace("motor", "Motor").Replace("start", "Start").Replace(" ok", " Ok"), p.DocToRaw(doc));
+
+            doc.InvertCasing(DocPosFac.Create(0, 0), DocPosFac.Create(0, doc.GetLineLength(0)), de);
+            Assert.Equal("mOTOR sTART  oK", doc.GetText());
+        }
+
+        [Fact]
+        public void ContentTypeChoosesTheParser()
+        {
+            string tia = "<text>ventil <field ref=\"0\" type=\"Variable\" name=\"V1\" length=\"3\" /> auf</text>";
+            DocumentIF doc = TEContentType.TIAV11.GetParser().RawToDoc(tia);
+            Assert.Equal("ventil  auf", doc.GetText());
+            Assert.Equal(tia, TEContentType.TIAV11.GetParser().DocToRaw(doc));
+
+            Assert.Equal("<b>x</b>", TEContentType.Text.GetParser().RawToDoc("<b>x</b>").GetText());
+        }
+    }
+}
