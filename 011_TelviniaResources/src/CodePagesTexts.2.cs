@@ -150,7 +150,7 @@ namespace Telvinia.Resources
                         string winDisplayName = WinCPNames[longKey];
                         var key2 = (longKey, winDisplayName);
                         if (!dict2.ContainsKey(key2))
-                            dict2.Add(key2, chars31 + pages[k]);
+                            dict2.Add(key2, chars31 + encChars(longKey));
                     }
                     else
                     {

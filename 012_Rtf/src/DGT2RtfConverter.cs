@@ -73,7 +73,7 @@ namespace Rtf
                         nm = pics.ES_Translated; break;
                     case EditState.Edited:
                         nm = pics.ES_Edited; break;
-                    case EditState.NotTranslated:
+                    case EditState.NotEdited:
                     default:
                         nm = pics.ES_NotEdited; break;
                 }
@@ -82,7 +82,7 @@ namespace Rtf
             }
             else
             {
-                DocumentIF doc = ExTEContentType.GetParser(dgv.Rows[dgvc.RowIndex].getCT()).RawToDoc(dgvc.Value.ToString());
+                DocumentIF doc = Telvinia.Data.RalroRix.ExTEContentType.GetParser(dgv.Rows[dgvc.RowIndex].getCT()).RawToDoc(dgvc.Value.ToString());
                 this.children = new TextPara[] { new TranslationsRtfTextPara(doc, dgvc, doc.GetText()) { par = false } }.Cast<BaseElement>();
             }
             ((this._children[0] as TextPara).Format as InlTextParaFormat).intbl = true;

@@ -751,9 +751,9 @@ namespace Telvinia.UIForms.TE
 						             StringFormat.GenericTypographic);
 					}
 					// Draw flag of current term.
-					if (FlagDic.I.Dic.ContainsKey(t.Cul.FlagStr))
+					if (FlagDic.Instance.FlagImages.ContainsKey(t.Cul.FlagStr))
 					{
-						Image flag = FlagDic.I.Dic[t.Cul.FlagStr];
+						Image flag = FlagDic.Instance.FlagImages[t.Cul.FlagStr];
 						
 						g.DrawImageUnscaled(flag, OFFSET_FLAG, py - scroll_y + ((int)drawpos.Height + 2 * padd_y - flag.Height) / 2);
 					}

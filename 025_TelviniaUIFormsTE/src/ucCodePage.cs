@@ -52,7 +52,7 @@ namespace Telvinia.UIForms.TE
 
             // Inserting each page at its findIndex position keeps the list sorted whatever order
             // GetAllKnownPages returns.
-            foreach (CodePage cp in CodePageCollection.I.GetAllKnownPages())
+            foreach (CodePage cp in CodePageCollection.Instance.GetAllKnownPages())
             {
                 left.Insert(this.findIndex(left, cp), cp);
             }
