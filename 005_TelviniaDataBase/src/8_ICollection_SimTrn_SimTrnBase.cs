@@ -87,7 +87,7 @@ namespace Telvinia.Data.Base{
                     case 0: case 1: case 2: case 3: case 4: case 5: case 6: case 7: return base[i];
                     // The change date is formatted with the current culture taken from
                     // LanguageTexts.
-                    case 8: return ExDateTime.ToString(this.ChD, LanguageTexts.DefaultTexts.getCurrentCulture());
+                    case 8: return this.ChD.ToString((System.Globalization.CultureInfo)LanguageTexts.DefaultTexts.getCurrentCulture());
                     case 9: return this.ChU;
                     case 10: return this.isTemp;
                     default: return null;

@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Collections.Generic;
 using Telvinia.Component;
-using Telvinia.Excel;
 using exstr = Telvinia.Component.ExString;
 
 namespace Telvinia.Data.Base

@@ -6,7 +6,6 @@ using System;
 
 namespace Telvinia.Data.Base
 {
-    using static Logger;
    public class BelnerenCT: BelnerenAbsInvertibleEnum<TEContentType>
     {
         private BelnerenCT() : base(true)

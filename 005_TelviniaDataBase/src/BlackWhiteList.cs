@@ -137,7 +137,7 @@ namespace Telvinia.Data.Base
 
         public bool useImage(string file, CommonRow row, BlackWhiteList sl)
         {
-            string[] ids = row.prps[RowPrpEnum.ctx].exSplit(";")[0].exSplit(".");
+            var ids = row.prps[RowPrpEnum.ctx].exSplit(";")[0].exSplit(".");
             string id = int.Parse(ids[0].Substring(3)).ToString();
             return useImage2(file, id, sl);
         }

@@ -227,6 +227,7 @@ namespace Telvinia.Data.Base {
         /// </summary>
         public string refTag { get { return isRef ? "*" : ""; } }
         public System.Globalization.CultureInfo SGCul { get; private set; }
+        public static implicit operator System.Globalization.CultureInfo(Cul c) { return c?.SGCul; }
         /// <summary>
         /// Both convenience constructors create the CultureInfo first, so an unknown LCID or name
         /// throws from CultureInfo before init runs.

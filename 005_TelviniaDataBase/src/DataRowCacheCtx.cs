@@ -26,6 +26,27 @@ public class DataRowCacheCtx : DataRowCacheBase<int, CtxTbl, CtxRow>
         return k1 == k2;
     }
 
+    public override CtxRow NoToRow(int rowi)
+    {
+        return RowsAll[rowi];
+    }
+
+    protected override bool Untranslatable(CtxRow row)
+    {
+        return false;
+    }
+
+    protected override IComparer<CtxRow> CreateSorter(string field, SortOrderEnum order, bool xmlCt)
+    {
+        int mul = order == SortOrderEnum.Descending ? -1 : 1;
+        return Comparer<CtxRow>.Create((x, y) => mul * System.Collections.Comparer.Default.Compare(getProp(x, field), getProp(y, field)));
+    }
+
+    protected override IComparer<CtxRow> CreateSorterMisc(System.Collections.IComparer belneren, string field, SortOrderEnum order, bool xmlCt)
+    {
+        throw new System.NotSupportedException();
+    }
+
     protected override void EnHookColChg()
     {
     }

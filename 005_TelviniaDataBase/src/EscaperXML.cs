@@ -1,5 +1,4 @@
 using Telvinia;
-using Telvinia.CS;
 using Telvinia.Component;
 using Telvinia.Resources;
 using Telvinia.Str;

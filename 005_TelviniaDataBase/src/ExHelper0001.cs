@@ -1,6 +1,4 @@
 using System;
-using DC = Telvinia.Component.TelviniaConvert;
-using DCE = Telvinia.Component.TelviniaEx;
 
 namespace Telvinia.Data.Base {
   public static class ExHelper0001 {

@@ -11,7 +11,7 @@ namespace Telvinia.Data.Base {
             ListTagHandle = listtaghandle;
         }
         public override FieldImageIF Clone() => new FieldImageWCFTL(Raw, (Font)Font.Clone(), Handle, VisLength, ListTagHandle, HandleType);
-        public override List<(string paramname, string value)> Description => new List<(string paramname, string value)> { ("Tag", Handle.Split('\\').Last()), ("List Tag", ListTagHandle.Split('\\').Last()), ("Length", VisLength.ToString()) };
+        public override List<(string, string)> Description => new List<(string paramname, string value)> { ("Tag", Handle.Split('\\').Last()), ("List Tag", ListTagHandle.Split('\\').Last()), ("Length", VisLength.ToString()) };
 
         protected string ListTagHandle { get; }
     }

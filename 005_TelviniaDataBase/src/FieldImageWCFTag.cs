@@ -17,7 +17,7 @@ namespace Telvinia.Data.Base {
         public string ControlTag { get; }
         public string FormatPattern { get; }
         public override FieldImageIF Clone() => new FieldImageWCFTag(Raw, (Font)Font.Clone(), Handle, VisLength, DecimalPlaces, DataType, HandleType, ControlTag, FormatPattern);
-        public override List<(string paramname, string value)> Description => new List<(string paramname, string value)> { ("Tag", Handle.Split('\\').Last()), ("Data Type", DataType), ("Length", VisLength.ToString()), ("Dec. Places", DecimalPlaces.ToString()) };
+        public override List<(string, string)> Description => new List<(string paramname, string value)> { ("Tag", Handle.Split('\\').Last()), ("Data Type", DataType), ("Length", VisLength.ToString()), ("Dec. Places", DecimalPlaces.ToString()) };
 
         protected string DataType { get; }
         protected int DecimalPlaces { get; }

@@ -1,4 +1,3 @@
-using Telvinia.Component.Fonts;
 
 
 namespace Telvinia.Data.Base {

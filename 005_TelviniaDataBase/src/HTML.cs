@@ -24,9 +24,9 @@ namespace Telvinia.Data.Base {
 
         public void load(ContentStream content, byte[] data) {
             ID = content.Id;
-            Typ = content.Typ;
+            Typ = content.DataType;
             Title = content.Title;
-            Dsc = content.Dsc;
+            Dsc = content.Description;
             hasContent = data.Length != 0;
             updOS();
         }

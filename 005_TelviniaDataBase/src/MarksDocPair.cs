@@ -4,7 +4,6 @@ using System;
 
 namespace Telvinia.Data.Base
 {
-    using static Logger;
     public class MarksDocPair : SrcTgtPair<MarksDoc>
     {
         public MarksDocPair(DocSplitPair sp) : base(

@@ -1,3 +1,5 @@
+using Telvinia.Component;
+
 namespace Telvinia.Data.Base
 {
 	public class PfTrmData : CvIF<TrmDataEx, string>
@@ -19,8 +21,8 @@ namespace Telvinia.Data.Base
 		public TrmDataEx Vers(string d) {
 			var li = PFEscProps.I.DecodeListStr(d, true);
 			return new TrmDataEx(
-				ExtTermType.toEnumTermType(li[0]), li[1], li[2].exPrsDT(), li[3], li[4].exPrsDT(), li[5],
-				CulFac.FromIETF(li[6], false), li[7], ExtPartOfSpeech.toEnumPOS(li[8]), li[9]);
+				ExtTermType.toEnumTermType(li[0]), li[1], li[8].exPrsDT(), li[9], li[6].exPrsDT(), li[7],
+				CulFac.FromIETF(li[2], false), li[3], ExtPartOfSpeech.toEnumPOS(li[4]), li[5]);
 		}
 		public PfTrmDataEx() {}
 		public static readonly PfTrmDataEx I = new PfTrmDataEx();

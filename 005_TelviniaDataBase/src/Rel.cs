@@ -1,5 +1,4 @@
 using Telvinia.Component;
-using Telvinia.Data.FileMatch;
 
 using System;
 using System.Collections.Generic;
@@ -8,7 +7,6 @@ using System.Runtime.CompilerServices;
 
 namespace Telvinia.Data.Base
 {
-    using static Logger;
 
     [DebuggerDisplay("RelID = {RelID}")]
     public sealed class Rel : TrmAggBase, RelIF

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Telvinia.Component;
-using Walt;
 
 namespace Telvinia.Data.Base {
   public class RelmatchesScaled:RelmatchesIF {

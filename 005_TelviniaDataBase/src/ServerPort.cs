@@ -27,6 +27,7 @@ namespace Telvinia.Data.Base
 
 		public static readonly ServerPort localdocker = new ServerPort("local.docker.pg");
 		public static readonly ServerPort berlix2 = new ServerPort("dbhost2.example");
+		public static readonly ServerPort zalberix2 = new ServerPort("127.0.0.1");
 
 
 	}

@@ -46,7 +46,7 @@ namespace Telvinia.Data.Base
 			if (hasDS) DS.evTxtChg += htxtChg;
 			Prj = p;
 		}
-		void htxtChg(TEContentType ct, TxtPair tp, Telvinia.Component.CulPair cp, string n)
+		void htxtChg(TEContentType ct, TxtPair tp, CulPair cp, string n)
 		{ if (TM!=null && !TM.LockChanges) TM.UpdateEntry(tp, ct, cp, n); }
 		/// <summary>
 		/// Current terminology

@@ -201,7 +201,7 @@ namespace Telvinia.Data.Base
         {
             get
             {
-                var p = (fn + ", " + System.DateTime.Now.ToString("G", Cul)).exToList();
+                var p = (fn + ", " + System.DateTime.Now.ToString("G", (System.Globalization.CultureInfo)Cul)).exToList();
                 p.Add(new string('-', p[0].Length));
                 p.Add(LineTextFileBrutto);
                 p.Add(LineWordFileBrutto);
@@ -238,7 +238,7 @@ namespace Telvinia.Data.Base
             return ret.ToArray();
 
         }
-        public String LineHeaderIni => $"{data.Name}, {System.DateTime.Now.ToString("G", outputCul)}";
+        public String LineHeaderIni => $"{data.Name}, {System.DateTime.Now.ToString("G", (System.Globalization.CultureInfo)outputCul)}";
         public String LineTextTotalBrutto => string.Format(ExLngTxts.ExlngDefTxt("info.StatisticTotalLinesBrutto"), data.TextBrutto);
         public String LineTextTotalNetto => string.Format(ExLngTxts.ExlngDefTxt("info.StatisticTotalLinesNetto"), data.TextNetto);
         public String LineTextTotalKompr => string.Format(ExLngTxts.ExlngDefTxt("info.StatisticCompressLines"), data.pTextKompr);

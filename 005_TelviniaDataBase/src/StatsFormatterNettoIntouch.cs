@@ -4,7 +4,6 @@ using System.Linq;
 using System.IO;
 
 using Telvinia.Component;
-using Telvinia.ObjCache;
 using Telvinia.Resources;
 
 namespace Telvinia.Data.Base

@@ -23,7 +23,7 @@ namespace Telvinia.Data.Base {
                         if (comp.Peek() == XMLTraces.anglebracefound && s[i] == '"') comp.Push(XMLTraces.dblquotfound);
                         if (comp.Peek() == XMLTraces.anglebracefound && s[i] == '\'') comp.Push(XMLTraces.singlequotfound);
                         if (comp.Peek() == XMLTraces.anglebracefound && s[i] == '>') { ret.Add((curstart, curlen + 1)); comp.Pop(); }
-                        if (comp.Peek() == XMLTraces.andfound && s[i] == ';' && comp.Pop() == XMLTraces.andfound) ret.Add((curstart, curlen));
+                        if (comp.Peek() == XMLTraces.andfound && s[i] == ';' && comp.Pop() == XMLTraces.andfound) ret.Add((curstart, curlen + 1));
                     }
                 }
                 curlen++;

@@ -12,8 +12,8 @@ namespace Telvinia.Data.Base
         string ReplaceAll(string s, string repTag, string repNum, string repFmt);
         string ConvertText(string s);
         List<object> GetTags(string s);
-        List<(string,string)> MappingToTELVINIA { get; }
-        List<(string,string)> MappingToEmpty { get; }
+        List<(string old, string nw)> MappingToTELVINIA { get; }
+        List<(string old, string nw)> MappingToEmpty { get; }
         string transitiveTranslation(string s, TxtPair tpl1);
         TxtPair ConvertTelviniaTagsToNative(TxtPair tp, List<object> nodes);
         TEContentType CT { get; }

@@ -147,8 +147,8 @@ namespace Telvinia.Data.Base
 
                 string sFused = StringOpsXML2.FmtFusion(s1, CT);
                 TxtPair tplFused = StringOpsXML2.FmtFusion(tpl1, CT);
-                TxtPair tplDecoded = StringOpsXML.TagXMLToTelviniaTT(CT, StringOpsXML.ReplaceAll(CT, tplFused, " "));
-                string s1Decoded = StringOpsXML.TagNatToTelviniaTT(CT, StringOpsXML.getStringOpsInstance(CT).ReplaceAll(sFused, " "));
+                TxtPair tplDecoded = StringOpsXML.TagXMLToTelviniaTT(CT, StringOpsXML.ReplaceAll(CT, tplFused, " ", " ", " "));
+                string s1Decoded = StringOpsXML.TagNatToTelviniaTT(CT, StringOpsXML.getStringOpsInstance(CT).ReplaceAll(sFused, " ", " ", " "));
                 string rs = sFused;
 
                 if (ttlIsTransitionable(tplDecoded, s1Decoded))

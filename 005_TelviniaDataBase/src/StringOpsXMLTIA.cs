@@ -25,8 +25,8 @@ namespace Telvinia.Data.Base
 
         override public TEContentType CT => TEContentType.TIAV11;
 
-        public override List<(string from, string to)> MappingToTELVINIA => TIAToTELVINIA.Mapping;
-        public override List<(string from, string to)> MappingToEmpty => TIAToEmpty.Mapping;
+        public override List<(string, string)> MappingToTELVINIA => TIAToTELVINIA.Mapping;
+        public override List<(string, string)> MappingToEmpty => TIAToEmpty.Mapping;
 
         public static readonly StringOpsXMLTIA I = new StringOpsXMLTIA();
 
@@ -49,8 +49,8 @@ namespace Telvinia.Data.Base
 
         public override TEContentType CT => TEContentType.WinCCFlex;
 
-        public override List<(string from, string to)> MappingToTELVINIA => WCFToTELVINIA.Mapping;
-        public override List<(string from, string to)> MappingToEmpty => WCFToEmpty.Mapping;
+        public override List<(string, string)> MappingToTELVINIA => WCFToTELVINIA.Mapping;
+        public override List<(string, string)> MappingToEmpty => WCFToEmpty.Mapping;
 
         protected override string fldIndStart => @"<field type=";
         protected override string fldIndStop => @"</field>";

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Walt;
 
 namespace Telvinia.Data.Base {
    public class TermMatchColl1V2:TermMatchColl1IF {

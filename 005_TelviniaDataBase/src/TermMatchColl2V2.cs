@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Walt;
 
 namespace Telvinia.Data.Base {
 	class TermMatchColl2V2:TermMatchColl2Base {

@@ -1,9 +1,6 @@
-using Telvinia.Data.Trm;
-using Telvinia.Language.Cul;
 using System.Collections.Generic;
 using Telvinia.Component;
 
-using Walt;
 namespace Telvinia.Data.Base {
    public class TermMatcher100:TermMatcherAbs {
       public TermMatcher100(TCIF tc,PrioritySelectionIF pri)

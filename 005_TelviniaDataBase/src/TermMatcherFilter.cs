@@ -1,10 +1,7 @@
-using Telvinia.Data.Trm;
 using System.Linq;
 using System.Collections.Generic;
 using System;
-using Telvinia.Language.Cul;
 using Telvinia.Data.Base;
-using Walt;
 
 namespace Telvinia.Data.Base {
 

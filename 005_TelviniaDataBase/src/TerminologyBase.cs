@@ -247,7 +247,7 @@ namespace Telvinia.Data.Base
 			{
 				ps.Inc();
 				if (ps.CancellationPending) return;
-				foreach (var ws0 in ExDataRow.getTxtTT(row, this.Culs.src).SplitWords())
+				foreach (var ws0 in ExDataRow.getTxtTT(row, this.Culs.src).SplitWords(true))
 				{
 					var ws = ws0; if (!casesensitive) { ws = ws.ToLower(this.Culs.src); }
 					if (!src.ContainsKey(ws)) {

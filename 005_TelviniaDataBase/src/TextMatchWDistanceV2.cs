@@ -4,16 +4,7 @@ using System.Windows.Forms;
 
 using Telvinia.Component;
 using Telvinia.Data.Base;
-using Telvinia.Data.Util;
-using Telvinia.Draw;
-using Telvinia.Gps;
-using Telvinia.Gra;
-using Telvinia.Net;
-using Telvinia.Res;
 using Telvinia.Str;
-using Telvinia.Txt;
-using Telvinia.Xls;
-using Telvinia.Xml;
 
 using IO = System.IO;
 using Math = System.Math;

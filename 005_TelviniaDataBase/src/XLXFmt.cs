@@ -52,6 +52,7 @@ namespace Telvinia.Data.Base {
 	public partial class XLXAddFmt : XLXAddrPlus<XLXFmt> {
 
 		public XLXAddFmt(XlxRngBase addr, FontFlags ff): this(addr, ff, EnumLineType.VOID) { }
+		public XLXAddFmt(XlxRngBase addr, FontFlags ff, EnumLineType lt) : this(addr, new XLXFmt(ff: ff, lt: lt)) { }
 		public XLXAddFmt(int col, int row, XLXFmt f) : this(new XlxAddr(1, col, row), f) { }
 		public XLXAddFmt(XlxRngBase addr, XLXFmt f): base(addr,f) { }
 	}

@@ -1,7 +1,6 @@
 using Telvinia;
 using Telvinia.Component;
 using Telvinia.Str;
-using Telvinia.TransEditor;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -199,14 +198,14 @@ namespace Telvinia.Data.Base {
     public class DSColIndices {
 
 
-        public static List<Telvinia.Component.CulIndTxt> toCITs(List<Cul> culs) {
-            List<Telvinia.Component.CulIndTxt> r = new List<CulIndTxt>();
-            for (int i = 0, e = culs.Count; i < e; i++) { r.Add(new Telvinia.Component.CulIndTxt(culs[i], i)); }
+        public static List<CulIndTxt> toCITs(List<Cul> culs) {
+            List<CulIndTxt> r = new List<CulIndTxt>();
+            for (int i = 0, e = culs.Count; i < e; i++) { r.Add(new CulIndTxt(culs[i], i)); }
             return r;
         }
-        public static List<Telvinia.Component.CulIndTxt> toCITsIETF(List<Cul> culs) {
-            List<Telvinia.Component.CulIndTxt> r = new List<CulIndTxt>();
-            for (int i = 0, e = culs.Count; i < e; i++) { r.Add(new Telvinia.Component.CulIndTxt(culs[i], i, culs[i].IetfLanguageTag)); }
+        public static List<CulIndTxt> toCITsIETF(List<Cul> culs) {
+            List<CulIndTxt> r = new List<CulIndTxt>();
+            for (int i = 0, e = culs.Count; i < e; i++) { r.Add(new CulIndTxt(culs[i], i, culs[i].IetfLanguageTag)); }
             return r;
         }
         public int WinID = -1;

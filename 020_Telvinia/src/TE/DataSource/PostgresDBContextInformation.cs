@@ -257,7 +257,7 @@ public class PostgresDBContextInformation : CtxInfoAbs
                         var comm = trans.CreateCommand( oldsql );
                         comm.Parameters.Add( this.dbf__.CreateParameter( "changedate", DbType.DateTime, DateTime.Now ) );
                         comm.Parameters.Add( this.dbf__.CreateParameter( "changeusr", DbType.String, this.User ) );
-                        comm.Parameters.Add( this.dbf__.CreateParameter( "datatype", DbType.String, content.Typ ) );
+                        comm.Parameters.Add( this.dbf__.CreateParameter( "datatype", DbType.String, content.DataType ) );
                         comm.Parameters.Add( this.dbf__.CreateParameter( "content", DbType.Binary, blob ) );
                         comm.Parameters.Add( this.dbf__.CreateParameter( "id", DbType.Int64, content.Id ) );
                         comm.ExecuteNonQuery();
@@ -271,7 +271,7 @@ public class PostgresDBContextInformation : CtxInfoAbs
                         comm.Parameters.Add( this.dbf__.CreateParameter( "createdate", DbType.DateTime, DateTime.Now ) );
                         comm.Parameters.Add( this.dbf__.CreateParameter( "changedate", DbType.DateTime, DateTime.Now ) );
                         comm.Parameters.Add( this.dbf__.CreateParameter( "changeusr", DbType.String, this.User ) );
-                        comm.Parameters.Add( this.dbf__.CreateParameter( "datatype", DbType.String, content.Typ ) );
+                        comm.Parameters.Add( this.dbf__.CreateParameter( "datatype", DbType.String, content.DataType ) );
                         comm.Parameters.Add( this.dbf__.CreateParameter( "content", DbType.Binary, blob ) );
                         comm.ExecuteNonQuery();
                         added = true; //insert has been made
