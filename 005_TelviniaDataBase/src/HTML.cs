@@ -3,7 +3,10 @@ using Telvinia.Component;
 using Telvinia.Resources;
 
 namespace Telvinia.Data.Base {
-    public class CtxTbl : DataTbl<CtxTbl, CtxRow> { public CtxTbl(IEnumerable<CtxRow> rs) : base(null, rs) { } }
+    public class CtxTbl : DataTbl<CtxTbl, CtxRow> {
+        public CtxTbl() : this(new List<CtxRow>()) { }
+        public CtxTbl(IEnumerable<CtxRow> rs) : base(new[] { "id", "datatype", "title", "description", "content" }, rs) { }
+    }
 
     public class CtxRow : DataRowItemArray<CtxRow, CtxTbl> {
         public CtxRow() { }

@@ -1,7 +1,7 @@
 namespace Telvinia.Data.Base
 {
     /// <summary>the description object of a term (Trm.dscobj)</summary>
-    public interface TrmDscIF
+    public interface TrmDscIF : TrmOrDscIF
     {
     }
 }
