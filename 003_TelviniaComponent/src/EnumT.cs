@@ -2,22 +2,22 @@ using System;
 
 namespace Telvinia.Component
 {
-    public enum AllowEnum { forbd, allow, force };
+    public enum AllowEnum { forbd, allow, force, disallow = forbd, always = force, clean = force, Multiple = allow };
     public enum BitOp { Set, Clear, Toggle };
-    public enum DiaIcon { Information = 0, Warning, Question }
+    public enum DiaIcon { Information = 0, Warning, Question, Inf = Information, Warn = Warning, Ques = Question }
     public static class Const
     {
         public const string MAGIC_BACKUP = "DCCTEBACKUP";
     }
     public enum DiaButtons { AbortRetryIgnore = 0, YesNoCancel, YesNo, OK }
-    public enum DiaRes { Positiv = 0, Negativ2, Cancel2 }
+    public enum DiaRes { Positiv = 0, Negativ2, Cancel2, Yes = Positiv, Ok = Positiv, Cancel = Cancel2, Abort = Cancel2 }
     public enum EnumCtlBtn
     {
         None = 0, OK = 1, Cancel = 2, Abort = 4, Yes = 8, No = 16, Retry = 32, Skip = 64,
         RetryCancel = Retry | Cancel, RetrySkip = Retry | Skip, OKCancel = OK | Cancel, YesNo = Yes | No
     };
     public enum EnumSort { nil, asc, dsc };
-    public enum ErrLvl { NONE, Exception, Fatal }
+    public enum ErrLvl { NONE, Exception, Fatal, ERR = Exception, err = Exception }
     [Flags]
     public enum ErrorType
     {
@@ -25,6 +25,9 @@ namespace Telvinia.Component
         Info = 1,
         Error = 2,
         Message = 4,
+        Critical = 8,
+        ERROR_WARNING = 16,
+        Information = Info,
     }
     public enum FileEncoding
     {
@@ -40,7 +43,9 @@ namespace Telvinia.Component
         tmp = 0, imt = 1, xml = 2, xaml = 3, txt = 4, csv = 5, tecsv = 6, tbx = 7,
         tmx = 8, mdb = 9, xls = 10, xlsx = 11, xlsm = 12, log = 13, nbk = 14, cs = 15,
         csproj = 16, json = 17, yml = 18, tf_ = 19, rdl = 20, par = 21,dtb = 22,ang = 23,
-        properties = 24, WinMerge = 25
+        properties = 24, WinMerge = 25,
+        accdb = 26, gz = 27, plc = 28, tebak = 29, tsv = 30, pmLanguage = 31, TE_DBMS = 32,
+        TeXml = 33, Portable = 34, XmlDefinition = 35
     };
     public enum HostState
     {
@@ -52,9 +57,15 @@ namespace Telvinia.Component
         SocketError,
         SecurityError,
         PostGresError,
-        InvalidFQHN
+        InvalidFQHN,
+        VALID = Valid,
+        NOT_EXISTENT,
+        OTHER_ERROR,
+        REFUSED,
+        TIMEOUT,
+        WRONG_FORMAT
     };
-    public enum LogLvl { NONE, Fatal, Exception, Warning, Info, Verbose };
+    public enum LogLvl { NONE, Fatal, Exception, Warning, Info, Verbose, Error, Method };
     public enum MatchTagTypes
     {
         none,
@@ -81,7 +92,7 @@ namespace Telvinia.Component
         ErrorAbort,
         Skip
     }
-    public enum TriStateEnum { NIL, TRU, FLS };
+    public enum TriStateEnum { NIL, TRU, FLS, Undefined = NIL, Yes = TRU, No = FLS, Uninitialized };
     [Flags]
     public enum TxtSecType : ulong
     {
@@ -93,6 +104,17 @@ namespace Telvinia.Component
         nonTag = 0x01E,
         otrnum = 0x200,
         NONE = 0x040000000,
+        Eow = 0x400,
+        Inr = 0x800,
+        letter = txt,
+        number = num,
+        whitespace = ws,
+        special = spc,
+        normal = nonTag,
+        Tag = tag,
+        Txt = txt,
+        Num = num,
+        TRANSLATABLE = txt,
     }
     public static class Win32Helpers
     {
@@ -145,6 +167,27 @@ namespace Telvinia.Component
         ReplaceText,
         InfoMessage,
         RowInserted,
-        StatusbarEditContextChange
+        StatusbarEditContextChange,
+        ALAssertCellEndEdit, ALAssertCellInsertText, ALAssertCellSetValue, ALAssertDisableGridSelection,
+        ALAssertEnableGridSelection, ALAssertGotoTranslation, ActivatedCellChanged, ActiveWindowChanged,
+        AppSettingsFieldColor, CONTEXTINFORMATION_CURRENT_CELL_CHANGED, CONTEXTINFORMATION_REF_CHANGED,
+        CTXTRANSUPD, CacheCleared, CellSelectChanged, CellSelected, CellchangedTM, Close, CloseViewer,
+        ClosingImport, ColumnsChanged, CommitChanges, CultureViewSaved, CulturesChanged, CurrRecordChanged,
+        DS_NEW_LOADED, DVRefreshRequest, DataCellChanged, DataColsChanged, DataContentsChanged,
+        DataSourceClosed, DataSourceOpened, DbClose, DgvrSelected, DiscardChanges, DisplaySettingsChanged,
+        DockStateChanged, DocumentActivated, EDIT_TERM_CHANGE, EReloadTranslations, ExpandActivated,
+        ExpandChanged, ExpandedClose, ExpandedHold, FilterIndicatorClear, GridFiltered, GridSorted, Help,
+        Imported, ImportedDS, Init, Initialized, Language, LanguageSwitched, MainClose, NewFileAvailable,
+        NewSession, OnChangingActiveDoc, OnEndOpeningDataSource, OnStartOpeningDataSource, Open, Options,
+        OptionsRtlInputChanged, POST_AUTOTRANS, PREP_AUTOTRANS, PrimaryTerminologyChanged, ProfileDeleted,
+        ProfileEdited, QueryActiveCell, QueryActiveRow, RECORD_COUNTS_CHANGED, REFRESH, RTFContentChanged,
+        RefreshDataGrids, RefreshFonts, RefreshFontsWorkspace, RevContextSelected, RightsChanged,
+        RightsReloaded, RmvMouseObj, SAVINGDATA, Select, ShowWindow, SourceCellSelected, SourceCultureChanged,
+        SourceCultureSaved, SubWindowActivated, TFWIDTHSSAVE, TMConnected, TMRestructured, TMTranslate,
+        TRANSWND_FILTERS_CHANGED_STATUS, TRANSWND_HTML_WARNING, TRANSWND_SEARCH, TargetCultureSaved,
+        TargetSuggestion, TermiDeleted, TermiFinished, TerminologyNew, TerminologyRemove, TerminologySelected,
+        TerminologySettingsChanged, TermsContentsChanged, TranslationCursor, TranslationRowUpdated,
+        UpdateColumns, UpdateSource, UpdateTranslationRows, UserSettingsChanged, ViewSele, WindowActivated,
+        WindowAdd, WindowsDestroyContent, WorkingFinished, substitute
     }
 }

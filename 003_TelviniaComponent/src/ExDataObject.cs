@@ -23,7 +23,7 @@ namespace Telvinia.Component
 
         public static string exGetText(this IDataObject data)
 		{
-			var s = useLF_RN(data.exGetText2());
+			var s = StringOps2.useLF_RN(data.exGetText2());
 
 			return data.exIsFromExcel() && s.exIsExcelCell()
 				? s.exFromExcelCell() : s;

@@ -8,7 +8,7 @@ namespace Telvinia.Component
         private const int cOffsetInt2ColStr = 65; /// letterA scheint 65 zu sein.
 
 
-        public static int toColNo(string s)
+        public static int toColNo(this string s)
         {
             string s2 = s.ToUpperInvariant();
             int a = ((int)s2[0] - cOffsetInt2ColStr);

@@ -1,4 +1,3 @@
-using Telvinia.Component.TranslaNet;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -8,7 +8,7 @@ using Telvinia.Component;
 namespace Telvinia.Data.Base {
     public class CvCSToCsvSimple : CvDocAbs<StreamSourceIF, CSVDocAgg> {
         public CSVConf conf { get; protected set; }
-        public CvCSToCsvSimple(CSVConf conf) : base(CvConf.getFromCS(FileExtEnum.CSS)) {
+        public CvCSToCsvSimple(CSVConf conf) : base(CvConf.getFromCS(FileExtEnum.csv)) {
             this.conf = conf;
         }
 

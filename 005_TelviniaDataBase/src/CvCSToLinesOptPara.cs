@@ -20,7 +20,7 @@ namespace Telvinia.Data.Base {
 
 		private static readonly CSVConf CSVConfSimple = new CSVConf(null, '\0', "\r\n", '\0');
 
-		public CvCSToLinesOptPara() : base(CvConf.getFromCS(FileExtEnum.CSV)) {
+		public CvCSToLinesOptPara() : base(CvConf.getFromCS(FileExtEnum.csv)) {
 
 		}
 

@@ -21,7 +21,7 @@ namespace Telvinia.Data.Base
         public CvCsToXlx(bool removeEmptyTrail, params SheetToColFlat[] flats) : this(removeEmptyTrail, new sheetToColDiff(flats))
         {
         }
-        public CvCsToXlx(bool removeEmptyTrail, sheetToColDiff stc) : base(CvConf.getFromCS(Telvinia.Component.FileExtEnum.xlx))
+        public CvCsToXlx(bool removeEmptyTrail, sheetToColDiff stc) : base(CvConf.getFromCS(Telvinia.Component.FileExtEnum.xlsx))
         {
             this.removeEmptyTrail = removeEmptyTrail;
             sheetToCols = stc;

@@ -12,7 +12,7 @@ namespace Telvinia.Data.Base {
     public string auth { get; private set; }
     public string FileDsc { get; private set; }
     protected CvTBXToTCV(bool collapseExpandCuls, bool skipEmptyCuls = false, bool useShowPosTypDsc = true, string auth = null, string dsc = null) :
-        base(new CvConf(FileExtEnum.Tbx, FmtEnum.tbx)) {
+        base(new CvConf(FileExtEnum.tbx, FmtEnum.tbx)) {
       this.skipEmptyCuls = true;
       this.collapseExpandCuls = collapseExpandCuls;
       this.useShowPosTypDsc = useShowPosTypDsc;

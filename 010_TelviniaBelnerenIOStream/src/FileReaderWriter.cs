@@ -52,7 +52,7 @@ namespace Telvinia.Belneren.IOStream
             int ch2 = 0;
 
             StringBuilder sb = new StringBuilder();
-            if (FileEncoding == FileEncoding.LITTLE_ENDIAN)
+            if (FileEncoding == FileEncoding.UCS2LittleEndian)
             {
                 while (ch != 10 || ch2 != 0)
                 {
@@ -66,7 +66,7 @@ namespace Telvinia.Belneren.IOStream
                     sb.Append(Convert.ToChar(ch + ch2 * 256));
                 }
             }
-            else if (FileEncoding == FileEncoding.BIG_ENDIAN)
+            else if (FileEncoding == FileEncoding.UCS2BigEndian)
             {
                 while (ch != 0 || ch2 != 10)
                 {
@@ -157,29 +157,29 @@ namespace Telvinia.Belneren.IOStream
                 throw new InvalidOperationException("File is readonly");
             foreach (char ch in s)
             {
-                if (FileEncoding == FileEncoding.LITTLE_ENDIAN)
+                if (FileEncoding == FileEncoding.UCS2LittleEndian)
                 {
                     WriteByte(Convert.ToByte(ch & 255));
                     WriteByte(Convert.ToByte(ch / 256));
                 }
-                else if (FileEncoding == FileEncoding.BIG_ENDIAN)
+                else if (FileEncoding == FileEncoding.UCS2BigEndian)
                 {
                     WriteByte(Convert.ToByte(ch / 256));
                     WriteByte(Convert.ToByte(ch & 255));
                 }
-                else if (FileEncoding != FileEncoding.NONE_8BIT)
+                else if (FileEncoding != FileEncoding.Other)
                 {
                     WriteByte(Convert.ToByte(ch));
                 }
             }
-            if (FileEncoding == FileEncoding.LITTLE_ENDIAN)
+            if (FileEncoding == FileEncoding.UCS2LittleEndian)
             {
                 WriteByte(13);
                 WriteByte(0);
                 WriteByte(10);
                 WriteByte(0);
             }
-            else if (FileEncoding == FileEncoding.BIG_ENDIAN)
+            else if (FileEncoding == FileEncoding.UCS2BigEndian)
             {
                 WriteByte(0);
                 WriteByte(13);

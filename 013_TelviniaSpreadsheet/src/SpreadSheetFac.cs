@@ -15,9 +15,9 @@ namespace Telvinia.Spreadsheet
                     File.Delete(file);
                 }
             var pathrest = getRealExt(file);
-            if (pathrest == FileExtEnum.XLS.toDotEnding())
+            if (pathrest == FileExtEnum.xls.toDotEnding())
                 return new SpreadsheetXLS(file);
-            if (pathrest == FileExtEnum.XLX.toDotEnding())
+            if (pathrest == FileExtEnum.xlsx.toDotEnding())
                 return new SpreadsheetXML(file);
 
             throw new ArgumentException("Unsupported extension");
@@ -26,7 +26,7 @@ namespace Telvinia.Spreadsheet
         public static string getRealExt(string fn)
         {
             var tmpe = Path.GetExtension(fn);
-            if (tmpe == FileExtEnum.Gz.toDotEnding())
+            if (tmpe == FileExtEnum.gz.toDotEnding())
                 tmpe = Path.GetExtension(fn.Substring(0, fn.Length - tmpe.Length));
             return tmpe.ToLower();
         }
@@ -38,7 +38,7 @@ namespace Telvinia.Spreadsheet
                 {
                     File.Delete(file);
                 }
-            if (getRealExt(file) == FileExtEnum.XLX.toDotEnding())
+            if (getRealExt(file) == FileExtEnum.xlsx.toDotEnding())
                 return new SpreadsheetXML(file);
 
             throw new ArgumentException("Unsupported extension");
@@ -51,7 +51,7 @@ namespace Telvinia.Spreadsheet
                 {
                     File.Delete(file);
                 }
-            if (getRealExt(file) == FileExtEnum.XLS.toDotEnding())
+            if (getRealExt(file) == FileExtEnum.xls.toDotEnding())
                 return new SpreadsheetXLS(file);
 
             throw new ArgumentException("Unsupported extension");

@@ -11,7 +11,7 @@ namespace Telvinia.TE.DataSource.CVMore
 
 
         private CVJCATIAAll()
-            : base(new FileAggregatorJCATIA(), FileExtEnum.Xls, FmtEnum.TIAAllImages)
+            : base(new FileAggregatorJCATIA(), FileExtEnum.xls, FmtEnum.TIAAllImages)
         { }
         protected override CvIFDoc<StreamSourceIF, XROOTAgg> cvRaw => XML;
         protected override CvIFDoc<XROOTAgg, TIAAll> cvApp => CvXmlToXJCATIAAll.Instance;

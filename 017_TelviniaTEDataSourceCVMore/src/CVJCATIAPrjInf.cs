@@ -11,7 +11,7 @@ namespace Telvinia.TE.DataSource.CVMore
 
 
         private CVJCATIAPrjInf()
-            : base(new FileAggregatorJCATIA(), FileExtEnum.Xls, FmtEnum.TIAPrjInf)
+            : base(new FileAggregatorJCATIA(), FileExtEnum.xls, FmtEnum.TIAPrjInf)
         { }
 
         protected override CvIFDoc<StreamSourceIF, XROOTAgg> cvRaw => XML;

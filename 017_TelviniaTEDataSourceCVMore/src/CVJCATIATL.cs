@@ -10,7 +10,7 @@ namespace Telvinia.TE.DataSource.CVMore
         public static readonly CvCsToXml XML = new CvCsToXml(XmlWsEnum.Default, null, XMLConf.JCATIA);
 
         public CVJCATIATL()
-            : base(new FileAggregatorJCATIA(), FileExtEnum.Xls, FmtEnum.TIAAllTextlists)
+            : base(new FileAggregatorJCATIA(), FileExtEnum.xls, FmtEnum.TIAAllTextlists)
         { }
         protected override CvIFDoc<StreamSourceIF, XROOTAgg> cvRaw => XML;
         protected override CvIFDoc<XROOTAgg, TIATL_s> cvApp => CvXmlToXJCATIATL_.Instance;

@@ -11,7 +11,7 @@ namespace Telvinia.TE.DataSource.CVMore
 
     public static CvCsToComSPLCSV CreateCSV(Encoding e)=> new CvCsToComSPLCSV(new CvEncodedBytesToCSV(e, CSVConf.SPL));
 
-		public CvCsToComSPLCSV(CvIFDoc<StreamSourceIF, CSVDocAgg> cv) : base(FileAggregatorSingleFile.I, FileExtEnum.Csv, FmtEnum.SiemensPL)
+		public CvCsToComSPLCSV(CvIFDoc<StreamSourceIF, CSVDocAgg> cv) : base(FileAggregatorSingleFile.I, FileExtEnum.csv, FmtEnum.SiemensPL)
     {
 			this.cv = cv;
     }

@@ -8,7 +8,7 @@ namespace Telvinia.TE.DataSource.CVMore
 		public static readonly CvCsToComSPLXLX Instance = new CvCsToComSPLXLX();
 		private static readonly CvCsToXlx cvxlx = new CvCsToXlx(false);
 
-    public CvCsToComSPLXLX() : base(FileAggregatorSingleFile.I, FileExtEnum.excel, FmtEnum.SiemensPL) { }
+    public CvCsToComSPLXLX() : base(FileAggregatorSingleFile.I, FileExtEnum.xlsx, FmtEnum.SiemensPL) { }
 
     protected override CvIFDoc<StreamSourceIF, XlxDocAgg> cvRaw => cvxlx;
     protected override CvIFDoc<XlxDocAgg, DocSiemensPL> cvApp => CvXlxToSiemensPL.Instance;

@@ -14,7 +14,7 @@ namespace Telvinia.TE.DataSource.CVMore {
 
         public CvCsToComXlxGrp(bool removeEmptyTrail, int cc, List<Cul> culs, IEnumerable<SheetToColFlat> fmts) : this(removeEmptyTrail, cc, culs, fmts.ToArray()) {}
 
-        public CvCsToComXlxGrp(bool removeEmptyTrail, int cc, List<Cul> culs, params SheetToColFlat[] fmts) : base(FileAggregatorSingleFile.I, FileExtEnum.XLSX, FmtEnum.XlxGroup) {
+        public CvCsToComXlxGrp(bool removeEmptyTrail, int cc, List<Cul> culs, params SheetToColFlat[] fmts) : base(FileAggregatorSingleFile.I, FileExtEnum.xlsx, FmtEnum.XlxGroup) {
             this.removeEmptyTrail = removeEmptyTrail;
             this.fmts = fmts;
             this.culs = culs;

@@ -11,7 +11,7 @@ namespace Telvinia.TE.DataSource.CVMore
 	public class CvCsvToSiemensPL : CvDocAbs<CSVDocAgg, DocSiemensPL>
 	{
 		public static readonly CvCsvToSiemensPL Instance = new CvCsvToSiemensPL();
-		private CvCsvToSiemensPL() : base(new CvConf(FileExtEnum.Csv, FmtEnum.SiemensPL))
+		private CvCsvToSiemensPL() : base(new CvConf(FileExtEnum.csv, FmtEnum.SiemensPL))
 		{ }
 
 		private Cul getCul(string s)

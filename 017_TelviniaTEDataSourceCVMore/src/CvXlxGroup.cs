@@ -10,7 +10,7 @@ namespace Telvinia.TE.DataSource.CVMore {
         private readonly int colcnt;
         private readonly List<Cul> culs;
 
-        public CvXlxGroup(int colcnt, List<Cul> culs, SheetToColFlat[] fmts) : base(new CvConf(FileExtEnum.XLSX, FmtEnum.XlxGroup)) {
+        public CvXlxGroup(int colcnt, List<Cul> culs, SheetToColFlat[] fmts) : base(new CvConf(FileExtEnum.xlsx, FmtEnum.XlxGroup)) {
             this.fmts = fmts;
             this.culs = culs;
             this.colcnt = colcnt;

@@ -8,7 +8,7 @@ namespace Telvinia.TE.DataSource.CVMore
 	public class CvXlxToSiemensPL : CvDocAbs<XlxDocAgg, DocSiemensPL>
 	{
 		public static readonly CvXlxToSiemensPL Instance = new CvXlxToSiemensPL();
-		private CvXlxToSiemensPL() : base(new CvConf(FileExtEnum.excel, FmtEnum.SiemensPL))
+		private CvXlxToSiemensPL() : base(new CvConf(FileExtEnum.xlsx, FmtEnum.SiemensPL))
     {
     }
 

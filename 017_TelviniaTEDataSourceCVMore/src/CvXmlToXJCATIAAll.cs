@@ -7,7 +7,7 @@ namespace Telvinia.TE.DataSource.CVMore
     public class CvXmlToXJCATIAAll : CvDocAbs<XROOTAgg, TIAAll>
     {
         public static readonly CvXmlToXJCATIAAll Instance = new CvXmlToXJCATIAAll();
-        private CvXmlToXJCATIAAll() : base(new CvConf(FileExtEnum.Xls, FmtEnum.TIAAll))
+        private CvXmlToXJCATIAAll() : base(new CvConf(FileExtEnum.xls, FmtEnum.TIAAll))
         { }
 
         public override XROOTAgg Vers(TIAAll d, PrgSinkIF ps)

@@ -9,7 +9,7 @@ namespace Telvinia.TE.DataSource.CVMore
     public class CvXmlToXJCATIAImg : CvDocAbs<XROOTAgg, TIAImgs>
     {
         public static readonly CvXmlToXJCATIAImg Instance = new CvXmlToXJCATIAImg();
-        private CvXmlToXJCATIAImg() : base(new CvConf(FileExtEnum.Xls, FmtEnum.TIAAllImages))
+        private CvXmlToXJCATIAImg() : base(new CvConf(FileExtEnum.xls, FmtEnum.TIAAllImages))
         { }
 
         public override XROOTAgg Vers(TIAImgs d, PrgSinkIF ps)

@@ -9,7 +9,7 @@ namespace Telvinia.TE.DataSource.CVMore
     public class CvXmlToXJCATIAPrj : CvDocAbs<XROOTAgg, TIAPrjInf>
     {
         public static readonly CvXmlToXJCATIAPrj Instance = new CvXmlToXJCATIAPrj();
-        private CvXmlToXJCATIAPrj() : base(new CvConf(FileExtEnum.Xls, FmtEnum.TIAAllImages))
+        private CvXmlToXJCATIAPrj() : base(new CvConf(FileExtEnum.xls, FmtEnum.TIAAllImages))
         { }
 
         public override XROOTAgg Vers(TIAPrjInf d, PrgSinkIF ps)

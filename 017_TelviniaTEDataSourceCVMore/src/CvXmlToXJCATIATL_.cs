@@ -9,7 +9,7 @@ namespace Telvinia.TE.DataSource.CVMore
     public class CvXmlToXJCATIATL_ : CvDocAbs<XROOTAgg, TIATL_s>
     {
         public static readonly CvXmlToXJCATIATL_ Instance = new CvXmlToXJCATIATL_();
-        private CvXmlToXJCATIATL_() : base(new CvConf(FileExtEnum.Xls, FmtEnum.TIAAllTextlists))
+        private CvXmlToXJCATIATL_() : base(new CvConf(FileExtEnum.xls, FmtEnum.TIAAllTextlists))
         { }
 
         public override XROOTAgg Vers(TIATL_s d, PrgSinkIF ps)

@@ -41,7 +41,7 @@ namespace Telvinia.TE.DataSource.CVMore
         public string FNKalk { get; }
         public CulPair Culs { get; }
         public abstract List<(string, DBPropertiesEx)> DbPropss { get; }
-        public string FNKalkFull => Path.Combine(Fld, FNKalk + FileExtEnum.Xlsx.toDotEnding());
-        public string FNKalkFullPro => Path.Combine(Fld, FNKalk + "_productiv" + FileExtEnum.Xlsx.toDotEnding());
+        public string FNKalkFull => Path.Combine(Fld, FNKalk + FileExtEnum.xlsx.toDotEnding());
+        public string FNKalkFullPro => Path.Combine(Fld, FNKalk + "_productiv" + FileExtEnum.xlsx.toDotEnding());
     }
 }

@@ -43,7 +43,7 @@ namespace Telvinia.TE.DataSource.CVMore
         public DataRDL(string typ, double ver, DBAccess dba, CulPair cp, DBPropertiesEx dbp,
             string fld, IEnumerable<string> fns, bool allowDBDrops)
             : base(typ, ver, dba, cp, dbp, fld, null,
-                  childFileKindExt: FileExtEnum._unknown,spct1:null,spct2: null,
+                  childFileKindExt: FileExtEnum.NONE,spct1:null,spct2: null,
                   allowDBDrops: allowDBDrops)
         {
             ProjektFiles = fns.Select(p => ProjektFilesVV.PartDSingleF(FileExtEnum.json, Fld, p)).ToList();

@@ -22,14 +22,14 @@ namespace Telvinia.TE.DataSource.CVMore
 		public List<List<string>> Files01x => Folders.Select(p => ExIO.I.getFiles($@"{p}\01", Ext, true).ToList()).ToList();
 
 		public override List<string> Files02 => Files02x.Aggregate(new List<string>(), (p, q) => p.exAppendNew(q));
-		public List<List<string>> Files02x => Folders.Select(p => ExIO.I.getFiles($@"{p}\02", FileExtEnum.excel, true).ToList()).ToList();
+		public List<List<string>> Files02x => Folders.Select(p => ExIO.I.getFiles($@"{p}\02", FileExtEnum.xlsx, true).ToList()).ToList();
 
 		public List<string> Files03 => Files03x.Aggregate(new List<string>(), (p,q)=>p.exAppendNew(q));
-		public List<List<string>> Files03x => Folders.Select(p => ExIO.I.getFiles($@"{p}\03", FileExtEnum.excel, true).ToList()).ToList();
+		public List<List<string>> Files03x => Folders.Select(p => ExIO.I.getFiles($@"{p}\03", FileExtEnum.xlsx, true).ToList()).ToList();
 
 		public List<string> Files04 => Files04x.Aggregate(new List<string>(), (p,q)=>p.exAppendNew(q));
 		public List<List<string>> Files04x => Folders.Select(p => ExIO.I.getFiles($@"{p}\04", Ext, true).ToList()).ToList();
 
-		public List<(string folder, List<string> files)> getRestoreData()=>Folders.Select(p => (p, ExIO.I.getFiles($@"{p}\02", FileExtEnum.excel, true).ToList())).ToList();
+		public List<(string folder, List<string> files)> getRestoreData()=>Folders.Select(p => (p, ExIO.I.getFiles($@"{p}\02", FileExtEnum.xlsx, true).ToList())).ToList();
 	}
 }

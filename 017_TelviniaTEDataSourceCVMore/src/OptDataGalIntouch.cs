@@ -17,10 +17,10 @@ namespace Telvinia.TE.DataSource.CVMore {
             var sheetName = intJ.getJStrOrSubs("SheetName", refName);
             var intFN = intJ.getJStr("Dateiname");
             return new OptDataGalIntouch(refName, fld,
-                nbkJ.getJStr("Dateiname"), nbkJ.getJStrOrSubs("Dateiendung", FileExtEnum.NBK.ToString()).toEnumFileExt(false), 
+                nbkJ.getJStr("Dateiname"), nbkJ.getJStrOrSubs("Dateiendung", FileExtEnum.nbk.ToString()).toEnumFileExt(false), 
                 intJ.getJStr("Dateiname"), intJ.getJStrOrSubs("Symbole", String.Format("{0}_{1}", intFN.Split('-')[0], intFN.Split('_').Last())), 
                 sheetName, intJ.getJStrOrSubs("SheetNameKunde", sheetName),
-                atJ.getJStr("Dateiname"), atJ.getJStrOrSubs("Dateiendung", FileExtEnum.CSV.ToString()).toEnumFileExt(false),
+                atJ.getJStr("Dateiname"), atJ.getJStrOrSubs("Dateiendung", FileExtEnum.csv.ToString()).toEnumFileExt(false),
                 atJ.getArr("SheetToColumns").loadFLats());
         }
 
@@ -47,10 +47,10 @@ namespace Telvinia.TE.DataSource.CVMore {
         public string IntNBKFN { get; }
         public FileExtEnum IntNBKext { get; }
         public string IntFNRaw { get; }
-        public string IntFNWExt => this.IntFNRaw + FileExtEnum.XML.toDotEnding();
+        public string IntFNWExt => this.IntFNRaw + FileExtEnum.xml.toDotEnding();
         public string IntFNFull => Path.Combine(this.FldObj.FilteredFolder, this.IntFNWExt);
         public string IntSymFN { get; }
-        public string IntSymFNWExt => this.IntSymFN + FileExtEnum.XML.toDotEnding();
+        public string IntSymFNWExt => this.IntSymFN + FileExtEnum.xml.toDotEnding();
         public string IntSymFNFull => Path.Combine(this.FldObj.FilteredFolder, this.IntSymFNWExt);
         public string INTSLSheet { get; }
         public string INTSLSheetKunde { get; }

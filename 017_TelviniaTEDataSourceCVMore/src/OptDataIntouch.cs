@@ -106,8 +106,8 @@ namespace Telvinia.TE.DataSource.CVMore {
 
         public string SLFNkde { get; }
         public string SheetListFileTelvinia { get; }
-        public string SLFNFullKde => Path.Combine(this.OptFlds.CustomerListFolder, this.SLFNkde) + FileExtEnum.XLSX.toDotEnding();
-        public string SLFNFullTelvinia => Path.Combine(this.OptFlds.TelviniaListFolder, this.SheetListFileTelvinia) + FileExtEnum.XLSX.toDotEnding();
+        public string SLFNFullKde => Path.Combine(this.OptFlds.CustomerListFolder, this.SLFNkde) + FileExtEnum.xlsx.toDotEnding();
+        public string SLFNFullTelvinia => Path.Combine(this.OptFlds.TelviniaListFolder, this.SheetListFileTelvinia) + FileExtEnum.xlsx.toDotEnding();
         public CreateSLData CreateSheetListData { get; }
         public FilterSLDataIntouch FilterSheetListData { get; }
         public OptFldsInt OptFlds { get; }
@@ -119,7 +119,7 @@ namespace Telvinia.TE.DataSource.CVMore {
             this.SheetListFileTelvinia = sldcc;
             this.SLFNkde = slkde ?? this.SheetListFileTelvinia;
             var e01 = this.Prjs.Select(p => new KeyValuePair<string, string>(p.IntNBKFN, p.INTSLSheet)).ExtoDicNrm();
-            var e02 = this.Prjs.Select(p => new KeyValuePair<string, string>(p.INTSLSheetKundeEff, p.IntFNRaw + "." + FileExtEnum.XML.ToString())).ExtoDicNrm();
+            var e02 = this.Prjs.Select(p => new KeyValuePair<string, string>(p.INTSLSheetKundeEff, p.IntFNRaw + "." + FileExtEnum.xml.ToString())).ExtoDicNrm();
             this.CreateSheetListData = new CreateSLData(this.OptFlds.NbkProjectFiles, e01, TblFmt.DEFAULT, this.SheetListFileTelvinia, this.SLFNkde);            
             this.FilterSheetListData = new FilterSLDataIntouch(this.SLFNFullKde, this.OptFlds.FilteredProjectFiles, TblFmt.DEFAULT, this.MatchOpts, false, true, cp, e02);
         }

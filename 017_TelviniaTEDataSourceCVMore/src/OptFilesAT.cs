@@ -9,7 +9,7 @@ namespace Telvinia.TE.DataSource.CVMore {
         public FileExtEnum atExt { get; }
         public string atFNwoExt { get; }
         public string atFNwExt => this.atFNwoExt + this.atExt.toDotEnding();
-        public string atFNwXLSX => this.atFNwoExt + FileExtEnum.XLSX.toDotEnding();
+        public string atFNwXLSX => this.atFNwoExt + FileExtEnum.xlsx.toDotEnding();
         public string LinefeedLogName => "Linefeeds.{0}.log".exFmt(this.atFNwoExt);
         public string FNLogLen => "Längen.{0}.log".exFmt(this.atFNwoExt);
         public string FNLogMinus => "Minusse.{0}.log".exFmt(this.atFNwoExt);

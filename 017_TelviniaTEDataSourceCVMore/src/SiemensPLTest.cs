@@ -8,7 +8,7 @@ namespace Telvinia.TE.DataSource.CVMore {
         public override TestCopyEnum CopyOp => TestCopyEnum.None;
 
         private readonly static ProjektFilesVV ttf1 = ProjektFilesVV.PartDSingleF(
-            FileExtEnum.XLSX,
+            FileExtEnum.xlsx,
             PathBase.getPathS(@"I:\testdateien", "pmlanguagesiemens"),ProjektFilesVVPaths.part4v2,"PM_Analyze"
             );
     }

@@ -11,7 +11,7 @@ namespace Telvinia.TE.DataSource.CVMore
             this.pth = pth;
             this.fn = fn;
         }
-        public Telvinia.Component.ProjektFilesVV vvFiles => Telvinia.Component.ProjektFilesVV.PartDSingleF(Component.FileExtEnum.XLX, pth,
+        public Telvinia.Component.ProjektFilesVV vvFiles => Telvinia.Component.ProjektFilesVV.PartDSingleF(Component.FileExtEnum.xlsx, pth,
           Component.ProjektFilesVVPaths.part4v2, fn);
         public void Inject(Telvinia.Component.PrgSinkIF ps)
         {

@@ -50,7 +50,7 @@ namespace Telvinia.TE.DataSource.CVMore
     }
     public class CvLinesToOptPara : CvDocAbs<LinesDocAgg, OptParas>
     {
-        public CvLinesToOptPara(CulPair cp, bool owSrc) : base(new CvConf(FileExtEnum.TXT, FmtEnum.OptPara_FT))
+        public CvLinesToOptPara(CulPair cp, bool owSrc) : base(new CvConf(FileExtEnum.txt, FmtEnum.OptPara_FT))
         {
             this.cp = cp;
             this.owSrc = owSrc;

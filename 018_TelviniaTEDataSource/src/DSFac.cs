@@ -22,19 +22,19 @@ namespace Telvinia.TE.DataSource
 
             switch (fee)
             {
-                case FileExtEnum.XML:
+                case FileExtEnum.csv:
                     fds = DSSupportWCC.WCC7(fn, fee) ?? DSSupportOther.Intouch(fn) ?? DSSupportOther.EPLANNeu(fn);
                     break;
 
-                case FileExtEnum.TXT:
+                case FileExtEnum.txt:
                     fds = DSSupportWCC.WCC7(fn, fee) ?? DSSupportOther.Intouch(fn) ?? DSSupportWCC.WCCTL(fn) ?? DSSupportWCC.WCCVF(fn) ?? DSSupportFlex.Flex05CSV(fn) ?? DSSupportOther.CSVSimple(fn);
                     break;
 
-                case FileExtEnum.WIN:
+                case FileExtEnum.xml:
                     fds = DSSupportOther.IntouchWin(fn, ps) ?? DSSupportOther.IntouchAlm(fn, ps) ?? DSSupportOther.LanguageTexts(fn);
                     break;
 
-                case FileExtEnum.XLS:
+                case FileExtEnum.xls:
 
                     if (!DSHelpers.CheckCanOpenXLS(fn))
                         throw new DataSourceException(ExLngTxts.ExlngDefTxt("session.FileOpenXLSError"));
@@ -42,11 +42,11 @@ namespace Telvinia.TE.DataSource
                     fds = DSSupportFlex.WCF05XLS(fn) ?? DSSupportOther.SimpleXLX(fn);
                     break;
 
-                case FileExtEnum.LXL:
+                case FileExtEnum.xlsx:
                     fds = DSSupportOther.FacTalk(fn) ?? DSSupportOther.TIA(fn, forDB) ?? DSSupportOther.SimpleXLX(fn);
                     break;
 
-                case FileExtEnum.PLC: //Eplan 5
+                case FileExtEnum.plc: //Eplan 5
                     fds = DSSupportOther.EPLAN5(fn);
                     break;
             }

@@ -7,7 +7,7 @@ namespace Telvinia.TE.DataSource.IntouchXml
     public abstract class CvCsToComInt : CvCsToComAbs<XROOTAgg, IntDoc>
     {
         protected CvCsToComInt(FmtEnum f)
-          : base(FileAggregatorSingleFile.I, FileExtEnum.XML, f)
+          : base(FileAggregatorSingleFile.I, FileExtEnum.xml, f)
         {
         }
 

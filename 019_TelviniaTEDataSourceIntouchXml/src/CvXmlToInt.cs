@@ -18,7 +18,7 @@ namespace Telvinia.TE.DataSource.IntouchXml
         public const string zzz = null;
 
         protected CvXmlToInt(string tagArray, string tagPhrase, bool hasFonts)
-          : base(new CvConf(FileExtEnum.XML, FmtEnum.IntouchWin))
+          : base(new CvConf(FileExtEnum.xml, FmtEnum.IntouchWin))
         {
             this.hasFonts = hasFonts;
             this.tagArray = tagArray;

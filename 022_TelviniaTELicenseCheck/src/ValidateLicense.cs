@@ -278,7 +278,7 @@ namespace Telvinia.TE.LicenseCheck
     public static List<FileExtEnum> GetAllFileExtensions()
     {
       return new List<FileExtEnum>(new FileExtEnum[]{
-        FileExtEnum.TeXml, FileExtEnum.Excel,
+        FileExtEnum.TeXml, FileExtEnum.xlsx,
         FileExtEnum.Portable, FileExtEnum.XmlDefinition
       });
     }

@@ -40,7 +40,7 @@ namespace Telvinia.UIForms.TE
             ucRequireListSelDS = new ucRequireListSel(true, dsSel, "Datenbank PostgreSQL");
             ucRequireListSelTbx = new ucRequireListSel(true, tbxSel, "Terminologie PostgreSQL");
             ucRequireListSelTmx = new ucRequireListSel(true, tmxSel, "TM PostgreSQL");
-            ucRequireFileDS = new ucRequireFile(true, FileExtEnum.Unknown, "");
+            ucRequireFileDS = new ucRequireFile(true, FileExtEnum.NONE, "");
             ucFileInputTMX = new ucRequireFile(true, FileExtEnum.tmx, "TMX Datei");
             ucFileInputTBX = new ucRequireFile(true, FileExtEnum.tbx, "TBX Datei");
             ucbot = new ucStackPanel(ucFileInputTBX, ucFileInputTMX, ucRequireListSelTbx, ucRequireListSelTmx);

@@ -299,7 +299,7 @@ namespace Telvinia.TE.Client
 
 		private void HandleClickTerminologyExportTBX( object sender, EventArgs e1 )
 		{
-			string path = ExFileDialog.I.ShowSave( Session_, FileExtEnum.TBX );
+			string path = ExFileDialog.I.ShowSave( Session_, FileExtEnum.tbx );
 
 			if ( path != null )
 			{
@@ -348,7 +348,7 @@ namespace Telvinia.TE.Client
 				return;
 			}
 
-			string path = ExFileDialog.I.ShowSave( Session_, FileExtEnum.XLS );
+			string path = ExFileDialog.I.ShowSave( Session_, FileExtEnum.xls );
 
 			if (path == null)
 			{

@@ -519,7 +519,7 @@ namespace Telvinia.TE.Client
             }
             onlyfiltered = (result == DiaRes.Yes);
          }
-         string filename = ExFileDialog.I.ShowSave(Session_, S.exFmt("ToTranslate_{0}_{1}", Session_.DS.Shortname, ExDateTime.exFmtReadable(DateTime.Now)), new FileExtEnum[] { FileExtEnum.Xlsx });
+         string filename = ExFileDialog.I.ShowSave(Session_, S.exFmt("ToTranslate_{0}_{1}", Session_.DS.Shortname, ExDateTime.exFmtReadable(DateTime.Now)), new FileExtEnum[] { FileExtEnum.xlsx });
          if (filename == null)
          {
             return;
@@ -558,7 +558,7 @@ namespace Telvinia.TE.Client
       }
       private void HandleClickFileImportXLS(object sender, EventArgs e)
       {
-         string filename = ExFileDialog.I.ShowOpen(Session_, new FileExtEnum[] { FileExtEnum.Xlsx });
+         string filename = ExFileDialog.I.ShowOpen(Session_, new FileExtEnum[] { FileExtEnum.xlsx });
          if (filename == null)
          {
             return;

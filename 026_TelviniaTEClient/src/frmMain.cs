@@ -375,7 +375,7 @@ namespace Telvinia.TE.Client
 
         protected override void WndProc(ref Message m)
         {
-            if (ExWindowsMessages.toWM(m.Msg) == ExWindowsMessages.WM.USER)
+            if (ExWindowsMessages.toWM(m.Msg) == WindowsMessages.USER)
             {
                 string dbAddr = null;
 

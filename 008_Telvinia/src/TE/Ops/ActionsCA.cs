@@ -10,14 +10,14 @@ namespace Telvinia.TE.Ops
         public static void ExportLocalPth(TEMasterDBIF tem, string pth, string fntgt, string termi)
         {
             string fnlog = Path.GetFileNameWithoutExtension(fntgt);
-            string fn = Path.Combine(pth, fnlog + FileExtEnum.LOG.toDotEnding());
+            string fn = Path.Combine(pth, fnlog + FileExtEnum.log.toDotEnding());
             ExportLocal(tem, fntgt, fn, termi);
         }
         public static void ExportLocal(TEMasterDBIF tem, string fntgt, string termi)
         {
             string pth = Path.GetDirectoryName(fntgt);
             string fnlog = Path.GetFileNameWithoutExtension(fntgt);
-            string fn = Path.Combine(pth, fnlog+ FileExtEnum.LOG.toDotEnding());
+            string fn = Path.Combine(pth, fnlog+ FileExtEnum.log.toDotEnding());
             ExportLocal(tem, fntgt, fn, termi);
         }
         public static void ExportLocal(TEMasterDBIF tem, string fntgt, string fnlog, string termi)

@@ -1,0 +1,12 @@
+using Telvinia.Data.Base;
+
+namespace Telvinia.Component
+{
+    /// <summary>Column names of the translation table, such as "txt|de-DE": kind and culture.</summary>
+    public static class ExCol
+    {
+        public static ColSplit getColSplit(this string colName) => new ColSplit(colName);
+
+        public static Cul getColCul(string colName) => CulFac.FromIETF(colName.getColSplit().Cul);
+    }
+}

@@ -1,0 +1,6 @@
+namespace Telvinia.Component
+{
+    public static class ExTIA
+    {
+    }
+}

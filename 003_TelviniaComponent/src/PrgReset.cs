@@ -1,0 +1,7 @@
+namespace Telvinia.Component
+{
+    /// <summary>Payload of PrgUISingleIF.ResetPrg.</summary>
+    public class PrgReset
+    {
+    }
+}

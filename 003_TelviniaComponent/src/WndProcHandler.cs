@@ -1,0 +1,4 @@
+namespace Telvinia.Component
+{
+    public delegate void WndProcHandler(object sender, WndProcEventArgs e);
+}

@@ -1,0 +1,7 @@
+namespace Telvinia.Component
+{
+    public class consExcArgument : ConsExc
+    {
+        public consExcArgument(string msg) : base(msg) { }
+    }
+}

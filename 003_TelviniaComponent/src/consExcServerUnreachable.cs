@@ -1,0 +1,6 @@
+namespace Telvinia.Component
+{
+    public class consExcServerUnreachable : ConsExc
+    {
+    }
+}
