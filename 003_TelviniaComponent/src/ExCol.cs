@@ -1,6 +1,4 @@
-using Telvinia.Data.Base;
-
-namespace Telvinia.Component
+namespace Telvinia.Data.Base
 {
     /// <summary>Column names of the translation table, such as "txt|de-DE": kind and culture.</summary>
     public static class ExCol

@@ -1,3 +1,5 @@
+using Telvinia.Resources;
+
 namespace Telvinia.Component
 {
     public static class ExPrgSinkIF
@@ -11,5 +13,8 @@ namespace Telvinia.Component
         public static void ResetF(this PrgSinkIF ps, string msg, int max) => ps.Reset(msg, max);
 
         public static void Inc(this PrgSinkIF ps) => ps.Index++;
+
+        /// <summary>Shows the UI text of a language key.</summary>
+        public static void SetTxtKey(this PrgSinkIF ps, string key) => ps.SetTxt(key.ExlngDefTxt());
     }
 }
