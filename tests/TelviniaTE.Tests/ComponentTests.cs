@@ -4,11 +4,12 @@ using System.IO;
 using System.Linq;
 using FileDownload;
 using Telvinia.Component;
+using Telvinia.TE.LicenseCheck;
 using Xunit;
 
 namespace TelviniaTE.Tests
 {
-    // 003 Component: paths, collection/dictionary helpers, flag covering, config (licence) files, downloads.
+    // 003 Component: paths, collection/dictionary helpers, flag covering, the licence file reader (ConfigFile), downloads.
     public class ComponentTests
     {
         [Fact]
@@ -95,16 +96,17 @@ namespace TelviniaTE.Tests
         }
 
         [Fact]
-        public void ConfigFileSectionsAndKeyValueLines()
+        public void LicenceFileIsReadBySectionsAndKeyValueLines()
         {
             var fn = Path.GetTempFileName();
-            File.WriteAllLines(fn, new[] { "ignored", "[LicName]", "ACME", "", "[LicKey_Language] ", " de-DE = K1 ", "fr-FR" });
-            var cfg = ConfigFile.Read(fn);
+            File.WriteAllLines(fn, new[] { "ignored", "[LicName]", "ACME", "", "[LicKey_Language] ", " de-DE = K1 ", "fr-FR", "[LicServer]", "host:1" });
+            var lic = new LicenseFile(fn);
             File.Delete(fn);
-            Assert.Equal(new[] { "[LicName]", "[LicKey_Language]" }, cfg.Sections.Select(p => p.Name));
-            Assert.Equal(new[] { "ACME" }, cfg.Sections[0].Lines);
-            Assert.Equal(("de-DE", "K1"), ConfigFile.SplitConfigLine(cfg.Sections[1].Lines[0]));
-            Assert.Equal(("fr-FR", ""), ConfigFile.SplitConfigLine(cfg.Sections[1].Lines[1]));
+            Assert.True(lic.Exists);
+            Assert.Equal("ACME", lic.LicenseName);
+            Assert.Equal(new[] { ("de-DE", "K1"), ("fr-FR", "") }, lic.Languages);
+            Assert.Equal("host:1", lic.LicenseServer);
+            Assert.False(new LicenseFile(fn).Exists);
         }
 
         [Fact]
