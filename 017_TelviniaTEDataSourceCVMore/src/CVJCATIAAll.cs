@@ -11,7 +11,7 @@ namespace Telvinia.TE.DataSource.CVMore
 
 
         private CVJCATIAAll()
-            : base(new FileAggregatorJCATIA(), FileExtEnum.Xls, FmtEnum.jcatiaimg)
+            : base(new FileAggregatorJCATIA(), FileExtEnum.xls, FmtEnum.jcatiaimg)
         { }
         protected override CvIFDoc<StreamSourceIF, XROOTAgg> cvRaw => XML;
         protected override CvIFDoc<XROOTAgg, TIAAll> cvApp => CvXmlToXJCATIAAll.Instance;

@@ -11,7 +11,7 @@ namespace Telvinia.TE.DataSource.CVMore
 
 
         private CVJCATIAPrjInf()
-            : base(new FileAggregatorJCATIA(), FileExtEnum.Xls, FmtEnum.jcatiaprj)
+            : base(new FileAggregatorJCATIA(), FileExtEnum.xls, FmtEnum.jcatiaprj)
         { }
 
         protected override CvIFDoc<StreamSourceIF, XROOTAgg> cvRaw => XML;

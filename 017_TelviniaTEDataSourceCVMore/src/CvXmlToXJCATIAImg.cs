@@ -9,7 +9,7 @@ namespace Telvinia.TE.DataSource.CVMore
     public class CvXmlToXJCATIAImg : CvDocAbs<XROOTAgg, TIAImgs>
     {
         public static readonly CvXmlToXJCATIAImg Instance = new CvXmlToXJCATIAImg();
-        private CvXmlToXJCATIAImg() : base(new CvConf(FileExtEnum.Xls, FmtEnum.jcatiaimg))
+        private CvXmlToXJCATIAImg() : base(new CvConf(FileExtEnum.xls, FmtEnum.jcatiaimg))
         { }
 
         public override XROOTAgg Vers(TIAImgs d, PrgSinkIF ps)
