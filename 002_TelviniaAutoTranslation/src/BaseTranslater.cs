@@ -41,11 +41,11 @@ namespace Telvinia.AutoTranslation {
             Query = new TrnReqRemote(data as TrnReqRemote);
             TrnReqRemote tr = Query;
             if (string.IsNullOrEmpty(tr.stxt) || tr.stxt.Trim().Length == 0) {
-                tr.Result = new TranslationResult(TranlateResultEnum.TextEmpty);
+                tr.Result = new TranslationResult(TranlateResultEnum.__noText__);
                 return;
             }
             if (!TranslationPossible(tr)) {
-                tr.Result = new TranslationResult(TranlateResultEnum.CultureUnavailable);
+                tr.Result = new TranslationResult(TranlateResultEnum.__cultureUnavailable__);
                 return;
             }
 

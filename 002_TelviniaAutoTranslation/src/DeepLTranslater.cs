@@ -2,6 +2,7 @@ using Telvinia.Component;
 using Telvinia.Data.Base;
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -39,9 +40,10 @@ namespace Telvinia.AutoTranslation {
 		/// {3} api key 
 		/// {4} preserve format: 1 or 0
 		/// {5} split sentences: 1 or 0
+		/// the server is the setting "DeepLBaseAddress" (appSettings), by default the DeepL API
 		/// </summary>
 		public string template =>
-            @"https://api.deepl.com/v1/translate?text={0}&source_lang={1}&target_lang={2}&auth_key={3}&preserve_formatting={4}&split_sentences={5}";
+            (ConfigurationManager.AppSettings["DeepLBaseAddress"] ?? @"https://api.deepl.com") + @"/v1/translate?text={0}&source_lang={1}&target_lang={2}&auth_key={3}&preserve_formatting={4}&split_sentences={5}";
 
         /// <summary>
 		/// build request for DeepL with standard template
@@ -74,7 +76,7 @@ namespace Telvinia.AutoTranslation {
 		/// <returns>either the translated string or null, if translation failed for some reasoon or other</returns>
 		public string parseJSON(string s) {
 			if (string.IsNullOrEmpty(s)) return null;
-			var r = new JReader(s, true);
+			var r = new JReaderStr(s, true);
 			List<string> ll;
 			if (s.Contains("\"message\":")) {
 				var i = new JDeepMsg(r.o as JObj);
@@ -96,7 +98,7 @@ namespace Telvinia.AutoTranslation {
 				var tgtCultureIinteract = CulFac.FromIETF(tr.cp.Tgt.IetfLanguageTag.Substring(0, 2), false);
 				string toSend = mhttp.enmask(tr.stxt);
 				if (!(Culs3.Contains(srcCultureIonteract) && Culs3.Contains(tgtCultureIinteract))) {
-					tr.Result = TranlateResultEnum.CultureUnavailable;
+					tr.Result = TranlateResultEnum.__cultureUnavailable__;
 					return;
 
                 }
@@ -109,20 +111,23 @@ namespace Telvinia.AutoTranslation {
 					try {
 						translationPure = sentreal(url);
 					} catch (WebException x) {
-						if (x.Message.Contains("(403) Forbidden")) {
-							tr.Result = TranlateResultEnum.WrongAPIKey;
+						if (x.Message.Contains("(403)")) {
+							tr.Result = TranlateResultEnum.__APIkeyinvalid__;
 							return;
 						} else if (x.Message.Contains("(400)")) {
-							tr.Result = TranlateResultEnum.Invalid;
+							tr.Result = TranlateResultEnum.__invalid__;
 							return;
 						} else if (x.Message.Contains("(413)")) {
-							tr.Result = TranlateResultEnum.TooLarge;
+							tr.Result = TranlateResultEnum.__Toolarge__;
 							return;
 						} else if (x.Message.Contains("(429)")) {
-							tr.Result = TranlateResultEnum.TooManyRequests;
+							tr.Result = TranlateResultEnum.__Toomanyrequests__;
 							return;
 						} else if (x.Message.Contains("(456)")) {
-							tr.Result = TranlateResultEnum.LimitExceeded;
+							tr.Result = TranlateResultEnum.__limitexceeded__;
+							return;
+						} else {
+							tr.Result = TranlateResultEnum.__unknownError__;
 							return;
 						}
 					} catch (Exception) {
@@ -134,10 +139,10 @@ namespace Telvinia.AutoTranslation {
 
                 tr.Result = new TranslationResult(result);
 			} catch (ThreadAbortException e) {
-				tr.Result = TranlateResultEnum.Invalid;
+				tr.Result = TranlateResultEnum.__invalid__;
 			} catch (Exception e) {
-				tr.Result = TranlateResultEnum.Invalid;
-				ErrorManager.Write("DeepL translation thread aborted", ErrorType.Information);
+				tr.Result = TranlateResultEnum.__invalid__;
+				ErrorManager.Write("DeepL translation thread aborted", ErrorType.Info);
 			}
 		}
 

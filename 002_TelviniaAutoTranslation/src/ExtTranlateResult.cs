@@ -17,17 +17,17 @@ namespace Telvinia.AutoTranslation {
 		/// </summary>
 		private static readonly SortedDictionary<TranlateResultEnum, string> ErrorCodeToKey =
 			new SortedDictionary<TranlateResultEnum, string> {
-				[TranlateResultEnum.UnknownError] = "WindowAutoTranslationContext.UnknownError",
-				[TranlateResultEnum.TextEmpty] = "WindowAutoTranslationContext.TextEmpty",
-				[TranlateResultEnum.CultureUnavailable] = "WindowAutoTranslationContext.CultureUnavailable",
-				[TranlateResultEnum.langListMissing] = "WindowAutoTranslationContext.langListMissing",
-				[TranlateResultEnum.TranslationImpossible] = "WindowAutoTranslationContext.TranslationImpossible",
-                [TranlateResultEnum.WrongAPIKey] = "WindowAutoTranslationContext.InvalidAPIkey",
-				[TranlateResultEnum.Forbidden] = "WindowAutoTranslationContext.Forbidden",
-				[TranlateResultEnum.LimitExceeded] = "WindowAutoTranslationContext.LimitExceeded",
-				[TranlateResultEnum.NoAPIKey] = "WindowAutoTranslationContext.NoAPIkey",
-				[TranlateResultEnum.TooManyRequests] = "WindowAutoTranslationContext.TooManyRequests",
-				[TranlateResultEnum.TooLarge] = "WindowAutoTranslationContext.TooLarge"
+				[TranlateResultEnum.__unknownError__] = "WindowAutoTranslationContext.UnknownError",
+				[TranlateResultEnum.__noText__] = "WindowAutoTranslationContext.TextEmpty",
+				[TranlateResultEnum.__cultureUnavailable__] = "WindowAutoTranslationContext.CultureUnavailable",
+				[TranlateResultEnum.__langListMissing__] = "WindowAutoTranslationContext.langListMissing",
+				[TranlateResultEnum.__translationImpossible__] = "WindowAutoTranslationContext.TranslationImpossible",
+                [TranlateResultEnum.__APIkeyinvalid__] = "WindowAutoTranslationContext.InvalidAPIkey",
+				[TranlateResultEnum.__forbidden__] = "WindowAutoTranslationContext.Forbidden",
+				[TranlateResultEnum.__limitexceeded__] = "WindowAutoTranslationContext.LimitExceeded",
+				[TranlateResultEnum.__NoAPIkey__] = "WindowAutoTranslationContext.NoAPIkey",
+				[TranlateResultEnum.__Toomanyrequests__] = "WindowAutoTranslationContext.TooManyRequests",
+				[TranlateResultEnum.__Toolarge__] = "WindowAutoTranslationContext.TooLarge"
 			};
 
 		private static readonly string defaultErrorkey = "WindowAutoTranslationContext.UnknownError";

@@ -2,6 +2,7 @@ using Telvinia.Component;
 using Telvinia.Data.Base;
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
 using System.Net;
 using System.Threading;
@@ -36,7 +37,7 @@ namespace Telvinia.AutoTranslation {
 
         public override void DoWork2(TrnReqRemote tr) {
 			if (string.IsNullOrEmpty(ApiKey)) {
-				tr.Result = TranlateResultEnum.NoAPIKey;
+				tr.Result = TranlateResultEnum.__NoAPIkey__;
 				return;
 			}
 
@@ -53,9 +54,10 @@ namespace Telvinia.AutoTranslation {
 				    tr.cp = tr.cp.setTgt(CulFac.FromIETF("zh-TW", false));
 
 				string stxt = HttpUtility.UrlEncode(HttpUtility.HtmlEncode(tr.stxt));
+				string lng(Cul c) => c.Name == "zh-CN" || c.Name == "zh-TW" ? c.Name : c.Name.Split('-')[0];
 				var http = (HttpWebRequest) WebRequest.Create(string.Format(
-					"https://www.googleapis.com/language/translate/v2?key={0}&source={1}&target={2}&q={3}&callback=handleResponse",
-					                                                        ApiKey, tr.cp.Src.Name.Split('-')[0], tr.cp.Tgt.Name.Split('-')[0], stxt));
+					(ConfigurationManager.AppSettings["GoogleBaseAddress"] ?? "https://www.googleapis.com") + "/language/translate/v2?key={0}&source={1}&target={2}&q={3}&callback=handleResponse",
+					                                                        ApiKey, lng(tr.cp.Src), lng(tr.cp.Tgt), stxt));
 				http.ContentType = "text/html; charset=utf-8";
 
 				string translationPure;
@@ -66,7 +68,7 @@ namespace Telvinia.AutoTranslation {
 				}
 
 				//4. tatsächeliche Übersetzung rausziehen
-				if (translationPure == null) tr.Result = TranlateResultEnum.Invalid;
+				if (translationPure == null) tr.Result = TranlateResultEnum.__invalid__;
 				else if (translationPure.IndexOf("Text\": \"") != -1) //Normale Übersetzung
 				{
 					string translation = HttpUtility.HtmlDecode(translationPure.Substring(translationPure.IndexOf("Text\": \"") + 8,
@@ -75,24 +77,24 @@ namespace Telvinia.AutoTranslation {
 					                                                    tr.Result = new TranslationResult(translation);
 				} else if (translationPure.IndexOf("\"reason\": \"forbidden\"") != -1) //forbiddenfehler
 				{
-					tr.Result = TranlateResultEnum.Forbidden;
+					tr.Result = TranlateResultEnum.__forbidden__;
 				} else if (translationPure.IndexOf("API key not valid") != -1) //invalid API-Key
 				{
-					tr.Result = TranlateResultEnum.WrongAPIKey;
+					tr.Result = TranlateResultEnum.__APIkeyinvalid__;
 				} else if (translationPure.IndexOf("Daily Limit Exceeded") != -1) //daily limit exceeded
 				{
-					tr.Result = TranlateResultEnum.LimitExceeded;
+					tr.Result = TranlateResultEnum.__limitexceeded__;
 				} else if (translationPure.IndexOf("\"reason\": \"invalid\"") != -1) //invalid request
 				{
-					tr.Result = TranlateResultEnum.Invalid;
+					tr.Result = TranlateResultEnum.__invalid__;
 				} else {
-					tr.Result = TranlateResultEnum.Invalid;
+					tr.Result = TranlateResultEnum.__invalid__;
 				}
 			} catch (ThreadAbortException e) {
-				tr.Result = TranlateResultEnum.Invalid;
-				ErrorManager.Write("Google translation thread aborted", ErrorType.Information);
+				tr.Result = TranlateResultEnum.__invalid__;
+				ErrorManager.Write("Google translation thread aborted", ErrorType.Info);
 			} catch (Exception e) {
-				tr.Result = TranlateResultEnum.Invalid;
+				tr.Result = TranlateResultEnum.__invalid__;
 			}
 		}
 	}

@@ -2,6 +2,7 @@ using Telvinia.Component;
 using Telvinia.Data.Base;
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
 using System.Net;
 using System.Text;
@@ -15,12 +16,15 @@ namespace Telvinia.AutoTranslation {
 		public MicrosoftTranslater() : base(null) { }
 
 		public override void DoWork2(TrnReqRemote tr) {
-			if (Culs3.Count == 0) tr.Result = new TranslationResult(TranlateResultEnum.langListMissing);
+			if (Culs3 == null || Culs3.Count == 0) {
+				tr.Result = new TranslationResult(TranlateResultEnum.__langListMissing__);
+				return;
+			}
 
 			try {
 
 				var http = (HttpWebRequest) WebRequest.Create(
-					"https://api.microsofttranslator.com/V1/Http.svc/Translate?appId=YOUR_APP_ID&from=" + CultureToLanguage(tr.cp.Src) + "&to="+CultureToLanguage(tr.cp.Tgt));
+					(ConfigurationManager.AppSettings["MicrosoftBaseAddress"] ?? "https://api.microsofttranslator.com") + "/V1/Http.svc/Translate?appId=YOUR_APP_ID&from=" + CultureToLanguage(tr.cp.Src) + "&to="+CultureToLanguage(tr.cp.Tgt));
 				http.Method = "POST";
 				http.ContentType = "text/plain";
 
@@ -46,10 +50,10 @@ namespace Telvinia.AutoTranslation {
 
 				tr.Result = new TranslationResult(translation);
 			} catch (ThreadAbortException e) {
-				tr.Result = new TranslationResult(TranlateResultEnum.Invalid);
-				ErrorManager.Write("Microsoft translation aborted", ErrorType.Information);
+				tr.Result = new TranslationResult(TranlateResultEnum.__invalid__);
+				ErrorManager.Write("Microsoft translation aborted", ErrorType.Info);
 			} catch (Exception e) {
-				tr.Result = new TranslationResult(TranlateResultEnum.Invalid);
+				tr.Result = new TranslationResult(TranlateResultEnum.__invalid__);
 			}
 		}
 
@@ -58,7 +62,7 @@ namespace Telvinia.AutoTranslation {
 			try {
 				List<string> ll = new List<string>();
 				using (StreamReader Stream = new StreamReader(WebRequest.Create(
-						"http://api.microsofttranslator.com/V1/Http.svc/GetLanguages?appId=YOUR_APP_ID").GetResponse()
+						(ConfigurationManager.AppSettings["MicrosoftBaseAddress"] ?? "http://api.microsofttranslator.com") + "/V1/Http.svc/GetLanguages?appId=YOUR_APP_ID").GetResponse()
 					.GetResponseStream())) {
 					while (!Stream.EndOfStream) ll.Add(Stream.ReadLine());
 				}

@@ -10,6 +10,7 @@ namespace Telvinia.Component
     using static Telvinia.Resources.S;
 
     using System.IO;
+    using System.Configuration;
 
     public class UpdateCheck
     {
@@ -29,15 +30,24 @@ namespace Telvinia.Component
             }
 
             if (s == UPD.PROVEREXT)
-                return UPD.AVEXT;
+                return OnServer(UPD.AVEXT);
             if (s == UPD.PROVERNET && intern)
-                return UPD.AVINT;
+                return OnServer(UPD.AVINT);
             if (s == UPD.PROVERNET && !intern)
-                return UPD.AVNETEXT;
+                return OnServer(UPD.AVNETEXT);
             if (s == UPD.PROVERENT)
-                return UPD.AVENTEXT;
+                return OnServer(UPD.AVENTEXT);
 
-            return UPD.AVSTD;
+            return OnServer(UPD.AVSTD);
+        }
+
+        /// <summary>
+        /// the version file on the server named by the setting "UpdateBaseAddress" (appSettings), if there is one
+        /// </summary>
+        private static string OnServer(string url)
+        {
+            var b = ConfigurationManager.AppSettings["UpdateBaseAddress"];
+            return b == null ? url : b.TrimEnd('/') + new Uri(url).PathAndQuery;
         }
 
         public VersionData VersionData { get; private set; }

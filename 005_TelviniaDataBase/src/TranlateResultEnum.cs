@@ -16,5 +16,6 @@ namespace Telvinia.Data.Base
         __NoAPIkey__ = 11,	//Cannot use Translator Text API without an API Key for Reference table.
         __Toomanyrequests__ = 12,	//The server is busy. Try again.
         __Toolarge__ = 13,	//The request body is larger than 10,000 chars.
+        __invalid__ = 14,	//The request was invalid or could not be completed.
     }
 }

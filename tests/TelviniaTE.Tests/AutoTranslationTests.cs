@@ -1,0 +1,91 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Web.Util;
+using Telvinia.AutoTranslation;
+using Telvinia.Data.Base;
+using Xunit;
+
+namespace TelviniaTE.Tests
+{
+    // Starts the loopback stand-in of the web hosts (stubs/webservices/webservices.py) on the port the
+    // test App.config points the base addresses at, with the API key Key and texts up to 200 characters.
+    public sealed class WebServicesStandIn : IDisposable
+    {
+        public const string Key = "test-key-1";
+        private readonly Process p;
+
+        public WebServicesStandIn()
+        {
+            // Under Mono, HttpUtility's first encoding looks its encoder up in the web configuration, which installs
+            // System.Web's configuration system; in a test AppDomain (no entry assembly) that one no longer reads this
+            // assembly's .config, and the base addresses would be lost. The default encoder set first avoids the lookup.
+            HttpEncoder.Current = HttpEncoder.Default;
+            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(dir.FullName, "stubs/webservices/webservices.py"))) dir = dir.Parent;
+            p = Process.Start(new ProcessStartInfo("python3",
+                "stubs/webservices/webservices.py --port 18477 --key " + Key + " --max-chars 200")
+            { WorkingDirectory = dir.FullName, UseShellExecute = false, RedirectStandardOutput = true });
+            p.StandardOutput.ReadLine(); // "listening on ..."
+        }
+
+        public void Dispose()
+        {
+            p.Kill();
+            p.WaitForExit();
+        }
+    }
+
+    // Auto translation (002) through each service's translater against the stand-in.
+    public class AutoTranslationTests : IClassFixture<WebServicesStandIn>
+    {
+        private static CulPair Pair(string src, string tgt) => new CulPair(CulFac.FromIETF(src), CulFac.FromIETF(tgt));
+
+        [Fact]
+        public void DeepLTranslatesWithMaskedText()
+        {
+            var at = new AutoTranslationImp(Pair("en-GB", "de-DE"));
+            at.tg.init(WebServicesStandIn.Key, WebServicesStandIn.Key);
+            at.TranslationService = TranslationServices.DeepL;
+            Assert.Equal("Hallo & \"welt\"", at.Translate("Hello & \"world\""));
+        }
+
+        [Fact]
+        public void GoogleTranslates()
+        {
+            var g = new GoogleTranslater(WebServicesStandIn.Key);
+            g.DoWork(new TrnReqRemote("Open <valve> & pump", Pair("en-US", "de-DE")));
+            Assert.Equal("Offen <ventil> & pumpe", g.Query.Result.translatedText);
+        }
+
+        [Fact]
+        public void GoogleSendsTraditionalChineseAsSuch()
+        {
+            var g = new GoogleTranslater(WebServicesStandIn.Key);
+            g.DoWork(new TrnReqRemote("error", Pair("en-GB", "zh-CHT")));
+            Assert.Equal("錯誤", g.Query.Result.translatedText);
+        }
+
+        [Fact]
+        public void MicrosoftTranslatesWithLanguagesFromServer()
+        {
+            var m = new MicrosoftTranslater();
+            m.DoWork(new TrnReqRemote("Closed valve", Pair("en-GB", "fr-FR")));
+            Assert.Equal("Fermé vanne", m.Query.Result.translatedText);
+        }
+
+        [Theory]
+        [InlineData(TranslationServices.DeepL, "wrong-key", 10, "WindowAutoTranslationContext.InvalidAPIkey")]
+        [InlineData(TranslationServices.Google, "wrong-key", 10, "WindowAutoTranslationContext.InvalidAPIkey")]
+        [InlineData(TranslationServices.Google, "", 10, "WindowAutoTranslationContext.NoAPIkey")]
+        [InlineData(TranslationServices.DeepL, WebServicesStandIn.Key, 300, "WindowAutoTranslationContext.TooLarge")]
+        public void ErrorsGiveTheirText(TranslationServices service, string key, int length, string text)
+        {
+            var tg = new TranslaterGroup();
+            tg.init(key, key);
+            var tr = new TrnReqRemote(("pump " + new string('x', length)).Substring(0, length), Pair("en-GB", "de-DE"));
+            tg.trs[service].DoWork(tr);
+            Assert.Equal(text, tg.trs[service].Query.Result.ErrorTxt());
+        }
+    }
+}
