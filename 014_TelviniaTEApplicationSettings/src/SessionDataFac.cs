@@ -1,5 +1,7 @@
 namespace Telvinia.TE.ApplicationSettings
 {
+    using System;
+
     using Telvinia.Data.Base;
     using Telvinia.TE.LicenseCheck;
 
@@ -12,7 +14,7 @@ namespace Telvinia.TE.ApplicationSettings
         {
             SessionIF session = CreateDummy();
             session.TEMaster = tem;
-            session.TaskRights = new TaskRights(session.TEMaster.GetUserWithEffectiveRights(session.Username));
+            session.TaskRights = new TaskRights(session.TEMaster.GetUserWithEffectiveRights(session.Username, Guid.Empty, Guid.Empty), TaskType.Invalid);
             return session;
         }
     }

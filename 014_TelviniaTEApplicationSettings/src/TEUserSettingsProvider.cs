@@ -23,7 +23,7 @@ namespace Telvinia.TE.ApplicationSettings
         public string settingsFilename { get; }
 
         public TEUserSettingsProvider() : base() =>
-            settingsFilename = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "TELVINIA global GmbH\\TELVINIA Translation Editor 5\\user.config");
+            settingsFilename = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "TELVINIA global GmbH", "TELVINIA Translation Editor 5", "user.config");
 
         public override void Initialize(string name, NameValueCollection config)
         {

@@ -94,7 +94,7 @@ namespace Telvinia.UIForms.TE
             ucSearch.Name = "ucSearch";
             ucSearch.Opts = searchExtraSettings1;
             ucSearch.SearchChanged = false;
-            ucSearch.SearchType = SearchTypEnum.Regular;
+            ucSearch.SearchType = SearchTypEnum.Plain;
             ucSearch.SEs = null;
             searchsettings1.Collapsed = false;
             searchsettings1.Column = null;
@@ -103,7 +103,7 @@ namespace Telvinia.UIForms.TE
             searchsettings1.Invert = false;
             searchsettings1.Options = searchExtraSettings2;
             searchsettings1.SearchForw = false;
-            searchsettings1.SearchType = SearchTypEnum.Regular;
+            searchsettings1.SearchType = SearchTypEnum.Plain;
             ucSearch.Settings = searchsettings1;
             ucSearch.Size = new System.Drawing.Size(560, 245);
             ucSearch.TabIndex = 12;
@@ -133,7 +133,7 @@ namespace Telvinia.UIForms.TE
             ucReplace.Name = "ucReplace";
             ucReplace.Opts = searchExtraSettings3;
             ucReplace.SearchChanged = false;
-            ucReplace.SearchType = SearchTypEnum.Regular;
+            ucReplace.SearchType = SearchTypEnum.Plain;
             ucReplace.SEs = null;
             searchsettings2.Collapsed = false;
             searchsettings2.Column = null;
@@ -142,7 +142,7 @@ namespace Telvinia.UIForms.TE
             searchsettings2.Invert = false;
             searchsettings2.Options = searchExtraSettings4;
             searchsettings2.SearchForw = false;
-            searchsettings2.SearchType = SearchTypEnum.Regular;
+            searchsettings2.SearchType = SearchTypEnum.Plain;
             ucReplace.Settings = searchsettings2;
             ucReplace.Size = new System.Drawing.Size(560, 245);
             ucReplace.TabIndex = 1;

@@ -542,29 +542,29 @@ namespace Telvinia.UIForms.TE
         {
             UpdateFindHistory();
             UpdateReplaceHistory();
-            OnSearchStateChanged(SearchAction.RpAll);
+            OnSearchStateChanged(SearchAction.ReplaceAll);
         }
 
         private void btnReplace_Click(object sender, EventArgs e)
         {
             UpdateFindHistory();
             UpdateReplaceHistory();
-            OnSearchStateChanged(SearchAction.RpNext);
+            OnSearchStateChanged(SearchAction.Replace);
         }
 
         private void btnFind_Click(object sender, EventArgs e)
         {
             UpdateFindHistory();
-            OnSearchStateChanged(SearchAction.FindNext);
+            OnSearchStateChanged(SearchAction.Find);
         }
 
         /// <summary>
-        /// Sends SearchAction.None first so listeners can end the current search before the window
+        /// Sends SearchAction.Close first so listeners can end the current search before the window
         /// is hidden.
         /// </summary>
         private void btnClose_Click(object sender, EventArgs e)
         {
-            OnSearchStateChanged(SearchAction.None);
+            OnSearchStateChanged(SearchAction.Close);
             Hide();
             OnSearchClosed();
         }
@@ -655,7 +655,7 @@ namespace Telvinia.UIForms.TE
                 // for real actions, so closing stays silent.
                 if (args.SearchText.exIsNullOrEmpty())
                 {
-                    if (act != SearchAction.None)
+                    if (act != SearchAction.Close)
                     {
                         ExTEMessageBoxIF.ActiveUIFB.ShowWarning("info.SearchEmpty");
                     }

@@ -84,7 +84,7 @@ namespace Telvinia.UIForms.TE
         /// <summary>
         /// the search method
         /// </summary>
-        protected ModusSearch _modus = ModusSearch.modSearchAndReplace;
+        protected ModusSearch _modus = ModusSearch.Replace;
 
         #endregion props
 
@@ -121,11 +121,11 @@ namespace Telvinia.UIForms.TE
         /// <summary>
         /// true if search for todays text
         /// </summary>
-		public bool isSearch => Modus == ModusSearch.modSearchOnly;
+		public bool isSearch => Modus == ModusSearch.Search;
         /// <summary>
         /// true if replace todays text 
         /// </summary>
-		public bool isReplace => Modus ==  ModusSearch.modSearchAndReplace;
+		public bool isReplace => Modus ==  ModusSearch.Replace;
 
 		#endregion API
 
@@ -253,10 +253,10 @@ namespace Telvinia.UIForms.TE
         {
             // Wildcard is checked first, then regex; when neither is checked the mode reads as
             // plain text.
-            get => rbSearchModeWildcard.Checked ? SearchTypEnum.stWildCard : (rbSearchModeRegex.Checked ? SearchTypEnum.stRegEx : SearchTypEnum.stFlat);
-            // stNone is ignored and the current mode stays. Setting the plain-text radio first
+            get => rbSearchModeWildcard.Checked ? SearchTypEnum.Wildcard : (rbSearchModeRegex.Checked ? SearchTypEnum.Regex : SearchTypEnum.Plain);
+            // codepage, the code point panel's type, is ignored and the current mode stays. Setting the plain-text radio first
             // raises rbFlatChg whenever its state changes.
-            set { if (value == SearchTypEnum.stNone) return; rbSearchModeFlat.Checked = value == SearchTypEnum.stFlat; rbSearchModeWildcard.Checked = value == SearchTypEnum.stWildCard; rbSearchModeRegex.Checked = value == SearchTypEnum.stRegEx; }
+            set { if (value == SearchTypEnum.codepage) return; rbSearchModeFlat.Checked = value == SearchTypEnum.Plain; rbSearchModeWildcard.Checked = value == SearchTypEnum.Wildcard; rbSearchModeRegex.Checked = value == SearchTypEnum.Regex; }
         }
 
         /// <summary>

@@ -120,6 +120,9 @@ namespace Telvinia.UIForms.TE {
 
     public event Action evSizeChg;
 
+    [System.ComponentModel.Browsable (false)]
+    public ModusSearch Modus { get; set; }
+
     public SearchTypEnum SearchType {
       get {
         return SearchTypEnum.codepage;

@@ -261,23 +261,23 @@ namespace Telvinia.TE.Client
             TopLevelControl.Cursor = Cursors.WaitCursor;
             switch (args.Action)
             {
-                case SearchAction.FIND:
+                case SearchAction.Find:
                     args.Engine.FindNextAndSelect(trav, args);
                     break;
 
-                case SearchAction.REPLACE:
+                case SearchAction.Replace:
                     args.Engine.ReplaceAndSelectNext(trav, args);
                     Notify(WindowInfo.TRANSWND_SEARCH, new object[2]);
                     break;
 
-                case SearchAction.REPLACE_ALL:
+                case SearchAction.ReplaceAll:
                 {
                     jobListWriteTrn.WaitForAll();
                     args.Engine.ReplaceAllAndSelectLast(trav,ChcTrn_ , args);
                     Notify(WindowInfo.TRANSWND_SEARCH, new object[2]);
                 }
                     break;
-                case SearchAction.DO_NOTHING:
+                case SearchAction.Close:
                     // eat
                     break;
 

@@ -255,7 +255,7 @@ namespace Telvinia.TE.Client
             if (_complWrapper != null)
             {
                 _complWrapper.Control = null;
-                _complWrapper.Error += CompletionErrorHandler;
+                _complWrapper.Error -= CompletionErrorHandler;
             }
             _complWrapper = null;
         }

@@ -60,7 +60,7 @@ namespace Telvinia.TE.Client
 				return;
 			TopLevelControl.Cursor = Cursors.WaitCursor;
 			var traverser = new GridTraverser(dgv_, args);
-			if (args.Action == SearchAction.FindNext)
+			if (args.Action == SearchAction.Find)
 				args.Engine.FindNextAndSelect(traverser, args);
 			TopLevelControl.Cursor = Cursors.Default;
 		}

@@ -460,7 +460,7 @@ namespace Telvinia.TE.Client
         // Search event handling (Show, Exit, Search:?)
         private void HandleDlgsearchSearchStateChanged(Object sender, Telvinia.TE.Components.Search.SearchEventArgs args)
         {
-            if (args.Action == TE.Components.Search.SearchAction.TE_CS_ACT_NONE)
+            if (args.Action == TE.Components.Search.SearchAction.Close)
                 return;
             if (this.wndActive == this.wndTrn)
                 this.wndTrn.HandleDlgsearchSearchStateChanged(sender, args);

@@ -29,5 +29,23 @@ namespace TelviniaTE.Tests
                 Assert.Contains("Größenänderung", sc.Suggest("Grösenänderung"));
             }
         }
+
+        [Fact]
+        public void OwnWordsAreAcceptedAndKeptForTheNextSession()
+        {
+            string file = System.IO.Path.GetTempFileName();
+            using (var sc = new SpellCheck(Dir + "en_US.dic", Dir + "en_US.aff"))
+            {
+                Assert.False(sc.Check("Telvinia"));
+                sc.Add("Telvinia");
+                Assert.True(sc.Check("Telvinia"));
+                sc.SaveOwn(file);
+            }
+            using (var sc = new SpellCheck(Dir + "en_US.dic", Dir + "en_US.aff"))
+            {
+                sc.LoadOwn(file);
+                Assert.True(sc.Check("Telvinia"));
+            }
+        }
     }
 }

@@ -1,0 +1,8 @@
+using System;
+
+namespace Telvinia.AutoCompletion
+{
+    public class TextChangedEventArgs : EventArgs
+    {
+    }
+}
