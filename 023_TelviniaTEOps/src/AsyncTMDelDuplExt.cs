@@ -61,7 +61,7 @@ namespace Telvinia.TE.Ops
                                 }
                             }
                         }
-                        int id = ada.getGroupID(df, tr, l.First().tuid);
+                        Guid id = ada.getGroupID(df, tr, l.First().tuid);
                         foreach (Cul cul in d2.Keys)
                         {
                             List<TUIF> l3 = d2[cul].Where(p => !p.tmp).ToList();

@@ -86,7 +86,7 @@ namespace Telvinia.TE.Ops
             }
             l.Sort(delegate (System.Collections.Generic.List<TrmIF> l1, System.Collections.Generic.List<TrmIF> l2)
             {
-                return ExString2.Compare(l1[0].Txt, l2[0].Txt, true, s.DS.EffCuls.Src);
+                return string.Compare(l1[0].Txt, l2[0].Txt, true, s.DS.EffCuls.Src);
             });
 
             SpreadSheetBase ss = SpreadSheetFac.OpenOrCreate(filename, true, false);

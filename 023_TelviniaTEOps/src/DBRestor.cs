@@ -64,7 +64,7 @@ namespace Telvinia.TE.Ops
 				{
 					fs.Read(buff2,0,zl1);
 					using (var z=new GZipStream(new MemoryStream(buff2),CompressionMode.Decompress))
-						z.Read(buff1,0,l1);
+						z.CopyTo(new MemoryStream(buff1));
 				}
 				var buff4=new byte[zl2];
 				var buff3=new byte[l2];
@@ -73,7 +73,7 @@ namespace Telvinia.TE.Ops
 					fs.Read(buff4,0,zl2);
 					using (var ms4=new MemoryStream(buff4))
 					using (var z=new GZipStream(ms4,CompressionMode.Decompress))
-						z.Read(buff3,0,l2);
+						z.CopyTo(new MemoryStream(buff3));
 				}
 
 				var buff6=new byte[zl3];
@@ -83,7 +83,7 @@ namespace Telvinia.TE.Ops
 					fs.Read(buff6,0,zl3);
 					using (var ms6=new MemoryStream(buff6))
 					using (var z=new GZipStream(ms6,CompressionMode.Decompress))
-						z.Read(buff5,0,l3);
+						z.CopyTo(new MemoryStream(buff5));
 				}
 
 				var e=0;
@@ -92,7 +92,7 @@ namespace Telvinia.TE.Ops
 				{
 					if (!tem.DeleteDatabase("trans_"+dbaddr.dbname))
 						throw new Exception();
-					tem.CreateDatabase(dbaddr.dbname,EnumTelviniaDBType.Translation,true);
+					tem.CreateDatabase(dbaddr.dbname,EnumTelviniaDBType.Translation,false);
 					var tcd=dbaddr.NewDB("trans_"+dbaddr.dbname);
 					RestoreDatabase(buff1,tcd,tem.Creds,pgrestore1,out e,out errtxt);
 					if (e!=0)
@@ -102,7 +102,7 @@ namespace Telvinia.TE.Ops
 				{
 					if (!tem.DeleteDatabase("term_"+n1))
 						throw new Exception();
-					tem.CreateDatabase(n1,EnumTelviniaDBType.Terminology,true);
+					tem.CreateDatabase(n1,EnumTelviniaDBType.Terminology,false);
 					var tcd=dbaddr.NewDB("term_"+n1);
 					RestoreDatabase(buff3,tcd,tem.Creds,pgrestore1,out e,out errtxt);
 					if (e!=0)
@@ -112,7 +112,7 @@ namespace Telvinia.TE.Ops
 				{
 					if (!tem.DeleteDatabase("tm_"+n3))
 						throw new Exception();
-					tem.CreateDatabase(n3,EnumTelviniaDBType.TranslationMemory,true);
+					tem.CreateDatabase(n3,EnumTelviniaDBType.TranslationMemory,false);
 					var tcd=dbaddr.NewDB("tm_"+n3);
 					RestoreDatabase(buff5,tcd,tem.Creds,pgrestore1,out e,out errtxt);
 					if (e!=0)
@@ -179,7 +179,7 @@ namespace Telvinia.TE.Ops
 				var arguments=$"-v -O -h{dba.Server} -p{dba.Serverport.Port} -U{dba.crd.un} -w -Fc -d {QuoteArg(dbn)} \"{fn}\"";
 
 				var p=Process.Start(new ProcessStartInfo(pgrestore,Encoding.Default.GetString(Encoding.UTF8.GetBytes(arguments)))
-					{CreateNoWindow=true,UseShellExecute=false,RedirectStandardError=true,EnvironmentVariables={{"PGPASSWORD",dba.getPWWithSalt()}}});
+					{CreateNoWindow=true,UseShellExecute=false,RedirectStandardError=true,EnvironmentVariables={{"PGPASSWORD",dba.getPWWithSalt(dba.crd.pw)}}});
 				output=p.StandardError.ReadToEnd();
 				p.WaitForExit();
 				exitcode=p.ExitCode;

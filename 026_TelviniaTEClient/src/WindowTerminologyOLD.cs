@@ -458,7 +458,7 @@ namespace Telvinia.TE.Client
 
 			bool CaseSensitive = frm.CaseSensitive;
 
-			new PGWDialogwKey( new AsyncTrmImpTrn( Session_, CaseSensitive ), "progress.GenerateTerminology", new string[0] ).DoWorkerAndWait( true );
+			new PGWDialogwKey( new AsyncGenTrm1( Session_, CaseSensitive ), "progress.GenerateTerminology", new string[0] ).DoWorkerAndWait( true );
 
 			Notify( WindowInfo.DVRefreshRequest );
 

@@ -4,8 +4,6 @@ using System.Data.Common;
 using System.IO;
 using Telvinia.Component;
 using Telvinia.Data.Base;
-using Telvinia.Data.Base.Db;
-using Telvinia.Data.Tbx;
 
 namespace Telvinia.DbFactory
 {

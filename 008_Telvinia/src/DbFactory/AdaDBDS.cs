@@ -215,7 +215,7 @@ values ('{0}', '{1}', {2}, {3}, '{4}', '{5}', '{6}', '{7}', '{8}')",
         private Revision readRev(DbDataReader dr)
         {
             var parrev = dr["parent_rev"] is System.DBNull ? default(System.Guid) : (System.Guid)dr["parent_rev"];
-            return new Revision((System.Guid)dr["ID"], (int)dr["revision"], (string)dr["comment"], (string)dr["createusr"], System.Convert.ToDateTime(dr["createdate"]), parrev);
+            return new Revision((System.Guid)dr["ID"], (int)dr["revision"], (string)dr["comment"], (string)dr["createusr"], System.Convert.ToDateTime(dr["createdate"]), parrev, null);
         }
 
         public Cul getCultureCompression(DbConnection dbc)
@@ -287,7 +287,7 @@ values ('{0}', '{1}', {2}, {3}, '{4}', '{5}', '{6}', '{7}', '{8}')",
                 {
                     cmd = ExtDB.CreateCommand( dbc, "insert into tbl_info (art,kundennr,orgname,statefinished,projektnr,languages,projecttype,version,createdate,changedate,createusr,changeusr) values (:art,:kundennr,:orgname,:statefinished,:projektnr,:languages,:projecttype,:version,:createdate,:changedate,:createusr,:changeusr)" );
                     cmd.Parameters.Add( dbf.CreateParameter("art", DbType.String, dbproperties.Art ) );
-                    cmd.Parameters.Add( dbf.CreateParameter("kundennr", DbType.String, dbproperties.KundenNummer ) );
+                    cmd.Parameters.Add( dbf.CreateParameter("kundennr", DbType.String, dbproperties.KundenNummer.ToString() ) );
                     cmd.Parameters.Add( dbf.CreateParameter("orgname", DbType.String, dbproperties.OrgName ) );
                     cmd.Parameters.Add( dbf.CreateParameter("statefinished", DbType.Boolean, dbproperties.Fertig ) );
                     cmd.Parameters.Add( dbf.CreateParameter("projektnr", DbType.String, dbproperties.ProjektNummer ) );
@@ -551,7 +551,7 @@ values ('{0}', '{1}', {2}, {3}, '{4}', '{5}', '{6}', '{7}', '{8}')",
         public void UnsetCid(DbFacIF dbf, int cid)
         {
             string cmdstr = "update tbl_expand set uncompressed=false where compressid = {0}";
-            ExtDB.ExCmd( dbf.CreateConnection(), string.Format( cmdstr, cid ));
+            dbf.ExCmdOpenCon( string.Format( cmdstr, cid ));
         }
 
         public void UpdCIDToFullIDByID(DbFacIF dbf, DbTransaction dba, string un, int id)
@@ -580,7 +580,7 @@ values ('{0}', '{1}', {2}, {3}, '{4}', '{5}', '{6}', '{7}', '{8}')",
                 while (dr.Read())
                 {
                     ++belneren;
-                    isamb = isamb || ns.HasAmbiguousSubstitution(dr.getTxtTT(row.getCT()).getNumSplit());
+                    isamb = isamb || StringOpsNum.HasAmbiguousSubstitution(ns, dr.getTxtTT(row.getCT()).getNumSplit());
                 }
 
             return ( isamb, belneren );
@@ -623,7 +623,7 @@ values ('{0}', '{1}', {2}, {3}, '{4}', '{5}', '{6}', '{7}', '{8}')",
         public void saveSrcFile( DbFacIF dbf, DbTransaction dba, int id, long crc, string name, byte[] bytes)
         {
             var cmd = ExtDB.CreateCommand( dba, CMD_INSERT_DATASOURCE_FILES );
-            cmd.Parameters.Add( dbf.CreateParameter("datasource_id", DbType.Int16, id));
+            cmd.Parameters.Add( dbf.CreateParameter("datasource_id", DbType.Int32, id));
             cmd.Parameters.Add( dbf.CreateParameter("sourcefiledata", DbType.Binary, bytes ));
             cmd.Parameters.Add( dbf.CreateParameter("filename", DbType.String, name));
             cmd.Parameters.Add( dbf.CreateParameter("sourcefilecrc", DbType.Int64, crc));

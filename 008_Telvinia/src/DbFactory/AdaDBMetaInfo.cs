@@ -15,7 +15,7 @@ namespace Telvinia.DbFactory
     
     public void CreAll(DBAccess crd)
     {
-      DbFacIF fac0 = DBFacFac.PrvPG(crd, null, false);
+      DbFacIF fac0 = DBFacFac.PrvPG(crd, "postgres", false);
       try
       {
          CreDB(fac0);

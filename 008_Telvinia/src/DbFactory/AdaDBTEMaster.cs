@@ -410,7 +410,7 @@ ALTER FUNCTION public.uuid_generate_v4()
             return rid;
         }
         public void RemRol(DBAccess crd, Guid uid) {
-            RemRol(DBFacFac.PrvPG(crd, null, false), uid);
+            RemRol(DBFacFac.PrvPG(crd, "TEMaster", false), uid);
         }
         public void RemRol(DbFacIF dbf, Guid uid) {
             using (var cn = dbf.OpenConnection()) {
@@ -422,7 +422,7 @@ ALTER FUNCTION public.uuid_generate_v4()
             }
         }
         public void RemUsr(DBAccess crd, Guid uid) {
-            RemUsr(DBFacFac.PrvPG(crd, null, false), uid);
+            RemUsr(DBFacFac.PrvPG(crd, "TEMaster", false), uid);
         }
         public void RemUsr(DbFacIF dbf, Guid uid) {
             using (var cn = dbf.OpenConnection()) {
@@ -434,7 +434,7 @@ ALTER FUNCTION public.uuid_generate_v4()
             }
         }
         public Guid InsUsr(DBAccess crd, string un, string srt, Guid role) {
-            return InsUsr(DBFacFac.PrvPG(crd, null, false), un, srt, role);
+            return InsUsr(DBFacFac.PrvPG(crd, "TEMaster", false), un, srt, role);
         }
         public Guid InsUsr(DbFacIF dbf, string un, string srt, Guid rid) {
             using (var cn = dbf.OpenConnection()) {
@@ -464,7 +464,7 @@ ALTER FUNCTION public.uuid_generate_v4()
             CreUsrPG(crd, un, crd.Salt);
         }
         public void CreUsrPG(DBAccess crd, string un, string pw) {
-            CreUsrPG(DBFacFac.PrvPG(crd, null, false), un, pw);
+            CreUsrPG(DBFacFac.PrvPG(crd, "postgres", false), un, pw);
         }
         public void CreUsrPG(DbFacIF dbf, string un, string pw) {
             ExtDB.exNon(dbf, $"create user {QuoteIdent(un)} superuser createdb createrole inherit;alter role {QuoteIdent(un)} WITH PASSWORD '{QuoteLit(dbf.DBAccess.getPWWithSalt(@pw ?? ""))}{QuoteLit(un)}';");
@@ -473,7 +473,7 @@ ALTER FUNCTION public.uuid_generate_v4()
             ExtDB.exNon(dba, $"create user {QuoteIdent(un)} superuser createdb createrole inherit;alter role {QuoteIdent(un)} WITH PASSWORD '{QuoteLit(pw)}{QuoteLit(un)}';");
         }
         public void RemUsrPG(DBAccess crd, string srt) {
-            RemUsrPG(DBFacFac.PrvPG(crd, null, false), srt);
+            RemUsrPG(DBFacFac.PrvPG(crd, "postgres", false), srt);
         }
         public void RemUsrPG(DbFacIF dbf, string srt) {
             ExtDB.exNon(dbf, $"drop user if exists {QuoteIdent(srt)} ");

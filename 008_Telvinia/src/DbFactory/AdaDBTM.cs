@@ -436,7 +436,7 @@ or id=(select targetid from tbl_tm_entries where id=:id);
 				ExTEContentType.toContentType(dr["ct"]),
 				(string)dr["prj"],
 				(bool)dr["tmp"],
-				(DateTime)dr["crd"], (string)dr["chu"],
+				(DateTime)dr["chd"], (string)dr["chu"],
 				(DateTime)dr["crd"], (string)dr["cru"]);
 			if (ps != null) ps.Inc();
 			return rslt;
@@ -766,7 +766,7 @@ where ts.culture=:srccul");
 			return new RawTMEntry((Guid)dr["id"], (Guid)dr["groupid"], (Guid)dr["sourceid"], (Guid)dr["targetid"],
 				(bool)dr["istemporary"], (string)dr["projectname"], ExTEContentType.toContentType((string)dr["contenttype"]),
 				(DateTime)dr["createdate"],
-				(DateTime)dr["createdate"],
+				(DateTime)dr["changedate"],
 				(string)dr["createid"], (string)dr["changeid"]);
 		}
 

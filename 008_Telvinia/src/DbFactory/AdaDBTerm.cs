@@ -221,7 +221,7 @@ namespace Telvinia.DbFactory {
 					object o = cmd.ExecuteScalar();
 					return o is Int32 ? Convert.ToInt32(o) : 0;
 				} catch(DbException dbe) {
-					if(dbe.ErrorCode == 42501) {
+					if((dbe as Npgsql.PostgresException)?.SqlState == "42501") {
 						throw new AccessDeniedException(dbe);
 					} else {
 						throw;
@@ -260,7 +260,7 @@ namespace Telvinia.DbFactory {
 
 		public Cul GetSrcCul(TEMasterDBIF tem, string termi) {
 			using (DbFacIF dbf = tem.GetTelviniaDbFactory("term_", termi, true)) {
-				using(DbConnection dbc = dbf.OpenConnection(failIfAbsent: false)) {
+				using(DbConnection dbc = dbf.OpenConnection()) {
 					return GetSrcCul(dbf, dbc);
 				}
 			}

@@ -18,7 +18,7 @@ namespace Telvinia.DbFactory {
 				Host = dba.Serverport.Server,
 				Port = dba.Serverport.Port,
 				Username = dba.crd.un,
-				Password = useSalt ? dba.getPWWithSalt() : dba.crd.pw,
+				Password = useSalt ? dba.getPWWithSalt(dba.crd.pw) : dba.crd.pw,
 				CommandTimeout = 360,
 				Database = dbname,
 				Timeout = 360,

@@ -15,6 +15,7 @@ namespace Telvinia.DbFactory
             List<string> cs = new string[]
             {
                 Path.Combine(startupPath, dir),
+                Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, dir),
                 Path.Combine(startupPath, @"..\" + dir),
                 Path.Combine(startupPath, @"..\..\" + dir),
                 Path.Combine(startupPath, @"..\..\..\" + dir)

@@ -23,7 +23,14 @@ namespace Telvinia.TE.Ops
         public LoggerIF l { get { return p.l; } }
         public TEMasterDBIF CreTEMaster()
         {
-            return new TEMasterDB(paras.ServerPort, paras.credsDB, true);
+            try
+            {
+                return new TEMasterDB(paras.ServerPort, paras.credsDB, true);
+            }
+            catch (DbException ex) when (ex.InnerException is System.Net.Sockets.SocketException || ex.InnerException is TimeoutException)
+            {
+                throw new consExcServerUnreachable();
+            }
         }
         protected DbFacIF CreDBFac()
         {

@@ -23,16 +23,16 @@ namespace Telvinia.TE.Ops
         const int argERR = -4;
         public DbFacIF dbfac { get; private set; }
         public List<Action> acts { get; private set; }
-        public CACmd(IEnumerable<string> args, bool uncaught = false)
+        public CACmd(IEnumerable<string> args, bool uncaught = false, bool silent = false)
         {
             if (uncaught)
             {
-                run(args);
+                run(args, silent);
                 return;
             }
             try
             {
-                run(args);
+                run(args, silent);
             }
             catch (consExcArgument ex)
             {
@@ -64,11 +64,11 @@ namespace Telvinia.TE.Ops
             }
 
         }
-        private void run(IEnumerable<string> args)
+        private void run(IEnumerable<string> args, bool silent)
         {
             //util
             timer = Timer2.I;
-            l = new Logger2(timer);
+            l = new Logger2(timer, silent);
             paras = ShellParasFac.I.parseCommands(l, args.ToArray());
             if (paras.logs != null)
             {
@@ -79,11 +79,11 @@ namespace Telvinia.TE.Ops
             //return 0
             retVal = 0;
         }
-        public CACmd(ShellParas args)
+        public CACmd(ShellParas args, bool silent = false)
         {
             //util
             timer = Timer2.I;
-            l = new Logger2(timer);
+            l = new Logger2(timer, silent);
             paras = args;
             if (paras.logs != null)
             {

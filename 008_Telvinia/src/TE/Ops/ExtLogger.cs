@@ -4,6 +4,14 @@ namespace Telvinia.TE.Ops
 {
     public static class ExtLogger
     {
+        public static void logLocal(this LoggerIF logger, string s, LogLvl ll, int i)
+        {
+            logger.logLocal(s, ll, i, true);
+        }
+        public static void logBoth(this LoggerIF logger, string s, LogLvl ll = LogLvl.Info, int i = 0)
+        {
+            logger.logBoth(s, ll, i, true);
+        }
         public static void logLocalActions(this LoggerIF logger, ShellParas paras)
         {
             logger.logLocal($"erkannte Befehle:", LogLvl.Method, 0);

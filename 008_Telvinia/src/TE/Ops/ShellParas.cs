@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Telvinia.Component;
 using Telvinia.Data.Base;
-using Telvinia.Data.Base.dd;
 using Telvinia.Resources;
 
 namespace Telvinia.TE.Ops
@@ -53,7 +52,7 @@ namespace Telvinia.TE.Ops
             {
                 orig = s;
                 string[] a = s.Split(new[] { '\\' }, System.StringSplitOptions.RemoveEmptyEntries);
-                share = $"\\\\{a[0]}\\{a[1]}";
+                share = a.Length > 1 ? $"\\\\{a[0]}\\{a[1]}" : null;
             }
 
             public override string ToString()

@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Telvinia.Component;
-using Telvinia.Component.ext;
 using Telvinia.Data.Base;
-using Telvinia.Data.Base.Db;
-using Telvinia.Data.Base.dd;
 using Telvinia.Resources;
 
 namespace Telvinia.TE.Ops
@@ -47,11 +44,11 @@ namespace Telvinia.TE.Ops
                                         logs);
         }
 
-        public static string[] CreateTrmXmlExport(SessionIF s, string fn)
+        public static ShellParas CreateTrmXmlExport(SessionIF s, string fn)
         {
-            return CreateExport(EnumTelviniaDBType.Terminology, "exportTermTbx",
+            return I.parseCommands(new Logger2(Timer2.I, true), CreateExport(EnumTelviniaDBType.Terminology, "exportTermTbx",
                 s.TEMaster.ServerPort, s.TEMaster.Creds,
-                s.Terminologies.Selected.NameShrt, new CulPair(s.Terminologies.Selected.Culs.SrcTech, s.Culs.Tgt), fn/*full file name*/, null);
+                s.Terminologies.Selected.NameShrt, new CulPair(s.Terminologies.Selected.Culs.SrcTech, s.Culs.Tgt), fn/*full file name*/, null));
         }
 
         public static string[] CreateTrmXMLExport(TrmExpData ca)
@@ -165,7 +162,7 @@ namespace Telvinia.TE.Ops
                     }
                 }
 
-                l.logLocalParaMatched((IDictionary<string, string>)paras);
+                l.logLocalParaMatched(paras);
 
                 Dictionary<string, string> paras2 = new Dictionary<string, string>(paras);
 
