@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace Telvinia.Data.Base
 {
     /// <summary>the tables of a TM database as they are (for backup and restore)</summary>
-    public class RawTM
+    public class RawTM : DocIF
     {
         public RawTM(string name, RawTMMeta meta, List<RawTMTxt> txts, List<RawTMEntry> entries)
         {
@@ -11,7 +11,10 @@ namespace Telvinia.Data.Base
             Meta = meta;
             Txts = txts;
             Entries = entries;
+            Src = new SrcData(new List<string> { name }, FmtEnum.rawTM);
         }
+
+        public SrcData Src { get; set; }
 
         public string Name { get; private set; }
         public RawTMMeta Meta { get; private set; }

@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Common;
+using System.IO;
+using Telvinia.Component;
+using Telvinia.Data.Base;
+using Telvinia.DbFactory;
+using Telvinia.TE.DataSource;
+using Telvinia.TE.Ops;
+using Xunit;
+
+namespace TelviniaTE.Tests
+{
+    // The PostgreSQL server of .ci/run (TE_PGHOST/TE_PGPORT/TE_PGUSER/TE_PGPASSWORD), with the master DB "TEMaster".
+    // INIT.sd stands for the Misc.json the program reads at its start: no salts, no stored logins.
+    public class PgServer
+    {
+        static string env(string k, string d) => Environment.GetEnvironmentVariable(k) ?? d;
+        public readonly string Host = env("TE_PGHOST", "127.0.0.1"), User = env("TE_PGUSER", "postgres"), Password = env("TE_PGPASSWORD", "postgres");
+        public readonly int Port = int.Parse(env("TE_PGPORT", "5432"));
+        public string Server => $"{Host}:{Port}";
+        public readonly TEMasterDBIF Tem;
+
+        public PgServer()
+        {
+            typeof(INIT).GetProperty("sd").SetValue(null, new MiscData(new Dictionary<string, Creds>(), new Dictionary<string, string>(), null));
+            using (var adm = DBFacFac.PrvPG(new ServerPort(Host, Port), new Creds(User, Password), "postgres", false))
+            using (var c = adm.OpenConnection())
+                if (c.ExCmdReadLong("select count(*) from pg_database where datname='TEMaster'") == 0)
+                    c.ExCmd("create database \"TEMaster\"");
+            Tem = new TEMasterDB(new ServerPort(Host, Port), new Creds(User, Password));
+        }
+    }
+
+    public class DatabaseTests : IClassFixture<PgServer>
+    {
+        readonly PgServer pg;
+        static readonly Cul de = CulFac.FromIETF("de-DE"), en = CulFac.FromIETF("en-US");
+        public DatabaseTests(PgServer pg) { this.pg = pg; }
+
+        static string uniq(string p) => p + Guid.NewGuid().ToString("N").Substring(0, 8);
+
+        // a TM as PostgresDBTranslationMemory.PrepareTranslationMemory makes it: the shipped scripts, then tbl_info
+        string createTM(params (string src, string tgt)[] tus)
+        {
+            var n = uniq("db8tm");
+            pg.Tem.CreateDatabase(n, EnumTelviniaDBType.TranslationMemory, false);
+            using (var dbf = pg.Tem.GetTelviniaDbFactoryTM(n))
+            using (var con = dbf.OpenConnection())
+            using (var tr = con.BeginTransaction())
+            {
+                AdaDB.ExScriptsS(tr, AdaDB.getScripts("SQLCreateDBTranslationMemory"));
+                AdaDBTM.I.insInfo(dbf, con, DateTime.Now, de, 5);
+                foreach (var (src, tgt) in tus)
+                    AdaDBTM.I.insTUTUVs(dbf, tr, Guid.NewGuid(), "prj", TEContentType.Text, "test", DateTime.Now,
+                        new TxtCulPair(new TxtPair(src, tgt), new CulPair(de, en)), false);
+                tr.Commit();
+            }
+            return n;
+        }
+
+        string[] args(string cmd, string db, string file, string log) => new[] {
+            "-" + cmd, "-dbname", db, "-exportfile", file, "-AccountServer", pg.Server, "-AccountUser", pg.User,
+            "-AccountPassword", pg.Password, "-MasqueradeUser", "tester", "-SourceCulture", "de-DE", "-logs", log };
+
+        [Fact]
+        public void TranslationMemory_CreatedFromScripts_WrittenAndRead()
+        {
+            var n = createTM(("Pumpe", "pump"), ("Ventil", "valve"));
+            using (var dbf = pg.Tem.GetTelviniaDbFactoryTM(n))
+            {
+                var tm = AdaDBTM.I.getData(dbf);
+                Assert.Equal(de, AdaDBTM.I.getMainCul(dbf));
+                Assert.Equal(2, tm.Rows.Count);
+                Assert.Contains(tm.Rows, p => p[de].txt == "Ventil" && p[en].txt == "valve");
+            }
+            pg.Tem.DeleteDatabaseFinal("tm_" + n, false);
+        }
+
+        // The batch export (CACmd, as a console run gets it): term and TM DBs to TBX/XLSX/TMX/XLSX, with a log.
+        [Fact]
+        public void CommandLine_ExportsTerminologyAndTM()
+        {
+            var nTrm = uniq("db8trm");
+            var trm = ActionsTrm.CreateUpgradeTermiUncaught2(pg.Tem, de, nTrm, PrgSinkDummy.I);
+            var t = trm.AddTrm("Pumpe", de);
+            trm.AddTrm("pump", en, trm.TC.TrmToRel(t));
+            var nTM = createTM(("Pumpe", "pump"));
+            var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), uniq("db8ca"))).FullName;
+            string f(string x) => Path.Combine(dir, x);
+
+            Assert.Equal(0, CACmd.Run(args(ActionFactory.exportTermTbx, "term_" + nTrm, f("t.tbx"), f("t.log")), false));
+            Assert.Equal(0, CACmd.Run(args(ActionFactory.exportTermXlsx, "term_" + nTrm, f("t.xlsx"), f("t.log")), false));
+            Assert.Equal(0, CACmd.Run(args(ActionFactory.exportTmTmx, "tm_" + nTM, f("m.tmx"), f("m.log")), false));
+            Assert.Equal(0, CACmd.Run(args(ActionFactory.exportTmXlsx, "tm_" + nTM, f("m.xlsx"), f("m.log")), false));
+
+            Assert.Contains("pump", File.ReadAllText(f("t.tbx")));
+            Assert.Contains("pump", File.ReadAllText(f("m.tmx")));
+            Assert.True(new FileInfo(f("t.xlsx")).Length > 0 && new FileInfo(f("m.xlsx")).Length > 0);
+            Assert.Contains(ActionFactory.exportTmXlsx, File.ReadAllText(f("m.log")));
+            DBFacFac.ClearAllPools();
+            pg.Tem.DeleteDatabaseFinal("term_" + nTrm, false);
+            pg.Tem.DeleteDatabaseFinal("tm_" + nTM, false);
+        }
+
+        // Exit codes: -4 argument error (duplicate name, missing export file, value without name), -2 server unreachable.
+        [Fact]
+        public void CommandLine_ArgumentErrorsAndUnreachableServer()
+        {
+            var tbx = Path.Combine(Path.GetTempPath(), uniq("db8") + ".tbx");
+            Assert.Equal(-4, new CACmd(new[] { "-exportTermTbx", "-dbname", "term_x", "-dbname", "term_y", "-exportfile", tbx }, silent: true).retVal);
+            Assert.Equal(-4, new CACmd(new[] { "-exportTermTbx", "-dbname", "term_x" }, silent: true).retVal);
+            Assert.Equal(-4, new CACmd(new[] { "term_x", "-exportTermTbx" }, silent: true).retVal);
+            Assert.Equal(-2, new CACmd(new[] { "-exportTermTbx", "-dbname", "term_x", "-exportfile", tbx, "-AccountServer", "127.0.0.1:1",
+                "-AccountUser", "u", "-AccountPassword", "p" }, silent: true).retVal);
+        }
+    }
+}
