@@ -7,7 +7,7 @@ using Telvinia.Data.Base;
 namespace Telvinia.DbFactory {
 
     public class TMXFac {
-        public static TmxBody GetTMX(DbFacIF dbf, string name, CulPair cp, PrgSinkIF ps) {
+        public static TmxBody GetTMX(DbFacIF dbf, string name, CulPair cp, PrgSinkIF ps = null) {
             TmxBody t = new TmxBody();
             using (DbConnection dbc = dbf.OpenConnection()) {
                 int cnt = Convert.ToInt32(dbc.CreateCommand("select count(*) from tbl_tm_entries").ExecuteScalar());
