@@ -14,6 +14,9 @@ namespace Telvinia.Component
 
         public static void Inc(this PrgSinkIF ps) => ps.Index++;
 
+        /// <summary>Advances the count by n.</summary>
+        public static void Inc(this PrgSinkIF ps, int n) => ps.Index += n;
+
         /// <summary>Shows the UI text of a language key.</summary>
         public static void SetTxtKey(this PrgSinkIF ps, string key) => ps.SetTxt(key.ExlngDefTxt());
     }

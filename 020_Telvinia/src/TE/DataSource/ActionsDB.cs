@@ -1,5 +1,4 @@
 using Telvinia.Component;
-using Telvinia.Component.Text;
 using System.Collections.Generic;
 using Telvinia.Data.Base;
 

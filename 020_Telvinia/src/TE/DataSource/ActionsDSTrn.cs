@@ -1,5 +1,4 @@
 using Telvinia.Component;
-using Telvinia.Component.Text;
 using Telvinia.DbFactory;
 using System;
 using System.Collections.Generic;
@@ -10,18 +9,11 @@ using System.IO;
 using Telvinia.UIForms;
 using Telvinia.UIForms.TE;
 using Telvinia.Data.Base;
-using Telvinia.Data.Base.DataSources;
 using Telvinia.Data.RalroRix;
 using Telvinia.TE.Forms;
 using Telvinia.TE.Ops;
-using Telvinia.TE.Ops.Import;
-using Telvinia.TE.Ops.Import.Cid.Parsers.XPageXMLs;
-using Telvinia.TE.Ops.Export;
 
 using Telvinia.Resources;
-using Telvinia.Data.Base.DataSources.ExtMeth;
-using Telvinia.Collections;
-using Telvinia.Data.RalroRix.Angebot;
 
 namespace Telvinia.TE.DataSource {
     public static class ActionsDSTrn {
@@ -208,7 +200,7 @@ namespace Telvinia.TE.DataSource {
 
                 RestoreData rd = rds[i];
                 string errMes;
-                if (!rd.TgtFull.CheckExclusive(out errMes)) {
+                if (!ExIO.CheckExclusive(rd.TgtFull, out errMes)) {
                     ExTEMessageBoxIF.ActiveUIFB.ShowError("error.OpenFile", rd.TgtFull, errMes);
                     continue;
                 }
@@ -246,7 +238,7 @@ namespace Telvinia.TE.DataSource {
 
                 RestoreData rd = rds[i];
                 string errMes;
-                if (!rd.TgtFull.CheckExclusive(out errMes)) {
+                if (!ExIO.CheckExclusive(rd.TgtFull, out errMes)) {
                     hOpenFileError(rd.TgtFull, errMes);
                     continue;
                 }

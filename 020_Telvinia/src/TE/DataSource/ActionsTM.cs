@@ -199,7 +199,7 @@ namespace Telvinia.TE.DataSource
                 return;
             }
 
-            var filename = ExFileDialog.I.ShowSave(s, FileExtEnum.tebak);
+            var filename = ExFileDialog.I.ShowSave(s, FileExtEnum.tmx);
 
             if (filename == null)
             {

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Telvinia.Component;
 using Telvinia.Data.Base;
 using Telvinia.DbFactory;
-using Telvinia.TE.DataSource.FDS;
 using Telvinia.UIForms;
 using Telvinia.UIForms.TE;
 
@@ -21,7 +20,7 @@ namespace Telvinia.TE.DataSource
             // prepare terminology setting Project language and Table column infos
             pgtl.PrepareTerminology(cul);
             // create tables in the new PG database
-            new PGWHidden(new AsyncUpgradeDBTrmPG(pgtl), true).DoWorkerAndWait();
+            new PGWHidden(new AsyncUpgradeDBTrmPG(pgtl), true).DoWorkerAndWait(false);
             // open the terminolgy setting various options
             pgtl.Open(ps);
             return pgtl;
@@ -90,7 +89,7 @@ namespace Telvinia.TE.DataSource
                 // open a terminology on POSTGRES
                 pgt = new PostgresDBTerminology(tem, name);
                 // prepare columns/languages
-                new PGWHidden(new AsyncUpgradeDBTrmPG(pgt), true).DoWorkerAndWait();
+                new PGWHidden(new AsyncUpgradeDBTrmPG(pgt), true).DoWorkerAndWait(false);
                 if (!pgt.Open(ps))
                 {
                     return null;
@@ -143,12 +142,11 @@ namespace Telvinia.TE.DataSource
         }
 
         /// <summary>
-        /// Quote a database identifier, folding ASCII upper case letters like an unquoted name
+        /// Quote a database identifier, keeping its case as CreateDatabase does
         /// </summary>
         private static string QuoteIdent(string ident)
         {
-            string folded = new string(ident.Select(ch => ch >= 'A' && ch <= 'Z' ? (char)(ch + 32) : ch).ToArray());
-            return "\"" + folded.Replace("\"", "\"\"") + "\"";
+            return "\"" + ident.Replace("\"", "\"\"") + "\"";
         }
 
         /// <summary>

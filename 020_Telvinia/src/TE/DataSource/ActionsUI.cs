@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Telvinia.Component;
 using Telvinia.Data.Base;
 using Telvinia.Resources;
-using Telvinia.TE.DataSource.FDS;
 using Telvinia.TE.DataSource.PG.Properties;
 using Telvinia.TE.Ops;
 using Telvinia.UIForms;

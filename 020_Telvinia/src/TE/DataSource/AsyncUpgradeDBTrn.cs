@@ -1,8 +1,5 @@
-using DbExportImport;
-using TELVINIA.Ops;
 using System.Data.Common;
 using Telvinia.Component;
-using Utils;
 
 namespace Telvinia.TE.DataSource
 {

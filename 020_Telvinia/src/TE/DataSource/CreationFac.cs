@@ -75,11 +75,12 @@ namespace Telvinia.TE.DataSource
 
         protected override Data.Base.TerminologyIF Cre2(string txt, PrgSinkIF ps)
         {
+            ((Data.Base.SessionIF1)s).TEMaster.CreateDatabase(txt, Data.Base.EnumTelviniaDBType.Terminology, false);
             var localdbmanager = new TrmPostgresFac(((Data.Base.SessionIF1)s).TEMaster, txt);
             localdbmanager.Cre(s.DS.EffSrcCul);
 
-            ((Data.Base.SessionIF1)s).TEMaster.CreateDatabase(txt, Data.Base.EnumTelviniaDBType.Terminology, false);
             var res = new PostgresDBTerminology(((Data.Base.SessionIF1)s).TEMaster, txt);
+            new UpgradeDBTrmPG(res).UpgradeDatabase(ps);
             return res;
         }
     }

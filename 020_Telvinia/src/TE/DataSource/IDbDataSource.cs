@@ -47,7 +47,7 @@ namespace Telvinia.TE.DataSource
                 {
                     using (var con = dbf__.OpenConnection())
                     {
-                        var rslt = DbFactory.ExtDB.ExCmd(con,"update tbl_info set changed_from_currentrevision=true");
+                        DbFactory.ExtDB.exNon(con, "update tbl_info set changed_from_currentrevision=:v", dbf__.CreateParameter("v", DbType.Boolean, value));
                     }
                     changedFromCurrentRev = value;
                 }

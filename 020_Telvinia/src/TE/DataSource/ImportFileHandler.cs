@@ -26,7 +26,7 @@ namespace Telvinia.TE.DataSource
 
         protected override void wrk(object sender, DoWorkEventArgs e)
         {
-            var ds = DSFac.CreateFileDatasource(this.file, true, loadTxt: true, prg: this);
+            var ds = DSFac.CreateFileDatasource(this.file, true, forDB: true, ps: this);
             e.Result = (DSFileIF)ds.Item1; //cast to interface
             this.TxtCnt = ((DSFileIF)ds.Item1).GetTextCount(sender as BGW); //already loaded
         }
@@ -53,7 +53,7 @@ namespace Telvinia.TE.DataSource
                 this.OnFail(this.item, ds);
                 return;
             }
-            else if (!LicData.I.IsValid(ds.ApplicationType))
+            else if (!LicData.I.IsValid(ds.ApplicationType, null))
             {
                 Telvinia.Component.ExTEMessageBoxIF.ActiveUIFB.ShowInfo("frmMain.AppLicNotValid", ExApplicationType.ToNameShort(ds.ApplicationType));
                 this.OnFail(this.item, ds);

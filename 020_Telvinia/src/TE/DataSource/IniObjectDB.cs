@@ -1,7 +1,5 @@
-using Telvinia.Arguments;
 using Telvinia.Data.Base;
 using Telvinia.DbFactory;
-using Telvinia.MsgUI;
 using Telvinia.Resources;
 using System;
 using System.Collections.Generic;

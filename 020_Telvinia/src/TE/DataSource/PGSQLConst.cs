@@ -1,7 +1,6 @@
 using System.Linq;
 using Telvinia.Component;
 using Telvinia.DbFactory;
-using Telvinia.TransEdit;
 using System.Data.Common;
 using System.Runtime;
 using Telvinia.Data.Base;

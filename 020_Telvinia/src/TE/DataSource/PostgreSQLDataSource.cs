@@ -13,7 +13,6 @@ using Telvinia.Data.RalroRix;
 using Telvinia.DbFactory;
 using Telvinia.TE.Forms;
 using Telvinia.Resources;
-using Telvinia.TE.DataSource.FDS;
 using Telvinia.UIForms;
 using System.Drawing.Imaging;
 using System.Data.SqlTypes;
@@ -83,8 +82,7 @@ namespace Telvinia.TE.DataSource
                     Dictionary<int, CulEntryColl> retDict = new Dictionary<int, CulEntryColl>();
                     using (DbCommand com = ExtDB.CreateCommand(dbc, "select * from tbl_cultures"))
                     {
-                        DbDataReader dr = com.ExecuteReader();
-
+                        using (DbDataReader dr = com.ExecuteReader())
                         while (dr.Read())
                         {
                             int fileid = (int)dr["sourcefileid"];
@@ -431,7 +429,7 @@ namespace Telvinia.TE.DataSource
 			List<int> cashedTIDs = new List<int>();
 			if (CulCol.Count > 0){
 				using (DbCommand cmd = ExtDB.CreateCommand(dba, S.exFmt("select {0} from {1} where {2} = '{3}';", TblTD.tbl_translation_datafield_tid, TblTD.tbl_translation_name, TblTD.tbl_translation_datafield_culture, c.Name))){
-					DbDataReader dr = cmd.ExecuteReader();
+					using (DbDataReader dr = cmd.ExecuteReader())
 					while (dr.Read())
 						cashedTIDs.Add((int)dr[TblTD.tbl_translation_datafield_tid]);
 				}
@@ -671,6 +669,10 @@ namespace Telvinia.TE.DataSource
 			return tbl;
 		}
 
+        private bool? hasTID_;
+        /// <summary>the header table has a text id column "tid" (column definitions)</summary>
+        private bool hasTID => hasTID_ ?? (bool)(hasTID_ = AdaDBDS.I.getTranslationColumns(dbf__).Any(p => p.isTblHead && p.Name == "tid"));
+
         private (Dictionary<int, Dictionary<Telvinia.Data.Base.Cul, TrnRow>> byTid, Dictionary<Telvinia.Data.Base.Cul, Dictionary<int, TrnRow>> byCul) getCulToTIDToRow(tblCulsRep tblCuls, Telvinia.Data.Base.Cul src, PrgSinkIF ps)
         {
             var vexp = ExpandTranslations(ps, src);
@@ -739,7 +741,7 @@ namespace Telvinia.TE.DataSource
 				DataRow newrow = dtResult.NewRow();
 
 				// find header row and add to new row
-				newrow.setMsc(new MiscInfo(row.TrnID, row.LineNO));
+				newrow.setMsc(new MiscInfo(row.TrnID, row.LineNO, false));
 				var newKeys = new TrnExp(row.TrnID, row.LineNO);
 				newrow.setChg(true);
 
@@ -754,7 +756,7 @@ namespace Telvinia.TE.DataSource
                     newKeys.CulToTxt.Add(cultureRow.Rep.IetfLanguageTag, entry);
                 }
                 dtResult.Rows.Add(newrow);
-                vtess.Add(new tblExpRow(newKeys, new MiscInfo(row.TrnID, row.LineNO)));
+                vtess.Add(new tblExpRow(newKeys, new MiscInfo(row.TrnID, row.LineNO, false)));
                 ExPrgSinkIF.Inc(ps);
 			}
 
@@ -887,7 +889,7 @@ namespace Telvinia.TE.DataSource
                 throw new DataSourceException("Could not open file for reading.", e);
             }
 
-            DataTable dt = ExtDB.exFillAll(dbf__, TblDS.tbl_datasource_name);
+            DataTable dt = ExtDB.exFill(dbf__, "select sourcefilename, sourcefilecrc from tbl_datasource join tbl_datasource_files on datasource_id = tbl_datasource.id");
             var retVal = SourceExistState.No;
             foreach (DataRow dr in dt.Rows)
             {
@@ -991,7 +993,7 @@ namespace Telvinia.TE.DataSource
 
 					cmdins.Parameters.Add(dbf__.CreateParameter("sourcetable", DbType.String, sourcetable));
 					cmdins.Parameters.Add(dbf__.CreateParameter("tid", DbType.Int32, id));
-					cmdins.Parameters.Add(dbf__.CreateParameter("culture", DbType.String, culture));
+					cmdins.Parameters.Add(dbf__.CreateParameter("culture", DbType.String, culture ?? string.Empty));
 					cmdins.Parameters.Add(dbf__.CreateParameter("columnname", DbType.String, column));
 					cmdins.Parameters.Add(dbf__.CreateParameter("username", DbType.String, TEMaster.Creds.un));
 					cmdins.Parameters.Add(dbf__.CreateParameter("usersessionid", DbType.Int32, PID));
@@ -1298,7 +1300,7 @@ namespace Telvinia.TE.DataSource
 						return 0;
 				}
 				catch (DbException dbe) {
-					if (dbe.ErrorCode == 42501)
+					if ((dbe as Npgsql.PostgresException)?.SqlState == "42501")
 						throw new AccessDeniedException(dbe);
 
 					throw;
@@ -2338,8 +2340,8 @@ namespace Telvinia.TE.DataSource
                     ret_dt.Columns.Add(new DataColumn("misc", typeof(MiscInfo)));
 
                     var vtup1 = AdaDBDS.I.getNewRows2a(dbf__, dbc, cds, CulCol.getIETFToIndex(), ret_dt, translationColumnNames, id);
-                    List<DataRow> cmprows = vtup1.sameRows;
-                    DataRow newrw = vtup1.rw;
+                    List<DataRow> cmprows = vtup1.Item1;
+                    DataRow newrw = vtup1.Item2;
 
                     ret_dt.Rows.Add(newrw);
 
@@ -2525,7 +2527,7 @@ namespace Telvinia.TE.DataSource
             try {
                 DataRow row = Tbl.NewRow();
                 int trnid = (int)dr[TblTH.tbl_translation_header_datafield_id];
-                row.setMsc(new MiscInfo(trnid, trnid));
+                row.setMsc(new MiscInfo(trnid, trnid, false));
 
                 foreach (ColDef cd in cds.all){
                     if (StringOpsDta.isDtaCmprCnt(cd.Name) || StringOpsDta.isDtaID(cd.Name) || StringOpsDta.isDtaDyn(cd.Name))

@@ -9,7 +9,6 @@ using System.IO;
 using Telvinia.DbFactory;
 using Telvinia.Data.Base;
 using Telvinia.Component;
-using Telvinia.Component.ExtensionMethods;
 
 namespace Telvinia.TE.DataSource
 {

@@ -337,7 +337,7 @@ namespace Telvinia.TE.DataSource
 							{
 								imports.Add(trm.UID, trm);
 								addTrmSrc_(trm);
-								trm.rel = imprels.ContainsKey(relid) ? imprels[relid] : TermRelFac.I.FromDB(TC, relid);
+								trm.rel = imprels.ContainsKey(relid) ? imprels[relid] : TermRelFac.I.FromDB(TC, relid, "");
 								TC.AddTrm(trm);
 							}
 						}

@@ -103,7 +103,7 @@ namespace Telvinia.TE.DataSource
             if (!cp2.Src.Equals(cp.Src))
                 return;
 
-            TxtCulPair tp = StringOpsXML.TagXMLToTelvinia(ct, new TxtCulPair(tp2, cp2));
+            TxtCulPair tp = StringOpsXML.TagXMLToTelvinia(ct, new TxtCulPair(tp2, cp2), false, false);
 
             using (var conn = dbf__.OpenConnection())
             {
@@ -231,7 +231,7 @@ namespace Telvinia.TE.DataSource
         /// </summary>
         public override TmxBody ExportTmx()
         {
-            return TMXFac.GetTMX(dbf__, Name, cp);
+            return TMXFac.GetTMX(dbf__, Name, cp, PrgSinkDummy.I);
         }
 
         /// <summary>
@@ -353,7 +353,7 @@ namespace Telvinia.TE.DataSource
                 }
                 catch (DbException ex)
                 {
-                    if (ex.ErrorCode == 42501)
+                    if ((ex as Npgsql.PostgresException)?.SqlState == "42501")
                     {
                         throw new AccessDeniedException(ex);
                     }

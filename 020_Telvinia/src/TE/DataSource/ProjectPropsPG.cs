@@ -32,7 +32,7 @@ namespace Telvinia.TE.DataSource
         {
             using (var cn = dbf__.OpenConnection(false))
             {
-                using (var cmd = CreateCommand(cn, "select * from tbl_dictionaries"))
+                using (var cmd = ExtDB.CreateCommand(cn, "select * from tbl_dictionaries"))
                 {
                     using (var rd = cmd.ExecuteReader())
                     {
@@ -56,7 +56,7 @@ namespace Telvinia.TE.DataSource
             TermiCollIF ret = new TermiColl();
             using (var cn = dbf__.OpenConnection(false))
             {
-                using (var cmd = CreateCommand(cn, "select * from tbl_dictionaries"))
+                using (var cmd = ExtDB.CreateCommand(cn, "select * from tbl_dictionaries"))
                 {
                     using (var rd = cmd.ExecuteReader())
                     {
@@ -94,7 +94,7 @@ namespace Telvinia.TE.DataSource
                     sqlLit(db.dbname), sqlLit(db.server), sqlLit(db.port));
                 try
                 {
-                    CreateCommand(cn, q).ExecuteNonQuery();
+                    ExtDB.CreateCommand(cn, q).ExecuteNonQuery();
                 }
                 catch (Exception ex)
                 {
@@ -110,7 +110,7 @@ namespace Telvinia.TE.DataSource
             using (var cn = dbf__.OpenConnection(false))
             {
                 FullDBAddress db = ExtFullDBAddress.GetDBFullAddress(tm.Name);
-                using (var cmd = CreateCommand(cn,
+                using (var cmd = ExtDB.CreateCommand(cn,
                     string.Format("delete from tbl_dictionaries " +
                     "where (dictionary='{0}@{1}' or dictionary='{0}@{1}:{2}') " +
                     "and dictionarytype='{3}'",
@@ -126,7 +126,7 @@ namespace Telvinia.TE.DataSource
         {
             using (var cn = dbf__.OpenConnection(false))
             {
-                using (var cmd = CreateCommand(cn,
+                using (var cmd = ExtDB.CreateCommand(cn,
                     "insert into tbl_dictionaries (dictionary, dictionarytype) " +
                     "values('{0}', '{1}')".exFmt(sqlLit(terminology.NameFull),
                         sqlLit(terminology.Type))))
@@ -147,7 +147,7 @@ namespace Telvinia.TE.DataSource
                     "dictionary='{0}@{1}:{2}') " +
                     "and dictionarytype='{3}'",
                         sqlLit(db.dbname), sqlLit(db.server), sqlLit(db.port), sqlLit(type.ToString()));
-                using (var cmd = CreateCommand(cn, delQ))
+                using (var cmd = ExtDB.CreateCommand(cn, delQ))
                 {
                     int delete = cmd.ExecuteNonQuery();
                     if (delete > 0) { return true; }
@@ -159,7 +159,7 @@ namespace Telvinia.TE.DataSource
                         "dictionary='{0}@{1}:{2}') " +
                         "and dictionarytype='{3}'",
                             sqlLit(db.dbname), sqlLit(entry.HostName), sqlLit(db.port), sqlLit(type.ToString()));
-                        using (var cmdentry = CreateCommand(cn, delQ))
+                        using (var cmdentry = ExtDB.CreateCommand(cn, delQ))
                         {
                             delete = cmdentry.ExecuteNonQuery();
                         }
@@ -174,7 +174,7 @@ namespace Telvinia.TE.DataSource
                             "dictionary='{0}@{1}:{2}') " +
                             "and dictionarytype='{3}'",
                                 sqlLit(db.dbname), sqlLit(a.ToString()), sqlLit(db.port), sqlLit(type.ToString()));
-                            using (var cmdadr = CreateCommand(cn, delQ))
+                            using (var cmdadr = ExtDB.CreateCommand(cn, delQ))
                             {
                                 delete = cmdadr.ExecuteNonQuery();
                             }

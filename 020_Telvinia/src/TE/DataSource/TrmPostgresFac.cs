@@ -22,7 +22,8 @@ namespace Telvinia.TE.DataSource
                     DbFactory.AdaDB.ExScriptsS(action, lst);
                     try
                     {
-                        DbFactory.AdaDBTerm.I.Prep(action, dbf, srcculture, 10);
+                        DbFactory.AdaDBTerm.I.updTblInfo(dbf, action, srcculture);
+                        action.Commit();
                     }
                     catch (Exception ex)
                     {

@@ -642,6 +642,7 @@ namespace Telvinia.TE.DataSource
         private void UpgradeToVersion8( DbTransaction action )
         {
             //function plgpsql がインストール中かどうかで後段をスイッチするため、ここでのみ先にローカルエラーハンドリングしとく
+            ExtDB.CreateCommand( action, "savepoint v8" ).ExecuteNonQuery();
             try 
             {
                 ExtDB.CreateCommand( action,
@@ -663,9 +664,10 @@ namespace Telvinia.TE.DataSource
             }
             catch (Exception)
             {
+                ExtDB.CreateCommand( action, "rollback to savepoint v8" ).ExecuteNonQuery();
                 ExtDB.CreateCommand( action,
                     "\r\n" +
-                    "CREATE plpgsql;\r\n" +
+                    "CREATE LANGUAGE plpgsql;\r\n" +
                     "CREATE OR REPLACE FUNCTION contains_term(sentence text, term text)\r\n" +
                     "RETURNS boolean AS\r\n" +
                     "$BODY$\r\n" +

@@ -2,12 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using Utils;
-using DbExportImport;
-using Telvinia.TransEdit;
 using Telvinia.Component;
-using Telvinia.MsgUI;
-using Telvinia.Arguments;
 using System.Data.Common;
 using Telvinia.Resources;
 using Telvinia.DbFactory;
@@ -156,7 +151,7 @@ namespace Telvinia.TE.DataSource
             {
                 DbCommand insTSC = ExtDB.CreateCommand(dba, "INSERT INTO tbl_datasource_files ( datasource_id, sourcefiledata, filename, sourcefilecrc) " +
                                                                 "VALUES (:datasource_id, :sourcefiledata, :filename, :sourcefilecrc)");
-                insTSC.Parameters.Add(dbf2.CreateParameter("datasource_id", DbType.Int16, r["id"]));
+                insTSC.Parameters.Add(dbf2.CreateParameter("datasource_id", DbType.Int32, r["id"]));
                 insTSC.Parameters.Add(dbf2.CreateParameter("sourcefiledata", DbType.Binary, r["sourcefiledata"]));
                 insTSC.Parameters.Add(dbf2.CreateParameter("filename", DbType.String, r["sourcefilename"]));
                 insTSC.Parameters.Add(dbf2.CreateParameter("sourcefilecrc", DbType.Int64, r["sourcefilecrc"]));
@@ -349,7 +344,7 @@ namespace Telvinia.TE.DataSource
             {
                 readSC.Parameters["id"].Value = id;
                 readSC.Parameters["revid"].Value = rev_id;
-                readSC.Parameters["contenttype"].Value = contenttype;
+                readSC.Parameters["contenttype"].Value = contenttype.ToString();
                 readSC.ExecuteNonQuery();
             }
 
@@ -396,6 +391,7 @@ namespace Telvinia.TE.DataSource
 
         private void UpgradeToVersion15(DbTransaction dba)
         {
+            ExtDB.CreateCommand(dba, "savepoint v15").ExecuteNonQuery();
             try
             {
                 ExtDB.CreateCommand(dba, @"
@@ -404,9 +400,9 @@ RETURNS boolean AS
 $BODY$
 BEGIN
 IF term ~ E'[\\]\\[,.;:#+*~?$%&/()}{]' THEN
-   RETURN lower(sentence) LIKE '%'||lower(replace(term, '%', E'\\\\%'))||'%';
+   RETURN lower(sentence) LIKE '%'||lower(replace(term, '%', E'\\%'))||'%';
 ELSE
-   RETURN lower(sentence) ~ (E'\\\\y\\\\d*'||lower(term)||E'\\\\d*\\\\y');
+   RETURN lower(sentence) ~ (E'\\y\\d*'||lower(term)||E'\\d*\\y');
 END IF;
 END;
 $BODY$
@@ -416,16 +412,17 @@ $BODY$
             }
             catch (Exception)
             {
+                ExtDB.CreateCommand(dba, "rollback to savepoint v15").ExecuteNonQuery();
                 ExtDB.CreateCommand(dba, @"
-CREATE plpgsql;
+CREATE LANGUAGE plpgsql;
 CREATE OR REPLACE FUNCTION contains_term(sentence text, term text)
 RETURNS boolean AS
 $BODY$
 BEGIN
 IF term ~ E'[\\]\\[,.;:#+*~?$%&/()}{]' THEN
-   RETURN lower(sentence) LIKE '%'||lower(replace(term, '%', E'\\\\%'))||'%';
+   RETURN lower(sentence) LIKE '%'||lower(replace(term, '%', E'\\%'))||'%';
 ELSE
-   RETURN lower(sentence) ~ (E'\\\\y\\\\d*'||lower(term)||E'\\\\d*\\\\y');
+   RETURN lower(sentence) ~ (E'\\y\\d*'||lower(term)||E'\\d*\\y');
 END IF;
 END;
 $BODY$

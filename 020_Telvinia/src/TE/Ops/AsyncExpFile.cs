@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Data;
 using Telvinia.Data.Base;
-using Telvinia.Data.Base.DBLOB;
 using Telvinia.Component;
 using Telvinia.TE.DataSource;
 using Telvinia.TE.LicenseCheck;

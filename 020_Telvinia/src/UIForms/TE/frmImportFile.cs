@@ -22,7 +22,7 @@ using Telvinia.TE.LicenseCheck;
 using Telvinia.TE.Ops;
 namespace Telvinia.UIForms.TE {
 	public partial class frmImportFile:Form {
-		public Cul RefCul => Session_.DS.ReferenceCulture;
+		public Cul RefCul => Session_.getDSDB().ReferenceCulture;
 
 		public SessionIF Session_ {get;}
 
@@ -58,7 +58,7 @@ namespace Telvinia.UIForms.TE {
 				chkCaseSensitive.Enabled=true;
 				(btnExport.Enabled,btnRestoreExportAll.Enabled)=(false,false);
 			}else{
-				chkCompression.Checked=Session_.DS.ReferenceCulture!=null;
+				chkCompression.Checked=Session_.getDSDB().ReferenceCulture!=null;
 				cbxSourceLanguage.DataSource=RefCul.exToArray();
 				cbxTargetLanguage.DataSource=Session_.DS.EffTgtCul.exToArray();
 				foreach(ImportedFileInfo ifi in Session_.DS.ImportedFiles) {
