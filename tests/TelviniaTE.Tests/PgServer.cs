@@ -1,0 +1,45 @@
+using System;
+using System.Collections.Generic;
+using Npgsql;
+using Telvinia.Data.Base;
+using Telvinia.DbFactory;
+
+namespace TelviniaTE.Tests
+{
+    // The PostgreSQL of the tests (TE_PGHOST, TE_PGPORT, TE_PGUSER, TE_PGPASSWORD, as .ci/run sets them),
+    // reached as the program reaches a server, with databases of fresh names that Dispose drops again.
+    internal sealed class PgServer : IDisposable
+    {
+        private readonly List<string> made = new List<string>();
+
+        // one for all tests: the first TEMasterDB of a server makes its tbl_meta
+        private static readonly Lazy<TEMasterDBIF> tem = new Lazy<TEMasterDBIF>(() =>
+        {
+            // Misc.json as beside the exe, with no salt for this server: logins send the password as it is.
+            typeof(INIT).GetProperty(nameof(INIT.sd)).SetValue(null, new MiscData(new Dictionary<string, Creds>(), new Dictionary<string, string>(), null));
+            var sp = new ServerPort(Env("TE_PGHOST", "127.0.0.1"), int.Parse(Env("TE_PGPORT", "5432")));
+            return new TEMasterDB(sp, new Creds(Env("TE_PGUSER", "postgres"), Env("TE_PGPASSWORD", "postgres")), "postgres", false);
+        });
+
+        public TEMasterDBIF TEM => tem.Value;
+
+        private static string Env(string name, string def) => Environment.GetEnvironmentVariable(name) ?? def;
+
+        /// <summary>a database name (without prefix) no test used before, dropped with every prefix on Dispose</summary>
+        public string NewName(string stem)
+        {
+            string n = stem + Guid.NewGuid().ToString("N").Substring(0, 10);
+            made.Add(n);
+            return n;
+        }
+
+        public void Dispose()
+        {
+            NpgsqlConnection.ClearAllPools();
+            foreach (var n in made)
+                foreach (var prefix in new[] { "trans_", "term_", "tm_" })
+                    if (TEM.DatabaseExists(prefix + n))
+                        TEM.DeleteDatabaseFinal(prefix + n, false);
+        }
+    }
+}
