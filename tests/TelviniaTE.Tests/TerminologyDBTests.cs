@@ -11,7 +11,7 @@ namespace TelviniaTE.Tests
     // and upgraded to 10 by both creation paths, terms written and read back.
     public class TerminologyDBTests : IDisposable
     {
-        private readonly PgServer pg = new PgServer();
+        private readonly PgTestDBs pg = new PgTestDBs();
         private readonly Cul de = CulFac.FromIETF("de-DE"), en = CulFac.FromIETF("en-US");
 
         public void Dispose() => pg.Dispose();

@@ -12,7 +12,7 @@ namespace TelviniaTE.Tests
     // version 15, upgraded to 16, opened, read and written through PostgreSQLDataSource.
     public class TranslationDBTests : IDisposable
     {
-        private readonly PgServer pg = new PgServer();
+        private readonly PgTestDBs pg = new PgTestDBs();
 
         public void Dispose() => pg.Dispose();
 

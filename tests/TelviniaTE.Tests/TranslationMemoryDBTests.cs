@@ -11,7 +11,7 @@ namespace TelviniaTE.Tests
     // scripts (version 5), entries written and found again as fuzzy matches.
     public class TranslationMemoryDBTests : IDisposable
     {
-        private readonly PgServer pg = new PgServer();
+        private readonly PgTestDBs pg = new PgTestDBs();
         private readonly CulPair cp = new CulPair(CulFac.FromIETF("de-DE"), CulFac.FromIETF("en-US"));
 
         public void Dispose() => pg.Dispose();

@@ -8,7 +8,7 @@ namespace TelviniaTE.Tests
 {
     // The PostgreSQL of the tests (TE_PGHOST, TE_PGPORT, TE_PGUSER, TE_PGPASSWORD, as .ci/run sets them),
     // reached as the program reaches a server, with databases of fresh names that Dispose drops again.
-    internal sealed class PgServer : IDisposable
+    internal sealed class PgTestDBs : IDisposable
     {
         private readonly List<string> made = new List<string>();
 
