@@ -74,7 +74,7 @@ namespace Telvinia.AutoTranslation {
 		/// <returns>either the translated string or null, if translation failed for some reasoon or other</returns>
 		public string parseJSON(string s) {
 			if (string.IsNullOrEmpty(s)) return null;
-			var r = new JReader(s, true);
+			var r = new JReaderStr(s, true);
 			List<string> ll;
 			if (s.Contains("\"message\":")) {
 				var i = new JDeepMsg(r.o as JObj);

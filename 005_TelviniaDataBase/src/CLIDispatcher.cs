@@ -30,15 +30,15 @@ namespace Telvinia.Data.Base
                 bool isParam = str[0] == '-';
                 if(!isParam)
                 {
-                    if(isYForOption) a.ValYs.Add(oldYOption.Substring(startIndex: 1).ToLower(), str.ToLower());
+                    if(isYForOption) a.ValYs.Add(oldYOption.Substring(startIndex: 1).ToLower(), str);
                     else throw new System.Exception("stand alone params not allowed");
                 }
-                else if(isYForOption) a.ValNo.Add(oldYOption.ToLower());
+                else if(isYForOption) a.ValNo.Add(oldYOption.Substring(startIndex: 1).ToLower());
                 oldYOption = isParam ? str : null;
                 isYForOption = isParam;
             }
 
-            if(isYForOption) a.ValNo.Add(oldYOption.ToLower());
+            if(isYForOption) a.ValNo.Add(oldYOption.Substring(startIndex: 1).ToLower());
             return a;
         }
     }

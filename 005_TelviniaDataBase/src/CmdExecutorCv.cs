@@ -33,7 +33,7 @@ namespace Telvinia.Data.Base
 
         void addCvCsToCch(CvCsToComIF ada)
         {
-            string n = ada.Name.ToLower();
+            string n = ada.Name;
             this.NameToAda.Add(ada.Fmt, ada);
             if(!this.ExtToNameToAda.ContainsKey(ada.Ext))
                 this.ExtToNameToAda.Add(ada.Ext, new SortedDictionary<FmtEnum, CvCsToComIF>());

@@ -38,6 +38,8 @@ namespace Telvinia.Data.Base
         {
             R raw   = cvRaw.Vice(src, ps);
             A d     = cvApp.Vice(raw, ps);
+            if (hook != null)
+                hook.workT(d, ps);
             return d;
         }
 

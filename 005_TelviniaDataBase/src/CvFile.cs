@@ -19,7 +19,7 @@ namespace Telvinia.Data.Base
             StreamSourceIF vers = this.CvCsToComTE.Vers(vice, ps);
             using (CharSinkFileUTF8 s = new CharSinkFileUTF8(fo, this.CvCsToComTE.agg))
             {
-                s.Write(vers.CreCharSource(), new FileMapperSingle(fi.FullName, fo.FullName), ps);
+                s.Write(vers.CreCharSource(), new FileMapperSingle(fi.Name, fo.Name), ps);
             }
         }
 
@@ -30,7 +30,7 @@ namespace Telvinia.Data.Base
             {
                 using (CharSinkFileUTF8 s = new CharSinkFileUTF8(fo, this.CvCsToComAP.agg))
                 {
-                    s.Write(vers.CreCharSource(), new FileMapperSingle(fi.FullName, fo.FullName), ps);
+                    s.Write(vers.CreCharSource(), new FileMapperSingle(fi.Name, fo.Name), ps);
                 }
             }
         }

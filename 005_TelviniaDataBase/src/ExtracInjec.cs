@@ -95,12 +95,14 @@ namespace Telvinia.Data.Base
         public ExtracInjec(string fn) => this.fn = fn;
     }
 
-    public abstract class ExtracInjecXlxEPP : ExtracInjec<XLXValList>
+    public class ExtracInjecXlxEPP : ExtracInjec<XLXValList>
     {
         private static readonly BelnerenXlxKey belneren1 = new BelnerenXlxKey();
         private readonly IEqualityComparer<XlxKey> belneren2 = belneren1;
 
         public ExtracInjecXlxEPP(string fn) : base(fn) { }
+
+        public override XLXValList Extract(PrgSinkIF ps) => throw new NotSupportedException();
 
         protected string getRaw(XlxDoc doc, XlxAddr a) => doc.Rows.Where(p => this.belneren2.Equals(a.k, p.k)).First().getStr(a.col - 1);
 
@@ -147,8 +149,6 @@ namespace Telvinia.Data.Base
         public const int FirstSheetIndex = 0;
 
         private static readonly FontSimpleEx fntHead = new FontSimpleEx(null, 12, true, false, false, false);
-        public static void init() => ExcelPackage.LicenseContext = LicenseContext.Commercial;
-        static ExEPP() => init();
         public static ExcelWorksheet getWS(this ExcelPackage epp, int i) => epp.getWSBaseZero(i);
         public static ExcelWorksheet getWSBaseOne(this ExcelPackage epp, int i) => epp.Workbook.getWSBaseOne(i);
         public static ExcelWorksheet getWSBaseZero(this ExcelPackage epp, int i) => epp.Workbook.getWSBaseZero(i);
@@ -339,9 +339,11 @@ namespace Telvinia.Data.Base
 
     }
 
-    public abstract class ExtracInjecXlxFmtEPP : ExtracInjec<XlxDocFmt>
+    public class ExtracInjecXlxFmtEPP : ExtracInjec<XlxDocFmt>
     {
         public ExtracInjecXlxFmtEPP(string fn) : base(fn) { }
+
+        public override XlxDocFmt Extract(PrgSinkIF ps) => throw new NotSupportedException();
 
         public void Inject(ExcelPackage epp, XlxDocFmt doc, PrgSinkIF ps)
         {
@@ -375,12 +377,14 @@ namespace Telvinia.Data.Base
         public XLXAddFmt getFmt(ExcelPackage epp, XlxAddr a) => new XLXAddFmt(a, ExEPP2.getFmt(ExEPP2.getStyle(epp, a)));
     }
 
-    public abstract class ExtracInjecXlxSumEPP : ExtracInjec<XLXSumList>
+    public class ExtracInjecXlxSumEPP : ExtracInjec<XLXSumList>
     {
         private static readonly BelnerenXlxKey belneren1 = new BelnerenXlxKey();
         private readonly IEqualityComparer<XlxKey> belneren2 = belneren1;
 
         public ExtracInjecXlxSumEPP(string fn) : base(fn) { }
+
+        public override XLXSumList Extract(PrgSinkIF ps) => throw new NotSupportedException();
 
         protected string getRaw(XlxDoc doc, XlxAddr a) => doc.Rows.Where(p => this.belneren2.Equals(a.k, p.k)).First().Clls[a.col - 1].ToString();
 

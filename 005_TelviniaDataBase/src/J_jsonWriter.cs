@@ -69,7 +69,7 @@ namespace Telvinia.Data.Base
         }
         private void insValNum(JNum s)
         {
-            Write(s.isGleit ? s.getDBL + "" : s.GetLNG + "");
+            Write(s.isGleit ? s.getDBL.ToString(System.Globalization.CultureInfo.InvariantCulture) : s.GetLNG + "");
 
         }
         private void insNull()

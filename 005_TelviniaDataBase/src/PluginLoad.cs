@@ -2,7 +2,6 @@ namespace Telvinia.Data.Base {
     using System;
     using System.Linq;
     using System.Reflection;
-    using Station;
 
     public class PluginLoad {
         static readonly string tn = typeof(PluginCvIF).FullName;

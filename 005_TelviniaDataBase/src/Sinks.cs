@@ -19,8 +19,9 @@ namespace Telvinia.Data.Base {
         public virtual void Write(CharSourceIF cs, FileMapperIF fm, PrgSinkIF ps) {
             ps?.Reset("Writing to File...");
             foreach(string k in Keys) {
-                while (cs.PopBool(k)) {
-                    Write(cs.Curr[k], k);
+                string ks = fm.invert().map(k);
+                while (cs.PopBool(ks)) {
+                    Write(cs.Curr[ks], k);
                 }
             }
         }
@@ -58,7 +59,7 @@ namespace Telvinia.Data.Base {
 
         public string Result {
             get {
-                return sb.ToString();
+                return string.Concat(sb.Values);
             }
         }
 

@@ -1,7 +1,6 @@
 using Telvinia.Component;
 using Telvinia.Resources;
 using Telvinia.Str;
-using util = Telvinia.Filesystem.Util;
 
 namespace Telvinia.Data.Base
 {

@@ -1,0 +1,6 @@
+namespace Telvinia.Data.Base {
+    public class ExcFldEmpty : ExcIO
+    {
+        public ExcFldEmpty(string fld) : base($"folder is empty: {fld}") { }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Telvinia.Data.Base {
+    public class ExcJSONValue : ExcJSONDoc
+    {
+        public ExcJSONValue(string name, string val) : base($"invalid value of \"{name}\": {val}") { }
+    }
+}
