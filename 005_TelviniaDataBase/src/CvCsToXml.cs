@@ -11,11 +11,11 @@ namespace Telvinia.Data.Base
         readonly XMLConf conf;
         readonly XmlStacker xs;
         private Func<CharSinkIF, string, XmlWriterAbs> xmlwfac { get; set; }
-        public CvCsToXml(XmlWsEnum preserveWS, XMLConf conf, List<string> pureStringTags)
+        public CvCsToXml(XmlWsEnum preserveWS, XMLConf conf, List<string> pureStringTags = null)
             : this((CharSinkIF cs, string sub) => new XmlWriterWSRestore(cs, sub, conf), conf, pureStringTags)
         {
         }
-        public CvCsToXml(XmlWsEnum preserveWS, SortedDictionary<string, XMLNewLineEnum> nameToNL, XMLConf conf, List<string> pureStringTags)
+        public CvCsToXml(XmlWsEnum preserveWS, SortedDictionary<string, XMLNewLineEnum> nameToNL, XMLConf conf, List<string> pureStringTags = null)
             : this((CharSinkIF cs, string sub) => new XmlWriterWSStruc(cs, sub, conf, nameToNL, XMLNewLineEnum.undefined, true), conf, pureStringTags)
         {
         }

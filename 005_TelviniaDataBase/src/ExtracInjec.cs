@@ -154,8 +154,8 @@ namespace Telvinia.Data.Base
         public static ExcelWorksheet getWSBaseZero(this ExcelPackage epp, int i) => epp.Workbook.getWSBaseZero(i);
 
         public static ExcelWorksheet getWS(this ExcelWorkbook wb, int i) => wb.getWSBaseZero(i);
-        public static ExcelWorksheet getWSBaseOne(this ExcelWorkbook wb, int i) => wb.Worksheets[i - 1];
-        public static ExcelWorksheet getWSBaseZero(this ExcelWorkbook wb, int i) => wb.Worksheets[i];
+        public static ExcelWorksheet getWSBaseOne(this ExcelWorkbook wb, int i) => wb.Worksheets[i];
+        public static ExcelWorksheet getWSBaseZero(this ExcelWorkbook wb, int i) => wb.Worksheets[i + 1];
 
         public static IEnumerable<int> exEPPAllWSIs(this ExcelPackage epp) => Enumerable.Range(0, epp.Workbook.Worksheets.Count);
         public static void exEPPColWitdhs(this string fn, int wsi, params int[] ws)
@@ -294,7 +294,7 @@ namespace Telvinia.Data.Base
         {
             using (var p = fn.ExEPPOpenFI())
             {
-                p.Workbook.Worksheets[wsn].ExEPPSetVals(vals, col, rowOffs);
+                p.Workbook.getWSBaseZero(wsn).ExEPPSetVals(vals, col, rowOffs);
                 p.SaveAs(new FileInfo(fn));
             }
         }

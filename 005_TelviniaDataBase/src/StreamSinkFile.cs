@@ -8,7 +8,7 @@ namespace Telvinia.Data.Base
         protected override void ResetStream(FileAggregat ss)
         {
             this.DisposeStream();
-            stream = ss.filegrps.ExCvValNrm((k, v) => File.Create(v.FullName));
+            stream = ss.filegrps.ExCvValNrm<string, FileInfo, Stream>((k, v) => File.Create(v.FullName));
         }
 
         public StreamSinkFile(string s, FileAggregatorIF agg) : base(s.toFI(), agg) { }

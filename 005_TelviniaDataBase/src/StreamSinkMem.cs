@@ -9,7 +9,7 @@ namespace Telvinia.Data.Base
         protected override void ResetStream(FileAggregat ss)
         {
             this.DisposeStream();
-            stream = ss.filegrps.ExCvValNrm((k, v) => new MemoryStream());
+            stream = ss.filegrps.ExCvValNrm<string, FileInfo, Stream>((k, v) => new MemoryStream());
         }
 
 
