@@ -26,6 +26,9 @@ namespace Telvinia.Component
         /// <summary>The values, each under a key made from it.</summary>
         public static Dictionary<K, V> ExExpandValsNrm<K, V>(this IEnumerable<V> vs, Func<V, K> f) => vs.ToDictionary(f, p => p);
 
+        /// <summary>The values, grouped under the key made from each, sorted by key.</summary>
+        public static SortedDictionary<K, List<V>> ExExpandValsSrtWithDupl<K, V>(this IEnumerable<V> vs, Func<V, K> f) => new SortedDictionary<K, List<V>>(vs.GroupBy(f).ToDictionary(g => g.Key, g => g.ToList()));
+
         /// <summary>Values become keys and keys values.</summary>
         public static SortedDictionary<V, K> ExInvertSrt<K, V>(this IDictionary<K, V> d) => new SortedDictionary<V, K>(d.ToDictionary(p => p.Value, p => p.Key));
 

@@ -21,6 +21,7 @@ namespace Telvinia.Component
         /// <summary>A new list: this one, then the others.</summary>
         public static List<T> exAppendNew<T>(this List<T> l, IEnumerable<T> others) => l.Concat(others).ToList();
         public static List<T> exAppendNew<T>(this List<T> l, params T[] others) => l.Concat(others).ToList();
+        public static List<T> exAppendNew<T>(this List<T> l, IEnumerable<IEnumerable<T>> others) => l.Concat(others.SelectMany(p => p)).ToList();
 
         public static T[] exAppend<T>(this IEnumerable<T> l, IEnumerable<T> others) => l.Concat(others).ToArray();
         public static T[] exAppendParam<T>(this IEnumerable<T> l, params T[] others) => l.Concat(others).ToArray();

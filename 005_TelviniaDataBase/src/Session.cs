@@ -1,5 +1,4 @@
 using Telvinia.Component;
-using Telvinia.Filesystem;
 using Telvinia.Str;
 using exstr = Telvinia.Component.ExString;
 
