@@ -1,7 +1,6 @@
 using System.Data;
 
 
-using Telvinia.Resources.Fut;
 using Telvinia.Data.Base;
 
 namespace Telvinia.TE.DataSource

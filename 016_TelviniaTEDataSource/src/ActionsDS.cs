@@ -109,6 +109,8 @@ namespace Telvinia.TE.DataSource
 
 
             var address = ExtFullDBAddress.GetDBFullAddress(s.DS.Filename);
+            new PGWDialogwKey(new AsyncDBRestor(s, tem, address, pgPath, form.Translations,
+                    form.Terminology, form.TranslationMemory, form.BackupFile), "progress.RestoreDatabase").DoWorkerAndWait(false, true);
         }
     }
 }

@@ -3,7 +3,7 @@ using System.Data;
 
 
 using Telvinia.Data.Base;
-using Telvinia.Ops.Auto.Translate;
+using Telvinia.AutoTranslation;
 using Telvinia.UIForms.TE;
 
 namespace Telvinia.TE.DataSource

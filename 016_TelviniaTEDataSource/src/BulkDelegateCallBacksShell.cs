@@ -5,7 +5,6 @@ using System.Data;
 using Telvinia.Component;
 using Telvinia.Data.Base;
 
-using Telvinia.Data.RalroRix.Profiles;
 
 namespace Telvinia.TE.DataSource
 {
@@ -21,7 +20,7 @@ namespace Telvinia.TE.DataSource
 			null;
 
 
-		public override int RowCount => DS.GetTranslations().Rows.Count;
+		public override int RowCount => DS.GetTranslations(PrgSinkDummy.I).Rows.Count;
 
 
 		public override bool HasFilters => false;
@@ -32,7 +31,7 @@ namespace Telvinia.TE.DataSource
 
 		public override DataRow getRow(int rowi)
 		{
-			return DS.GetTranslations().Rows[rowi];
+			return DS.GetTranslations(PrgSinkDummy.I).Rows[rowi];
 		}
 
 		public override DSIF DS { get; }

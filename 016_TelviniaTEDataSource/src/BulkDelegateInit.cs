@@ -14,6 +14,7 @@ namespace Telvinia.TE.DataSource
 				texts[i++],
 				texts[i++]
 			);
+			this.YNBoxKey = texts[i++];
 			this.YNHeader = texts[i++];
 			this.AutoRevisionKeyBefore = texts[i++];
 			this.AutoRevisionKeyAfter = texts[i++];

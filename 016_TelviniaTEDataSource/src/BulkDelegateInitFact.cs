@@ -19,112 +19,112 @@ namespace Telvinia.TE.DataSource
         };
         static private readonly Dictionary<string, Data.Base.MenuEntry> LicenseMap = new Dictionary<string, Data.Base.MenuEntry>
         {
-            [nameof(frmMain.mnuEditTexts)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuFormatTextUpperCasing)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuFormatTextLowerCasing)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuFormatTextChangeCasing)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuFormatTextCapitalizeAll)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuFormatTextCapitalizeFirst)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuFormatTextKanaFullwidth)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuFormatTextKanaHalfwidth)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuFormatTextAsianFullToASCII)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuFormatDeleteRLE)] = Data.Base.MenuEntry.NETEXT_ONLY,
-            [nameof(frmMain.mnuFormatInsertRLE)] = Data.Base.MenuEntry.NETEXT_ONLY,
-            [nameof(frmMain.mnuEditTextAutoTranslate)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuEditTextDummyTranslate)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuEditTextRemoveTrailingSpaces)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuEditTextRemoveLeadingSpaces)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuEditTextCopySource1Target)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuEditTextClearTarget)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuEditTextUncompressTexts)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuEditTextUnsetUncompressed)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuEditStateNotEdited)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuEditStateEdited)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuEditStateQuestion)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuEditStateNeedsCorrection)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuEditStateTranslated)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuEditStateApproved)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuCustomFlagsImported)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuCustomFlagsNotImported)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuCustomFlagsSet1)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuCustomFlagsClear1)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuCustomFlagsSet2)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuCustomFlagsClear2)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuCustomFlagsSet3)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuCustomFlagsClear3)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuCustomFlagsSet4)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuCustomFlagsClear4)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuCustomFlagsSet5)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuCustomFlagsClear5)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuCustomFlagsClearAll)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuViewFilterUppercase)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuViewFilterSpelling)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuViewFilterAmbiguousCompression)] = Data.Base.MenuEntry.ENT_NET,
-            [nameof(frmMain.mnuViewFilterUncompressed)] = Data.Base.MenuEntry.ENT_NET,
-            [nameof(frmMain.mnuViewFilterChangesToRevision)] = Data.Base.MenuEntry.ENT_NET,
-            [nameof(frmMain.mnuViewFilterDigits)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuViewFilterPunctuation)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuViewFilterSimTranslation)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuViewFilterEqualTranslation)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuViewFilterLength)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuViewFilterLengthAbs)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuViewFilterLengthRel)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuViewFilterFormats)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuViewFilterTagsAny)] = Data.Base.MenuEntry.NETEXT_ONLY,
-            [nameof(frmMain.mnuViewFilterTagsMismatch)] = Data.Base.MenuEntry.NETEXT_ONLY,
-            [nameof(frmMain.mnuViewFilterLineCount)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuViewFilterLineTarget)] = Data.Base.MenuEntry.NETEXT_ONLY,
-            [nameof(frmMain.mnuViewFilterUnusedTerminology)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuViewFilterUsedTerminology)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuViewFilterNoTerminologyEntry)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuViewFilterTrmEmpty)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuViewFilterNoTMMatch)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuViewFilterTMMatch)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuViewFilterTMMultiMatches)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuViewFilterCustomFlags)] = Data.Base.MenuEntry.All,
-            [nameof(frmMain.mnuViewFilterCodePage)] = Data.Base.MenuEntry.All,
+            ["mnuEditTexts"] = Data.Base.MenuEntry.All,
+            ["mnuFormatTextUpperCasing"] = Data.Base.MenuEntry.All,
+            ["mnuFormatTextLowerCasing"] = Data.Base.MenuEntry.All,
+            ["mnuFormatTextChangeCasing"] = Data.Base.MenuEntry.All,
+            ["mnuFormatTextCapitalizeAll"] = Data.Base.MenuEntry.All,
+            ["mnuFormatTextCapitalizeFirst"] = Data.Base.MenuEntry.All,
+            ["mnuFormatTextKanaFullwidth"] = Data.Base.MenuEntry.All,
+            ["mnuFormatTextKanaHalfwidth"] = Data.Base.MenuEntry.All,
+            ["mnuFormatTextAsianFullToASCII"] = Data.Base.MenuEntry.All,
+            ["mnuFormatDeleteRLE"] = Data.Base.MenuEntry.NETEXT_ONLY,
+            ["mnuFormatInsertRLE"] = Data.Base.MenuEntry.NETEXT_ONLY,
+            ["mnuEditTextAutoTranslate"] = Data.Base.MenuEntry.All,
+            ["mnuEditTextDummyTranslate"] = Data.Base.MenuEntry.All,
+            ["mnuEditTextRemoveTrailingSpaces"] = Data.Base.MenuEntry.All,
+            ["mnuEditTextRemoveLeadingSpaces"] = Data.Base.MenuEntry.All,
+            ["mnuEditTextCopySource1Target"] = Data.Base.MenuEntry.All,
+            ["mnuEditTextClearTarget"] = Data.Base.MenuEntry.All,
+            ["mnuEditTextUncompressTexts"] = Data.Base.MenuEntry.All,
+            ["mnuEditTextUnsetUncompressed"] = Data.Base.MenuEntry.All,
+            ["mnuEditStateNotEdited"] = Data.Base.MenuEntry.All,
+            ["mnuEditStateEdited"] = Data.Base.MenuEntry.All,
+            ["mnuEditStateQuestion"] = Data.Base.MenuEntry.All,
+            ["mnuEditStateNeedsCorrection"] = Data.Base.MenuEntry.All,
+            ["mnuEditStateTranslated"] = Data.Base.MenuEntry.All,
+            ["mnuEditStateApproved"] = Data.Base.MenuEntry.All,
+            ["mnuCustomFlagsImported"] = Data.Base.MenuEntry.All,
+            ["mnuCustomFlagsNotImported"] = Data.Base.MenuEntry.All,
+            ["mnuCustomFlagsSet1"] = Data.Base.MenuEntry.All,
+            ["mnuCustomFlagsClear1"] = Data.Base.MenuEntry.All,
+            ["mnuCustomFlagsSet2"] = Data.Base.MenuEntry.All,
+            ["mnuCustomFlagsClear2"] = Data.Base.MenuEntry.All,
+            ["mnuCustomFlagsSet3"] = Data.Base.MenuEntry.All,
+            ["mnuCustomFlagsClear3"] = Data.Base.MenuEntry.All,
+            ["mnuCustomFlagsSet4"] = Data.Base.MenuEntry.All,
+            ["mnuCustomFlagsClear4"] = Data.Base.MenuEntry.All,
+            ["mnuCustomFlagsSet5"] = Data.Base.MenuEntry.All,
+            ["mnuCustomFlagsClear5"] = Data.Base.MenuEntry.All,
+            ["mnuCustomFlagsClearAll"] = Data.Base.MenuEntry.All,
+            ["mnuViewFilterUppercase"] = Data.Base.MenuEntry.All,
+            ["mnuViewFilterSpelling"] = Data.Base.MenuEntry.All,
+            ["mnuViewFilterAmbiguousCompression"] = Data.Base.MenuEntry.ENT_NET,
+            ["mnuViewFilterUncompressed"] = Data.Base.MenuEntry.ENT_NET,
+            ["mnuViewFilterChangesToRevision"] = Data.Base.MenuEntry.ENT_NET,
+            ["mnuViewFilterDigits"] = Data.Base.MenuEntry.All,
+            ["mnuViewFilterPunctuation"] = Data.Base.MenuEntry.All,
+            ["mnuViewFilterSimTranslation"] = Data.Base.MenuEntry.All,
+            ["mnuViewFilterEqualTranslation"] = Data.Base.MenuEntry.All,
+            ["mnuViewFilterLength"] = Data.Base.MenuEntry.All,
+            ["mnuViewFilterLengthAbs"] = Data.Base.MenuEntry.All,
+            ["mnuViewFilterLengthRel"] = Data.Base.MenuEntry.All,
+            ["mnuViewFilterFormats"] = Data.Base.MenuEntry.All,
+            ["mnuViewFilterTagsAny"] = Data.Base.MenuEntry.NETEXT_ONLY,
+            ["mnuViewFilterTagsMismatch"] = Data.Base.MenuEntry.NETEXT_ONLY,
+            ["mnuViewFilterLineCount"] = Data.Base.MenuEntry.All,
+            ["mnuViewFilterLineTarget"] = Data.Base.MenuEntry.NETEXT_ONLY,
+            ["mnuViewFilterUnusedTerminology"] = Data.Base.MenuEntry.All,
+            ["mnuViewFilterUsedTerminology"] = Data.Base.MenuEntry.All,
+            ["mnuViewFilterNoTerminologyEntry"] = Data.Base.MenuEntry.All,
+            ["mnuViewFilterTrmEmpty"] = Data.Base.MenuEntry.All,
+            ["mnuViewFilterNoTMMatch"] = Data.Base.MenuEntry.All,
+            ["mnuViewFilterTMMatch"] = Data.Base.MenuEntry.All,
+            ["mnuViewFilterTMMultiMatches"] = Data.Base.MenuEntry.All,
+            ["mnuViewFilterCustomFlags"] = Data.Base.MenuEntry.All,
+            ["mnuViewFilterCodePage"] = Data.Base.MenuEntry.All,
         };
         static private readonly Dictionary<string, IBareDelegate> BaresMap = new Dictionary<string, IBareDelegate>
         {
-            [nameof(frmMain.mnuFormatTextUpperCasing)] = new BareToUpper(),
-            [nameof(frmMain.mnuFormatTextLowerCasing)] = new BareToLower(),
-            [nameof(frmMain.mnuFormatTextChangeCasing)] = new BareInvertCasing(),
-            [nameof(frmMain.mnuFormatTextCapitalizeAll)] = new BareCapitalizeAllWordsFirstLetter(),
-            [nameof(frmMain.mnuFormatTextCapitalizeFirst)] = new BareCapitalizeFirstWordFirstLetter(),
-            [nameof(frmMain.mnuFormatTextKanaFullwidth)] = new BareKanaToFullWidth(),
-            [nameof(frmMain.mnuFormatTextKanaHalfwidth)] = new BareKanaToHalfWidth(),
-            [nameof(frmMain.mnuFormatTextAsianFullToASCII)] = new BareKanaToASCII(),
-            [nameof(frmMain.mnuFormatDeleteRLE)] = new BareDeleteRLE(),
-            [nameof(frmMain.mnuFormatInsertRLE)] = new BareInsertRLE(),
-            [nameof(frmMain.mnuEditTextAutoTranslate)] = null,
-            [nameof(frmMain.mnuEditTextDummyTranslate)] = new BareDummyTranslate(),
-            [nameof(frmMain.mnuEditTextRemoveTrailingSpaces)] = new BareRemoveTrailWS(),
-            [nameof(frmMain.mnuEditTextRemoveLeadingSpaces)] = new BareRemoveLeadWS(),
-            [nameof(frmMain.mnuEditTextCopySource1Target)] = new BareCopySource(),
-            [nameof(frmMain.mnuEditTextClearTarget)] = new BareClearTarget(),
-            [nameof(frmMain.mnuEditTextUncompressTexts)] = new BareUnCompress(),
-            [nameof(frmMain.mnuEditTextUnsetUncompressed)] = new BareUnsetUncompressed(),
-            [nameof(frmMain.mnuEditStateNotEdited)] = new BareEditStateNotEdited(),
-            [nameof(frmMain.mnuEditStateEdited)] = new BareEditStateEdited(),
-            [nameof(frmMain.mnuEditStateQuestion)] = new BareEditStateQuestion(),
-            [nameof(frmMain.mnuEditStateNeedsCorrection)] = new BareEditStateNeedCorr(),
-            [nameof(frmMain.mnuEditStateTranslated)] = new BareEditStateTranslated(),
-            [nameof(frmMain.mnuEditStateApproved)] = new BareEditStateApproved(),
-            [nameof(frmMain.mnuCustomFlagsImported)] = new BareFlagImport(),
-            [nameof(frmMain.mnuCustomFlagsNotImported)] = new BareFlagNotImport(),
-            [nameof(frmMain.mnuCustomFlagsSet1)] = new BareSetFlag1(),
-            [nameof(frmMain.mnuCustomFlagsClear1)] = new BareClearFlag1(),
-            [nameof(frmMain.mnuCustomFlagsSet2)] = new BareSetFlag2(),
-            [nameof(frmMain.mnuCustomFlagsClear2)] = new BareClearFlag2(),
-            [nameof(frmMain.mnuCustomFlagsSet3)] = new BareSetFlag3(),
-            [nameof(frmMain.mnuCustomFlagsClear3)] = new BareClearFlag3(),
-            [nameof(frmMain.mnuCustomFlagsSet4)] = new BareSetFlag4(),
-            [nameof(frmMain.mnuCustomFlagsClear4)] = new BareClearFlag4(),
-            [nameof(frmMain.mnuCustomFlagsSet5)] = new BareSetFlag5(),
-            [nameof(frmMain.mnuCustomFlagsClear5)] = new BareClearFlag5(),
-            [nameof(frmMain.mnuCustomFlagsClearAll)] = new BareClearFlagAll(),
-            [nameof(frmMain.mnuViewFilterCustomFlags)] = null,
-            [nameof(frmMain.mnuViewFilterCodePage)] = null,
+            ["mnuFormatTextUpperCasing"] = new BareToUpper(),
+            ["mnuFormatTextLowerCasing"] = new BareToLower(),
+            ["mnuFormatTextChangeCasing"] = new BareInvertCasing(),
+            ["mnuFormatTextCapitalizeAll"] = new BareCapitalizeAllWordsFirstLetter(),
+            ["mnuFormatTextCapitalizeFirst"] = new BareCapitalizeFirstWordFirstLetter(),
+            ["mnuFormatTextKanaFullwidth"] = new BareKanaToFullWidth(),
+            ["mnuFormatTextKanaHalfwidth"] = new BareKanaToHalfWidth(),
+            ["mnuFormatTextAsianFullToASCII"] = new BareKanaToASCII(),
+            ["mnuFormatDeleteRLE"] = new BareDeleteRLE(),
+            ["mnuFormatInsertRLE"] = new BareInsertRLE(),
+            ["mnuEditTextAutoTranslate"] = null,
+            ["mnuEditTextDummyTranslate"] = new BareDummyTranslate(),
+            ["mnuEditTextRemoveTrailingSpaces"] = new BareRemoveTrailWS(),
+            ["mnuEditTextRemoveLeadingSpaces"] = new BareRemoveLeadWS(),
+            ["mnuEditTextCopySource1Target"] = new BareCopySource(),
+            ["mnuEditTextClearTarget"] = new BareClearTarget(),
+            ["mnuEditTextUncompressTexts"] = new BareUnCompress(),
+            ["mnuEditTextUnsetUncompressed"] = new BareUnsetUncompressed(),
+            ["mnuEditStateNotEdited"] = new BareEditStateNotEdited(),
+            ["mnuEditStateEdited"] = new BareEditStateEdited(),
+            ["mnuEditStateQuestion"] = new BareEditStateQuestion(),
+            ["mnuEditStateNeedsCorrection"] = new BareEditStateNeedCorr(),
+            ["mnuEditStateTranslated"] = new BareEditStateTranslated(),
+            ["mnuEditStateApproved"] = new BareEditStateApproved(),
+            ["mnuCustomFlagsImported"] = new BareFlagImport(),
+            ["mnuCustomFlagsNotImported"] = new BareFlagNotImport(),
+            ["mnuCustomFlagsSet1"] = new BareSetFlag1(),
+            ["mnuCustomFlagsClear1"] = new BareClearFlag1(),
+            ["mnuCustomFlagsSet2"] = new BareSetFlag2(),
+            ["mnuCustomFlagsClear2"] = new BareClearFlag2(),
+            ["mnuCustomFlagsSet3"] = new BareSetFlag3(),
+            ["mnuCustomFlagsClear3"] = new BareClearFlag3(),
+            ["mnuCustomFlagsSet4"] = new BareSetFlag4(),
+            ["mnuCustomFlagsClear4"] = new BareClearFlag4(),
+            ["mnuCustomFlagsSet5"] = new BareSetFlag5(),
+            ["mnuCustomFlagsClear5"] = new BareClearFlag5(),
+            ["mnuCustomFlagsClearAll"] = new BareClearFlagAll(),
+            ["mnuViewFilterCustomFlags"] = null,
+            ["mnuViewFilterCodePage"] = null,
         };
         static private readonly Dictionary<string, System.Type> FilterMap = new Dictionary<string, System.Type>
         {
@@ -132,67 +132,67 @@ namespace Telvinia.TE.DataSource
         };
         static private readonly Dictionary<string, Image> ImageMap = new Dictionary<string, Image>
         {
-            [nameof(frmMain.mnuFormatTextUpperCasing)] = Resources.fmt_change_lowercase,
-            [nameof(frmMain.mnuFormatTextLowerCasing)] = Resources.fmt_change_uppercase,
-            [nameof(frmMain.mnuFormatTextChangeCasing)] = Resources.fmt_change_case,
-            [nameof(frmMain.mnuFormatTextCapitalizeAll)] = Resources.fmt_change_wordupper,
-            [nameof(frmMain.mnuFormatTextCapitalizeFirst)] = null,
-            [nameof(frmMain.mnuFormatTextKanaFullwidth)] = Resources.fmt_katakana_fullwidth,
-            [nameof(frmMain.mnuFormatTextKanaHalfwidth)] = Resources.fmt_katakana_halfwidth,
-            [nameof(frmMain.mnuFormatTextAsianFullToASCII)] = Resources.fmt_asian_ascii,
-            [nameof(frmMain.mnuFormatDeleteRLE)] = null,
-            [nameof(frmMain.mnuFormatInsertRLE)] = null,
-            [nameof(frmMain.mnuEditTextAutoTranslate)] = Resources.edit_text_autotranslation_24,
-            [nameof(frmMain.mnuEditTextDummyTranslate)] = Resources.edit_text_autotranslation_24,
-            [nameof(frmMain.mnuEditTextRemoveTrailingSpaces)] = Resources.edit_text_autotranslation_24,
-            [nameof(frmMain.mnuEditTextRemoveLeadingSpaces)] = Resources.edit_text_autotranslation_24,
-            [nameof(frmMain.mnuEditTextCopySource1Target)] = Resources.edit_text_copysourcetotarget_24,
-            [nameof(frmMain.mnuEditTextClearTarget)] = Resources.edit_text_deletetarget_24,
-            [nameof(frmMain.mnuEditTextUncompressTexts)] = null,
-            [nameof(frmMain.mnuEditTextUnsetUncompressed)] = null,
-            [nameof(frmMain.mnuEditStateNotEdited)] = Resources.EditState_NotEdited,
-            [nameof(frmMain.mnuEditStateEdited)] = Resources.EditState_Edited,
-            [nameof(frmMain.mnuEditStateQuestion)] = Resources.EditState_Question,
-            [nameof(frmMain.mnuEditStateNeedsCorrection)] = Resources.EditState_NeedsCorrection,
-            [nameof(frmMain.mnuEditStateTranslated)] = Resources.EditState_Translated,
-            [nameof(frmMain.mnuEditStateApproved)] = Resources.EditState_Approved,
-            [nameof(frmMain.mnuCustomFlagsImported)] = Resources.CustomFlagIcon_000__full_24x24,
-            [nameof(frmMain.mnuCustomFlagsNotImported)] = Resources.CustomFlagIcon_000__strk_24x24,
-            [nameof(frmMain.mnuCustomFlagsSet1)] = Resources.CustomFlagIcon_001__full_24x24,
-            [nameof(frmMain.mnuCustomFlagsClear1)] = Resources.CustomFlagIcon_001__strk_24x24,
-            [nameof(frmMain.mnuCustomFlagsSet2)] = Resources.CustomFlagIcon_002__full_24x24,
-            [nameof(frmMain.mnuCustomFlagsClear2)] = Resources.CustomFlagIcon_002__strk_24x24,
-            [nameof(frmMain.mnuCustomFlagsSet3)] = Resources.CustomFlagIcon_003__full_24x24,
-            [nameof(frmMain.mnuCustomFlagsClear3)] = Resources.CustomFlagIcon_003__strk_24x24,
-            [nameof(frmMain.mnuCustomFlagsSet4)] = Resources.CustomFlagIcon_004__full_24x24,
-            [nameof(frmMain.mnuCustomFlagsClear4)] = Resources.CustomFlagIcon_004__strk_24x24,
-            [nameof(frmMain.mnuCustomFlagsSet5)] = Resources.CustomFlagIcon_005__full_24x24,
-            [nameof(frmMain.mnuCustomFlagsClear5)] = Resources.CustomFlagIcon_005__strk_24x24,
-            [nameof(frmMain.mnuCustomFlagsClearAll)] = null,
-            [nameof(frmMain.mnuViewFilterUppercase)] = Resources.filter_uppercase,
-            [nameof(frmMain.mnuViewFilterSpelling)] = null,
-            [nameof(frmMain.mnuViewFilterAmbiguousCompression)] = null,
-            [nameof(frmMain.mnuViewFilterUncompressed)] = null,
-            [nameof(frmMain.mnuViewFilterChangesToRevision)] = null,
-            [nameof(frmMain.mnuViewFilterDigits)] = Resources.qs_filter_digit,
-            [nameof(frmMain.mnuViewFilterPunctuation)] = Resources.qs_filter_sign,
-            [nameof(frmMain.mnuViewFilterSimTranslation)] = Resources.qs_filter_similarity,
-            [nameof(frmMain.mnuViewFilterEqualTranslation)] = Resources.qs_filter_identität,
-            [nameof(frmMain.mnuViewFilterLength)] = Resources.qs_filter_textlänge,
-            [nameof(frmMain.mnuViewFilterLengthAbs)] = Resources.qs_filter_textlänge,
-            [nameof(frmMain.mnuViewFilterLengthRel)] = Resources.qs_filter_textlänge,
-            [nameof(frmMain.mnuViewFilterFormats)] = Resources.qs_filter_xml_format,
-            [nameof(frmMain.mnuViewFilterTagsAny)] = null,
-            [nameof(frmMain.mnuViewFilterTagsMismatch)] = null,
-            [nameof(frmMain.mnuViewFilterLineCount)] = Resources.qs_filter_different_line_number,
-            [nameof(frmMain.mnuViewFilterLineTarget)] = null,
-            [nameof(frmMain.mnuViewFilterUnusedTerminology)] = Resources.qs_filter_term_nicht_benutzt,
-            [nameof(frmMain.mnuViewFilterUsedTerminology)] = Resources.qs_filter_term_benutzt,
-            [nameof(frmMain.mnuViewFilterNoTerminologyEntry)] = Resources.qs_filter_term_ohne,
-            [nameof(frmMain.mnuViewFilterTrmEmpty)] = null,
-            [nameof(frmMain.mnuViewFilterNoTMMatch)] = Resources.qs_filter_tm_nicht_benutzt,
-            [nameof(frmMain.mnuViewFilterTMMatch)] = Resources.qs_filter_tm_benutzt,
-            [nameof(frmMain.mnuViewFilterTMMultiMatches)] = Resources.qs_filter_tm_multiple_übersetzungen,
+            ["mnuFormatTextUpperCasing"] = Resources.fmt_change_lowercase,
+            ["mnuFormatTextLowerCasing"] = Resources.fmt_change_uppercase,
+            ["mnuFormatTextChangeCasing"] = Resources.fmt_change_case,
+            ["mnuFormatTextCapitalizeAll"] = Resources.fmt_change_wordupper,
+            ["mnuFormatTextCapitalizeFirst"] = null,
+            ["mnuFormatTextKanaFullwidth"] = Resources.fmt_katakana_fullwidth,
+            ["mnuFormatTextKanaHalfwidth"] = Resources.fmt_katakana_halfwidth,
+            ["mnuFormatTextAsianFullToASCII"] = Resources.fmt_asian_ascii,
+            ["mnuFormatDeleteRLE"] = null,
+            ["mnuFormatInsertRLE"] = null,
+            ["mnuEditTextAutoTranslate"] = Resources.edit_text_autotranslation_24,
+            ["mnuEditTextDummyTranslate"] = Resources.edit_text_autotranslation_24,
+            ["mnuEditTextRemoveTrailingSpaces"] = Resources.edit_text_autotranslation_24,
+            ["mnuEditTextRemoveLeadingSpaces"] = Resources.edit_text_autotranslation_24,
+            ["mnuEditTextCopySource1Target"] = Resources.edit_text_copysourcetotarget_24,
+            ["mnuEditTextClearTarget"] = Resources.edit_text_deletetarget_24,
+            ["mnuEditTextUncompressTexts"] = null,
+            ["mnuEditTextUnsetUncompressed"] = null,
+            ["mnuEditStateNotEdited"] = Resources.EditState_NotEdited,
+            ["mnuEditStateEdited"] = Resources.EditState_Edited,
+            ["mnuEditStateQuestion"] = Resources.EditState_Question,
+            ["mnuEditStateNeedsCorrection"] = Resources.EditState_NeedsCorrection,
+            ["mnuEditStateTranslated"] = Resources.EditState_Translated,
+            ["mnuEditStateApproved"] = Resources.EditState_Approved,
+            ["mnuCustomFlagsImported"] = Resources.CustomFlagIcon_000__full_24x24,
+            ["mnuCustomFlagsNotImported"] = Resources.CustomFlagIcon_000__strk_24x24,
+            ["mnuCustomFlagsSet1"] = Resources.CustomFlagIcon_001__full_24x24,
+            ["mnuCustomFlagsClear1"] = Resources.CustomFlagIcon_001__strk_24x24,
+            ["mnuCustomFlagsSet2"] = Resources.CustomFlagIcon_002__full_24x24,
+            ["mnuCustomFlagsClear2"] = Resources.CustomFlagIcon_002__strk_24x24,
+            ["mnuCustomFlagsSet3"] = Resources.CustomFlagIcon_003__full_24x24,
+            ["mnuCustomFlagsClear3"] = Resources.CustomFlagIcon_003__strk_24x24,
+            ["mnuCustomFlagsSet4"] = Resources.CustomFlagIcon_004__full_24x24,
+            ["mnuCustomFlagsClear4"] = Resources.CustomFlagIcon_004__strk_24x24,
+            ["mnuCustomFlagsSet5"] = Resources.CustomFlagIcon_005__full_24x24,
+            ["mnuCustomFlagsClear5"] = Resources.CustomFlagIcon_005__strk_24x24,
+            ["mnuCustomFlagsClearAll"] = null,
+            ["mnuViewFilterUppercase"] = Resources.filter_uppercase,
+            ["mnuViewFilterSpelling"] = null,
+            ["mnuViewFilterAmbiguousCompression"] = null,
+            ["mnuViewFilterUncompressed"] = null,
+            ["mnuViewFilterChangesToRevision"] = null,
+            ["mnuViewFilterDigits"] = Resources.qs_filter_digit,
+            ["mnuViewFilterPunctuation"] = Resources.qs_filter_sign,
+            ["mnuViewFilterSimTranslation"] = Resources.qs_filter_similarity,
+            ["mnuViewFilterEqualTranslation"] = Resources.qs_filter_identität,
+            ["mnuViewFilterLength"] = Resources.qs_filter_textlänge,
+            ["mnuViewFilterLengthAbs"] = Resources.qs_filter_textlänge,
+            ["mnuViewFilterLengthRel"] = Resources.qs_filter_textlänge,
+            ["mnuViewFilterFormats"] = Resources.qs_filter_xml_format,
+            ["mnuViewFilterTagsAny"] = null,
+            ["mnuViewFilterTagsMismatch"] = null,
+            ["mnuViewFilterLineCount"] = Resources.qs_filter_different_line_number,
+            ["mnuViewFilterLineTarget"] = null,
+            ["mnuViewFilterUnusedTerminology"] = Resources.qs_filter_term_nicht_benutzt,
+            ["mnuViewFilterUsedTerminology"] = Resources.qs_filter_term_benutzt,
+            ["mnuViewFilterNoTerminologyEntry"] = Resources.qs_filter_term_ohne,
+            ["mnuViewFilterTrmEmpty"] = null,
+            ["mnuViewFilterNoTMMatch"] = Resources.qs_filter_tm_nicht_benutzt,
+            ["mnuViewFilterTMMatch"] = Resources.qs_filter_tm_benutzt,
+            ["mnuViewFilterTMMultiMatches"] = Resources.qs_filter_tm_multiple_übersetzungen,
 
             ["tsbQSDigits"] = Resources.qs_filter_digit,
             ["tsbQSSign"] = Resources.qs_filter_sign,
@@ -206,615 +206,615 @@ namespace Telvinia.TE.DataSource
             ["tsbQSTermWithout"] = Resources.qs_filter_term_nicht_benutzt,
             ["tsbQSTMNotUsed"] = Resources.qs_filter_tm_nicht_benutzt,
             ["tsbQSTMUsed"] = Resources.qs_filter_tm_benutzt,
-            [nameof(frmMain.mnuViewFilterCustomFlags)] = null,
-            [nameof(frmMain.mnuViewFilterCodePage)] = null,
+            ["mnuViewFilterCustomFlags"] = null,
+            ["mnuViewFilterCodePage"] = null,
         };
         static private readonly Dictionary<string, string[]> TextMap = new Dictionary<string, string[]>
         {
-            [nameof(frmMain.mnuFormatTextUpperCasing)] = new string[]
+            ["mnuFormatTextUpperCasing"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuFormatTextUpperCasing), // Context
-                nameof(frmMain.mnuFormatTextUpperCasing), // MenuLabel
+                "frmMain.mnuFormatTextUpperCasing", // Context
+                "mnuFormatTextUpperCasing", // MenuLabel
                 "progress.Convert", // Description
                 "info.AskFormatAll", // DescriptionAll
                 "info.AskFormatAllTitle", // DescriptionAllTitle
-                "info.AutoRevConverttoLowerAfter", // RevBefore
+                "info.AutoRevConverttoUpperBefore", // RevBefore
 		        "info.AutoRevConverttoUpperAfter", // RevAfter
             },
-            [nameof(frmMain.mnuFormatTextLowerCasing)] = new string[]
+            ["mnuFormatTextLowerCasing"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuFormatTextLowerCasing),
-                nameof(frmMain.mnuFormatTextLowerCasing),
+                "frmMain.mnuFormatTextLowerCasing",
+                "mnuFormatTextLowerCasing",
                 "progress.Convert",
                 "info.AskFormatAll",
                 "info.AskFormatAllTitle",
                 "info.AutoRevConverttoLowerBefore",
-		        "info.AutoRevConverttoUpperBefore",
+		        "info.AutoRevConverttoLowerAfter",
             },
-            [nameof(frmMain.mnuFormatTextChangeCasing)] = new string[]
+            ["mnuFormatTextChangeCasing"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuFormatTextChangeCasing),
-                nameof(frmMain.mnuFormatTextChangeCasing),
+                "frmMain.mnuFormatTextChangeCasing",
+                "mnuFormatTextChangeCasing",
                 "progress.Convert",
                 "info.AskFormatAll",
                 "info.AskFormatAllTitle",
                 "info.AutoRevInvertCaseBefore",
 		        "info.AutoRevInvertCaseAfter",
             },
-            [nameof(frmMain.mnuFormatTextCapitalizeAll)] = new string[]
+            ["mnuFormatTextCapitalizeAll"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuFormatTextCapitalizeAll),
-                nameof(frmMain.mnuFormatTextCapitalizeAll),
+                "frmMain.mnuFormatTextCapitalizeAll",
+                "mnuFormatTextCapitalizeAll",
                 "progress.CapitalizeTarget",
                 "info.AskFormatAll",
                 "info.AskFormatAllTitle",
                 "info.AutoRevCapitalizationBefore",
 		        "info.AutoRevCapitalizationAfter",
             },
-            [nameof(frmMain.mnuFormatTextCapitalizeFirst)] = new string[]
+            ["mnuFormatTextCapitalizeFirst"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuFormatTextCapitalizeFirst),
-                nameof(frmMain.mnuFormatTextCapitalizeFirst),
+                "frmMain.mnuFormatTextCapitalizeFirst",
+                "mnuFormatTextCapitalizeFirst",
                 "progress.CapitalizeTarget",
                 "info.AskFormatAll",
                 "info.AskFormatAllTitle",
                 "info.AutoRevCapitalizationBefore",
 		        "info.AutoRevCapitalizationAfter",
             },
-            [nameof(frmMain.mnuFormatTextKanaFullwidth)] = new string[]
+            ["mnuFormatTextKanaFullwidth"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuFormatTextKanaFullwidth),
-                nameof(frmMain.mnuFormatTextKanaFullwidth),
+                "frmMain.mnuFormatTextKanaFullwidth",
+                "mnuFormatTextKanaFullwidth",
                 "progress.Convert",
                 "info.AskKanaFullwidthAll",
                 "info.AskKanaFullwidthAllTitle",
                 "info.AutoRevConvHalfToFullBefore",
 		        "info.AutoRevConvHalfToFullAfter",
             },
-            [nameof(frmMain.mnuFormatTextKanaHalfwidth)] = new string[]
+            ["mnuFormatTextKanaHalfwidth"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuFormatTextKanaHalfwidth),
-                nameof(frmMain.mnuFormatTextKanaHalfwidth),
+                "frmMain.mnuFormatTextKanaHalfwidth",
+                "mnuFormatTextKanaHalfwidth",
                 "progress.Convert",
                 "info.AskKanaHalfwidthAll",
                 "info.AskKanaHalfwidthAllTitle",
                 "info.AutoRevConvFullToHalfBefore",
 		        "info.AutoRevConvFullToHalfAfter",
             },
-            [nameof(frmMain.mnuFormatTextAsianFullToASCII)] = new string[]
+            ["mnuFormatTextAsianFullToASCII"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuFormatTextAsianFullToASCII),
-                nameof(frmMain.mnuFormatTextAsianFullToASCII),
+                "frmMain.mnuFormatTextAsianFullToASCII",
+                "mnuFormatTextAsianFullToASCII",
                 "progress.Convert",
                 "info.AskFormatAll",
                 "info.AskFormatAllTitle",
                 "info.AutoRevFullToASCIIBefore",
 		        "info.AutoRevFullToASCIIAfter",
             },
-            [nameof(frmMain.mnuFormatDeleteRLE)] = new string[]
+            ["mnuFormatDeleteRLE"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuFormatDeleteRLE),
-                nameof(frmMain.mnuFormatDeleteRLE),
+                "frmMain.mnuFormatDeleteRLE",
+                "mnuFormatDeleteRLE",
                 "progress.Convert",
                 "info.AskFormatAll",
                 "info.AskFormatAllTitle",
                 "info.AutoRevDeleteRLEBefore",
-		        "info.AutoRevDeleteRLEBefore",
+		        "info.AutoRevDeleteRLEAfter",
             },
-            [nameof(frmMain.mnuFormatInsertRLE)] = new string[]
+            ["mnuFormatInsertRLE"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuFormatInsertRLE),
-                nameof(frmMain.mnuFormatInsertRLE),
+                "frmMain.mnuFormatInsertRLE",
+                "mnuFormatInsertRLE",
                 "progress.Convert",
                 "info.AskFormatAll",
                 "info.AskFormatAllTitle",
                 "info.AutoRevInsertRLEBefore",
 		        "info.AutoRevInsertRLEAfter",
             },
-            [nameof(frmMain.mnuEditTextAutoTranslate)] = new string[]
+            ["mnuEditTextAutoTranslate"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuEditTextAutoTranslate),
-                nameof(frmMain.mnuEditTextAutoTranslate),
+                "frmMain.mnuEditTextAutoTranslate",
+                "mnuEditTextAutoTranslate",
                 "info.AutoTranslateShort",
                 null,
         		null,
                 "info.AutoRevAutoTranslatedDescBefore",
-        		"AutoRevAutoTranslatedDescAfter",
+        		"info.AutoRevAutoTranslatedDescAfter",
             },
-            [nameof(frmMain.mnuEditTextDummyTranslate)] = new string[]
+            ["mnuEditTextDummyTranslate"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuEditTextDummyTranslate),
-                nameof(frmMain.mnuEditTextDummyTranslate),
+                "frmMain.mnuEditTextDummyTranslate",
+                "mnuEditTextDummyTranslate",
                 "info.AutoTranslateShort",
                 null,
         		null,
                 "info.AutoRevAutoTranslatedDescBefore",
-        		"AutoRevAutoTranslatedDescAfter",
+        		"info.AutoRevAutoTranslatedDescAfter",
             },
-            [nameof(frmMain.mnuEditTextRemoveTrailingSpaces)] = new string[]
+            ["mnuEditTextRemoveTrailingSpaces"] = new string[]
             {
-                "frmMain."+nameof(frmMain.HandleClickEditRemoveTrailingSpaces),
-                nameof(frmMain.mnuEditTextRemoveTrailingSpaces),
+                "frmMain.HandleClickEditRemoveTrailingSpaces",
+                "mnuEditTextRemoveTrailingSpaces",
                 "progress.removeTrailingSpaces",
                 null,
         		null,
                 "info.AutoRevRemTrailSpaceDescBefore",
         		"info.AutoRevRemTrailSpaceDescAfter",
             },
-            [nameof(frmMain.mnuEditTextRemoveLeadingSpaces)] = new string[]
+            ["mnuEditTextRemoveLeadingSpaces"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuEditTextRemoveLeadingSpaces),
-                nameof(frmMain.mnuEditTextRemoveLeadingSpaces),
+                "frmMain.mnuEditTextRemoveLeadingSpaces",
+                "mnuEditTextRemoveLeadingSpaces",
                 "progress.removeLeadingSpaces",
                 null,
         		null,
                 "info.AutoRevRemLeadSpaceDescBefore",
         		"info.AutoRevRemLeadSpaceDescAfter",
             },
-            [nameof(frmMain.mnuEditTextCopySource1Target)] = new string[]
+            ["mnuEditTextCopySource1Target"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuEditTextCopySource1Target),
-                nameof(frmMain.mnuEditTextCopySource1Target),
+                "frmMain.mnuEditTextCopySource1Target",
+                "mnuEditTextCopySource1Target",
                 "progress.CopyTarget",
                 "info.AskReplaceAll",
                 "info.AskReplaceAllTitle",
                 "info.AutoRevCopySourceDescBefore",
         		"info.AutoRevCopySourceDescAfter",
             },
-            [nameof(frmMain.mnuEditTextClearTarget)] = new string[]
+            ["mnuEditTextClearTarget"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuEditTextClearTarget),
-                nameof(frmMain.mnuEditTextClearTarget),
+                "frmMain.mnuEditTextClearTarget",
+                "mnuEditTextClearTarget",
                 "progress.ClearTarget",
                 "info.AskDeleteAll",
                 "info.Delete",
                 "info.AutoRevClearTargetBefore",
         		"info.AutoRevClearTargetAfter",
             },
-            [nameof(frmMain.mnuEditTextUncompressTexts)] = new string[]
+            ["mnuEditTextUncompressTexts"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuEditTextUncompressTexts),
-                nameof(frmMain.mnuEditTextUncompressTexts),
+                "frmMain.mnuEditTextUncompressTexts",
+                "mnuEditTextUncompressTexts",
                 "WindowTranslation.UncompressTextsShort",
                 "WindowTranslation.UncompressTexts",
                 "WindowTranslation.UncompressTextsShort",
                 "info.AutoRevUncompressBefore",
         		"info.AutoRevUncompressAfter",
             },
-            [nameof(frmMain.mnuEditTextUnsetUncompressed)] = new string[]
+            ["mnuEditTextUnsetUncompressed"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuEditTextUnsetUncompressed),
-                nameof(frmMain.mnuEditTextUnsetUncompressed),
+                "frmMain.mnuEditTextUnsetUncompressed",
+                "mnuEditTextUnsetUncompressed",
                 "WindowTranslation.UnsetUncompressedShort",
                 "WindowTranslation.UnsetUncompressed",
                 "WindowTranslation.UnsetUncompressedShort",
                 "info.AutoRevUnsetUncmpBefore",
         		"info.AutoRevUnsetUncmpAfter",
             },
-            [nameof(frmMain.mnuEditStateNotEdited)] = new string[]
+            ["mnuEditStateNotEdited"] = new string[]
             {
-                "frmMain."+nameof(frmMain.NotEdited),
-                nameof(frmMain.mnuEditStateNotEdited),
+                "frmMain.NotEdited",
+                "mnuEditStateNotEdited",
                 "progress.Editstate",
                 "info.AskEditstateAll",
                 "info.AskEditstateAllTitle",
                 null,
                 null
             },
-            [nameof(frmMain.mnuEditStateEdited)] = new string[]
+            ["mnuEditStateEdited"] = new string[]
             {
-                "frmMain."+nameof(frmMain.Edited),
-                nameof(frmMain.mnuEditStateEdited),
+                "frmMain.Edited",
+                "mnuEditStateEdited",
                 "progress.Editstate",
                 "info.AskEditstateAll",
                 "info.AskEditstateAllTitle",
                 null,
                 null
             },
-            [nameof(frmMain.mnuEditStateQuestion)] = new string[]
+            ["mnuEditStateQuestion"] = new string[]
             {
-                "frmMain."+nameof(frmMain.Question),
-                nameof(frmMain.mnuEditStateQuestion),
+                "frmMain.Question",
+                "mnuEditStateQuestion",
                 "progress.Editstate",
                 "info.AskEditstateAll",
                 "info.AskEditstateAllTitle",
                 null,
                 null
             },
-            [nameof(frmMain.mnuEditStateNeedsCorrection)] = new string[]
+            ["mnuEditStateNeedsCorrection"] = new string[]
             {
-                "frmMain."+nameof(frmMain.NeedsCorrection),
-                nameof(frmMain.mnuEditStateNeedsCorrection),
+                "frmMain.NeedsCorrection",
+                "mnuEditStateNeedsCorrection",
                 "progress.Editstate",
                 "info.AskEditstateAll",
                 "info.AskEditstateAllTitle",
                 null,
                 null
             },
-            [nameof(frmMain.mnuEditStateTranslated)] = new string[]
+            ["mnuEditStateTranslated"] = new string[]
             {
-                "frmMain."+nameof(frmMain.Translated),
-                nameof(frmMain.mnuEditStateTranslated),
+                "frmMain.Translated",
+                "mnuEditStateTranslated",
                 "progress.Editstate",
                 "info.AskEditstateAll",
                 "info.AskEditstateAllTitle",
                 null,
                 null
             },
-            [nameof(frmMain.mnuEditStateApproved)] = new string[]
+            ["mnuEditStateApproved"] = new string[]
             {
-                "frmMain."+nameof(frmMain.Approved),
-                nameof(frmMain.mnuEditStateApproved),
+                "frmMain.Approved",
+                "mnuEditStateApproved",
                 "progress.Editstate",
                 "info.AskEditstateAll",
                 "info.AskEditstateAllTitle",
                 null,
                 null
             },
-            [nameof(frmMain.mnuCustomFlagsImported)] = new string[]
+            ["mnuCustomFlagsImported"] = new string[]
             {
-                "frmMain."+nameof(frmMain.Imported),
-                nameof(frmMain.mnuCustomFlagsImported),
+                "frmMain.Imported",
+                "mnuCustomFlagsImported",
                 "progress.Editstate",
                 "info.AskEditstateAll",
                 "info.AskEditstateAllTitle",
                 null,
                 null
             },
-            [nameof(frmMain.mnuCustomFlagsNotImported)] = new string[]
+            ["mnuCustomFlagsNotImported"] = new string[]
             {
-                "frmMain."+nameof(frmMain.Notimported),
-                nameof(frmMain.mnuCustomFlagsNotImported),
+                "frmMain.Notimported",
+                "mnuCustomFlagsNotImported",
                 "progress.Flags",
                 "info.AskEditstateAll",
                 "info.AskEditstateAllTitle",
                 null,
                 null
             },
-            [nameof(frmMain.mnuCustomFlagsSet1)] = new string[]
+            ["mnuCustomFlagsSet1"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuCustomFlagsSet1),
-                nameof(frmMain.mnuCustomFlagsSet1),
+                "frmMain.mnuCustomFlagsSet1",
+                "mnuCustomFlagsSet1",
                 "progress.Flags",
                 "info.AskFlagClearAll",
                 "info.AskFlagClearAllTitle",
                 null,
                 null
             },
-            [nameof(frmMain.mnuCustomFlagsClear1)] = new string[]
+            ["mnuCustomFlagsClear1"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuCustomFlagsClear1),
-                nameof(frmMain.mnuCustomFlagsClear1),
+                "frmMain.mnuCustomFlagsClear1",
+                "mnuCustomFlagsClear1",
                 "progress.Flags",
                 "info.AskFlagClearAll",
                 "info.AskFlagClearAllTitle",
                 null,
                 null
             },
-            [nameof(frmMain.mnuCustomFlagsSet2)] = new string[]
+            ["mnuCustomFlagsSet2"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuCustomFlagsSet2),
-                nameof(frmMain.mnuCustomFlagsSet2),
+                "frmMain.mnuCustomFlagsSet2",
+                "mnuCustomFlagsSet2",
                 "progress.Flags",
                 "info.AskFlagClearAll",
                 "info.AskFlagClearAllTitle",
                 null,
                 null
             },
-            [nameof(frmMain.mnuCustomFlagsClear2)] = new string[]
+            ["mnuCustomFlagsClear2"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuCustomFlagsClear2),
-                nameof(frmMain.mnuCustomFlagsClear2),
+                "frmMain.mnuCustomFlagsClear2",
+                "mnuCustomFlagsClear2",
                 "progress.Flags",
                 "info.AskFlagClearAll",
                 "info.AskFlagClearAllTitle",
                 null,
                 null
             },
-            [nameof(frmMain.mnuCustomFlagsSet3)] = new string[]
+            ["mnuCustomFlagsSet3"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuCustomFlagsSet3),
-                nameof(frmMain.mnuCustomFlagsSet3),
+                "frmMain.mnuCustomFlagsSet3",
+                "mnuCustomFlagsSet3",
                 "progress.Flags",
                 "info.AskFlagClearAll",
                 "info.AskFlagClearAllTitle",
                 null,
                 null
             },
-            [nameof(frmMain.mnuCustomFlagsClear3)] = new string[]
+            ["mnuCustomFlagsClear3"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuCustomFlagsClear3),
-                nameof(frmMain.mnuCustomFlagsClear3),
+                "frmMain.mnuCustomFlagsClear3",
+                "mnuCustomFlagsClear3",
                 "progress.Flags",
                 "info.AskFlagClearAll",
                 "info.AskFlagClearAllTitle",
                 null,
                 null
             },
-            [nameof(frmMain.mnuCustomFlagsSet4)] = new string[]
+            ["mnuCustomFlagsSet4"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuCustomFlagsSet4),
-                nameof(frmMain.mnuCustomFlagsSet4),
+                "frmMain.mnuCustomFlagsSet4",
+                "mnuCustomFlagsSet4",
                 "progress.Flags",
                 "info.AskFlagClearAll",
                 "info.AskFlagClearAllTitle",
                 null,
                 null
             },
-            [nameof(frmMain.mnuCustomFlagsClear4)] = new string[]
+            ["mnuCustomFlagsClear4"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuCustomFlagsClear4),
-                nameof(frmMain.mnuCustomFlagsClear4),
+                "frmMain.mnuCustomFlagsClear4",
+                "mnuCustomFlagsClear4",
                 "progress.Flags",
                 "info.AskFlagClearAll",
                 "info.AskFlagClearAllTitle",
                 null,
                 null
             },
-            [nameof(frmMain.mnuCustomFlagsSet5)] = new string[]
+            ["mnuCustomFlagsSet5"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuCustomFlagsSet5),
-                nameof(frmMain.mnuCustomFlagsSet5),
+                "frmMain.mnuCustomFlagsSet5",
+                "mnuCustomFlagsSet5",
                 "progress.Flags",
                 "info.AskFlagClearAll",
                 "info.AskFlagClearAllTitle",
                 null,
                 null
             },
-            [nameof(frmMain.mnuCustomFlagsClear5)] = new string[]
+            ["mnuCustomFlagsClear5"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuCustomFlagsClear5),
-                nameof(frmMain.mnuCustomFlagsClear5),
+                "frmMain.mnuCustomFlagsClear5",
+                "mnuCustomFlagsClear5",
                 "progress.Flags",
                 "info.AskFlagClearAll",
                 "info.AskFlagClearAllTitle",
                 null,
                 null
             },
-            [nameof(frmMain.mnuCustomFlagsClearAll)] = new string[]
+            ["mnuCustomFlagsClearAll"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuCustomFlagsClearAll),
-                nameof(frmMain.mnuCustomFlagsClearAll),
-                "progress.",
+                "frmMain.mnuCustomFlagsClearAll",
+                "mnuCustomFlagsClearAll",
+                "progress.Flags",
                 "info.AskFlagClearAll",
                 "info.AskFlagClearAllTitle",
                 null,
                 null
             },
-            [nameof(frmMain.mnuViewFilterUppercase)] = new string[]
+            ["mnuViewFilterUppercase"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuViewFilterUppercase),
-                nameof(frmMain.mnuViewFilterUppercase),
+                "frmMain.mnuViewFilterUppercase",
+                "mnuViewFilterUppercase",
                 "progress.Filter",
                 null,
                 null,
                 null,
                 null
             },
-            [nameof(frmMain.mnuViewFilterSpelling)] = new string[]
+            ["mnuViewFilterSpelling"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuViewFilterSpelling),
-                nameof(frmMain.mnuViewFilterSpelling),
+                "frmMain.mnuViewFilterSpelling",
+                "mnuViewFilterSpelling",
                 "progress.Filter",
                 null,
                 null,
                 null,
                 null
             },
-            [nameof(frmMain.mnuViewFilterAmbiguousCompression)] = new string[]
+            ["mnuViewFilterAmbiguousCompression"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuViewFilterAmbiguousCompression),
-                nameof(frmMain.mnuViewFilterAmbiguousCompression),
+                "frmMain.mnuViewFilterAmbiguousCompression",
+                "mnuViewFilterAmbiguousCompression",
                 "progress.Filter",
                 null,
                 null,
                 null,
                 null
             },
-            [nameof(frmMain.mnuViewFilterUncompressed)] = new string[]
+            ["mnuViewFilterUncompressed"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuViewFilterUncompressed),
-                nameof(frmMain.mnuViewFilterUncompressed),
+                "frmMain.mnuViewFilterUncompressed",
+                "mnuViewFilterUncompressed",
                 "progress.Filter",
                 null,
                 null,
                 null,
                 null
             },
-            [nameof(frmMain.mnuViewFilterChangesToRevision)] = new string[]
+            ["mnuViewFilterChangesToRevision"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuViewFilterChangesToRevision),
-                nameof(frmMain.mnuViewFilterChangesToRevision),
+                "frmMain.mnuViewFilterChangesToRevision",
+                "mnuViewFilterChangesToRevision",
                 "progress.Filter",
                 null,
                 null,
                 null,
                 null
             },
-            [nameof(frmMain.mnuViewFilterDigits)] = new string[]
+            ["mnuViewFilterDigits"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuViewFilterDigits),
-                nameof(frmMain.mnuViewFilterDigits),
+                "frmMain.mnuViewFilterDigits",
+                "mnuViewFilterDigits",
                 "progress.Filter",
                 null,
                 null,
                 null,
                 null
             },
-            [nameof(frmMain.mnuViewFilterPunctuation)] = new string[]
+            ["mnuViewFilterPunctuation"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuViewFilterPunctuation),
-                nameof(frmMain.mnuViewFilterPunctuation),
+                "frmMain.mnuViewFilterPunctuation",
+                "mnuViewFilterPunctuation",
                 "progress.Filter",
                 null,
                 null,
                 null,
                 null
             },
-            [nameof(frmMain.mnuViewFilterSimTranslation)] = new string[]
+            ["mnuViewFilterSimTranslation"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuViewFilterSimTranslation),
-                nameof(frmMain.mnuViewFilterSimTranslation),
+                "frmMain.mnuViewFilterSimTranslation",
+                "mnuViewFilterSimTranslation",
                 "progress.Filter",
                 null,
                 null,
                 null,
                 null
             },
-            [nameof(frmMain.mnuViewFilterEqualTranslation)] = new string[]
+            ["mnuViewFilterEqualTranslation"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuViewFilterEqualTranslation),
-                nameof(frmMain.mnuViewFilterEqualTranslation),
+                "frmMain.mnuViewFilterEqualTranslation",
+                "mnuViewFilterEqualTranslation",
                 "progress.Filter",
                 null,
                 null,
                 null,
                 null
             },
-            [nameof(frmMain.mnuViewFilterLength)] = new string[]
+            ["mnuViewFilterLength"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuViewFilterLength),
-                nameof(frmMain.mnuViewFilterLength),
+                "frmMain.mnuViewFilterLength",
+                "mnuViewFilterLength",
                 "progress.Filter",
                 null,
                 null,
                 null,
                 null
             },
-            [nameof(frmMain.mnuViewFilterLengthAbs)] = new string[]
+            ["mnuViewFilterLengthAbs"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuViewFilterLengthAbs),
-                nameof(frmMain.mnuViewFilterLengthAbs),
+                "frmMain.mnuViewFilterLengthAbs",
+                "mnuViewFilterLengthAbs",
                 "progress.Filter",
                 null,
                 null,
                 null,
                 null
             },
-            [nameof(frmMain.mnuViewFilterLengthRel)] = new string[]
+            ["mnuViewFilterLengthRel"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuViewFilterLengthRel),
-                nameof(frmMain.mnuViewFilterLengthRel),
+                "frmMain.mnuViewFilterLengthRel",
+                "mnuViewFilterLengthRel",
                 "progress.Filter",
                 null,
                 null,
                 null,
                 null
             },
-            [nameof(frmMain.mnuViewFilterFormats)] = new string[]
+            ["mnuViewFilterFormats"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuViewFilterFormats),
-                nameof(frmMain.mnuViewFilterFormats),
+                "frmMain.mnuViewFilterFormats",
+                "mnuViewFilterFormats",
                 "progress.Filter",
                 null,
                 null,
                 null,
                 null
             },
-            [nameof(frmMain.mnuViewFilterTagsAny)] = new string[]
+            ["mnuViewFilterTagsAny"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuViewFilterTagsAny),
-                nameof(frmMain.mnuViewFilterTagsAny),
+                "frmMain.mnuViewFilterTagsAny",
+                "mnuViewFilterTagsAny",
                 "progress.Filter",
                 null,
                 null,
                 null,
                 null
             },
-            [nameof(frmMain.mnuViewFilterTagsMismatch)] = new string[]
+            ["mnuViewFilterTagsMismatch"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuViewFilterTagsMismatch),
-                nameof(frmMain.mnuViewFilterTagsMismatch),
+                "frmMain.mnuViewFilterTagsMismatch",
+                "mnuViewFilterTagsMismatch",
                 "progress.Filter",
                 null,
                 null,
                 null,
                 null
             },
-            [nameof(frmMain.mnuViewFilterLineCount)] = new string[]
+            ["mnuViewFilterLineCount"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuViewFilterLineCount),
-                nameof(frmMain.mnuViewFilterLineCount),
+                "frmMain.mnuViewFilterLineCount",
+                "mnuViewFilterLineCount",
                 "progress.Filter",
                 null,
                 null,
                 null,
                 null
             },
-            [nameof(frmMain.mnuViewFilterLineTarget)] = new string[]
+            ["mnuViewFilterLineTarget"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuViewFilterLineTarget),
-                nameof(frmMain.mnuViewFilterLineTarget),
+                "frmMain.mnuViewFilterLineTarget",
+                "mnuViewFilterLineTarget",
                 "progress.Filter",
                 null,
                 null,
                 null,
                 null
             },
-            [nameof(frmMain.mnuViewFilterUnusedTerminology)] = new string[]
+            ["mnuViewFilterUnusedTerminology"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuViewFilterUnusedTerminology),
-                nameof(frmMain.mnuViewFilterUnusedTerminology),
+                "frmMain.mnuViewFilterUnusedTerminology",
+                "mnuViewFilterUnusedTerminology",
                 "progress.Filter",
                 null,
                 null,
                 null,
                 null
             },
-            [nameof(frmMain.mnuViewFilterUsedTerminology)] = new string[]
+            ["mnuViewFilterUsedTerminology"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuViewFilterUsedTerminology),
-                nameof(frmMain.mnuViewFilterUsedTerminology),
+                "frmMain.mnuViewFilterUsedTerminology",
+                "mnuViewFilterUsedTerminology",
                 "progress.Filter",
                 null,
                 null,
                 null,
                 null
             },
-            [nameof(frmMain.mnuViewFilterNoTerminologyEntry)] = new string[]
+            ["mnuViewFilterNoTerminologyEntry"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuViewFilterNoTerminologyEntry),
-                nameof(frmMain.mnuViewFilterNoTerminologyEntry),
+                "frmMain.mnuViewFilterNoTerminologyEntry",
+                "mnuViewFilterNoTerminologyEntry",
                 "progress.Filter",
                 null,
                 null,
                 null,
                 null
             },
-            [nameof(frmMain.mnuViewFilterTrmEmpty)] = new string[]
+            ["mnuViewFilterTrmEmpty"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuViewFilterTrmEmpty),
-                nameof(frmMain.mnuViewFilterTrmEmpty),
+                "frmMain.mnuViewFilterTrmEmpty",
+                "mnuViewFilterTrmEmpty",
                 "progress.Filter",
                 null,
                 null,
                 null,
                 null
             },
-            [nameof(frmMain.mnuViewFilterNoTMMatch)] = new string[]
+            ["mnuViewFilterNoTMMatch"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuViewFilterNoTMMatch),
-                nameof(frmMain.mnuViewFilterNoTMMatch),
+                "frmMain.mnuViewFilterNoTMMatch",
+                "mnuViewFilterNoTMMatch",
                 "progress.Filter",
                 null,
                 null,
                 null,
                 null
             },
-            [nameof(frmMain.mnuViewFilterTMMatch)] = new string[]
+            ["mnuViewFilterTMMatch"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuViewFilterTMMatch),
-                nameof(frmMain.mnuViewFilterTMMatch),
+                "frmMain.mnuViewFilterTMMatch",
+                "mnuViewFilterTMMatch",
                 "progress.Filter",
                 null,
                 null,
                 null,
                 null
             },
-            [nameof(frmMain.mnuViewFilterTMMultiMatches)] = new string[]
+            ["mnuViewFilterTMMultiMatches"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuViewFilterTMMultiMatches),
-                nameof(frmMain.mnuViewFilterTMMultiMatches),
+                "frmMain.mnuViewFilterTMMultiMatches",
+                "mnuViewFilterTMMultiMatches",
                 "progress.Filter",
                 null,
                 null,
@@ -942,20 +942,20 @@ namespace Telvinia.TE.DataSource
                 null,
                 null
             },
-            [nameof(frmMain.mnuViewFilterCustomFlags)] = new string[]
+            ["mnuViewFilterCustomFlags"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuViewFilterCustomFlags),
-                nameof(frmMain.mnuViewFilterCustomFlags),
+                "frmMain.mnuViewFilterCustomFlags",
+                "mnuViewFilterCustomFlags",
                 "progress.Filter",
                 null,
                 null,
                 null,
                 null
             },
-            [nameof(frmMain.mnuViewFilterCodePage)] = new string[]
+            ["mnuViewFilterCodePage"] = new string[]
             {
-                "frmMain."+nameof(frmMain.mnuViewFilterCodePage),
-                nameof(frmMain.mnuViewFilterCodePage),
+                "frmMain.mnuViewFilterCodePage",
+                "mnuViewFilterCodePage",
                 "progress.Filter",
                 null,
                 null,
@@ -969,7 +969,9 @@ namespace Telvinia.TE.DataSource
             if (!TextMap.ContainsKey(key))
                 return null;
             return new BulkDelegateInit(
-                    LicenseMap[key],
+                    LicenseMap.ContainsKey(key)
+                        ? LicenseMap[key]
+                        : Data.Base.MenuEntry.All,
                     ImageMap.ContainsKey(key)
                         ? ImageMap[key]
                         : null,

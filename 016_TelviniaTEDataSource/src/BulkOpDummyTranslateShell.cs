@@ -15,7 +15,7 @@ namespace Telvinia.TE.DataSource
             ((BareDummyTranslate)Operation).Modelg = (() => Model);
 
             var z = Telvinia.Resources.TextGenerationTextCollection.getLcidList();
-            List<Cul> l = z.Select(p=>CulFac.FromLCID(p.Lcid, false)).ToList();
+            List<Cul> l = z.Select(p=>CulFac.FromLCID(p.lcid, false)).ToList();
             if (l.Contains(cp.Tgt))
             {
                 TargetCulture = cp.Tgt;
@@ -25,7 +25,7 @@ namespace Telvinia.TE.DataSource
                 TargetCulture = (l.Where(p => p.LngID == cp.Tgt.LngID)).FirstOrDefault() ?? CulFac.FromLCID(1033, false);
             }
 
-            Text = z.Where(p => p.Lcid == TargetCulture.LCID).First().Name;
+            Text = z.Where(p => p.lcid == TargetCulture.LCID).First().name;
 
         }
 

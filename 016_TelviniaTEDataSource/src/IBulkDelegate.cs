@@ -4,14 +4,11 @@ namespace Telvinia.TE.DataSource {
 	using Telvinia.Data;
 	using Telvinia.Data.Base;
 	using Telvinia.Data.RalroRix;
-	using Telvinia.Globals;
 	using Telvinia.Resources;
 	using Telvinia.TE.Forms;
 	using Telvinia.TE.Ops;
-	using Telvinia.TE.Tools;
 	using Telvinia.UIForms;
 	using Telvinia.UIForms.TE;
-	using cd = Telvinia.Debug.CD;
 
 	public interface IBulkDelegateCallbackSource {
 		BulkDelegateCallBacksBase Callback { get; }

@@ -2,7 +2,6 @@ namespace Telvinia.TE.DataSource {
     using System;
     using System.Diagnostics;
     using Telvinia.Resources;
-    using cd = Telvinia.Debug.CD;
 
     public class LockedCellException : Exception {
         private readonly string message;

@@ -30,7 +30,7 @@ namespace Telvinia.UIForms
             public List<string> vals { get; protected set; }
             public int index { get; set; }
 
-            public object  spalte { get { return index > 0 ? vals[index] : null; } }
+            public object  spalte { get { return index >= 0 ? vals[index] : null; } }
             public int count { get; set; }
       }
 
