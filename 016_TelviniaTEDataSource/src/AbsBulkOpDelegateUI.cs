@@ -18,8 +18,8 @@ namespace Telvinia.TE.DataSource
 		{
 		}
 
-		/// <summary>the callbacks of the translation window, taken once per run</summary>
-		public override BulkDelegateCallBacksBase Callback => callback;
+		/// <summary>the callbacks of the translation window, taken anew at each run</summary>
+		public override BulkDelegateCallBacksBase Callback => callback ?? (callback = WinTrans.Callback);
 
 		public virtual Form Dialog => null;
 

@@ -11,5 +11,11 @@ namespace Telvinia.TE.DataSource
 			ErrorCode = code;
 		}
 
+		public AutoTranslateException(int code, string message)
+			: base(message)
+		{
+			ErrorCode = code;
+		}
+
 	}
 }

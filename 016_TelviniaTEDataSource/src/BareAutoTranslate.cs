@@ -33,18 +33,12 @@ namespace Telvinia.TE.DataSource
 					}
 				}
 
-				string translatedText = bulkOp.at.Translate(rawSrc);
-				if (translatedText.Equals("__400NoAPIkey__"))
+				TrnReqRemote tr = new TrnReqRemote(rawSrc, bulkOp.at.cp);
+				string translatedText = bulkOp.at.Translate(tr);
+				if (translatedText == null)
 				{
-					throw new AutoTranslateException(1);
-				}
-				if (translatedText.Equals("__403limitexceeded__"))
-				{
-					throw new AutoTranslateException(2);
-				}
-				if (translatedText.Equals("__400APIkeyinvalid__"))
-				{
-					throw new AutoTranslateException(3);
+					// no key, limit exceeded, key invalid, ...: stops the run with the service's message
+					throw new AutoTranslateException((int)tr.Result.Code, tr.Result.ErrorTxt());
 				}
 
 				if (ct.hasTags())
@@ -54,6 +48,10 @@ namespace Telvinia.TE.DataSource
 
 				row.setTxtRaw(paraCB.Callback.Culs.Tgt, translatedText);
 
+			}
+			catch (AutoTranslateException)
+			{
+				throw;
 			}
 			catch (Exception)
 			{
