@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Telvinia.Data.Base;
 using Telvinia.Resources;
@@ -18,7 +19,9 @@ namespace Telvinia.UIForms.TE
 
         public frmDummyTranslate(CulPair cp)
         {
-            List<Cul> l = samples.Select(p => CulFac.FromLCID(p.lcid, false)).ToList();
+            // the sample languages this system knows (Mono lacks e.g. 1034 and 2074)
+            var known = new HashSet<int>(CultureInfo.GetCultures(CultureTypes.AllCultures).Select(p => p.LCID));
+            List<Cul> l = samples.Where(p => known.Contains(p.lcid)).Select(p => CulFac.FromLCID(p.lcid, false)).ToList();
             cbSample.ItemsRaw = l;
             cbSample.SelectedItem = l.Contains(cp.Tgt) ? cp.Tgt : l.FirstOrDefault(p => p.LngID == cp.Tgt.LngID) ?? CulFac.FromLCID(1033, false);
             nmRunLength.ValCtl.Value = 150;
