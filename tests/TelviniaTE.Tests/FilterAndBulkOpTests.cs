@@ -83,6 +83,36 @@ namespace TelviniaTE.Tests
             public override string[] GetStatisticsText(Cul c) => throw new NotSupportedException();
         }
 
+        // A translation memory that only holds its loaded entries.
+        private sealed class MemTM : TranslationMemoryIF
+        {
+            public MemTM(TMRawCacheIF tm) { LoadedTM = tm; }
+            public TMRawCacheIF LoadedTM { get; }
+            public event EventHandler DataChanged { add { } remove { } }
+            public event DataSourceWarningHandler DataSourceWarning { add { } remove { } }
+            public event TMDataChangedEventHandler DataChangedEx { add { } remove { } }
+            public void RemoveEntry(Guid uid) => throw new NotSupportedException();
+            public List<string> toRawTxts(PrgSinkIF ps, CulPair cp, bool useCulOnly) => throw new NotSupportedException();
+            public List<TxtPair> toRawTxtPairs(PrgSinkIF ps, CulPair cp, bool useCulOnly) => throw new NotSupportedException();
+            public void Open(PrgSinkIF ps) { }
+            public void Open2(PrgSinkIF ps, CulPair cp) { }
+            public string Name => "tm";
+            public bool LockChanges { get; set; }
+            public void UpdateEntry(TxtPair tp, TEContentType ct, CulPair cp, string n) => throw new NotSupportedException();
+            public DictionaryType Type => DictionaryType.PGTM;
+            public void PrepareTranslationMemory(Cul src) { }
+            public int CreateEntries(PrgSinkIF ps, string prj, CulPair cp2, List<KeyValuePair<TEContentType, TxtPair>> doc) => throw new NotSupportedException();
+            public Cul LoadMainCul => throw new NotSupportedException();
+            public CulPair cp => throw new NotSupportedException();
+            public void ConvertTemporaryEntries(PrgSinkIF ps, string fn) => throw new NotSupportedException();
+            public bool HasTemporaryEntries(string fn) => false;
+            public void ImportTmx(PrgSinkIF ps, TmxBody tmx) => throw new NotSupportedException();
+            public TmxBody ExportTmx() => throw new NotSupportedException();
+            public List<SimTrnTM> GetSimilarTranslations(PrgSinkIF ps, string text, TEContentType ct, CulPair cp2, bool Culonly, string prj) => throw new NotSupportedException();
+            public void Reload(PrgSinkIF ps, bool useChkCul) { }
+            public void Dispose() { }
+        }
+
         private sealed class Win : IBulkDelegateCallbackSource
         {
             public BulkDelegateCallBacksBase Callback { get; set; }
@@ -184,6 +214,24 @@ namespace TelviniaTE.Tests
             Assert.Equal(new[] { "b" }, Kept(ds, new FilterUncompressed()));
             Assert.Equal(new[] { "c" }, Kept(ds, new FilterEditState(new List<EditState> { EditState.Question }, ds.EffTgtCul)));
             Assert.Equal(new[] { "e" }, Kept(ds, new FilterFlags(0b010, 0b100, ds.EffTgtCul)));
+        }
+
+        [Fact]
+        public void TranslationMemoryFilters()
+        {
+            var ds = new MemDS();
+            ds.Add("Motor an", "motor on");
+            ds.Add("Motor aus", "engine off");
+            ds.Add("Pumpe", "pump");
+            ds.Add("Ventil", "valve");
+            var tus = new[] { ("Motor an", "motor on"), ("Motor aus", "motor off"), ("Pumpe", "pump"), ("Pumpe", "pumps") }
+                .Select(p => (TUIF)new TUTE(Guid.NewGuid(), new TxtPair(p.Item1, p.Item2), ds.EffCuls, TEContentType.Text, null, false)).ToList();
+            var tm = new MemTM(new TMRawCache("tm", false, ds.EffCuls, tus));
+            var opts = new FilterTMopts { Threshold = 1.0, caseSens = true };
+
+            Assert.Equal(new[] { "Motor aus" }, Kept(ds, new FilterNoTranslationMemoryMatch(ds.EffCuls, true, tm, opts, false, null)));
+            Assert.Equal(new[] { "Motor an", "Pumpe" }, Kept(ds, new FilterNoTranslationMemoryMatch(ds.EffCuls, true, tm, opts, true, null)));
+            Assert.Equal(new[] { "Pumpe" }, Kept(ds, new FilterTMMultiMatchesCache(ds.EffCuls, tm, null)));
         }
 
         // the filters that spread the rows over threads (BGWMulti) keep the same rows in the same order
