@@ -86,7 +86,12 @@ namespace Telvinia.Data {
             Changed?.Invoke(this, EventArgs.Empty);
         }
 
-        public int Start { get; set; }
+        private int start;
+
+        /// <summary>
+        /// Setting the start moves the segment: its length stays.
+        /// </summary>
+        public int Start { get { return start; } set { Stop += value - start; start = value; } }
 
         public int Stop { get; set; }
 

@@ -5,6 +5,7 @@ using ValueName = System.ValueTuple<string, string> ;
 
 namespace Telvinia.Data.Base
 {
+  [Serializable]
   public abstract class FieldImageBase : FieldImageIF
   {
     public abstract FieldImageIF Clone () ;
@@ -36,6 +37,7 @@ namespace Telvinia.Data.Base
     public abstract List<ValueName> Description { get ; }
   }
 
+  [Serializable]
   public abstract class FieldImageBaseTiaWCF : FieldImageBase
   {
     public FieldImageBaseTiaWCF ( string raw, FieldType t, int l, Font f ) : base( raw, t, f, l ) { }

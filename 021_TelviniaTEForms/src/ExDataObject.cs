@@ -15,7 +15,7 @@ namespace Telvinia.TE.Forms
         {
             string str = d.GetText();
             DataObject DataObject = new DataObject();
-            DataFormats.Format format = DataFormats.GetFormat(Resources.DATAFORMAT);
+            DataFormats.Format format = DataFormats.GetFormat(Data.RalroRix.Properties.Resources.DATAFORMAT);
             DataObject.SetData(format.Name, false, d);
             DataObject.GetData(format.Name);
             DataObject.SetData(DataFormats.UnicodeText, str);

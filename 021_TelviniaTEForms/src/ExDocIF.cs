@@ -25,7 +25,7 @@ namespace Telvinia.TE.Forms
          public static int getTotalImageWidth(this DocumentIF d, Data.GeneralSelection segment, Graphics g)
          {
              int cnt = 0;
-             IList<DocPosAbs> f =  d.ImgColl.Poss;
+             var f = d.ImgColl.Poss;
              foreach (var pos in f)
             {
                 var m = ExDocumentIFTxt.GetTextOffsetWONLCR(d, pos);

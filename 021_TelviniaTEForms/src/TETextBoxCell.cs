@@ -8,6 +8,7 @@
  * context for measuring and drawing text, freed in Dispose, and a bit in state lets the click that
  * enters the cell select it without starting an edit.
  */
+using Telvinia.Component;
 using Telvinia.Data.Base;
 using Telvinia.Data.RalroRix;
 using Telvinia.Data.SpellCheck;

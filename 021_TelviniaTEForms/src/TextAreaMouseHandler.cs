@@ -46,7 +46,7 @@ namespace Telvinia.TE.Forms
             this.area_.DragLeave += new EventHandler(this.hDragLeave);
             this.area_.QueryContinueDrag +=new QueryContinueDragEventHandler(this.hQueryContinueDrag);
 			this.area_.Leave += new EventHandler(this.hLeave);
-			this.area_.KeyDown += new KeyEventHandler(this.hKeyDown);
+			this.area_.KeyDown += new System.Windows.Forms.KeyEventHandler(this.hKeyDown);
             this.area_.ContextMenuStripChanged += new EventHandler(this.hContextMenuChanged);
  		}
 
@@ -210,7 +210,7 @@ namespace Telvinia.TE.Forms
 
                 if (selDoc != null)
                 {
-                    DataFormats.Format dataFormat = DataFormats.GetFormat(Resources.DATAFORMAT);
+                    DataFormats.Format dataFormat = DataFormats.GetFormat(Data.RalroRix.Properties.Resources.DATAFORMAT);
                     String text = area_.Doc.GetText(selstart, selend);
                     Byte[] data = Encoding.Convert(Encoding.Unicode, Encoding.Default, Encoding.Unicode.GetBytes(text));
 
@@ -302,7 +302,7 @@ namespace Telvinia.TE.Forms
         {
             if (e.Data.GetDataPresent(DataFormats.UnicodeText) ||
                 e.Data.GetDataPresent(DataFormats.Text) ||
-                e.Data.GetDataPresent(DataFormats.GetFormat(Resources.DATAFORMAT).Name))
+                e.Data.GetDataPresent(DataFormats.GetFormat(Data.RalroRix.Properties.Resources.DATAFORMAT).Name))
             {
                 e.Effect = this.getDragDropEffect(e);
             }
@@ -364,7 +364,7 @@ namespace Telvinia.TE.Forms
         {
             DocPosAbs oldpos = DocPosFac.Create(pos.Line, pos.Column);
 
-            DataFormats.Format format = DataFormats.GetFormat(Resources.DATAFORMAT);
+            DataFormats.Format format = DataFormats.GetFormat(Data.RalroRix.Properties.Resources.DATAFORMAT);
 
             if (e.Data.GetDataPresent(format.Name) == true)
             {

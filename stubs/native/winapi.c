@@ -10,11 +10,13 @@
 
 typedef int BOOL;
 
-/* user32: caret (021 User32Wrappers) */
-BOOL CreateCaret(void *hWnd, int hBitmap, int nWidth, int nHeight) { return 0; }
-BOOL SetCaretPos(int x, int y) { return 0; }
-BOOL GetCaretPos(void *point) { return 0; }
-BOOL DestroyCaret(void) { return 0; }
+/* user32: caret (021 User32Wrappers): the one caret of the process, not drawn; its position is kept
+   for GetCaretPos, which the text box reads to move the caret between lines */
+static int caret_made, caret_x, caret_y;
+BOOL CreateCaret(void *hWnd, int hBitmap, int nWidth, int nHeight) { caret_made = 1; caret_x = caret_y = 0; return 1; }
+BOOL SetCaretPos(int x, int y) { if (!caret_made) return 0; caret_x = x; caret_y = y; return 1; }
+BOOL GetCaretPos(int *point) { if (!caret_made) return 0; point[0] = caret_x; point[1] = caret_y; return 1; }
+BOOL DestroyCaret(void) { BOOL was = caret_made; caret_made = 0; return was; }
 BOOL ShowCaret(void *hWnd) { return 0; }
 BOOL HideCaret(void *hWnd) { return 0; }
 BOOL SetCaretBlinkTime(uint32_t msecs) { return 0; }

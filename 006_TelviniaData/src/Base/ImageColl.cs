@@ -21,6 +21,7 @@ namespace Telvinia.Data.Base
 
 		public void Clear() => Images.Clear();
 
+		[Serializable]
 		public class DicImages : SortedDictionary<DocPosAbs, ImageEntryIF>
 		{
 		}

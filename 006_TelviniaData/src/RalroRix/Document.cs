@@ -266,8 +266,8 @@ namespace Telvinia.Data.RalroRix
 
 				DocPosAbs p1 = DocPosFac.Create(txtpos.Line, txtpos.Column + text.Length);
 
-				// push the operation on the undo stack
-				this.UndoStack.Push(new UndoInsertText(txtpos, p1, text, queued));
+				// push the operation on the undo stack (at document positions, as undo removes there)
+				this.UndoStack.Push(new UndoInsertText(pos, DocPosFac.Create(pos.Line, pos.Column + text.Length), text, queued));
 
 				OnTextChanged();
 				onDocumentChanged(offset, text.Length, EnumDocEvent.Insert);
@@ -1540,7 +1540,7 @@ namespace Telvinia.Data.RalroRix
 			foreach (var k1 in s1.Keys)
 			{
 				bool changed = false;
-				GeneralSelection seg = SelectionFactory.CreateFromOffsetAndLength(int.MaxValue, k1.Length,
+				GeneralSelection seg = SelectionFactory.CreateFromOffsetAndLength(k1.Start + offset, k1.Length,
 					k1.ID);
 				foreach (var k2 in s2.Keys)
 				{

@@ -22,6 +22,7 @@ namespace Telvinia.Data.RalroRix {
 	#endregion
 
 	#region FormatInformation
+	[Serializable]
 	public class FormatInf1 {
 		public FormatInf1(Font font, Color fgcolor, Color bgcolor) {
 			Font = font ?? SystemFonts.DefaultFont;

@@ -2,6 +2,7 @@ using Telvinia.Data.Base;
 
 namespace Telvinia.Data.RalroRix
 {
+    [System.Serializable]
     public abstract class UndoAction
     {
         /// <summary>

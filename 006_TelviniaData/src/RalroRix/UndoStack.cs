@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 namespace Telvinia.Data.RalroRix
 {
+    [System.Serializable]
     public class UndoStack
     {
         public bool CanUndo { get { return undo.Count > 0; } }

@@ -1,0 +1,26 @@
+// Stand-in for DllWrapper.User32 (a user32 wrapper library, not to be had here), with the one call 021's
+// ToolTipWindow makes: ShowWindow on a WinForms window, done through the control that owns the handle.
+using System;
+using System.Windows.Forms;
+
+namespace DllWrapper
+{
+    public static class User32
+    {
+        public enum SW
+        {
+            SW_SHOWNOACTIVATE = 4,
+        }
+
+        /// <summary>Shows the window; true if it was visible before, as the Win32 call answers.</summary>
+        public static bool ShowWindow(IntPtr hWnd, SW nCmdShow)
+        {
+            Control c = Control.FromHandle(hWnd);
+            if (c == null)
+                return false;
+            bool was = c.Visible;
+            c.Visible = true;
+            return was;
+        }
+    }
+}
