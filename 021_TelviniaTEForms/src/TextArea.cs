@@ -349,6 +349,22 @@ namespace Telvinia.TE.Forms
             return DocPosFac.Create(line, column);
         }
 
+        /// <summary>
+        /// Where a context menu of the given size opened at screen point p goes: below the line under
+        /// p, so that the line stays readable, or above it where the screen ends below.
+        /// </summary>
+        public Point getDesiredContextMenuLocation(Point p, Size menu)
+        {
+            Point c = PointToClient(p);
+            int line = Math.Max(lineAt(c.Y, false), 0);
+            Point top = PointToScreen(new Point(c.X, lineTop(line)));
+            Rectangle screen = Screen.FromPoint(p).WorkingArea;
+            int y = top.Y + GetAbsLineSize(line).Height;
+            if (y + menu.Height > screen.Bottom)
+                y = top.Y - menu.Height;
+            return new Point(Math.Min(p.X, screen.Right - menu.Width), y);
+        }
+
         public NCHit HitTest(Point screen)
         {
             return ClientRectangle.Contains(PointToClient(screen)) ? NCHit.Client : NCHit.Nowhere;
