@@ -63,7 +63,7 @@ namespace Telvinia.TE.DataSource.CVMore
         public ActionErrors vtrVice(PrgSinkIF ps)
         {
             var re = ActionErrors.EMPTY.Append(ChecksFile.CheckFolder(Folders.atvtr02))
-                .Append(ChecksFile.CheckFiles(new string[2]));
+                .Append(ChecksFile.CheckFiles(Path.Combine(Folders.atvtr01, Files.atFNwExt)));
             if (re.hasError) return re;
             XlxGrpRun.RunVice(true, Fmts.flats, Files.atExt, Culs, Files.atFNwoExt, Folders.atvtr, ps);
             return re;

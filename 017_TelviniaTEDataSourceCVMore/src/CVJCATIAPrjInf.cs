@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Telvinia.Component;
 using Telvinia.Data.Base;
 
@@ -7,7 +8,7 @@ namespace Telvinia.TE.DataSource.CVMore
     public class CVJCATIAPrjInf : CvCsToComAbs<XROOTAgg, TIAPrjInf>
     {
         public static readonly CVJCATIAPrjInf Instance = new CVJCATIAPrjInf();
-        public static readonly CvCsToXml XML = new CvCsToXml(XmlWsEnum.None, null, XMLConf.JCATIA);
+        public static readonly CvCsToXml XML = new CvCsToXml(XmlWsEnum.None, null, XMLConf.JCATIA, new List<string>());
 
 
         private CVJCATIAPrjInf()

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Telvinia.Component;
 using Telvinia.Data.Base;
 
@@ -7,7 +8,7 @@ namespace Telvinia.TE.DataSource.CVMore
     public class CVJCATIATL : CvCsToComAbs<XROOTAgg, TIATL_s>
     {
         public static readonly CVJCATIATL Instance = new CVJCATIATL();
-        public static readonly CvCsToXml XML = new CvCsToXml(XmlWsEnum.None, null, XMLConf.JCATIA);
+        public static readonly CvCsToXml XML = new CvCsToXml(XmlWsEnum.None, null, XMLConf.JCATIA, new List<string>());
 
         public CVJCATIATL()
             : base(new FileAggregatorJCATIA(), FileExtEnum.xls, FmtEnum.jcatiatl)

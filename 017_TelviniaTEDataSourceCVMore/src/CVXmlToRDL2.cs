@@ -12,6 +12,10 @@ namespace Telvinia.TE.DataSource.CVMore
 		public Cul Cul { get; }
 		public CVXmlToRDL2( Cul c ) : base()
 		{ Cul = c; }
+		public XROOTAgg Vers( DocRDL d, PrgSinkIF ps )
+		{
+			throw new NotSupportedException();
+		}
 		public DocRDL Vice( XROOTAgg d, PrgSinkIF ps, DocHook<XROOTAgg,DocRDL> hook=null )
 		{
 			var x = d.First;

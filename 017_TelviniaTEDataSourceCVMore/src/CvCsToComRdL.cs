@@ -16,7 +16,7 @@ namespace Telvinia.TE.DataSource.CVMore
 
         protected override CvIFDoc<StreamSourceIF, XROOTAgg> cvRaw { get;} 
             = new CvCsToXml(XmlWsEnum.Restore, 
-                XMLConf.Std);
+                XMLConf.Std, new List<string>());
 
         public CVCSToComRDL(CulPair c, bool src) : base(
             FileAggregatorSingleFile.I,
@@ -24,13 +24,13 @@ namespace Telvinia.TE.DataSource.CVMore
         {
             Culs = c;
             Src = src;
-            RdlToComConverter = new CVRDLToCom(Culs, Src);
+            cvCom = new CVRDLToCom(Culs, Src);
             cvApp = new CVXmlToRDL2(TreatCul);
         }
 
         protected override CvIFDoc<XROOTAgg, DocRDL> cvApp { get; } 
 
-        protected override CvIFDoc<DocRDL, CommonDoc> RdlToComConverter { get; }
+        protected override CvIFDoc<DocRDL, CommonDoc> cvCom { get; }
     }
 
     public class CVRDLToCom : CvIFDoc<DocRDL,CommonDoc>

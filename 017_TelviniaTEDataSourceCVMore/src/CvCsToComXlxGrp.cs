@@ -23,6 +23,6 @@ namespace Telvinia.TE.DataSource.CVMore {
 
         protected override CvIFDoc<StreamSourceIF, XlxDocAgg> cvRaw => new CvCsToXlx(removeEmptyTrail, fmts);
         protected override CvIFDoc<XlxDocAgg, DocXlxGrp> cvApp => new CvXlxGroup(cc, culs, fmts);
-        protected override CvIFDoc<DocXlxGrp, CommonDoc> ComConverter => new CvXlxGrpToCom();
+        protected override CvIFDoc<DocXlxGrp, CommonDoc> cvCom => new CvXlxGrpToCom();
     }
 }

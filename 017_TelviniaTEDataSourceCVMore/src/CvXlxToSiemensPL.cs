@@ -25,11 +25,11 @@ namespace Telvinia.TE.DataSource.CVMore
 				XlxRow row = d.Rows[i];
 				if (row.k.row != 1)
 				{
-					liste.Add(new RowSiemensPL(null, null, new XlxKey(row.k.sheet, row.k.row), row.GetRangeFromStart(1)));
+					liste.Add(new RowSiemensPL(new List<string>(), row.getStr(1), new XlxKey(row.k.sheet, row.k.row), row.GetRangeFromStart(1)));
 				}
 			}
 
-			return new DocSiemensPL(null, cs, d.sheetnames, d.Src.First, liste);
+			return new DocSiemensPL(new List<int>(), cs, d.sheetnames, d.Src.First, liste);
 		}
 
 		public XlxRow viceRow(RowSiemensPL row)

@@ -110,6 +110,19 @@ namespace Telvinia.TE.DataSource.CVMore
 
         }
 
+        public override JObj toJSON(DataWCF d)
+        {
+            var j = new JObj();
+
+            j.Add("Projektordner", d.Fld);
+
+            j.Add("QuellCulture", d.Culs.Src);
+            j.Add("ZielCulture", d.Culs.Tgt);
+            j.Add("Dateiendung", d.Ext.ToString());
+
+            return j;
+        }
+
     }
 
     public class DataWCF : DataAngSimple
@@ -255,6 +268,19 @@ namespace Telvinia.TE.DataSource.CVMore
 
             return new DataBelvotor(typ, ver,cp,ign, filename, tm, klk,allowedbdrops);
 
+        }
+
+        public override JObj toJSON(DataBelvotor d)
+        {
+            var j = new JObj();
+
+            j.Add("Projektordner", d.Fld);
+
+            j.Add("QuellCulture", d.Culs.Src);
+            j.Add("ZielCulture", d.Culs.Tgt);
+            j.Add("Dateiname", d.Filename);
+
+            return j;
         }
 
     }

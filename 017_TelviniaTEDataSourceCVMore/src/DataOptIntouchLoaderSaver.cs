@@ -22,10 +22,10 @@ namespace Telvinia.TE.DataSource.CVMore
             var dbA = dbs.Item4;
             var others = fromJSONBase(j, json, dbV?.props?.KundenNummer ?? 99999,
             dbV?.props?.ProjektNummer);
-            var root = others.root;
-            var fOLL = others.FOLL;
-            var fOLLKunde = others.FOLLKunde;
-            var absPath = others.absPath;
+            var root = others.Item1;
+            var fOLL = others.Item2;
+            var fOLLKunde = others.Item3;
+            var absPath = others.Item4;
             var basePath = others.Item5;
             var fOLLOpt = j.getJStrOrSubs("Streichliste", "Streichliste");
             var fOLLOptKunde = j.getJStrOrNull("Streichliste Kunde");
@@ -33,6 +33,19 @@ namespace Telvinia.TE.DataSource.CVMore
             return new OptDataIntouch(
             type, version, fOLL, fOLLKunde, root, csp, dbA, absPath, dbV, dbP, dbK, fOLLOpt,
             fOLLOptKunde, basePath, gals);
+        }
+
+        public override JObj toJSON(OptDataIntouch d)
+        {
+            var j = new JObj();
+
+            j.Add("Projektordner", d.Fld);
+
+            j.Add("QuellCulture", d.Culs.Src);
+            j.Add("ZielCulture", d.Culs.Tgt);
+            j.Add("Streichliste", d.SheetListFileTelvinia);
+
+            return j;
         }
     }
 

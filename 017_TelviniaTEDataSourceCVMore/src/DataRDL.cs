@@ -19,7 +19,7 @@ namespace Telvinia.TE.DataSource.CVMore
             var (fld, zeroVar, checksOn, d, msg) 
                 = fromJSONBase(j, json);
 
-            var (ddbpx, dba) = j.fromJSONDBPropsAccess(cp, "Datenbank");
+            var (ddbpx, dba) = ExDBProperties.fromJSONDBPropsAccess(j, cp, "Datenbank");
 
             return new DataRDL(sTyp, dVer, dba, cp, ddbpx,
                 fld, j.getArrStr("Dateinamen"), checksOn);
@@ -43,7 +43,7 @@ namespace Telvinia.TE.DataSource.CVMore
         public DataRDL(string typ, double ver, DBAccess dba, CulPair cp, DBPropertiesEx dbp,
             string fld, IEnumerable<string> fns, bool allowDBDrops)
             : base(typ, ver, dba, cp, dbp, fld, null,
-                  childFileKindExt: FileExtEnum.NONE,spct1:null,spct2: null,
+                  ext: FileExtEnum.NONE, tm: null, klk: null,
                   allowDBDrops: allowDBDrops)
         {
             ProjektFiles = fns.Select(p => ProjektFilesVV.PartDSingleF(FileExtEnum.json, Fld, p)).ToList();

@@ -26,5 +26,18 @@ namespace Telvinia.TE.DataSource.CVMore
 			var ext = j.getJStr("Dateiendung").toEnumFileExt();
 			return new DataSiemensPL(typ, ver, dbac, cp, dbp, name, fldRt, ext, tm, klk, allowDBDrops);
 		}
+
+		public override JObj toJSON(DataSiemensPL d)
+		{
+			var j = new JObj();
+
+			j.Add("Projektordner", d.Fld);
+
+			j.Add("QuellCulture", d.Culs.Src);
+			j.Add("ZielCulture", d.Culs.Tgt);
+			j.Add("Dateiendung", d.Ext.ToString());
+
+			return j;
+		}
 	}
 }

@@ -10,7 +10,7 @@ namespace Telvinia.TE.DataSource.CVMore
          XROOT x = xa.First;
          foreach (var r in rep.Template.Rows) {
             XPSegss p = r.Path;
-            var t = x.Find(p);
+            var t = x.Find(p, 0);
             XTxt txt = t.TxtFirst;
             if (txt?.Txt?.exIsNotNullOrWS() == true && r.Txt.exIsNotNullOrWS()) {
                t.ReplaceFirstText(r.Txt);
@@ -32,7 +32,7 @@ namespace Telvinia.TE.DataSource.CVMore
 
          DocHookRDLReplaceTargetRDL cb = new DocHookRDLReplaceTargetRDL(new CVRDLToCom(cp, false).Vers(docAngloXls, ps));
 
-         CvIFDoc<StreamSourceIF, XROOTAgg> cv = new CvCsToXml(XmlWsEnum.Restore, XMLConf.Std);
+         CvIFDoc<StreamSourceIF, XROOTAgg> cv = new CvCsToXml(XmlWsEnum.Restore, XMLConf.Std, new System.Collections.Generic.List<string>());
          XROOTAgg rdl = cv.exLoadFromFile(fnori, ps);
          ExCommonDoc.ConvFile(rdl, new FileMapperSingle(Path.GetFileName(fnori), Path.GetFileName(fnSave)), new FileMapperSingle(fnori, fnSave));
          treatRDL(rdl, cb);

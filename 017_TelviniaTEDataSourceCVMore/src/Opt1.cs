@@ -13,13 +13,13 @@ namespace Telvinia.TE.DataSource.CVMore
 {
     public class OptDataFacTalk : AngebotDataBase2<OptDataGalFacTalk,OptFldsFacTalk>
     {
-        public override List<(string n, List<string> names)> getRestoreDataVTR()
+        public override List<(string, List<string>)> getRestoreDataVTR()
         {
             return getRestoreData
                 (p => p.FldObj.atvtr03
                 , p => p.ATFNVtrFull);
         }
-        public override List<(string n, List<string> names)> getRestoreDataPRO()
+        public override List<(string, List<string>)> getRestoreDataPRO()
         {
 
             return getRestoreData
@@ -27,7 +27,7 @@ namespace Telvinia.TE.DataSource.CVMore
                 , p => p.ATFNProFull);
         }
 
-        public override List<(string n, List<string> names)> getRestoreDataPROKurz()
+        public override List<(string, List<string>)> getRestoreDataPROKurz()
         {
             List<(string n, List<string> names)> res = new List<(string n, List<string> names)>();
 
@@ -84,6 +84,9 @@ namespace Telvinia.TE.DataSource.CVMore
             }
         }
 
+
+        /// <summary>FactoryTalk projects have no extra figures (screens, machines) in the quotation.</summary>
+        public override AngebotExtraGroups Extras => new AngebotExtraGroups(new List<string>(), Cols, new List<List<object>>());
 
         private AngebotTextGroups CreFileGrp(Func<OptDataGalFacTalk, string> galToATFN)
         {

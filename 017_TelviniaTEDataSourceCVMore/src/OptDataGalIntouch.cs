@@ -21,7 +21,7 @@ namespace Telvinia.TE.DataSource.CVMore {
                 intJ.getJStr("Dateiname"), intJ.getJStrOrSubs("Symbole", String.Format("{0}_{1}", intFN.Split('-')[0], intFN.Split('_').Last())), 
                 sheetName, intJ.getJStrOrSubs("SheetNameKunde", sheetName),
                 atJ.getJStr("Dateiname"), atJ.getJStrOrSubs("Dateiendung", FileExtEnum.csv.ToString()).toEnumFileExt(false),
-                atJ.getArr("SheetToColumns").loadFLats());
+                SheetToColFlat.loadFLats(atJ.getArr("SheetToColumns")));
         }
 
 

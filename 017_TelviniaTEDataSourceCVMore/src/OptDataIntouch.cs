@@ -9,7 +9,7 @@ using System.Text.RegularExpressions;
 
 namespace Telvinia.TE.DataSource.CVMore {
     public class OptDataIntouch : AngebotDataBase2<OptDataGalIntouchIF, OptFldsInt> {
-        public override List<(string label, List<string> fns)> getRestoreDataVTR()
+        public override List<(string, List<string>)> getRestoreDataVTR()
         {
             var r = new List<(string label, List<string> fns)>();
             foreach (OptDataGalIntouch e in this.Prjs)
@@ -23,7 +23,7 @@ namespace Telvinia.TE.DataSource.CVMore {
         }
 
         
-        public override List<(string label, List<string> fns)> getRestoreDataPRO()
+        public override List<(string, List<string>)> getRestoreDataPRO()
         {
             var r = new List<(string label, List<string> fns)>();
             foreach (OptDataGalIntouch e in this.Prjs)
@@ -36,7 +36,7 @@ namespace Telvinia.TE.DataSource.CVMore {
             return r;
         }
 
-        public override List<(string label, List<string> fns)> getRestoreDataPROKurz()
+        public override List<(string, List<string>)> getRestoreDataPROKurz()
         {
             var r = new List<(string label, List<string> fns)>();
             foreach (OptDataGalIntouch e in this.Prjs)

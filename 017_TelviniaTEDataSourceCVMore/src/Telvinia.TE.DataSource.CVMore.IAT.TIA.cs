@@ -71,17 +71,17 @@ namespace Telvinia.TE.DataSource.CVMore
         }
         public override AngebotTextGroups FileGroupsPROKurz { get { throw new NotImplementedException(); } }
 
-        public override List<(string name, List<string>)> getRestoreDataPRO()
+        public override List<(string, List<string>)> getRestoreDataPRO()
         {
             throw new NotImplementedException();
         }
 
-        public override List<(string name, List<string>)> getRestoreDataPROKurz()
+        public override List<(string, List<string>)> getRestoreDataPROKurz()
         {
             throw new NotImplementedException();
         }
 
-        public override List<(string name, List<string>)> getRestoreDataVTR()
+        public override List<(string, List<string>)> getRestoreDataVTR()
         {
             throw new NotImplementedException();
         }

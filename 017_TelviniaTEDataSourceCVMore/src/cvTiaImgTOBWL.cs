@@ -10,7 +10,7 @@ namespace Telvinia.TE.DataSource.CVMore
             List<BlackWhiteListEntry> newBWLEList = new List<BlackWhiteListEntry>();
             foreach (TIAImg ti in tias.Rows)
             {
-                newBWLEList.Add(new BlackWhiteListEntry("Bilder", ti.ID.ToString(), ti.Name));
+                newBWLEList.Add(new BlackWhiteListEntry("Bilder", ti.ID.ToString(), ti.Name, string.Empty));
             }
             return new BlackWhiteList("Bilder", newBWLEList);
         }

@@ -10,7 +10,7 @@ namespace Telvinia.TE.DataSource.CVMore
             List<BlackWhiteListEntry> newBWLEList = new List<BlackWhiteListEntry>();
             foreach (TIATL_ ti in tias.Rows)
             {
-                newBWLEList.Add(new BlackWhiteListEntry("Textlist", ti.ID.ToString(), ti.Name));
+                newBWLEList.Add(new BlackWhiteListEntry("Textlist", ti.ID.ToString(), ti.Name, string.Empty));
             }
             return new BlackWhiteList("Textlist", newBWLEList);
         }

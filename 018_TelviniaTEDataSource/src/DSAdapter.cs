@@ -104,7 +104,7 @@ namespace Telvinia.TE.DataSource
                     string text = (string)row[culEff.ColNameText];
 
                     CommonRow cr = doc.Rows[cc];
-                    CommonCell cc1 = cr.Clls[colIndex];
+                    CommonCll cc1 = cr.Clls[colIndex];
 
                     cc1.setTxt(text);
                 }

@@ -141,11 +141,20 @@ namespace Telvinia.TE.DataSource
             ExPrgSinkIF.Reset(ps, doc.Rows.Count);
         }
 
+        protected internal override DataRow loadRow(string[] clls, int rowi)
+        {
+            TrnTxts tts = new TrnTxts(TEContentType.Text);
+            foreach (CulIndTxt cit in cols.culToCol.Values)
+                tts.Add(cit.Eff, ExtDSGetTrn.exDSRepLFFlexLoad(clls[cit.Col]));
+
+            return NewRow(tts, new MiscInfo(rowi, rowi, false, cols, clls));
+        }
+
         protected internal override void loadRows(PrgSinkIF ps)
         {
             string[] line;
 
-            for (int rowi = 1; rowi < ps.Max; rowi++)
+            for (int rowi = 1; rowi < doc.Rows.Count; rowi++)
             {
                 line = GetRow(rowi);
 
@@ -236,7 +245,7 @@ namespace Telvinia.TE.DataSource
             t.Add(cp.Src, clls[0]);
             t.Add(cp.Tgt, clls[1]);
 
-            return NewRow(t, new MiscInfo(rowi, rowi));
+            return NewRow(t, new MiscInfo(rowi, rowi, false));
         }
 
         protected internal override void loadRows(PrgSinkIF ps)

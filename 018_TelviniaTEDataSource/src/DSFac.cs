@@ -17,9 +17,6 @@ namespace Telvinia.TE.DataSource
 
             FileExtEnum fee = ExFileExtEnum.toEnumFileExt(Path.GetExtension(fn).ToLowerInvariant(), true);
 
-            if (fee == FileExtEnum.NONE)
-                return null;
-
             switch (fee)
             {
                 case FileExtEnum.csv:
@@ -57,8 +54,9 @@ namespace Telvinia.TE.DataSource
         }
 
 
-        public static (FileDataSource, ProjectPropsFile) CreateFileDatasource(string fn, bool isreadonly, bool forDB, PrgSinkIF ps)
+        public static (FileDataSource, ProjectPropsFile) CreateFileDatasource(string fn, bool isreadonly, bool forDB, PrgSinkIF ps = null)
         {
+            ps ??= PrgSinkDummy.I;
             using (FileReaderWriter frw = new FileReaderWriter(fn, isreadonly))
             {
                 if (frw.IsEmpty)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Telvinia.Data.Base;
 using Telvinia.Component;
 using Telvinia.Spreadsheet;
-using Telvinia.Spreadsheet.Excel.Std;
 using Telvinia.Str;
 using System.Linq;
 using System.Data;
@@ -93,10 +92,10 @@ namespace Telvinia.TE.DataSource
             foreach (Cul cl in cols.Culs)
                 tts.Add(cl, clls[((CulInd)cols.culToCol[cl]).Col-1].useLF_RN());
 
-            var ra = cols.Culs.Select(p => tts[p].FF.isRef()).ToList();
+            var ra = cols.Culs.Select(p => StringOpsFacTalk.isRef(tts[p].FF)).ToList();
             isRefT = ra.All(p => p);
 
-            if (ra.Any(p => !p) & isRefT)
+            if (ra.Any(p => !p) & ra.Any(p => p))
                 throw new DataSourceException("");
 
             return NewRow(tts, new MiscInfo(rowi, rowi, false, cols, clls) { Translatable = !isRefT });
@@ -108,7 +107,7 @@ namespace Telvinia.TE.DataSource
                  .Select(p => (p.Col, row.getTxtRaw(p.Eff.isRef ? p.Eff.unRefered : p.Eff))))
             {
                 string ustr = txt;
-                if (!ustr.isRef())
+                if (!StringOpsFacTalk.isRef(ustr))
                 {
                     ustr = ustr.useLF_N();
                     int newCol = in_ == 0 ? ColInds.Item1 : ColInds.Item2;

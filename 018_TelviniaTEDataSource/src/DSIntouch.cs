@@ -1,7 +1,5 @@
 using Telvinia.Data.Base;
-using Telvinia.Data.Base.Csv;
 using Telvinia.Component;
-using Telvinia.Data.Text;
 using Telvinia.TE.DataSource.IntouchXml;
 
 namespace Telvinia.TE.DataSource

@@ -6,7 +6,6 @@ using Telvinia.Data.Base;
 using Telvinia.Component;
 using Telvinia.Belneren.IOStream;
 using Telvinia.Spreadsheet;
-using Telvinia.Spreadsheet.Excel.Std;
 using Telvinia.TE.DataSource.IntouchXml;
 
 namespace Telvinia.TE.DataSource

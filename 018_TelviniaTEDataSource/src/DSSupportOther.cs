@@ -1,13 +1,10 @@
 using System;
 using System.Linq;
 using System.IO;
-using TELVINIA_TempInclude;
 using Telvinia.Data.Base;
-using Telvinia.Data.Base.Csv;
 using Telvinia.Component;
 using Telvinia.Belneren.IOStream;
 using Telvinia.Spreadsheet;
-using Telvinia.Spreadsheet.Excel.Std;
 using Telvinia.Str;
 using Regexp = System.Text.RegularExpressions.Regex;
 using Telvinia.Resources;
@@ -177,7 +174,7 @@ namespace Telvinia.TE.DataSource
             var csvConv = new CvCSToCsvSimple(CSVConf.norm);
             try
             {
-                var csvDoc = csvConv.exLoadFromFile(fn);
+                var csvDoc = csvConv.exLoadFromFile(fn, PrgSinkDummy.I);
 
                 if (csvDoc.First.Rows.Count < 2)
                     return null;

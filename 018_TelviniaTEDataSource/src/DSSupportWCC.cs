@@ -1,10 +1,8 @@
 using System;
 using Telvinia.Data.Base;
-using Telvinia.Data.Base.Csv;
 using Telvinia.Component;
 using Telvinia.Belneren.IOStream;
 using Telvinia.Spreadsheet;
-using Telvinia.Spreadsheet.Excel.Std;
 
 
 namespace Telvinia.TE.DataSource

@@ -88,7 +88,7 @@ namespace Telvinia.TE.DataSource
             {
             if (data is not DataTable table)
                 {
-                throw new DataSourceException( msg: "TIAV11DataSource: SaveTranslationsTo: Wrong data format." );
+                throw new DataSourceException( message: "TIAV11DataSource: SaveTranslationsTo: Wrong data format." );
                 }
             if (cultures.Count == 0)
                 {
@@ -203,7 +203,7 @@ namespace Telvinia.TE.DataSource
                     coli++;
                     }
             
-                return this.NewRow(cul_txts, new MiscInfo(rowIndex: rowi, fileIndex: rowi, false, cultureIndices: this.cols, clls));
+                return this.NewRow(cul_txts, new MiscInfo(rowi, rowi, false, this.cols, clls));
                 }
             catch (Exception)
                 {

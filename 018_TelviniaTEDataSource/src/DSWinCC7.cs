@@ -36,14 +36,14 @@ namespace Telvinia.TE.DataSource
     public abstract class WinCC7DataSource : FileDataSourceCSV
         {
         public WinCC7DataSource(string fn, FileType ft, bool pdl)
-            : base(fn, "WinCC7DataSource", ApplicationType.WinCC7, ft, cnt: 3)
+            : base(fn, "WinCC7DataSource", ApplicationType.WinCC7, ft, 3, false, pdl, false, false)
             {
             this.isPDL = pdl;
             StartCol = this.isPDL ? 2 : 1;
             ColMul = this.isPDL ? 6 : 1;
             csvStrip = false;
             CSVQuotes = false;
-            this.csvwrite = CSVQuote.None;
+            this.csvwrite = CSVQuote.never;
             this.FirstLine = 0;
             // necessary for reading text tolerating blanks
             linFixLoad = ExtDSGetTrn.exDSRepLFWCC7Load;
@@ -65,7 +65,7 @@ namespace Telvinia.TE.DataSource
                 {
                 throw new DataSourceException("Language file " + xx.prjname + "_Languages" + xx.ext + " not found.");
                 }
-            StreamReader file = new (xx.lang_filename);
+            using StreamReader file = new (xx.lang_filename);
             string line = file.ReadLine();
             if (!line.Equals("<Languages>"))
                 { throw new DataSourceException("Language file " + xx.prjname + "_Languages" + xx.ext + " invalid."); }
@@ -79,9 +79,9 @@ namespace Telvinia.TE.DataSource
                 }
 
             DSColIndices res = new( cults
-                                    , iobjectname: this.isPDL ? int.MaxValue : -1
+                                    , wn: this.isPDL ? int.MaxValue : -1
                                     , -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1
-                                    , linelabel: 0
+                                    , ll: 0
                                     , -1, -1, -1, -1, -1, -1, -1 );
             ExtDSGetTrn.exDSAddCuls(this, cults);
 
@@ -132,13 +132,13 @@ namespace Telvinia.TE.DataSource
         public override int GetTextCount(PrgSinkIF ps)
             {
             this.GetTextCountCSV(ps);
-            _ = this.fss.resetWFS();
+            this.fss.resetWFS();
             string line;
             int cnt = 0;
             while ((line = this.fss.WorkFS.ReadLine()) != null)
                 {
                 if (!doSkipLine(line)
-                    && !doSkipClls(ExDSSplitCSVLine(line, this.CSVConf)))
+                    && !doSkipClls(ExtDSGetTrn.ExDSSplitCSVLine(line, this.CSVConf)))
                     {
                     cnt++;
                     ExBGW.reportFS(ps, (FileStream)this.fss.WorkFS);
@@ -224,7 +224,7 @@ namespace Telvinia.TE.DataSource
                     }
                 cul_index++;
                 }
-            return this.NewRow(newrow, new (rowIndex: rowi, fileIndex: rowi, false, this.isPDL ? this.lastwin : null, linelabel: clls[this.cols.linelabel]) );
+            return this.NewRow(newrow, new (rowi, rowi, false, this.isPDL ? this.lastwin : null, ll: clls[this.cols.linelabel]) );
             }
 
         public override void CopyFonts(CulPair cp, bool backup, BackupFileFormat format, PrgSinkIF ps)
@@ -264,7 +264,7 @@ namespace Telvinia.TE.DataSource
                     this.fss.MainFS.WriteLine(DSHelpers.BuildCSVLine(clls, this.Sep, csvwrite ));
                     }
 
-                _ = this.fss.ReleaseStreams();
+                this.fss.ReleaseStreams();
                 this.OnDataSourceChanged();
                 }
             catch (Exception ex)
@@ -329,7 +329,7 @@ namespace Telvinia.TE.DataSource
                         }
                     this.fss.MainFS.WriteLine(DSHelpers.BuildCSVLine(clls, this.Sep, csvwrite ));
                     }
-                _ = this.fss.ReleaseStreams();
+                this.fss.ReleaseStreams();
                 this.OnDataSourceChanged();
                 }
             catch (Exception ex)
@@ -352,7 +352,7 @@ namespace Telvinia.TE.DataSource
             if (!Component.ExString.exIsNullOrWS(texttxt) == false)
                 return null;
 
-            return new FontSimpleEx(texttxt, this.getFontSize(clls, culi), this.getFontB(clls, culi), this.getFontI(clls, culi), this.getFontU(clls, culi), isSub: false );
+            return new FontSimpleEx(texttxt, this.getFontSize(clls, culi), this.getFontB(clls, culi), this.getFontI(clls, culi), this.getFontU(clls, culi), fs: false );
             }
         public void setFont(string[] clls, int culi, FontSimpleEx f)
             {

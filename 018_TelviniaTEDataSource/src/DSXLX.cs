@@ -2,12 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using Telvinia.Data.Base;
-using TELVINIA_TempInclude;
 using Telvinia.Component;
 using Telvinia.Spreadsheet;
-using Telvinia.Spreadsheet.Excel.Std;
-using Telvinia.Spreadsheet.Excel.Xml;
-using Telvinia.ResourcesExtension;
 using Telvinia.Str;
 
 namespace Telvinia.TE.DataSource
@@ -42,7 +38,7 @@ namespace Telvinia.TE.DataSource
            
             ps.Reset(RowCount0 - FirstLine + 1);
 
-            for (int j = 0; j < (ps as BGW).Max; j++)
+            for (int j = 0; j < RowCount0 - FirstLine + 1; j++)
             {
                 Tbl.Rows.Add(loadRow(sheet0.GetValues(FirstLine + j,
                    lrsColCount() + 1), rowi++));

@@ -19,7 +19,7 @@ namespace Telvinia.TE.DataSource
             Sep = ',';
             csvStrip = false;
             CSVQuotes = false;
-            csvwrite = CSVQuote.delimited;
+            csvwrite = CSVQuote.necessity;
             encoderSave = StrCvAll.FromUnicode;
             encoderLoad = StrCvAll.ToUnicode;
         }
@@ -71,7 +71,7 @@ namespace Telvinia.TE.DataSource
                if (culInd.Col != -1)
                {
                    string str = row.getTxtRaw(culInd.Eff);
-                   clls[j] = encoderSave(str, culInd.Eff.TextInfo.ANSICodePage);
+                   clls[j] = encoderSave(str, culInd.Eff.TextInfo.OEMCodePage);
                }
                j++;
             }

@@ -35,7 +35,7 @@ namespace Telvinia.TE.DataSource
       Comment = COMMENT2;
       CSVConf = CSVConf2.INTOUCH;
 
-      csvwrite = CSVQuote.AllToColQuote;
+      csvwrite = CSVQuote.always;
       encoderSave = StrCvAll.FromUnicode;
       encoderLoad = StrCvAll.ToUnicode;
     }

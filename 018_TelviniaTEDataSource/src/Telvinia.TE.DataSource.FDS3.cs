@@ -44,25 +44,25 @@ namespace Telvinia.TE.DataSource {
     /// <summary>
     /// Gets the w token.
     /// </summary>
-    protected internal TokenStream WToken() {
+    protected internal TokenAbs WToken() {
       ReleaseWFS();
-      return new TokenStream(AcquireWFS);
+      return new TokenAbs(AcquireWFS);
     }
 
     /// <summary>
     /// Gets the token 2.
     /// </summary>
-    protected internal TokenStream Token2() {
+    protected internal TokenAbs Token2() {
       ReleaseStreams();
-      return new TokenStream(AcquireStreams);
+      return new TokenAbs(AcquireStreams);
     }
 
     /// <summary>
     /// Gets the token.
     /// </summary>
-    protected internal TokenStream Token() {
+    protected internal TokenAbs Token() {
       ReleaseFS();
-      return new TokenStream(AcquireFS);
+      return new TokenAbs(AcquireFS);
     }
 
     /// <summary>

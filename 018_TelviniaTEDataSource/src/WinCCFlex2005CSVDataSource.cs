@@ -12,7 +12,7 @@ namespace Telvinia.TE.DataSource
     public class WinCCFlex2005CSVDataSource : FileDataSourceCSV
         {
         public WinCCFlex2005CSVDataSource(string fn, bool quotedHeader)
-            : base(fn, "WinCCFlex2005CSVDataSource", ApplicationType.WinCCFlex2005, FileType.CSV, cnt: 3)
+            : base(fn, "WinCCFlex2005CSVDataSource", ApplicationType.WinCCFlex2005, FileType.CSV, 3, false, false, false, false)
             {
 #pragma warning disable S3236 // Caution should be taken when passing method arguments
             this.linFixLoad = ExtDSGetTrn.exDSRepLFFlexLoad;
@@ -20,12 +20,12 @@ namespace Telvinia.TE.DataSource
             this.cllFixSave = ExtDSGetTrn.exDSRepLFFLexSave;
             this.Comment = quotedHeader ? "\"//" : "//";
             this.CSVQuotes = this.csvStrip = true;
-            this.csvwrite = quotedHeader ? CSVQuote.HalfStrip : CSVQuote.Force;
+            this.csvwrite = quotedHeader ? CSVQuote.always : CSVQuote.necessity;
             this.encoderSave = StrCvAll.FromUnicode;
             this.encoderLoad = StrCvAll.ToUnicode;
             }
 
-        public string HeadTyp => this.csvwrite == CSVQuote.HalfStrip ? "\"$_Typ" : "$_Typ";
+        public string HeadTyp => this.csvwrite == CSVQuote.always ? "\"$_Typ" : "$_Typ";
 
         public bool doSkipLine(string line)
             {
@@ -34,7 +34,7 @@ namespace Telvinia.TE.DataSource
             
         protected override DSColIndices GetCultures()
             {
-            _ = this.fss.resetWFS();
+            this.fss.resetWFS();
 
             System.Collections.Generic.List<CulIndTxt> cults = null;
 
@@ -72,7 +72,7 @@ namespace Telvinia.TE.DataSource
 
             this.FirstLine = index-1;
 
-            DSColIndices res = new( cults,iobjectname: -1, itrafoname: -1
+            DSColIndices res = new( cults,wn: -1, obj: -1
                                     , exDSFlex.exDSFlexHasPath(this, line) ? 2 : -1
                                     , -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1);
 #pragma warning disable S3236 // Caution should be taken when passing method arguments

@@ -265,17 +265,17 @@ namespace Telvinia.TE.DataSource
 
             return NewRow
             (
-                trns: txts,
-                misc: new MiscInfo
+                tts: txts,
+                mi: new MiscInfo
                 (
-                    srtidx: rowi,
-                    length: rowi,
-                    bom: false,
-                    imgFN: null,
-                    tab: null,
+                    id: rowi,
+                    visLine: rowi,
+                    rowNew: false,
+                    wn: null,
+                    obj: null,
 
                     pth: cols.hasPth ? clls[cols.colPth] : null,
-                    GlobalLenInfo: hasGlobalLenInfo ? GlobalLenInfo : null
+                    lenRef: hasGlobalLenInfo ? GlobalLenInfo : null
                 )
             );
         }

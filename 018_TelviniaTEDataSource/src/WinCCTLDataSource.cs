@@ -22,7 +22,7 @@ namespace Telvinia.TE.DataSource
         {
             FirstLine = 4;
             csvStrip = CSVQuotes = true;
-            csvwrite = CSVQuote.DOUBLE;
+            csvwrite = CSVQuote.necessity;
             encoderSave = StrCvAll.FromUnicode;
             encoderLoad = StrCvAll.ToUnicode;
         }
@@ -179,10 +179,7 @@ namespace Telvinia.TE.DataSource
 
             return NewRow(
                 txts,
-                misc: new MiscInfo(rowi, rowi, false)
-                {
-                    GenericID = clls[cols.linelabel]
-                }
+                mi: new MiscInfo(rowi, rowi, false, ll: clls[cols.linelabel])
             );
         }
 

@@ -36,7 +36,7 @@ namespace Telvinia.TE.DataSource
         {
             csvStrip = false;
             CSVQuotes = false;
-            csvwrite = CSVQuote.DOUBLE;
+            csvwrite = CSVQuote.necessity;
             encoderSave = StrCvAll.FromUnicode;
             encoderLoad = StrCvAll.ToUnicode;
             linFixLoad = ExtDSGetTrn.exDSRepLFFlexLoad;
@@ -89,7 +89,7 @@ namespace Telvinia.TE.DataSource
             (
                 __targetCils,
                 0, -1, -1, -1, 1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, 0,
-                seg: int.MaxValue
+                cllFnts: int.MaxValue
             );
 
             ExtDSGetTrn.exDSAddCuls(this, __culToCol.culToCol.Values);
@@ -226,7 +226,7 @@ namespace Telvinia.TE.DataSource
                 coli++;
             }
 
-            fss.WorkFS.WriteLine(DSHelpers.BuildCSVLine(clls, Sep, CSVQuote.DOUBLE));
+            fss.WorkFS.WriteLine(DSHelpers.BuildCSVLine(clls, Sep, CSVQuote.necessity));
         }
 
 
@@ -359,12 +359,8 @@ namespace Telvinia.TE.DataSource
 
             return NewRow(
                 txts,
-                misc: new MiscInfo(rowi, rowi, false, lastimg)
-                {
-                    CTPType = isTooltip ? "Tooltip" : "Text",
-                    GenericID = clls[cols.linelabel],
-                    Fonts = isTooltip ? null : fonts
-                }
+                mi: new MiscInfo(rowi, rowi, false, lastimg, tt: isTooltip ? "Tooltip" : "Text",
+                    ll: clls[cols.linelabel], cllFnts: isTooltip ? null : fonts)
             );
         }
 
@@ -408,7 +404,7 @@ namespace Telvinia.TE.DataSource
                                 {
                                     if (str3[((CulInd)cols.culToCol[cul]).Col + j] == "FontName")
                                     {
-                                        fontlines[cul] = fontlines[cul] + j;
+                                        fontlines[cul] = ((CulInd)cols.culToCol[cul]).Col + j;
                                         break;
                                     }
                                 }
@@ -496,7 +492,7 @@ namespace Telvinia.TE.DataSource
                                 {
                                     if (str3[((CulInd)cols.culToCol[cul]).Col + j] == "FontName")
                                     {
-                                        fontlines[cul] = fontlines[cul] + j;
+                                        fontlines[cul] = ((CulInd)cols.culToCol[cul]).Col + j;
                                         break;
                                     }
                                 }
@@ -520,13 +516,9 @@ namespace Telvinia.TE.DataSource
                         continue;
                     }
 
-                    foreach (var tgtCul in cp.Tgt)
-                    {
-                        var refCul = cp.Ref[cp.Tgt.IndexOf(tgtCul)];
-                        clls[fontlines[tgtCul] + ((CulInd)cols.culToCol[refCul]).Col] = clls[fontlines[tgtCul] + ((CulInd)cols.culToCol[tgtCul]).Col];
-                    }
+                    clls[fontlines[cp.Tgt]] = clls[fontlines[cp.Src]];
 
-                    fss.MainFS.WriteLine(DSHelpers.BuildCSVLine(clls, Sep, CSVQuote.SINGLE));
+                    fss.MainFS.WriteLine(DSHelpers.BuildCSVLine(clls, Sep, CSVQuote.never));
                 }
 
                 fss.ReleaseStreams();

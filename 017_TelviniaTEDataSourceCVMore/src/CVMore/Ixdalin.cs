@@ -156,7 +156,7 @@ namespace CVMore
                 var r = new XROOT(vv.apipart);
                 var fld = r.Add(SpecificField);
                 for (int k = 0; k < ncs; k++)
-                    fld.Add(Entry, value: row.getStr(k)).Atts.Add(Language, culs2[k].IetfLanguageTag);
+                    fld.Add(Entry, content: row.getStr(k)).Atts.Add(Language, culs2[k].IetfLanguageTag);
                 var str = cv2xml.Vers(new XROOTAgg(r), ps).StreamsToStrings().First();
                 l3.Add(new XlxRow(new XlxKey(0, i++), str));
             }
