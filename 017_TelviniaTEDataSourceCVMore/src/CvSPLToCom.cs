@@ -42,7 +42,7 @@ namespace Telvinia.TE.DataSource.CVMore
 		{
 			List<RowSiemensPL> rows = d.Rows.Select(p => versRow(p)).ToList();
 			return new DocSiemensPL(
-				PFEscProps.I.DecodeListInt(d.prps[DocPrpEnum.ignColInds], true),
+				PFEscProps.I.DecodeListInt(d.prps[DocPrpEnum.ignColInds], false),
 					d.Culs,
 					PFEscProps.I.DecodeListStr(d.prps[DocPrpEnum.sheetnames], true),
 				d.Src.First,

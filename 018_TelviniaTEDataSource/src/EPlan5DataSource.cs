@@ -56,7 +56,7 @@ namespace Telvinia.TE.DataSource
         /// <returns>true, if the file could be opened</returns>
         public override bool Open(PrgSinkIF ps)
         {
-            base.Open(ps);
+            Open__();
             cols = GetCultures();
             return true;
         }

@@ -74,16 +74,21 @@ namespace Telvinia.TE.DataSource {
     public FileStreams(FileDataSource fds) { this.fds = fds; }
 
     /// <summary>
+    /// Goes to the start of the text, behind the byte order mark: reading and writing start there.
+    /// </summary>
+    private static void behindBom(FileReaderWriter fs) { ExStream.getEncoding(fs); }
+
+    /// <summary>
     /// The reset streams.
     /// </summary>
     /// <param name="deleteWorkFS">
     /// The delete work fs.
     /// </param>
     protected internal void resetStreams(bool deleteWorkFS) {
-      MainFS.Seek(0, SeekOrigin.Begin);
-      WorkFS.Seek(0, SeekOrigin.Begin);
+      behindBom(MainFS);
+      behindBom(WorkFS);
       if (deleteWorkFS)
-        WorkFS.SetLength(0);
+        WorkFS.SetLength(WorkFS.Position);
     }
 
     /// <summary>
@@ -128,12 +133,12 @@ namespace Telvinia.TE.DataSource {
     /// <summary>
     /// The reset fs.
     /// </summary>
-    protected internal void resetFS() { MainFS.Seek(0, SeekOrigin.Begin); }
+    protected internal void resetFS() { behindBom(MainFS); }
 
     /// <summary>
     /// The reset wfs.
     /// </summary>
-    protected internal void resetWFS() { WorkFS.Seek(0, SeekOrigin.Begin); }
+    protected internal void resetWFS() { behindBom(WorkFS); }
 
     /// <summary>
     /// The release streams.
