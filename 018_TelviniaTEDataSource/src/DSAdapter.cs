@@ -152,7 +152,7 @@ namespace Telvinia.TE.DataSource
 
                 if (IntouchInterpretation.textcheck(spl)) text1.Add(src);
 
-                FontSimpleEx f = new FontSimpleEx(v.Clls[0].prps[CllPrpEnum.fnt]);
+                FontSimpleEx f = new FontSimpleEx(v.Clls[0].prps.ContainsKey(CllPrpEnum.fnt) ? v.Clls[0].prps[CllPrpEnum.fnt] : null);
                 string[] s = { v.Clls[0].txt,
                                v.Clls[1].txt,
                                v.prps[RowPrpEnum.rowid],

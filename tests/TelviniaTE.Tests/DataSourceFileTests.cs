@@ -64,6 +64,7 @@ namespace TelviniaTE.Tests
         }
 
         [Fact] public void WinCC7Csv() => roundTrip<WinCC7DataSourceCSV>(copy("wincc7_Texts.csv", "wincc7_Languages.csv"));
+        [Fact] public void WinCC7Txt() => roundTrip<WinCC7DataSourceTxt>(copy("wincc7tab_Texts.txt", "wincc7tab_Languages.txt"));
         [Fact] public void WinCCTextLibrary() => roundTrip<WinCCTLDataSource>(copy("winccTL.txt"));
         [Fact] public void WinCCVF() => roundTrip<WinCCVFDataSource>(copy("winccVF.txt"));
         [Fact] public void WinCCFlex2005Csv() => roundTrip<WinCCFlex2005CSVDataSource>(copy("flex2005.txt"));
@@ -71,6 +72,7 @@ namespace TelviniaTE.Tests
         [Fact] public void EplanNeu() => roundTrip<DSEplanNeu>(copy("eplanneu.csv"));
         [Fact] public void SimpleCsv() => roundTrip<SimpleCSVDataSource>(copy("simple.txt"));
         [Fact] public void IntouchXmlWindows() => roundTrip<DSIntouchWin>(copy("intouchwin.xml"));
+        [Fact] public void IntouchXmlAlarms() => roundTrip<DSIntouchAlm>(copy("intouchalm.xml"));
         [Fact] public void LanguageTexts() => roundTrip<LanguageTextDataSource>(copy("languagetexts.xml"));
         // EPLAN 5 loads and saves in the OEM code page of each language: "ü" must come back as "ü"
         [Fact] public void Eplan5() => roundTrip<EPlan5DataSource>(copy("eplan5.plc"), "Grün, hell");
