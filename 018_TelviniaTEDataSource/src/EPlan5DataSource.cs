@@ -19,7 +19,7 @@ namespace Telvinia.TE.DataSource
             Sep = ',';
             csvStrip = false;
             CSVQuotes = false;
-            csvwrite = CSVQuote.delimited;
+            csvwrite = CSVQuote.necessity;
             encoderSave = StrCvAll.FromUnicode;
             encoderLoad = StrCvAll.ToUnicode;
         }
@@ -56,7 +56,7 @@ namespace Telvinia.TE.DataSource
         /// <returns>true, if the file could be opened</returns>
         public override bool Open(PrgSinkIF ps)
         {
-            base.Open(ps);
+            Open__();
             cols = GetCultures();
             return true;
         }
@@ -71,7 +71,7 @@ namespace Telvinia.TE.DataSource
                if (culInd.Col != -1)
                {
                    string str = row.getTxtRaw(culInd.Eff);
-                   clls[j] = encoderSave(str, culInd.Eff.TextInfo.ANSICodePage);
+                   clls[j] = encoderSave(str, culInd.Eff.TextInfo.OEMCodePage);
                }
                j++;
             }
