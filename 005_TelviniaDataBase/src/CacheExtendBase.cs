@@ -242,12 +242,14 @@ public abstract class CacheExtendBase<K, R, T, V, C, U> where C : DataRowCacheBa
         }
     }
 
-    public void QRowPriStart(int rowi)
+    /// <summary>Queues the row first; returns its pending update job (none: rows are queued, not jobs).</summary>
+    public U QRowPriStart(int rowi)
     {
         lock (this)
         {
             workerQPri.EnQueueFront(ChcTrn_.getRowFiltered(rowi));
         }
+        return default(U);
     }
 
     public void QRowPri(int rowi)

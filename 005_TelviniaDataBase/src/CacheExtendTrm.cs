@@ -7,6 +7,13 @@ namespace Telvinia.Data.Base {
 			get;
 		}
 
+		/// <summary>A pending term-mark update of the filtered rows RowStartedFiltered..RowEndedFilte, linked to the next (Nx).</summary>
+		public int RowStartedFiltered { get; set; }
+		public int RowEndedFilte { get; set; }
+		public bool JobAdded { get; set; }
+		public bool UpdateFailed { get; set; }
+		public CacheUpdaterTermMarkBase Nx { get; set; }
+
 		public abstract bool NeedsUpdate(int k);
 		public abstract MarksDocPairWithInds RecheckRow(int k);
 		public abstract MarksDocPairWithInds RecheckRow(DataRow row, string targetText, bool isParsed);
@@ -31,6 +38,9 @@ namespace Telvinia.Data.Base {
 		#endregion
 
 		#region Properties
+		/// <summary>The first of the pending term-mark updates (none are queued as jobs here: rows go to the work queues).</summary>
+		public CacheUpdaterTermMarkBase TrmMarkUpdateJobs { get; private set; }
+
 		TermiCollIF Trms {
 			get {
 				return Session_.Terminologies;

@@ -12,5 +12,22 @@ namespace Telvinia.Data.Base
         {
             return s.DS as DSDBIF;
         }
+
+        /// <summary>
+        /// The cultures of the data source the licence covers for its application type (all with licOverride).
+        /// </summary>
+        public static System.Collections.Generic.List<Cul> GetLicensedCultures(this Telvinia.Data.Base.SessionIF s, bool licOverride)
+        {
+            return GetLicensedCultures(s.DS, licOverride);
+        }
+
+        public static System.Collections.Generic.List<Cul> GetLicensedCultures(DSIF ds, bool licOverride)
+        {
+            var res = new System.Collections.Generic.List<Cul>();
+            foreach (CultureEntry ce in ds.CulCol.getAllCuls())
+                if (licOverride || ds.ApplicationType == ApplicationType.Descriptor || Telvinia.TE.LicenseCheck.LicData.I.IsValid(ds.ApplicationType, ce.Eff))
+                    res.Add(ce.Eff);
+            return res;
+        }
     }
 }

@@ -253,6 +253,7 @@ namespace Telvinia.TE.ApplicationSettings
 
             if (dirty)
             {
+                Directory.CreateDirectory(Path.GetDirectoryName(settingsFilename));
                 xdoc.Save(settingsFilename);
             }
         }

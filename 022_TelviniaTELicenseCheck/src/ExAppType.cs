@@ -29,6 +29,7 @@ namespace Telvinia.TE.LicenseCheck
             {
                 for (int i = 0; i <= LicData.I.LicEntries.Count - 1; i++)
                 {
+                    if (!LicData.I.LicEntries[i].Valid) continue;
                     if (LicData.I.LicEntries[i].LicPart == EnumLicSection.Format
                         && LicData.I.LicEntries[i].KeyIdent == _appType)
                     {
@@ -45,6 +46,7 @@ namespace Telvinia.TE.LicenseCheck
             {
                 for (int i = 0; i <= LicData.I.LicEntries.Count - 1; i++)
                 {
+                    if (!LicData.I.LicEntries[i].Valid) continue;
                     if (LicData.I.LicEntries[i].LicPart == EnumLicSection.Lang
                         && LicData.I.LicEntries[i].KeyIdent == _TargetCulture)
                     {
@@ -63,6 +65,7 @@ namespace Telvinia.TE.LicenseCheck
                 bool _IsTrueA = false, _IsTrueB = false;
                 for (int i = 0; i <= LicData.I.LicEntries.Count - 1; i++)
                 {
+                    if (!LicData.I.LicEntries[i].Valid) continue;
                     if (LicData.I.LicEntries[i].LicPart == EnumLicSection.Format)
                     {
                         if (LicData.I.LicEntries[i].KeyIdent == _appType

@@ -3,7 +3,12 @@ using Telvinia.Component;
 
 namespace Telvinia.TE.LicenseCheck
 {
-  public enum EnumPrgStyle : long { Te = 0, TeExt = 1, TeNet = 2, TeNetExt = 3, TeEnterprise = 4 }
+  public enum EnumPrgStyle : long
+  {
+    Te = 0, TeExt = 1, TeNet = 2, TeNetExt = 3, TeEnterprise = 4,
+    // styles the parts ask for by name (splash, quick filters, search, properties, TIA import, tests, settings key)
+    ext = 5, PROGEdit = 6, PJL = 7, ASSO = 8, TIA_ProTELVINIA = 9, TestingProjectStructure = 10, WebServer = 11
+  }
 
   public static class ExPrgStyle
   {

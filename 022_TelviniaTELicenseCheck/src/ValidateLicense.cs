@@ -42,6 +42,7 @@ namespace Telvinia.TE.LicenseCheck
                       // the lic server could not be used for this feature .. reset data and set back to lic file
                       LicData.I.clrData();
                       LicData.I.ReadLicenseData(lic);
+                      LicData.I.licModel = EnumLicModel.LicenseFile;
                     }
                   }
                 }
@@ -281,6 +282,20 @@ namespace Telvinia.TE.LicenseCheck
         FileExtEnum.TeXml, FileExtEnum.xlsx,
         FileExtEnum.Portable, FileExtEnum.XmlDefinition
       });
+    }
+
+    /// <summary>
+    /// The project file types whose application type the licence covers (the types DSFac opens by extension).
+    /// </summary>
+    public static List<FileExtEnum> GetLicensedFileExtensions()
+    {
+      var filter = new List<FileExtEnum>();
+      filter.TryAdd(FileExtEnum.csv, ApplicationType.WinCC7, ApplicationType.InTouch, ApplicationType.EPlanNeu);
+      filter.TryAdd(FileExtEnum.txt, ApplicationType.WinCC7, ApplicationType.InTouch, ApplicationType.WinCCTL, ApplicationType.WinCCVF, ApplicationType.WinCCFlex2005);
+      filter.TryAdd(FileExtEnum.xml, ApplicationType.IntouchXML, ApplicationType.LText_Xml);
+      filter.TryAdd(FileExtEnum.xls, ApplicationType.WinCCFlex2005, ApplicationType.SimpleXLS);
+      filter.TryAdd(FileExtEnum.xlsx, ApplicationType.FacTalk, ApplicationType.TIA, ApplicationType.SimpleXLS);
+      return filter;
     }
 
     public static List<string> GetLicensedFilters() => GetLicensedFileExtensions().Select(p => p.CreateFileFilter()).ToList();

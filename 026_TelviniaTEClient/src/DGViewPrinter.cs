@@ -461,7 +461,7 @@ namespace Telvinia.TE.Client
 
 		private void DrawFooter(Graphics g, Rectangle pbounds)
 		{
-			string printtime = ExDateTime.ToString(m_printtime, "F", ExtLanguageText.getCurrentCulture(LanguageTexts.DefaultTexts));
+			string printtime = m_printtime.ToString("F", (System.Globalization.CultureInfo)ExtLanguageText.getCurrentCulture(LanguageTexts.DefaultTexts));
 			
 			g.DrawString(printtime, m_pagefont, Brushes.Black, pbounds.Left+100, pbounds.Bottom-50);
 			g.DrawString(string.Format("{0} {1}", ExLngTxts.ExlngDefTxt("print.CurrentPage"), ++m_currentpage), m_pagefont, Brushes.Black, pbounds.Right-100, pbounds.Bottom-50);

@@ -553,7 +553,7 @@ namespace Telvinia.TE.Client
 
 		private void DrawFooter(Graphics g, Rectangle pbounds)
 		{
-			string text = ExDateTime.ToString(printTime, "F", ExtLanguageText.getCurrentCulture(LanguageTexts.DefaultTexts));
+			string text = printTime.ToString("F", (System.Globalization.CultureInfo)ExtLanguageText.getCurrentCulture(LanguageTexts.DefaultTexts));
 			g.DrawString(text, Pagefont, Brushes.Black, pbounds.Left + 100, pbounds.Bottom - 50);
 			g.DrawString($"{ExLngTxts.ExlngDefTxt("print.CurrentPage")} {++PageCur}", Pagefont, Brushes.Black, pbounds.Right - 100, pbounds.Bottom - 50);
 		}

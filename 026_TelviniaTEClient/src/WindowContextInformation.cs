@@ -363,14 +363,14 @@ namespace Telvinia.TE.Client
             DataGridViewColumn c;
 
             c = new
-                TETextBoxColumn("id", "ID", false);
+                TETextBoxColumn("id", "ID", false, false);
             c.ReadOnly = true;
             c.HeaderText = ExLngTxts.ExlngDefTxt("ContextInformationGrid.id");
             c.DataPropertyName = "id";
             c.ValueType = typeof(int);
             this.dgvContextInformation.Columns.Add(c);
 
-            c = new TETextBoxColumn("datatype", "Type", false);
+            c = new TETextBoxColumn("datatype", "Type", false, false);
             c.DataPropertyName = "datatype";
             c.ValueType = typeof(string);
             c.HeaderText = ExLngTxts.ExlngDefTxt("ContextInformationGrid.datatype");
@@ -378,7 +378,7 @@ namespace Telvinia.TE.Client
             ((TETextBoxColumn)c).MaxInputLength = 255;
             this.dgvContextInformation.Columns.Add(c);
 
-            c = new TETextBoxColumn("title", "Title", false);
+            c = new TETextBoxColumn("title", "Title", false, false);
             c.DataPropertyName = "title";
             c.HeaderText = ExLngTxts.ExlngDefTxt("ContextInformationGrid.title");
             c.ValueType = typeof(string);
@@ -386,7 +386,7 @@ namespace Telvinia.TE.Client
             ((TETextBoxColumn)c).MaxInputLength = 255;
             this.dgvContextInformation.Columns.Add(c);
 
-            c = new TETextBoxColumn("description", "Description", false);
+            c = new TETextBoxColumn("description", "Description", false, false);
             c.DataPropertyName = "description";
             c.HeaderText = ExLngTxts.ExlngDefTxt("ContextInformationGrid.description");
             c.ValueType = typeof(string);

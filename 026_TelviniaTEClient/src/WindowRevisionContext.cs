@@ -57,7 +57,7 @@ namespace Telvinia.TE.Client
 
 			worker = new Updater<object[], List<TranslationRevision> >(hWrk, hFin, hErr);
 
-			manager = new updaterManager<object[], List<TranslationRevision> >(this, UpdateSelf, noDockPanel, disUpdate, worker);
+			manager = new updaterManager<object[], List<TranslationRevision> >(this, UpdateSelf, noDockPanel, () => !disUpdate(), worker);
 		}
 
 		#endregion

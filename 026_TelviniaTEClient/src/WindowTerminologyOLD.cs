@@ -28,7 +28,7 @@ namespace Telvinia.TE.Client
 		private readonly ComboBox cbxTerm;
 		private readonly Button btnRemoveTerm;
 		private readonly Button btnUpdateTermCount;
-		private readonly TermEditor TermEditor;
+		private readonly TermEditorBaseOLD2 TermEditor;
 
 		private readonly ToolStripMenuItem mnuTerminology;
 		private readonly ToolStripMenuItem mnuTerminologyCreate;
@@ -74,8 +74,8 @@ namespace Telvinia.TE.Client
 			this.btnRemoveTerm.TabIndex = 2;
 			this.btnRemoveTerm.Text = Resources.ExLngTxts.ExlngDefTxt( "WindowTerminology.btnRemoveTerminology" );
 			this.btnRemoveTerm.Click += new EventHandler( hcRem );
-			this.btnRemoveTerm.Visible = LicData.I.ProgramStyle == EnumPrgStyle.NetExtended ||
-				LicData.I.ProgramStyle == EnumPrgStyle.NetEnterprise;
+			this.btnRemoveTerm.Visible = LicData.I.ProgramStyle == EnumPrgStyle.TeNetExt ||
+				LicData.I.ProgramStyle == EnumPrgStyle.TeEnterprise;
 
 			this.btnUpdateTermCount = new Button();
 			this.btnUpdateTermCount.Name = "btnUpdateTermCount";
@@ -91,7 +91,7 @@ namespace Telvinia.TE.Client
 			this.pnlTerm.Controls.Add( this.btnUpdateTermCount );
 			this.pnlTerm.Refresh();
 
-			this.TermEditor = new TermEditor();
+			this.TermEditor = new TermEditorBaseOLD2();
 			this.TermEditor.Location = new Point( 0, 30 );
 
 			// do not change the order once readed from code
@@ -183,7 +183,7 @@ namespace Telvinia.TE.Client
 
 			mnuTerminologyFill.Available = ExPrgStyle.isNetExtOrEnt( LicData.I.ProgramStyle );
 
-			mnuTerminologyGenerate.Available = LicData.I.ProgramStyle == EnumPrgStyle.NetExtended;
+			mnuTerminologyGenerate.Available = LicData.I.ProgramStyle == EnumPrgStyle.TeNetExt;
 
 			LanguageTexts.DefaultTexts.LocalizeToolstripItem( mnuTerminology, "WindowTerminology" );
 			CloseButton = false;
@@ -414,7 +414,7 @@ namespace Telvinia.TE.Client
 		/// </summary>
 		public override void ForceReload()
 		{
-			ExBackgroundWorkingWF.RunDiaWOKey( ps =>
+			ExBackgroundWorkingWF.RunDiaWOKey<PrgSinkIF>( ps =>
 			{
 				TermiSel.Reload( Ini_.useChkCul, ps );
 			},

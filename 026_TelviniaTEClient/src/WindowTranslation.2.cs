@@ -5,21 +5,18 @@ using System.Windows.Forms;
 
 using Telvinia.TE.DataSource;
 using System.Drawing.Imaging;
-using Telvinia.TE.Client.Analyzer;
 using System.Data;
-using Telvinia.AutoComplete;
 using Telvinia.Component;
 using Telvinia.Data.Base;
 using Telvinia.Data.RalroRix;
 using Telvinia.Data.SpellCheck;
 using Telvinia.Resources;
-using Telvinia.Resources.LanguageTexts;
+using static Telvinia.Resources.LanguageTexts;
 using Telvinia.TE.Forms;
 using Telvinia.TE.LicenseCheck;
 using Telvinia.UIForms;
 using Telvinia.UIForms.TE;
 using Telvinia.TE.Ops;
-using Telvinia.Rtf;
 
 namespace Telvinia.TE.Client {
     /// <summary>

@@ -8,10 +8,8 @@ using System.Windows.Forms;
 using Telvinia.Component;
 using Telvinia.Data.Base;
 using Telvinia.Data.RalroRix;
-using Telvinia.GUI;
 using Telvinia.Resources;
 using Telvinia.TE.DataSource;
-using Telvinia.TE.Derived_DocWin;
 using Telvinia.TE.Forms;
 using Telvinia.UIForms.TE;
 
@@ -397,7 +395,7 @@ namespace Telvinia.TE.Client
             if ( ChcTrn_.isShownKey( headerid ) )
                 for ( int i = 0; i <= ChcTrn_.RowCntFiltered; i++ )
                 {
-                    if ( ExDataRow.getTrnID( ChcTrn_.getRowFiltered( i ) ) == headerid )
+                    if ( ExDataRow.getTrnIDInt( ChcTrn_.getRowFiltered( i ) ) == headerid )
                     {
                         DS_.SuspendColumnChanged = true;
                         ChcTrn_.getRowFiltered( i )[ colindex ] = newvalue;
@@ -422,7 +420,7 @@ namespace Telvinia.TE.Client
             if ( StringOpsDta.isDtaEditState( name ) )
             {
                 ExtDGVColumnAdding.AddImgCol( dgv_, coldef.Name, coldef.Display,
-                        coldef.cdVis != ColDefVis.Hidden && Rights.CanReadTextState,
+                        coldef.cdVis != ColDefVis.Never && Rights.CanReadTextState,
                         coldef.Typ);
             } else if ( StringOpsDta.isDtaFlags( name ) )
             {

@@ -220,7 +220,7 @@ namespace Telvinia.TE.Client
       }
 
       // 0:txt
-      string txt = ExDataObject.exGetText(iData);
+      string txt = iData.exGetText();
 
       if (dgv_.CurrentCell is TETextBoxCell)
       {
@@ -403,14 +403,17 @@ namespace Telvinia.TE.Client
     {
       switch (f.FilterColumnName)
       {
+      case var es when es == cul.ColNameES:
       case "Übersetzungsstatus":
       case "Translation status":
         return new FilterEditState (f.EditStates, cul);
 
+      case "compressed":
       case "Komprimierung":
       case "compression":
         return new FilterCompressState (f.ComprState);
 
+      case var fl when fl == cul.ColNameFlags:
       case "Farbmarkierungen":
       case "Colour flags":
         return new FilterFlags (f.ActiveMask, f.InvertMask, cul);

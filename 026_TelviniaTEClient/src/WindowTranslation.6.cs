@@ -5,25 +5,17 @@ using System.Drawing;
 using System.Drawing.Text;
 using System.Linq;
 using System.Windows.Forms;
-using Ini = Telvinia.TE.ApplicationSettings.DCSetUp.Client;
-using UserSet = Telvinia.TE.ApplicationSettings.DCSetUp.User;
 using Telvinia.Data.Base;
 using Telvinia.Data.RalroRix;
 using Telvinia.Resources;
 using Telvinia.TE.DataSource;
 using Telvinia.Component;
-using Telvinia.AutoActionPlugins;
 using Telvinia.UIForms;
 using Telvinia.TE.Forms;
-using Telvinia.TE.Ops.Profile.Filter;
 using Telvinia.UIForms.TE;
 using Telvinia.TE.Ops;
-using Telvinia.Data.Status;
 
-using Telvinia.TE.Ops.Profile.Dataset;
 
-using static Telvinia.TE.ApplicationSettings.DCSetUp.DCSetUpHLSpace;
-using static Telvinia.TE.ApplicationSettings.DCSetUp.DCSetUpUser.UserSettingsChange;
 using Document = Telvinia.Data.RalroRix.Document;
 
 namespace Telvinia.TE.Client
@@ -106,18 +98,18 @@ namespace Telvinia.TE.Client
 					var canReadTranslations = Rights.CanReadTranslation;
                     dgv_.Visible = canReadTranslations;
 
-                    UpdateMenuStates(new DSSignature(Session_, DS_));
+                    UpdateMenuStates(new DSSignature(Session_, DS_), this);
 
                     //suspend layout to avoid pain
                     dgv_.SuspendLayout();
 
                     Session_.CacheTrn
                             = new DataRowCacheTrn(
-                                    cache: DS_.GetTranslations(prgSink: null),
-                                    columns: DS_.GetTranslationColumns(),
-                                    pkname: "id",
-                                    addAutoFilterNonExt: () => UserSet.AddAutoFilterNonExt,
-                                    unTranslatableVisible: Ini_.Display.EDITHIDDEN
+                                    table: DS_.GetTranslations(ps: null),
+                                    cds: DS_.GetTranslationColumns(),
+                                    rowkey: "id",
+                                    gDynFilter: () => UserSet.AddAutoFilterNonExt,
+                                    showuntranslatable: Ini_.Display.EDITHIDDEN
                             );
 
                     ChcTrn_.CacheChanged += hTrnCacheChg;

@@ -10,7 +10,6 @@ using Telvinia.Component;
 using Telvinia.Data.Base;
 using Telvinia.Data.RalroRix;
 using Telvinia.Data.SpellCheck;
-using Telvinia.Rtf;
 using Telvinia.TE.DataSource;
 using Telvinia.TE.Forms;
 using Telvinia.UIForms;

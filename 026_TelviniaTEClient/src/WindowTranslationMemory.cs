@@ -8,13 +8,11 @@ using WeifenLuo.WinFormsUI.Docking;
 
 
 using Telvinia.Component;
-using Telvinia.Component.WindowInterfaces;
 using Telvinia.Data.Base;
 using Telvinia.Data.RalroRix;
 using Telvinia.Drawing.Text;
 using Telvinia.Resources;
-using Telvinia.Resources.LanguageTexts;
-using Telvinia.TE.Application.Settings;
+using static Telvinia.Resources.LanguageTexts;
 using Telvinia.TE.Components.Search;
 using Telvinia.TE.DataSource;
 using Telvinia.TE.Forms;
@@ -91,7 +89,7 @@ namespace Telvinia.TE.Client
 			dgv_.ColumnHeaderMouseClick += HandleColumnHeaderMouseClick;
 			dgv_.CurrentCellChanged += HandleCurrentCellChanged;
 			DockAreas = DockAreas.Document;
-			Icon = Resources.IconWindowTerminology;
+			Icon = Resources.Resources.IconWindowTerminology;
 			TabText = "WindowTranslationMemory";
 			Text = "WindowTranslationMemory";
 			Controls.Add(dgv_);
@@ -104,7 +102,7 @@ namespace Telvinia.TE.Client
 			mnuTranslationMemory.Name = "mnuTranslationMemory";
 
 			mnuTranslationMemoryCreate = new ToolStripMenuItem("Create Translation Memory...") {
-				Image = Resources.menu_only_space,
+				Image = Resources.Resources.menu_only_space,
 				ImageScaling = ToolStripItemImageScaling.None,
 			};
 			mnuTranslationMemoryCreate.Name = "mnuTranslationMemoryCreate";
@@ -160,11 +158,11 @@ namespace Telvinia.TE.Client
 			mnuTranslationMemoryTranslate.Enabled = false;
 			mnuTranslationMemoryConvertTemporary.Enabled = false;
 
-			mnuTranslationMemory.LocalizeToolstripItem("WindowTranslationMemory");
+			DefaultTexts.LocalizeToolstripItem(mnuTranslationMemory, "WindowTranslationMemory");
 
 			mnuTranslationMemoryCopy.Available = mnuTranslationMemoryConvertTemporary.Available = mnuTranslationMemorySep3.Available = mnuTranslationMemorySep2.Available = mnuTranslationMemorySep1.Available = mnuTranslationMemoryRemove.Available = mnuTranslationMemoryCreate.Available = mnuTranslationMemorySelect.Available = mnuTMReload.Available =
 				LicData.I.ProgramStyle.isNetExtOrEnt();
-			mnuTMExport.Available = LicData.I.ProgramStyle == EnumPrgStyle.Enterprise;
+			mnuTMExport.Available = LicData.I.ProgramStyle == EnumPrgStyle.TeEnterprise;
 			ResumeLayout(false);
 
 			CreateTranslationMemoryContextMenu();
@@ -188,7 +186,7 @@ namespace Telvinia.TE.Client
 
 		protected override void UpdateLanguage()
 		{
-			mnuTranslationMemory.LocalizeToolstripItem("WindowTranslationMemory");
+			DefaultTexts.LocalizeToolstripItem(mnuTranslationMemory, "WindowTranslationMemory");
 		}
 
 		private void SetBinding()
@@ -239,12 +237,12 @@ namespace Telvinia.TE.Client
 		{
 			dgv_.ContextMenuStrip = new ContextMenuStrip();
 			dgv_.ContextMenuStrip.Name = "translationMemoryMenu";
-			dgv_.ContextMenuStrip.AddTSMI("Sort &ascending", Resources.ImageSortAsc16x16, hSrtAsc, "SortAscending");
-			dgv_.ContextMenuStrip.AddTSMI("Sort &descending", Resources.ImageSortDesc16x16, hSrtDsc, "SortDescending");
+			dgv_.ContextMenuStrip.AddTSMI("Sort &ascending", Resources.Resources.ImageSortAsc16x16, hSrtAsc, "SortAscending");
+			dgv_.ContextMenuStrip.AddTSMI("Sort &descending", Resources.Resources.ImageSortDesc16x16, hSrtDsc, "SortDescending");
 			dgv_.ContextMenuStrip.AddTSS(null);
-			dgv_.ContextMenuStrip.AddTSMI("&Copy", Resources.ImageCopy16x16, Copy, "Copy");
+			dgv_.ContextMenuStrip.AddTSMI("&Copy", Resources.Resources.ImageCopy16x16, Copy, "Copy");
 			dgv_.ContextMenuStrip.AddTSS(null);
-			dgv_.ContextMenuStrip.AddTSMI("&Remove", Resources.ImageRemove16x16, RemoveSelectedEntries, Color.White, "RemoveEntry");
+			dgv_.ContextMenuStrip.AddTSMI("&Remove", Resources.Resources.ImageRemove16x16, RemoveSelectedEntries, Color.White, "RemoveEntry");
 			dgv_.ContextMenuStrip.Opened += HandleGridTranslationMemoryContextMenuOpened;
 		}
 
@@ -321,13 +319,13 @@ namespace Telvinia.TE.Client
 			{
 				if (dgv_.RowCount == 0)
 				{
-					Notify(context: WindowInfo.CellchangedTM, dgv_.CurrentCellAddress, dgv_.CurrentCell);
+					Notify(WindowInfo.CellchangedTM, dgv_.CurrentCellAddress, dgv_.CurrentCell);
 				}
 				dgv_.ReadOnly = false;
 			}
 			else
 			{
-				Notify(context: WindowInfo.CellchangedTM, dgv_.CurrentCellAddress, dgv_.CurrentCell);
+				Notify(WindowInfo.CellchangedTM, dgv_.CurrentCellAddress, dgv_.CurrentCell);
 			}
 		}
 
@@ -635,8 +633,8 @@ namespace Telvinia.TE.Client
 			if (ChcTM_.HasFilters)
 			{
 				var dialogResult = ExTEMessageBoxIF.ShowRemoveFilter(ExTEMessageBoxIF.ActiveUIFB);
-				if (dialogResult == DiaRes.Abort) return;
-				if (dialogResult == DiaRes.Ok)
+				if (dialogResult == DiaRes.Cancel) return;
+				if (dialogResult == DiaRes.Yes)
 					ChcTM_.ClearFilters();
 			}
 
@@ -700,12 +698,12 @@ namespace Telvinia.TE.Client
 			{
 				if (dgv_.RowCount == 0)
 				{
-					Notify(context: WindowInfo.CellchangedTM, dgv_.CurrentCellAddress, dgv_.CurrentCell);
+					Notify(WindowInfo.CellchangedTM, dgv_.CurrentCellAddress, dgv_.CurrentCell);
 				}
 			}
 			else
 			{
-				Notify(context: WindowInfo.CellchangedTM, dgv_.CurrentCellAddress, dgv_.CurrentCell);
+				Notify(WindowInfo.CellchangedTM, dgv_.CurrentCellAddress, dgv_.CurrentCell);
 			}
 		}
 
@@ -738,7 +736,7 @@ namespace Telvinia.TE.Client
 			var crnt_cul = TEHelpers.GetCultureFromTranslationColumn(grid.CurrentCell.OwningColumn);
 
 			if (insensitive)
-				search = ExString2.ToLower(search, crnt_cul);
+				search = search.ToLower(crnt_cul);
 
 			if (grid.CurrentCell is TETextBoxCell or DataGridViewTextBoxCell)
 			{
@@ -754,7 +752,7 @@ namespace Telvinia.TE.Client
 					{
 						var crntTxt = teTextBoxEditingControl.Document.GetText();
 						if (insensitive)
-							crntTxt = ExString2.ToLower(crntTxt, crnt_cul);
+							crntTxt = crntTxt.ToLower(crnt_cul);
 						if (crntTxt == search)
 						{
 							teTextBoxEditingControl.Select(DocPosFac.Create(0, 0),
@@ -791,7 +789,7 @@ namespace Telvinia.TE.Client
 					{
 						var crntTxt = document.GetText();
 						if (insensitive)
-							crntTxt = ExString2.ToLower(crntTxt, crnt_cul);
+							crntTxt = crntTxt.ToLower(crnt_cul);
 						if (crntTxt == search)
 						{
 							grid.CurrentCell = grid[grid.CurrentCell.OwningColumn.Name, i];

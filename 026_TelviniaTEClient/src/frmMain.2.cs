@@ -1,26 +1,13 @@
 using Telvinia.Component;
-using Telvinia.Component.AnotherForms;
 using Telvinia.Data.Base;
 using Telvinia.Data.RalroRix;
-using Telvinia.Drawing.Text;
 using Telvinia.Resources;
 using Telvinia.TE.ApplicationSettings;
-using Telvinia.TE.ApplicationSettings.UserSettings;
 using Telvinia.TE.Components;
 using Telvinia.TE.DataSource;
-using Telvinia.TE.DataSource.FDS;
 using Telvinia.TE.DataSource.PG;
-using Telvinia.TE.Datasource.UI.Services;
-using Telvinia.TE.Datasource.UI.WindowFactory;
-using Telvinia.TE.Datasource.UI.WindowFactory.Interface;
 using Telvinia.TE.Forms;
 using Telvinia.TE.LicenseCheck;
-using Telvinia.TE.UIForms;
-using Telvinia.TE.UIForms.Dialogs;
-using Telvinia.TE.UIForms.DockDocument;
-using Telvinia.TE.UIForms.Menu;
-using Telvinia.TE.UIForms.ToolBars;
-using Telvinia.TE.UIForms.Utils;
 using Telvinia.UIForms;
 using Telvinia.UIForms.TE;
 using System;
@@ -184,7 +171,7 @@ namespace Telvinia.TE.Client
          {
             return false;
          }
-         this.mruList.Add($"{dbname} on {Session_.TEMaster.ServerPort} (PostgreSQL)");
+         this.mruList.Add($"{dbname} on {Session_.TEMaster.ServerPort} (PostgreSQL)", true);
 
          if (!Session_.DS.IniObject.IsEmpty && !ExIniObject.CheckIniCompatibility(Session_))
          {
@@ -461,7 +448,7 @@ namespace Telvinia.TE.Client
          {
             Cursor = Cursors.Default;
          }
-         this.mruList.Add(filename);
+         this.mruList.Add(filename, true);
          Text = ExLngTxts.ExlngDefTxt("frmMain.frmMain") + " - " + Session_.DS.Filename;
          tssLabelUser.Text = Session_.Username;
          if (Session_.TaskRights.TaskType != TaskType.Invalid)
@@ -669,7 +656,7 @@ namespace Telvinia.TE.Client
          {
             if (Session_.DS.HasChanged && Session_.DS.EffTgtCul != null)
             {
-               if (!ExDSIF.IsDataSourceLicensed(Session_.DS))
+               if (!LicenseCheck.ExDSIF.IsDataSourceLicensed(Session_.DS))
                {
                   if (!ExTEMessageBoxIF.ActiveUIFB.ShowYesNo("info.UnsavedSession", "info.InfoUnsavedChanges"))
                   {
@@ -678,7 +665,7 @@ namespace Telvinia.TE.Client
                }
                else
                // if license is valid the only supported DSs can save
-               if (ExDSIF.IsDataSourceLicensed(Session_.DS) && Session_.DS.CanSave)
+               if (LicenseCheck.ExDSIF.IsDataSourceLicensed(Session_.DS) && Session_.DS.CanSave)
                {
                   switch (ExTEMessageBoxIF.ActiveUIFB.ShowYesNoCancel("info.UnsavedSession", "info.AskUnsavedChanges"))
                   {

@@ -102,7 +102,7 @@ namespace Telvinia.TE.Client
 
             // Sets the source and target culture in the datasource. This is consistent with the settings in the ini file
             // that are done while loading the datasource from file.
-            DataSource.ExDSIF.SetSourceAndTargetCulturesFromIni(Session_.DS, CloseSplash);
+            (Session_.DS as DataSourceBase).SetSourceAndTargetCulturesFromIni();
 
             //Open correct TM, when datasource is available. 
             if (Session_.DS != null && Session_.hasTM)
@@ -415,7 +415,7 @@ namespace Telvinia.TE.Client
         {
             IniObject ini = Session_.DS.IniObject;
 
-            frmProperties fp = new frmProperties(Session_, LicData.I.ProgramStyle == EnumPrgStyle.EXTENDED, ini);
+            frmProperties fp = new frmProperties(Session_, LicData.I.ProgramStyle == EnumPrgStyle.TeExt, ini);
             if (fp.ShowDialog() != DialogResult.OK)
             {
                 return;
@@ -480,7 +480,7 @@ namespace Telvinia.TE.Client
         /// </summary>
         private void ShowLicenseIssue()
         {
-            bool appIsValid = false;
+            bool appIsValid = true;
             string language = "";
             string DSAppTypes = null; //can be several types in case of DBType and if kind of files differ
 
@@ -506,7 +506,7 @@ namespace Telvinia.TE.Client
             if (Session_.DS.EffTgtCul != null)
             {
                 List<EnumLicLng> list = LanguageToGroup.GetLanguageGroup(Session_.DS.EffTgtCul.Name);
-                language = Enum.GetName(typeof(EnumLicLng), list.Count < 1 ? EnumLicLng.Invalid : list.FirstOrDefault());
+                language = Enum.GetName(typeof(EnumLicLng), list.Count < 1 ? EnumLicLng.UNKNOWN : list.FirstOrDefault());
             }
 
             if (!appIsValid && !langIsValid)
@@ -552,7 +552,7 @@ namespace Telvinia.TE.Client
 
             //Sets the source and target culture in the datasource. This is consistent with the settings in the ini file
             //that are done while loading the datasource from file.
-            DataSource.ExDSIF.SetSourceAndTargetCulturesFromIni(Session_.DS, CloseSplash);
+            (Session_.DS as DataSourceBase).SetSourceAndTargetCulturesFromIni();
 
             Notify(WindowInfo.OnEndOpeningDataSource);
 

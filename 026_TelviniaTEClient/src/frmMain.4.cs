@@ -86,11 +86,11 @@ namespace Telvinia.TE.Client
             LicenseCheck.EnumPrgStyle ps = LicenseCheck.LicData.I.ProgramStyle;
             foreach (ToolStripItem mi in m_menuentries.Keys)
             {
-                if ((ps == LicenseCheck.EnumPrgStyle.teonly && m_menuentries[mi].te == false)
-                 || (ps == LicenseCheck.EnumPrgStyle.teext && m_menuentries[mi].teext == false)
-                 || (ps == LicenseCheck.EnumPrgStyle.tenet && m_menuentries[mi].tenet == false)
-                 || (ps == LicenseCheck.EnumPrgStyle.tenetext && m_menuentries[mi].tenetext == false)
-                 || (ps == LicenseCheck.EnumPrgStyle.teeonly && m_menuentries[mi].tee == false)
+                if ((ps == LicenseCheck.EnumPrgStyle.Te && m_menuentries[mi].te == false)
+                 || (ps == LicenseCheck.EnumPrgStyle.TeExt && m_menuentries[mi].teext == false)
+                 || (ps == LicenseCheck.EnumPrgStyle.TeNet && m_menuentries[mi].tenet == false)
+                 || (ps == LicenseCheck.EnumPrgStyle.TeNetExt && m_menuentries[mi].tenetext == false)
+                 || (ps == LicenseCheck.EnumPrgStyle.TeEnterprise && m_menuentries[mi].tee == false)
                     )
                     mi.Visible = false;
             }
@@ -155,7 +155,7 @@ namespace Telvinia.TE.Client
         // Menu handling
         private void UpdateMenus(UIForms.TE.Window window)
         {
-            Data.Base.DSSignatureIF dssig = new TE.DataSource.DSSignature(Session_, Session_.DS);
+            TE.DataSource.DSSignature dssig = new TE.DataSource.DSSignature(Session_, Session_.DS);
 
             wndTrm.UpdateMenuStates();
             wndTrn.UpdateMenuStates(dssig, window);
@@ -184,13 +184,13 @@ namespace Telvinia.TE.Client
             bool trnisopen = dsisopen && windowisopen && window == wndTrn;
             bool termisopen = trnisopen && Session_.TM != null;
             bool hasontologies = trnisopen && Session_.Terminologies.hasAnyTermi;
-            Data.Base.DSSignatureIF dssig = new TE.DataSource.DSSignature(Session_, Session_.DS);
+            TE.DataSource.DSSignature dssig = new TE.DataSource.DSSignature(Session_, Session_.DS);
 
             // File menu
             this.mnuFileClose.Enabled = dsisopen;
             this.mnuFileSave.Enabled = dsisopen && (Session_.DS.CanSave && Session_.DS.HasChanged) && fileislicensed;
             this.mnuFileSaveAs.Enabled = dsisopen && (Session_.DS.CanSave && Session_.DS.CanSaveAs) && fileislicensed;
-            this.mnuFileTask.Enabled = dsisopen && Session_.TaskRights.TaskType != LicenseCheck.EnumTaskType.Invalid && Session_.DS.ApplicationType == ApplicationType.ExtDS;
+            this.mnuFileTask.Enabled = dsisopen && Session_.TaskRights.TaskType != Data.Base.TaskType.Invalid && Session_.DS.ApplicationType == ApplicationType.ExtDS;
             this.tsbtnSave.Enabled = dsisopen && (Session_.DS.CanSave && Session_.DS.HasChanged) && fileislicensed;
             this.mnuFileProperties.Enabled = dsisopen && Session_.TaskRights.CanReadTranslation;
             this.mnuFileImportExportFiles.Enabled = dsisopen &&

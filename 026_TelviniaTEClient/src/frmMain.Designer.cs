@@ -1115,7 +1115,7 @@ namespace Telvinia.TE.Client
             dockPaneStripToolWindowGradient1.InactiveTabGradient = tabGradient7;
             dockPaneStripSkin1.ToolWindowGradient = dockPaneStripToolWindowGradient1;
             dockPanelSkin1.DockPaneStripSkin = dockPaneStripSkin1;
-            this.dockPanelMain.Skin = dockPanelSkin1;
+            this.dockPanelMain.Theme = new WeifenLuo.WinFormsUI.Docking.PlainTheme(dockPanelSkin1);
             this.dockPanelMain.TabIndex = 0;
             // 
             // tsLayout

@@ -13,7 +13,7 @@ using System.Windows.Forms;
 using Telvinia.Component;
 using Telvinia.Data.Base;
 using Telvinia.Data.RalroRix;
-using Telvinia.Resources.LanguageTexts;
+using static Telvinia.Resources.LanguageTexts;
 using Telvinia.UIForms.TE;
 using Telvinia.Resources;
 using Telvinia.TE.Components.Search;

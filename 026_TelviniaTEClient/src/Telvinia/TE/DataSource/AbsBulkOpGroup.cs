@@ -24,7 +24,7 @@ namespace Telvinia.TE.DataSource {
             if (!isToolStrip) {
                 MenuItem = new ToolStripMenuItem {
                     Name = editItemName,
-                    Text = "frmMain." + ExLngTxts.ExlngDefTxt(editItemName),
+                    Text = ExLngTxts.ExlngDefTxt("frmMain." + editItemName),
                 };
                 foreach (var pi in Operations) {
                     if (pi == null) {
@@ -41,7 +41,7 @@ namespace Telvinia.TE.DataSource {
             else {
                 ToolStrip = new ToolStrip {
                     Name = editItemName,
-                    Text = "frmMain." + ExLngTxts.ExlngDefTxt(editItemName),
+                    Text = ExLngTxts.ExlngDefTxt("frmMain." + editItemName),
                 };
                 foreach (var pi in Operations) {
                     if (pi == null) {

@@ -48,7 +48,7 @@ namespace Telvinia.UIForms.TE {
         }
 
         private String FormatMsg(string text) {
-            return S.exFmt("[{0}]{1}\r\n", ExDateTime.ToString(DateTime.Now, "G", ExtLanguageText.getCurrentCulture(LanguageTexts.DefaultTexts)), text);
+            return S.exFmt("[{0}]{1}\r\n", DateTime.Now.ToString("G", (System.Globalization.CultureInfo)ExtLanguageText.getCurrentCulture(LanguageTexts.DefaultTexts)), text);
         }
 
         public override void Update(string name, WindowInfo info, params object[] data) {
