@@ -12,6 +12,7 @@ namespace Telvinia.Data.Base {
       this.User = user;
       if (this.User == null) { throw null;}
       this.TaskID = !Enum.IsDefined(typeof(TaskType), taskid) ? TaskType.Invalid : taskid;
+      this.TaskType = this.TaskID;
     }
     public TaskType TaskID { get; private set; }
 

@@ -368,7 +368,7 @@ namespace Telvinia.Data.Base {
         public static string getTxtRawFmt(this System.Windows.Forms.DataGridViewCell cll, Cul c) => getTxtRawFmt(cll.DataGridView[c.ColNameText, cll.RowIndex]);
 
         public static DocSplitPair getDSP(this System.Windows.Forms.DataGridViewRow row, CulPair cp) => new DocSplitPair(row.getTCP(cp));
-        public static TxtCulPair getTCP(this System.Windows.Forms.DataGridViewRow row, CulPair cp) { var ct = row.getCT(); return new TxtCulPair(new TxtPair(row.getTxtTT(cp.Src, ct), row.getTxtTT(cp.Src, ct)), cp); }
+        public static TxtCulPair getTCP(this System.Windows.Forms.DataGridViewRow row, CulPair cp) { var ct = row.getCT(); return new TxtCulPair(new TxtPair(row.getTxtTT(cp.Src, ct), row.getTxtTT(cp.Tgt, ct)), cp); }
 
 
         public static string getTxtTTFmt(this System.Windows.Forms.DataGridViewCell cll) => cll.getTxtFmt(true, true);

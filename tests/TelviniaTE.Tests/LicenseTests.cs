@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Telvinia.Component;
 using Telvinia.Data.Base;
 using Telvinia.TE.LicenseCheck;
@@ -40,8 +41,9 @@ namespace TelviniaTE.Tests
                 LicData.I.LicEntries.Add(new LicEntry(EnumLicSection.Format, "WinCC", true));
                 LicData.I.LicEntries.Add(new LicEntry(EnumLicSection.Lang, "WesternEurope", true));
                 Assert.True(LicData.I.IsValid(ApplicationType.WinCC7, de));
+                Assert.True(LicData.I.IsValid(ApplicationType.NULL, de));
                 Assert.False(LicData.I.IsValid(ApplicationType.TIA, de));
-                Assert.Equal(new[] { FileExtEnum.csv, FileExtEnum.txt }, ValidateLicense.GetLicensedFileExtensions());
+                Assert.Equal(new[] { FileExtEnum.csv, FileExtEnum.txt }, ValidateLicense.GetLicensedFileExtensions().ToArray());
             }
             finally
             {
