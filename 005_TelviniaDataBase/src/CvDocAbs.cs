@@ -16,5 +16,9 @@ namespace Telvinia.Data.Base
 
         public abstract T Vice(S d, PrgSinkIF ps, DocHook<S, T> hook = null);
         public abstract S Vers(T d, PrgSinkIF ps);
+
+        /// <summary>Bricht die Konvertierung ab, wenn der Benutzer sie abbricht.</summary>
+        protected void ThrowCancelVice(string src, int index) => throw new System.OperationCanceledException(ExString.exFmt("Conversion of {0} cancelled at row {1}.", src, index));
+        protected void ThrowCancelVers(string src, int index) => throw new System.OperationCanceledException(ExString.exFmt("Conversion of {0} cancelled at row {1}.", src, index));
     }
 }

@@ -19,6 +19,8 @@ namespace Telvinia.Data.Base
                 }
         }
 
+        public static void SaveStreams(this StreamSourceIF ss, List<FileInfo> fis) => ss.SaveStreams(fis.Select(p => p.FullName).ToList());
+
         public static List<string> StreamsToStrings(this StreamSourceIF ss) => ss.Keys.Select(k =>
         {
             ss.stream[k].Seek(0, SeekOrigin.Begin);
