@@ -30,7 +30,7 @@ namespace Telvinia.Data.Base
         /// dictionary.
         /// </summary>
         public static readonly SortedDictionary<string, Image> TermTypStrToBitmap =
-            TermTypToBitmap.ExCvKeySrt(p => p.ToString()).ExCvValSrt(p => p);
+            TermTypToBitmap.ExCvKeySrt(p => p.ToString()).ExCvValSrt(p => (Image)p);
 
         /// <summary>
         /// Display names for the three single types only; getBRABEVIOItems builds the combo box items

@@ -3,7 +3,7 @@ using Telvinia.Component;
 
 namespace Telvinia.TE.LicenseCheck
 {
-  public enum EnumPrgStyle : long { Te = 0, TeExt = 1, TeNet = 2, TeNetExt = 3, TeEnterprise = 4 }
+  public enum EnumPrgStyle : long { Te = 0, TeExt = 1, TeNet = 2, TeNetExt = 3, TeEnterprise = 4, PJL = 5, ASSO = 6 }
 
   public static class ExPrgStyle
   {

@@ -41,7 +41,7 @@ namespace Telvinia.UIForms
         }
 
         [Browsable(false)]
-        public List<BrabevioItem<T>> Items { set => set(value.Select(p => p.Val), value.Select(p => p.Disp)); }
+        public List<BrabevioItem<T>> Items { set => set(value.Select(p => p.Val), value.Select(p => p.Txt)); }
 
         [Browsable(false)]
         public List<T> ItemsRaw { get => vals.ToList(); set => set(value ?? new List<T>(), (value ?? new List<T>()).Select(p => p?.ToString())); }

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Resources;
 using Telvinia.Resources;
 using static Telvinia.UIForms.TE.CustomFlagPaintDelegate.FlagPaintParas;
-using static Telvinia.Data.Base.ExGeneral;
 
 namespace Telvinia.UIForms.TE
 {

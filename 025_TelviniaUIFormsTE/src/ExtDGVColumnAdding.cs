@@ -6,7 +6,6 @@ using Telvinia.TE.Forms;
 using Telvinia.Data.Base;
 using System.ComponentModel;
 using Telvinia.Resources;
-using Telvinia.Resources.Properties;
 
 namespace Telvinia.UIForms.TE
 {
@@ -86,7 +85,7 @@ namespace Telvinia.UIForms.TE
             newCol.Name = colDef.Name;
             newCol.HeaderText = colDef.Display;
             newCol.ReadOnly = colDef.ReadOnly;
-            newCol.Visible = (colDef.cdVis != ColDefVis.Hide);
+            newCol.Visible = (colDef.cdVis != ColDefVis.Never);
             newCol.ValueType = colDef.Typ;
             newCol.DataPropertyName = colDef.Name;
             dgv.Columns.Add(newCol);
@@ -115,7 +114,7 @@ namespace Telvinia.UIForms.TE
             newCol.Name = name;
             newCol.HeaderText = colDef.Display;
             newCol.ReadOnly = true;
-            newCol.Visible = (colDef.cdVis != ColDefVis.Hide);
+            newCol.Visible = (colDef.cdVis != ColDefVis.Never);
             newCol.ValueType = colDef.Typ;
             newCol.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
             newCol.SortMode = DataGridViewColumnSortMode.Programmatic;

@@ -4,11 +4,7 @@ using Telvinia.Resources;
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using static Telvinia.Data.Base.ConvTDef;
-using static Telvinia.Data.Base.ConvValue;
 using static Telvinia.Data.Base.Cul;
-using static Telvinia.Data.Base.EdParamType;
-using static Telvinia.Data.Base.TBId;
 
 namespace Telvinia.UIForms.TE
 {

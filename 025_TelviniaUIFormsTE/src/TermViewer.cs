@@ -154,7 +154,7 @@ namespace Telvinia.UIForms.TE
 					{
 						TrmIF show_trm = pair.Key as TrmIF;
 
-						if (show_trm != null && show_trm.Cul.IsSameLng(termi.Culs.tgt))
+						if (show_trm != null && Cul.IsSameLng(show_trm.Cul, termi.Culs.tgt))
 						{
 							((ISubject)Parent).Notify(WindowInfo.EDIT_TERM_CHANGE, pair.Key.Txt);
 							return;
@@ -401,7 +401,7 @@ namespace Telvinia.UIForms.TE
 
 			foreach (TrmIF t in rel.Trms)
 			{
-				if (t.Cul.IsSameLng(cultureInfo))
+				if (Cul.IsSameLng(t.Cul, cultureInfo))
 				{
 					SizeF drawpos = g.MeasureString(t.Txt, tempfont,
 													new SizeF(Width - OFFSET_TERM, MAX_ENTRY_HEIGHT),
@@ -428,7 +428,7 @@ namespace Telvinia.UIForms.TE
 
 			foreach (TrmIF t in rel.Trms)
 			{
-				if (t.Cul.IsSameLng(targetculture))
+				if (Cul.IsSameLng(t.Cul, targetculture))
 				{
 					if (t.Typ != TermType.NotTerm)
 					{
@@ -555,7 +555,7 @@ namespace Telvinia.UIForms.TE
 		 */
 		public Dictionary<TrmIF, RelIF> GetTranslation(TerminologyIF termi, TxtPair tp, CulPair cp)
 		{
-			if (termi.TC == null || !cp.Src.IsSameLng(termi.Culs.src)
+			if (termi.TC == null || !Cul.IsSameLng(cp.Src, termi.Culs.src)
 				|| string.IsNullOrEmpty(tp.Src)) return null;
 
 			List<string> sourcewords = StringOps2.SplitWords(tp.Src, false);
@@ -567,7 +567,7 @@ namespace Telvinia.UIForms.TE
 			foreach (TrmIF term in termi.TC.Trms)
 			{
                 try {
-					if (term.Cul.IsSameLng(cp.Src) && term.Typ != TermType.NotTerm)
+					if (Cul.IsSameLng(term.Cul, cp.Src) && term.Typ != TermType.NotTerm)
 					{
 						((Trm)term).MatchPercent = 0;
 
@@ -715,7 +715,7 @@ namespace Telvinia.UIForms.TE
 
 			foreach (Trm t in rel.Trms)
 			{
-				if (t.Cul.IsSameLng(cultureInfo))
+				if (Cul.IsSameLng(t.Cul, cultureInfo))
 				{
 					SizeF drawpos = g.MeasureString(t.Txt, tempfont,
 													new SizeF(Width - OFFSET_TERM, MAX_ENTRY_HEIGHT),

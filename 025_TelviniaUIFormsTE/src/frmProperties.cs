@@ -39,12 +39,14 @@ namespace Telvinia.UIForms.TE
             // Every control used below is created here, so this call has to come before any of
             // them is touched.
             InitializeComponent();
-            LocalizeControl(this);
+            this.LocalizeControl();
             // The target culture in effect when the dialog opens; btnOK_Click compares it with the
             // final choice to decide whether saving is needed.
-            PrevTgt = s.DS.EffTgtCul;
+            PrevTgt = s?.DS.EffTgtCul;
             FixedSrcLng = fixedsource;
             Culs = new();
+            // Without a session (default constructor, designer) the dialog stays as designed.
+            if (s == null) return;
             // Culs is the master list of effective cultures, and every combo box list is a copy of
             // it.
             if (s != null) foreach (CultureEntry ce in s.DS.CulCol.getAllCuls())

@@ -33,16 +33,16 @@ namespace Telvinia.UIForms.TE {
 		}
 
 		public void Rem(String k) {
-			// The keys are fetched before the entry leaves coll. updLocs then places them from row
-			// 0 in list order.
+			// The keys and the row are fetched before the entry leaves coll. updLocs then places
+			// them from the removed row on, in list order.
 			List<String> skeys = coll.getSuccKeys(k);
+			Int32 rowi = coll.indexof(k);
 			coll.Rem(k);
 			Controls.Remove(data[k]);
-			updLocs(skeys);
+			updLocs(skeys, rowi);
 		}
 
-		private void updLocs(List<String> keys) {
-			Int32 rowi = 0;
+		private void updLocs(List<String> keys, Int32 rowi) {
 			foreach(String k in keys)
 				data[k].Location = getLoc(rowi++);
 		}

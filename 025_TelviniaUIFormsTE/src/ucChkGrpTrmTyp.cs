@@ -6,5 +6,5 @@ namespace Telvinia.UIForms.TE;
 
 public class ucChkGrpTrmTyp : ucCheckFlagsEnumFlagSet<TermType> {
 	public override List<TermType> Items2 => ExtTermType.posToFrd.Keys.ToList();
-	public ucChkGrpTrmTyp() : base(t => t.getFrdly(), (all, b) => all | b, (all, b) => all.ExCovered(b)) { }
+	public ucChkGrpTrmTyp() : base(t => t.getFrdly(), (all, b) => all | b, (all, b) => all.ExCovering(b)) { }
 }

@@ -1,7 +1,6 @@
 using Telvinia.Component;
 using Telvinia.Data.Base;
 using Telvinia.TE.Components;
-using Telvinia.UIForms.TE.Components;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -55,6 +54,12 @@ namespace Telvinia.UIForms.TE
 
 		public void FillDgv(bool update)
 		{ }
+
+		void hTrmCnt()
+		{
+			new PGWDialogwKey(new BWEventHandlerDel(wa => UpdateTermCounts(wa.ps, false, Culs.selSrcs)), "progress.UpdateTermCount").DoWorkerAndWait(true);
+			ucGrid.Refresh();
+		}
 
 		readonly Func<TermiCuls> gCuls_;
 

@@ -106,7 +106,7 @@ public class ucTermPropEditor : ucTermPropBase {
 	[Browsable(false)]
 	public TrmData TermData {
 		get =>  new(ucBRABEVIOTyp.SelectedItem, ucBRABEVIOPos.SelectedItem, ucBRABEVIOCul.SelectedItem, ucTxtTxt.Val, 
-			ucTxtCat.Val, ucTxtCom.Val);
+			ucTxtCat.Val, ucTxtCom.Val, trm_?.Pri ?? 50);
 		set {
 			if (trm_ == value) return;
 			susp             = true;

@@ -13,7 +13,7 @@ public class ucTrmExp : ucWrapPanel {
 		lo.Wrap(ucRequireFile1, ucChkGrpTrmExp1);
 	}
 	public ucTrmExpFrmDta frmdta =>  new(){
-		UsedOnly = ucChkGrpTrmExp1.ExportUnused,
+		UsedOnly = !ucChkGrpTrmExp1.ExportUnused,
 		EmptyTgt = ucChkGrpTrmExp1.ExportEmpty,
 		fn       = ucRequireFile1. Val,
 	};

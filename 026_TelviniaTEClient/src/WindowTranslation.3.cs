@@ -422,7 +422,7 @@ namespace Telvinia.TE.Client
             if ( StringOpsDta.isDtaEditState( name ) )
             {
                 ExtDGVColumnAdding.AddImgCol( dgv_, coldef.Name, coldef.Display,
-                        coldef.cdVis != ColDefVis.Hidden && Rights.CanReadTextState,
+                        coldef.cdVis != ColDefVis.Never && Rights.CanReadTextState,
                         coldef.Typ);
             } else if ( StringOpsDta.isDtaFlags( name ) )
             {

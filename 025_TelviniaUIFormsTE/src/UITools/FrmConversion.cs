@@ -2,7 +2,6 @@ using Telvinia.Component;
 using Telvinia.Data.Base;
 using System;
 using System.Windows.Forms;
-using static Telvinia.Data.Base.ConvValue;
 
 
 namespace UITools
