@@ -148,7 +148,7 @@ namespace Telvinia.Data.Base
             DateTime chd = PFDTTMX.ExTMXFromString(xTuv.Atts[changedate].Value);
             string chu = xTuv.Atts[changeid].Value;
             String txt = xTuv.SelectSingleNode(seg).InnerText;
-            throw null;
+            return (c, TUV.FromTMX(txt, chd, chu, crd, cru));
         }
 
        private XTag versHeader(TmxBody d) { 
@@ -171,8 +171,6 @@ namespace Telvinia.Data.Base
            r.Atts.Add(creationid, String.Empty);
            r.Atts.Add(changedate, t);
            r.Atts.Add(changeid, string.Empty);
-           r.Atts.Add(creationdate, t);
-           r.Atts.Add(creationdate, t);
 
            return r;
        }

@@ -27,7 +27,7 @@ namespace Telvinia.Data.Base
                 .SelectSingleNode("sourceDesc").SelectSingleNode("p").InnerText;
             var body = root.SelectSingleNode(mfs.rootTag).SelectSingleNode("text").SelectSingleNode("body");
             var atts = body.Atts.Select(p => new KeyValuePair<String, String>(p.Name, p.Value)).ExtoDicNrm();
-            var models = root.SelectNodes("mxl-model").Select(p => new tbxModel(p.Atts["href"].Value, p.Atts["schematypens"].Value)).ToList();
+            var models = root.SelectNodes("xml-model").Select(p => new tbxModel(p.Atts["href"].Value, p.Atts["schematypens"].Value)).ToList();
             var ret = new TBXbody(descs, root.Src.First, models, atts);
             foreach (var p in body.SelectNodes(mfs.ceTag))
             {
@@ -232,7 +232,12 @@ namespace Telvinia.Data.Base
     {
         private readonly CvXMLToBody2 app;
 
-        private static readonly SortedDictionary<string, XMLNewLineEnum> dic = null;
+        private static readonly SortedDictionary<string, XMLNewLineEnum> dic = new SortedDictionary<string, XMLNewLineEnum>();
+        static CvCsToComTBX()
+        {
+            foreach (var t in new[] { "xml", "xml-model", "title", "p", "term", "termNote", "descrip", "transac", "transacNote", "date" }) dic.Add(t, XMLNewLineEnum.outerOnly);
+            foreach (var t in new[] { "martif", "tbx", "martifHeader", "tbxHeader", "fileDesc", "titleStmt", "sourceDesc", "text", "body", "termEntry", "conceptEntry", "langSet", "langSec", "tig", "termSec", "transacGrp" }) dic.Add(t, XMLNewLineEnum.outerAndInner);
+        }
         public static readonly CvCsToXml XML = new CvCsToXml(XmlWsEnum.Generate, dic, XMLConf.DTX, null);
 
         public CvCsToComTBX(CvXMLToBody2 app) : base(FileAggregatorSingleFile.I, FileExtEnum.xml, FmtEnum.tbx)

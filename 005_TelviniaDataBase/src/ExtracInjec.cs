@@ -394,7 +394,7 @@ namespace Telvinia.Data.Base
             {
                 foreach (var j in list.All)
                     foreach (var a in j.add.All)
-                        epp.getWS(a.sheet).Cells[a.row, a.col].Formula = j.val.ToString();
+                        epp.getWS(a.sheet).Cells[a.row, a.col].Formula = j.val.ToString().TrimStart('=');
                 epp.Save();
             }
         }

@@ -19,12 +19,12 @@ namespace Telvinia.Data.Base
 
         internal TermColl(Func<string> nameGetter, List<RelIF> trs, List<TrmIF> mts) : this(nameGetter)
         {
-            Dscs = new Dictionary<TrmDscIF, TrmIF>();
             trs.ForEach((p) => { AddRel(p); });
             mts.ForEach((p) => { AddTrm(p); });
         }
         internal TermColl(Func<string> nameGetter)
         {
+            Dscs = new Dictionary<TrmDscIF, TrmIF>();
             this.nameGetter = nameGetter;
         }
 

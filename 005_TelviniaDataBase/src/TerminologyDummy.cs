@@ -30,7 +30,7 @@ namespace Telvinia.Data.Base
 		{
 			var a = new List<RelIF>();
 			var b = new List<TrmIF>();
-			ps.Reset("Loading terms", TC.Rels.Count());
+			ps.Reset("Loading terms", tc_.Rels.Count());
             foreach (var r in tc_.Rels)
             {
 				if (Culs.selSrcs.Any(p => r.ContainsCul(p)))

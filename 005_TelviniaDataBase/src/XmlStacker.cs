@@ -140,6 +140,7 @@ namespace Telvinia.Data.Base
         {
             setWS();
             XCom res = new XCom(null);
+            CurrTag.Add(res);
             XSeq xx;
             while (true)
             {

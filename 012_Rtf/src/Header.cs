@@ -41,7 +41,7 @@ namespace Rtf
         /// it is references when primary charset=0 ==ansi
         /// </summary>
             protected int? _ansicpg = 1252;
-        [DefaultValue(1)]
+        [DefaultValue(1252)]
         [DefaultTag("ansicpg")]
         protected internal int? ansicpg
         {

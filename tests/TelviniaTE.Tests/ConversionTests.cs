@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Xml;
 using Telvinia.Component;
 using Telvinia.Data.Base;
 using Telvinia.Str;
@@ -9,7 +10,8 @@ using Xunit;
 
 namespace TelviniaTE.Tests
 {
-    // 005 conversion: the editor's own JSON model, the TE-CSV exchange file and the "convert" command line.
+    // 005 conversion: the editor's own JSON model, the TE-CSV/TE-XLSX exchange files, the "convert" command line and the
+    // round-trip harness, Lokalise JSON, XBraberix XAML, TBX and TMX, the InTouch strike list.
     public class ConversionTests : IDisposable
     {
         readonly string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "teconv" + Guid.NewGuid().ToString("N"))).FullName;
@@ -134,6 +136,197 @@ namespace TelviniaTE.Tests
             var cv = new StrCvKataFullToHalf();
             Assert.Equal("ｶﾞｲﾄﾞ ﾊﾟﾝ A", cv.Vice("ガイド パン A"));
             Assert.Equal("ガイド パン A", cv.Vers("ｶﾞｲﾄﾞ ﾊﾟﾝ A"));
+        }
+
+        // the harness of 017's Tests folder: app file -> TE-XLSX (02), copied to 03, -> app file (04)
+        class TeRun : StepConversionDirect
+        {
+            public TeRun(string wrk) { vvFiles = ProjektFilesVV.PartDQuadF(FileExtEnum.csv, wrk, "plant", "plant"); }
+            public override ProjektFilesVV vvFiles { get; }
+            public override CvCsToComIF Conv => CvCsToComCsvTE.I;
+            public override TestCopyEnum CopyOp => TestCopyEnum.copyTE;
+        }
+
+        [Fact]
+        public void RoundTripHarnessGivesTheAppFileBack()
+        {
+            foreach (var p in new[] { "01", "02", "03", "04" }) Directory.CreateDirectory(Path.Combine(dir, p));
+            CvCsToComCsvTE.I.Save2(Doc(), PrgSinkDummy.I, Path.Combine(dir, "01", "plant.csv"));
+            new TeRun(dir).go();
+            // through TE-XLSX line breaks come back as LF
+            Assert.Equal(Texts(Doc()).Select(r => r.Select(t => t.Replace("\r\n", "\n"))), Texts(CvCsToComCsvTE.I.Load(Path.Combine(dir, "04", "plant.csv"))));
+            Assert.True(File.Exists(Path.Combine(dir, "03", "plant.xlsx")));
+        }
+
+        static string Sub(string d, string s) => Directory.CreateDirectory(Path.Combine(d, s)).FullName;
+
+        [Fact]
+        public void LokaliseFolderRoundTrip()
+        {
+            string a = Sub(dir, "a"), b = Sub(dir, "b");
+            File.WriteAllText(Path.Combine(a, "de.json"), "{\"menu\": {\"file\": \"Datei\", \"open\": \"Öffnen \\\"x\\\"\"}, \"title\": \"Titel\"}");
+            File.WriteAllText(Path.Combine(a, "en.json"), "{\"menu\": {\"file\": \"File\", \"open\": \"Open\"}, \"title\": \"Title\"}");
+            CommonDoc d = CvCsToComLok.I.exLoadCom(Path.Combine(a, "de.json"), PrgSinkDummy.I);
+            int de = d.Culs.FindIndex(c => c.Name == "de-DE");
+            Assert.Equal(2, d.Culs.Count);
+            Assert.Equal(new[] { "Datei", "Öffnen \"x\"", "Titel" }, d.Rows.Select(r => r.Clls[de].txt));
+            Assert.Equal(PFEscProps.I.EncodeList(new[] { "menu", "open" }), d.Rows[1].prps[RowPrpEnum.path]);
+
+            // the writer needs the files of the target folder (the harness copies them there first)
+            foreach (var f in new[] { "de.json", "en.json" }) File.WriteAllText(Path.Combine(b, f), "");
+            CvCsToComLok.I.Save2(d, PrgSinkDummy.I, Path.Combine(b, "de.json"), FileAggregatorLokalise.I);
+            Assert.Equal(Texts(d), Texts(CvCsToComLok.I.exLoadCom(Path.Combine(b, "de.json"), PrgSinkDummy.I)));
+            Assert.Contains("\"open\": \"Open\"", File.ReadAllText(Path.Combine(b, "en.json")));
+        }
+
+        [Fact]
+        public void LokaliseTakesOnlyTextsAndObjects()
+        {
+            File.WriteAllText(Path.Combine(dir, "de.json"), "{\"count\": 3}");
+            Assert.Throws<Exception>(() => CvCsToComLok.I.exLoadCom(Path.Combine(dir, "de.json"), PrgSinkDummy.I));
+        }
+
+        const string Xaml = "<ResourceDictionary>\r\n    <!-- Motor -->\r\n    <SYS:String x:Key=\"MotorOn\">Motor &amp; Pumpe ein</SYS:String>\r\n"
+            + "    <generic:StringCollection x:Key=\"States\">\r\n        <SYS:String>aus</SYS:String>\r\n"
+            + "        <SYS:String xml:space=\"preserve\"> an </SYS:String>\r\n    </generic:StringCollection>\r\n</ResourceDictionary>";
+
+        [Fact]
+        public void XBraberixDictionariesRoundTrip()
+        {
+            string de = Path.Combine(dir, "Dictionary.de.xaml"), en = Path.Combine(dir, "Dictionary.en.xaml");
+            File.WriteAllText(de, Xaml);
+            File.WriteAllText(en, Xaml.Replace("Motor &amp; Pumpe ein", "Motor &amp; pump on").Replace("aus", "off").Replace(" an ", " on "));
+            CommonDoc d = CvCSToComXBraberix.I.exLoadCom(de, PrgSinkDummy.I);
+            int i = d.Culs.FindIndex(c => c.Name == "de-DE");
+            Assert.Equal(new[] { "Motor & Pumpe ein", "aus", " an " }, d.Rows.Select(r => r.Clls[i].txt));
+
+            d.Rows[0].Clls[i].txt = "Motor <ein>";
+            CvCSToComXBraberix.I.Save2(d, PrgSinkDummy.I, de, FileAggregatorXBraberix.I);
+            // comments, layout and xml:space stay; the texts are escaped again
+            Assert.Equal(Xaml.Replace("Motor &amp; Pumpe ein", "Motor &lt;ein&gt;"), File.ReadAllText(de));
+        }
+
+        [Fact]
+        public void XBraberixRefusesOtherTags()
+        {
+            File.WriteAllText(Path.Combine(dir, "Dictionary.de.xaml"), "<ResourceDictionary>\r\n    <SYS:Double x:Key=\"W\">2</SYS:Double>\r\n</ResourceDictionary>");
+            Assert.Throws<ErrorTypeException>(() => CvCSToComXBraberix.I.exLoadCom(Path.Combine(dir, "Dictionary.de.xaml"), PrgSinkDummy.I));
+        }
+
+        static readonly Cul cde = CulFac.FromIETF("de-DE"), cen = CulFac.FromIETF("en-US");
+        static readonly CulPair cp = new CulPair(cde, cen);
+
+        static TerminologyDummy Termi(string name) => TerminologyDummy.NewDummy(name, cp, PrgSinkDummy.I);
+
+        [Fact]
+        public void TbxRoundTripAndImport()
+        {
+            var t = Termi("plant");
+            t.AddTrm(new TxtPair("Pumpe", "pump"), new DateTime(2024, 3, 1), cp);
+            TrmIF v = t.AddTrm(TermType.Term, "Ventil", cde, "", PartOfSpeech.Noun, "Absperrorgan", 50);
+            string fn = Path.Combine(dir, "plant.tbx");
+            TBXbody body = CvTBXToTCV.I.Vers(new termRequestSgl(t.TC, cp), PrgSinkDummy.I);
+            CvCsToComTBX.iso2019.Save2App(new tbxRequest(body, cde), PrgSinkDummy.I, fn, new FileMapperSingle("plant", "plant.tbx"));
+            TBXbody back = CvCsToComTBX.iso2019.exLoadApp(fn, PrgSinkDummy.I).body;
+            TCIF tc = CvTBXToTCV.I.Vice(back, PrgSinkDummy.I).tc;
+            string Terms(TCIF c) => string.Join(";", c.Trms.OrderBy(p => p.Txt).Select(p => $"{p.Txt}|{p.Cul}|{p.UID}|{p.RelID}|{p.POS}|{p.Dsc}|{p.ChangeDate:d}"));
+            Assert.Equal(Terms(t.TC), Terms(tc));
+
+            var imp = Termi("copy");
+            imp.ImportTrm(PrgSinkDummy.I, back, DateTime.MinValue, ImportModes.External);
+            Assert.Equal(Terms(t.TC), Terms(imp.TC));
+        }
+
+        [Fact]
+        public void TbxKeepsItsSchemaModels()
+        {
+            var t = Termi("plant");
+            t.AddTrm("Pumpe", cde);
+            var body = new TBXbody("dsc", "plant", new List<tbxModel> { tbxModel.xml2 }, null);
+            CvTBXToTCV.I.Vers(new termRequestSgl(t.TC, cp), PrgSinkDummy.I).Rows.ForEach(body.Add);
+            string fn = Path.Combine(dir, "plant.tbx");
+            CvCsToComTBX.iso2019.Save2App(new tbxRequest(body, cde), PrgSinkDummy.I, fn, new FileMapperSingle("plant", "plant.tbx"));
+            Assert.Equal(new[] { tbxModel.xml2.href }, CvCsToComTBX.iso2019.exLoadApp(fn, PrgSinkDummy.I).body.models.Select(p => p.href));
+        }
+
+        // A known term is taken from the file only if it changed there after the export, and then as the mode says.
+        [Theory]
+        [InlineData(ImportModes.External, true, true)]
+        [InlineData(ImportModes.Internal, false, true)]
+        [InlineData(ImportModes.Internal, true, false)]
+        [InlineData(ImportModes.LastChanged, true, false)]
+        public void TbxImportModes(ImportModes mode, bool dbChangedLater, bool taken)
+        {
+            var t = Termi("plant");
+            t.AddTrm(new TxtPair("Pumpe", "pump"), new DateTime(2023, 1, 1), cp);
+            TBXbody body = CvTBXToTCV.I.Vers(new termRequestSgl(t.TC, cp), PrgSinkDummy.I);
+            term x = body.Rows[0].LangSecs.First(p => p.cul == cde).Terms[0];
+            x.txt = "Kreiselpumpe";
+            x.chd = new DateTime(2024, 2, 1);
+            if (dbChangedLater) t.TC.getTrm(new Guid(x.id)).ChangeDate = new DateTime(2024, 3, 1);
+
+            var updated = new List<string>();
+            new TerminologyImporter(t.TC, p => updated.Add(p.Txt), p => updated.Add("new " + p.Txt), r => { }, mode, new DateTime(2024, 1, 1)).impTBX(body);
+            Assert.Equal(taken ? new[] { "Kreiselpumpe" } : new string[0], updated);
+        }
+
+        [Fact]
+        public void TmxExportAndRead()
+        {
+            var dt = new DateTime(2024, 3, 1, 10, 20, 30);
+            string fa = Path.Combine(dir, "a.tmx"), fb = Path.Combine(dir, "b.tmx");
+            new AdaTMX(new Telvinia.TE.Ops.Logger2(Telvinia.TE.Ops.Timer2.I, true), fa, "de-DE",
+                new List<TUIF> { new TUTE(Guid.NewGuid(), "Pumpe <an>", "pump & on", cp, TEContentType.Text, "prj", false, dt, "anna", dt, "bert") });
+            var x = new XmlDocument();
+            x.Load(fa);
+            Assert.Equal("de-DE", x.SelectSingleNode("/tmx/header/@srclang").Value);
+            Assert.Equal("pump & on", x.SelectSingleNode("/tmx/body/tu/tuv[2]/seg").InnerText);
+
+            var tu = new TUTMX(Guid.NewGuid(), TEContentType.Text, true);
+            tu.Add(cde, TUV.FromTMX("Pumpe <an>", dt, "anna", dt, "bert"));
+            tu.Add(cen, TUV.FromTMX("pump & on", dt, "anna", dt.AddDays(-1), "bert"));
+            var root = new XROOT("b.tmx");
+            root.Add(new XTagXML());
+            root.Add(CvXMLToTmx.I.Vers(new TmxBody { SrcCul = cde, TMOrigin = "tm", tus = new List<TUIF> { tu } }));
+            var nl = new[] { "tmx", "header", "body", "tu", "tuv" }.ToDictionary(p => p, p => XMLNewLineEnum.outerAndInner);
+            foreach (var p in new[] { "xml", "prop", "seg" }) nl.Add(p, XMLNewLineEnum.outerOnly);
+            var xml = new CvCsToXml(XmlWsEnum.Generate, new SortedDictionary<string, XMLNewLineEnum>(nl), XMLConf.TMX);
+            xml.exSaveToFile(new XROOTAgg(root), fb, PrgSinkDummy.I);
+            new XmlDocument().Load(fb);
+
+            TmxBody back = CvXMLToTmx.I.Vice(xml.exLoadFromFile(fb, PrgSinkDummy.I).First.SelectSingleNode("tmx"));
+            TUIF b = back.tus.Single();
+            Assert.Equal((cde, tu.tuid, true, TEContentType.Text), (back.SrcCul, b.tuid, b.tmp, b.ct));
+            Assert.Equal(("pump & on", dt, "anna", dt.AddDays(-1), "bert"), (b[cen].txt, b[cen].chd, b[cen].chu, b[cen].crd, b[cen].cru));
+        }
+
+        [Fact]
+        public void TmxDatesDoNotDependOnTheUserCulture()
+        {
+            var old = System.Threading.Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("th-TH");
+                Assert.Equal(new DateTime(2024, 3, 1, 10, 20, 30), PFDTTMX.ExTMXFromString("20240301T102030Z"));
+            }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = old; }
+        }
+
+        [Fact]
+        public void StrikeListFromWindowList()
+        {
+            string fn = Path.Combine(dir, "Plant_ww_wdws.csv");
+            File.WriteAllText(fn, "00012 Overview\r\n00345  Pumps hall\r\n");
+            BlackWhiteList sl = CvCsToComIntImgLst.I.exLoadApp(fn, PrgSinkDummy.I);
+            Assert.Equal(new[] { "Plant|12|Overview", "Plant|345|Pumps hall" }, sl.Rows.Select(e => $"{e.File}|{e.INumber}|{e.ImgName}"));
+
+            // unchecked images are kept, an unknown image or file is an error
+            Assert.True(MatchOpts.DEFAULT.useImage2("Plant", "345", sl));
+            Assert.Throws<Exception>(() => MatchOpts.DEFAULT.useImage2("Plant", "7", sl));
+            Assert.Throws<Exception>(() => MatchOpts.DEFAULT.useImage2("Other", "12", sl));
+
+            File.WriteAllText(fn, "00012 Overview;x\r\n");
+            Assert.ThrowsAny<Exception>(() => CvCsToComIntImgLst.I.exLoadApp(fn, PrgSinkDummy.I));
         }
     }
 }

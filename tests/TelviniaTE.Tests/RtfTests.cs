@@ -1,0 +1,44 @@
+using System.IO;
+using System.Text;
+using System.Windows.Forms;
+using Rtf;
+using Telvinia.TE.Forms;
+using Xunit;
+
+namespace TelviniaTE.Tests
+{
+    // 012: the selected cells of the translation grid as an RTF table (what a copy puts on the clipboard besides text).
+    public class RtfTests
+    {
+        [Fact]
+        public void GridSelectionBecomesRtfTable()
+        {
+            using (var f = new Form())
+            {
+                var g = new CnPDataGridView { AllowUserToAddRows = false };
+                g.Columns.Add(new DataGridViewTextBoxColumn { Name = "contenttype", Visible = false });
+                g.Columns.Add(new TETextBoxColumn("txt|de-DE", "Deutsch", false, true));
+                g.Columns.Add(new TETextBoxColumn("txt|ja-JP", "Japanisch", false, true));
+                g.Columns.Add(new DataGridViewTextBoxColumn { Name = "editstate|ja-JP", HeaderText = "Status" });
+                g.Rows.Add("Text", "Motor {ein}", "モーター", "Approved");
+                g.Rows.Add("Text", "Pumpe", "ポンプ", "Translated");
+                f.Controls.Add(g);
+                f.CreateControl();
+                g.ClearSelection();
+                g[1, 0].Selected = g[2, 0].Selected = g[3, 0].Selected = g[2, 1].Selected = true;
+
+                string rtf = Encoding.UTF8.GetString(RtfDoc.CreateMS(g).ToArray());
+                // a header row with the column titles, one row per selected grid row; the edit state is an icon
+                Assert.Equal(3, Count(rtf, "\\row"));
+                Assert.Equal(1, Count(rtf, "\\pict"));
+                // an RTF reader takes it (the code page of the header is one it knows)
+                string text = new RichTextBox { Rtf = rtf }.Text;
+                foreach (var t in new[] { "Japanisch", "Motor {ein}", "モーター", "ポンプ" })
+                    Assert.Contains(t, text);
+                Assert.DoesNotContain("Pumpe", text);
+            }
+        }
+
+        static int Count(string s, string p) { int n = 0; for (int i = s.IndexOf(p); i >= 0; i = s.IndexOf(p, i + 1)) n++; return n; }
+    }
+}
