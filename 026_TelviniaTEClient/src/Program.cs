@@ -28,6 +28,8 @@ namespace Telvinia.TE.Client
                 return CACmd.Run(args, false);
             }
 
+            // the write worker of the translation window checks that it is started from this thread
+            System.Threading.Thread.CurrentThread.Name = "TEMain";
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             Application.Run(CreateMainForm());
