@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Telvinia.Component;
 using Telvinia.Data.Base;
+using Telvinia.Resources;
 using Telvinia.TE.Ops;
 using Telvinia.UIForms;
 
@@ -30,6 +31,8 @@ namespace Telvinia.TE.Client
 
             // the write worker of the translation window checks that it is started from this thread
             System.Threading.Thread.CurrentThread.Name = "TEMain";
+            // TranslationEditor.xml ships without texts: the UI shows the text keys
+            LanguageTexts.DONTFETCHTEXTS = true;
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             Application.Run(CreateMainForm());

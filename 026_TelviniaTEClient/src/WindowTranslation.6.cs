@@ -82,6 +82,7 @@ namespace Telvinia.TE.Client
                     ClearUserSettingsChangedStatus();
                     return;
 
+                case WindowInfo.OnEndOpeningDataSource:
                 case WindowInfo.WindowAdd:
 
                     releaseCompletion();

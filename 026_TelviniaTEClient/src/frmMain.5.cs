@@ -134,8 +134,11 @@ namespace Telvinia.TE.Client
                     m_toolstrips.Add(ts);
                     continue;
                 }
-                while (ts.Items.Count > 0)
-                    own.Items.Add(ts.Items[0]);
+                foreach (ToolStripItem item in ts.Items.OfType<ToolStripItem>().ToArray())
+                {
+                    ts.Items.Remove(item);
+                    own.Items.Add(item);
+                }
             }
 
             toolstripMain.TopToolStripPanel.SuspendLayout();
@@ -155,6 +158,21 @@ namespace Telvinia.TE.Client
             {
                 return null;
             }
+        }
+
+        /// <summary>
+        /// Windows never docked are no child controls: they go with the main form (the translation window ends its
+        /// workers, which would keep the process alive).
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                components?.Dispose();
+                foreach (Window w in AllWindows.Where(p => p != null && !p.IsDisposed))
+                    w.Dispose();
+            }
+            base.Dispose(disposing);
         }
 
         private IDockContent GetContentFromPersistString(string persistString)
