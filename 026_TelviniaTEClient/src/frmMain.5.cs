@@ -65,6 +65,8 @@ namespace Telvinia.TE.Client
                 case WindowInfo.GridFiltered:
                 case WindowInfo.CurrRecordChanged:
                 case WindowInfo.RECORD_COUNTS_CHANGED:
+                    if (Session_.Terminologies == null) // a file closing (CloseFile updates the menus at its end)
+                        break;
                     UpdateMenuStates(wndActive);
                     UpdateStatusStrip();
                     break;
@@ -184,6 +186,7 @@ namespace Telvinia.TE.Client
         {
             foreach (IDockContent content in dockPanelMain.Contents.ToArray())
                 content.DockHandler.DockPanel = null;
+            wndActive = null;
         }
         #endregion
 
