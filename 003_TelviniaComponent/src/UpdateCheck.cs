@@ -103,6 +103,8 @@ namespace Telvinia.Component
                         d.DownloadAsync(url, System.IO.Path.GetTempPath());
                     }
                 }
+                else if (this.UpdateInfoAvailable != null)
+                    this.UpdateInfoAvailable(this, EventArgs.Empty);
             }
             else
             {

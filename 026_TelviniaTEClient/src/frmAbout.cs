@@ -6,7 +6,7 @@ using Telvinia.TE.LicenseCheck;
 namespace Telvinia.TE.Client
 {
     /// <summary>
-    /// Program name, version, edition and licence.
+    /// Program name, version, edition and licence; the licences of the components used.
     /// </summary>
     public class frmAbout : Form
     {
@@ -19,7 +19,7 @@ namespace Telvinia.TE.Client
             MaximizeBox = MinimizeBox = false;
             ShowInTaskbar = false;
             StartPosition = FormStartPosition.CenterParent;
-            ClientSize = new Size(360, 150);
+            ClientSize = new Size(480, 360);
 
             var lblInfo = new Label
             {
@@ -28,8 +28,14 @@ namespace Telvinia.TE.Client
                 Text = string.Join("\n", Application.ProductName, Application.ProductVersion,
                                    LicData.I.CurrentProgramStyleName, LicData.I.LicenseName ?? ""),
             };
+            var txtLicenses = new TextBox
+            {
+                Name = "txtLicenses", Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, WordWrap = false,
+                Dock = DockStyle.Bottom, Height = 210, Text = Dispatch.getLicTxtAll(),
+            };
             var btnOK = new Button { Name = "btnOK", Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
             Controls.Add(lblInfo);
+            Controls.Add(txtLicenses);
             Controls.Add(btnOK);
             AcceptButton = CancelButton = btnOK;
         }

@@ -70,6 +70,10 @@ namespace Telvinia.TE.Client
                     UpdateMenuStates(wndActive);
                     UpdateStatusStrip();
                     break;
+                case WindowInfo.CloseViewer:
+                    // the updater replaces the program: the open file closes first (the user may keep it open)
+                    ((State<bool>)data[0]).Value = CloseFile(false);
+                    break;
                 case WindowInfo.TRANSWND_HTML_WARNING:
                 case WindowInfo.StatusbarEditContextChange:
                     updateTssEdit();
