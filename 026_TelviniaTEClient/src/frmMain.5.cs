@@ -65,8 +65,14 @@ namespace Telvinia.TE.Client
                 case WindowInfo.GridFiltered:
                 case WindowInfo.CurrRecordChanged:
                 case WindowInfo.RECORD_COUNTS_CHANGED:
+                    if (Session_.Terminologies == null) // a file closing (CloseFile updates the menus at its end)
+                        break;
                     UpdateMenuStates(wndActive);
                     UpdateStatusStrip();
+                    break;
+                case WindowInfo.CloseViewer:
+                    // the updater replaces the program: the open file closes first (the user may keep it open)
+                    ((State<bool>)data[0]).Value = CloseFile(false);
                     break;
                 case WindowInfo.TRANSWND_HTML_WARNING:
                 case WindowInfo.StatusbarEditContextChange:
@@ -134,8 +140,11 @@ namespace Telvinia.TE.Client
                     m_toolstrips.Add(ts);
                     continue;
                 }
-                while (ts.Items.Count > 0)
-                    own.Items.Add(ts.Items[0]);
+                foreach (ToolStripItem item in ts.Items.OfType<ToolStripItem>().ToArray())
+                {
+                    ts.Items.Remove(item);
+                    own.Items.Add(item);
+                }
             }
 
             toolstripMain.TopToolStripPanel.SuspendLayout();
@@ -157,6 +166,21 @@ namespace Telvinia.TE.Client
             }
         }
 
+        /// <summary>
+        /// Windows never docked are no child controls: they go with the main form (the translation window ends its
+        /// workers, which would keep the process alive).
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                components?.Dispose();
+                foreach (Window w in AllWindows.Where(p => p != null && !p.IsDisposed))
+                    w.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
         private IDockContent GetContentFromPersistString(string persistString)
         {
             return AllWindows.FirstOrDefault(w => w.Name == persistString);
@@ -166,6 +190,7 @@ namespace Telvinia.TE.Client
         {
             foreach (IDockContent content in dockPanelMain.Contents.ToArray())
                 content.DockHandler.DockPanel = null;
+            wndActive = null;
         }
         #endregion
 
