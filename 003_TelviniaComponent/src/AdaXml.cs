@@ -63,7 +63,7 @@ namespace Telvinia.Component {
 			write(" " + a.Name);
 
 			if (a.Value != null) {
-				write($"=\"{a.Value}\"");
+				write($"=\"{System.Security.SecurityElement.Escape(a.Value)}\"");
 			}
 		}
 
@@ -84,7 +84,7 @@ namespace Telvinia.Component {
 		}
 
 		private void writeText(XmlText n) {
-			write(n.InnerText);
+			write(n.OuterXml);
 		}
 
 		private void writeElem(XmlElement n) {

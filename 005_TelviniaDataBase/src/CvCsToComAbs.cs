@@ -15,7 +15,7 @@ namespace Telvinia.Data.Base
             get
             {
                 Type                t = typeof(R);
-                bool    dirCvsToDoc = t == typeof(JDocAgg) || t == typeof(CSVDocAgg);
+                bool    dirCvsToDoc = t == typeof(JDocAgg) || t == typeof(CSVDocAgg) || t == typeof(XROOTAgg);
                 bool    dirDocToCvs = t == typeof(XlxDocAgg);
                 return (dirCvsToDoc ^ dirDocToCvs) ? dirCvsToDoc : throw null;
             }

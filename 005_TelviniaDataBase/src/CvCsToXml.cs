@@ -42,7 +42,9 @@ namespace Telvinia.Data.Base
             }
             xSeqCollAgg xsca = new xSeqCollAgg(seqs);
             ps.Reset("Reading XML Document...");
-            return new XROOTAgg(xsca.Keys.Select(p => new KeyValuePair<string, XROOT>(p, xs.read(p, xsca[p]))).ExtoDicNrm());
+            // one stacker per converter, and the converters are shared (static): one reader at a time
+            lock (xs)
+                return new XROOTAgg(xsca.Keys.Select(p => new KeyValuePair<string, XROOT>(p, xs.read(p, xsca[p]))).ExtoDicNrm());
         }
         public override StreamSourceIF Vers(XROOTAgg d, PrgSinkIF ps)
         {

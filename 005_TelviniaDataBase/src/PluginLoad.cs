@@ -8,21 +8,14 @@ namespace Telvinia.Data.Base {
         public PluginLoad(){}
 
         public void go() {
-            var ass = ".\\";
-            var str = ass + "intouchxml.dll";
-            this.load(str);
-            str = ass + "TC3Alarm.dll";
-            this.load(str);
-            str = ass + "tmx.dll";
-            this.load(str);
-            str = ass + "TIA.dll";
-            this.load(str);
+            // intouchxml, TC3Alarm, tmx and TIA are built into this one assembly with all parts
+            this.load(typeof(PluginLoad).Assembly);
         }
 
-        private void load(string s) {
-            var pfs = Assembly.Load(AssemblyName.GetAssemblyName(s))
+        private void load(Assembly a) {
+            var pfs = a
                     .GetExportedTypes()
-                    .Where(p => p.GetInterfaces().Any(p2 => p2.FullName.Equals(PluginLoad.tn))).ToList()
+                    .Where(p => !p.IsAbstract && p.GetInterfaces().Any(p2 => PluginLoad.tn.Equals(p2.FullName))).ToList()
                     .Select(p => p.GetConstructor(new Type[0]).Invoke(new object[0])).Cast<PluginCvIF>().ToList();
             foreach (var pf in pfs) {
                 JobDispatcher.I["convert"].AddPluginIF(pf);

@@ -20,11 +20,14 @@ namespace Telvinia.TE.Client
         {
             if (args.Length > 0 && args[0] == CmdExecutorCv.CVT)
             {
+                new PluginLoad().go();
                 CLIDispatcher.I.Full(args.ToList());
                 return 0;
             }
             if (args.Length > 0 && args[0].StartsWith("-"))
             {
+                // the logins' salts (Misc.json beside the exe), as the main window loads them
+                INIT.LOAD();
                 return CACmd.Run(args, false);
             }
 
