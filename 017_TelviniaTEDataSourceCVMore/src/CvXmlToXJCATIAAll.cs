@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Telvinia.Component;
 using Telvinia.Data.Base;
 
@@ -19,7 +20,7 @@ namespace Telvinia.TE.DataSource.CVMore
         {
             TIAImgs imgs = CvXmlToXJCATIAImg.Instance.Vice(d, ps);
             TIATL_s tls = CvXmlToXJCATIATL_.Instance.Vice(d, ps);
-            TIAAll ret = new TIAAll(null, imgs, tls);
+            TIAAll ret = new TIAAll(d.Keys.First(), imgs, tls);
             return ret;
         }
     }

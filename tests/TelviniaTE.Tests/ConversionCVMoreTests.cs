@@ -1,11 +1,14 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text;
+using OfficeOpenXml;
 using Telvinia.Component;
 using Telvinia.Data.Base;
 using Telvinia.TE.DataSource.CVMore;
 using Telvinia.TE.DataSource.IntouchXml;
 using Xunit;
+using System;
 
 namespace TelviniaTE.Tests
 {
@@ -98,13 +101,88 @@ namespace TelviniaTE.Tests
             Assert.Equal("win00013.Text2;Text;1;1", doc.Rows.Single().prps[RowPrpEnum.ctx]);
         }
 
-        // a TIA project's screens and text lists go to two groups of the strike list
-        [Fact]
-        public void TiaProjectListsScreensAndTextListsApart()
+        // the round-trip harness of 017 (StepConversionDirect): 01/<fn>.<ext> -> 02/<fn>.xlsx, copied to 03, -> 04/<fn>.<ext>
+        class Run : StepConversionDirect
         {
-            BlackWhiteList bwl = cvTiaPrjToBWL.Instance.Vice2(new TIAPrjInf("prj.xml", "HMI_1", new List<string> { "Start" }, new List<string> { "Modes" }));
-            Assert.Equal("HMI_1 Screens", bwl.Rows.Single(p => p.ImgName == "Start").File);
-            Assert.Equal("HMI_1 Textlists", bwl.Rows.Single(p => p.ImgName == "Modes").File);
+            public Run(CvCsToComIF cv, ProjektFilesVV vv) { Conv = cv; vvFiles = vv; }
+            public override CvCsToComIF Conv { get; }
+            public override ProjektFilesVV vvFiles { get; }
+            public override TestCopyEnum CopyOp => TestCopyEnum.copyTE;
+        }
+
+        static string part4(string d)
+        {
+            foreach (var p in ProjektFilesVVPaths.part4v2) Directory.CreateDirectory(Path.Combine(d, p));
+            return d;
+        }
+
+        static string put(string d, string rel, string text)
+        {
+            string f = Path.Combine(d, rel);
+            Directory.CreateDirectory(Path.GetDirectoryName(f));
+            File.WriteAllText(f, text);
+            return f;
+        }
+
+        static void sheet(string fn, params string[][] rows)
+        {
+            using (var p = new ExcelPackage())
+            {
+                var ws = p.Workbook.Worksheets.Add("Tabelle1");
+                for (int r = 0; r < rows.Length; r++)
+                    for (int c = 0; c < rows[r].Length; c++)
+                        ws.Cells[r + 1, c + 1].Value = rows[r][c];
+                p.SaveAs(new FileInfo(fn));
+            }
+        }
+
+        // the translator's step: the target column of the TE workbook filled in, 02 -> 03
+        static void translate(string wrk, string fn, Func<string, string> tr)
+        {
+            CommonDoc d = CvCsToComXlxTE.FilterNO.Load(Path.Combine(wrk, "02", fn), PrgSinkDummy.I);
+            foreach (var r in d.Rows) r.Clls[1].txt = tr(r.Clls[0].txt);
+            CvCsToComXlxTE.FilterNO.Save2(d, PrgSinkDummy.I, Path.Combine(wrk, "03", fn));
+        }
+
+        static readonly CulPair deen = new CulPair(CulFac.FromIETF("de-DE"), CulFac.FromIETF("en-US"));
+
+        // 019 alarm comments through the harness: xml -> TE workbook -> xml, the translation written back
+        [Fact]
+        public void IntouchAlarmCommentsThroughTheHarness()
+        {
+            string d = part4(dir());
+            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(ConversionCVMoreTests).Assembly.Location), "data", "ds", "intouchalm.xml"), Path.Combine(d, "01", "alm.xml"));
+            var run = new Run(new PluginIntAlm().CvCre(), ProjektFilesVV.PartDSingleF(FileExtEnum.xml, d, "alm"));
+            run.Vice();
+            translate(d, "alm.xlsx", s => s == "Hallo" ? "Hi" : s);
+            run.Vers();
+
+            string api = File.ReadAllText(Path.Combine(d, "04", "alm.xml"));
+            Assert.Contains("<Translation>Hi</Translation>", api);
+            Assert.Contains("<Context>Tank1.Level;Alarm;0;0</Context>", api);
+        }
+
+        const string Scr = "<?xml version=\"1.0\" encoding=\"utf-8\"?>\r\n<Document>\r\n  <Hmi.Screen.Screen ID=\"0\">\r\n    <AttributeList>\r\n      <Name>{0}</Name>\r\n    </AttributeList>\r\n  </Hmi.Screen.Screen>\r\n{1}</Document>\r\n";
+        const string Tl = "  <Hmi.TextGraphicList.TextList ID=\"1\">\r\n    <AttributeList>\r\n      <Name>{0}</Name>\r\n    </AttributeList>\r\n  </Hmi.TextGraphicList.TextList>\r\n";
+
+        // a TIA Openness export (one XML per screen or text list, the folder read as one) and its project info to strike lists
+        [Fact]
+        public void TiaOpennessExportToStrikeLists()
+        {
+            string d = dir();
+            put(d, "scr/Start.xml", string.Format(Scr, "Start", ""));
+            string scr = put(d, "scr/Alarms.xml", string.Format(Scr, "Alarms", ""));
+            string tl = put(d, "tl/Modes.xml", "<?xml version=\"1.0\" encoding=\"utf-8\"?>\r\n<Document>\r\n" + string.Format(Tl, "Modes") + "</Document>\r\n");
+            string all = put(d, "all/Main.xml", string.Format(Scr, "Main", string.Format(Tl, "Units")));
+            string prj = put(d, "prj/prj.xml", "<?xml version=\"1.0\" encoding=\"utf-8\"?>\r\n<TIAProjctInfo>\r\n  <ProjectLibrory />\r\n  <HMI_Info Name=\"HMI_1\">\r\n    <Screens>\r\n      <Screen>Start</Screen>\r\n    </Screens>\r\n    <Textlists>\r\n      <Textlist>Modes</Textlist>\r\n    </Textlists>\r\n  </HMI_Info>\r\n</TIAProjctInfo>\r\n");
+
+            var ps = PrgSinkDummy.I;
+            Assert.Equal(new[] { "Alarms", "Start" }, new cvTiaImgTOBWL().Vice(CVJCATIAImg.Instance.exLoadApp(scr, ps)).Rows.Select(p => p.ImgName));
+            Assert.Equal("Modes", new cvTiaTL_TOBWL().Vice(CVJCATIATL.Instance.exLoadApp(tl, ps)).Rows.Single().ImgName);
+            TIAAll a = CVJCATIAAll.Instance.exLoadApp(all, ps);
+            Assert.Equal(("Main", "Units"), (a.imgs.Rows.Single().Name, a.tls.Rows.Single().Name));
+            BlackWhiteList bwl = cvTiaPrjToBWL.Instance.Vice2(CVJCATIAPrjInf.Instance.exLoadApp(prj, ps));
+            Assert.Equal(new[] { "HMI_1 Screens:Start", "HMI_1 Textlists:Modes" }, bwl.Rows.Select(p => p.File + ":" + p.ImgName).OrderBy(p => p));
         }
     }
 }
