@@ -23,7 +23,7 @@ namespace Telvinia.TE.DataSource.CVMore {
             {
                 if(header) header = false; 
                 else {
-                    var s = r.GetRange(0, 5); 
+                    var s = r.GetRange(1, 5); 
                     var vrow = viceRow(s); 
                     rows.Add(vrow); 
                 }

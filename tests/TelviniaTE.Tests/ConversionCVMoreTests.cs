@@ -184,5 +184,94 @@ namespace TelviniaTE.Tests
             BlackWhiteList bwl = cvTiaPrjToBWL.Instance.Vice2(CVJCATIAPrjInf.Instance.exLoadApp(prj, ps));
             Assert.Equal(new[] { "HMI_1 Screens:Start", "HMI_1 Textlists:Modes" }, bwl.Rows.Select(p => p.File + ":" + p.ImgName).OrderBy(p => p));
         }
+
+        const string Rdl = "<?xml version=\"1.0\" encoding=\"utf-8\"?>\r\n<Report>\r\n  <ReportSections>\r\n    <ReportSection>\r\n      <Body>\r\n        <ReportItems>\r\n"
+            + "          <Textbox Name=\"Title\">\r\n            <Paragraphs>\r\n              <Paragraph>\r\n                <TextRuns>\r\n                  <TextRun>\r\n                    <Value>Chargenbericht</Value>\r\n                  </TextRun>\r\n                </TextRuns>\r\n              </Paragraph>\r\n            </Paragraphs>\r\n          </Textbox>\r\n"
+            + "        </ReportItems>\r\n      </Body>\r\n      <Page>\r\n      </Page>\r\n    </ReportSection>\r\n  </ReportSections>\r\n</Report>\r\n";
+
+        // an RDL report: its texts to the TE workbook (RDLRun), the translated workbook written into a copy of the report (IERDL)
+        [Fact]
+        public void RdlReportTextsOutAndTranslationIn()
+        {
+            string d = part4(dir());
+            put(d, "01/batch.json", Rdl);
+            new RDLRun(new DataRDLSingle(deen, d, "batch")).Vice();
+            translate(d, "batch.xlsx", s => s == "Chargenbericht" ? "Batch report" : s);
+
+            string rdl = put(d, "batch.rdl", Rdl), outRdl = Path.Combine(d, "04", "batch.rdl");
+            new IERDL().Run(rdl, Path.Combine(d, "03", "batch.xlsx"), outRdl, deen, PrgSinkDummy.I);
+            Assert.Equal(Rdl.Replace("Chargenbericht", "Batch report").TrimEnd(), File.ReadAllText(outRdl));
+        }
+
+        // Siemens PL resource tables, as CSV (in their code page; written with a Chinese column added and each cell closed by ';')
+        // and as workbook, through the harness with their ids kept
+        [Fact]
+        public void SiemensPLTablesThroughTheHarness()
+        {
+            string d = part4(dir());
+            var cp1252 = Encoding.GetEncoding(1252);
+            File.WriteAllText(Path.Combine(d, "01", "pm.pmLanguage"), ";Deutsch;English\r\nID_1;Tür;Door\r\n", cp1252);
+            var spl = new SiemensPLRun(CvCsToComSPLCSV.CreateCSV(cp1252), d, "pm");
+            spl.Vice();
+            File.Copy(Path.Combine(d, "02", "pm.xlsx"), Path.Combine(d, "03", "pm.xlsx"));
+            spl.Vers();
+            Assert.Equal(";de;en;zh;\r\nID_1;Tür;Door;;\r\n", File.ReadAllText(Path.Combine(d, "04", "pm.pmLanguage"), cp1252));
+
+            string x = part4(dir());
+            sheet(Path.Combine(x, "01", "pm.xlsx"), new[] { "Ignore", "de-DE", "en-US" }, new[] { "ID_1", "Tür", "Door" });
+            var run = new Run(CvCsToComSPLXLX.Instance, ProjektFilesVV.PartDSingleF(FileExtEnum.xlsx, x, "pm"));
+            run.go();
+            using (var p = new ExcelPackage(new FileInfo(Path.Combine(x, "04", "pm.xlsx"))))
+                Assert.Equal("ID_1 Tür Door", string.Join(" ", Enumerable.Range(1, 3).Select(c => p.Workbook.Worksheets[1].Cells[2, c].Text)));
+        }
+
+        // workbook cells split at " - " and ": " (Opt), column groups of a workbook (XLSX groups), Belvotor scripts
+        // (source in "#define eingabe5", target in "#define eingabe6")
+        [Fact]
+        public void WorkbookFormatsThroughTheHarness()
+        {
+            string o = part4(dir());
+            sheet(Path.Combine(o, "01", "opt.xlsx"), new[] { "Motor: an - Pumpe: aus", "Motor: on - Pump: off" });
+            var opt = new OptRun(false, deen, new[] { new SheetToColFlat(1, 0) }, "opt", o);
+            opt.Vice();
+            var en = new Dictionary<string, string> { { "Motor", "Engine" }, { "an", "running" }, { "Pumpe", "Pump" }, { "aus", "off" } };
+            translate(o, "opt.xlsx", s => en[s]);
+            opt.Vers();
+            using (var p = new ExcelPackage(new FileInfo(Path.Combine(o, "04", "opt.xlsx"))))
+                Assert.Equal("Engine: running - Pump: off", p.Workbook.Worksheets[1].Cells[1, 2].Text);
+
+            string g = part4(dir());
+            sheet(Path.Combine(g, "01", "grp.xlsx"), new[] { "Text DE", "Text EN" }, new[] { "Start", "Start" }, new[] { "Halt", "" });
+            var fmts = new List<SheetToColFlat> { new SheetToColFlat(1, 0) };
+            XlxGrpRun.RunVice(false, fmts, FileExtEnum.xlsx, deen, "grp", g, PrgSinkDummy.I);
+            translate(g, "grp.xlsx", s => s == "Halt" ? "Stop" : s);
+            XlxGrpRun.runXlxgrpVers(false, fmts, FileExtEnum.xlsx, deen, "grp", g, PrgSinkDummy.I);
+            using (var p = new ExcelPackage(new FileInfo(Path.Combine(g, "04", "grp.xlsx"))))
+                Assert.Contains("Stop", p.Workbook.Worksheets.SelectMany(w => w.Cells.Select(c => c.Text)));
+
+            string b = part4(dir());
+            sheet(Path.Combine(b, "01", "nv.xlsx"), new[] { "oName", "oType", "pName", "script", "id" },
+                new[] { "Weg1", "Form", "P1", "#define eingabe5 \"Weg 1 Frischluft\" #define eingabe6 \"Ventil 1\"", "7" });
+            var bel = new Run(new CVCSToComBelvotor(deen), ProjektFilesVV.PartDSingleF(FileExtEnum.xlsx, b, "nv"));
+            bel.Vice();
+            translate(b, "nv.xlsx", s => s == "Weg 1 Frischluft" ? "Path 1 fresh air" : s);
+            bel.Vers();
+            using (var p = new ExcelPackage(new FileInfo(Path.Combine(b, "04", "nv.xlsx"))))
+                Assert.Contains("#define eingabe6 \"Path 1 fresh air\"", p.Workbook.Worksheets.SelectMany(w => w.Cells.Select(c => c.Text)).First(t => t.Contains("eingabe6")));
+        }
+
+        // FactoryTalk parameter files: 01/*.txt -> 02/allParFiles.xlsx, translated in 03 -> 04/*.txt
+        [Fact]
+        public void FactoryTalkParameterFilesThroughOneWorkbook()
+        {
+            string d = part4(dir());
+            put(d, "01/p1.txt", "Kopf\r\n#101 =Pumpe\r\n#121 =Pumpe\r\n#102 =Ventil\r\n#122 =Ventil\r\n");
+            var act = new OptParaActions(d, deen, false);
+            act.Vice(PrgSinkDummy.I);
+            File.Copy(Path.Combine(d, "02", "allParFiles.xlsx"), Path.Combine(d, "03", "allParFiles.xlsx"));
+            translate(d, "allParFiles.xlsx", s => s == "Pumpe" ? "Pump" : "Valve");
+            act.Vers(PrgSinkDummy.I);
+            Assert.Equal("Kopf\r\n#101 =Pumpe\r\n#121 =Pump\r\n#102 =Ventil\r\n#122 =Valve", File.ReadAllText(Path.Combine(d, "04", "p1.txt")));
+        }
     }
 }
