@@ -273,5 +273,56 @@ namespace TelviniaTE.Tests
             act.Vers(PrgSinkDummy.I);
             Assert.Equal("Kopf\r\n#101 =Pumpe\r\n#121 =Pump\r\n#102 =Ventil\r\n#122 =Valve", File.ReadAllText(Path.Combine(d, "04", "p1.txt")));
         }
+
+        const string Win = "<?xml version=\"1.0\" encoding=\"utf-8\"?>\r\n<ArrayOfPhraseItem>\r\n{0}</ArrayOfPhraseItem>\r\n";
+        const string Phrase = "  <PhraseItem Phrase=\"{0}\">\r\n    <Translation>{0}</Translation>\r\n"
+            + "    <TranslatedFontName>Arial</TranslatedFontName>\r\n    <TranslatedFontProperty>Regular</TranslatedFontProperty>\r\n    <TranslatedFontSize>10</TranslatedFontSize>\r\n"
+            + "    <BaseFontName>Arial</BaseFontName>\r\n    <BaseFontProperty>Regular</BaseFontProperty>\r\n    <BaseFontSize>10</BaseFontSize>\r\n    <Context>win{1}.Text1;Text;1;1</Context>\r\n    <PhraseID>{1}</PhraseID>\r\n    <LanguageID>1031</LanguageID>\r\n    <ForeignLanguageID>1033</ForeignLanguageID>\r\n  </PhraseItem>\r\n";
+
+        // the strike-list steps: window lists to the strike-list workbook (StepCreateSL), the struck windows dropped from the
+        // InTouch XML files by a filter job given as JSON (StepFilterFac -> StepFilterIntouch)
+        [Fact]
+        public void StrikeListStepsCreateAndFilter()
+        {
+            string d = dir(), slIn = Path.Combine(d, "lists"), slOut = Path.Combine(d, "sl"), xIn = Path.Combine(d, "xml"), xOut = Path.Combine(d, "filtered");
+            put(d, "lists/Plant_ww_wdws.csv", "00012 Overview\r\n00013 Alarms\r\n");
+            Directory.CreateDirectory(slOut);
+            var csl = new CreateSLData(new ProjektFilesFolderSrcTgt(slIn, slOut, FileExtEnum.csv, true), null, TblFmt.DEFAULT, "TELVINIA", "kde");
+            new StepCreateSL(csl).go(PrgSinkDummy.I);
+
+            var cv = new CvCsToComXlxBwl(null, TblFmt.DEFAULT);
+            BlackWhiteList bwl;
+            using (var ss = new StreamSourceFile(csl.FileXlxTELVINIA.FullName, FileAggregatorSingleFile.I))
+                bwl = cv.ViceApp(ss, PrgSinkDummy.I);
+            Assert.Equal(new[] { "Plant:12:Overview", "Plant:13:Alarms" }, bwl.Rows.Select(p => p.File + ":" + p.INumber + ":" + p.ImgName));
+            // the customer strikes window 12
+            cv.VersApp(new BlackWhiteList("TELVINIA.xlsx", bwl.Rows.Select(p => new BlackWhiteListEntry(p.File, p.INumber, p.ImgName, p.INumber == "12" ? "X" : "")).ToList()), PrgSinkDummy.I)
+                .SaveStreams(new List<string> { csl.FileXlxTELVINIA.FullName });
+
+            put(d, "xml/Plant.xml", string.Format(Win, string.Format(Phrase, "Übersicht", "00012") + string.Format(Phrase, "Alarme", "00013")));
+            Directory.CreateDirectory(xOut);
+            var pars = new JObj();
+            pars.Add("srcfmt", "intouchxmlwin");
+            pars.Add("Dateiname", csl.FileXlxTELVINIA.FullName);
+            pars.Add("Format", TblFmt.ToJson(TblFmt.DEFAULT));
+            pars.Add("MatchOptions", MatchOpts.ToJson(MatchOpts.DEFAULT));
+            pars.Add("SheetNameToFileName", new Dictionary<string, string> { { "Plant", "Plant.xml" } });
+            var folders = new JObj();
+            folders.Add(ExProjektFilesFolderSrcTgtAbs.Typ, ExProjektFilesFolderSrcTgtAbs.srctgt);
+            folders.Add(ExProjektFilesFolderSrcTgtAbs.Source, xIn);
+            folders.Add(ExProjektFilesFolderSrcTgtAbs.Target, xOut);
+            var files = new JObj();
+            files.Add(ExProjektFilesFolderSrcTgtAbs.Pattern, "*.xml");
+            files.Add(ExProjektFilesFolderSrcTgtAbs.OVERWRITE, true);
+            var job = new JObj();
+            job.Add("Params", pars);
+            job.Add("Folders", folders);
+            job.Add("Files", files);
+
+            ((StepBaseCv)StepFilterFac.FromJSON(job)).go(PrgSinkDummy.I);
+            string filtered = File.ReadAllText(Path.Combine(xOut, "Plant.xml"));
+            Assert.Contains("Alarme", filtered);
+            Assert.DoesNotContain("Übersicht", filtered);
+        }
     }
 }
