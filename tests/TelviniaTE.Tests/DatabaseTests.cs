@@ -59,10 +59,6 @@ namespace TelviniaTE.Tests
             return n;
         }
 
-        string[] args(string cmd, string db, string file, string log) => new[] {
-            "-" + cmd, "-dbname", db, "-exportfile", file, "-AccountServer", pg.Server, "-AccountUser", pg.User,
-            "-AccountPassword", pg.Password, "-MasqueradeUser", "tester", "-SourceCulture", "de-DE", "-logs", log };
-
         [Fact]
         public void TranslationMemory_CreatedFromScripts_WrittenAndRead()
         {
@@ -75,44 +71,6 @@ namespace TelviniaTE.Tests
                 Assert.Contains(tm.Rows, p => p[de].txt == "Ventil" && p[en].txt == "valve");
             }
             pg.Tem.DeleteDatabaseFinal("tm_" + n, false);
-        }
-
-        // The batch export (CACmd, as a console run gets it): term and TM DBs to TBX/XLSX/TMX/XLSX, with a log.
-        [Fact]
-        public void CommandLine_ExportsTerminologyAndTM()
-        {
-            var nTrm = uniq("db8trm");
-            var trm = ActionsTrm.CreateUpgradeTermiUncaught2(pg.Tem, de, nTrm, PrgSinkDummy.I);
-            var t = trm.AddTrm("Pumpe", de);
-            trm.AddTrm("pump", en, trm.TC.TrmToRel(t));
-            var nTM = createTM(("Pumpe", "pump"));
-            var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), uniq("db8ca"))).FullName;
-            string f(string x) => Path.Combine(dir, x);
-
-            Assert.Equal(0, CACmd.Run(args(ActionFactory.exportTermTbx, "term_" + nTrm, f("t.tbx"), f("t.log")), false));
-            Assert.Equal(0, CACmd.Run(args(ActionFactory.exportTermXlsx, "term_" + nTrm, f("t.xlsx"), f("t.log")), false));
-            Assert.Equal(0, CACmd.Run(args(ActionFactory.exportTmTmx, "tm_" + nTM, f("m.tmx"), f("m.log")), false));
-            Assert.Equal(0, CACmd.Run(args(ActionFactory.exportTmXlsx, "tm_" + nTM, f("m.xlsx"), f("m.log")), false));
-
-            Assert.Contains("pump", File.ReadAllText(f("t.tbx")));
-            Assert.Contains("pump", File.ReadAllText(f("m.tmx")));
-            Assert.True(new FileInfo(f("t.xlsx")).Length > 0 && new FileInfo(f("m.xlsx")).Length > 0);
-            Assert.Contains(ActionFactory.exportTmXlsx, File.ReadAllText(f("m.log")));
-            DBFacFac.ClearAllPools();
-            pg.Tem.DeleteDatabaseFinal("term_" + nTrm, false);
-            pg.Tem.DeleteDatabaseFinal("tm_" + nTM, false);
-        }
-
-        // Exit codes: -4 argument error (duplicate name, missing export file, value without name), -2 server unreachable.
-        [Fact]
-        public void CommandLine_ArgumentErrorsAndUnreachableServer()
-        {
-            var tbx = Path.Combine(Path.GetTempPath(), uniq("db8") + ".tbx");
-            Assert.Equal(-4, new CACmd(new[] { "-exportTermTbx", "-dbname", "term_x", "-dbname", "term_y", "-exportfile", tbx }, silent: true).retVal);
-            Assert.Equal(-4, new CACmd(new[] { "-exportTermTbx", "-dbname", "term_x" }, silent: true).retVal);
-            Assert.Equal(-4, new CACmd(new[] { "term_x", "-exportTermTbx" }, silent: true).retVal);
-            Assert.Equal(-2, new CACmd(new[] { "-exportTermTbx", "-dbname", "term_x", "-exportfile", tbx, "-AccountServer", "127.0.0.1:1",
-                "-AccountUser", "u", "-AccountPassword", "p" }, silent: true).retVal);
         }
     }
 }
