@@ -230,8 +230,14 @@ namespace Telvinia.TE.Client
 
         private void check_UpdateInfoAvailable(object sender, EventArgs e)
         {
-            if (sender is UpdateCheck check && check.CheckAvailable)
+            if (!(sender is UpdateCheck check && check.CheckAvailable
+                && new Version(Application.ProductVersion) < check.VersionData.last))
+                return;
+            // the check at start may answer before the window is there
+            if (IsHandleCreated)
                 BeginInvoke(new Action(() => HandleClickHelpUpdateCheck(this, EventArgs.Empty)));
+            else
+                Shown += HandleClickHelpUpdateCheck;
         }
         #endregion
 
