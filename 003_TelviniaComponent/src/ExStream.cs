@@ -15,18 +15,19 @@ namespace Telvinia.Component
             { FileEncoding.Other, 0 },
         };
 
-        /// <summary>Tells the encoding from the byte order mark and leaves the stream just behind it (at 0 without one).</summary>
+        /// <summary>Tells the encoding from the byte order mark and leaves the stream just behind it (at 0 without one).
+        /// Without one the file is read and written byte by byte, as UTF8 is: ANSI and OEM files, decoded by the data source.</summary>
         public static FileEncoding getEncoding(Stream s)
         {
             var bom = new byte[3];
             s.Seek(0, SeekOrigin.Begin);
             int n = s.Read(bom, 0, 3);
+            bool utf8 = n >= 3 && bom[0] == 0xEF && bom[1] == 0xBB && bom[2] == 0xBF;
             FileEncoding enc =
                 n >= 2 && bom[0] == 0xFF && bom[1] == 0xFE ? FileEncoding.UCS2LittleEndian :
                 n >= 2 && bom[0] == 0xFE && bom[1] == 0xFF ? FileEncoding.UCS2BigEndian :
-                n >= 3 && bom[0] == 0xEF && bom[1] == 0xBB && bom[2] == 0xBF ? FileEncoding.UTF8 :
-                FileEncoding.Other;
-            s.Seek(encToLen[enc], SeekOrigin.Begin);
+                FileEncoding.UTF8;
+            s.Seek(enc == FileEncoding.UTF8 && !utf8 ? 0 : encToLen[enc], SeekOrigin.Begin);
             return enc;
         }
 

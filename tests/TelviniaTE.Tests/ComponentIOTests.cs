@@ -82,7 +82,7 @@ namespace TelviniaTE.Tests
                 Assert.True(r.FileEncoding == FileEncoding.UTF8 && r.IsEmpty);
             using (var s = new MemoryStream(Encoding.ASCII.GetBytes("ab")))
             {
-                Assert.Equal(FileEncoding.Other, ExStream.getEncoding(s));
+                Assert.Equal(FileEncoding.UTF8, ExStream.getEncoding(s));
                 Assert.Equal(0, s.Position);
             }
         }
