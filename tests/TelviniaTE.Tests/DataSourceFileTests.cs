@@ -1,11 +1,22 @@
+using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
+using Microsoft.Win32;
 using NPOI.HSSF.UserModel;
 using OfficeOpenXml;
 using Telvinia.Component;
 using Telvinia.Data.Base;
+using Telvinia.Resources;
+using Telvinia.TE.ApplicationSettings;
+using Telvinia.TE.Client;
 using Telvinia.TE.DataSource;
+using Telvinia.TE.Forms;
+using Telvinia.TE.Ops;
+using Telvinia.UIForms;
+using Telvinia.UIForms.TE;
 using Xunit;
 
 namespace TelviniaTE.Tests
@@ -13,6 +24,9 @@ namespace TelviniaTE.Tests
     // 018 file data sources: DSFac picks the format by extension and content, the data source loads the texts,
     // saves a changed target into the file (through its work copy) and the file reads back the same way.
     // Every test file holds the source text "Hallo" and the target "Hello" in its first row.
+    // The file jobs of the main window run its actions on a session as frmMain fills it, without a licence (style Te):
+    // what the licence gates is called past the check. They share the licence state with the licence tests.
+    [Collection("LicData")]
     public class DataSourceFileTests
     {
         static readonly string data = Path.Combine(Path.GetDirectoryName(typeof(DataSourceFileTests).Assembly.Location), "data", "ds");
@@ -114,12 +128,21 @@ namespace TelviniaTE.Tests
         [Fact] public void TiaPortal() => roundTrip<DSTIA>(workbook("tia.xlsx", false,
             new[] { "Category", "ViewPath", "Internal ID", "Substitutions", "de-DE", "en-US" }, new[] { "Screens", "HMI/Screen_1", "1", "", "Hallo", "Hello" }));
 
+        // WinCC TL keeps the ANSI code page of each language
+        [Fact]
+        public void WinCCTextLibrarySavesInTheAnsiCodePage()
+        {
+            string fn = copy("winccTL.txt");
+            roundTrip<WinCCTLDataSource>(fn, "Grün");
+            Assert.Contains("1;Hallo;Gr\u00FCn\r\n", File.ReadAllText(fn, System.Text.Encoding.GetEncoding(1252)));
+        }
+
         [Fact]
         public void UnknownExtensionIsAFileTypeError()
         {
             string fn = Path.Combine(dir(), "texts.abc");
             File.WriteAllText(fn, "de-DE;en-US\r\nHallo;Hello\r\n");
-            Assert.Throws<DataSourceException>(() => DSFac.CreateFileDatasource(fn, false, false));
+            Assert.EndsWith(ExLngTxts.ExlngDefTxt("session.FileTypeError"), Assert.Throws<DataSourceException>(() => DSFac.CreateFileDatasource(fn, false, false)).Message);
         }
 
         // WinCC VF keeps a font per language and text; SetFonts changes the font name of one language in every text
@@ -151,5 +174,222 @@ namespace TelviniaTE.Tests
             Assert.Equal("Hi", ds.Tbl.Rows[0][col]);
             ds.Close();
         }
+
+        #region jobs of the main window's File menu
+        private class Msgs : TEMessageBoxIF
+        {
+            public readonly List<string> Ids = new List<string>();
+            public void Invoke(Action a) => a();
+            public void Invoke(Action a, object o) => a();
+            public string Version => "";
+            public object Main => null;
+            public void ShowError(string textid, params object[] p) => Ids.Add(textid);
+            public void ShowInfoW(object win, string id, params object[] p) => Ids.Add(id);
+            public void ShowInfo(string id, params object[] p) => Ids.Add(id);
+            public void ShowWarning(string id, params object[] p) => Ids.Add(id);
+            public bool ShowYesNo(string hd, string id, params object[] p) => true;
+            public DiaRes ShowYesNoCancel(string hd, string id, params object[] p) => DiaRes.Yes;
+            public DiaRes ShowYesNoCancelNoAsDefault(string hd, string id, params object[] p) => DiaRes.Negativ2;
+            public bool ShowYesNoNoAsDefault(string hd, string id, params object[] p) => false;
+            public void ShowStacktrace(Exception x) { }
+        }
+
+        private readonly Msgs msgs = new Msgs();
+
+        public DataSourceFileTests()
+        {
+            ExTEMessageBoxIF.ActiveUIFB = msgs;
+        }
+
+        // File > Open as frmMain.OpenFile and InitializeData do it
+        static Session openAsMain(string fn)
+        {
+            var s = new Session(new TEUserSettings("Te")) { SpellDicManager = new SpellDicManager(Path.Combine(Path.GetTempPath(), "no-dictionaries")) };
+            var (ds, proj) = DSFac.CreateFileDatasource(fn, false, false);
+            s.Set(ds, proj);
+            ExIniObject.InitIni(s);
+            ExIniObject.SetCulturesInIni(s);
+            s.DS.GetTranslations(PrgSinkDummy.I);
+            (s.DS as DataSourceBase).SetSourceAndTargetCulturesFromIni();
+            s.DS.IniObject.Save(false);
+            return s;
+        }
+
+        static void setTgt(SessionIF s, int row, string txt) => s.DS.Tbl.Rows[row][s.DS.EffTgtCul.ColNameText] = txt;
+
+        static string tgts(SessionIF s) => string.Join("|", s.DS.Tbl.Rows.Cast<DataRow>().Select(r => r.getTxtRaw(s.DS.EffTgtCul)));
+
+        static bool run(BWEventHandlerBase job)
+        {
+            var pg = new PGWDialogwKey(job, "actions.SaveData");
+            pg.DoWorkerAndWait(false);
+            return pg.Success;
+        }
+
+        // a file opened the first time takes its first language as the source and the next as the target, kept in <file>.te3.ini
+        [Fact]
+        public void OpenChoosesSourceAndTargetAndWritesTheSideFile()
+        {
+            string fn = copy("winccTL.txt");
+            SessionIF s = openAsMain(fn);
+            Assert.Equal(("de-DE", "en-US", "Hello|World"), (s.DS.EffSrcCul.Name, s.DS.EffTgtCul.Name, tgts(s)));
+            Assert.Contains("TargetCulture=en-US", File.ReadAllText(fn + ".te3.ini"));
+            s.DS.Close();
+        }
+
+        // Save: unlicensed AsyncSave leaves the file alone; past the check the file gets the edit and the old file a numbered backup
+        [Fact]
+        public void SaveWritesTheEditAndRotatesBackups()
+        {
+            string fn = copy("winccTL.txt");
+            Session s = openAsMain(fn);
+            setTgt(s, 0, "Hi");
+            Assert.True(run(new AsyncSave(s, new object(), false)));
+            Assert.Contains("1;Hallo;Hello", File.ReadAllText(fn));
+
+            var f = (FileDataSource)s.DS;
+            f.SaveTranslations(s.DS.EffTgtCul.exToList(), true, BackupFileFormat.BakCsv, PrgSinkDummy.I);
+            setTgt(s, 0, "Hey");
+            f.SaveTranslations(s.DS.EffTgtCul.exToList(), true, BackupFileFormat.BakCsv, PrgSinkDummy.I);
+            Assert.False(s.DS.HasChanged);
+            s.DS.Close();
+            string stem = Path.Combine(Path.GetDirectoryName(fn), "winccTL");
+            Assert.Contains("1;Hallo;Hello", File.ReadAllText(stem + ".000.bak.txt"));
+            Assert.Contains("1;Hallo;Hi", File.ReadAllText(stem + ".001.bak.txt"));
+            Assert.Equal("Hey|World", tgts(openAsMain(fn)));
+        }
+
+        // Save As: the side file goes along; past the check the new file holds the edit and the data source works on it
+        [Fact]
+        public void SaveAsWritesANewFileAndSwitchesToIt()
+        {
+            string fn = copy("winccTL.txt"), fn2 = Path.Combine(Path.GetDirectoryName(fn), "copy.txt");
+            Session s = openAsMain(fn);
+            setTgt(s, 1, "Earth");
+            Assert.True(run(new AsyncSaveAs(s, fn2, new object())));
+            Assert.True(File.Exists(fn2 + ".te3.ini") && !File.Exists(fn2));
+
+            ((DSFileIF)s.DS).SaveTranslations(PrgSinkDummy.I, fn2, s.DS.EffTgtCul.exToList());
+            Assert.Equal(fn2, s.DS.Filename);
+            s.DS.Close();
+            Assert.Contains("2;Welt;World", File.ReadAllText(fn));
+            Assert.Equal("Hello|Earth", tgts(openAsMain(fn2)));
+        }
+
+        // Autosave writes the work copy only; after a crash the file opens again recovered, with the edit
+        [Fact]
+        public void AutosaveKeepsEditsInTheWorkCopyForRecovery()
+        {
+            string fn = copy("winccTL.txt");
+            Session s = openAsMain(fn);
+            setTgt(s, 0, "Hi");
+            ((FileDataSource)s.DS).Autosave(PrgSinkDummy.I, s.GetLicensedCultures(true).Where(p => !p.isRef).ToList());
+            s.DS.Dispose();
+            Assert.Contains("1;Hallo;Hello", File.ReadAllText(fn));
+
+            s = openAsMain(fn);
+            Assert.True(((FileDataSource)s.DS).Recovered && s.DS.HasChanged);
+            Assert.Equal("Hi|World", tgts(s));
+            s.DS.Close();
+            Assert.False(File.Exists(fn + ".tmp"));
+        }
+
+        // Export for translators to XLSX and import the translated workbook back; a workbook in other languages is refused
+        [Fact]
+        public void ExportToXlsxAndImportTheTranslations()
+        {
+            string fn = copy("winccTL.txt"), xlsx = Path.Combine(Path.GetDirectoryName(fn), "ToTranslate.xlsx");
+            Session s = openAsMain(fn);
+            Assert.True(run(new AsyncExpXls(s, xlsx, false)));
+            using (var p = new ExcelPackage(new FileInfo(xlsx)))
+            {
+                var ws = p.Workbook.Worksheets[1];
+                Assert.Equal(("de-DE", "en-US", "Welt", "World"), (ws.Cells[3, 1].Text, ws.Cells[3, 2].Text, ws.Cells[5, 1].Text, ws.Cells[5, 2].Text));
+                ws.Cells[5, 2].Value = "Earth";
+                p.Save();
+            }
+            Assert.True(run(new AsyncImpTrn(s, xlsx, true, null)));
+            Assert.Equal("Hello|Earth", tgts(s));
+
+            string other = workbook("other.xlsx", false, new[] { "", "" }, new[] { "", "" }, new[] { "fr-FR", "it-IT", "ContentType" }, new[] { "Welt", "Mondo", "Text" });
+            Assert.False(run(new AsyncImpTrn(s, other, true, null)));
+            Assert.Equal("error.LoadImportFileError", msgs.Ids.Last());
+            s.DS.Close();
+        }
+
+        // Import from another data source file: the texts of its source and target language; without overwrite only empty targets
+        [Fact]
+        public void ImportTranslationsFromAnotherFile()
+        {
+            string fn = copy("winccTL.txt"), other = copy("simple.txt");
+            File.WriteAllText(other, "de-DE;en-US\r\nHallo;Howdy\r\nWelt;Globe\r\n");
+            Session s = openAsMain(fn);
+            setTgt(s, 1, "");
+            Assert.True(run(new AsyncImpDS(s, other, false, null, null)));
+            Assert.Equal("Hello|Globe", tgts(s));
+            Assert.True(run(new AsyncImpDS(s, other, true, null, null)));
+            Assert.Equal("Howdy|Globe", tgts(s));
+            s.DS.Close();
+        }
+
+        // Statistics of a file: the dialog shows the data source's statistics text, without the database export button
+        [Fact]
+        public void StatisticsDialogShowsTheFileStatistics()
+        {
+            string fn = copy("winccTL.txt");
+            SessionIF s = openAsMain(fn);
+            using (var fp = new frmStatistics())
+            {
+                fp.txtStatistics.Lines = s.DS.GetStatisticsText();
+                Assert.StartsWith(fn + ", ", fp.txtStatistics.Lines[0]);
+                Assert.Empty(fp.Controls.Find("btnExport", true));
+            }
+            s.DS.Close();
+        }
+
+        // Project properties: another target language goes into the side file and the data source, and the file reopens with it
+        [Fact]
+        public void PropertiesChangeTheTargetLanguage()
+        {
+            string fn = copy("simple.txt");
+            File.WriteAllText(fn, "de-DE;en-US;fr-FR\r\nHallo;Hello;Salut\r\n");
+            SessionIF s = openAsMain(fn);
+            IniObject ini = s.DS.IniObject;
+            using (var fp = new frmProperties(s, false, ini))
+            {
+                var cbx = (ComboBox)fp.Controls.Find("cbxTargetLanguage", true)[0];
+                cbx.SelectedItem = cbx.Items.Cast<Cul>().Single(c => c.Name == "fr-FR");
+                fp.FrmToIni(ini);
+                s.DS.IniObject.Save(false);
+                s.DS.CulCol.HideAll();
+                s.DS.CulCol.SetSrc(fp.SrcCul1);
+                s.DS.CulCol.SetVisible(fp.SrcCul2, fp.SrcCul2 != null);
+                s.DS.CulCol.SetTgt(fp.TgtCul);
+            }
+            Assert.Equal("Salut", tgts(s));
+            s.DS.Close();
+            Assert.Equal("fr-FR", openAsMain(fn).DS.EffTgtCul.Name);
+        }
+
+        // Recent files: an opened file comes first in File > Recent, is kept in the registry and its item carries the path
+        [Fact]
+        public void RecentFilesAreKeptNewestFirst()
+        {
+            string key = @"Software\TELVINIA global GmbH\TELVINIA TE test " + Guid.NewGuid();
+            var mnu = new ToolStripMenuItem();
+            var mru = new MRUList(null, key, mnu, 10, o => true);
+            mru.Add("a.txt", true);
+            mru.Add("b.txt", true);
+            mru.Add("a.txt", true);
+
+            var mnu2 = new ToolStripMenuItem();
+            string clicked = null;
+            new MRUList(null, key, mnu2, 10, o => true).MRUItemClicked += (o, e) => clicked = ((ToolStripMenuItem)o).Text;
+            Registry.CurrentUser.DeleteSubKeyTree(key);
+            Assert.Equal(new[] { "a.txt", "b.txt" }, mnu2.DropDownItems.Cast<ToolStripItem>().Select(p => p.Text));
+            mnu2.DropDownItems[1].PerformClick();
+            Assert.Equal("b.txt", clicked);
+        }
+        #endregion
     }
 }
