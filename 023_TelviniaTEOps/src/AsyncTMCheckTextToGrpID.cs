@@ -23,7 +23,7 @@ namespace Telvinia.TE.Ops
 		public override void Run2(WorkArgs e)
 		{
 			var i=AdaDBTM.I.DEBUGSelCTToGidToSrcTxt(e.ps,s,src,db);
-			ok=i.Any(p1 => p1.Value.Any(p2 => !p2.Value.exAllEqual(BelnerenStr.A)));
+			ok=!i.Any(p1 => p1.Value.Any(p2 => !p2.Value.exAllEqual(BelnerenStr.A)));
 		}
 	}
 }

@@ -522,6 +522,11 @@ namespace Telvinia.UIForms.TE
 			ucFilter.Enabled = (edit == TermEditActivity.NONE || edit == TermEditActivity.Filter);
 		}
 
+		public int CountShown { get { return ucGrid.ItemsFlt.Count; } }
+		public int CountAll { get { return ucGrid.ItemsRaw.Count; } }
+		public Font FontSrc { set { ucListTrmSrc.Font = value; } }
+		public Font FontTgt { set { ucListTrmTgt.Font = value; } }
+
 		public bool hasRel { get { return GridSelection != null;} }
 		public bool hasSrc { get { return ucListTrmSrc.SelectedItem != null;} }
 		public bool hasTgt { get { return ucListTrmTgt.SelectedItem != null;} }

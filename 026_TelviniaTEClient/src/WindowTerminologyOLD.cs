@@ -28,7 +28,7 @@ namespace Telvinia.TE.Client
 		private readonly ComboBox cbxTerm;
 		private readonly Button btnRemoveTerm;
 		private readonly Button btnUpdateTermCount;
-		private readonly TermEditorBaseOLD2 TermEditor;
+		private readonly TermEditor TermEditor;
 
 		private readonly ToolStripMenuItem mnuTerminology;
 		private readonly ToolStripMenuItem mnuTerminologyCreate;
@@ -91,7 +91,7 @@ namespace Telvinia.TE.Client
 			this.pnlTerm.Controls.Add( this.btnUpdateTermCount );
 			this.pnlTerm.Refresh();
 
-			this.TermEditor = new TermEditorBaseOLD2();
+			this.TermEditor = new TermEditor( () => Session_ );
 			this.TermEditor.Location = new Point( 0, 30 );
 
 			// do not change the order once readed from code

@@ -83,6 +83,7 @@ namespace TelviniaTE.Tests
         {
             var nTrm = uniq("db8trm");
             var trm = ActionsTrm.CreateUpgradeTermiUncaught2(pg.Tem, de, nTrm, PrgSinkDummy.I);
+            trm.SwitchCul(new CulPair(de, en), false, PrgSinkDummy.I);
             var t = trm.AddTrm("Pumpe", de);
             trm.AddTrm("pump", en, trm.TC.TrmToRel(t));
             var nTM = createTM(("Pumpe", "pump"));

@@ -1,8 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Telvinia.Component;
 using Npgsql;
 using Telvinia.Data.Base;
 using Telvinia.DbFactory;
+using Telvinia.TE.ApplicationSettings;
+using Telvinia.TE.DataSource;
 
 namespace TelviniaTE.Tests
 {
@@ -31,6 +36,34 @@ namespace TelviniaTE.Tests
             string n = stem + Guid.NewGuid().ToString("N").Substring(0, 10);
             made.Add(n);
             return n;
+        }
+
+        /// <summary>
+        /// a translation DB made from the shipped scripts with the rows given (source de-DE, target en-US, imported from a
+        /// WinCC text library), opened into a session as frmMain.OpenDB2 opens it (with local rights)
+        /// </summary>
+        public Session NewProject(params (string src, string tgt)[] rows)
+        {
+            string n = NewName("t");
+            TEM.CreateDatabase(n, EnumTelviniaDBType.Translation, false);
+            var ds = new PostgreSQLDataSource(null, TEM, n);
+            AdaDBDS.I.PrepareDatabase(ds.dbf__, 15, null);
+            new UpgradeDBTrn(ds).UpgradeDatabase(PrgSinkDummy.I);
+            ds.Open(false, PrgSinkDummy.I);
+            string dir = Path.Combine(Path.GetTempPath(), "tmterm", n);
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, n + "_Languages.csv"), "\uFEFF<Languages>\r\nLanguage;LCID\r\nDeutsch;1031\r\nEnglish;1033\r\n");
+            File.WriteAllText(Path.Combine(dir, n + "_Texts.csv"), "\uFEFF<TextLibrary>\r\nTextId;Deutsch;English\r\n"
+                + string.Concat(rows.Select((r, i) => $"{i + 1};{r.src};{r.tgt}\r\n")));
+            ActionsDSFile.Import(PrgSinkDummy.I, ds, Path.Combine(dir, n + "_Texts.csv"));
+
+            var s = new Session(new TEUserSettings("Te")) { TEMaster = TEM };
+            var pro = new ProjectPropsPG(s, ds);
+            s.Set(ds, pro);
+            s.SetDummyTaskRights();
+            s.Terminologies = pro.GetConnectedTerminologies();
+            s.TM = pro.GetConnectedTranslationMemory();
+            return s;
         }
 
         public void Dispose()

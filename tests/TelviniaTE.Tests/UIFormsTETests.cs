@@ -162,7 +162,7 @@ namespace TelviniaTE.Tests
         }
 
         [Fact]
-        public void ProgressDialogRunsTheJobAndReportsHowItEnded()
+        public void ProgressDialogRunsTheJobAndReportsHowItEnded() => UiAnswers.OnMainThread(() =>
         {
             var ends = new List<string>();
             var ok = new PGWDialogwKey(new BWEventHandlerDel(wa => { wa.ps.Reset("x", 2); wa.ps.Index = 1; wa.Result = 42; },
@@ -173,7 +173,7 @@ namespace TelviniaTE.Tests
             bad.DoWorkerAndWait();
             Assert.Equal(new[] { "suc 42", "fin", "err no", "fin" }, ends);
             Assert.Equal((true, false, false), (ok.Success, bad.Success, bad.Cancelled));
-        }
+        });
     }
 
     static class ExControlTests
