@@ -73,6 +73,8 @@ namespace Telvinia.Data.Base
                     return typeof(bool);
                 case "changedate": case "createdate":
                     return typeof(DateTime);
+                case "customflags":
+                    return typeof(long);
                 case "marks":
                     return typeof(object);
                 default:

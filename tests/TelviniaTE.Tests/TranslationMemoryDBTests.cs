@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Telvinia.Component;
@@ -57,7 +58,7 @@ namespace TelviniaTE.Tests
         [Fact]
         public void CreatedForTheProjectFilledRemovedAndConnectedAgain()
         {
-            var s = pg.NewProject(("Motor läuft", "Motor running"), ("Pumpe aus", "Pump off"), ("Motor steht", ""));
+            var s = pg.NewProject(("Motor laeuft", "Motor running"), ("Pumpe aus", "Pump off"), ("Motor steht", ""));
             string n = pg.NewName("tm");
             var ui = new UiAnswers();
             ui.Form<frmSelectCreateTranslationMemory>(f => { UiAnswers.Type(f, "brabevioTM", n); UiAnswers.Ok(f); });
@@ -99,6 +100,52 @@ namespace TelviniaTE.Tests
             Assert.Equal(3, s.TM.LoadedTM.Rows.Count);
             Assert.Equal((n, "de-DE"), (DBName(all), all.cp.Src.Name));
             Assert.Empty(ui.Ids);
+        }
+
+        // a TM of the project's source culture with the entries given, connected as "Create Translation Memory" does
+        private TranslationMemoryIF Connect(Session s, params (string src, string tgt)[] tus)
+        {
+            var tm = ActionsTM.CreatePrepSafe(s, pg.NewName("tm"), s.DS.EffSrcCul);
+            tm.Open2(PrgSinkDummy.I, s.Culs);
+            tm.CreateEntries(PrgSinkDummy.I, "other", s.Culs, tus.Select(p => new KeyValuePair<TEContentType, TxtPair>(TEContentType.Text, new TxtPair(p.src, p.tgt))).ToList());
+            s.Prj.AddTranslationMemoryConnection(tm);
+            return s.TM = tm;
+        }
+
+        private static string Tgt(Session s, string src) =>
+            s.DS.GetTranslations(PrgSinkDummy.I).Rows.Cast<DataRow>().Single(r => r.getTxtRaw(s.Culs.Src) == src).getTxtRaw(s.Culs.Tgt);
+
+        [Fact]
+        public void PreTranslatesFromTheTMAndMakesTemporaryEntriesPermanent()
+        {
+            var s = pg.NewProject(("Motor laeuft", "Motor on"), ("Motor steht", ""), ("Pumpe aus", ""));
+            Connect(s, ("Motor laeuft", "Motor running"), ("Motor steht", "Motor stopped"));
+            var ui = new UiAnswers { Answer_ = DiaRes.Negativ2 };   // not overwriting translations
+            ui.Run(() => UiAnswers.Click(Window(s), "mnuTranslationMemoryTranslate"));
+            Assert.Equal(("Motor on", "Motor stopped", ""), (Tgt(s, "Motor laeuft"), Tgt(s, "Motor steht"), Tgt(s, "Pumpe aus")));
+            Assert.Equal(new[] { "WindowTranslationMemory.OverwriteTranslations", "info.TMTranslateFinished" }, ui.Ids);
+
+            // a translation typed into the grid goes into the TM as a temporary entry of the project
+            var row = s.DS.GetTranslations(PrgSinkDummy.I).Rows.Cast<DataRow>().Single(r => r.getTxtRaw(s.Culs.Src) == "Pumpe aus");
+            row.setTxtRaw(s.Culs.Tgt, "Pump off");
+            Assert.True(s.TM.HasTemporaryEntries(s.DS.Filename));
+            ui = new UiAnswers();
+            ui.Run(() => UiAnswers.Click(Window(s), "mnuTranslationMemoryConvertTemporary"));
+            Assert.False(s.TM.HasTemporaryEntries(s.DS.Filename));
+            Assert.Contains(s.TM.LoadedTM.Rows, p => p.TxtPair.Src == "Pumpe aus" && p.TxtPair.Tgt == "Pump off");
+            Assert.Equal(new[] { "WindowTranslationMemory.AskConvertTemporary" }, ui.Ids);
+        }
+
+        [Fact]
+        public void NameOfAnExistingTMIsRefused()
+        {
+            var s = pg.NewProject(("Motor", "motor"));
+            string n = DBName(Connect(s));
+            var ui = new UiAnswers();
+            ui.Form<frmSelectCreateTranslationMemory>(f => { UiAnswers.Type(f, "brabevioTM", n); UiAnswers.Ok(f); });
+            ui.Run(() => UiAnswers.Click(Window(s), "mnuTranslationMemoryCreate"));
+            Assert.Equal(new[] { "frmSelectCreateTranslationMemory.TranslationMemoryExists" }, ui.Ids);
+            Assert.Equal(n, DBName(s.TM));
         }
     }
 }
