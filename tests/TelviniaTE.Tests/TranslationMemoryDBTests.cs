@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using OfficeOpenXml;
 using Telvinia.Component;
 using Telvinia.Data.Base;
+using Telvinia.DbFactory;
 using Telvinia.TE.Client;
 using Telvinia.TE.DataSource;
 using Telvinia.UIForms.TE;
@@ -146,6 +149,65 @@ namespace TelviniaTE.Tests
             ui.Run(() => UiAnswers.Click(Window(s), "mnuTranslationMemoryCreate"));
             Assert.Equal(new[] { "frmSelectCreateTranslationMemory.TranslationMemoryExists" }, ui.Ids);
             Assert.Equal(n, DBName(s.TM));
+        }
+
+        // TM entries as another user left them: made 2020, changed 2023
+        private static readonly DateTime made = new DateTime(2020, 1, 2, 3, 4, 5), changed = new DateTime(2023, 6, 7, 8, 9, 10);
+
+        private void Write(TranslationMemoryIF tm, params (string src, string tgt)[] tus)
+        {
+            using (var dbf = pg.TEM.GetTelviniaDbFactoryTM(DBName(tm)))
+            using (var con = dbf.OpenConnection())
+            using (var tr = con.BeginTransaction())
+            {
+                foreach (var (src, tgt) in tus)
+                    AdaDBTM.I.insTUTUVs(dbf, tr, Guid.NewGuid(), "other", TEContentType.Text, "anna", made, "bert", changed,
+                        new TxtCulPair(new TxtPair(src, tgt), cp), false);
+                tr.Commit();
+            }
+        }
+
+        private UiAnswers OpenTM(UiAnswers ui, TranslationMemoryIF tm) =>
+            ui.Form<frmOpenTM>(f => { ((ListBox)f.Controls.Find("lstTM", true)[0]).SelectedItem = DBName(tm); UiAnswers.Ok(f); });
+
+        [Fact]
+        public void ExportedAsTmxAndXlsxAndRestoredFromItsBackupWithTheChangeDates()
+        {
+            var s = pg.NewProject(("Motor", "motor"));
+            var tm = Connect(s);
+            Write(tm, ("Pumpe", "pump"), ("Ventil", "valve"));
+            tm.Reload(PrgSinkDummy.I, true);
+            Assert.All(tm.LoadedTM.Rows, p => Assert.Equal((made, changed, "bert"), (p.TUVPair.Tgt.crd, p.TUVPair.Tgt.chd, p.TUVPair.Tgt.chu)));
+
+            string dir = Path.Combine(Path.GetTempPath(), "tmterm", pg.NewName("x"));
+            Directory.CreateDirectory(dir);
+            string f(string x) => Path.Combine(dir, x);
+            var ui = new UiAnswers();
+            OpenTM(ui, tm).File(f("tm.tmx"));
+            OpenTM(ui, tm).File(f("tm.xlsx"));
+            ui.File(f("tm.tebak"));
+            ui.Run(() =>
+            {
+                ActionsTM.TMExportTMX(s, true);
+                ActionsTM.TMExportXLX(s, false);
+                ActionsTM.TMBackup(s, DBName(tm));
+            });
+            Assert.Equal(new[] { "TMX (*.tmx)|*.tmx", "XLSX (*.xlsx)|*.xlsx", "TEBAK (*.tebak)|*.tebak" }, ui.Filters);
+            Assert.Equal(new[] { "WindowTerminology.ExportXMLFinished", "WindowTerminology.ExportXMLFinished" }, ui.Ids);
+            string tmx = File.ReadAllText(f("tm.tmx"));
+            Assert.Contains("<seg>valve</seg>", tmx);
+            Assert.Contains("changedate=\"2023-06-07\"", tmx);
+            using (var x = new ExcelPackage(new FileInfo(f("tm.xlsx"))))
+                Assert.Contains("valve", x.Workbook.Worksheets.First().Cells.Select(p => p.Text));
+
+            // the backup brings back what was removed since, with its dates
+            tm.RemoveEntry(tm.LoadedTM.Rows.First(p => p.TxtPair.Src == "Ventil").tuid);
+            ui = new UiAnswers();
+            ui.File(f("tm.tebak")).Run(() => ActionsTM.TMRestore(s, DBName(tm)));
+            tm.Reload(PrgSinkDummy.I, true);
+            var valve = tm.LoadedTM.Rows.Single(p => p.TxtPair.Src == "Ventil");
+            Assert.Equal((made, changed, "valve"), (valve.TUVPair.Tgt.crd, valve.TUVPair.Tgt.chd, valve.TxtPair.Tgt));
+            Assert.Empty(ui.Ids);
         }
     }
 }
