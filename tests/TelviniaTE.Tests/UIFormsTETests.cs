@@ -162,7 +162,7 @@ namespace TelviniaTE.Tests
         }
 
         [Fact]
-        public void ProgressDialogRunsTheJobAndReportsHowItEnded() => UiAnswers.OnMainThread(() =>
+        public void ProgressDialogRunsTheJobAndReportsHowItEnded() => new UiAnswers().Run(() =>
         {
             var ends = new List<string>();
             var ok = new PGWDialogwKey(new BWEventHandlerDel(wa => { wa.ps.Reset("x", 2); wa.ps.Index = 1; wa.Result = 42; },

@@ -97,7 +97,8 @@ namespace TelviniaTE.Tests
             using (var done = new ManualResetEventSlim())
             {
                 jobs.Add(() => { try { a(); } catch (Exception ex) { error = ex; } finally { done.Set(); } });
-                done.Wait();
+                if (!done.Wait(TimeSpan.FromMinutes(2)))
+                    throw new TimeoutException("the UI job did not end");
             }
             if (error != null)
                 ExceptionDispatchInfo.Capture(error).Throw();
@@ -108,11 +109,15 @@ namespace TelviniaTE.Tests
         {
             OnMainThread(() =>
             {
+                // a dialog nobody answers is closed after a while (and noted), so that a failing job ends
+                var shown = new Dictionary<Form, DateTime>();
                 var timer = new System.Windows.Forms.Timer { Interval = 50 };
                 timer.Tick += (o, e) =>
                 {
                     foreach (var f in Application.OpenForms.Cast<Form>().Where(p => p.Visible && !seen.Contains(p)).ToList())
                         if (answers.Count > 0 && answers.Peek().Take(f)) { seen.Add(f); answers.Dequeue(); }
+                        else if (!shown.ContainsKey(f)) shown[f] = DateTime.Now;
+                        else if (f.Modal && DateTime.Now - shown[f] > TimeSpan.FromSeconds(30)) { seen.Add(f); Ids.Add("unanswered " + f.GetType().Name); f.Close(); }
                 };
                 var old = ExTEMessageBoxIF.ActiveUIFB;
                 ExTEMessageBoxIF.ActiveUIFB = this;
