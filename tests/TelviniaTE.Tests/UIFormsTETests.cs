@@ -17,6 +17,7 @@ using Xunit;
 namespace TelviniaTE.Tests
 {
     // The dialogs of 025 (search, options, properties, term filter) and the progress dialog of 024.
+    // All on the tests' UI thread: a form made on another thread keeps Mono's WinForms from starting the progress dialogs' jobs.
     public class UIFormsTETests
     {
         static readonly Cul De = CulFac.FromIETF("de-DE"), En = CulFac.FromIETF("en-US"), Fr = CulFac.FromIETF("fr-FR");
@@ -45,7 +46,7 @@ namespace TelviniaTE.Tests
         }
 
         [Fact]
-        public void SearchDialogHandsOnActionTextEngineAndColumns()
+        public void SearchDialogHandsOnActionTextEngineAndColumns() => UiAnswers.OnMainThread(() =>
         {
             var grid = new DataGridView();
             grid.Columns.Add("txt|de-DE", "de");
@@ -72,10 +73,10 @@ namespace TelviniaTE.Tests
             Assert.IsType<SearchEngineRegex>(got[0].Engine);
             Assert.Equal(new[] { 0, 2 }, got[1].ColIndices);
             Assert.IsType<SearchEnginePlain>(got[1].Engine);
-        }
+        });
 
         [Fact]
-        public void OptionsDialogWritesBackWhatItRead()
+        public void OptionsDialogWritesBackWhatItRead() => UiAnswers.OnMainThread(() =>
         {
             var us = new TEUserSettings("Te")
             {
@@ -98,12 +99,12 @@ namespace TelviniaTE.Tests
             Assert.Equal(("de-DE", 3, BackupFileFormat.CsvBak, "g-key", "2", "True", true, 1500),
                 (back.UILanguage.Name, back.RowHeightLines, back.BackupFilesFormat, back.GoogleAPIkey, back.AutoRevision,
                  back.AutoCompletionEnabled, back.AddAutoFilterBase, back.ThreadChunkCount));
-        }
+        });
 
         class MemIni : IniObject { public override void Save(bool quoted) { } }
 
         [Fact]
-        public void PropertiesDialogReadsAndWritesTheIni()
+        public void PropertiesDialogReadsAndWritesTheIni() => UiAnswers.OnMainThread(() =>
         {
             var cc = new CulEntryColl();
             foreach (var c in new[] { De, En, Fr }) cc.AddInternalCulture(c, c.Name);
@@ -126,17 +127,17 @@ namespace TelviniaTE.Tests
             Assert.Equal((true, HighlightMode.Absolute, 9999), (saved.Display.SINGLEFONT, saved.Display.HIGHLIGHTMODE, saved.Display.HIGHLIGHTABSOLUTE));
             Assert.Equal(("de-DE", "en-US"), (saved.Language.getLngSrc(), saved.Language.getLngTgt()));
             Assert.Equal(new Font("Courier New", 11).Name, saved.Cols.getFONTNAME(En)); // as installed here
-        }
+        });
 
         [Fact]
-        public void PropertiesDialogOpensWithoutSession()
+        public void PropertiesDialogOpensWithoutSession() => UiAnswers.OnMainThread(() =>
         {
             using (var f = new frmProperties())
                 Assert.Null(f.PrevTgt);
-        }
+        });
 
         [Fact]
-        public void TermFilterLetsThroughTypesPartsOfSpeechAndTexts()
+        public void TermFilterLetsThroughTypesPartsOfSpeechAndTexts() => UiAnswers.OnMainThread(() =>
         {
             TrmIF trm(TermType t, string txt, string cat, PartOfSpeech pos) => new Trm(Guid.Empty, Guid.NewGuid(), t, txt, default, null, De, cat, pos, "", 50);
             var motor = trm(TermType.Term, "Motor", "Antrieb", PartOfSpeech.Noun);
@@ -159,7 +160,7 @@ namespace TelviniaTE.Tests
             uc.SearchTxtTrm = "";
             uc.SearchTxtCat = "bewegung";
             Assert.Equal(new[] { lauf }, all.Where(uc.filter.TestSrc));
-        }
+        });
 
         [Fact]
         public void ProgressDialogRunsTheJobAndReportsHowItEnded() => new UiAnswers().Run(() =>
