@@ -1,14 +1,24 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using OfficeOpenXml;
 using Telvinia.Component;
 using Telvinia.Data.Base;
+using Telvinia.DbFactory;
+using Telvinia.TE.Client;
 using Telvinia.TE.DataSource;
+using Telvinia.UIForms.TE;
 using Xunit;
 
 namespace TelviniaTE.Tests
 {
     // Translation memories (tm_<n>) on PostgreSQL: made from the shipped SQLCreateDBTranslationMemory
-    // scripts (version 5), entries written and found again as fuzzy matches.
+    // scripts (version 5), entries written and found again as fuzzy matches; the TM jobs as the TM window's menu,
+    // ActionsTM and the 023 workers run them for an open translation DB (behind the licence gate: the menu's handlers).
+    [Collection("LicData")]
     public class TranslationMemoryDBTests : IDisposable
     {
         private readonly PgTestDBs pg = new PgTestDBs();
@@ -36,6 +46,168 @@ namespace TelviniaTE.Tests
                 Assert.Equal("Motor 1 running", sim[0].tp.Tgt);
                 Assert.DoesNotContain(sim, p => p.tp.Tgt == "Emergency stop pressed");
             }
+        }
+
+        private static string DBName(TranslationMemoryIF tm) => ((PostgresDBTranslationMemory)tm).DBName;
+
+        // the TM window with the project open, as frmMain's Open reaches it
+        private static WindowTranslationMemory Window(Session s)
+        {
+            var w = new WindowTranslationMemory(s);
+            w.Update("frmMain", WindowInfo.Open);
+            return w;
+        }
+
+        [Fact]
+        public void CreatedForTheProjectFilledRemovedAndConnectedAgain()
+        {
+            var s = pg.NewProject(("Motor laeuft", "Motor running"), ("Pumpe aus", "Pump off"), ("Motor steht", ""));
+            string n = pg.NewName("tm");
+            var ui = new UiAnswers();
+            ui.Form<frmSelectCreateTranslationMemory>(f => { UiAnswers.Type(f, "brabevioTM", n); UiAnswers.Ok(f); });
+            ui.Run(() =>
+            {
+                var w = Window(s);
+                UiAnswers.Click(w, "mnuTranslationMemoryCreate");
+                UiAnswers.Click(w, "mnuTranslationMemoryCopy");
+            });
+            var tm = (PostgresDBTranslationMemory)s.TM;
+            Assert.Equal((n, 5), (tm.DBName, tm.GetDatabaseVersion()));
+            Assert.Equal(tm.Name, s.Prj.GetConnectedTranslationMemory().Name);
+            Assert.Equal(new[] { "Motor running", "Pump off" }, s.TM.LoadedTM.Rows.Select(p => p.TxtPair.Tgt).OrderBy(p => p));
+
+            // reload reads what another user wrote; remove leaves the project without TM; select connects it again
+            using (var other = new PostgresDBTranslationMemory(null, pg.TEM, n))
+            {
+                other.Open2(PrgSinkDummy.I, s.Culs);
+                other.CreateEntries(PrgSinkDummy.I, "other", s.Culs, new List<KeyValuePair<TEContentType, TxtPair>> {
+                    new KeyValuePair<TEContentType, TxtPair>(TEContentType.Text, new TxtPair("Motor steht", "Motor stopped")) });
+            }
+            ui = new UiAnswers();
+            ui.Form<frmSelectTM>(f => { UiAnswers.Type(f, "txtFilter", n); UiAnswers.Ok(f); });
+            TranslationMemoryIF all = null;
+            ui.Form<frmOpenTM>(f => { ((ListBox)f.Controls.Find("lstTM", true)[0]).SelectedItem = n; UiAnswers.Ok(f); });
+            ui.Run(() =>
+            {
+                var w = Window(s);
+                UiAnswers.Click(w, "mnuTMReload");
+                Assert.Equal(3, s.TM.LoadedTM.Rows.Count);
+                UiAnswers.Click(w, "mnuTranslationMemoryRemove");
+                Assert.Null(s.TM);
+                Assert.Null(s.Prj.GetConnectedTranslationMemory());
+                UiAnswers.Click(w, "mnuTranslationMemorySelect");
+                all = ActionsTM.OpenTM(s);
+            });
+            Assert.Equal(n, DBName(s.TM));
+            Assert.Equal(s.TM.Name, s.Prj.GetConnectedTranslationMemory().Name);
+            Assert.Equal(3, s.TM.LoadedTM.Rows.Count);
+            Assert.Equal((n, "de-DE"), (DBName(all), all.cp.Src.Name));
+            Assert.Empty(ui.Ids);
+        }
+
+        // a TM of the project's source culture with the entries given, connected as "Create Translation Memory" does
+        private TranslationMemoryIF Connect(Session s, params (string src, string tgt)[] tus)
+        {
+            var tm = ActionsTM.CreatePrepSafe(s, pg.NewName("tm"), s.DS.EffSrcCul);
+            tm.Open2(PrgSinkDummy.I, s.Culs);
+            tm.CreateEntries(PrgSinkDummy.I, "other", s.Culs, tus.Select(p => new KeyValuePair<TEContentType, TxtPair>(TEContentType.Text, new TxtPair(p.src, p.tgt))).ToList());
+            s.Prj.AddTranslationMemoryConnection(tm);
+            return s.TM = tm;
+        }
+
+        private static string Tgt(Session s, string src) =>
+            s.DS.GetTranslations(PrgSinkDummy.I).Rows.Cast<DataRow>().Single(r => r.getTxtRaw(s.Culs.Src) == src).getTxtRaw(s.Culs.Tgt);
+
+        [Fact]
+        public void PreTranslatesFromTheTMAndMakesTemporaryEntriesPermanent()
+        {
+            var s = pg.NewProject(("Motor laeuft", "Motor on"), ("Motor steht", ""), ("Pumpe aus", ""));
+            Connect(s, ("Motor laeuft", "Motor running"), ("Motor steht", "Motor stopped"));
+            var ui = new UiAnswers { Answer_ = DiaRes.Negativ2 };   // not overwriting translations
+            ui.Run(() => UiAnswers.Click(Window(s), "mnuTranslationMemoryTranslate"));
+            Assert.Equal(("Motor on", "Motor stopped", ""), (Tgt(s, "Motor laeuft"), Tgt(s, "Motor steht"), Tgt(s, "Pumpe aus")));
+            Assert.Equal(new[] { "WindowTranslationMemory.OverwriteTranslations", "info.TMTranslateFinished" }, ui.Ids);
+
+            // a translation typed into the grid goes into the TM as a temporary entry of the project
+            var row = s.DS.GetTranslations(PrgSinkDummy.I).Rows.Cast<DataRow>().Single(r => r.getTxtRaw(s.Culs.Src) == "Pumpe aus");
+            row.setTxtRaw(s.Culs.Tgt, "Pump off");
+            Assert.True(s.TM.HasTemporaryEntries(s.DS.Filename));
+            ui = new UiAnswers();
+            ui.Run(() => UiAnswers.Click(Window(s), "mnuTranslationMemoryConvertTemporary"));
+            Assert.False(s.TM.HasTemporaryEntries(s.DS.Filename));
+            Assert.Contains(s.TM.LoadedTM.Rows, p => p.TxtPair.Src == "Pumpe aus" && p.TxtPair.Tgt == "Pump off");
+            Assert.Equal(new[] { "WindowTranslationMemory.AskConvertTemporary" }, ui.Ids);
+        }
+
+        [Fact]
+        public void NameOfAnExistingTMIsRefused()
+        {
+            var s = pg.NewProject(("Motor", "motor"));
+            string n = DBName(Connect(s));
+            var ui = new UiAnswers();
+            ui.Form<frmSelectCreateTranslationMemory>(f => { UiAnswers.Type(f, "brabevioTM", n); UiAnswers.Ok(f); });
+            ui.Run(() => UiAnswers.Click(Window(s), "mnuTranslationMemoryCreate"));
+            Assert.Equal(new[] { "frmSelectCreateTranslationMemory.TranslationMemoryExists" }, ui.Ids);
+            Assert.Equal(n, DBName(s.TM));
+        }
+
+        // TM entries as another user left them: made 2020, changed 2023
+        private static readonly DateTime made = new DateTime(2020, 1, 2, 3, 4, 5), changed = new DateTime(2023, 6, 7, 8, 9, 10);
+
+        private void Write(TranslationMemoryIF tm, params (string src, string tgt)[] tus)
+        {
+            using (var dbf = pg.TEM.GetTelviniaDbFactoryTM(DBName(tm)))
+            using (var con = dbf.OpenConnection())
+            using (var tr = con.BeginTransaction())
+            {
+                foreach (var (src, tgt) in tus)
+                    AdaDBTM.I.insTUTUVs(dbf, tr, Guid.NewGuid(), "other", TEContentType.Text, "anna", made, "bert", changed,
+                        new TxtCulPair(new TxtPair(src, tgt), cp), false);
+                tr.Commit();
+            }
+        }
+
+        private UiAnswers OpenTM(UiAnswers ui, TranslationMemoryIF tm) =>
+            ui.Form<frmOpenTM>(f => { ((ListBox)f.Controls.Find("lstTM", true)[0]).SelectedItem = DBName(tm); UiAnswers.Ok(f); });
+
+        [Fact]
+        public void ExportedAsTmxAndXlsxAndRestoredFromItsBackupWithTheChangeDates()
+        {
+            var s = pg.NewProject(("Motor", "motor"));
+            var tm = Connect(s);
+            Write(tm, ("Pumpe", "pump"), ("Ventil", "valve"));
+            tm.Reload(PrgSinkDummy.I, true);
+            Assert.All(tm.LoadedTM.Rows, p => Assert.Equal((made, changed, "bert"), (p.TUVPair.Tgt.crd, p.TUVPair.Tgt.chd, p.TUVPair.Tgt.chu)));
+
+            string dir = Path.Combine(Path.GetTempPath(), "tmterm", pg.NewName("x"));
+            Directory.CreateDirectory(dir);
+            string f(string x) => Path.Combine(dir, x);
+            var ui = new UiAnswers();
+            OpenTM(ui, tm).File(f("tm.tmx"));
+            OpenTM(ui, tm).File(f("tm.xlsx"));
+            ui.File(f("tm.tebak"));
+            ui.Run(() =>
+            {
+                ActionsTM.TMExportTMX(s, true);
+                ActionsTM.TMExportXLX(s, false);
+                ActionsTM.TMBackup(s, DBName(tm));
+            });
+            Assert.Equal(new[] { "TMX (*.tmx)|*.tmx", "XLSX (*.xlsx)|*.xlsx", "TEBAK (*.tebak)|*.tebak" }, ui.Filters);
+            Assert.Equal(new[] { "WindowTerminology.ExportXMLFinished", "WindowTerminology.ExportXMLFinished" }, ui.Ids);
+            string tmx = File.ReadAllText(f("tm.tmx"));
+            Assert.Contains("<seg>valve</seg>", tmx);
+            Assert.Contains("changedate=\"2023-06-07\"", tmx);
+            using (var x = new ExcelPackage(new FileInfo(f("tm.xlsx"))))
+                Assert.Contains("valve", x.Workbook.Worksheets.First().Cells.Select(p => p.Text));
+
+            // the backup brings back what was removed since, with its dates
+            tm.RemoveEntry(tm.LoadedTM.Rows.First(p => p.TxtPair.Src == "Ventil").tuid);
+            ui = new UiAnswers();
+            ui.File(f("tm.tebak")).Run(() => ActionsTM.TMRestore(s, DBName(tm)));
+            tm.Reload(PrgSinkDummy.I, true);
+            var valve = tm.LoadedTM.Rows.Single(p => p.TxtPair.Src == "Ventil");
+            Assert.Equal((made, changed, "valve"), (valve.TUVPair.Tgt.crd, valve.TUVPair.Tgt.chd, valve.TxtPair.Tgt));
+            Assert.Empty(ui.Ids);
         }
     }
 }
