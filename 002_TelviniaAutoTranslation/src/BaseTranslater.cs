@@ -34,7 +34,7 @@ namespace Telvinia.AutoTranslation {
 
         public virtual List<string> IETFs3 => _IETFs ?? (_IETFs = createIETFs());
 
-        public virtual List<Cul> Culs3 => _Culs ?? (_Culs = EXTCul.StringToCul(IETFs3));
+        public virtual List<Cul> Culs3 => _Culs ?? (_Culs = IETFs3 == null ? null : EXTCul.StringToCul(IETFs3));
 
         public abstract List<string> createIETFs();
         public virtual void DoWork(object data) {

@@ -44,7 +44,7 @@ namespace Telvinia.Component
         /// <summary>
         /// the version file on the server named by the setting "UpdateBaseAddress" (appSettings), if there is one
         /// </summary>
-        private static string OnServer(string url)
+        public static string OnServer(string url)
         {
             var b = ConfigurationManager.AppSettings["UpdateBaseAddress"];
             return b == null ? url : b.TrimEnd('/') + new Uri(url).PathAndQuery;

@@ -23,7 +23,7 @@ namespace Telvinia.Data.Base
             get
             {
                 System.Globalization.CultureInfo ci = ExtLanguageText.getCurrentCulture(LanguageTexts.DefaultTexts);
-                string curlng = ci.Name;
+                string curlng = ci?.Name ?? "en-GB";
                 return Translations[Translations.ContainsKey(curlng) ? curlng : "en-GB"];
             }
         }

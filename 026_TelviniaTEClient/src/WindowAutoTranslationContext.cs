@@ -397,6 +397,9 @@ namespace Telvinia.TE.Client
                         }
                     }
                     break;
+                case WindowInfo.UserSettingsChanged: // keys entered in Options
+                    UpdateAPIkeys();
+                    break;
             }
         }
     }

@@ -147,6 +147,7 @@ namespace Telvinia.TE.Client
 
                     return;
 
+                case WindowInfo.EReloadTranslations: // Project › Properties changed languages, fonts or dictionaries
                 case WindowInfo.LanguageSwitched:
                 {
                     dgv_.CancelEdit();
@@ -160,13 +161,13 @@ namespace Telvinia.TE.Client
 
                     CreateTranslationColumns();
 
-                    cell.CreateFromLayout(expCllLayout);
-
                     UpdateRowHeights();
     
                     hTrnCacheChg();
 
                     ReloadSpellCheck((TETextBoxColumn)colTgt, TgtCul);
+
+                    cell.CreateFromLayout(expCllLayout); // the editor checks with the spell check just made
 
                     dgvS_.sessionCompareLines = Ini_.Display.COMPAREBYLINES;
                     dgvS_.RecheckAll();
@@ -177,6 +178,7 @@ namespace Telvinia.TE.Client
 
                 return;
 
+                case WindowInfo.substitute: // a suggestion taken in the auto-translation window
                 case WindowInfo.ALAssertCellSetValue:
                 {
                     var value = (string)data[0];
@@ -276,6 +278,10 @@ namespace Telvinia.TE.Client
                         else
                             return; // we don't know what to do
                     }
+                    return;
+
+                case WindowInfo.WindowsDestroyContent: // the data source closes: the own words are kept
+                    SaveSpellCheck();
                     return;
 
                 case WindowInfo.ColumnsChanged:

@@ -633,7 +633,7 @@ namespace Telvinia.TE.Client
 
             // downloading file to check the last version
             Cursor = Cursors.WaitCursor;
-            string dlserver = @"https://updates.example/versioncheck/spellcheck/" + dlFile;
+            string dlserver = UpdateCheck.OnServer(@"https://updates.example/versioncheck/spellcheck/" + dlFile);
             versionDownloadClient.Download(dlserver, dlDir);
             Cursor = Cursors.Default;
 

@@ -1,10 +1,18 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Web.Util;
 using Telvinia.AutoTranslation;
 using Telvinia.Data.Base;
 using Xunit;
+
+namespace System.Runtime.CompilerServices
+{
+    // C# module initializers on net48 (the attribute is not in its reference assemblies); Mono runs them.
+    [AttributeUsage(AttributeTargets.Method)]
+    internal sealed class ModuleInitializerAttribute : Attribute { }
+}
 
 namespace TelviniaTE.Tests
 {
@@ -15,12 +23,15 @@ namespace TelviniaTE.Tests
         public const string Key = "test-key-1";
         private readonly Process p;
 
+        // Under Mono, HttpUtility's first encoding looks its encoder up in the web configuration, which installs
+        // System.Web's configuration system; in a test AppDomain (no entry assembly) that one no longer reads this
+        // assembly's .config, and the base addresses would be lost. The default encoder, set when the test assembly
+        // loads (before any test encodes), avoids the lookup.
+        [ModuleInitializer]
+        internal static void SetEncoder() => HttpEncoder.Current = HttpEncoder.Default;
+
         public WebServicesStandIn()
         {
-            // Under Mono, HttpUtility's first encoding looks its encoder up in the web configuration, which installs
-            // System.Web's configuration system; in a test AppDomain (no entry assembly) that one no longer reads this
-            // assembly's .config, and the base addresses would be lost. The default encoder set first avoids the lookup.
-            HttpEncoder.Current = HttpEncoder.Default;
             var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
             while (!File.Exists(Path.Combine(dir.FullName, "stubs/webservices/webservices.py"))) dir = dir.Parent;
             p = Process.Start(new ProcessStartInfo("python3",
