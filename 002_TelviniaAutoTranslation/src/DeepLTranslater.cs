@@ -111,6 +111,7 @@ namespace Telvinia.AutoTranslation {
 					try {
 						translationPure = sentreal(url);
 					} catch (WebException x) {
+						x.Response?.Close(); // frees the connection: two left open stop every later request to the host
 						if (x.Message.Contains("(403)")) {
 							tr.Result = TranlateResultEnum.__APIkeyinvalid__;
 							return;

@@ -985,6 +985,8 @@ namespace Telvinia.TE.DataSource
 
         public static IBulkOpDelegate CreateBulkOpDelegate(string key)
         {
+            if (key == "mnuEditTextAutoTranslate")
+                return new BulkOpAutoTranslate(); // its row operation needs its dialog (BaresMap holds none for it)
             var ini = CreateIniObject(key);
             return new BulkOpGenericUI(ini.Delegate, ini, getSpellRecheck(key));
         }

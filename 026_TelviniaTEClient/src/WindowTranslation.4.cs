@@ -219,6 +219,7 @@ namespace Telvinia.TE.Client
             Telvinia.Resources.LanguageTexts.DefaultTexts.LocalizeToolstrip(tsWinCCFlex, "WindowTranslation");
 
             mnuEditTexts = new ToolStripMenuItem();
+            mnuFormatContext = new ToolStripMenuItem();
 
             mnuEditChangeFonts = new ToolStripMenuItem();
             mnuEditFontsCopy = new ToolStripMenuItem();

@@ -1,10 +1,16 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Web.Util;
+using System.Windows.Forms;
 using Telvinia.AutoTranslation;
+using Telvinia.Component;
 using Telvinia.Data.Base;
+using Telvinia.TE.Client;
+using Telvinia.UIForms;
+using Telvinia.UIForms.TE;
 using Xunit;
 
 namespace System.Runtime.CompilerServices
@@ -21,7 +27,7 @@ namespace TelviniaTE.Tests
     public sealed class WebServicesStandIn : IDisposable
     {
         public const string Key = "test-key-1";
-        private readonly Process p;
+        private Process p;
 
         // Under Mono, HttpUtility's first encoding looks its encoder up in the web configuration, which installs
         // System.Web's configuration system; in a test AppDomain (no entry assembly) that one no longer reads this
@@ -34,15 +40,23 @@ namespace TelviniaTE.Tests
         {
             var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
             while (!File.Exists(Path.Combine(dir.FullName, "stubs/webservices/webservices.py"))) dir = dir.Parent;
-            p = Process.Start(new ProcessStartInfo("python3",
-                "stubs/webservices/webservices.py --port 18477 --key " + Key + " --max-chars 200")
-            { WorkingDirectory = dir.FullName, UseShellExecute = false, RedirectStandardOutput = true });
-            p.StandardOutput.ReadLine(); // "listening on ..."
+            // the port is shared with other runs on this machine: while another stand-in holds it, this one ends at
+            // once (no "listening on ..." line); tried again for at most two minutes
+            for (var end = DateTime.Now.AddMinutes(2); ; System.Threading.Thread.Sleep(1000))
+            {
+                p = Process.Start(new ProcessStartInfo("python3",
+                    "stubs/webservices/webservices.py --port 18477 --key " + Key + " --max-chars 200")
+                { WorkingDirectory = dir.FullName, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
+                if (p.StandardOutput.ReadLine() != null || DateTime.Now > end)
+                    break;
+                p.WaitForExit();
+            }
         }
 
         public void Dispose()
         {
-            p.Kill();
+            if (!p.HasExited)
+                p.Kill();
             p.WaitForExit();
         }
     }
@@ -85,18 +99,37 @@ namespace TelviniaTE.Tests
             Assert.Equal("Fermé vanne", m.Query.Result.translatedText);
         }
 
+        // the language list could not be had (createIETFs answers null): a message, no exception in the worker thread
+        private sealed class MicrosoftUnreachable : MicrosoftTranslater
+        {
+            public override System.Collections.Generic.List<string> createIETFs() => null;
+        }
+
+        [Fact]
+        public void MicrosoftWithoutLanguageListGivesItsMessage()
+        {
+            var m = new MicrosoftUnreachable();
+            m.DoWork(new TrnReqRemote("Closed valve", Pair("en-GB", "fr-FR")));
+            Assert.Equal(TranlateResultEnum.__cultureUnavailable__, m.Query.Result.Code);
+            var tr = new TrnReqRemote("Closed valve", Pair("en-GB", "fr-FR"));
+            m.DoWork2(tr);
+            Assert.Equal(TranlateResultEnum.__langListMissing__, tr.Result.Code);
+        }
+
+        // the result code of each error; its text (ErrorTxt) depends on the UI texts loaded in the process and is
+        // not checked here
         [Theory]
-        [InlineData(TranslationServices.DeepL, "wrong-key", 10, "WindowAutoTranslationContext.InvalidAPIkey")]
-        [InlineData(TranslationServices.Google, "wrong-key", 10, "WindowAutoTranslationContext.InvalidAPIkey")]
-        [InlineData(TranslationServices.Google, "", 10, "WindowAutoTranslationContext.NoAPIkey")]
-        [InlineData(TranslationServices.DeepL, WebServicesStandIn.Key, 300, "WindowAutoTranslationContext.TooLarge")]
-        public void ErrorsGiveTheirText(TranslationServices service, string key, int length, string text)
+        [InlineData(TranslationServices.DeepL, "wrong-key", 10, TranlateResultEnum.__APIkeyinvalid__)]
+        [InlineData(TranslationServices.Google, "wrong-key", 10, TranlateResultEnum.__APIkeyinvalid__)]
+        [InlineData(TranslationServices.Google, "", 10, TranlateResultEnum.__NoAPIkey__)]
+        [InlineData(TranslationServices.DeepL, WebServicesStandIn.Key, 300, TranlateResultEnum.__Toolarge__)]
+        public void ErrorsGiveTheirResult(TranslationServices service, string key, int length, TranlateResultEnum code)
         {
             var tg = new TranslaterGroup();
             tg.init(key, key);
             var tr = new TrnReqRemote(("pump " + new string('x', length)).Substring(0, length), Pair("en-GB", "de-DE"));
             tg.trs[service].DoWork(tr);
-            Assert.Equal(text, tg.trs[service].Query.Result.ErrorTxt());
+            Assert.Equal(code, tg.trs[service].Query.Result.Code);
         }
     }
 }

@@ -103,6 +103,19 @@ namespace TelviniaTE.Tests
             return w;
         }
 
+        // a menu item of the translation window (frmMain merges them into its menus), clicked once frmMain has set the
+        // menu states for the active translation window
+        public void Click(string name)
+        {
+            IEnumerable<ToolStripItem> all(ToolStripItem i) => new[] { i }.Concat(
+                (i as ToolStripDropDownItem)?.DropDownItems.Cast<ToolStripItem>().SelectMany(all) ?? Enumerable.Empty<ToolStripItem>());
+            Trn.UpdateMenuStates(new DSSignature(S, S.DS), Trn);
+            ToolStripItem item = Trn.GetMenu().SelectMany(kv => kv.Value.Select(e => e.menuitem).Prepend(kv.Key)).SelectMany(all)
+                .First(i => i.Name == name);
+            Assert.True(item.Enabled, name + " is off");
+            item.PerformClick();
+        }
+
         // Tools › Options, OK
         public void Options(Action<frmOptions> edit)
         {

@@ -110,7 +110,7 @@ namespace TelviniaTE.Tests
             Assert.Equal("closd", word);
             grid.EndEdit();
 
-            mw.Trn.HandleClickBulkFilter(new ToolStripMenuItem { Name = "mnuViewFilterSpelling" }, EventArgs.Empty);
+            mw.Click("mnuViewFilterSpelling");
             Assert.Equal(2, grid.RowCount);
         });
 
