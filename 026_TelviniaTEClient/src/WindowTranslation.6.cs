@@ -148,6 +148,7 @@ namespace Telvinia.TE.Client
 
                     return;
 
+                case WindowInfo.EReloadTranslations: // Project › Properties changed languages, fonts or dictionaries
                 case WindowInfo.LanguageSwitched:
                 {
                     dgv_.CancelEdit();
@@ -161,13 +162,13 @@ namespace Telvinia.TE.Client
 
                     CreateTranslationColumns();
 
-                    cell.CreateFromLayout(expCllLayout);
-
                     UpdateRowHeights();
     
                     hTrnCacheChg();
 
                     ReloadSpellCheck((TETextBoxColumn)colTgt, TgtCul);
+
+                    cell.CreateFromLayout(expCllLayout); // the editor checks with the spell check just made
 
                     dgvS_.sessionCompareLines = Ini_.Display.COMPAREBYLINES;
                     dgvS_.RecheckAll();
@@ -178,6 +179,7 @@ namespace Telvinia.TE.Client
 
                 return;
 
+                case WindowInfo.substitute: // a suggestion taken in the auto-translation window
                 case WindowInfo.ALAssertCellSetValue:
                 {
                     var value = (string)data[0];
@@ -277,6 +279,10 @@ namespace Telvinia.TE.Client
                         else
                             return; // we don't know what to do
                     }
+                    return;
+
+                case WindowInfo.WindowsDestroyContent: // the data source closes: the own words are kept
+                    SaveSpellCheck();
                     return;
 
                 case WindowInfo.ColumnsChanged:
