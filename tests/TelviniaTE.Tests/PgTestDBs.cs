@@ -1,8 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Data.Common;
+using System.Threading;
+using System.Windows.Forms;
 using Npgsql;
+using Telvinia.Component;
 using Telvinia.Data.Base;
 using Telvinia.DbFactory;
+using Telvinia.TE.ApplicationSettings;
 
 namespace TelviniaTE.Tests
 {
@@ -23,6 +28,22 @@ namespace TelviniaTE.Tests
 
         public TEMasterDBIF TEM => tem.Value;
 
+        /// <summary>a session logged in to the test server (Options' servers list naming it), with the rights of a local user</summary>
+        public Session Session(string pgDumpPath = "") => new Session(new TEUserSettings("Te")
+        {
+            Servers = new Dictionary<string, string> { { TEM.ServerPort.ToString(), "postgres" } },
+            PGDumpPath = pgDumpPath,
+        }) { TEMaster = TEM, TaskRights = TaskRights.getDummy() };
+
+        /// <summary>runs f as the main window's thread would: the progress dialogs' workers report back through its message loop</summary>
+        public static T OnUI<T>(Func<T> f)
+        {
+            var old = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            try { return f(); }
+            finally { SynchronizationContext.SetSynchronizationContext(old); }
+        }
+
         private static string Env(string name, string def) => Environment.GetEnvironmentVariable(name) ?? def;
 
         /// <summary>a database name (without prefix) no test used before, dropped with every prefix on Dispose</summary>
@@ -37,9 +58,30 @@ namespace TelviniaTE.Tests
         {
             NpgsqlConnection.ClearAllPools();
             foreach (var n in made)
-                foreach (var prefix in new[] { "trans_", "term_", "tm_" })
+                foreach (var prefix in new[] { "trans_", "term_", "tm_", "del_trans_", "del_term_", "del_tm_" })
                     if (TEM.DatabaseExists(prefix + n))
                         TEM.DeleteDatabaseFinal(prefix + n, false);
         }
+    }
+
+    // The message boxes of the program (ExTEMessageBoxIF.ActiveUIFB) as a user who answers every question with Yes:
+    // what was shown is kept, text key first.
+    internal sealed class Answers : TEMessageBoxIF
+    {
+        public readonly List<string> Shown = new List<string>();
+        private void add(string id, object[] p) => Shown.Add(id + (p.Length > 0 ? ": " + string.Join(", ", p) : ""));
+        public void Invoke(Action a) => a();
+        public void Invoke(Action a, object o) => a();
+        public string Version => "test";
+        public object Main => null;
+        public void ShowError(string textid, params object[] p) => add(textid, p);
+        public void ShowInfoW(object win, string id, params object[] p) => add(id, p);
+        public void ShowInfo(string id, params object[] p) => add(id, p);
+        public void ShowWarning(string id, params object[] p) => add(id, p);
+        public bool ShowYesNo(string hd, string id, params object[] p) { add(id, p); return true; }
+        public DiaRes ShowYesNoCancel(string hd, string id, params object[] p) { add(id, p); return DiaRes.Yes; }
+        public DiaRes ShowYesNoCancelNoAsDefault(string hd, string id, params object[] p) { add(id, p); return DiaRes.Yes; }
+        public bool ShowYesNoNoAsDefault(string hd, string id, params object[] p) { add(id, p); return true; }
+        public void ShowStacktrace(Exception x) => Shown.Add(x.ToString());
     }
 }

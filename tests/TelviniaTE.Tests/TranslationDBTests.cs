@@ -1,9 +1,15 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Threading;
 using Telvinia.Component;
 using Telvinia.Data.Base;
 using Telvinia.DbFactory;
+using Telvinia.TE.Client;
 using Telvinia.TE.DataSource;
+using Telvinia.TE.Ops;
+using Telvinia.UIForms;
 using Xunit;
 
 namespace TelviniaTE.Tests
@@ -97,5 +103,163 @@ namespace TelviniaTE.Tests
                 Assert.Empty(ds.ImportedFiles);
             }
         }
+    
+        #region the Database menu's jobs (behind the licence check: the handlers' actions, the dialogs' answers given)
+
+        private readonly Answers answers = new Answers();
+
+        // Database > Create (ActionsDSTrn.CreatePGDSDialog after frmCreateDB gave the name), then open as
+        // frmMain.OpenDB2 does, the properties dialog's answer stored, and Database > Delete (renamed to del_…).
+        [Fact]
+        public void CreateOpenPropertiesAndDelete()
+        {
+            ExTEMessageBoxIF.ActiveUIFB = answers;
+            var s = pg.Session();
+            string n = pg.NewName("t");
+            using (var made = PgTestDBs.OnUI(() => ActionsDSTrn.CreatePGDSSilent(s, n)))
+                Assert.Equal(16, made.GetDatabaseVersion());
+
+            var ds = new PostgreSQLDataSource(s, s.TEMaster, n);
+            var prj = new ProjectPropsPG(s, ds);
+            Assert.True(frmMain.CheckDatabaseVersion(s, prj, ds, false));
+            ds.Open(PrgSinkDummy.I);
+            s.Set(ds, prj);
+            var props = ds.DBProperties;
+            props.ProjektNummer = "P-17";
+            ds.DBProperties = props;
+            Assert.Equal("P-17", new PostgreSQLDataSource(s, s.TEMaster, n).DBProperties.ProjektNummer);
+
+            Assert.True(ActionsDS.DropTrn(s.TEMaster, s, ds, () => { s.DS.Close(); s.Set(); }));
+            Assert.False(s.TEMaster.TranslationDatabaseExists(n));
+            Assert.True(s.TEMaster.DatabaseExists("del_trans_" + n));
+            Assert.Equal(new[] { "actions.DeleteDatabase" }, answers.Shown);
+        }
+
+        // a new DB made and opened as Database > Create does it (frmMain.HandleClickDatabaseCreate, then OpenDB2)
+        private PostgreSQLDataSource CreateAndOpen(SessionIF s)
+        {
+            string n = pg.NewName("t");
+            PgTestDBs.OnUI(() => ActionsDSTrn.CreatePGDSSilent(s, n)).Dispose();
+            var ds = new PostgreSQLDataSource(s, s.TEMaster, n);
+            var prj = new ProjectPropsPG(s, ds);
+            Assert.True(frmMain.CheckDatabaseVersion(s, prj, ds, false));
+            ds.Open(PrgSinkDummy.I);
+            s.Set(ds, prj);
+            return ds;
+        }
+
+        private static readonly Cul de = CulFac.FromIETF("de-DE"), en = CulFac.FromIETF("en-US");
+
+        // the file imported as File > Import/Export files does (ActionsUI.ImportExportFiles with frmImportFile's
+        // choice: the file, de-DE to en-US, its default options)
+        private string Import(SessionIF s, PostgreSQLDataSource ds)
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), pg.NewName("imp"))).FullName;
+            string fn = Path.Combine(dir, "winccTL.txt");
+            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(TranslationDBTests).Assembly.Location), "data", "ds", "winccTL.txt"), fn);
+            var f = (DSFileIF)DSFac.CreateFileDatasource(fn, true, forDB: true, ps: PrgSinkDummy.I).Item1;
+            Assert.Equal(SourceExistState.No, ds.FileExists(f));
+            Assert.True(Run(new AsyncImpFile(s, ds, f, OptsImpFile.DEFAULT, new CulPair(de, en))), string.Join("\n", answers.Shown));
+            return fn;
+        }
+
+        // a job behind the progress dialog (PGWDialogwKey), as the menus start them
+        private static bool Run(BWEventHandlerBase job) =>
+            PgTestDBs.OnUI(() => { var p = new PGWDialogwKey(job, "progress.Test"); p.DoWorkerAndWait(false); return p.Success; });
+
+        private static System.Data.DataRow Row(PostgreSQLDataSource ds, string src) =>
+            ds.GetTranslations(PrgSinkDummy.I).Rows.Cast<System.Data.DataRow>().Single(r => r.getTxtRaw(de) == src);
+
+        // Import: the file is stored in the DB and its texts imported; a target edited in the grid is written to
+        // the DB; Restore and export (frmImportFile) writes the stored file back with the edit.
+        [Fact]
+        public void FileImportedEditedThenRestoredAndExported()
+        {
+            ExTEMessageBoxIF.ActiveUIFB = answers;
+            var s = pg.Session();
+            var ds = CreateAndOpen(s);
+            string fn = Import(s, ds);
+            Row(ds, "Hallo")[en.ColNameText] = "Hello, world";
+            Assert.Equal(SourceExistState.Identical, ds.FileExists((DSFileIF)DSFac.CreateFileDatasource(fn, true, forDB: true, ps: PrgSinkDummy.I).Item1));
+
+            string outDir = Directory.CreateDirectory(Path.Combine(Path.GetDirectoryName(fn), "out")).FullName;
+            Assert.True(PgTestDBs.OnUI(() => s.RestoreExport(ds, de, new List<Cul> { en }, outDir, ds.ImportedFiles.Select(p => p.FileName).ToList(), true, PrgSinkDummy.I)));
+            Assert.Contains("1;Hallo;Hello, world", File.ReadAllText(Path.Combine(outDir, "winccTL.txt")));
+            Assert.Empty(answers.Shown);
+        }
+
+        // Database > Revisions (frmRevisions: create with frmRevisionText's comment, switch, delete) and the
+        // revision window's history and old text of a row (WindowRevisionContext, GetRevisionText).
+        [Fact]
+        public void RevisionsCreatedSwitchedAndDeletedWithTheHistoryOfARow()
+        {
+            ExTEMessageBoxIF.ActiveUIFB = answers;
+            var s = pg.Session();
+            var ds = CreateAndOpen(s);
+            Import(s, ds);
+            Assert.True(Run(new AsyncRevCreate(ds, "imported")));
+            var first = ds.Revisions.Current;
+            int tid = Row(ds, "Hallo").getTrnIDInt();
+            Row(ds, "Hallo")[en.ColNameText] = "Hi";
+            Assert.True(s.isRevisionAllowed("frmRevisions.RevisionChangeNotAllowed"));
+            Assert.True(Run(new AsyncRevCreate(ds, "edited")));
+            var second = ds.Revisions.Current;
+
+            Assert.Equal("Hello", ds.GetRevisionText(tid, de, en, first.RevisionNumber).TargetText);
+            var hist = ds.GetRevisionHistory(tid, de, "Hallo", en, "Hi there");
+            Assert.Equal(new[] { ("Hi", "edited"), ("Hello", "imported") }, hist.Select(p => (p.TargetText, p.RevisionText)));
+
+            Assert.True(Run(new BWEventHandlerDel(wa => ds.SwitchToRevision(first, false, wa.ps))));
+            Assert.Equal("Hello", Row(ds, "Hallo").getTxtRaw(en));
+            PgTestDBs.OnUI(() => { ActionsRev.RevDel(ds, second); return 0; });
+            using (var again = new PostgreSQLDataSource(s, s.TEMaster, ds.DatabaseName))
+            {
+                again.Open(false, PrgSinkDummy.I);
+                Assert.Equal((first.ID, null), (again.Revisions[first.RevisionNumber]?.ID, again.Revisions[second.RevisionNumber]));
+            }
+            Assert.Equal(new[] { "frmRevisions.DeleteRevision: 2" }, answers.Shown);
+        }
+
+        // Two clients on one DB, as the grid edits a cell (LockCell when the edit starts, the row written in edit mode,
+        // UnlockCell at its end): the other client's lock is refused and its edit of the cell too, the change reaches it
+        // through the change log, and the editor's Undo (HistoryDB) writes the old text back to the DB.
+        [Fact]
+        public void TwoClientsLockCellsSeeEachOthersEditsAndUndo()
+        {
+            ExTEMessageBoxIF.ActiveUIFB = answers;
+            var s = pg.Session();
+            var a = CreateAndOpen(s);
+            Import(s, a);
+            using (var b = new PostgreSQLDataSource(pg.Session(), s.TEMaster, a.DatabaseName))
+            {
+                b.Open(PrgSinkDummy.I);
+                var seen = new System.Collections.Concurrent.BlockingCollection<(int, string, object)>();
+                b.evDataUpdate += (hid, col, val) => { if (col == en.ColNameText) seen.Add((hid, col, val)); };
+                var rowA = Row(a, "Hallo");
+                var rowB = Row(b, "Hallo");
+                int tid = rowA.getTrnIDInt();
+                Assert.True(SpinWait.SpinUntil(() => a.PID != 0 && b.PID != 0, 10000));
+
+                Assert.True(a.LockCell("tbl_translation", tid, "txt", en.Name));
+                Assert.False(b.LockCell("tbl_translation", tid, "txt", en.Name));
+                Assert.Throws<LockedCellException>(() => rowB[en.ColNameText] = "Servus");
+                var undo = a.History;
+                rowA.BeginEdit();
+                rowA[en.ColNameText] = "Hi";
+                rowA.EndEdit();
+                a.UnlockCell("tbl_translation", tid, "txt", en.Name);
+                Assert.True(b.LockCell("tbl_translation", tid, "txt", en.Name));
+                b.UnlockCell("tbl_translation", tid, "txt", en.Name);
+
+                Assert.True(seen.TryTake(out var chg, 10000));
+                Assert.Equal((tid, en.ColNameText, (object)"Hi"), chg);
+                Assert.True(undo.CanUndo);
+                undo.Undo();
+                Assert.True(seen.TryTake(out chg, 10000));
+                Assert.Equal((tid, en.ColNameText, (object)"Hello"), chg);
+            }
+        }
+
+        #endregion
     }
 }
