@@ -52,6 +52,9 @@ namespace Telvinia.TE.DataSource
             return true;
         }
 
+        // the PostgreSQL client tools' file names on this system: pg_dump.exe on Windows, pg_dump elsewhere
+        static readonly string exe = Path.DirectorySeparatorChar == '\\' ? ".exe" : "";
+
         public static void Backup(SessionIF s)
         {
   
@@ -62,7 +65,7 @@ namespace Telvinia.TE.DataSource
 
                 return;
             }
-            pgPath = Path.Combine( pgPath, "pg_dump.exe");
+            pgPath = Path.Combine( pgPath, "pg_dump" + exe);
             if (!File.Exists(pgPath))
             {
                 ExTEMessageBoxIF.ActiveUIFB.ShowInfo("frmDBAdministration.NoPGdump");
@@ -78,7 +81,8 @@ namespace Telvinia.TE.DataSource
             fr.DoWorkerAndWait(false,true);
         }
 
-        public static void Restor(SessionIF  s)
+        /// <param name="hPreRestore">closes the session's data source: the server renames no DB a connection still uses</param>
+        public static void Restor(SessionIF  s, Action hPreRestore)
         {
             if ((s.DS as DSDBIF).hasConnectedClients())
             {
@@ -91,7 +95,7 @@ namespace Telvinia.TE.DataSource
                 ExTEMessageBoxIF.ActiveUIFB.ShowInfo("frmDBAdministration.NoDirectoryPGdump");
                 return ;
             }
-            pgPath = Path.Combine(pgPath, "pg_restore.exe");
+            pgPath = Path.Combine(pgPath, "pg_restore" + exe);
             if (!File.Exists(pgPath))
             {
                 ExTEMessageBoxIF.ActiveUIFB.ShowInfo("frmDBAdministration.NoPGdump");
@@ -109,6 +113,7 @@ namespace Telvinia.TE.DataSource
 
 
             var address = ExtFullDBAddress.GetDBFullAddress(s.DS.Filename);
+            hPreRestore();
             new PGWDialogwKey(new AsyncDBRestor(s, tem, address, pgPath, form.Translations,
                     form.Terminology, form.TranslationMemory, form.BackupFile), "progress.RestoreDatabase").DoWorkerAndWait(false, true);
         }

@@ -205,7 +205,12 @@ namespace Telvinia.TE.Client
 
       private void HandleClickDatabaseRestore(object sender, EventArgs e1)
       {
-         DataSource.ActionsDS.Restor(this.Session_);
+         string dbname = ((DSDBIF)Session_.DS).DatabaseName;
+         DataSource.ActionsDS.Restor(this.Session_, () => this.CloseFile(true));
+         if (Session_.DS == null)
+         {
+            this.OpenDB(dbname, false, false);
+         }
       }
 
       private void HandleClickDatabaseAdmin(object sender, EventArgs e)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.Common;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Npgsql;
@@ -43,6 +44,27 @@ namespace TelviniaTE.Tests
             try { return f(); }
             finally { SynchronizationContext.SetSynchronizationContext(old); }
         }
+
+        /// <summary>
+        /// answers the next dialog of type T the job (run in OnUI) shows, as a user would: fill sets its inputs,
+        /// then it closes with OK
+        /// </summary>
+        public static void Answer<T>(Action<T> fill) where T : Form
+        {
+            var t = new System.Windows.Forms.Timer { Interval = 50 };
+            t.Tick += (o, e) =>
+            {
+                var f = Application.OpenForms.OfType<T>().FirstOrDefault(p => p.Visible);
+                if (f == null) return;
+                t.Dispose();
+                fill(f);
+                f.DialogResult = DialogResult.OK;
+            };
+            t.Start();
+        }
+
+        /// <summary>the control named n of the form f</summary>
+        public static T Ctl<T>(Control f, string n) where T : Control => (T)f.Controls.Find(n, true).Single();
 
         private static string Env(string name, string def) => Environment.GetEnvironmentVariable(name) ?? def;
 

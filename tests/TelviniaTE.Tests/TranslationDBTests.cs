@@ -260,6 +260,59 @@ namespace TelviniaTE.Tests
             }
         }
 
+        // Database > Backup and Restore (ActionsDS.Backup/Restor, frmDumpDatabase/frmRestoreDatabase: all three DBs
+        // in one file) with the PostgreSQL client tools of this system in Options' PGDumpPath. The restore puts back the
+        // texts, TM and terminology of the backup, the replaced DBs kept as del_…, the connections pointing at the new.
+        [Fact]
+        public void BackupAndRestoreWithTMAndTerminology()
+        {
+            ExTEMessageBoxIF.ActiveUIFB = answers;
+            var s = pg.Session(Path.GetDirectoryName(new[] { "/usr/lib/postgresql/15/bin/pg_dump", "/usr/bin/pg_dump" }.First(File.Exists)));
+            var ds = CreateAndOpen(s);
+            Import(s, ds);
+            var tm = ActionsTM.CreatePrepSafe(s, pg.NewName("tm"), de);
+            s.Prj.AddTranslationMemoryConnection(tm);
+            s.TM = tm;
+            Assert.True(Run(new AsyncTMOpen(tm, s.Culs)));
+            var trm = ActionsTrm.CreateUpgradeTermiUncaught2(s.TEMaster, de, pg.NewName("trm"), PrgSinkDummy.I);
+            PgTestDBs.OnUI(() => { ActionsTrm.TermiAdd(s, trm); return 0; });
+            s.Terminologies.SelectedName = trm.NameFull;
+            string file = Path.Combine(Path.GetTempPath(), pg.NewName("bak") + ".tebak");
+
+            PgTestDBs.OnUI(() =>
+            {
+                PgTestDBs.Answer<Telvinia.UIForms.TE.frmDumpDatabase>(f =>
+                {
+                    PgTestDBs.Ctl<ucCheckInput>(f, "ckTrm").Checked = PgTestDBs.Ctl<ucCheckInput>(f, "ckTM").Checked = true;
+                    PgTestDBs.Ctl<ucRequireFile>(f, "ucFile").Val = file;
+                });
+                ActionsDS.Backup(s);
+                return 0;
+            });
+            Assert.Equal(new[] { "info.BackupCompleted" }, answers.Shown);
+            Row(ds, "Hallo")[en.ColNameText] = "changed after the backup";
+
+            PgTestDBs.OnUI(() =>
+            {
+                PgTestDBs.Answer<Telvinia.UIForms.TE.frmRestoreDatabase>(f =>
+                {
+                    PgTestDBs.Ctl<ucCheckInput>(f, "ckTrm").Checked = PgTestDBs.Ctl<ucCheckInput>(f, "ckTM").Checked = true;
+                    PgTestDBs.Ctl<ucRequireFile>(f, "ucFile").Val = file;
+                });
+                ActionsDS.Restor(s, () => { s.DS.Close(); s.Set(); s.TM = null; s.Terminologies = null; }); // frmMain.CloseFile
+                return 0;
+            });
+            Assert.Equal(new[] { "info.BackupCompleted", "info.RestoreCompleted" }, answers.Shown);
+            foreach (var n in new[] { "trans_" + ds.DatabaseName, "term_" + trm.NameShrt, "tm_" + ((PostgresDBTranslationMemory)tm).DBName })
+                Assert.True(s.TEMaster.DatabaseExists("del_" + n) && s.TEMaster.DatabaseExists(n), n);
+            var back = new PostgreSQLDataSource(s, s.TEMaster, ds.DatabaseName);
+            back.Open(false, PrgSinkDummy.I);
+            Assert.Equal("Hello", Row(back, "Hallo").getTxtRaw(en));
+            var prj = new ProjectPropsPG(s, back);
+            Assert.Equal(tm.Name, prj.GetConnectedTranslationMemory().Name);
+            Assert.Equal(new[] { trm.NameFull }, prj.GetConnectedTerminologies().All.Select(p => p.NameFull));
+        }
+
         #endregion
     }
 }
