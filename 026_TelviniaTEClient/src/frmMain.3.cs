@@ -377,7 +377,7 @@ namespace Telvinia.TE.Client
 
         private void ExportStats()
         {
-            string pathtosave = ExFileDialog.I.ShowSave(Session_, FileExtEnum.csv);
+            string pathtosave = ExFileDialog.I.ShowSave(Session_, FileExtEnum.xlsx);
             if (pathtosave == null)
             {
                 return;

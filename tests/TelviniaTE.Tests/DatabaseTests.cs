@@ -11,7 +11,9 @@ using Xunit;
 
 namespace TelviniaTE.Tests
 {
-    // The PostgreSQL server of .ci/run (TE_PGHOST/TE_PGPORT/TE_PGUSER/TE_PGPASSWORD), with the master DB "TEMaster".
+    // The PostgreSQL server of .ci/run (TE_PGHOST/TE_PGPORT/TE_PGUSER/TE_PGPASSWORD), with the master DB "TEMaster",
+    // made where it is missing as the program's set-up code does it (AdaDBTEMaster.CreAll; the login entered as
+    // administrator with a role of his own, InsRol/InsUsr; meta_info by AdaDBMetaInfo.CreAll).
     // INIT.sd stands for the Misc.json the program reads at its start: no salts, no stored logins.
     public class PgServer
     {
@@ -24,10 +26,16 @@ namespace TelviniaTE.Tests
         public PgServer()
         {
             typeof(INIT).GetProperty("sd").SetValue(null, new MiscData(new Dictionary<string, Creds>(), new Dictionary<string, string>(), null));
-            using (var adm = DBFacFac.PrvPG(new ServerPort(Host, Port), new Creds(User, Password), "postgres", false))
-            using (var c = adm.OpenConnection())
-                if (c.ExCmdReadLong("select count(*) from pg_database where datname='TEMaster'") == 0)
-                    c.ExCmd("create database \"TEMaster\"");
+            var dba = new DBAccess(new ServerPort(Host, Port), new Creds(User, Password));
+            Tem = new TEMasterDB(dba, "postgres", false);
+            if (!Tem.DatabaseExists("TEMaster"))
+            {
+                AdaDBTEMaster.I.CreAll(dba, "postgres");
+                using (var m = DBFacFac.PrvPG(dba, "TEMaster", false))
+                    AdaDBTEMaster.I.InsUsr(m, User, "Administrator", AdaDBTEMaster.I.InsRol(m, User, "Administratorrolle", true));
+            }
+            if (!Tem.DatabaseExists(AdaDBMetaInfo.METAINFO))
+                AdaDBMetaInfo.I.CreAll(dba);
             Tem = new TEMasterDB(new ServerPort(Host, Port), new Creds(User, Password));
         }
     }
@@ -83,6 +91,7 @@ namespace TelviniaTE.Tests
         {
             var nTrm = uniq("db8trm");
             var trm = ActionsTrm.CreateUpgradeTermiUncaught2(pg.Tem, de, nTrm, PrgSinkDummy.I);
+            trm.SwitchCul(new CulPair(de, en), false, PrgSinkDummy.I); // as the terminology window does for a new terminology
             var t = trm.AddTrm("Pumpe", de);
             trm.AddTrm("pump", en, trm.TC.TrmToRel(t));
             var nTM = createTM(("Pumpe", "pump"));
@@ -101,6 +110,57 @@ namespace TelviniaTE.Tests
             DBFacFac.ClearAllPools();
             pg.Tem.DeleteDatabaseFinal("term_" + nTrm, false);
             pg.Tem.DeleteDatabaseFinal("tm_" + nTM, false);
+        }
+
+        // Setting up a server as AdaDBTEMaster.CreAll does (uuid_generate_v4 and the tables, here on a master DB of a fresh
+        // name beside the shared TEMaster, named in Options' servers list), the administrator entered with his role
+        // (InsRol/InsUsr); he logs in (Database > Login: FrmLoginModel, TEMasterDB) with the rights of his role and makes a
+        // user (TEMasterDB.CreateUser: role, user, login role); a wrong password is refused; switching user logs out (the
+        // session's master and rights dropped) and in as the new user.
+        [Fact]
+        public void ServerSetUpThenUsersLogInAndSwitch()
+        {
+            string master = uniq("temaster"), un = uniq("tu");
+            var sp = new ServerPort(pg.Host, pg.Port);
+            var dba = new DBAccess(sp, new Creds(pg.User, pg.Password));
+            using (var adm = DBFacFac.PrvPG(dba, "postgres", false))
+                adm.ExCmdOpenCon("create database \"" + master + "\"");
+            using (var m = DBFacFac.PrvPG(dba, master, false))
+            {
+                AdaDBTEMaster.I.CreFnc1(m);
+                AdaDBTEMaster.I.CreTbls(m);
+                AdaDBTEMaster.I.InsUsr(m, pg.User, "Administrator", AdaDBTEMaster.I.InsRol(m, pg.User, "Administratorrolle", true));
+            }
+            var us = new Telvinia.TE.ApplicationSettings.TEUserSettings("Te") { Servers = new Dictionary<string, string> { { pg.Server, master } } };
+            var s = new Session(us);
+            void login(string user, string pw)
+            {
+                var model = new Telvinia.UIForms.TE.FrmLoginModel(us, sp, true, new Creds(user, pw), false);
+                Assert.Equal("", model.test());
+                s.TEMaster = model.result;
+                s.TaskRights = new TaskRights(s.TEMaster.GetUserWithEffectiveRights(s.Username, Guid.Empty, Guid.Empty), TaskType.Invalid);
+            }
+            try
+            {
+                login(pg.User, pg.Password);
+                Assert.True(s.TaskRights.IsAdmin);
+                Assert.Equal("Administrator", s.TEMaster.GetUser(pg.User).FullName);
+                var rf = new RoleFlags();
+                rf.FromTrue();
+                Assert.NotNull(s.TEMaster.CreateUser(un, "pw-" + un, "Test User", "", rf));
+                Assert.Equal("error.ErrorLoginUsernameOrPassword", new Telvinia.UIForms.TE.FrmLoginModel(us, sp, true, new Creds(un, "wrong"), false).test());
+
+                s.SetDummyTaskRights();
+                s.TEMaster = null;
+                login(un, "pw-" + un);
+                Assert.Equal((un, "Test User", true), (s.Username, s.TaskRights.User.FullName, s.TaskRights.CanWriteTranslation));
+            }
+            finally
+            {
+                new TEMasterDB(dba, master, false).DeleteUser(un);
+                DBFacFac.ClearAllPools();
+                pg.Tem.DeleteDatabaseFinal(master, false);
+            }
         }
 
         // Exit codes: -4 argument error (duplicate name, missing export file, value without name), -2 server unreachable.

@@ -152,11 +152,12 @@ namespace TelviniaTE.Tests
 
         // the file imported as File > Import/Export files does (ActionsUI.ImportExportFiles with frmImportFile's
         // choice: the file, de-DE to en-US, its default options)
-        private string Import(SessionIF s, PostgreSQLDataSource ds)
+        private string Import(SessionIF s, PostgreSQLDataSource ds, params string[] rows)
         {
             string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), pg.NewName("imp"))).FullName;
             string fn = Path.Combine(dir, "winccTL.txt");
-            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(TranslationDBTests).Assembly.Location), "data", "ds", "winccTL.txt"), fn);
+            File.WriteAllText(fn, string.Join("\r\n", new[] { "\uFEFFTEXT LIBRARY;;", "Export;;", ";;", "Text-ID;German (Germany);English (United States)",
+                "1;Hallo;Hello", "2;Welt;World" }.Concat(rows)) + "\r\n");
             var f = (DSFileIF)DSFac.CreateFileDatasource(fn, true, forDB: true, ps: PrgSinkDummy.I).Item1;
             Assert.Equal(SourceExistState.No, ds.FileExists(f));
             Assert.True(Run(new AsyncImpFile(s, ds, f, OptsImpFile.DEFAULT, new CulPair(de, en))), string.Join("\n", answers.Shown));
@@ -311,6 +312,72 @@ namespace TelviniaTE.Tests
             var prj = new ProjectPropsPG(s, back);
             Assert.Equal(tm.Name, prj.GetConnectedTranslationMemory().Name);
             Assert.Equal(new[] { trm.NameFull }, prj.GetConnectedTerminologies().All.Select(p => p.NameFull));
+        }
+
+        // File > Export statistics (frmMain.ExportStats, an .xlsx file): the ExportVorlage workbook filled with the DB's
+        // properties, word counts and files.
+        [Fact]
+        public void StatisticsExportedIntoTheTemplate()
+        {
+            ExTEMessageBoxIF.ActiveUIFB = answers;
+            var s = pg.Session();
+            var ds = CreateAndOpen(s);
+            Import(s, ds, "3;Pumpe läuft;");
+            var p = ds.DBProperties;
+            p.ProjektNummer = "P-4711";
+            ds.DBProperties = p;
+            string xlsx = Path.Combine(Path.GetTempPath(), pg.NewName("stat") + ".xlsx");
+            Assert.True(Run(new AsyncExpStats(s, xlsx)));
+            using (var pkg = new OfficeOpenXml.ExcelPackage(new FileInfo(xlsx)))
+            {
+                var sh = pkg.Workbook.Worksheets.First();
+                Assert.Equal(("P-4711", "winccTL", 4.0), (sh.Cells["B3"].Text, sh.Cells["D10"].Text, Convert.ToDouble(sh.Cells["D9"].Value)));
+            }
+            Assert.Equal(new[] { "info.StatsExportSuccess: " + Path.GetFileName(xlsx) }, answers.Shown);
+        }
+
+        // Texts equal but for their numbers share one row (import with compression); the compression window lists the
+        // row's texts and "Uncompress all texts" gives each its own row in the DB and the grid.
+        [Fact]
+        public void CompressedTextsListedAndUncompressed()
+        {
+            ExTEMessageBoxIF.ActiveUIFB = answers;
+            var s = pg.Session();
+            var ds = CreateAndOpen(s);
+            Import(s, ds, "3;Motor 1 an;Motor 1 on", "4;Motor 2 an;");
+            Assert.Equal(3, ds.GetTextCount(PrgSinkDummy.I));
+            int tid = Row(ds, "Motor 1 an").getTrnIDInt();
+            Assert.Equal(2, ds.GetCompressedItems(tid).RowCnt);
+            var rows = PgTestDBs.OnUI(() => ds.UncompressItems(tid));
+            Assert.Equal(new[] { "Motor 2 on" }, rows.Select(r => r.getTxtRaw(en)));
+            Assert.Equal(4, ds.GetTextCount(PrgSinkDummy.I));
+        }
+
+        // Context information (WindowContextInformation: files attached, an entry linked to a text by drag and drop,
+        // shown by WindowContextContent for that text, removed): kept in the DB.
+        [Fact]
+        public void ContextFilesAttachedShownAndRemoved()
+        {
+            ExTEMessageBoxIF.ActiveUIFB = answers;
+            var s = pg.Session();
+            var ds = CreateAndOpen(s);
+            Import(s, ds);
+            string png = Path.Combine(Path.GetTempPath(), pg.NewName("ctx") + ".png");
+            using (var bmp = new System.Drawing.Bitmap(3, 2))
+                bmp.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+            var ctx = ds.GetContextInformation();
+            Assert.True(Run(new AsyncStoreFiles(ctx, new[] { png })));
+            int cid = ctx.GetAllContentAsList().Single().Id;
+            int tid = Row(ds, "Hallo").getTrnIDInt();
+            ctx.SetContentReference(tid, cid);
+
+            var again = new PostgreSQLDataSource(s, s.TEMaster, ds.DatabaseName).GetContextInformation();
+            var shown = again.GetReferencedContent(tid).Single();
+            Assert.True(ContentStream.IsTypImageS(shown.DataType));
+            Assert.Equal(File.ReadAllBytes(png), ((MemoryStream)shown.Stream).ToArray());
+            again.RemoveContentReference(tid, cid);
+            again.RemoveContent(cid);
+            Assert.Empty(ds.GetContextInformation().GetAllContentAsList());
         }
 
         #endregion

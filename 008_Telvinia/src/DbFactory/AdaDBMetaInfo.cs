@@ -16,9 +16,9 @@ namespace Telvinia.DbFactory
     public void CreAll(DBAccess crd)
     {
       DbFacIF fac0 = DBFacFac.PrvPG(crd, "postgres", false);
+      CreDB(fac0);
       try
       {
-         CreDB(fac0);
          DbFacIF fac = DBFacFac.PrvPG(crd, METAINFO, false);
          CreTblsMI(fac);
       }

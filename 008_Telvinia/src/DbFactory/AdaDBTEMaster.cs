@@ -291,7 +291,7 @@ CREATE TABLE public.tbl_userroles
                         DropDB(dbf);
                     }
                 } catch (Exception ex) {
-                    DropDB(dbf);
+                    // CreDB failed: an existing TEMaster stays
                 }
             }
         }
@@ -452,8 +452,8 @@ ALTER FUNCTION public.uuid_generate_v4()
               , "\r\ninsert into tbl_users (id, username, fullname, additionalinfo, userroleid, createuser, changeuser, createdate, changedate) " +
                 "\r\nVALUES(:uid, :srt, :name, '', :rid, :adm, :adm, :now, :now)"
               , dbf.CreateParameter("uid", DbType.Guid, uid)
-              , dbf.CreateParameter("name", DbType.String, un)
-              , dbf.CreateParameter("srt", DbType.String, full)
+              , dbf.CreateParameter("name", DbType.String, full)
+              , dbf.CreateParameter("srt", DbType.String, un)
               , dbf.CreateParameter("rid", DbType.Guid, rid)
               , dbf.CreateParameter("adm", DbType.String, "admin")
               , dbf.CreateParameter("now", DbType.DateTime, DateTime.Now)
