@@ -11,7 +11,9 @@ using Xunit;
 
 namespace TelviniaTE.Tests
 {
-    // The PostgreSQL server of .ci/run (TE_PGHOST/TE_PGPORT/TE_PGUSER/TE_PGPASSWORD), with the master DB "TEMaster".
+    // The PostgreSQL server of .ci/run (TE_PGHOST/TE_PGPORT/TE_PGUSER/TE_PGPASSWORD), with the master DB "TEMaster",
+    // made where it is missing as the program's set-up code does it (AdaDBTEMaster.CreAll; the login entered as
+    // administrator with a role of his own, InsRol/InsUsr; meta_info by AdaDBMetaInfo.CreAll).
     // INIT.sd stands for the Misc.json the program reads at its start: no salts, no stored logins.
     public class PgServer
     {
@@ -24,10 +26,16 @@ namespace TelviniaTE.Tests
         public PgServer()
         {
             typeof(INIT).GetProperty("sd").SetValue(null, new MiscData(new Dictionary<string, Creds>(), new Dictionary<string, string>(), null));
-            using (var adm = DBFacFac.PrvPG(new ServerPort(Host, Port), new Creds(User, Password), "postgres", false))
-            using (var c = adm.OpenConnection())
-                if (c.ExCmdReadLong("select count(*) from pg_database where datname='TEMaster'") == 0)
-                    c.ExCmd("create database \"TEMaster\"");
+            var dba = new DBAccess(new ServerPort(Host, Port), new Creds(User, Password));
+            Tem = new TEMasterDB(dba, "postgres", false);
+            if (!Tem.DatabaseExists("TEMaster"))
+            {
+                AdaDBTEMaster.I.CreAll(dba, "postgres");
+                using (var m = DBFacFac.PrvPG(dba, "TEMaster", false))
+                    AdaDBTEMaster.I.InsUsr(m, User, "Administrator", AdaDBTEMaster.I.InsRol(m, User, "Administratorrolle", true));
+            }
+            if (!Tem.DatabaseExists(AdaDBMetaInfo.METAINFO))
+                AdaDBMetaInfo.I.CreAll(dba);
             Tem = new TEMasterDB(new ServerPort(Host, Port), new Creds(User, Password));
         }
     }

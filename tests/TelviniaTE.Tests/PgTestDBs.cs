@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Data.Common;
 using System.IO;
 using System.Linq;
-using Telvinia.Component;
+using System.Threading;
+using System.Windows.Forms;
 using Npgsql;
+using Telvinia.Component;
 using Telvinia.Data.Base;
 using Telvinia.DbFactory;
 using Telvinia.TE.ApplicationSettings;
@@ -27,6 +30,43 @@ namespace TelviniaTE.Tests
         });
 
         public TEMasterDBIF TEM => tem.Value;
+
+        /// <summary>a session logged in to the test server (Options' servers list naming it), with the rights of a local user</summary>
+        public Session Session(string pgDumpPath = "") => new Session(new TEUserSettings("Te")
+        {
+            Servers = new Dictionary<string, string> { { TEM.ServerPort.ToString(), "postgres" } },
+            PGDumpPath = pgDumpPath,
+        }) { TEMaster = TEM, TaskRights = TaskRights.getDummy() };
+
+        /// <summary>runs f as the main window's thread would: the progress dialogs' workers report back through its message loop</summary>
+        public static T OnUI<T>(Func<T> f)
+        {
+            var old = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            try { return f(); }
+            finally { SynchronizationContext.SetSynchronizationContext(old); }
+        }
+
+        /// <summary>
+        /// answers the next dialog of type T the job (run in OnUI) shows, as a user would: fill sets its inputs,
+        /// then it closes with OK
+        /// </summary>
+        public static void Answer<T>(Action<T> fill) where T : Form
+        {
+            var t = new System.Windows.Forms.Timer { Interval = 50 };
+            t.Tick += (o, e) =>
+            {
+                var f = Application.OpenForms.OfType<T>().FirstOrDefault(p => p.Visible);
+                if (f == null) return;
+                t.Dispose();
+                fill(f);
+                f.DialogResult = DialogResult.OK;
+            };
+            t.Start();
+        }
+
+        /// <summary>the control named n of the form f</summary>
+        public static T Ctl<T>(Control f, string n) where T : Control => (T)f.Controls.Find(n, true).Single();
 
         private static string Env(string name, string def) => Environment.GetEnvironmentVariable(name) ?? def;
 
@@ -70,9 +110,30 @@ namespace TelviniaTE.Tests
         {
             NpgsqlConnection.ClearAllPools();
             foreach (var n in made)
-                foreach (var prefix in new[] { "trans_", "term_", "tm_" })
+                foreach (var prefix in new[] { "trans_", "term_", "tm_", "del_trans_", "del_term_", "del_tm_" })
                     if (TEM.DatabaseExists(prefix + n))
                         TEM.DeleteDatabaseFinal(prefix + n, false);
         }
+    }
+
+    // The message boxes of the program (ExTEMessageBoxIF.ActiveUIFB) as a user who answers every question with Yes:
+    // what was shown is kept, text key first.
+    internal sealed class Answers : TEMessageBoxIF
+    {
+        public readonly List<string> Shown = new List<string>();
+        private void add(string id, object[] p) => Shown.Add(id + (p.Length > 0 ? ": " + string.Join(", ", p) : ""));
+        public void Invoke(Action a) => a();
+        public void Invoke(Action a, object o) => a();
+        public string Version => "test";
+        public object Main => null;
+        public void ShowError(string textid, params object[] p) => add(textid, p);
+        public void ShowInfoW(object win, string id, params object[] p) => add(id, p);
+        public void ShowInfo(string id, params object[] p) => add(id, p);
+        public void ShowWarning(string id, params object[] p) => add(id, p);
+        public bool ShowYesNo(string hd, string id, params object[] p) { add(id, p); return true; }
+        public DiaRes ShowYesNoCancel(string hd, string id, params object[] p) { add(id, p); return DiaRes.Yes; }
+        public DiaRes ShowYesNoCancelNoAsDefault(string hd, string id, params object[] p) { add(id, p); return DiaRes.Yes; }
+        public bool ShowYesNoNoAsDefault(string hd, string id, params object[] p) { add(id, p); return true; }
+        public void ShowStacktrace(Exception x) => Shown.Add(x.ToString());
     }
 }
