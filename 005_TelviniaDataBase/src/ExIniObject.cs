@@ -31,12 +31,16 @@ namespace Telvinia.Data.Base
             foreach (CultureEntry ce in ds.CulCol.getAllCuls()) ds.IniObject.Cols.BuildIniFont(ce.Eff);
         }
 
-        /// <summary>enters the data source's source and target culture where the ini has none yet</summary>
+        /// <summary>enters the data source's source and target culture where the ini has none yet;
+        /// a file opened the first time has none chosen: its first culture is the source, the next one the target</summary>
         public static void SetCulturesInIni(SessionIF s)
         {
             IniSectionLanguage lng = s.DS.IniObject.Language;
-            if (lng.getLngSrc() == null && s.DS.EffSrcCul != null) lng.setLngSrc(s.DS.EffSrcCul);
-            if (lng.getLngTgt() == null && s.DS.EffTgtCul != null) lng.setLngTgt(s.DS.EffTgtCul);
+            var effs = s.DS.CulCol.getAllCuls().Select(p => p.Eff).ToList();
+            Cul src = s.DS.EffSrcCul ?? effs.FirstOrDefault();
+            if (lng.getLngSrc() == null && src != null) lng.setLngSrc(src);
+            Cul tgt = s.DS.EffTgtCul ?? effs.FirstOrDefault(p => p.Name != lng.getLngSrc()?.Split(',')[0]);
+            if (lng.getLngTgt() == null && tgt != null) lng.setLngTgt(tgt);
         }
 
         /// <summary>true if every source and target culture the ini names is a culture of the data source</summary>

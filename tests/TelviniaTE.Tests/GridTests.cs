@@ -1,0 +1,125 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Windows.Forms;
+using Telvinia.Component;
+using Telvinia.Data.Base;
+using Telvinia.Resources;
+using Telvinia.TE.Client;
+using Telvinia.TE.Forms;
+using Telvinia.TE.LicenseCheck;
+using Xunit;
+
+namespace TelviniaTE.Tests
+{
+    // Editing in the translation grid (026 WindowTranslation) as frmMain joins it: the main window as Program.Main
+    // makes it, a WinCC 7 text library opened as File › Open opens it (languages taken as found), the message boxes
+    // recorded. Runs on a thread named TEMain, like the program's main thread.
+    [Collection("LicData")]
+    public class GridTests
+    {
+        private sealed class Msgs : TEMessageBoxIF
+        {
+            public readonly List<string> Ids = new List<string>();
+            public bool Yes = true;
+            public void Invoke(Action a) => a();
+            public void Invoke(Action a, object o) => a();
+            public string Version => "";
+            public object Main => null;
+            public void ShowError(string textid, params object[] p) => Ids.Add(textid + string.Join(" ", p));
+            public void ShowInfoW(object win, string id, params object[] p) => Ids.Add(id);
+            public void ShowInfo(string id, params object[] p) => Ids.Add(id);
+            public void ShowWarning(string id, params object[] p) => Ids.Add(id);
+            public bool ShowYesNo(string hd, string id, params object[] p) { Ids.Add(id); return Yes; }
+            public DiaRes ShowYesNoCancel(string hd, string id, params object[] p) => DiaRes.Yes;
+            public DiaRes ShowYesNoCancelNoAsDefault(string hd, string id, params object[] p) => DiaRes.Yes;
+            public bool ShowYesNoNoAsDefault(string hd, string id, params object[] p) => Yes;
+            public void ShowStacktrace(Exception x) => Ids.Add(x.ToString());
+        }
+
+        private sealed class Main
+        {
+            public frmMain Frm;
+            public Msgs Msgs;
+            public WindowTranslation Trn => (WindowTranslation)field("wndTrn");
+            public SessionIF Session => (SessionIF)field("Session_");
+            public DataGridView Grid => Trn.Controls.OfType<DataGridView>().First();
+            public object field(string name) => typeof(frmMain).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Frm);
+            public void call(string name, params object[] args) => typeof(frmMain).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Frm, args);
+            public void Click(string menuItem) => ((ToolStripItem)field(menuItem)).PerformClick();
+        }
+
+        private static void withFile(string rows, Action<Main> job)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "te-grid-" + Guid.NewGuid());
+            Directory.CreateDirectory(dir);
+            string fn = Path.Combine(dir, "p_Texts.txt");
+            File.WriteAllText(fn, "\uFEFF<TextLibrary>\r\nTextId\tDeutsch\tEnglish\r\n" + rows);
+            File.WriteAllText(Path.Combine(dir, "p_Languages.txt"), "\uFEFF<Languages>\r\nLanguage\tLCID\r\nDeutsch\t1031\r\nEnglish\t1033\r\n");
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", dir);
+            Exception error = null;
+            var t = new Thread(() =>
+            {
+                TEMessageBoxIF before = ExTEMessageBoxIF.ActiveUIFB;
+                try
+                {
+                    LanguageTexts.DONTFETCHTEXTS = true;
+                    LanguageTexts.DefaultTexts = new LanguageTexts(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TranslationEditor.xml"));
+                    LicData.I.clrData();
+                    var m = new Main { Frm = Program.CreateMainForm(), Msgs = new Msgs() };
+                    try
+                    {
+                        frmSplash.CloseForm();
+                        ExTEMessageBoxIF.ActiveUIFB = m.Msgs;
+                        m.Session.UserSettings.ValidateLanguages = false;
+                        m.Frm.Show();
+                        Application.DoEvents();
+                        m.Msgs.Ids.Clear(); // Shown opened the test host's first argument as a file
+                        ExSession.SetDummyTaskRights(m.Session);
+                        m.call("OpenFile", fn);
+                        Application.DoEvents();
+                        Assert.Equal(new[] { "frmMain.LicNotValid" }, m.Msgs.Ids); // basic style Te: a viewer
+                        m.Msgs.Ids.Clear();
+                        job(m);
+                    }
+                    finally
+                    {
+                        m.Frm.Dispose();
+                    }
+                }
+                catch (Exception ex) { error = ex is TargetInvocationException ti ? ti.InnerException : ex; }
+                finally { ExTEMessageBoxIF.ActiveUIFB = before; }
+            }) { Name = "TEMain" };
+            t.SetApartmentState(ApartmentState.STA);
+            t.IsBackground = true;
+            t.Start();
+            Assert.True(t.Join(TimeSpan.FromSeconds(60)), "the job did not end within 60 s");
+            if (error != null)
+                ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        private static object trn(Main m, string name) => typeof(WindowTranslation).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(m.Trn);
+        private static bool key(Main m, Keys k) => (bool)typeof(WindowTranslation).GetMethod("HandleKeyCmdPressed", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(m.Trn, new object[] { k });
+        private static DataGridViewColumn col(Main m, string prefix) => m.Grid.Columns.Cast<DataGridViewColumn>().First(c => c.Name.ToLower().StartsWith(prefix));
+
+        [Fact]
+        public void F12CopiesTheSourceToTheTargetAndUndoTakesItBack() => withFile("1\tHallo\t\r\n2\tWelt\tWorld\r\n", m =>
+        {
+            var tgt = (DataGridViewColumn)trn(m, "colTgt");
+            m.Grid.CurrentCell = m.Grid[tgt.Index, 0];
+            key(m, Keys.F12);
+            Application.DoEvents();
+            Assert.Equal("Hallo", m.Grid[tgt.Index, 0].Value);
+            m.Grid.CurrentCell = m.Grid[tgt.Index, 1]; // moving on updates the menus
+            m.Click("mnuEditUndo");
+            Assert.Equal("", m.Grid[tgt.Index, 0].Value ?? "");
+            m.Grid.CurrentCell = m.Grid[tgt.Index, 1];
+            m.Click("mnuEditRedo");
+            Assert.Equal("Hallo", m.Grid[tgt.Index, 0].Value);
+        });
+    }
+}
