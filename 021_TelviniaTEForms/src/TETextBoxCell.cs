@@ -239,6 +239,11 @@ namespace Telvinia.TE.Forms
           bool isFirstDisplayedColumn,
           bool isFirstDisplayedRow)
         {
+            if (Type.GetType("Mono.Runtime") != null) // Mono's grid has no editing panel (PositionEditingPanel throws there): the control takes the cell's place
+            {
+                base.PositionEditingControl(setLocation, setSize, cellBounds, cellClip, cellStyle, singleVerticalBorderAdded, singleHorizontalBorderAdded, isFirstDisplayedColumn, isFirstDisplayedRow);
+                return;
+            }
             // The editing panel takes the cell's position, and the editing control sits at the
             // panel's origin and fills its size.
             Rectangle rect = this.PositionEditingPanel(cellBounds, cellClip, cellStyle, singleVerticalBorderAdded,

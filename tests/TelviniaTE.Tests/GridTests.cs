@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -53,6 +54,17 @@ namespace TelviniaTE.Tests
             public void Click(string menuItem) => ((ToolStripItem)field(menuItem)).PerformClick();
         }
 
+        // Mono posts every WinForms completion to the first UI thread of the process; a later TEMain thread (the next
+        // test's) gets its BackgroundWorker completions through a control of its own
+        private sealed class ThreadContext : SynchronizationContext
+        {
+            private readonly Control c = new Control();
+            public ThreadContext() { c.CreateControl(); }
+            public override void Post(SendOrPostCallback d, object state) => c.BeginInvoke(d, state);
+            public override void Send(SendOrPostCallback d, object state) => c.Invoke(d, state);
+            public override SynchronizationContext CreateCopy() => this;
+        }
+
         private static void withFile(string rows, Action<Main> job)
         {
             string dir = Path.Combine(Path.GetTempPath(), "te-grid-" + Guid.NewGuid());
@@ -76,7 +88,7 @@ namespace TelviniaTE.Tests
                         frmSplash.CloseForm();
                         ExTEMessageBoxIF.ActiveUIFB = m.Msgs;
                         m.Session.UserSettings.ValidateLanguages = false;
-                        m.Frm.Show();
+                        SynchronizationContext.SetSynchronizationContext(new ThreadContext()); m.Frm.Show();
                         Application.DoEvents();
                         m.Msgs.Ids.Clear(); // Shown opened the test host's first argument as a file
                         ExSession.SetDummyTaskRights(m.Session);
@@ -97,7 +109,7 @@ namespace TelviniaTE.Tests
             t.SetApartmentState(ApartmentState.STA);
             t.IsBackground = true;
             t.Start();
-            Assert.True(t.Join(TimeSpan.FromSeconds(60)), "the job did not end within 60 s");
+            Assert.True(t.Join(TimeSpan.FromSeconds(60)), "the job did not end within 60 s ");
             if (error != null)
                 ExceptionDispatchInfo.Capture(error).Throw();
         }
@@ -120,6 +132,21 @@ namespace TelviniaTE.Tests
             m.Grid.CurrentCell = m.Grid[tgt.Index, 1];
             m.Click("mnuEditRedo");
             Assert.Equal("Hallo", m.Grid[tgt.Index, 0].Value);
+        });
+
+        [Fact]
+        public void TypingInTheTargetCellWritesTheRowAndUndoTakesItBack() => withFile("1\tHallo\tHello\r\n2\tWelt\tWorld\r\n", m =>
+        {
+            var tgt = (DataGridViewColumn)trn(m, "colTgt");
+            m.Grid.CurrentCell = m.Grid[tgt.Index, 0];
+            Assert.True(m.Grid.BeginEdit(true));
+            var ec = Assert.IsType<TETextBoxEditingControl>(m.Grid.EditingControl);
+            ec.EditingControlFormattedValue = "Hi";
+            Assert.True(m.Grid.EndEdit());
+            m.Grid.CurrentCell = m.Grid[tgt.Index, 1];
+            for (int i = 0; i < 100 && m.Session.DS.Tbl.Rows[0][tgt.Name] as string != "Hi"; i++) { Application.DoEvents(); Thread.Sleep(50); }
+            Assert.Equal("Hi", m.Session.DS.Tbl.Rows[0][tgt.Name]);
+            Assert.Equal("Hi", m.Grid[tgt.Index, 0].Value);
         });
     }
 }
