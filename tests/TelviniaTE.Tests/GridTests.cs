@@ -51,6 +51,9 @@ namespace TelviniaTE.Tests
             public DataGridView Grid => Trn.Controls.OfType<DataGridView>().First();
             public object field(string name) => typeof(frmMain).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Frm);
             public void call(string name, params object[] args) => typeof(frmMain).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Frm, args);
+            public ToolStripItem Item(string name) => all(((MenuStrip)field("mnuMainMenu")).Items).First(i => i.Name == name);
+            private static IEnumerable<ToolStripItem> all(ToolStripItemCollection items) =>
+                items.Cast<ToolStripItem>().SelectMany(i => new[] { i }.Concat(i is ToolStripDropDownItem d ? all(d.DropDownItems) : Enumerable.Empty<ToolStripItem>()));
             public void Click(string menuItem) => ((ToolStripItem)field(menuItem)).PerformClick();
         }
 
@@ -109,7 +112,7 @@ namespace TelviniaTE.Tests
             t.SetApartmentState(ApartmentState.STA);
             t.IsBackground = true;
             t.Start();
-            Assert.True(t.Join(TimeSpan.FromSeconds(60)), "the job did not end within 60 s ");
+            Assert.True(t.Join(TimeSpan.FromSeconds(30)), "the job did not end within 30 s");
             if (error != null)
                 ExceptionDispatchInfo.Capture(error).Throw();
         }
@@ -148,5 +151,6 @@ namespace TelviniaTE.Tests
             Assert.Equal("Hi", m.Session.DS.Tbl.Rows[0][tgt.Name]);
             Assert.Equal("Hi", m.Grid[tgt.Index, 0].Value);
         });
+
     }
 }
