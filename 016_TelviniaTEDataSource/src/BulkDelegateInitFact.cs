@@ -987,6 +987,8 @@ namespace Telvinia.TE.DataSource
         {
             if (key == "mnuEditTextAutoTranslate")
                 return new BulkOpAutoTranslate(); // its row operation needs its dialog (BaresMap holds none for it)
+            if (key == "mnuEditTextDummyTranslate")
+                return new BulkOpDummyTranslate(); // the dialog makes the model of its row operation
             var ini = CreateIniObject(key);
             return new BulkOpGenericUI(ini.Delegate, ini, getSpellRecheck(key));
         }

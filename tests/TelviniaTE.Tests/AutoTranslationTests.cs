@@ -11,6 +11,7 @@ using Telvinia.Data.Base;
 using Telvinia.TE.Client;
 using Telvinia.UIForms;
 using Telvinia.UIForms.TE;
+using WeifenLuo.WinFormsUI.Docking;
 using Xunit;
 
 namespace System.Runtime.CompilerServices
@@ -61,7 +62,8 @@ namespace TelviniaTE.Tests
         }
     }
 
-    // Auto translation (002) through each service's translater against the stand-in.
+    // Auto translation (002) through each service's translater against the stand-in; the jobs of the main form's
+    // windows on the tests' one UI thread (MainWindows.Run), as every form of this class.
     public class AutoTranslationTests : IClassFixture<WebServicesStandIn>
     {
         private static CulPair Pair(string src, string tgt) => new CulPair(CulFac.FromIETF(src), CulFac.FromIETF(tgt));
@@ -131,5 +133,61 @@ namespace TelviniaTE.Tests
             tg.trs[service].DoWork(tr);
             Assert.Equal(code, tg.trs[service].Query.Result.Code);
         }
+
+        private static string[] targets(MainWindows mw) =>
+            Enumerable.Range(0, mw.Grid.RowCount).Select(i => mw.Grid["txt|en-US", i].FormattedValue.ToString()).ToArray();
+
+        // the dialog of a bulk operation, OK
+        private static void ok<T>() where T : Form => MainWindows.OnDialog<T>(f => UiAnswers.Press(MainWindows.Ctl<Control>(f, "btnOK")));
+
+        [Fact]
+        public void WindowSuggestsForTheCurrentRowAndADoubleClickTakesOne() => MainWindows.Run(mw =>
+        {
+            mw.Options(f => MainWindows.Ctl<TextBox>(f, "txtDeeplAPIkey").Text = MainWindows.Ctl<TextBox>(f, "txtGoogleAPIkey").Text = WebServicesStandIn.Key);
+            mw.Open("Pumpe offen;", "Ventil;");
+            var at = mw.Add(new WindowAutoTranslationContext(mw.S), DockState.DockBottom);
+            mw.Notify(WindowInfo.DataContentsChanged);
+            mw.Notify(WindowInfo.WindowActivated, mw.Trn);
+            mw.Grid.CurrentCell = mw.Grid["txt|en-US", 1];
+            DataGridView dgv = at.Controls.OfType<DataGridView>().Single();
+            MainWindows.Pump(() => dgv.RowCount == 3 && dgv[4, 2].Value as string != "");
+            Assert.Equal(new[] { "Valve", "Valve", "Valve" }, Enumerable.Range(0, 3).Select(i => dgv[4, i].Value));
+
+            dgv.CurrentCell = dgv[4, 0];
+            Cursor.Position = dgv.PointToScreen(dgv.GetCellDisplayRectangle(4, 0, false).Location + new System.Drawing.Size(5, 5));
+            typeof(Control).GetMethod("OnDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(dgv, new object[] { EventArgs.Empty });
+            mw.Grid.EndEdit();
+            Assert.Equal(new[] { "", "Valve" }, targets(mw));
+        });
+
+        [Fact]
+        public void EditMenuTranslatesTheRowsAndStopsWithTheServicesMessage() => MainWindows.Run(mw =>
+        {
+            mw.Options(f => MainWindows.Ctl<TextBox>(f, "txtDeeplAPIkey").Text = WebServicesStandIn.Key);
+            mw.Open("Pumpe offen;", "Klappe;Shutter", "Motor;");
+            ok<frmAutoTranslate>();
+            mw.Click("mnuEditTextAutoTranslate");
+            Assert.Equal(new[] { "Pump open", "Shutter", "Motor" }, targets(mw));
+            Assert.Empty(mw.Msgs);
+
+            mw.Options(f => MainWindows.Ctl<TextBox>(f, "txtDeeplAPIkey").Text = "wrong-key");
+            MainWindows.OnDialog<frmAutoTranslate>(f =>
+            {
+                MainWindows.Ctl<ucCheckInput>(f, "ckReplace").Checked = true;
+                UiAnswers.Press(MainWindows.Ctl<Control>(f, "btnOK"));
+            });
+            mw.Click("mnuEditTextAutoTranslate");
+            Assert.Equal(new[] { "error.GenericError WindowAutoTranslationContext.InvalidAPIkey" }, mw.Msgs);
+        });
+
+        [Fact]
+        public void EditMenuDummyTranslatesTheRows() => MainWindows.Run(mw =>
+        {
+            mw.Open("Pumpe offen;", "Ventil;");
+            ok<frmDummyTranslate>();
+            mw.Click("mnuEditTextDummyTranslate");
+            Assert.Empty(mw.Msgs);
+            Assert.DoesNotContain("", targets(mw));
+        });
     }
 }

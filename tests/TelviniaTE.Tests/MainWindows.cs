@@ -20,7 +20,8 @@ namespace TelviniaTE.Tests
 {
     // The main form's windows joined as frmMain joins them, for the jobs its menus start: the session with the user
     // settings, a file opened into the translation window, frmMain's observer hub (each window's news goes to the
-    // others), the message boxes recorded. Runs on a thread named TEMain like the program's main thread (the
+    // others), the message boxes recorded. Runs on the tests' one UI thread (UiAnswers.OnMainThread: Mono sends every
+    // window-thread callback to the first thread that made a window), named TEMain like the program's main thread (the
     // translation window's write worker checks the name), with the UI texts beside the assembly loaded.
     internal sealed class MainWindows : IObserver, TEMessageBoxIF
     {
@@ -44,31 +45,21 @@ namespace TelviniaTE.Tests
             main.Show();
         }
 
-        public static void Run(Action<MainWindows> job)
+        public static void Run(Action<MainWindows> job) => UiAnswers.OnMainThread(() =>
         {
-            Exception ex = null;
-            var t = new Thread(() =>
+            LanguageTexts.DONTFETCHTEXTS = true; // the keys stand for the texts, as without a text file
+            LanguageTexts.DefaultTexts = new LanguageTexts(
+                Path.Combine(Path.GetDirectoryName(typeof(MainWindows).Assembly.Location), "TranslationEditor.xml"));
+            TEMessageBoxIF before = ExTEMessageBoxIF.ActiveUIFB;
+            var mw = new MainWindows();
+            ExTEMessageBoxIF.ActiveUIFB = mw;
+            try { job(mw); }
+            finally
             {
-                LanguageTexts.DONTFETCHTEXTS = true; // the keys stand for the texts, as without a text file
-                LanguageTexts.DefaultTexts = new LanguageTexts(
-                    Path.Combine(Path.GetDirectoryName(typeof(MainWindows).Assembly.Location), "TranslationEditor.xml"));
-                TEMessageBoxIF before = ExTEMessageBoxIF.ActiveUIFB;
-                var mw = new MainWindows();
-                ExTEMessageBoxIF.ActiveUIFB = mw;
-                try { job(mw); }
-                catch (Exception e) { ex = e; }
-                finally
-                {
-                    mw.main.Dispose();
-                    (ExTEMessageBoxIF.ActiveUIFB, LanguageTexts.DefaultTexts, LanguageTexts.DONTFETCHTEXTS) = (before, null, false);
-                }
-            }) { Name = "TEMain", IsBackground = true };
-            t.SetApartmentState(ApartmentState.STA);
-            t.Start();
-            Assert.True(t.Join(120000), "the job did not end");
-            if (ex != null)
-                throw new Exception("on TEMain", ex);
-        }
+                mw.main.Dispose();
+                (ExTEMessageBoxIF.ActiveUIFB, LanguageTexts.DefaultTexts, LanguageTexts.DONTFETCHTEXTS) = (before, null, false);
+            }
+        });
 
         // File › Open of a WinCC 7 text library of the rows "German;English" (source de-DE, target en-US chosen as in
         // frmValidateLanguages), with the dictionaries of the folder set in Options, shown in the translation window
