@@ -80,5 +80,56 @@ namespace TelviniaTE.Tests
             }
             pg.Tem.DeleteDatabaseFinal("tm_" + n, false);
         }
+
+        // Setting up a server as AdaDBTEMaster.CreAll does (uuid_generate_v4 and the tables, here on a master DB of a fresh
+        // name beside the shared TEMaster, named in Options' servers list), the administrator entered with his role
+        // (InsRol/InsUsr); he logs in (Database > Login: FrmLoginModel, TEMasterDB) with the rights of his role and makes a
+        // user (TEMasterDB.CreateUser: role, user, login role); a wrong password is refused; switching user logs out (the
+        // session's master and rights dropped) and in as the new user.
+        [Fact]
+        public void ServerSetUpThenUsersLogInAndSwitch()
+        {
+            string master = uniq("temaster"), un = uniq("tu");
+            var sp = new ServerPort(pg.Host, pg.Port);
+            var dba = new DBAccess(sp, new Creds(pg.User, pg.Password));
+            using (var adm = DBFacFac.PrvPG(dba, "postgres", false))
+                adm.ExCmdOpenCon("create database \"" + master + "\"");
+            using (var m = DBFacFac.PrvPG(dba, master, false))
+            {
+                AdaDBTEMaster.I.CreFnc1(m);
+                AdaDBTEMaster.I.CreTbls(m);
+                AdaDBTEMaster.I.InsUsr(m, pg.User, "Administrator", AdaDBTEMaster.I.InsRol(m, pg.User, "Administratorrolle", true));
+            }
+            var us = new Telvinia.TE.ApplicationSettings.TEUserSettings("Te") { Servers = new Dictionary<string, string> { { pg.Server, master } } };
+            var s = new Session(us);
+            void login(string user, string pw)
+            {
+                var model = new Telvinia.UIForms.TE.FrmLoginModel(us, sp, true, new Creds(user, pw), false);
+                Assert.Equal("", model.test());
+                s.TEMaster = model.result;
+                s.TaskRights = new TaskRights(s.TEMaster.GetUserWithEffectiveRights(s.Username, Guid.Empty, Guid.Empty), TaskType.Invalid);
+            }
+            try
+            {
+                login(pg.User, pg.Password);
+                Assert.True(s.TaskRights.IsAdmin);
+                Assert.Equal("Administrator", s.TEMaster.GetUser(pg.User).FullName);
+                var rf = new RoleFlags();
+                rf.FromTrue();
+                Assert.NotNull(s.TEMaster.CreateUser(un, "pw-" + un, "Test User", "", rf));
+                Assert.Equal("error.ErrorLoginUsernameOrPassword", new Telvinia.UIForms.TE.FrmLoginModel(us, sp, true, new Creds(un, "wrong"), false).test());
+
+                s.SetDummyTaskRights();
+                s.TEMaster = null;
+                login(un, "pw-" + un);
+                Assert.Equal((un, "Test User", true), (s.Username, s.TaskRights.User.FullName, s.TaskRights.CanWriteTranslation));
+            }
+            finally
+            {
+                new TEMasterDB(dba, master, false).DeleteUser(un);
+                DBFacFac.ClearAllPools();
+                pg.Tem.DeleteDatabaseFinal(master, false);
+            }
+        }
     }
 }
