@@ -2,10 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using Telvinia.Component;
 using Telvinia.Data.Base;
 using Telvinia.DbFactory;
+using Telvinia.TE.Client;
 using Telvinia.TE.DataSource;
+using Telvinia.TE.LicenseCheck;
 using Telvinia.TE.Ops;
 using Xunit;
 
@@ -40,6 +44,7 @@ namespace TelviniaTE.Tests
         }
     }
 
+    [Collection("LicData")]
     public class DatabaseTests : IClassFixture<PgServer>
     {
         readonly PgServer pg;
@@ -111,24 +116,62 @@ namespace TelviniaTE.Tests
             }
             try
             {
-                login(pg.User, pg.Password);
-                Assert.True(s.TaskRights.IsAdmin);
-                Assert.Equal("Administrator", s.TEMaster.GetUser(pg.User).FullName);
-                var rf = new RoleFlags();
-                rf.FromTrue();
-                Assert.NotNull(s.TEMaster.CreateUser(un, "pw-" + un, "Test User", "", rf));
-                Assert.Equal("error.ErrorLoginUsernameOrPassword", new Telvinia.UIForms.TE.FrmLoginModel(us, sp, true, new Creds(un, "wrong"), false).test());
+                UiAnswers.OnMainThread(() => // frmLogin is made by its model: on the one UI thread of the class's tests
+                {
+                    login(pg.User, pg.Password);
+                    Assert.True(s.TaskRights.IsAdmin);
+                    Assert.Equal("Administrator", s.TEMaster.GetUser(pg.User).FullName);
+                    var rf = new RoleFlags();
+                    rf.FromTrue();
+                    Assert.NotNull(s.TEMaster.CreateUser(un, "pw-" + un, "Test User", "", rf));
+                    Assert.Equal("error.ErrorLoginUsernameOrPassword", new Telvinia.UIForms.TE.FrmLoginModel(us, sp, true, new Creds(un, "wrong"), false).test());
 
-                s.SetDummyTaskRights();
-                s.TEMaster = null;
-                login(un, "pw-" + un);
-                Assert.Equal((un, "Test User", true), (s.Username, s.TaskRights.User.FullName, s.TaskRights.CanWriteTranslation));
+                    s.SetDummyTaskRights();
+                    s.TEMaster = null;
+                    login(un, "pw-" + un);
+                    Assert.Equal((un, "Test User", true), (s.Username, s.TaskRights.User.FullName, s.TaskRights.CanWriteTranslation));
+                });
             }
             finally
             {
                 new TEMasterDB(dba, master, false).DeleteUser(un);
                 DBFacFac.ClearAllPools();
                 pg.Tem.DeleteDatabaseFinal(master, false);
+            }
+        }
+
+        // File > Export statistics in the main window (Program.CreateMainForm) with a translation DB opened as Database >
+        // Open does (frmMain.OpenDB): the save dialog asks for the .xlsx, the progress dialog fills the template.
+        [Fact]
+        public void MainWindowExportsStatisticsOfTheOpenDB()
+        {
+            using (var dbs = new PgTestDBs())
+            {
+                var ps = dbs.NewProject(("Pumpe läuft", "Pump running"), ("Motor aus", ""));
+                string db = ((DSDBIF)ps.DS).DatabaseName, xlsx = Path.Combine(Path.GetTempPath(), dbs.NewName("stat") + ".xlsx");
+                ps.DS.Close();
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), db)).FullName);
+                var ui = new UiAnswers().File(xlsx);
+                ui.Run(() =>
+                {
+                    LicData.I.clrData();
+                    frmMain main = Program.CreateMainForm();
+                    frmSplash.CloseForm();
+                    ExTEMessageBoxIF.ActiveUIFB = ui;
+                    void call(string n, params object[] a) => typeof(frmMain).GetMethod(n, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, a);
+                    try
+                    {
+                        ((SessionIF)typeof(frmMain).GetField("Session_", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main)).TEMaster = dbs.TEM;
+                        Assert.True(main.OpenDB(db, false, false));
+                        call("HandleClickFileExportStatistics", main, EventArgs.Empty);
+                        call("CloseFile", true);
+                    }
+                    finally { main.Dispose(); }
+                });
+                using (var pkg = new OfficeOpenXml.ExcelPackage(new FileInfo(xlsx)))
+                    Assert.Equal(4.0, Convert.ToDouble(pkg.Workbook.Worksheets.First().Cells["D9"].Value));
+                Assert.Contains("*.xlsx", ui.Filters.Single());
+                Assert.Equal(new[] { "frmMain.LicNotValid", "info.StatsExportSuccess" }, ui.Ids); // basic style Te: a viewer
             }
         }
     }
