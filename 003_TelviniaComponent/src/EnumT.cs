@@ -59,7 +59,7 @@ namespace Telvinia.Component
         PostGresError,
         InvalidFQHN,
         VALID = Valid,
-        NOT_EXISTENT,
+        NOT_EXISTENT = InvalidFQHN + 1,
         OTHER_ERROR,
         REFUSED,
         TIMEOUT,

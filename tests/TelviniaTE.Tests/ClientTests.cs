@@ -294,6 +294,21 @@ namespace TelviniaTE.Tests
             });
         }
 
+        // Options › Servers (network edition, behind the licence check): the test button names what is wrong with a server
+        // (an IP address is not the host name the check asks for).
+        [Fact]
+        public void OptionsServerTestNamesTheFault() => withMain(main =>
+        {
+            session(main).UserSettings.Servers = new Dictionary<string, string> { ["127.0.0.1:5432"] = "TEMaster" };
+            using (var dlg = new frmOptions(new[] { CulFac.FromSG(new System.Globalization.CultureInfo("en-US")) }, true, session(main)))
+            {
+                call(dlg, "btnTest_Click", dlg, EventArgs.Empty);
+                var cell = ((DataGridView)dlg.Controls.Find("dgServers", true)[0]).Rows[0].Cells[0];
+                Assert.Equal("HostState.WRONG_FORMAT", cell.ErrorText);
+                Assert.Equal(System.Drawing.Color.DarkRed, cell.Style.BackColor);
+            }
+        });
+
         // Messages window: the data source's warnings; context links: the words of the row's source text with their
         // look-up addresses.
         [Fact]
