@@ -74,7 +74,7 @@ namespace Telvinia.UIForms.TE
 
 		TCIF tc_;
 
-		public CulPair dsCuls { get { return Culs.culs; } }
+		public CulPair dsCuls { get { return Culs?.culs; } }
 
 		readonly Func<SessionIF> gSess_;
 

@@ -1,14 +1,19 @@
 using System;
 using System.Linq;
+using System.Windows.Forms;
 using Telvinia.Component;
 using Telvinia.Data.Base;
+using Telvinia.TE.Client;
 using Telvinia.TE.DataSource;
+using Telvinia.UIForms.TE;
 using Xunit;
 
 namespace TelviniaTE.Tests
 {
     // Terminologies (term_<n>) on PostgreSQL: made from the shipped SQLCreateDBTerm scripts (version 7)
-    // and upgraded to 10 by both creation paths, terms written and read back.
+    // and upgraded to 10 by both creation paths, terms written and read back; the terminology jobs as the terminology
+    // window's menu and buttons run them for an open translation DB (behind the licence gate: the handlers).
+    [Collection("LicData")]
     public class TerminologyDBTests : IDisposable
     {
         private readonly PgTestDBs pg = new PgTestDBs();
@@ -44,6 +49,56 @@ namespace TelviniaTE.Tests
             Assert.Equal(7, t.VersionCurrent);
             new UpgradeDBTrmPG(t).UpgradeDatabase(PrgSinkDummy.I);
             Assert.Equal(PostgresDBTerminology.CURRENT_DB_VERSION, t.VersionCurrent);
+        }
+
+        // the terminology window with the project's terminologies, as frmMain shows it after opening the DB
+        private static WindowTerminologyOLD Window(Session s)
+        {
+            var w = new WindowTerminologyOLD(s);
+            w.Update("frmMain", WindowInfo.PrimaryTerminologyChanged);
+            return w;
+        }
+
+        private static string[] Src(Session s) => s.Terminologies.Selected.TC.TrmsByCul(s.Culs.Src).Select(p => p.Txt).OrderBy(p => p).ToArray();
+
+        [Fact]
+        public void CreatedFilledCountedRemovedAddedAgainAndReloaded()
+        {
+            var s = pg.NewProject(("Pumpe laeuft", "pump running"), ("Pumpe steht", ""));
+            string n = pg.NewName("trm");
+            var ui = new UiAnswers();
+            ui.Form<frmCreateTerminology>(f => { UiAnswers.Type(f, "brabevioTerm", n); UiAnswers.Ok(f); });
+            ui.Form<frmGenerateTerminology>(UiAnswers.Ok);
+            ui.Run(() =>
+            {
+                var w = Window(s);
+                UiAnswers.Click(w, "mnuTerminologyCreate");
+                UiAnswers.Click(w, "mnuTerminologyFill");
+                UiAnswers.Press(w.Controls.Find("btnUpdateTermCount", true)[0]);
+            });
+            Assert.Equal(n, s.Prj.GetConnectedTerminologies().All.Single().NameShrt);
+            Assert.Equal(new[] { "laeuft", "Pumpe", "steht" }, Src(s));
+            Assert.Equal(new[] { "info.TermCount" }, ui.Ids);
+
+            // remove leaves the project without terminology; add connects it again; reload reads what another user wrote
+            ui = new UiAnswers();
+            ui.Form<frmSelectTermi>(f => { UiAnswers.Type(f, "txtFilter", n); UiAnswers.Ok(f); });
+            ui.Run(() =>
+            {
+                var w = Window(s);
+                UiAnswers.Press(w.Controls.Find("btnRemoveTerminology", true)[0]);
+                Assert.Equal(0, s.Terminologies.Count);
+                Assert.Empty(s.Prj.GetConnectedTerminologies().All);
+                UiAnswers.Click(w, "mnuTerminologyAdd");
+                var other = new PostgresDBTerminology(pg.TEM, n);
+                other.Open(PrgSinkDummy.I);
+                other.SwitchCul(s.Culs, false, PrgSinkDummy.I);
+                other.AddTrm("Ventil", s.Culs.Src);
+                UiAnswers.Click(w, "mnuTerminologyReload");
+            });
+            Assert.Equal(n, s.Prj.GetConnectedTerminologies().All.Single().NameShrt);
+            Assert.Equal(new[] { "laeuft", "Pumpe", "steht", "Ventil" }, Src(s));
+            Assert.Empty(ui.Ids);
         }
     }
 }
