@@ -1,10 +1,13 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Telvinia.Component;
 using Telvinia.Data.Base;
 using Telvinia.TE.Client;
+using Telvinia.Spreadsheet;
 using Telvinia.TE.DataSource;
+using Telvinia.TE.Ops;
 using Telvinia.UIForms.TE;
 using Xunit;
 
@@ -98,6 +101,35 @@ namespace TelviniaTE.Tests
             });
             Assert.Equal(n, s.Prj.GetConnectedTerminologies().All.Single().NameShrt);
             Assert.Equal(new[] { "laeuft", "Pumpe", "steht", "Ventil" }, Src(s));
+            Assert.Empty(ui.Ids);
+        }
+
+        [Fact]
+        public void GeneratedFromTheTranslationsAndExportedToXls()
+        {
+            var s = pg.NewProject(("Pumpe", "pump"), ("Ventil", "valve"), ("Motor", ""));
+            string xls = Path.Combine(Path.GetTempPath(), "tmterm", pg.NewName("x") + ".xls");
+            var t = ActionsTrm.CreateUpgradeTermiUncaught2(pg.TEM, s.Culs.Src, pg.NewName("trm"), PrgSinkDummy.I);
+            var ui = new UiAnswers();
+            ui.Form<frmAutoGenerateTerminology>(UiAnswers.Ok);   // copy the current translations
+            ui.Form<frmExportTerm>(UiAnswers.Ok).File(xls);
+            ui.Run(() =>
+            {
+                ActionsTrm.TermiAddSafe(s, t);
+                var w = Window(s);
+                UiAnswers.Click(w, "mnuTerminologyGenerate");
+                UiAnswers.Click(w, "mnuTerminologyExportXLS");
+            });
+            var tc = s.Terminologies.Selected.TC;
+            Assert.Equal("valve", tc.TrmsByCul(s.Culs.Tgt).Single(p => p.RelID == tc.TrmsByCul(s.Culs.Src).Single(q => q.Txt == "Ventil").RelID).Txt);
+            Assert.Equal("XLS (*.xls)|*.xls", ui.Filters.Single());
+            var ss = SpreadSheetFac.OpenOrCreate(xls, false, true);
+            try
+            {
+                var rows = Enumerable.Range(5, ss.FirstSheet.RowCount - 4).Select(i => ss.FirstSheet.GetValue(i, (int)XLSColumns.SRC) + "|" + ss.FirstSheet.GetValue(i, (int)XLSColumns.TGT));
+                Assert.Equal(new[] { "Motor|", "Pumpe|pump", "Ventil|valve" }, rows);
+            }
+            finally { ss.Close(); }
             Assert.Empty(ui.Ids);
         }
     }
