@@ -37,6 +37,11 @@ namespace Telvinia.Component
 				di.FullName,
 				"{0}.{1}".exFmt(fn, ext)));
 		}
-		public static void ShowFolder(string fld) => Process.Start("explorer.exe", fld);
+		// off Windows there is no explorer.exe: the desktop's opener shows the folder where there is one
+		public static void ShowFolder(string fld)
+		{
+			if (Path.DirectorySeparatorChar == '\\') Process.Start("explorer.exe", fld);
+			else if (File.Exists("/usr/bin/xdg-open")) Process.Start(new ProcessStartInfo("/usr/bin/xdg-open", fld) { UseShellExecute = false });
+		}
 	}
 }

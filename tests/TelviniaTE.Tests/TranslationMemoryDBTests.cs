@@ -209,5 +209,19 @@ namespace TelviniaTE.Tests
             Assert.Equal((made, changed, "valve"), (valve.TUVPair.Tgt.crd, valve.TUVPair.Tgt.chd, valve.TxtPair.Tgt));
             Assert.Empty(ui.Ids);
         }
+
+        [Fact]
+        public void DuplicatesAcrossEntriesRemovedKeepingTheLatestChange()
+        {
+            var s = pg.NewProject(("Motor", "motor"));
+            var tm = Connect(s, ("Pumpe", "pump"));
+            Write(tm, ("Pumpe", "pump unit"), ("Ventil", "valve"));
+            var ui = new UiAnswers();
+
+
+            ui.Run(() => ActionsTM.DelDuplExt(s, ActionsTM.getTMData(s, DBName(tm))));
+            Assert.Equal(new[] { "pump", "valve" }, ActionsTM.getTMData(s, DBName(tm)).Rows.Select(p => p.TxtPair.Tgt).OrderBy(p => p));
+            Assert.Empty(ui.Ids);
+        }
     }
 }
