@@ -82,6 +82,7 @@ namespace TelviniaTE.Tests
             Assert.Equal(n, s.Prj.GetConnectedTerminologies().All.Single().NameShrt);
             Assert.Equal(new[] { "laeuft", "Pumpe", "steht" }, Src(s));
             Assert.Equal(new[] { "info.TermCount" }, ui.Ids);
+            Assert.Equal(new object[] { 3, 4 }, ui.InfoArgs.Single());   // terms found, occurrences
 
             // remove leaves the project without terminology; add connects it again; reload reads what another user wrote
             ui = new UiAnswers();

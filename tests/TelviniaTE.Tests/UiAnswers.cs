@@ -52,6 +52,8 @@ namespace TelviniaTE.Tests
         public readonly List<string> Ids = new List<string>();
         /// <summary>the filters of the file dialogs answered</summary>
         public readonly List<string> Filters = new List<string>();
+        /// <summary>the values the infos shown were given</summary>
+        public readonly List<object[]> InfoArgs = new List<object[]>();
         public DiaRes Answer_ = DiaRes.Yes;
 
         public UiAnswers()
@@ -134,7 +136,7 @@ namespace TelviniaTE.Tests
         public object Main => null;
         public void ShowError(string id, params object[] p) => Ids.Add(id + string.Concat(p.Select(x => " " + x)));
         public void ShowInfoW(object win, string id, params object[] p) => Ids.Add(id);
-        public void ShowInfo(string id, params object[] p) => Ids.Add(id);
+        public void ShowInfo(string id, params object[] p) { Ids.Add(id); InfoArgs.Add(p); }
         public void ShowWarning(string id, params object[] p) => Ids.Add(id);
         public bool ShowYesNo(string hd, string id, params object[] p) { Ids.Add(id); return Answer_ == DiaRes.Yes; }
         public bool ShowYesNoNoAsDefault(string hd, string id, params object[] p) => ShowYesNo(hd, id, p);
