@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using Telvinia.Component;
 using Telvinia.Data.Base;
+using Telvinia.TE.Client;
+using WeifenLuo.WinFormsUI.Docking;
 using Xunit;
 
 namespace TelviniaTE.Tests
@@ -63,6 +65,28 @@ namespace TelviniaTE.Tests
             MarksDocPair m = tc.GetRowMarks(new TxtCulPair(new TxtPair("Pumpe", "動く\r\nポンプが"), new CulPair(de, ja)));
             // the letters 2-4 (counted without the line break) lie in the second word
             Assert.Equal("1:ポンプが:100", Marks(m.Tgt));
+        }
+
+        // the grid as frmMain joins it: the asynchronous window binds the selected terminology to the translation
+        // window's rows once the data is there, the marks are worked out in the background and land in the rows
+        [Fact]
+        public void TermsOfTheSelectedTerminologyAreMarkedInTheGrid()
+        {
+            MainWindows.Run(mw =>
+            {
+                mw.Us.TermMatchOption = ((int)TermCheckMode.ALL).ToString();
+                mw.Open("Pumpe an;pump on", "Ventil zu;valve closed");
+                var t = TerminologyDummy.NewDummy("plant", mw.S.DS.EffCuls, PrgSinkDummy.I);
+                t.AddTrm(new TxtPair("Pumpe", "pump"), DateTime.Now, mw.S.DS.EffCuls);
+                mw.S.Terminologies.Add(t);
+                mw.S.Terminologies.SelectedName = t.NameFull;   // as the terminology window selects it
+                mw.Add(new WindowAsync(mw.S, null, mw.Trn), DockState.DockBottom);
+                mw.Notify(WindowInfo.DataContentsChanged);
+                MarksDoc src(int r) => mw.Grid.Rows[r].getMarks(mw.Trn.colIndSrcs[0]);
+                MainWindows.Pump(() => src(0) != null);
+                Assert.Equal("0:Pumpe:100", Marks(src(0)));
+                Assert.Equal("", Marks(src(1)));
+            });
         }
     }
 }
