@@ -10,6 +10,8 @@ using Telvinia.Data.Base;
 using Telvinia.DbFactory;
 using Telvinia.TE.Client;
 using Telvinia.TE.DataSource;
+using Telvinia.TE.Ops;
+using Telvinia.UIForms;
 using Telvinia.UIForms.TE;
 using Xunit;
 
@@ -221,6 +223,30 @@ namespace TelviniaTE.Tests
 
             ui.Run(() => ActionsTM.DelDuplExt(s, ActionsTM.getTMData(s, DBName(tm))));
             Assert.Equal(new[] { "pump", "valve" }, ActionsTM.getTMData(s, DBName(tm)).Rows.Select(p => p.TxtPair.Tgt).OrderBy(p => p));
+            Assert.Empty(ui.Ids);
+        }
+
+        // File › Import translations from XLSX (the workbook File › Export to XLSX wrote, CvXlxToTM): the translations
+        // typed into it go into the project and, as temporary entries, into its TM
+        [Fact]
+        public void TranslationsImportedFromXlsxGoIntoTheTM()
+        {
+            var s = pg.NewProject(("Pumpe", "pump"), ("Ventil", ""));
+            var tm = Connect(s);
+            string xlsx = Path.Combine(Path.GetTempPath(), "tmterm", pg.NewName("x") + ".xlsx");
+            Directory.CreateDirectory(Path.GetDirectoryName(xlsx));
+            var ui = new UiAnswers();
+            ui.Run(() => new PGWDialogwKey(new AsyncExpXls(s, xlsx, false), "progress.ExportXLS", "x").DoWorkerAndWait());
+            using (var x = new ExcelPackage(new FileInfo(xlsx)))
+            {
+                var ws = x.Workbook.Worksheets.First();
+                var c = ws.Cells.First(p => p.Text == "Ventil");
+                ws.Cells[c.Start.Row, c.Start.Column + 1].Value = "valve";
+                x.Save();
+            }
+            ui.Run(() => new PGWDialogwKey(new AsyncImpTrn(s, xlsx, false, null), "actions.ImportTranslations", "x").DoWorkerAndWait());
+            Assert.Equal(("pump", "valve"), (Tgt(s, "Pumpe"), Tgt(s, "Ventil")));
+            Assert.True(tm.HasTemporaryEntries(s.DS.Filename));   // temporary entries of the project, as typed translations
             Assert.Empty(ui.Ids);
         }
     }
