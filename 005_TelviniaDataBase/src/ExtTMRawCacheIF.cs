@@ -16,7 +16,7 @@ namespace Telvinia.Data.Base {
 	public class BelnerenTUVIFBelnerenChdDsc : BelnerenTUVIFBelnerenBase {
 		public static readonly BelnerenTUVIFBelnerenChdDsc I = new BelnerenTUVIFBelnerenChdDsc();
 
-		public override int belneren(TUVIF x, TUVIF y) => belnerenPrp(x, y, belnerenCHD);
+		public override int belneren(TUVIF x, TUVIF y) => -belnerenPrp(x, y, belnerenCHD);
 	}
 	public class BelnerenTUVIFBelneren : BelnerenTUVIFBelnerenBase {
 		public static readonly BelnerenTUVIFBelneren I = new BelnerenTUVIFBelneren();

@@ -226,6 +226,29 @@ namespace TelviniaTE.Tests
             Assert.Empty(ui.Ids);
         }
 
+        [Fact]
+        public void DuplicatesInsideAnEntryRemovedKeepingTheLatestChange()
+        {
+            var s = pg.NewProject(("Motor", "motor"));
+            var tm = Connect(s, ("Pumpe", "pump"));
+            Write(tm, ("Pumpe", "pump unit"));
+            // both translations in one group: one unit with two translations into en-US
+            using (var dbf = pg.TEM.GetTelviniaDbFactoryTM(DBName(tm)))
+            using (var con = dbf.OpenConnection())
+            using (var tr = con.BeginTransaction())
+            {
+                var ids = ActionsTM.getTMData(s, DBName(tm)).Rows.Select(p => p.tuid).ToList();
+                AdaDBTM.I.updTU(dbf, tr, ids[1], AdaDBTM.I.getGroupID(dbf, tr, ids[0]), false);
+                tr.Commit();
+            }
+            var data = ActionsTM.getTMData(s, DBName(tm));
+            Assert.Equal(1, data.Rows.Single().InternalDuplCount);
+            var ui = new UiAnswers();
+            ui.Run(() => ActionsTM.DelDuplInt(s, data));
+            Assert.Equal("pump", ActionsTM.getTMData(s, DBName(tm)).Rows.Single().TxtPair.Tgt);
+            Assert.Empty(ui.Ids);
+        }
+
         // File › Import translations from XLSX (the workbook File › Export to XLSX wrote, CvXlxToTM): the translations
         // typed into it go into the project and, as temporary entries, into its TM
         [Fact]
