@@ -10,6 +10,8 @@ using Telvinia.Data.Base;
 using Telvinia.DbFactory;
 using Telvinia.TE.Client;
 using Telvinia.TE.DataSource;
+using Telvinia.TE.Ops;
+using Telvinia.UIForms;
 using Telvinia.UIForms.TE;
 using Xunit;
 
@@ -207,6 +209,67 @@ namespace TelviniaTE.Tests
             tm.Reload(PrgSinkDummy.I, true);
             var valve = tm.LoadedTM.Rows.Single(p => p.TxtPair.Src == "Ventil");
             Assert.Equal((made, changed, "valve"), (valve.TUVPair.Tgt.crd, valve.TUVPair.Tgt.chd, valve.TxtPair.Tgt));
+            Assert.Empty(ui.Ids);
+        }
+
+        [Fact]
+        public void DuplicatesAcrossEntriesRemovedKeepingTheLatestChange()
+        {
+            var s = pg.NewProject(("Motor", "motor"));
+            var tm = Connect(s, ("Pumpe", "pump"));
+            Write(tm, ("Pumpe", "pump unit"), ("Ventil", "valve"));
+            var ui = new UiAnswers();
+
+
+            ui.Run(() => ActionsTM.DelDuplExt(s, ActionsTM.getTMData(s, DBName(tm))));
+            Assert.Equal(new[] { "pump", "valve" }, ActionsTM.getTMData(s, DBName(tm)).Rows.Select(p => p.TxtPair.Tgt).OrderBy(p => p));
+            Assert.Empty(ui.Ids);
+        }
+
+        [Fact]
+        public void DuplicatesInsideAnEntryRemovedKeepingTheLatestChange()
+        {
+            var s = pg.NewProject(("Motor", "motor"));
+            var tm = Connect(s, ("Pumpe", "pump"));
+            Write(tm, ("Pumpe", "pump unit"));
+            // both translations in one group: one unit with two translations into en-US
+            using (var dbf = pg.TEM.GetTelviniaDbFactoryTM(DBName(tm)))
+            using (var con = dbf.OpenConnection())
+            using (var tr = con.BeginTransaction())
+            {
+                var ids = ActionsTM.getTMData(s, DBName(tm)).Rows.Select(p => p.tuid).ToList();
+                AdaDBTM.I.updTU(dbf, tr, ids[1], AdaDBTM.I.getGroupID(dbf, tr, ids[0]), false);
+                tr.Commit();
+            }
+            var data = ActionsTM.getTMData(s, DBName(tm));
+            Assert.Equal(1, data.Rows.Single().InternalDuplCount);
+            var ui = new UiAnswers();
+            ui.Run(() => ActionsTM.DelDuplInt(s, data));
+            Assert.Equal("pump", ActionsTM.getTMData(s, DBName(tm)).Rows.Single().TxtPair.Tgt);
+            Assert.Empty(ui.Ids);
+        }
+
+        // File › Import translations from XLSX (the workbook File › Export to XLSX wrote, CvXlxToTM): the translations
+        // typed into it go into the project and, as temporary entries, into its TM
+        [Fact]
+        public void TranslationsImportedFromXlsxGoIntoTheTM()
+        {
+            var s = pg.NewProject(("Pumpe", "pump"), ("Ventil", ""));
+            var tm = Connect(s);
+            string xlsx = Path.Combine(Path.GetTempPath(), "tmterm", pg.NewName("x") + ".xlsx");
+            Directory.CreateDirectory(Path.GetDirectoryName(xlsx));
+            var ui = new UiAnswers();
+            ui.Run(() => new PGWDialogwKey(new AsyncExpXls(s, xlsx, false), "progress.ExportXLS", "x").DoWorkerAndWait());
+            using (var x = new ExcelPackage(new FileInfo(xlsx)))
+            {
+                var ws = x.Workbook.Worksheets.First();
+                var c = ws.Cells.First(p => p.Text == "Ventil");
+                ws.Cells[c.Start.Row, c.Start.Column + 1].Value = "valve";
+                x.Save();
+            }
+            ui.Run(() => new PGWDialogwKey(new AsyncImpTrn(s, xlsx, false, null), "actions.ImportTranslations", "x").DoWorkerAndWait());
+            Assert.Equal(("pump", "valve"), (Tgt(s, "Pumpe"), Tgt(s, "Ventil")));
+            Assert.True(tm.HasTemporaryEntries(s.DS.Filename));   // temporary entries of the project, as typed translations
             Assert.Empty(ui.Ids);
         }
     }
