@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using NPOI.HSSF.UserModel;
@@ -14,6 +15,7 @@ using Telvinia.TE.ApplicationSettings;
 using Telvinia.TE.Client;
 using Telvinia.TE.DataSource;
 using Telvinia.TE.Forms;
+using Telvinia.TE.LicenseCheck;
 using Telvinia.TE.Ops;
 using Telvinia.UIForms;
 using Telvinia.UIForms.TE;
@@ -38,7 +40,7 @@ namespace TelviniaTE.Tests
             return d;
         }
 
-        static string copy(params string[] files)
+        internal static string copy(params string[] files)
         {
             string d = dir();
             foreach (string f in files)
@@ -391,5 +393,77 @@ namespace TelviniaTE.Tests
             Assert.Equal("b.txt", clicked);
         }
         #endregion
+    }
+
+    // The File menu of the main window itself, as Program.Main makes it (style Te: a viewer), on the tests' UI thread:
+    // File › Open of a WinCC TL file answered in the file dialog
+    [Collection("LicData")]
+    public class FileMenuTests
+    {
+        static object field(frmMain f, string name) => typeof(frmMain).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
+
+        static void withFile(Action<frmMain, SessionIF, UiAnswers, string> job)
+        {
+            string fn = DataSourceFileTests.copy("winccTL.txt");
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.GetDirectoryName(fn));
+            var ui = new UiAnswers().File(fn);
+            ui.Run(() =>
+            {
+                LanguageTexts.DONTFETCHTEXTS = true;
+                LicData.I.clrData();
+                frmMain f = Program.CreateMainForm();
+                try
+                {
+                    frmSplash.CloseForm();
+                    ExTEMessageBoxIF.ActiveUIFB = ui;
+                    var s = (SessionIF)field(f, "Session_");
+                    s.UserSettings.ValidateLanguages = false;
+                    s.UserSettings.AutosaveInterval = 1; // Options: autosave every minute
+                    f.Show();
+                    Application.DoEvents(); // Shown opened the test host's first argument as a file
+                    ui.Ids.Clear();
+                    ((ToolStripItem)field(f, "mnuFileOpen")).PerformClick();
+                    Application.DoEvents();
+                    Assert.Equal("frmMain.LicNotValid", ui.Ids.Single());
+                    ui.Ids.Clear();
+                    job(f, s, ui, fn);
+                }
+                finally { f.Dispose(); }
+            });
+        }
+
+        // the rows show in the translation grid; Close of an edited file asks: No keeps it open, Yes closes it unsaved
+        [Fact]
+        public void OpenShowsTheRowsAndCloseAsksForTheUnsavedEdit() => withFile((f, s, ui, fn) =>
+        {
+            var trn = (WindowTranslation)field(f, "wndTrn");
+            int src = ((DataGridViewColumn)typeof(WindowTranslation).GetProperty("colSrc0", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(trn)).Index;
+            int tgt = ((DataGridViewColumn)typeof(WindowTranslation).GetField("colTgt", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(trn)).Index;
+            var grid = trn.Controls.OfType<DataGridView>().First();
+            Assert.Equal(new[] { "Hallo|Hello", "Welt|World" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[src].Value + "|" + r.Cells[tgt].Value));
+
+            s.DS.Tbl.Rows[0][s.DS.EffTgtCul.ColNameText] = "Hi";
+            var close = (ToolStripItem)field(f, "mnuFileClose");
+            ui.Answer_ = DiaRes.Negativ2;
+            close.PerformClick();
+            Assert.NotNull(s.DS);
+            ui.Answer_ = DiaRes.Yes;
+            close.PerformClick();
+            Assert.Null(s.DS);
+            Assert.Equal(new[] { "info.InfoUnsavedChanges", "info.InfoUnsavedChanges" }, ui.Ids);
+            Assert.Contains("1;Hallo;Hello", File.ReadAllText(fn));
+        });
+
+        // the autosave timer runs every minute set; unlicensed its tick does not autosave (the messages window stays silent)
+        [Fact]
+        public void AutosaveTimerSkipsAnUnlicensedFile() => withFile((f, s, ui, fn) =>
+        {
+            var timer = f.AutosaveTimer;
+            Assert.Equal((60000.0, true), (timer.Interval, timer.Enabled));
+            typeof(frmMain).GetMethod("HandleAutosaveTimer", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { timer, null });
+            var msg = field(f, "wndMsg");
+            Assert.DoesNotContain("info.Autosaving", ((Control)msg.GetType().GetField("tb", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(msg)).Text);
+            s.DS.Close();
+        });
     }
 }
