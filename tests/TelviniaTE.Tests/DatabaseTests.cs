@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Data.Common;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using Telvinia.Component;
 using Telvinia.Data.Base;
 using Telvinia.DbFactory;
@@ -11,6 +13,8 @@ using Telvinia.TE.Client;
 using Telvinia.TE.DataSource;
 using Telvinia.TE.LicenseCheck;
 using Telvinia.TE.Ops;
+using Telvinia.UIForms;
+using Telvinia.UIForms.TE;
 using Xunit;
 
 namespace TelviniaTE.Tests
@@ -140,6 +144,23 @@ namespace TelviniaTE.Tests
             }
         }
 
+        // the main window as Program.CreateMainForm makes it (run in UiAnswers.Run), logged in to tem, settings in a folder of its own
+        static void withMain(UiAnswers ui, TEMasterDBIF tem, Action<frmMain> job)
+        {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), uniq("dbmain"))).FullName);
+            LicData.I.clrData();
+            frmMain main = Program.CreateMainForm();
+            frmSplash.CloseForm();
+            ExTEMessageBoxIF.ActiveUIFB = ui;
+            ((SessionIF)field(main, "Session_")).TEMaster = tem;
+            try { job(main); }
+            finally { main.Dispose(); }
+        }
+        static object field(frmMain m, string n) => typeof(frmMain).GetField(n, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(m);
+        static void call(frmMain m, string n, params object[] a) => typeof(frmMain).GetMethod(n, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(m, a);
+        /// <summary>a menu item's click handler of the main window, called as the item calls it (the licence keeps the Database menu hidden)</summary>
+        static void click(frmMain m, string handler) => call(m, handler, m, EventArgs.Empty);
+
         // File > Export statistics in the main window (Program.CreateMainForm) with a translation DB opened as Database >
         // Open does (frmMain.OpenDB): the save dialog asks for the .xlsx, the progress dialog fills the template.
         [Fact]
@@ -150,29 +171,83 @@ namespace TelviniaTE.Tests
                 var ps = dbs.NewProject(("Pumpe läuft", "Pump running"), ("Motor aus", ""));
                 string db = ((DSDBIF)ps.DS).DatabaseName, xlsx = Path.Combine(Path.GetTempPath(), dbs.NewName("stat") + ".xlsx");
                 ps.DS.Close();
-                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), db)).FullName);
                 var ui = new UiAnswers().File(xlsx);
-                ui.Run(() =>
+                ui.Run(() => withMain(ui, dbs.TEM, main =>
                 {
-                    LicData.I.clrData();
-                    frmMain main = Program.CreateMainForm();
-                    frmSplash.CloseForm();
-                    ExTEMessageBoxIF.ActiveUIFB = ui;
-                    void call(string n, params object[] a) => typeof(frmMain).GetMethod(n, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, a);
-                    try
-                    {
-                        ((SessionIF)typeof(frmMain).GetField("Session_", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main)).TEMaster = dbs.TEM;
-                        Assert.True(main.OpenDB(db, false, false));
-                        call("HandleClickFileExportStatistics", main, EventArgs.Empty);
-                        call("CloseFile", true);
-                    }
-                    finally { main.Dispose(); }
-                });
+                    Assert.True(main.OpenDB(db, false, false));
+                    click(main, "HandleClickFileExportStatistics");
+                    call(main, "CloseFile", true);
+                }));
                 using (var pkg = new OfficeOpenXml.ExcelPackage(new FileInfo(xlsx)))
                     Assert.Equal(4.0, Convert.ToDouble(pkg.Workbook.Worksheets.First().Cells["D9"].Value));
                 Assert.Contains("*.xlsx", ui.Filters.Single());
                 Assert.Equal(new[] { "frmMain.LicNotValid", "info.StatsExportSuccess" }, ui.Ids); // basic style Te: a viewer
             }
+        }
+
+        // Database > Revisions in the main window with a translation DB open: Create in frmRevisions asks the comment
+        // (frmRevisionText) and makes the revision; after the row's target is changed, the revision keeps the old text
+        // (GetRevisionText, as the filter of changes to a revision reads it).
+        [Fact]
+        public void MainWindowMakesARevisionAndShowsTheOldText()
+        {
+            using (var dbs = new PgTestDBs())
+            {
+                var ps = dbs.NewProject(("Pumpe läuft", "Pump running"));
+                string db = ((DSDBIF)ps.DS).DatabaseName;
+                ps.DS.Close();
+                var ui = new UiAnswers() // Create, then Close: after the Create button's dialogs, on the dialog's own loop
+                    .Form<frmRevisions>(f => f.BeginInvoke((Action)(() => { UiAnswers.Press(f.Controls.Find("btnCreate", true)[0]); f.Close(); })))
+                    .Form<frmRevisionText>(f => { UiAnswers.Type(f, "txtRevisionText", "imported"); UiAnswers.Ok(f); });
+                ui.Run(() => withMain(ui, dbs.TEM, main =>
+                {
+                    Assert.True(main.OpenDB(db, false, false));
+                    click(main, "HandleClickDatabaseRevisions");
+                    var ds = (DSDBIF)((SessionIF)field(main, "Session_")).DS;
+                    Assert.Equal("imported", ds.Revisions.Current.RevisionText);
+
+                    var row = ((DataSourceBase)ds).GetTranslations(PrgSinkDummy.I).Rows[0];
+                    row[en.ColNameText] = "Pump stopped";
+                    Assert.Equal("Pump running", ds.GetRevisionText(row.getTrnIDInt(), de, en, ds.Revisions.Current.RevisionNumber).TargetText);
+                    call(main, "CloseFile", true);
+                }));
+                Assert.DoesNotContain(ui.Ids, p => p.StartsWith("unanswered"));
+            }
+        }
+
+        // Tools > User administration (frmDBAdministrationModel): the list shows the users of TEMaster; Delete asks,
+        // and the user answered Yes for is gone from the list and from TEMaster.
+        [Fact]
+        public void MainWindowListsTheUsersOfTEMasterAndDeletesOne()
+        {
+            string un = uniq("tu");
+            var rf = new RoleFlags();
+            rf.FromTrue();
+            Assert.NotNull(pg.Tem.CreateUser(un, "pw-" + un, "Test User", "", rf));
+            var ui = new UiAnswers();
+            try
+            {
+                ui.Run(() => withMain(ui, pg.Tem, main =>
+                {
+                    click(main, "HandleClickToolsUserAdministration");
+                    var dlg = Application.OpenForms.Cast<Form>().Single(f => f.Name == "frmDBAdministration");
+                    try
+                    {
+                        var users = (DataGridView)dlg.Controls.Find("dgvUsers", true)[0];
+                        DataGridViewRow[] rows() => users.Rows.Cast<DataGridViewRow>().ToArray();
+                        string name(DataGridViewRow r) => (string)((DataRowView)r.DataBoundItem)["username"];
+                        Assert.Equal(((TEMasterDB)pg.Tem).GetUsers().Select(u => u.UserName).OrderBy(p => p), rows().Select(name).OrderBy(p => p));
+                        Assert.Contains(un, rows().Select(name));
+                        users.CurrentCell = rows().Single(r => name(r) == un).Cells[0];
+                        UiAnswers.Press(dlg.Controls.Find("btnDeleteUser", true)[0]);
+                        Assert.DoesNotContain(un, rows().Select(name));
+                    }
+                    finally { dlg.Close(); }
+                }));
+                Assert.Null(pg.Tem.GetUser(un));
+                Assert.Equal("frmDBAdministration.AskDeleteUser", ui.Ids.Last());
+            }
+            finally { pg.Tem.DeleteUser(un); }
         }
     }
 }
