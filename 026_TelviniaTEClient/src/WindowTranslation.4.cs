@@ -553,11 +553,11 @@ namespace Telvinia.TE.Client
             TopLevelControl.Enabled = false;
             jobListWriteTrn.WaitForAll();
             bool wasAborted = filter.Start();
+            if (!wasAborted)
+                hTrnCacheChg();
             TopLevelControl.Enabled = true;
             TopLevelControl.Cursor = Cursors.Default;
             dgv_.ResumeLayout();
-            if (!wasAborted)
-                hTrnCacheChg();
 
 #region reenter_cell   // Reenter last cell, if it still exists.
             dgv_.CurrentCell = null;

@@ -107,6 +107,16 @@ namespace TelviniaTE.Tests
             item.PerformClick();
         }
 
+        // a button of the translation window's tool strips (frmMain shows them in its own), clicked as Click clicks a
+        // menu item (also one the licence keeps hidden: its handler runs as the click's would)
+        public void ClickTool(string name)
+        {
+            Trn.UpdateMenuStates(new DSSignature(S, S.DS), Trn);
+            ToolStripItem item = Trn.GetToolStripMenus().SelectMany(t => t.Items.Cast<ToolStripItem>()).First(i => i.Name == name);
+            Assert.True(item.Enabled, name + " is off");
+            typeof(ToolStripItem).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(item, new object[] { EventArgs.Empty });
+        }
+
         // Tools › Options, OK
         public void Options(Action<frmOptions> edit)
         {
