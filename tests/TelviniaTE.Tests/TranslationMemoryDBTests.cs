@@ -272,5 +272,36 @@ namespace TelviniaTE.Tests
             Assert.True(tm.HasTemporaryEntries(s.DS.Filename));   // temporary entries of the project, as typed translations
             Assert.Empty(ui.Ids);
         }
+
+        // the quick filters of TM matches as frmMain runs them from the translation window's tool strip, for a file
+        // with a TM connected (the dialog's settings taken with OK)
+        [Fact]
+        public void GridFiltersKeepTheRowsOfTheirTMMatches() => MainWindows.Run(mw =>
+        {
+            mw.Open("Motor an;motor on", "Motor aus;engine off", "Pumpe;pump", "Ventil;valve");
+            string n = pg.NewName("tm");
+            pg.TEM.CreateDatabase(n, EnumTelviniaDBType.TranslationMemory, false);
+            var tm = new PostgresDBTranslationMemory(null, pg.TEM, n);
+            tm.PrepareTranslationMemory(mw.S.Culs.Src);
+            tm.Open2(PrgSinkDummy.I, mw.S.Culs);
+            void add(TEContentType ct, params (string, string)[] tus) => tm.CreateEntries(PrgSinkDummy.I, "other", mw.S.Culs,
+                tus.Select(p => new KeyValuePair<TEContentType, TxtPair>(ct, new TxtPair(p.Item1, p.Item2))).ToList());
+            add(TEContentType.Text, ("Motor an", "motor on"), ("Motor aus", "motor off"), ("Pumpe", "pumps"));
+            add(TEContentType.WinCCFlex, ("Pumpe", "pump station"));   // a second translation, of another kind of text
+            tm.Reload(PrgSinkDummy.I, false);
+            mw.S.TM = tm;
+            string kept(string tool)
+            {
+                MainWindows.OnDialog<frmFilterTMMatch>(f => f.DialogResult = DialogResult.OK);
+                mw.ClickTool(tool);
+                string r = string.Join(",", Enumerable.Range(0, mw.Grid.RowCount).Select(i => mw.Grid["txt|de-DE", i].Value));
+                mw.Trn.RemoveFilter();
+                return r;
+            }
+            Assert.Equal("Motor aus,Pumpe", kept("mnuViewFilterNoTMMatch"));
+            Assert.Equal("Motor an", kept("mnuViewFilterTMMatch"));
+            Assert.Equal("Pumpe", kept("mnuViewFilterTMMultiMatches"));
+            tm.Dispose();
+        });
     }
 }
