@@ -180,6 +180,7 @@ namespace Telvinia.TE.Client
                 return;
 
                 case WindowInfo.substitute: // a suggestion taken in the auto-translation window
+                case WindowInfo.TargetSuggestion: // a match taken in the TM context window
                 case WindowInfo.ALAssertCellSetValue:
                 {
                     var value = (string)data[0];

@@ -13,6 +13,7 @@ using Telvinia.TE.DataSource;
 using Telvinia.TE.Ops;
 using Telvinia.UIForms;
 using Telvinia.UIForms.TE;
+using WeifenLuo.WinFormsUI.Docking;
 using Xunit;
 
 namespace TelviniaTE.Tests
@@ -302,6 +303,39 @@ namespace TelviniaTE.Tests
             Assert.Equal("Motor an", kept("mnuViewFilterTMMatch"));
             Assert.Equal("Pumpe", kept("mnuViewFilterTMMultiMatches"));
             tm.Dispose();
+        });
+
+        // the TM context window beside the translation window as frmMain docks it: the fuzzy matches of the current
+        // row, a double click on a match's translation puts it into the row
+        [Fact]
+        public void ContextWindowShowsTheFuzzyMatchesAndADoubleClickTakesOne() => MainWindows.Run(mw =>
+        {
+            mw.Open("Motor 2 laeuft;", "Pumpe;");
+            string n = pg.NewName("tm");
+            pg.TEM.CreateDatabase(n, EnumTelviniaDBType.TranslationMemory, false);
+            using (var tm = new PostgresDBTranslationMemory(null, pg.TEM, n))
+            {
+                tm.PrepareTranslationMemory(mw.S.Culs.Src);
+                tm.Open2(PrgSinkDummy.I, mw.S.Culs);
+                tm.CreateEntries(PrgSinkDummy.I, "other", mw.S.Culs, new List<KeyValuePair<TEContentType, TxtPair>> {
+                    new KeyValuePair<TEContentType, TxtPair>(TEContentType.Text, new TxtPair("Motor 1 laeuft", "Motor 1 running")) });
+                mw.S.TM = tm;
+                var tc = mw.Add(new WindowTranslationMemoryContext(mw.S), DockState.DockBottom);
+                mw.Notify(WindowInfo.DataSourceOpened);
+                mw.Notify(WindowInfo.SubWindowActivated, mw.Trn);
+                mw.Grid.CurrentCell = mw.Grid["txt|en-US", 1];
+                mw.Grid.CurrentCell = mw.Grid["txt|en-US", 0];
+                DataGridView dgv = tc.Controls.OfType<DataGridView>().Single();
+                int col = dgv.Columns["txt|en-US"].Index;
+                MainWindows.Pump(() => dgv.RowCount > 0);
+                Assert.Equal("Motor 1 running", dgv[col, 0].Value);
+
+                dgv.CurrentCell = dgv[col, 0];
+                Cursor.Position = dgv.PointToScreen(dgv.GetCellDisplayRectangle(col, 0, false).Location + new System.Drawing.Size(5, 5));
+                typeof(Control).GetMethod("OnDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(dgv, new object[] { EventArgs.Empty });
+                mw.Grid.EndEdit();
+                Assert.Equal("Motor 1 running", mw.Grid["txt|en-US", 0].Value);
+            }
         });
     }
 }
