@@ -23,29 +23,10 @@ namespace TelviniaTE.Tests
     [Collection("LicData")]
     public class GridTests
     {
-        private sealed class Msgs : TEMessageBoxIF
-        {
-            public readonly List<string> Ids = new List<string>();
-            public bool Yes = true;
-            public void Invoke(Action a) => a();
-            public void Invoke(Action a, object o) => a();
-            public string Version => "";
-            public object Main => null;
-            public void ShowError(string textid, params object[] p) => Ids.Add(textid + string.Join(" ", p));
-            public void ShowInfoW(object win, string id, params object[] p) => Ids.Add(id);
-            public void ShowInfo(string id, params object[] p) => Ids.Add(id);
-            public void ShowWarning(string id, params object[] p) => Ids.Add(id);
-            public bool ShowYesNo(string hd, string id, params object[] p) { Ids.Add(id); return Yes; }
-            public DiaRes ShowYesNoCancel(string hd, string id, params object[] p) => DiaRes.Yes;
-            public DiaRes ShowYesNoCancelNoAsDefault(string hd, string id, params object[] p) => DiaRes.Yes;
-            public bool ShowYesNoNoAsDefault(string hd, string id, params object[] p) => Yes;
-            public void ShowStacktrace(Exception x) => Ids.Add(x.ToString());
-        }
-
         private sealed class Main
         {
             public frmMain Frm;
-            public Msgs Msgs;
+            public UiAnswers Msgs;
             public WindowTranslation Trn => (WindowTranslation)field("wndTrn");
             public SessionIF Session => (SessionIF)field("Session_");
             public DataGridView Grid => Trn.Controls.OfType<DataGridView>().First();
@@ -57,18 +38,9 @@ namespace TelviniaTE.Tests
             public void Click(string menuItem) => ((ToolStripItem)field(menuItem)).PerformClick();
         }
 
-        // Mono posts every WinForms completion to the first UI thread of the process; a later TEMain thread (the next
-        // test's) gets its BackgroundWorker completions through a control of its own
-        private sealed class ThreadContext : SynchronizationContext
-        {
-            private readonly Control c = new Control();
-            public ThreadContext() { c.CreateControl(); }
-            public override void Post(SendOrPostCallback d, object state) => c.BeginInvoke(d, state);
-            public override void Send(SendOrPostCallback d, object state) => c.Invoke(d, state);
-            public override SynchronizationContext CreateCopy() => this;
-        }
-
-        private static void withFile(string rows, Action<Main> job)
+        // all on the tests' one UI thread (UiAnswers.Run): Mono's WinForms brings every worker's end (the progress
+        // dialogs of the filters and bulk operations) back to the first thread that made a window
+        private static void withFile(string rows, Action<Main> job, UiAnswers ui = null)
         {
             string dir = Path.Combine(Path.GetTempPath(), "te-grid-" + Guid.NewGuid());
             Directory.CreateDirectory(dir);
@@ -76,45 +48,34 @@ namespace TelviniaTE.Tests
             File.WriteAllText(fn, "\uFEFF<TextLibrary>\r\nTextId\tDeutsch\tEnglish\r\n" + rows);
             File.WriteAllText(Path.Combine(dir, "p_Languages.txt"), "\uFEFF<Languages>\r\nLanguage\tLCID\r\nDeutsch\t1031\r\nEnglish\t1033\r\n");
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", dir);
-            Exception error = null;
-            var t = new Thread(() =>
+            ui = ui ?? new UiAnswers();
+            ui.Run(() =>
             {
-                TEMessageBoxIF before = ExTEMessageBoxIF.ActiveUIFB;
+                LanguageTexts.DONTFETCHTEXTS = true;
+                LanguageTexts.DefaultTexts = new LanguageTexts(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TranslationEditor.xml"));
+                LicData.I.clrData();
+                var m = new Main { Frm = Program.CreateMainForm(), Msgs = ui };
                 try
                 {
-                    LanguageTexts.DONTFETCHTEXTS = true;
-                    LanguageTexts.DefaultTexts = new LanguageTexts(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TranslationEditor.xml"));
-                    LicData.I.clrData();
-                    var m = new Main { Frm = Program.CreateMainForm(), Msgs = new Msgs() };
-                    try
-                    {
-                        frmSplash.CloseForm();
-                        ExTEMessageBoxIF.ActiveUIFB = m.Msgs;
-                        m.Session.UserSettings.ValidateLanguages = false;
-                        SynchronizationContext.SetSynchronizationContext(new ThreadContext()); m.Frm.Show();
-                        Application.DoEvents();
-                        m.Msgs.Ids.Clear(); // Shown opened the test host's first argument as a file
-                        ExSession.SetDummyTaskRights(m.Session);
-                        m.call("OpenFile", fn);
-                        Application.DoEvents();
-                        Assert.Equal(new[] { "frmMain.LicNotValid" }, m.Msgs.Ids); // basic style Te: a viewer
-                        m.Msgs.Ids.Clear();
-                        job(m);
-                    }
-                    finally
-                    {
-                        m.Frm.Dispose();
-                    }
+                    frmSplash.CloseForm();
+                    ExTEMessageBoxIF.ActiveUIFB = ui; // the main form set its own
+                    m.Session.UserSettings.ValidateLanguages = false;
+                    m.Frm.Show();
+                    Application.DoEvents();
+                    ui.Ids.Clear(); // Shown opened the test host's first argument as a file
+                    ExSession.SetDummyTaskRights(m.Session);
+                    m.call("OpenFile", fn);
+                    Application.DoEvents();
+                    Assert.Equal(new[] { "frmMain.LicNotValid" }, ui.Ids); // basic style Te: a viewer
+                    ui.Ids.Clear();
+                    job(m);
                 }
-                catch (Exception ex) { error = ex is TargetInvocationException ti ? ti.InnerException : ex; }
-                finally { ExTEMessageBoxIF.ActiveUIFB = before; }
-            }) { Name = "TEMain" };
-            t.SetApartmentState(ApartmentState.STA);
-            t.IsBackground = true;
-            t.Start();
-            Assert.True(t.Join(TimeSpan.FromSeconds(30)), "the job did not end within 30 s");
-            if (error != null)
-                ExceptionDispatchInfo.Capture(error).Throw();
+                catch (TargetInvocationException ti) { ExceptionDispatchInfo.Capture(ti.InnerException).Throw(); }
+                finally
+                {
+                    m.Frm.Dispose();
+                }
+            });
         }
 
         private static object trn(Main m, string name) => typeof(WindowTranslation).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(m.Trn);
@@ -152,5 +113,15 @@ namespace TelviniaTE.Tests
             Assert.Equal("Hi", m.Grid[tgt.Index, 0].Value);
         });
 
+
+        private static string[] shownIds(Main m) => m.Grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].FormattedValue).ToArray();
+
+        [Fact]
+        public void EqualTranslationsFilterShowsTheRowsWhoseTargetIsTheSource() => withFile("1\tOK\tOK\r\n2\tWelt\tWorld\r\n3\tStop\tStop\r\n", m =>
+        {
+            m.Item("mnuViewFilterEqualTranslation").PerformClick();
+            Assert.Equal(2, m.Grid.RowCount);
+            Assert.Empty(m.Msgs.Ids);
+        });
     }
 }
