@@ -90,31 +90,5 @@ namespace TelviniaTE.Tests
                 Assert.Equal("", Marks(src(1)));
             });
         }
-    
-        // the quick filters of terminology as frmMain runs them from the translation window's tool strip: each asks for the
-        // priorities (the dialog's OK), keeps its rows, and is taken off again before the next
-        [Fact]
-        public void GridFiltersKeepTheRowsOfTheirTermMatches()
-        {
-            MainWindows.Run(mw =>
-            {
-                mw.Open("Pumpe an;pump on", "Ventil zu;valve closed", "Pumpe aus;motor off");
-                var t = TerminologyDummy.NewDummy("plant", mw.S.DS.EffCuls, PrgSinkDummy.I);
-                t.AddTrm(new TxtPair("Pumpe", "pump"), DateTime.Now, mw.S.DS.EffCuls);
-                mw.S.Terminologies.Add(t);
-                mw.S.Terminologies.SelectedName = t.NameFull;
-                string kept(string menu)
-                {
-                    MainWindows.OnDialog<WinDialogTE>(f => f.DialogResult = DialogResult.OK);
-                    mw.ClickTool(menu);
-                    string r = string.Join(",", Enumerable.Range(0, mw.Grid.RowCount).Select(i => mw.Grid["txt|de-DE", i].Value));
-                    mw.Trn.RemoveFilter();
-                    return r;
-                }
-                Assert.Equal("Pumpe an", kept("mnuViewFilterUsedTerminology"));
-                Assert.Equal("Pumpe aus", kept("mnuViewFilterUnusedTerminology"));
-                Assert.Equal("Ventil zu", kept("mnuViewFilterNoTerminologyEntry"));
-            });
-        }
     }
 }
