@@ -246,19 +246,8 @@ namespace Telvinia.TE.Forms
             }
             // The editing panel takes the cell's position, and the editing control sits at the
             // panel's origin and fills its size.
-            Rectangle rect;
-            try
-            {
-                rect = this.PositionEditingPanel(cellBounds, cellClip, cellStyle, singleVerticalBorderAdded,
-                    singleHorizontalBorderAdded, isFirstDisplayedColumn, isFirstDisplayedRow);
-            }
-            catch (NotImplementedException)
-            {
-                // Mono's grid has no editing panel: the editing control sits on the grid over the cell
-                base.PositionEditingControl(setLocation, setSize, cellBounds, cellClip, cellStyle, singleVerticalBorderAdded,
-                    singleHorizontalBorderAdded, isFirstDisplayedColumn, isFirstDisplayedRow);
-                return;
-            }
+            Rectangle rect = this.PositionEditingPanel(cellBounds, cellClip, cellStyle, singleVerticalBorderAdded,
+                singleHorizontalBorderAdded, isFirstDisplayedColumn, isFirstDisplayedRow);
             rect.Offset(this.BorderWidths(this.DataGridView.AdvancedCellBorderStyle).Location);
             this.DataGridView.EditingControl.Location = new Point(0, 0);
             this.DataGridView.EditingControl.Size = new Size(rect.Width, rect.Height);
