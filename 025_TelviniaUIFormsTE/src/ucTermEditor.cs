@@ -203,6 +203,7 @@ namespace Telvinia.UIForms.TE
 				{
 					// Modify
 					ActTerm.SetVals(ucProps.TermData.data, DateTime.Now, user);
+					Termi.UpdTrm(ActTerm);
 					using (updateControlEvent.getToken())
 					{
 						ucProps.Edited = false;
@@ -242,12 +243,7 @@ namespace Telvinia.UIForms.TE
 				var td = getNewTermData(dsCuls.Src);
 				if (td == null) return;
 
-				var r = TermRelFac.I.ForEditor(TC);
-				TC.AddRel(r);
-
-				var t = TrmFac.CreateDefault(r, user, dsCuls.Src);
-				t.SetVals(td);
-				TC.AddTrm(t);
+				var t = Termi.AddTrm(td.Typ, td.Txt, dsCuls.Src, td.Cat, td.POS, td.Dsc, Trm.DefPrio, null);
 
 				updateGridContentAndSel(t);
 			}
@@ -258,7 +254,7 @@ namespace Telvinia.UIForms.TE
 			using (updateControlEvent.getToken())
 			{
 				var i = ucGrid.SelectedIndex;
-				TC.RemRel(rel);
+				Termi.DelRel(rel);
 				updateGridContent2();
 				FillListInput(ucListTrmTgt);
 				FillListInputandSel(ucListTrmSrc, GridSelection);
@@ -313,9 +309,7 @@ namespace Telvinia.UIForms.TE
 		{
 			var ucl = src ? ucListTrmSrc : ucListTrmTgt;
 
-			var t = TrmFac.CreateDefault(rel, user, src ? dsCuls.Src : dsCuls.Tgt);
-			t.SetVals(td);
-			TC.AddTrm(t);
+			var t = Termi.AddTrm(td.Typ, td.Txt, src ? dsCuls.Src : dsCuls.Tgt, td.Cat, td.POS, td.Dsc, Trm.DefPrio, rel);
 
 			if (src) updateGridContentAndSel(t);
 			FillListInputandSel(ucl, t);
@@ -338,7 +332,7 @@ namespace Telvinia.UIForms.TE
 				var ucl = src ? ucListTrmSrc : ucListTrmTgt;
 				var t = ucl.SelectedItem;
 				ucl.SelectNext();
-				TC.RemTrm(t);
+				Termi.DelTrm(t);
 				if (src) updateGridContentAndSel(null);
 				FillListInputandSel(ucl);
 			}
@@ -442,6 +436,9 @@ namespace Telvinia.UIForms.TE
 		public SessionIF Session_ { get { return gSess_(); } }
 
 		public TermiCuls Culs { get { return gCuls_(); } }
+
+		/// <summary>the terminology of TC: the edits go through it into its store</summary>
+		TerminologyIF Termi { get { return Session_.Terminologies.Selected; } }
 
 		[Browsable(false)]
 		public override TCIF TC

@@ -122,6 +122,7 @@ public class ucTermPropEditor : ucTermPropBase {
 		}
 	} TrmData trm_;
 	protected override void hChildEdit() {
+		if (susp) return;
 		Edited = !BelnerenTrmDat.I.Equals(trm_, TermData);
 		onEdit();
 	}
@@ -129,6 +130,7 @@ public class ucTermPropEditor : ucTermPropBase {
 public class ucTermPropEditorEx : ucTermPropBase {
 	public ucTermPropEditorEx() : base(true) { }
 	protected override void hChildEdit() {
+		if (susp) return;
 		Edited = !BelnerenTrmDatEx.AuthNop.Equals(trm_, TermData);
 		onEdit();
 	}

@@ -89,6 +89,7 @@ namespace Telvinia.TE.Client
 				break;
 
 			case WindowInfo.Options:
+			case WindowInfo.TerminologyNew:
 			case WindowInfo.TerminologySelected:
 			case WindowInfo.CulturesChanged:
 				if (hasDS && Trms.hasAnyTermi)

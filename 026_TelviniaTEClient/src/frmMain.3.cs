@@ -114,9 +114,11 @@ namespace Telvinia.TE.Client
             Session_.DS.DataSourceChanged += HandleDataSourceChanged;
 
             //Force initial the reload of all terminologies.
+            Notify(WindowInfo.PrimaryTerminologyChanged); // the terminology window selects the first connected one
             Session_.Terminologies.Selected?.SwitchCul(Session_.DS.EffCuls, Session_.DS.IniObject.useChkCul, PrgSinkDummy.I);
 
             Notify(WindowInfo.OnEndOpeningDataSource);
+            Notify(WindowInfo.DataContentsChanged); // the term marks bind to the loaded rows
 
             //helpful message after terminologies are initialized
             if (!LicenseCheck.ExDSIF.IsDataSourceLicensed(Session_.DS))

@@ -1,14 +1,18 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Telvinia.Component;
 using Telvinia.Data.Base;
 using Telvinia.TE.Client;
+using Telvinia.TE.LicenseCheck;
 using Telvinia.Spreadsheet;
 using Telvinia.TE.DataSource;
 using Telvinia.TE.Ops;
 using Telvinia.UIForms.TE;
+using WeifenLuo.WinFormsUI.Docking;
+using Telvinia.UIForms;
 using Xunit;
 
 namespace TelviniaTE.Tests
@@ -132,6 +136,80 @@ namespace TelviniaTE.Tests
             }
             finally { ss.Close(); }
             Assert.Empty(ui.Ids);
+        }
+
+        // the main window as the program makes and shows it (in UiAnswers.Run), logged in to the test server, with the
+        // project ps (its terminology connected) opened as Database › Open opens it
+        private void withMain(UiAnswers ui, Session ps, Action<frmMain, SessionIF> job)
+        {
+            string db = ((DSDBIF)ps.DS).DatabaseName;
+            ps.DS.Close();
+            ui.Run(() =>
+            {
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "tmterm", pg.NewName("cfg"))).FullName);
+                LicData.I.clrData();
+                frmMain main = Program.CreateMainForm();
+                frmSplash.CloseForm();
+                ExTEMessageBoxIF.ActiveUIFB = ui;
+                ((SessionIF)field(main, "Session_")).TEMaster = pg.TEM;
+                try
+                {
+                    main.Show();
+                    Assert.True(main.OpenDB(db, false, false));
+                    job(main, (SessionIF)field(main, "Session_"));
+                }
+                finally { main.Dispose(); }
+            });
+        }
+
+        private static object field(object o, string n) => o.GetType().GetField(n, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+        private static T find<T>(Control c) where T : Control => c as T ?? c.Controls.Cast<Control>().Select(find<T>).FirstOrDefault(p => p != null);
+        // a button of the term editor's button group named n
+        private static Control btn(ucTermEditor ed, string n, int i) => ((System.Collections.Generic.List<ucBtn>)typeof(ucBtnGrp).GetField("btns", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(field(ed, n)))[i];
+
+        // a project with an empty terminology connected to it
+        private Session ProjectWithTerminology(params (string, string)[] rows)
+        {
+            var ps = pg.NewProject(rows);
+            ps.Prj.AddTerminologyConnection(ActionsTrm.CreateUpgradeTermiUncaught2(pg.TEM, ps.Culs.Src, pg.NewName("trm"), PrgSinkDummy.I));
+            return ps;
+        }
+
+        // the term editor of the terminology window (style Te disposes the program's own one with its layout: a window of
+        // its own, joined to frmMain as CreateWindows joins it and shown as the layout of the terminology editions shows
+        // it): a new relation with its source term (asked in a dialog), its translation typed into the properties and
+        // changed there; all of it lands in the terminology DB. On opening the project the connected terminology is
+        // selected, given to the context window and bound to the grid's term marks.
+        [Fact]
+        public void TermEditorEditsLandInTheDB()
+        {
+            var ps = ProjectWithTerminology(("Pumpe an", "pump on"));
+            var ui = new UiAnswers().Form<WinDialogTE>(f => { find<ucTermPropEditor>(f).ucTxtTxt.Val = "Pumpe"; f.DialogResult = DialogResult.OK; });
+            withMain(ui, ps, (main, s) =>
+            {
+                Assert.NotNull(s.Terminologies.Selected);
+                Assert.Same(s.Terminologies.Selected, field(field(field(main, "wndTrmCtx"), "trmView"), "termi"));
+                Assert.NotNull(((WindowAsync)field(main, "wndAsync")).CacheUpdaterTrm);
+
+                var w = new WindowTerminologyOLD(s);
+                main.AddObs(w);
+                w.AddObs(main);
+                w.Update("frmMain", WindowInfo.PrimaryTerminologyChanged);
+                w.Show((DockPanel)field(main, "dockPanelMain"), DockState.Document);
+                var ed = (ucTermEditor)field(field(w, "TermEditor"), "uc");
+                var props = (ucTermPropEditorEx)field(ed, "ucProps");
+                UiAnswers.Press(btn(ed, "ucBtnsRel", 0));
+                UiAnswers.Press(btn(ed, "ucBtnsTrmTgt", 0));
+                props.ucTxtTxt.Val = "pump";
+                UiAnswers.Press(btn(ed, "ucBtnsPrp", 0));
+                props.ucTxtTxt.Val = "pumps";
+                UiAnswers.Press(btn(ed, "ucBtnsPrp", 0));
+            });
+            var t = ps.Prj.GetConnectedTerminologies().All.Single();
+            t.Open(PrgSinkDummy.I);
+            t.SwitchCul(ps.Culs, false, PrgSinkDummy.I);
+            var src = t.TC.TrmsByCul(ps.Culs.Src).Single();
+            Assert.Equal(("Pumpe", "pumps"), (src.Txt, t.TC.TrmsByCul(ps.Culs.Tgt).Single(p => p.RelID == src.RelID).Txt));
         }
     }
 }
