@@ -211,5 +211,31 @@ namespace TelviniaTE.Tests
             var src = t.TC.TrmsByCul(ps.Culs.Src).Single();
             Assert.Equal(("Pumpe", "pumps"), (src.Txt, t.TC.TrmsByCul(ps.Culs.Tgt).Single(p => p.RelID == src.RelID).Txt));
         }
+
+        // the quick filters of terminology (used, unused, no entry; shown in the suite style only: clicked behind that
+        // check) on a file project (on a PostgreSQL project the grid's columns do not match its rows: see the report),
+        // each answered with the priorities dialog's OK and taken off again; the rows kept are read from the translation
+        // cache the grid shows (the grid's RowCount races the term-mark updater under Mono)
+        [Fact]
+        public void GridTerminologyFiltersKeepTheRowsOfTheirTermMatches()
+        {
+            var kept = new System.Collections.Generic.List<string>();
+            MainWindows.Run(mw =>
+            {
+                mw.Open("Pumpe an;pump on", "Ventil zu;valve closed", "Pumpe aus;motor off");
+                var t = TerminologyDummy.NewDummy("plant", mw.S.DS.EffCuls, PrgSinkDummy.I);
+                t.AddTrm(new TxtPair("Pumpe", "pump"), DateTime.Now, mw.S.DS.EffCuls);
+                mw.S.Terminologies.Add(t);
+                mw.S.Terminologies.SelectedName = t.NameFull;
+                foreach (var name in new[] { "mnuViewFilterUsedTerminology", "mnuViewFilterUnusedTerminology", "mnuViewFilterNoTerminologyEntry" })
+                {
+                    MainWindows.OnDialog<WinDialogTE>(f => f.DialogResult = DialogResult.OK);
+                    mw.ClickTool(name);
+                    kept.Add(string.Join(",", Enumerable.Range(0, mw.S.CacheTrn.RowCntFiltered).Select(i => mw.S.CacheTrn.getRowFiltered(i)["txt|de-DE"])));
+                    mw.Trn.RemoveFilter();
+                }
+            });
+            Assert.Equal(new[] { "Pumpe an", "Pumpe aus", "Ventil zu" }, kept);
+        }
     }
 }
