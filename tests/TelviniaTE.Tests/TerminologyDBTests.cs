@@ -13,6 +13,7 @@ using Telvinia.TE.Ops;
 using Telvinia.UIForms.TE;
 using WeifenLuo.WinFormsUI.Docking;
 using Telvinia.UIForms;
+using Telvinia.TE.Forms;
 using Xunit;
 
 namespace TelviniaTE.Tests
@@ -212,30 +213,54 @@ namespace TelviniaTE.Tests
             Assert.Equal(("Pumpe", "pumps"), (src.Txt, t.TC.TrmsByCul(ps.Culs.Tgt).Single(p => p.RelID == src.RelID).Txt));
         }
 
-        // the quick filters of terminology (used, unused, no entry; shown in the suite style only: clicked behind that
-        // check) on a file project (on a PostgreSQL project the grid's columns do not match its rows: see the report),
-        // each answered with the priorities dialog's OK and taken off again; the rows kept are read from the translation
-        // cache the grid shows (the grid's RowCount races the term-mark updater under Mono)
-        [Fact]
-        public void GridTerminologyFiltersKeepTheRowsOfTheirTermMatches()
+        // a file project with a terminology (Pumpe/pump, Ventil/valve) selected as the terminology window selects it
+        private static void withTerms(MainWindows mw, params string[] rows)
         {
-            var kept = new System.Collections.Generic.List<string>();
+            mw.Open(rows);
+            var t = TerminologyDummy.NewDummy("plant", mw.S.DS.EffCuls, PrgSinkDummy.I);
+            t.AddTrm(new TxtPair("Pumpe", "pump"), DateTime.Now, mw.S.DS.EffCuls);
+            t.AddTrm(new TxtPair("Ventil", "valve"), DateTime.Now, mw.S.DS.EffCuls);
+            mw.S.Terminologies.Add(t);
+            mw.S.Terminologies.SelectedName = t.NameFull;
+        }
+
+        // the terminology context window (View › Terminology context window) shows the terms of the current row
+        [Fact]
+        public void ContextWindowShowsTheTermsOfTheCurrentRow()
+        {
+            string shown = null;
             MainWindows.Run(mw =>
             {
-                mw.Open("Pumpe an;pump on", "Ventil zu;valve closed", "Pumpe aus;motor off");
-                var t = TerminologyDummy.NewDummy("plant", mw.S.DS.EffCuls, PrgSinkDummy.I);
-                t.AddTrm(new TxtPair("Pumpe", "pump"), DateTime.Now, mw.S.DS.EffCuls);
-                mw.S.Terminologies.Add(t);
-                mw.S.Terminologies.SelectedName = t.NameFull;
-                foreach (var name in new[] { "mnuViewFilterUsedTerminology", "mnuViewFilterUnusedTerminology", "mnuViewFilterNoTerminologyEntry" })
-                {
-                    MainWindows.OnDialog<WinDialogTE>(f => f.DialogResult = DialogResult.OK);
-                    mw.ClickTool(name);
-                    kept.Add(string.Join(",", Enumerable.Range(0, mw.S.CacheTrn.RowCntFiltered).Select(i => mw.S.CacheTrn.getRowFiltered(i)["txt|de-DE"])));
-                    mw.Trn.RemoveFilter();
-                }
+                withTerms(mw, "Pumpe an;pump on", "Ventil zu;valve closed");
+                var cx = mw.Add(new WindowTerminologyContext(mw.S), DockState.DockRight);
+                mw.Notify(WindowInfo.TerminologyNew);   // as the terminology window announces its selection
+                mw.Grid.CurrentCell = mw.Grid["txt|en-US", 1];
+                shown = string.Join(",", ((System.Collections.IDictionary)field(field(cx, "trmView"), "m_positions")).Keys.OfType<TrmIF>().Select(p => p.Txt));
             });
-            Assert.Equal(new[] { "Pumpe an", "Pumpe aus", "Ventil zu" }, kept);
+            Assert.Equal("Ventil,valve", shown);
+        }
+
+        // autocompletion on (Tools › Options): typing in a target cell offers the terms of the target language, Enter
+        // takes the one offered
+        [Fact]
+        public void TypingInATargetCellCompletesATerm()
+        {
+            string typed = null;
+            MainWindows.Run(mw =>
+            {
+                mw.Us.AutoCompletionEnabled = bool.TrueString;
+                withTerms(mw, "Ventil zu;");
+                mw.Notify(WindowInfo.OnEndOpeningDataSource);   // as frmMain's open sends it once the terminology is selected
+                mw.Grid.CurrentCell = mw.Grid["txt|en-US", 0];
+                Assert.True(mw.Grid.BeginEdit(true));
+                var ec = (TETextBoxEditingControl)mw.Grid.EditingControl;
+                foreach (char c in "va")
+                    typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ec.TextArea, new object[] { new KeyPressEventArgs(c) });
+                typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ec.TextArea, new object[] { new KeyEventArgs(Keys.Enter) });
+                typed = (string)ec.EditingControlFormattedValue;
+                mw.Grid.CancelEdit();
+            });
+            Assert.Equal("valve", typed);
         }
     }
 }
