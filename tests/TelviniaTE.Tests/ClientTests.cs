@@ -294,18 +294,20 @@ namespace TelviniaTE.Tests
             });
         }
 
-        // Options › Servers (network edition, behind the licence check): the test button names what is wrong with a server
-        // (an IP address is not the host name the check asks for).
+        // Options › Servers (network edition, behind the licence check): the test button reaches the local PostgreSQL under
+        // a dotted host name (TE_PGFQDN, put in /etc/hosts by .ci/run) and names what is wrong with a server (an IP address
+        // is not the host name the check asks for).
         [Fact]
-        public void OptionsServerTestNamesTheFault() => withMain(main =>
+        public void OptionsServerTestReachesThePostgreSqlAndNamesTheFault() => withMain(main =>
         {
-            session(main).UserSettings.Servers = new Dictionary<string, string> { ["127.0.0.1:5432"] = "TEMaster" };
+            string fqdn = Environment.GetEnvironmentVariable("TE_PGFQDN") ?? "te-pg.localdomain";
+            session(main).UserSettings.Servers = new Dictionary<string, string> { [fqdn + ":5432"] = "TEMaster", ["127.0.0.1:5432"] = "TEMaster" };
             using (var dlg = new frmOptions(new[] { CulFac.FromSG(new System.Globalization.CultureInfo("en-US")) }, true, session(main)))
             {
                 call(dlg, "btnTest_Click", dlg, EventArgs.Empty);
-                var cell = ((DataGridView)dlg.Controls.Find("dgServers", true)[0]).Rows[0].Cells[0];
-                Assert.Equal("HostState.WRONG_FORMAT", cell.ErrorText);
-                Assert.Equal(System.Drawing.Color.DarkRed, cell.Style.BackColor);
+                var rows = ((DataGridView)dlg.Controls.Find("dgServers", true)[0]).Rows;
+                Assert.Equal(new[] { (fqdn + ":5432", (string)null, System.Drawing.Color.LightGreen), ("127.0.0.1:5432", "HostState.WRONG_FORMAT", System.Drawing.Color.DarkRed) },
+                    rows.Cast<DataGridViewRow>().Take(2).Select(r => ((string)r.Cells[0].Value, r.Cells[0].ErrorText, r.Cells[0].Style.BackColor)));
             }
         });
 
