@@ -5,7 +5,7 @@ namespace Telvinia.Data.Base
 {
     /// <summary>
     /// The translation columns of a data source, in grid order; Misc columns live in the row's
-    /// MiscInfo, the others (conc) in the DataTable.
+    /// MiscInfo, the others (conc) in the DataTable and before them in the grid.
     /// </summary>
     public class ColDefGrp
     {
@@ -16,7 +16,7 @@ namespace Telvinia.Data.Base
 
         public ColDef Add(ColDef cd)
         {
-            all.Add(cd);
+            all.Insert(DFC.MiscCols.Contains(cd.Name) ? all.Count : conc.Count, cd);
             return cd;
         }
 

@@ -358,6 +358,7 @@ namespace Telvinia.TE.Client
             switch (info) {
                 case WindowInfo.Init:
                 case WindowInfo.UpdateColumns:
+                case WindowInfo.OnEndOpeningDataSource:
                     dgvCompressionInfo.Rows.Clear();
                     dgvCompressionInfo.RowCount = 0;
 

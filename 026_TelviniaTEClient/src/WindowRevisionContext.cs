@@ -193,6 +193,7 @@ namespace Telvinia.TE.Client
 			{
 				case WindowInfo.Open:
 				case WindowInfo.NewSession:
+				case WindowInfo.OnEndOpeningDataSource:
 					if (hasDS)
 					{
 						InitializeGrid(Ini_.Cols.BuildIniFontPair(EffCuls));

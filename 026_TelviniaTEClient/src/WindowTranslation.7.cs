@@ -20,7 +20,7 @@ namespace Telvinia.TE.Client
         /// <summary>The names under which the other windows wait for the current cell of the grid.</summary>
         static readonly WindowInfo[] CellSelectionInfos = {
             WindowInfo.CellSelectChanged, WindowInfo.CellSelected, WindowInfo.SourceCellSelected,
-            WindowInfo.Select, WindowInfo.DataCellChanged };
+            WindowInfo.Select, WindowInfo.DataCellChanged, WindowInfo.DgvrSelected };
 
         #region "DataGridView Events" (editing, rows, columns)
         private void HandleGridTranslationsNewRowNeeded(object sender, DataGridViewRowEventArgs e)

@@ -11,6 +11,7 @@ using Telvinia.Data.Base;
 using Telvinia.DbFactory;
 using Telvinia.TE.Client;
 using Telvinia.TE.DataSource;
+using Telvinia.TE.Forms;
 using Telvinia.TE.LicenseCheck;
 using Telvinia.TE.Ops;
 using Telvinia.UIForms;
@@ -212,6 +213,68 @@ namespace TelviniaTE.Tests
                     call(main, "CloseFile", true);
                 }));
                 Assert.DoesNotContain(ui.Ids, p => p.StartsWith("unanswered"));
+            }
+        }
+
+        // A translation DB open in the main window after a revision: a target typed in the translation grid is written to
+        // the DB; with View > Revisions on and the row selected, the revisions window shows its old text and the comment.
+        [Fact]
+        public void MainWindowRevisionsWindowShowsTheOldTextOfTheSelectedRow()
+        {
+            using (var dbs = new PgTestDBs())
+            {
+                var ps = dbs.NewProject(("Pumpe läuft", "Pump running"));
+                var ds = (DSDBIF)ps.DS;
+                ds.CreateNewRevision("imported", false, null);
+                ps.DS.Close();
+                var ui = new UiAnswers();
+                ui.Run(() => withMain(ui, dbs.TEM, main =>
+                {
+                    Assert.True(main.OpenDB(ds.DatabaseName, false, false));
+                    var grid = (DataGridView)((Control)field(main, "wndTrn")).Controls.Find("dgvTranslation", true)[0];
+                    grid.CurrentCell = grid[en.ColNameText, 0];
+                    Assert.True(grid.BeginEdit(true));
+                    ((TETextBoxEditingControl)grid.EditingControl).EditingControlFormattedValue = "Pump stopped";
+                    Assert.True(grid.EndEdit());
+                    var tbl = ((SessionIF)field(main, "Session_")).DS.Tbl;
+                    MainWindows.Pump(() => (string)tbl.Rows[0][en.ColNameText] == "Pump stopped");
+                    click(main, "HandleClickViewRevisionContext");
+                    grid.CurrentCell = grid[de.ColNameText, 0];
+                    var revs = ((Control)field(main, "wndRev")).Controls.OfType<DataGridView>().Single();
+                    MainWindows.Pump(() => revs.Rows.Count > 0);
+                    Assert.Equal(new object[] { "Pump running", "imported" }, new[] { revs[en.ColNameText, 0].Value, revs["revisiontext", 0].Value });
+                    call(main, "CloseFile", true);
+                }));
+                using (var again = new PostgreSQLDataSource(dbs.Session(), dbs.TEM, ds.DatabaseName)) // the grid's edit is in the DB
+                {
+                    again.Open(false, PrgSinkDummy.I);
+                    Assert.Equal("Pump stopped", again.GetTranslations(PrgSinkDummy.I).Rows[0][en.ColNameText]);
+                }
+            }
+        }
+
+        // View > Compression info in the main window with a translation DB open whose texts equal but for their numbers
+        // share one row: the row selected in the translation grid, the window lists the row's texts.
+        [Fact]
+        public void MainWindowCompressionWindowListsTheTextsOfTheSelectedRow()
+        {
+            using (var dbs = new PgTestDBs())
+            {
+                var ps = dbs.NewProject(("Motor 1 an", "Motor 1 on"), ("Motor 2 an", ""));
+                string db = ((DSDBIF)ps.DS).DatabaseName;
+                ps.DS.Close();
+                var ui = new UiAnswers();
+                ui.Run(() => withMain(ui, dbs.TEM, main =>
+                {
+                    Assert.True(main.OpenDB(db, false, false));
+                    click(main, "HandleClickViewCompressionInfo");
+                    var grid = (DataGridView)((Control)field(main, "wndTrn")).Controls.Find("dgvTranslation", true)[0];
+                    grid.CurrentCell = grid[de.ColNameText, 0];
+                    var cmp = ((Control)field(main, "wndCompr")).Controls.OfType<DataGridView>().Single();
+                    MainWindows.Pump(() => cmp.RowCount > 0);
+                    Assert.Equal(new object[] { "Motor 1 an", "Motor 2 an" }, Enumerable.Range(0, cmp.RowCount).Select(i => cmp[de.ColNameText, i].Value));
+                    call(main, "CloseFile", true);
+                }));
             }
         }
 
