@@ -169,7 +169,7 @@ namespace Telvinia.TE.Client
             List<DataRow> rows = DB_.UncompressItem(trnID);
 
             wt.SuspendCacheChanged = false;
-            Notify(WindowInfo.UpdateSource,
+            Notify(WindowInfo.UpdateTranslationRows,
             rows
             );
 
@@ -191,7 +191,7 @@ namespace Telvinia.TE.Client
             List<DataRow> rows = DB_.UncompressItems(trnID);
 
             wt.SuspendCacheChanged = false;
-            Notify(WindowInfo.UpdateSource,
+            Notify(WindowInfo.UpdateTranslationRows,
             rows
             );
 

@@ -181,6 +181,7 @@ namespace Telvinia.TE.Client
 
                 case WindowInfo.substitute: // a suggestion taken in the auto-translation window
                 case WindowInfo.TargetSuggestion: // a match taken in the TM context window
+                case WindowInfo.RevContextSelected: // an old text taken in the revisions window
                 case WindowInfo.ALAssertCellSetValue:
                 {
                     var value = (string)data[0];

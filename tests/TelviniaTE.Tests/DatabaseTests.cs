@@ -161,6 +161,17 @@ namespace TelviniaTE.Tests
         static void call(frmMain m, string n, params object[] a) => typeof(frmMain).GetMethod(n, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(m, a);
         /// <summary>a menu item's click handler of the main window, called as the item calls it (the licence keeps the Database menu hidden)</summary>
         static void click(frmMain m, string handler) => call(m, handler, m, EventArgs.Empty);
+        /// <summary>a double click on cell (col, row) of g once the window's pending updates (500 ms timers) have run: the
+        /// mouse over it (handlers hit-test Cursor.Position), the click's current cell, then the grid's DoubleClick</summary>
+        static void doubleClick(DataGridView g, int col, int row)
+        {
+            for (var end = DateTime.Now.AddSeconds(1); DateTime.Now < end; System.Threading.Thread.Sleep(20))
+                Application.DoEvents();
+            MainWindows.Pump(() => g.RowCount > row);
+            Cursor.Position = g.PointToScreen(g.GetCellDisplayRectangle(col, row, false).Location + new System.Drawing.Size(5, 5));
+            g.CurrentCell = g[col, row];
+            typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(g, new object[] { EventArgs.Empty });
+        }
 
         // File > Export statistics in the main window (Program.CreateMainForm) with a translation DB opened as Database >
         // Open does (frmMain.OpenDB): the save dialog asks for the .xlsx, the progress dialog fills the template.
@@ -217,7 +228,8 @@ namespace TelviniaTE.Tests
         }
 
         // A translation DB open in the main window after a revision: a target typed in the translation grid is written to
-        // the DB; with View > Revisions on and the row selected, the revisions window shows its old text and the comment.
+        // the DB; with View > Revisions on and the row selected, the revisions window shows its old text and the comment;
+        // a double click on the old text takes it into the row (RevContextSelected), and so into the DB.
         [Fact]
         public void MainWindowRevisionsWindowShowsTheOldTextOfTheSelectedRow()
         {
@@ -243,18 +255,22 @@ namespace TelviniaTE.Tests
                     var revs = ((Control)field(main, "wndRev")).Controls.OfType<DataGridView>().Single();
                     MainWindows.Pump(() => revs.Rows.Count > 0);
                     Assert.Equal(new object[] { "Pump running", "imported" }, new[] { revs[en.ColNameText, 0].Value, revs["revisiontext", 0].Value });
+                    doubleClick(revs, revs.Columns[en.ColNameText].Index, 0); // the old text taken into the row
+                    Assert.True(grid.EndEdit());
+                    MainWindows.Pump(() => (string)tbl.Rows[0][en.ColNameText] == "Pump running");
                     call(main, "CloseFile", true);
                 }));
-                using (var again = new PostgreSQLDataSource(dbs.Session(), dbs.TEM, ds.DatabaseName)) // the grid's edit is in the DB
+                using (var again = new PostgreSQLDataSource(dbs.Session(), dbs.TEM, ds.DatabaseName)) // the old text taken is in the DB
                 {
                     again.Open(false, PrgSinkDummy.I);
-                    Assert.Equal("Pump stopped", again.GetTranslations(PrgSinkDummy.I).Rows[0][en.ColNameText]);
+                    Assert.Equal("Pump running", again.GetTranslations(PrgSinkDummy.I).Rows[0][en.ColNameText]);
                 }
             }
         }
 
         // View > Compression info in the main window with a translation DB open whose texts equal but for their numbers
-        // share one row: the row selected in the translation grid, the window lists the row's texts.
+        // share one row: the row selected in the translation grid, the window lists the row's texts; its menu's Uncompress
+        // all texts (mi2_Click) puts the new rows into the grid (UpdateTranslationRows).
         [Fact]
         public void MainWindowCompressionWindowListsTheTextsOfTheSelectedRow()
         {
@@ -273,6 +289,10 @@ namespace TelviniaTE.Tests
                     var cmp = ((Control)field(main, "wndCompr")).Controls.OfType<DataGridView>().Single();
                     MainWindows.Pump(() => cmp.RowCount > 0);
                     Assert.Equal(new object[] { "Motor 1 an", "Motor 2 an" }, Enumerable.Range(0, cmp.RowCount).Select(i => cmp[de.ColNameText, i].Value));
+                    Assert.Equal(1, grid.RowCount);
+                    cmp.CurrentCell = cmp[de.ColNameText, 0]; // Uncompress all texts (no other user connected): both rows in the grid
+                    typeof(WindowCompressionInfo).GetMethod("mi2_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(field(main, "wndCompr"), new object[] { null, EventArgs.Empty });
+                    Assert.Equal(new object[] { "Motor 1 an", "Motor 2 an" }, Enumerable.Range(0, grid.RowCount).Select(i => grid[de.ColNameText, i].Value).OrderBy(p => p));
                     call(main, "CloseFile", true);
                 }));
             }
