@@ -26,7 +26,7 @@ namespace Telvinia.TE.Client
         readonly ucTextSearch ucText = new ucTextSearch { Dock = DockStyle.Fill };
         readonly CheckedListBox clbEditStates = new CheckedListBox { Name = "clbEditStates", Dock = DockStyle.Fill, CheckOnClick = true };
         readonly ucFilterComprTags ucCompr = new ucFilterComprTags { Dock = DockStyle.Fill };
-        readonly ucFilterFlagsGrp ucFlags = new ucFilterFlagsGrp(true, true, false, 6, 0, 3) { Dock = DockStyle.Fill };
+        readonly ucFilterFlagsGrp ucFlags = new ucFilterFlagsGrp(true, true, true, 6, 0, 3) { Dock = DockStyle.Fill };
 
         public frmFilter(DataGridViewColumnCollection cols, DataGridViewColumn col, string text, SessionIF s, string windowName)
         {
@@ -59,11 +59,11 @@ namespace Telvinia.TE.Client
         public void Init()
         {
             ucText.init();
-            ucText.Filter = startText;
             foreach (EditState es in System.Enum.GetValues(typeof(EditState)))
                 if (session.TaskRights.IsSupportedEditState(es))
                     clbEditStates.Items.Add(es);
             ExLngTxts.LocalizeControl(this);
+            ucText.Filter = startText; // after the texts, which name the text box too
 
             cbxColumn.Items.AddRange(columns.Select(c => (object)c.HeaderText).ToArray());
             cbxColumn.SelectedIndexChanged += (o, e) => ShowOptions();

@@ -11,8 +11,10 @@ using Telvinia.Component;
 using Telvinia.Data.Base;
 using Telvinia.Resources;
 using Telvinia.TE.Client;
+using Telvinia.TE.Components.Search;
 using Telvinia.TE.Forms;
 using Telvinia.TE.LicenseCheck;
+using Telvinia.UIForms.TE;
 using Xunit;
 
 namespace TelviniaTE.Tests
@@ -120,7 +122,80 @@ namespace TelviniaTE.Tests
         public void EqualTranslationsFilterShowsTheRowsWhoseTargetIsTheSource() => withFile("1\tOK\tOK\r\n2\tWelt\tWorld\r\n3\tStop\tStop\r\n", m =>
         {
             m.Item("mnuViewFilterEqualTranslation").PerformClick();
-            Assert.Equal(2, m.Grid.RowCount);
+            Assert.Equal(2, rows(m));
+            Assert.Empty(m.Msgs.Ids);
+        });
+
+        // the grid's rows once Mono's DataGridView has settled (its RowCount follows the cache a moment later)
+        private static int rows(Main m)
+        {
+            int last = -1;
+            for (int i = 0, same = 0; i < 200 && same < 5; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+                same = m.Grid.RowCount == last ? same + 1 : 0;
+                last = m.Grid.RowCount;
+            }
+            return last;
+        }
+
+        [Fact]
+        public void TextFilterHidesTheRowsWithoutTheTextAndRemoveFilterBringsThemBack()
+        {
+            var ui = new UiAnswers().Form<frmFilter>(UiAnswers.Ok);
+            withFile("1\tHallo\tHello\r\n2\tWelt\tWorld\r\n3\tStop\tStop\r\n", m =>
+            {
+                m.Grid.CurrentCell = m.Grid[((DataGridViewColumn)trn(m, "colTgt")).Index, 1]; // its column and text offered
+                m.Click("mnuViewApplyTextFilter");
+                Assert.Equal(1, rows(m));
+                Assert.Equal("World", m.Grid[((DataGridViewColumn)trn(m, "colTgt")).Index, 0].Value);
+                m.Click("mnuViewRemoveFilter");
+                Assert.Equal(3, rows(m));
+                Assert.Empty(m.Msgs.Ids);
+            }, ui);
+        }
+
+        [Fact]
+        public void ReplaceAllReplacesInEveryRowAndFindNextSelectsTheMatch() => withFile("1\tHallo\tHello World\r\n2\tWelt\tWorld\r\n3\tStop\tStop\r\n", m =>
+        {
+            var tgt = (DataGridViewColumn)trn(m, "colTgt");
+            m.Grid.CurrentCell = m.Grid[tgt.Index, 0];
+            m.Click("mnuEditSearchReplace"); // Edit › Search/Replace, then the replace tab (Edit › Replace is hidden in every style)
+            var dlg = (frmSearch)typeof(frmMain).GetProperty("dlgSearch", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(m.Frm);
+            ((TabControl)dlg.Controls.Find("tbCContent", true)[0]).SelectedIndex = 1;
+            var rep = dlg.Controls.Find("ucReplace", true).OfType<ucReplace>().First(u => u.Modus == ModusSearch.Replace);
+            rep.BrabevioFind.Text = "World";
+            rep.BrabevioReplace.Text = "Earth";
+            UiAnswers.Press(rep.BtnRepAll);
+            Assert.Equal(new[] { "Hello Earth", "Earth", "Stop" }, m.Session.DS.Tbl.Rows.Cast<DataRow>().Select(r => r[tgt.Name]));
+            Assert.Equal("Earth", m.Grid[tgt.Index, 1].Value);
+            m.Grid.CurrentCell = m.Grid[tgt.Index, 0];
+            rep.BrabevioFind.Text = "Stop";
+            UiAnswers.Press(rep.BtnFnd);
+            Assert.Equal(2, m.Grid.CurrentCell.RowIndex);
+            Assert.Empty(m.Msgs.Ids);
+        });
+
+        [Fact]
+        public void UppercaseFilterShowsTheRowsWrittenInCapitals()
+        {
+            var ui = new UiAnswers().Form<frmFilterUppercase>(f => UiAnswers.Press(f.Controls.Find("btnOK", true)[0]));
+            withFile("1\tHallo\tHELLO\r\n2\tWelt\tWorld\r\n3\tStop\tSTOP\r\n", m =>
+            {
+                m.Grid.CurrentCell = m.Grid[((DataGridViewColumn)trn(m, "colTgt")).Index, 0]; // the target column offered first
+                m.Item("mnuViewFilterUppercase").PerformClick();
+                Assert.Equal(2, rows(m));
+                Assert.Empty(m.Msgs.Ids);
+            }, ui);
+        }
+
+        [Fact]
+        public void DigitsFilterShowsTheRowsWhoseNumbersDiffer() => withFile("1\tSeite 1\tPage 1\r\n2\tSeite 2\tPage 3\r\n3\tStop\tStop\r\n", m =>
+        {
+            m.Item("mnuViewFilterDigits").PerformClick();
+            Assert.Equal(1, rows(m));
+            Assert.Equal("Page 3", m.Grid[((DataGridViewColumn)trn(m, "colTgt")).Index, 0].Value);
             Assert.Empty(m.Msgs.Ids);
         });
     }
