@@ -75,7 +75,9 @@ namespace Telvinia.TE.Client
         private int CalculatePageAmount()
         {
             var bounds = GetMarginArea();
-            using (Graphics g = Document.PrinterSettings.CreateMeasurementGraphics())
+            using (Graphics g = Type.GetType("Mono.Runtime") != null // Mono has no measurement graphics (NotImplementedException): a page of the paper's size
+                ? Graphics.FromImage(new Bitmap(Document.DefaultPageSettings.PaperSize.Width, Document.DefaultPageSettings.PaperSize.Height))
+                : Document.PrinterSettings.CreateMeasurementGraphics())
             {
                 int totalHeight = 0;
                 totalHeight += GetHeaderHeight(g);

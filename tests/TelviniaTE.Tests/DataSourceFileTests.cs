@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
+using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -402,11 +404,12 @@ namespace TelviniaTE.Tests
     {
         static object field(frmMain f, string name) => typeof(frmMain).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
 
-        static void withFile(Action<frmMain, SessionIF, UiAnswers, string> job)
+        static void withFile(Action<frmMain, SessionIF, UiAnswers, string> job, Action<UiAnswers> dialogs = null)
         {
             string fn = DataSourceFileTests.copy("winccTL.txt");
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.GetDirectoryName(fn));
             var ui = new UiAnswers().File(fn);
+            dialogs?.Invoke(ui);
             ui.Run(() =>
             {
                 LanguageTexts.DONTFETCHTEXTS = true;
@@ -464,6 +467,54 @@ namespace TelviniaTE.Tests
             var msg = field(f, "wndMsg");
             Assert.DoesNotContain("info.Autosaving", ((Control)msg.GetType().GetField("tb", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(msg)).Text);
             s.DS.Close();
+        });
+
+        // File › Print preview: the preview's document prints the grid's rows (ink between the column header line and
+        // the footer) on one page. Mono previews only for an installed printer (CUPS); without one the program's error shows.
+        [Fact]
+        public void PrintPreviewDrawsTheGridRows()
+        {
+            PrintDocument doc = null;
+            bool printer = PrinterSettings.InstalledPrinters.Count > 0;
+            withFile((f, s, ui, fn) =>
+            {
+                ((ToolStripItem)field(f, "mnuFilePrintPreview")).PerformClick();
+                if (!printer)
+                {
+                    Assert.StartsWith("error.GenericError", ui.Ids.Single());
+                    s.DS.Close();
+                    return;
+                }
+                Assert.Empty(ui.Ids);
+                var pc = new PreviewPrintController();
+                doc.PrintController = pc;
+                doc.Print();
+                var page = (Bitmap)pc.GetPreviewPageInfo().Single().Image;
+                Func<int, int> ink = y => Enumerable.Range(0, page.Width).Count(x => page.GetPixel(x, y).R < 100);
+                int line = Enumerable.Range(0, page.Height).First(y => ink(y) > page.Width / 2); // under the column headers
+                int unit = page.Height / doc.DefaultPageSettings.PaperSize.Height; // pixels per 1/100 inch
+                Assert.Contains(Enumerable.Range(line + 2, 20 * unit), y => ink(y) > 0); // the rows under it
+                Assert.DoesNotContain(Enumerable.Range(line + 100 * unit, 700 * unit), y => ink(y) > 0); // and no more
+                s.DS.Close();
+            }, ui => { if (printer) ui.Form<PrintPreviewDialog>(d => { doc = d.Document; d.Close(); }); });
+        }
+
+        // File › Exit of an edited file asks: No keeps the program open, Yes closes it (and the file) unsaved
+        [Fact]
+        public void ExitAsksForTheUnsavedEdit() => withFile((f, s, ui, fn) =>
+        {
+            s.DS.Tbl.Rows[0][s.DS.EffTgtCul.ColNameText] = "Hi";
+            var exit = (ToolStripItem)field(f, "mnuFileExit");
+            ui.Answer_ = DiaRes.Negativ2;
+            exit.PerformClick();
+            Assert.False(f.IsDisposed);
+            ui.Answer_ = DiaRes.Yes;
+            exit.PerformClick();
+            Application.DoEvents(); // the quit message Exit posts
+            Assert.True(f.IsDisposed);
+            Assert.Null(s.DS);
+            Assert.Equal(new[] { "info.InfoUnsavedChanges", "info.InfoUnsavedChanges" }, ui.Ids);
+            Assert.Contains("1;Hallo;Hello", File.ReadAllText(fn));
         });
     }
 }
