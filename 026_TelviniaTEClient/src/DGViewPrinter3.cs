@@ -30,6 +30,7 @@ namespace Telvinia.TE.Client
         {
             Title = title;
             dgv = grid;
+            printTime = DateTime.Now; // the preview's footer; Print sets it again
 
             colToBrush.Clear();
             colToBrush[grid.AlternatingRowsDefaultCellStyle.BackColor] = brushOdd;
