@@ -16,7 +16,9 @@ namespace Telvinia.Data.Base
 
         public ColDef Add(ColDef cd)
         {
-            all.Add(cd);
+            // grid order is the DataTable's (conc) columns, then the Misc ones (the grid reads a row by column index)
+            int firstMisc = all.FindIndex(p => DFC.MiscCols.Contains(p.Name));
+            all.Insert(DFC.MiscCols.Contains(cd.Name) || firstMisc < 0 ? all.Count : firstMisc, cd);
             return cd;
         }
 
