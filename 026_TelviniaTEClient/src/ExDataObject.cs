@@ -19,7 +19,7 @@ namespace Telvinia.TE.Client
         static public DataObject exCreateDO(this CnPDataGridView dgv)
         {
             DataObject result = new DataObject();
-            result.SetData(DataFormats.Rtf, RtfDoc.CreateMS(dgv));
+            result.SetData(DataFormats.Rtf, Encoding.UTF8.GetString(RtfDoc.CreateMS(dgv).ToArray())); // as text: Mono's clipboard casts RTF to string
 
             MemoryStream pMemoryStream = new MemoryStream(Encoding.UTF8.GetBytes(dgv.exGetSelectionXMLSpreadsheet()));
             result.SetData("XML Spreadsheet", pMemoryStream);

@@ -137,5 +137,29 @@ namespace TelviniaTE.Tests
             db.Close();
             Assert.Empty(m.Msgs.Ids);
         }, ("Hallo", "Hello"), ("Welt", "World"));
+
+        private static void click(Main m, string item) { Assert.True(m.Item(item).Enabled, item + " is off"); m.Item(item).PerformClick(); }
+
+        // Edit › Copy of two target cells gives their texts as CSV (ExDataObject); Cut takes one cell's text, Paste puts it in another
+        [Fact]
+        public void CopyOfSeveralCellsCutAndPaste() => withFile("1\tHallo\thello\r\n2\tWelt\tworld, wide\r\n3\tStop\tstop\r\n", m =>
+        {
+            int tgt = m.Tgt;
+            m.Grid.Focus();
+            m.Grid.CurrentCell = m.Grid[tgt, 0];
+            m.Grid[tgt, 1].Selected = true;
+            click(m, "mnuEditCopy");
+            IDataObject copied = Clipboard.GetDataObject();
+            Assert.Equal("hello\r\n\"world, wide\"", copied.GetData(DataFormats.CommaSeparatedValue));
+            Assert.StartsWith(@"{\rtf", (string)copied.GetData(DataFormats.Rtf));
+            m.Grid.CurrentCell = m.Grid[tgt, 2];
+            click(m, "mnuEditCut");
+            m.Grid.CurrentCell = m.Grid[tgt, 0];
+            click(m, "mnuEditPaste");
+            m.Grid.CurrentCell = m.Grid[tgt, 1];
+            Assert.Equal(new object[] { "stop", "world, wide", "" }, m.Grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[tgt].Value));
+            Assert.Equal(new object[] { "stop", "world, wide", "" }, m.Session.DS.Tbl.Rows.Cast<DataRow>().Select(r => r[tgt]));
+            Assert.Empty(m.Msgs.Ids);
+        });
     }
 }
