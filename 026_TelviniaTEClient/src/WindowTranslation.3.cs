@@ -116,7 +116,7 @@ namespace Telvinia.TE.Client
             }
             Session_.DS.UnlockCell( tablename, p.Y, colNm, cul );
 
-            if ( cell != null )
+            if ( cell != null && dgv_.CurrentCellAddress.Y == p.Y ) // the editor shows the current row only
             {
                 cell.UpdateCell( dgv_[ p.X, p.Y ] );
             }

@@ -282,6 +282,8 @@ namespace Telvinia.TE.Client
             }
 
             wndAutoTrn.Currentwindow = wndActive;
+            if (Type.GetType("Mono.Runtime") != null) // Mono's DockPanel follows no focus (no Windows hook): no active content change tells the editor
+                Notify(WindowInfo.DocumentActivated, wndActive);
 
             UpdateMenus(wndActive);
         }

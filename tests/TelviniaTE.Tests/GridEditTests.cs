@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using Telvinia.Component;
 using Telvinia.Data.Base;
 using Telvinia.Resources;
+using Telvinia.Data.RalroRix;
 using Telvinia.TE.Client;
 using Telvinia.TE.DataSource;
 using Telvinia.TE.Forms;
@@ -159,6 +160,34 @@ namespace TelviniaTE.Tests
             m.Grid.CurrentCell = m.Grid[tgt, 1];
             Assert.Equal(new object[] { "stop", "world, wide", "" }, m.Grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[tgt].Value));
             Assert.Equal(new object[] { "stop", "world, wide", "" }, m.Session.DS.Tbl.Rows.Cast<DataRow>().Select(r => r[tgt]));
+            Assert.Empty(m.Msgs.Ids);
+        });
+
+        // View › Expanded cell shows the current row in the editor above the grid; text typed there goes into the row's
+        // target when the editor moves to another row
+        [Fact]
+        public void ExpandedEditorEditsTheCurrentRowsTarget() => withFile("1\tHallo\thello\r\n2\tWelt\tworld\r\n", m =>
+        {
+            var exp = (WindowExpanded)m.field("wndExp");
+            if (!exp.IsHidden)
+                click(m, "mnuViewExpandCell"); // the default layout shows it: off, then on again
+            click(m, "mnuViewExpandCell");
+            Assert.False(exp.IsHidden);
+            int tgt = m.Tgt;
+            m.Grid.CurrentCell = m.Grid[tgt, 1];
+            TETextBox tb = Assert.IsType<ExpandedCell>(exp.Controls.OfType<ExpandControl>().Single()).TETBTgt;
+            Assert.Equal("world", tb.GetData());
+            tb.Focus();
+            tb.CaretPosition = DocPosFac.Create(0, 5);
+            foreach (char c in " wide")
+                typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tb.TextArea, new object[] { new KeyPressEventArgs(c) });
+            // Ctrl+PageUp, the editor's key for the previous record, takes the text into the row
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tb.TextArea, new object[] { new KeyEventArgs(Keys.Control | Keys.PageUp) });
+            Assert.Equal(0, m.Grid.CurrentCell.RowIndex);
+            pump(() => m.Session.DS.Tbl.Rows[1][tgt] as string == "world wide" && tb.GetData() == "hello");
+            Assert.Equal("hello", tb.GetData());
+            Assert.Equal("world wide", m.Grid[tgt, 1].Value);
+            Assert.Equal("world wide", m.Session.DS.Tbl.Rows[1][tgt]);
             Assert.Empty(m.Msgs.Ids);
         });
     }
