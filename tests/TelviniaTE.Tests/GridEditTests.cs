@@ -15,6 +15,8 @@ using Telvinia.TE.Client;
 using Telvinia.TE.DataSource;
 using Telvinia.TE.Forms;
 using Telvinia.TE.LicenseCheck;
+using Telvinia.TE.Ops;
+using Telvinia.UIForms;
 using Xunit;
 
 namespace TelviniaTE.Tests
@@ -84,6 +86,15 @@ namespace TelviniaTE.Tests
             withMain(dir, m => m.call("OpenFile", fn), job, ui);
         }
 
+        // File › Open of a file of the text given; job gets its name
+        private static void withFile(string name, string text, Action<Main, string> job, UiAnswers ui = null)
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "te-gridedit-" + Guid.NewGuid())).FullName;
+            string fn = Path.Combine(dir, name);
+            File.WriteAllText(fn, text);
+            withMain(dir, m => m.call("OpenFile", fn), m => job(m, fn), ui);
+        }
+
         // Database › Open of a translation DB of the rows given (as frmMain.OpenDB opens it)
         private static void withDB(Action<Main> job, params (string, string)[] rows)
         {
@@ -93,6 +104,7 @@ namespace TelviniaTE.Tests
                 string db = ((DSDBIF)ps.DS).DatabaseName;
                 ps.DS.Close();
                 string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "te-gridedit-" + Guid.NewGuid())).FullName;
+                withMain(dir, m => { m.Session.TEMaster = dbs.TEM; Assert.True(m.Frm.OpenDB(db, false, false)); }, job);
             }
         }
 
@@ -190,5 +202,103 @@ namespace TelviniaTE.Tests
             Assert.Equal("world wide", m.Session.DS.Tbl.Rows[1][tgt]);
             Assert.Empty(m.Msgs.Ids);
         });
+
+        // a WinCC VF file (a font per language and text): German in Arial, English in Tahoma
+        private const string vf = "[Header]\r\nVersion;7\r\n[Languages]\r\nGerman;1031\r\nEnglish;1033\r\n[Pictures]\r\nt.pdl\r\n[Picture: t.pdl]\r\n"
+            + "Object;Type;German;FontName;FontSize;Bold;Italic;Underline;English;FontName;FontSize;Bold;Italic;Underline\r\n"
+            + "Text1;S;Hallo;Arial;10;False;False;False;Hello;Tahoma;10;False;False;False\r\n"
+            + "Text2;S;Welt;Arial;10;False;False;False;World;Tahoma;10;False;False;False\r\n[EndPicture]\r\n";
+
+        private static readonly BindingFlags priv = BindingFlags.NonPublic | BindingFlags.Instance;
+
+        // answers the next font dialog (Mono's dialog form holds it as "owner") with OK
+        private static void fontDialogOk()
+        {
+            var t = new System.Windows.Forms.Timer { Interval = 50 };
+            t.Tick += (o, e) =>
+            {
+                var fd = Application.OpenForms.Cast<Form>().Where(f => f.Visible).Select(f => f.GetType().GetField("owner", priv)?.GetValue(f)).OfType<FontDialog>().FirstOrDefault();
+                if (fd == null) return;
+                t.Dispose();
+                ((Button)typeof(FontDialog).GetField("okButton", priv).GetValue(fd)).PerformClick();
+            };
+            t.Start();
+        }
+
+        // Edit › Change fonts asks, shows the font dialog and, for a licensed target language, sets the font of the
+        // target in every text of a WinCC VF file (AsyncFntChg, run here behind the check as the item runs it)
+        [Fact]
+        public void ChangeFontsSetsTheTargetFontOfAWinCCVFFile() => withFile("t.txt", vf, (m, fn) =>
+        {
+            fontDialogOk();
+            click(m, "mnuEditChangeFonts");
+            Assert.Equal(new[] { "info.AskChangeFileFont" }, m.Msgs.Ids);
+            Assert.Contains("Hello;Tahoma;10", File.ReadAllText(fn)); // basic style Te: no licensed language
+            new PGWDialogwKey(new AsyncFntChg(m.Session, new FontSimpleEx("Verdana", 10)), "progress.ChangeFonts").DoWorkerAndWait(false);
+            string all = File.ReadAllText(fn);
+            Assert.Contains("Text1;S;Hallo;Arial;10;False;False;False;Hello;Verdana;10", all);
+            Assert.Contains("Text2;S;Welt;Arial;10;False;False;False;World;Verdana;10", all);
+            Assert.Single(m.Msgs.Ids);
+        });
+
+        // Edit › Copy fonts gives the target of every text of a WinCC VF file the source's font (AsyncFntCopy behind the check)
+        [Fact]
+        public void CopyFontsGivesTheTargetTheSourceFont() => withFile("t.txt", vf, (m, fn) =>
+        {
+            click(m, "mnuEditSetFonts");
+            Assert.Contains("Hello;Tahoma;10", File.ReadAllText(fn)); // basic style Te: no licensed language
+            new PGWDialogwKey(new AsyncFntCopy(m.Session), "progress.ChangeFonts").DoWorkerAndWait(false);
+            string all = File.ReadAllText(fn);
+            Assert.Contains("Text1;S;Hallo;Arial;10;False;False;False;Hello;Arial;10", all);
+            Assert.Contains("Text2;S;Welt;Arial;10;False;False;False;World;Arial;10", all);
+            Assert.Empty(m.Msgs.Ids);
+        });
+
+        // the WinCC flexible toolbar formats the selection of the target cell being edited: the format lands in the row's text
+        [Fact]
+        public void FlexToolbarFormatsTheSelectionOfATargetCell()
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "te-gridedit-" + Guid.NewGuid())).FullName, fn = Path.Combine(dir, "flex.xls");
+            var wb = new NPOI.HSSF.UserModel.HSSFWorkbook();
+            var sh = wb.CreateSheet("Sheet1");
+            string[][] rows = { new[] { "$_Languages" }, new[] { "7(1) German", "9(1) English" }, new[] { "$_Typ" }, new[] { "<text>Motor an</text>", "<text>Motor on</text>" }, new[] { "<text>Motor aus</text>", "<text>Motor off</text>" } };
+            for (int r = 0; r < rows.Length; r++)
+                for (int c = 0; c < rows[r].Length; c++)
+                    (sh.GetRow(r) ?? sh.CreateRow(r)).CreateCell(c).SetCellValue(rows[r][c]);
+            using (var fs = File.Create(fn)) wb.Write(fs);
+            withMain(dir, m => m.call("OpenFile", fn), m =>
+            {
+                int tgt = m.Tgt;
+                m.Grid.Focus();
+                m.Grid.CurrentCell = m.Grid[tgt, 0];
+                Assert.True(m.Grid.BeginEdit(false));
+                var tb = (TETextBox)m.Grid.EditingControl;
+                tb.Select(DocPosFac.Create(0, 6), DocPosFac.Create(0, 8));
+                var bar = (WinCCFlexToolbar)typeof(WindowTranslation).GetField("tsWinCCFlex", priv).GetValue(m.Trn);
+                foreach (string b in new[] { "tsbtnBold", "tsbtnItalic", "tsbtnUnderline", "tsbtnFlash" })
+                {
+                    Assert.True(bar.Items[b].Enabled, b + " is off");
+                    bar.Items[b].PerformClick();
+                }
+                Assert.True(m.Grid.EndEdit());
+                pump(() => (string)m.Session.DS.Tbl.Rows[0][tgt] != "<text>Motor on</text>");
+                Assert.Equal("<text>Motor <b><i><u><f>on</f></u></i></b></text>", m.Session.DS.Tbl.Rows[0][tgt]);
+                Assert.Empty(m.Msgs.Ids);
+            });
+        }
+
+        // Edit › Custom flags › Imported on a DB's rows (asked: all rows) sets their imported flag (bit 0), as stored
+        [Fact]
+        public void FlagImportMarksTheRowsImported() => withDB(m =>
+        {
+            Cul en = m.Session.DS.EffTgtCul;
+            m.Grid.CurrentCell = m.Grid[m.Tgt, 0];
+            click(m, "mnuCustomFlagsImported");
+            var db = new PostgreSQLDataSource(null, m.Session.TEMaster, ((DSDBIF)m.Session.DS).DatabaseName); // as stored
+            db.Open(false, PrgSinkDummy.I);
+            Assert.Equal(new[] { 1L, 1L }, db.GetTranslations(PrgSinkDummy.I).Rows.Cast<DataRow>().Select(r => r.getFlags(en)));
+            db.Close();
+            Assert.Equal(new[] { "info.AskEditstateAll" }, m.Msgs.Ids);
+        }, ("Hallo", "Hello"), ("Welt", "World"));
     }
 }
