@@ -385,6 +385,7 @@ namespace Telvinia.TE.Client
             switch (info)
             {
                 case WindowInfo.DataSourceOpened:
+                case WindowInfo.OnEndOpeningDataSource:
                 case WindowInfo.DataSourceClosed:
                     dgv.Rows.Clear();
                     if (hasDS)

@@ -194,6 +194,7 @@ namespace Telvinia.TE.Client
 			if (hasDS && hasTM)
 			{
 				Session_.CacheTM = new DataRowCacheTM(TM.LoadedTM, true);
+				ChcTM_.CacheChanged += hTMCacheChg;
 				dgv_.Visible = Rights.CanReadTranslationMemory;
 
 				SetCultureColumns();
@@ -831,6 +832,7 @@ namespace Telvinia.TE.Client
 			switch (info)
 			{
 				case WindowInfo.Open:
+				case WindowInfo.OnEndOpeningDataSource:
 					{
 						var hasDS1 = hasDS;
 						var _DS = hasDS1 && isDB;

@@ -26,7 +26,7 @@ namespace Telvinia.TE.Client
         readonly ucTextSearch ucText = new ucTextSearch { Dock = DockStyle.Fill };
         readonly CheckedListBox clbEditStates = new CheckedListBox { Name = "clbEditStates", Dock = DockStyle.Fill, CheckOnClick = true };
         readonly ucFilterComprTags ucCompr = new ucFilterComprTags { Dock = DockStyle.Fill };
-        readonly ucFilterFlagsGrp ucFlags = new ucFilterFlagsGrp(true, true, false, 6, 0, 3) { Dock = DockStyle.Fill };
+        readonly ucFilterFlagsGrp ucFlags = new ucFilterFlagsGrp(true, true, true, 6, 0, 3) { Dock = DockStyle.Fill };
 
         public frmFilter(DataGridViewColumnCollection cols, DataGridViewColumn col, string text, SessionIF s, string windowName)
         {

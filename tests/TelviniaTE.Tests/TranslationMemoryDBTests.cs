@@ -250,6 +250,38 @@ namespace TelviniaTE.Tests
             Assert.Empty(ui.Ids);
         }
 
+        // TM maintenance as ActionsTM offers it (no menu of the main window calls it): the metadata list of the TMs on the
+        // server (entries, temporary ones), and the checks one group per source text / one source text per group
+        [Fact]
+        public void MetadataListedAndGroupChecksFindWhatDisagrees()
+        {
+            var s = pg.NewProject(("Pumpe", "pump"), ("Motor", ""));
+            var tm = Connect(s, ("Pumpe", "pump"), ("Ventil", "valve"));
+            s.DS.GetTranslations(PrgSinkDummy.I).Rows.Cast<DataRow>().Single(r => r.getTxtRaw(s.Culs.Src) == "Motor").setTxtRaw(s.Culs.Tgt, "motor");
+            string db = "tm_" + DBName(tm);
+            var ui = new UiAnswers();
+            List<TMMetaData> metas = null;
+            (bool, bool) checks() => (ActionsTM.CheckGrpIDToText(s, s.Culs.Src, db), ActionsTM.CheckTextToGrpID(s, s.Culs.Src, db));
+            var found = new List<(bool, bool)>();
+            ui.Run(() => { metas = ActionsTM.TMLoadMetas(s); found.Add(checks()); });
+            var m = metas.Single(p => p.Name == DBName(tm));
+            Assert.Equal((5, "de-DE", 3, 1), (m.Version, m.Src.Name, m.Cnt, m.TmpCnt));
+
+            Write(tm, ("Pumpe", "pump unit"));   // another group for the same source text
+            ui.Run(() => found.Add(checks()));
+            using (var dbf = pg.TEM.GetTelviniaDbFactoryTM(DBName(tm)))
+            using (var con = dbf.OpenConnection())
+            using (var tr = con.BeginTransaction())
+            {
+                Guid id(string src) => ActionsTM.getTMData(s, DBName(tm)).Rows.First(p => p.TxtPair.Src == src).tuid;
+                AdaDBTM.I.updTU(dbf, tr, id("Ventil"), AdaDBTM.I.getGroupID(dbf, tr, id("Pumpe")), false);   // Ventil in a group of Pumpe
+                tr.Commit();
+            }
+            ui.Run(() => found.Add(checks()));
+            Assert.Equal(new[] { (true, true), (false, true), (false, false) }, found);
+            Assert.Empty(ui.Ids);
+        }
+
         // File › Import translations from XLSX (the workbook File › Export to XLSX wrote, CvXlxToTM): the translations
         // typed into it go into the project and, as temporary entries, into its TM
         [Fact]
@@ -321,7 +353,7 @@ namespace TelviniaTE.Tests
                     new KeyValuePair<TEContentType, TxtPair>(TEContentType.Text, new TxtPair("Motor 1 laeuft", "Motor 1 running")) });
                 mw.S.TM = tm;
                 var tc = mw.Add(new WindowTranslationMemoryContext(mw.S), DockState.DockBottom);
-                mw.Notify(WindowInfo.DataSourceOpened);
+                mw.Notify(WindowInfo.OnEndOpeningDataSource);
                 mw.Notify(WindowInfo.SubWindowActivated, mw.Trn);
                 mw.Grid.CurrentCell = mw.Grid["txt|en-US", 1];
                 mw.Grid.CurrentCell = mw.Grid["txt|en-US", 0];
@@ -337,5 +369,55 @@ namespace TelviniaTE.Tests
                 Assert.Equal("Motor 1 running", mw.Grid["txt|en-US", 0].Value);
             }
         });
-    }
+    
+
+        // the TM window as frmMain shows it beside the translation window: once the file is open it lists the entries of
+        // the connected TM; its grid sorts (context menu), copies (Edit › Copy), filters (View › Apply filter, OK) and
+        // removes an entry (context menu on the selected row, Yes)
+        [Fact]
+        public void WindowListsTheEntriesAndSortsCopiesFiltersAndRemovesThem() => MainWindows.Run(mw =>
+        {
+            mw.Open("Motor;motor");
+            string n = pg.NewName("tm");
+            pg.TEM.CreateDatabase(n, EnumTelviniaDBType.TranslationMemory, false);
+            using (var tm = new PostgresDBTranslationMemory(null, pg.TEM, n))
+            {
+                tm.PrepareTranslationMemory(mw.S.Culs.Src);
+                tm.Open2(PrgSinkDummy.I, mw.S.Culs);
+                tm.CreateEntries(PrgSinkDummy.I, "other", mw.S.Culs, new[] { ("Pumpe", "pump"), ("Ventil", "valve"), ("Motor", "motor") }
+                    .Select(p => new KeyValuePair<TEContentType, TxtPair>(TEContentType.Text, new TxtPair(p.Item1, p.Item2))).ToList());
+                tm.Reload(PrgSinkDummy.I, false);
+                mw.S.TM = tm;
+                var w = mw.Add(new WindowTranslationMemory(mw.S), DockState.Document);
+                mw.Notify(WindowInfo.OnEndOpeningDataSource);
+                DataGridView dgv = w.Controls.OfType<DataGridView>().Single();
+                string rows(string c) => string.Join(",", Enumerable.Range(0, dgv.RowCount).Select(i => dgv[c, i].Value));
+                Assert.Equal(3, dgv.RowCount);
+
+                dgv.CurrentCell = dgv["txt|de-DE", 0];
+                dgv.ContextMenuStrip.Items["SortDescending"].PerformClick();
+                Assert.Equal("Ventil,Pumpe,Motor", rows("txt|de-DE"));
+                dgv.ContextMenuStrip.Items["SortAscending"].PerformClick();
+                Assert.Equal(("Motor,Pumpe,Ventil", "motor,pump,valve"), (rows("txt|de-DE"), rows("txt|en-US")));
+
+                dgv.CurrentCell = dgv["txt|en-US", 2];
+                w.Copy(null, EventArgs.Empty);
+                Assert.Equal("valve", Clipboard.GetText());
+
+                dgv.CurrentCell = dgv["txt|de-DE", 1];   // the column filtered
+                MainWindows.OnDialog<frmFilter>(f => { UiAnswers.Type(f, "txtFilter", "ump"); UiAnswers.Ok(f); });
+                w.Filter(null, EventArgs.Empty);
+                Assert.Equal("Pumpe", rows("txt|de-DE"));
+                w.RemoveFilter(null, EventArgs.Empty);
+                Assert.Equal(3, dgv.RowCount);
+
+                dgv.ClearSelection();
+                dgv.Rows[1].Selected = true;
+                dgv.ContextMenuStrip.Items["RemoveEntry"].PerformClick();
+                Assert.Equal("Motor,Ventil", rows("txt|de-DE"));
+                tm.Reload(PrgSinkDummy.I, true);
+                Assert.DoesNotContain(tm.LoadedTM.Rows, p => p.TxtPair.Src == "Pumpe");
+            }
+        });
+}
 }
