@@ -262,5 +262,36 @@ namespace TelviniaTE.Tests
             });
             Assert.Equal("valve", typed);
         }
+            // a PostgreSQL project opened through the main window (the grid's columns in the DataTable's order), term matching
+        // for all rows chosen in Tools › Options: the term marks fall on the term's words in the source and target texts
+        // (read from the translation cache: the grid's RowCount races the updater under Mono), and View › Terminology
+        // context window shows the terms of the current row
+        [Fact]
+        public void TermMarksAndContextWindowOnAPostgreSQLProject()
+        {
+            var ps = ProjectWithTerminology(("Pumpe an", "pump on"), ("Ventil zu", "valve closed"), ("Pumpe aus", "motor off"));
+            var t = ps.Prj.GetConnectedTerminologies().All.Single();
+            t.Open(PrgSinkDummy.I);
+            t.SwitchCul(ps.Culs, false, PrgSinkDummy.I);
+            t.AddTrm("pump", ps.Culs.Tgt, t.AddTrm("Pumpe", ps.Culs.Src).rel);
+            string[] marks = null;
+            string shown = null;
+            var ui = new UiAnswers().Form<frmOptions>(f => { f.matchTermChoice = ((int)TermCheckMode.ALL).ToString(); UiAnswers.Ok(f); });
+            withMain(ui, ps, (main, s) =>
+            {
+                foreach (var h in new[] { "HandleClickToolsOptions", "HandleClickViewTerminologyContextWindow" })
+                    typeof(frmMain).GetMethod(h, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, new object[] { main, EventArgs.Empty });
+                var rows = Enumerable.Range(0, s.CacheTrn.RowCntFiltered).Select(s.CacheTrn.getRowFiltered).ToArray();
+                var end = DateTime.Now.AddSeconds(20);
+                while (!rows.All(p => p.hasMarks()) && DateTime.Now < end)
+                    Application.DoEvents();
+                marks = rows.Select(p => p.getMarks()).Select(m => string.Concat(m?.Src.Marks.Marks.Keys) + "|" + string.Concat(m?.Tgt.Marks.Marks.Keys)).ToArray();
+                var grid = (DataGridView)((Control)field(main, "wndTrn")).Controls.Find("dgvTranslation", true)[0];
+                grid.CurrentCell = grid["txt|en-US", 2];
+                shown = string.Join(",", ((System.Collections.IDictionary)field(field(field(main, "wndTrmCtx"), "trmView"), "m_positions")).Keys.OfType<TrmIF>().Select(p => p.Txt));
+            });
+            Assert.Equal(new[] { "0|0", "|", "0|" }, marks);   // word 0 of "Pumpe an"/"pump on"; none; "Pumpe" only
+            Assert.Equal("Pumpe,pump", shown);
+        }
     }
 }
