@@ -9,9 +9,11 @@ using System.Threading;
 using System.Windows.Forms;
 using Telvinia.Component;
 using Telvinia.Data.Base;
+using Telvinia.Data.RalroRix;
 using Telvinia.Resources;
 using Telvinia.TE.Client;
 using Telvinia.TE.Components.Search;
+using Telvinia.TE.DataSource;
 using Telvinia.TE.Forms;
 using Telvinia.TE.LicenseCheck;
 using Telvinia.UIForms.TE;
@@ -78,6 +80,44 @@ namespace TelviniaTE.Tests
                     m.Frm.Dispose();
                 }
             });
+        }
+
+        // Database › Open of a translation DB of the rows given (as frmMain.OpenDB opens it), on the same UI thread
+        private static void withDB(Action<Main> job, UiAnswers ui, params (string, string)[] rows)
+        {
+            using (var dbs = new PgTestDBs())
+            {
+                var ps = dbs.NewProject(rows);
+                string db = ((DSDBIF)ps.DS).DatabaseName;
+                ps.DS.Close();
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "te-grid-" + Guid.NewGuid())).FullName);
+                ui.Run(() =>
+                {
+                    LanguageTexts.DONTFETCHTEXTS = true;
+                    LanguageTexts.DefaultTexts = new LanguageTexts(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TranslationEditor.xml"));
+                    LicData.I.clrData();
+                    var m = new Main { Frm = Program.CreateMainForm(), Msgs = ui };
+                    try
+                    {
+                        frmSplash.CloseForm();
+                        ExTEMessageBoxIF.ActiveUIFB = ui;
+                        m.Session.UserSettings.ValidateLanguages = false;
+                        m.Frm.Show();
+                        Application.DoEvents();
+                        ExSession.SetDummyTaskRights(m.Session);
+                        m.Session.TEMaster = dbs.TEM;
+                        Assert.True(m.Frm.OpenDB(db, false, false));
+                        Application.DoEvents();
+                        ui.Ids.Clear();
+                        job(m);
+                    }
+                    catch (TargetInvocationException ti) { ExceptionDispatchInfo.Capture(ti.InnerException).Throw(); }
+                    finally
+                    {
+                        m.Frm.Dispose();
+                    }
+                });
+            }
         }
 
         private static object trn(Main m, string name) => typeof(WindowTranslation).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(m.Trn);
@@ -198,5 +238,50 @@ namespace TelviniaTE.Tests
             Assert.Equal("Page 3", m.Grid[((DataGridViewColumn)trn(m, "colTgt")).Index, 0].Value);
             Assert.Empty(m.Msgs.Ids);
         });
+        // View › Apply text filter on the edit state column (its states ticked in frmFilter) keeps the rows in those states
+        [Fact]
+        public void FilterByEditStateKeepsTheRowsInThatStateAndRemoveFilterBringsTheRest()
+        {
+            var ui = new UiAnswers().Form<frmFilter>(f =>
+            {
+                var clb = (CheckedListBox)f.Controls.Find("clbEditStates", true)[0];
+                Assert.True(clb.Visible); // the current cell's column (edit state) offered
+                clb.SetItemChecked(clb.Items.IndexOf(EditState.Translated), true);
+                UiAnswers.Ok(f);
+            });
+            withDB(m =>
+            {
+                Cul en = m.Session.DS.EffTgtCul;
+                int es = m.Grid.Columns[en.getColNameES()].Index;
+                m.Grid.CurrentCell = m.Grid[es, 1];
+                typeof(WindowTranslation).GetMethod("HandleGridTranslationsCellContentClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(m.Trn, new object[] { m.Grid, new DataGridViewCellEventArgs(es, 1) });
+                var cm = (ContextMenuStrip)trn(m, "mnuContextEditState");
+                cm.Items[nameof(EditState.Translated)].PerformClick();
+                cm.Close();
+                m.Click("mnuViewApplyTextFilter");
+                Assert.Equal(1, rows(m));
+                Assert.Equal("World", m.Grid[((DataGridViewColumn)trn(m, "colTgt")).Index, 0].Value);
+                m.Click("mnuViewRemoveFilter");
+                Assert.Equal(3, rows(m));
+                Assert.Empty(m.Msgs.Ids);
+            }, ui, ("Hallo", "Hello"), ("Welt", "World"), ("Stop", "Stop"));
+        }
+
+        // Edit › Delete empties the current target cell only (WindowTranslation.Delete: the other selected cells stay)
+        [Fact]
+        public void DeleteEmptiesTheCurrentTargetCell() => withFile("1\tHallo\tHello\r\n2\tWelt\tWorld\r\n3\tStop\tStop\r\n", m =>
+        {
+            var tgt = (DataGridViewColumn)trn(m, "colTgt");
+            m.Grid.Focus();
+            m.Grid.CurrentCell = m.Grid[tgt.Index, 0];
+            m.Grid[tgt.Index, 1].Selected = true;
+            m.Click("mnuEditDelete");
+            m.Grid.CurrentCell = m.Grid[tgt.Index, 2];
+            for (int i = 0; i < 100 && m.Session.DS.Tbl.Rows[0][tgt.Name] as string != ""; i++) { Application.DoEvents(); Thread.Sleep(50); }
+            Assert.Equal(new[] { "", "World", "Stop" }, m.Session.DS.Tbl.Rows.Cast<DataRow>().Select(r => r[tgt.Name] as string));
+            Assert.Empty(m.Msgs.Ids);
+        });
     }
 }
+
