@@ -268,6 +268,32 @@ namespace TelviniaTE.Tests
             }, ui, ("Hallo", "Hello"), ("Welt", "World"), ("Stop", "Stop"));
         }
 
+        // the same on the flags column: the flag set with key 3 ticked in frmFilter's flag tiles
+        [Fact]
+        public void FilterByFlagKeepsTheFlaggedRow()
+        {
+            var ui = new UiAnswers().Form<frmFilter>(f =>
+            {
+                var flags = all(f).OfType<ucFilterFlagsGrp>().Single();
+                Assert.True(flags.Visible);
+                flags.ToggleFlagDataIndex(3);
+                Assert.Equal(8L, f.ActiveMask);
+                UiAnswers.Ok(f);
+            });
+            withDB(m =>
+            {
+                int fl = m.Grid.Columns[m.Session.DS.EffTgtCul.getColNameFlags()].Index;
+                m.Grid.CurrentCell = m.Grid[fl, 2];
+                Assert.True(key(m, Keys.D3));
+                m.Click("mnuViewApplyTextFilter");
+                Assert.Equal(1, rows(m));
+                Assert.Equal("Stop", m.Grid[((DataGridViewColumn)trn(m, "colTgt")).Index, 0].Value);
+                Assert.Empty(m.Msgs.Ids);
+            }, ui, ("Hallo", "Hello"), ("Welt", "World"), ("Stop", "Stop"));
+        }
+
+        private static IEnumerable<Control> all(Control c) => c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(all(k)));
+
         // Edit › Delete empties the current target cell only (WindowTranslation.Delete: the other selected cells stay)
         [Fact]
         public void DeleteEmptiesTheCurrentTargetCell() => withFile("1\tHallo\tHello\r\n2\tWelt\tWorld\r\n3\tStop\tStop\r\n", m =>
