@@ -71,17 +71,6 @@ namespace TelviniaTE.Tests
             public void ShowStacktrace(Exception x) => Ids.Add(x.Message);
         }
 
-        // the completions of this thread's workers come back to it (Mono posts those of every WinForms thread to the
-        // first thread that made a control, which may have ended or stopped pumping)
-        private sealed class ThreadContext : SynchronizationContext
-        {
-            private readonly Control c = new Control();
-            public ThreadContext() { c.CreateControl(); }
-            public override void Post(SendOrPostCallback d, object state) => c.BeginInvoke(d, state);
-            public override void Send(SendOrPostCallback d, object state) => c.Invoke(d, state);
-            public override SynchronizationContext CreateCopy() => this;
-        }
-
         private readonly Msgs msgs = new Msgs();
         private readonly string dir = Path.Combine(Path.GetTempPath(), "te-client-" + Guid.NewGuid());
 
@@ -100,28 +89,9 @@ namespace TelviniaTE.Tests
             ExTEMessageBoxIF.ActiveUIFB = null;
         }
 
-        // the translation window's write worker must be started from the main thread, named as Main names it
-        private static void onMainThread(Action a)
-        {
-            Exception error = null;
-            var t = new Thread(() =>
-            {
-                WindowsFormsSynchronizationContext.AutoInstall = false;
-                try
-                {
-                    SynchronizationContext.SetSynchronizationContext(new ThreadContext());
-                    a();
-                }
-                catch (Exception ex) { error = ex; }
-                finally { WindowsFormsSynchronizationContext.AutoInstall = true; }
-            }) { Name = "TEMain", IsBackground = true };
-            t.SetApartmentState(ApartmentState.STA);
-            t.Start();
-            if (!t.Join(TimeSpan.FromSeconds(90)))
-                throw new TimeoutException("the main thread did not end");
-            if (error != null)
-                ExceptionDispatchInfo.Capture(error).Throw();
-        }
+        // the translation window's write worker must be started from the main thread, named as Main names it: the tests'
+        // one UI thread (Mono sends every window-thread callback to the first thread that made a window)
+        private static void onMainThread(Action a) => UiAnswers.OnMainThread(a);
 
         private frmMain start()
         {
