@@ -324,7 +324,7 @@ namespace Telvinia.TE.Client
             if (!hasTrm)
                 return null;
 
-            var trn = ChcTrn_?.getRowFiltered(rc.row);
+            var trn = ChcTrn_?.getRowFilteredSafe(rc.row);
             var marks = trn == null ? null : trn.getMarks();
 
 

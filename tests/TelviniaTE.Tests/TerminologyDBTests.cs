@@ -293,5 +293,30 @@ namespace TelviniaTE.Tests
             Assert.Equal(new[] { "0|0", "|", "0|" }, marks);   // word 0 of "Pumpe an"/"pump on"; none; "Pumpe" only
             Assert.Equal("Pumpe,pump", shown);
         }
+
+        // the quick filters of terminology (used, unused, no entry; shown in the suite style only: clicked behind that
+        // check), each answered with the priorities dialog's OK and taken off again; the grid is painted while the filter's
+        // progress dialog runs, with fewer rows filtered than it shows (its term marks threw, and Mono then ended the program)
+        [Fact]
+        public void GridTerminologyFiltersKeepTheRowsOfTheirTermMatches()
+        {
+            var kept = new System.Collections.Generic.List<string>();
+            MainWindows.Run(mw =>
+            {
+                mw.Open("Pumpe an;pump on", "Ventil zu;valve closed", "Pumpe aus;motor off");
+                var t = TerminologyDummy.NewDummy("plant", mw.S.DS.EffCuls, PrgSinkDummy.I);
+                t.AddTrm(new TxtPair("Pumpe", "pump"), DateTime.Now, mw.S.DS.EffCuls);
+                mw.S.Terminologies.Add(t);
+                mw.S.Terminologies.SelectedName = t.NameFull;
+                foreach (var name in new[] { "mnuViewFilterUsedTerminology", "mnuViewFilterUnusedTerminology", "mnuViewFilterNoTerminologyEntry" })
+                {
+                    MainWindows.OnDialog<WinDialogTE>(f => f.DialogResult = DialogResult.OK);
+                    mw.ClickTool(name);
+                    kept.Add(string.Join(",", Enumerable.Range(0, mw.S.CacheTrn.RowCntFiltered).Select(i => mw.S.CacheTrn.getRowFiltered(i)["txt|de-DE"])));
+                    mw.Trn.RemoveFilter();
+                }
+            });
+            Assert.Equal(new[] { "Pumpe an", "Pumpe aus", "Ventil zu" }, kept);
+        }
     }
 }
