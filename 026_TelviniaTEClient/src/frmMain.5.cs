@@ -199,7 +199,7 @@ namespace Telvinia.TE.Client
         {
             if (m_suspendactivecontentchange)
                 return;
-            Window w = dockPanelMain.ActiveContent as Window;
+            Window w = sender is Window s ? (s.Visible ? s : null) : dockPanelMain.ActiveContent as Window;
             if (w == null || !w.CanActivate || w == wndActive)
                 return;
 

@@ -292,6 +292,9 @@ namespace Telvinia.TE.Client
             wndCtxContent.FormClosing += HandlePanelWindowClosing;
             wndCtxInfo.FormClosing += HandlePanelWindowClosing;
             wndRev.FormClosing += HandlePanelWindowClosing;
+            if (Type.GetType("Mono.Runtime") != null) // Mono's DockPanel follows no focus (no Windows hook): the document tab brought to front is the active content
+                foreach (Window w in new Window[] { wndTrn, wndTM, wndTrm, wndCtxInfo })
+                    w.VisibleChanged += HandleDockPanelActiveContentChanged;
 
             ConnectMenuEvents();
             GenerateMenuEntries();

@@ -217,6 +217,42 @@ namespace TelviniaTE.Tests
             Assert.Empty(m.Msgs.Ids);
         });
 
+        // Edit › Search in the TM grid: the TM window shown in the translation window's pane (as the suite styles lay it
+        // out; hidden in style Te) with a PostgreSQL TM, its tab brought to front, then the translation window's and back
+        // (under Mono the tab in front is what makes a document window the active one); Find next selects the TM's match
+        [Fact]
+        public void SearchFindsInTheTMGridWhoseTabIsInFront()
+        {
+            using (var pg = new PgTestDBs())
+                withFile("1\tMotor\tmotor\r\n", m =>
+                {
+                    string n = pg.NewName("tm");
+                    pg.TEM.CreateDatabase(n, EnumTelviniaDBType.TranslationMemory, false);
+                    using (var tm = new PostgresDBTranslationMemory(null, pg.TEM, n))
+                    {
+                        tm.PrepareTranslationMemory(m.Session.DS.EffCuls.Src);
+                        tm.Open2(PrgSinkDummy.I, m.Session.DS.EffCuls);
+                        tm.CreateEntries(PrgSinkDummy.I, "other", m.Session.DS.EffCuls, new[] { ("Pumpe", "pump"), ("Ventil", "valve") }
+                            .Select(p => new KeyValuePair<TEContentType, TxtPair>(TEContentType.Text, new TxtPair(p.Item1, p.Item2))).ToList());
+                        tm.Reload(PrgSinkDummy.I, false);
+                        m.Session.TM = tm;
+                        var w = (WindowTranslationMemory)m.field("wndTM");
+                        m.Frm.Notify(WindowInfo.OnEndOpeningDataSource);
+                        w.Show(m.Trn.Pane, null);
+                        m.Trn.Pane.ActiveContent = m.Trn;
+                        m.Trn.Pane.ActiveContent = w;
+                        var tmGrid = w.Controls.OfType<DataGridView>().Single();
+                        tmGrid.CurrentCell = tmGrid[tmGrid.Columns.Cast<DataGridViewColumn>().First(c => c.Name.EndsWith("en-US")).Index, 0];
+                        m.Click("mnuEditSearchReplace");
+                        var dlg = (frmSearch)typeof(frmMain).GetProperty("dlgSearch", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(m.Frm);
+                        var fnd = all(dlg).OfType<ucReplace>().First(u => u.Modus == ModusSearch.Search);
+                        fnd.BrabevioFind.Text = "valve";
+                        UiAnswers.Press(fnd.BtnFnd);
+                        Assert.Equal("valve", tmGrid.CurrentCell.Value);
+                    }
+                });
+        }
+
         [Fact]
         public void UppercaseFilterShowsTheRowsWrittenInCapitals()
         {
