@@ -28,85 +28,22 @@ namespace TelviniaTE.Tests
     [Collection("LicData")]
     public class GridEditTests
     {
-        private sealed class Main
-        {
-            public frmMain Frm;
-            public UiAnswers Msgs;
-            public WindowTranslation Trn => (WindowTranslation)field("wndTrn");
-            public SessionIF Session => (SessionIF)field("Session_");
-            public DataGridView Grid => Trn.Controls.OfType<DataGridView>().First();
-            public object field(string name) => typeof(frmMain).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Frm);
-            public void call(string name, params object[] args) => typeof(frmMain).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Frm, args);
-            public ToolStripItem Item(string name) => all(((MenuStrip)field("mnuMainMenu")).Items).First(i => i.Name == name);
-            private static IEnumerable<ToolStripItem> all(ToolStripItemCollection items) =>
-                items.Cast<ToolStripItem>().SelectMany(i => new[] { i }.Concat(i is ToolStripDropDownItem d ? all(d.DropDownItems) : Enumerable.Empty<ToolStripItem>()));
-            public int Tgt => ((DataGridViewColumn)typeof(WindowTranslation).GetField("colTgt", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Trn)).Index;
-        }
-
-        // the main window (run in UiAnswers.Run) with settings in a folder of its own, the data source opened by open
-        private static void withMain(string dir, Action<Main> open, Action<Main> job, UiAnswers ui = null)
-        {
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", dir);
-            ui = ui ?? new UiAnswers();
-            ui.Run(() =>
-            {
-                LanguageTexts.DONTFETCHTEXTS = true;
-                LanguageTexts.DefaultTexts = new LanguageTexts(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TranslationEditor.xml"));
-                LicData.I.clrData();
-                var m = new Main { Frm = Program.CreateMainForm(), Msgs = ui };
-                try
-                {
-                    frmSplash.CloseForm();
-                    ExTEMessageBoxIF.ActiveUIFB = ui;
-                    m.Session.UserSettings.ValidateLanguages = false;
-                    m.Frm.Show();
-                    Application.DoEvents();
-                    ExSession.SetDummyTaskRights(m.Session);
-                    open(m);
-                    Application.DoEvents();
-                    ui.Ids.Clear(); // the first argument of the test host opened as a file, the licence's note (a viewer)
-                    job(m);
-                }
-                catch (TargetInvocationException ti) { ExceptionDispatchInfo.Capture(ti.InnerException).Throw(); }
-                finally
-                {
-                    m.Frm.Dispose();
-                }
-            });
-        }
-
         // File › Open of a WinCC 7 text library of the rows given (TextId, German, English)
-        private static void withFile(string rows, Action<Main> job, UiAnswers ui = null)
+        private static void withFile(string rows, Action<GridMain> job, UiAnswers ui = null)
         {
-            string dir = Path.Combine(Path.GetTempPath(), "te-gridedit-" + Guid.NewGuid());
-            Directory.CreateDirectory(dir);
-            string fn = Path.Combine(dir, "p_Texts.txt");
-            File.WriteAllText(fn, "\uFEFF<TextLibrary>\r\nTextId\tDeutsch\tEnglish\r\n" + rows);
-            File.WriteAllText(Path.Combine(dir, "p_Languages.txt"), "\uFEFF<Languages>\r\nLanguage\tLCID\r\nDeutsch\t1031\r\nEnglish\t1033\r\n");
-            withMain(dir, m => m.call("OpenFile", fn), job, ui);
+            string fn = GridMain.TextLibrary(rows);
+            GridMain.Run(Path.GetDirectoryName(fn), m => m.call("OpenFile", fn), job, ui);
         }
 
         // File › Open of a file of the text given; job gets its name
-        private static void withFile(string name, string text, Action<Main, string> job, UiAnswers ui = null)
+        private static void withFile(string name, string text, Action<GridMain, string> job, UiAnswers ui = null)
         {
-            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "te-gridedit-" + Guid.NewGuid())).FullName;
-            string fn = Path.Combine(dir, name);
+            string fn = Path.Combine(GridMain.NewDir(), name);
             File.WriteAllText(fn, text);
-            withMain(dir, m => m.call("OpenFile", fn), m => job(m, fn), ui);
+            GridMain.Run(Path.GetDirectoryName(fn), m => m.call("OpenFile", fn), m => job(m, fn), ui);
         }
 
-        // Database › Open of a translation DB of the rows given (as frmMain.OpenDB opens it)
-        private static void withDB(Action<Main> job, params (string, string)[] rows)
-        {
-            using (var dbs = new PgTestDBs())
-            {
-                var ps = dbs.NewProject(rows);
-                string db = ((DSDBIF)ps.DS).DatabaseName;
-                ps.DS.Close();
-                string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "te-gridedit-" + Guid.NewGuid())).FullName;
-                withMain(dir, m => { m.Session.TEMaster = dbs.TEM; Assert.True(m.Frm.OpenDB(db, false, false)); }, job);
-            }
-        }
+        private static void withDB(Action<GridMain> job, params (string, string)[] rows) => GridMain.WithDB(job, null, rows);
 
         private static void pump(Func<bool> until)
         {
@@ -125,7 +62,7 @@ namespace TelviniaTE.Tests
             Assert.Equal(new[] { "info.AskFormatAll" }, m.Msgs.Ids); // answered Yes
         });
 
-        private static bool key(Main m, Keys k) => (bool)typeof(WindowTranslation).GetMethod("HandleKeyCmdPressed", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(m.Trn, new object[] { k });
+        private static bool key(GridMain m, Keys k) => (bool)typeof(WindowTranslation).GetMethod("HandleKeyCmdPressed", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(m.Trn, new object[] { k });
 
         // a click on the edit state cell of a DB's row opens the edit states' context menu; the flag keys toggle flags
         [Fact]
@@ -151,7 +88,7 @@ namespace TelviniaTE.Tests
             Assert.Empty(m.Msgs.Ids);
         }, ("Hallo", "Hello"), ("Welt", "World"));
 
-        private static void click(Main m, string item) { Assert.True(m.Item(item).Enabled, item + " is off"); m.Item(item).PerformClick(); }
+        private static void click(GridMain m, string item) { Assert.True(m.Item(item).Enabled, item + " is off"); m.Item(item).PerformClick(); }
 
         // Edit › Copy of two target cells gives their texts as CSV (ExDataObject); Cut takes one cell's text, Paste puts it in another
         [Fact]
@@ -258,7 +195,7 @@ namespace TelviniaTE.Tests
         [Fact]
         public void FlexToolbarFormatsTheSelectionOfATargetCell()
         {
-            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "te-gridedit-" + Guid.NewGuid())).FullName, fn = Path.Combine(dir, "flex.xls");
+            string dir = GridMain.NewDir(), fn = Path.Combine(dir, "flex.xls");
             var wb = new NPOI.HSSF.UserModel.HSSFWorkbook();
             var sh = wb.CreateSheet("Sheet1");
             string[][] rows = { new[] { "$_Languages" }, new[] { "7(1) German", "9(1) English" }, new[] { "$_Typ" }, new[] { "<text>Motor an</text>", "<text>Motor on</text>" }, new[] { "<text>Motor aus</text>", "<text>Motor off</text>" } };
@@ -266,7 +203,7 @@ namespace TelviniaTE.Tests
                 for (int c = 0; c < rows[r].Length; c++)
                     (sh.GetRow(r) ?? sh.CreateRow(r)).CreateCell(c).SetCellValue(rows[r][c]);
             using (var fs = File.Create(fn)) wb.Write(fs);
-            withMain(dir, m => m.call("OpenFile", fn), m =>
+            GridMain.Run(dir, m => m.call("OpenFile", fn), m =>
             {
                 int tgt = m.Tgt;
                 m.Grid.Focus();

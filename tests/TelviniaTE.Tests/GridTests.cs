@@ -27,102 +27,22 @@ namespace TelviniaTE.Tests
     [Collection("LicData")]
     public class GridTests
     {
-        private sealed class Main
+        // File › Open of a WinCC 7 text library of the rows given (TextId, German, English)
+        private static void withFile(string rows, Action<GridMain> job, UiAnswers ui = null)
         {
-            public frmMain Frm;
-            public UiAnswers Msgs;
-            public WindowTranslation Trn => (WindowTranslation)field("wndTrn");
-            public SessionIF Session => (SessionIF)field("Session_");
-            public DataGridView Grid => Trn.Controls.OfType<DataGridView>().First();
-            public object field(string name) => typeof(frmMain).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Frm);
-            public void call(string name, params object[] args) => typeof(frmMain).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Frm, args);
-            public ToolStripItem Item(string name) => all(((MenuStrip)field("mnuMainMenu")).Items).First(i => i.Name == name);
-            private static IEnumerable<ToolStripItem> all(ToolStripItemCollection items) =>
-                items.Cast<ToolStripItem>().SelectMany(i => new[] { i }.Concat(i is ToolStripDropDownItem d ? all(d.DropDownItems) : Enumerable.Empty<ToolStripItem>()));
-            public void Click(string menuItem) => ((ToolStripItem)field(menuItem)).PerformClick();
-        }
-
-        // all on the tests' one UI thread (UiAnswers.Run): Mono's WinForms brings every worker's end (the progress
-        // dialogs of the filters and bulk operations) back to the first thread that made a window
-        private static void withFile(string rows, Action<Main> job, UiAnswers ui = null)
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "te-grid-" + Guid.NewGuid());
-            Directory.CreateDirectory(dir);
-            string fn = Path.Combine(dir, "p_Texts.txt");
-            File.WriteAllText(fn, "\uFEFF<TextLibrary>\r\nTextId\tDeutsch\tEnglish\r\n" + rows);
-            File.WriteAllText(Path.Combine(dir, "p_Languages.txt"), "\uFEFF<Languages>\r\nLanguage\tLCID\r\nDeutsch\t1031\r\nEnglish\t1033\r\n");
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", dir);
-            ui = ui ?? new UiAnswers();
-            ui.Run(() =>
+            string fn = GridMain.TextLibrary(rows);
+            GridMain.Run(Path.GetDirectoryName(fn), m =>
             {
-                LanguageTexts.DONTFETCHTEXTS = true;
-                LanguageTexts.DefaultTexts = new LanguageTexts(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TranslationEditor.xml"));
-                LicData.I.clrData();
-                var m = new Main { Frm = Program.CreateMainForm(), Msgs = ui };
-                try
-                {
-                    frmSplash.CloseForm();
-                    ExTEMessageBoxIF.ActiveUIFB = ui; // the main form set its own
-                    m.Session.UserSettings.ValidateLanguages = false;
-                    m.Frm.Show();
-                    Application.DoEvents();
-                    ui.Ids.Clear(); // Shown opened the test host's first argument as a file
-                    ExSession.SetDummyTaskRights(m.Session);
-                    m.call("OpenFile", fn);
-                    Application.DoEvents();
-                    Assert.Equal(new[] { "frmMain.LicNotValid" }, ui.Ids); // basic style Te: a viewer
-                    ui.Ids.Clear();
-                    job(m);
-                }
-                catch (TargetInvocationException ti) { ExceptionDispatchInfo.Capture(ti.InnerException).Throw(); }
-                finally
-                {
-                    m.Frm.Dispose();
-                }
-            });
+                m.Msgs.Ids.Clear(); // Shown opened the test host's first argument as a file
+                m.call("OpenFile", fn);
+                Application.DoEvents();
+                Assert.Equal(new[] { "frmMain.LicNotValid" }, m.Msgs.Ids); // basic style Te: a viewer
+            }, job, ui);
         }
 
-        // Database › Open of a translation DB of the rows given (as frmMain.OpenDB opens it), on the same UI thread
-        private static void withDB(Action<Main> job, UiAnswers ui, params (string, string)[] rows)
-        {
-            using (var dbs = new PgTestDBs())
-            {
-                var ps = dbs.NewProject(rows);
-                string db = ((DSDBIF)ps.DS).DatabaseName;
-                ps.DS.Close();
-                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "te-grid-" + Guid.NewGuid())).FullName);
-                ui.Run(() =>
-                {
-                    LanguageTexts.DONTFETCHTEXTS = true;
-                    LanguageTexts.DefaultTexts = new LanguageTexts(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TranslationEditor.xml"));
-                    LicData.I.clrData();
-                    var m = new Main { Frm = Program.CreateMainForm(), Msgs = ui };
-                    try
-                    {
-                        frmSplash.CloseForm();
-                        ExTEMessageBoxIF.ActiveUIFB = ui;
-                        m.Session.UserSettings.ValidateLanguages = false;
-                        m.Frm.Show();
-                        Application.DoEvents();
-                        ExSession.SetDummyTaskRights(m.Session);
-                        m.Session.TEMaster = dbs.TEM;
-                        Assert.True(m.Frm.OpenDB(db, false, false));
-                        Application.DoEvents();
-                        ui.Ids.Clear();
-                        job(m);
-                    }
-                    catch (TargetInvocationException ti) { ExceptionDispatchInfo.Capture(ti.InnerException).Throw(); }
-                    finally
-                    {
-                        m.Frm.Dispose();
-                    }
-                });
-            }
-        }
-
-        private static object trn(Main m, string name) => typeof(WindowTranslation).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(m.Trn);
-        private static bool key(Main m, Keys k) => (bool)typeof(WindowTranslation).GetMethod("HandleKeyCmdPressed", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(m.Trn, new object[] { k });
-        private static DataGridViewColumn col(Main m, string prefix) => m.Grid.Columns.Cast<DataGridViewColumn>().First(c => c.Name.ToLower().StartsWith(prefix));
+        private static object trn(GridMain m, string name) => typeof(WindowTranslation).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(m.Trn);
+        private static bool key(GridMain m, Keys k) => (bool)typeof(WindowTranslation).GetMethod("HandleKeyCmdPressed", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(m.Trn, new object[] { k });
+        private static DataGridViewColumn col(GridMain m, string prefix) => m.Grid.Columns.Cast<DataGridViewColumn>().First(c => c.Name.ToLower().StartsWith(prefix));
 
         [Fact]
         public void F12CopiesTheSourceToTheTargetAndUndoTakesItBack() => withFile("1\tHallo\t\r\n2\tWelt\tWorld\r\n", m =>
@@ -156,7 +76,7 @@ namespace TelviniaTE.Tests
         });
 
 
-        private static string[] shownIds(Main m) => m.Grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].FormattedValue).ToArray();
+        private static string[] shownIds(GridMain m) => m.Grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].FormattedValue).ToArray();
 
         [Fact]
         public void EqualTranslationsFilterShowsTheRowsWhoseTargetIsTheSource() => withFile("1\tOK\tOK\r\n2\tWelt\tWorld\r\n3\tStop\tStop\r\n", m =>
@@ -167,7 +87,7 @@ namespace TelviniaTE.Tests
         });
 
         // the grid's rows once Mono's DataGridView has settled (its RowCount follows the cache a moment later)
-        private static int rows(Main m)
+        private static int rows(GridMain m)
         {
             int last = -1;
             for (int i = 0, same = 0; i < 200 && same < 5; i++)
@@ -285,7 +205,7 @@ namespace TelviniaTE.Tests
                 clb.SetItemChecked(clb.Items.IndexOf(EditState.Translated), true);
                 UiAnswers.Ok(f);
             });
-            withDB(m =>
+            GridMain.WithDB(m =>
             {
                 Cul en = m.Session.DS.EffTgtCul;
                 int es = m.Grid.Columns[en.getColNameES()].Index;
@@ -316,7 +236,7 @@ namespace TelviniaTE.Tests
                 Assert.Equal(8L, f.ActiveMask);
                 UiAnswers.Ok(f);
             });
-            withDB(m =>
+            GridMain.WithDB(m =>
             {
                 int fl = m.Grid.Columns[m.Session.DS.EffTgtCul.getColNameFlags()].Index;
                 m.Grid.CurrentCell = m.Grid[fl, 2];
