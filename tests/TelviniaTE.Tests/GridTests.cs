@@ -100,6 +100,17 @@ namespace TelviniaTE.Tests
             return last;
         }
 
+        // View › Apply text filter (frmFilter answered with the text offered) keeps the row "World" of three; View › Remove filter
+        private static void textFilterKeepsWorldThenRemoveBringsAllBack(GridMain m)
+        {
+            m.Click("mnuViewApplyTextFilter");
+            Assert.Equal(1, rows(m));
+            Assert.Equal("World", m.Grid[((DataGridViewColumn)trn(m, "colTgt")).Index, 0].Value);
+            m.Click("mnuViewRemoveFilter");
+            Assert.Equal(3, rows(m));
+            Assert.Empty(m.Msgs.Ids);
+        }
+
         [Fact]
         public void TextFilterHidesTheRowsWithoutTheTextAndRemoveFilterBringsThemBack()
         {
@@ -107,12 +118,7 @@ namespace TelviniaTE.Tests
             withFile("1\tHallo\tHello\r\n2\tWelt\tWorld\r\n3\tStop\tStop\r\n", m =>
             {
                 m.Grid.CurrentCell = m.Grid[((DataGridViewColumn)trn(m, "colTgt")).Index, 1]; // its column and text offered
-                m.Click("mnuViewApplyTextFilter");
-                Assert.Equal(1, rows(m));
-                Assert.Equal("World", m.Grid[((DataGridViewColumn)trn(m, "colTgt")).Index, 0].Value);
-                m.Click("mnuViewRemoveFilter");
-                Assert.Equal(3, rows(m));
-                Assert.Empty(m.Msgs.Ids);
+                textFilterKeepsWorldThenRemoveBringsAllBack(m);
             }, ui);
         }
 
@@ -146,11 +152,9 @@ namespace TelviniaTE.Tests
             using (var pg = new PgTestDBs())
                 withFile("1\tMotor\tmotor\r\n", m =>
                 {
-                    string n = pg.NewName("tm");
-                    pg.TEM.CreateDatabase(n, EnumTelviniaDBType.TranslationMemory, false);
-                    using (var tm = new PostgresDBTranslationMemory(null, pg.TEM, n))
+                    m.Session.TEMaster = pg.TEM;
+                    using (var tm = (PostgresDBTranslationMemory)ActionsTM.CreatePrepSafe(m.Session, pg.NewName("tm"), m.Session.DS.EffSrcCul))
                     {
-                        tm.PrepareTranslationMemory(m.Session.DS.EffCuls.Src);
                         tm.Open2(PrgSinkDummy.I, m.Session.DS.EffCuls);
                         tm.CreateEntries(PrgSinkDummy.I, "other", m.Session.DS.EffCuls, new[] { ("Pumpe", "pump"), ("Ventil", "valve") }
                             .Select(p => new KeyValuePair<TEContentType, TxtPair>(TEContentType.Text, new TxtPair(p.Item1, p.Item2))).ToList());
@@ -215,12 +219,7 @@ namespace TelviniaTE.Tests
                 var cm = (ContextMenuStrip)trn(m, "mnuContextEditState");
                 cm.Items[nameof(EditState.Translated)].PerformClick();
                 cm.Close();
-                m.Click("mnuViewApplyTextFilter");
-                Assert.Equal(1, rows(m));
-                Assert.Equal("World", m.Grid[((DataGridViewColumn)trn(m, "colTgt")).Index, 0].Value);
-                m.Click("mnuViewRemoveFilter");
-                Assert.Equal(3, rows(m));
-                Assert.Empty(m.Msgs.Ids);
+                textFilterKeepsWorldThenRemoveBringsAllBack(m);
             }, ui, ("Hallo", "Hello"), ("Welt", "World"), ("Stop", "Stop"));
         }
 
