@@ -16,7 +16,9 @@ unsigned int CalcCompressSize(const unsigned char *buf, unsigned int size)
 
 unsigned int CalcDecompressSize(const unsigned char *buf, unsigned int size)
 {
-    if (size < HEADSIZE)
+    /* no zlib stream header (deflate, window at most 32K, check bits) after the length: no compressed block */
+    if (size < HEADSIZE + 2 || (buf[HEADSIZE] & 0x0F) != Z_DEFLATED || buf[HEADSIZE] >> 4 > 7
+        || (buf[HEADSIZE] << 8 | buf[HEADSIZE + 1]) % 31 != 0)
         return 0;
     return buf[0] | buf[1] << 8 | buf[2] << 16 | (unsigned int)buf[3] << 24;
 }

@@ -39,5 +39,18 @@ namespace TelviniaTE.Tests
             }
             File.Delete(file);
         }
+
+        // a file that is not compressed: its first bytes are no length to allocate ("Grü" would be 3.2 GB)
+        [Fact]
+        public void PlainTextIsNoCompressedData()
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, "Grün: Pumpe läuft\r\n");
+            using (var fs = new CompressedFileStream(file, FileMode.Open, FileAccess.Read))
+                Assert.Equal("could not decompress the data", Assert.Throws<IOException>(() => fs.GetUncompressedData()).Message);
+            using (var ms = new CompressedMemoryStream(File.ReadAllBytes(file)))
+                Assert.Equal("could not decompress the data", Assert.Throws<IOException>(() => ms.GetUncompressedData()).Message);
+            File.Delete(file);
+        }
     }
 }
