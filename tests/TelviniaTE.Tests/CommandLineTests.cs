@@ -78,7 +78,8 @@ namespace TelviniaTE.Tests
             Assert.Equal(4, File.ReadAllLines(f("Export.log")).Count(l => l.Contains("erfolgreich")));
         }
 
-        // -4 for a duplicate or missing argument or a value without name, -2 for a server that does not answer
+        // -4 for a duplicate or missing argument or a value without name, -2 for a server that does not answer or a host
+        // name that does not resolve, -1 for a log file in a folder that does not exist
         [Fact]
         public void BatchExportErrorCodes()
         {
@@ -87,6 +88,10 @@ namespace TelviniaTE.Tests
             Assert.Equal(code(-4), te("-exportTermTbx", "-dbname", "term_x", "term_y", "-exportfile", f("x.tbx")));
             Assert.Equal(code(-2), te("-exportTermTbx", "-dbname", "term_x", "-exportfile", f("x.tbx"), "-AccountServer", "127.0.0.1:1",
                 "-AccountUser", "u", "-AccountPassword", "p"));
+            Assert.Equal(code(-2), te("-exportTermTbx", "-dbname", "term_x", "-exportfile", f("x.tbx"), "-AccountServer", "nohost.invalid:5432",
+                "-AccountUser", "u", "-AccountPassword", "p"));
+            Assert.Equal(code(-1), te("-exportTermTbx", "-dbname", "term_x", "-exportfile", f("x.tbx"), "-AccountServer", "127.0.0.1:1",
+                "-AccountUser", "u", "-AccountPassword", "p", "-logs", f("no folder/x.log")));
         }
 
         // every format the convert command knows: an application file to the TE-CSV and back, names and paths in their case

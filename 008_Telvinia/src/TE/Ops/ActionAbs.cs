@@ -31,6 +31,11 @@ namespace Telvinia.TE.Ops
             {
                 throw new consExcServerUnreachable();
             }
+            // a host name that does not resolve: Npgsql (under Mono) throws the SocketException of its look-up unwrapped
+            catch (System.Net.Sockets.SocketException)
+            {
+                throw new consExcServerUnreachable();
+            }
         }
         protected DbFacIF CreDBFac()
         {

@@ -58,7 +58,15 @@ namespace Telvinia.TE.Ops
             {
                 if (l != null)
                 {
-                    l.logBoth(ex);
+                    l.logLocal(ex);
+                    try
+                    {
+                        l.logRemote(ex);
+                    }
+                    catch (Exception)
+                    {
+                        // the log file is what failed (-logs naming a folder that does not exist)
+                    }
                 }
                 retVal = UnkERR;
             }
