@@ -189,15 +189,13 @@ namespace Telvinia.Resources
 
 		public string GetTextX(string key)
 		{
-			if (DONTFETCHTEXTS)
-			{
-				return key;
-			}
 			if (!ConKey(key))
 			{
-				return "";
+				return DONTFETCHTEXTS ? key : "";
 			}
-			return this[key][(this[key].ContainsKey(current)) ? current : DEFAULT];
+			string text = this[key][(this[key].ContainsKey(current)) ? current : DEFAULT];
+			// the key stands for a text the file does not hold
+			return DONTFETCHTEXTS && text == "" ? key : text;
 		}
 
 		public string GetText2(string prefix, string key)

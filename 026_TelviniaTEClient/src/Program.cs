@@ -34,7 +34,7 @@ namespace Telvinia.TE.Client
 
             // the write worker of the translation window checks that it is started from this thread
             System.Threading.Thread.CurrentThread.Name = "TEMain";
-            // TranslationEditor.xml ships without texts: the UI shows the text keys
+            // TranslationEditor.xml holds only the texts the program formats with values: the UI shows the text keys for the others
             LanguageTexts.DONTFETCHTEXTS = true;
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);

@@ -290,7 +290,7 @@ namespace TelviniaTE.Tests
             withMain(main =>
             {
                 open(main, file);
-                Assert.Contains("info.nonASCIItags", ((WindowMessages)field(main, "wndMsg")).Controls[0].Text);
+                Assert.Contains("Tags with characters outside ASCII: ", ((WindowMessages)field(main, "wndMsg")).Controls[0].Text);
 
                 item(main, "mnuViewContextLinks").PerformClick();
                 var grid = (DataGridView)((Control)field(main, "wndTrn")).Controls.Find("dgvTranslation", true)[0];
