@@ -205,8 +205,8 @@ namespace Telvinia.Data.Base
                 p.Add(new string('-', p[0].Length));
                 p.Add(LineTextFileBrutto);
                 p.Add(LineWordFileBrutto);
-                p.Add(String.Format(ExLngTxts.ExlngDefTxt("info.StatisticAlreadyTranslatedTexts"), this.Stats.netto.text.shown));
-                p.Add(String.Format(ExLngTxts.ExlngDefTxt("info.StatisticAlreadyTranslatedWords"), this.Stats.netto.word.shown));
+                p.Add(String.Format(ExLngTxts.ExlngDefTxt("info.StatisticAlreadyTranslatedTexts"), this.Stats.trn.text.shown));
+                p.Add(String.Format(ExLngTxts.ExlngDefTxt("info.StatisticAlreadyTranslatedWords"), this.Stats.trn.word.shown));
                 p.Add(String.Format(ExLngTxts.ExlngDefTxt("info.StatisticAlreadyTranslatedTextsPercent"), this.Stats.txtNettTrnPrcShown));
                 p.Add(String.Format(ExLngTxts.ExlngDefTxt("info.StatisticAlreadyTranslatedWordsPercent"), this.Stats.wrdNettTrnPrcShown));
                 return p.ToArray();

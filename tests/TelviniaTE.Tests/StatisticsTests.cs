@@ -6,11 +6,13 @@ using System.Linq;
 using OfficeOpenXml;
 using Telvinia.Component;
 using Telvinia.Data.Base;
+using Telvinia.TE.Client;
 using Xunit;
 
 namespace TelviniaTE.Tests
 {
     // The statistics: text and word counts (brutto with repeats, netto once), the repeat classes and the quotation workbook.
+    [Collection("LicData")]
     public class StatisticsTests
     {
         [Fact]
@@ -70,6 +72,18 @@ namespace TelviniaTE.Tests
             Assert.Equal((75, 75), (st.pWordKompr, st.pTextKompr));
             Assert.Equal((30, 60, 6, 60), (st.pWordTransl, st.pWordTranslPrc, st.pTextTransl, st.pTextTranslPrc));
             Assert.Equal(0, new StatisticsNetto("empty", null, new allCount(), 0, 0).pWordKompr);
+        }
+
+        // File › Statistics of a file: the counts in the texts of TranslationEditor.xml; translated are the texts with a target
+        [Fact]
+        public void StatisticsDialogShowsTheCountsOfTheFile()
+        {
+            string fn = GridMain.TextLibrary("1\tMotor ein\tmotor on\r\n2\tPumpe aus\t\r\n3\tVentil auf\tvalve open\r\n");
+            string[] lines = null;
+            var ui = new UiAnswers().Form<frmStatistics>(f => { lines = f.txtStatistics.Lines; UiAnswers.Ok(f); });
+            GridMain.Run(Path.GetDirectoryName(fn), m => m.call("OpenFile", fn), m => m.Click("mnuFileStatistics"), ui);
+            Assert.Equal(new[] { "Texts: 3", "Words: 6", "Texts translated: 2", "Words translated: 4", "Texts translated (%): 66", "Words translated (%): 66" },
+                lines.Skip(2).Select(l => string.Join(" ", l.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))));
         }
 
         // the quotation workbook as ActionsDB.CreDBAngebotExpStats writes it (SaveStats2 less the DB query)
