@@ -255,7 +255,10 @@ namespace Telvinia.Resources
 
 		internal void LocalizeControl2(Control control, string pre)
 		{
-			control.Text = getTxt3(control.Text, pre, control.Name);
+			if (!(control is TextBoxBase textBox) || textBox.ReadOnly) // an input box holds the user's text
+			{
+				control.Text = getTxt3(control.Text, pre, control.Name);
+			}
 			foreach (Control control2 in control.Controls)
 			{
 				if (control2 is ToolStrip)

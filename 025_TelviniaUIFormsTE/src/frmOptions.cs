@@ -95,9 +95,10 @@ namespace Telvinia.UIForms.TE
             //UI
             s.UserSettings.EnableRTLInput = this.EnableRTL;
             s.UserSettings.ActivateIME = chkDynFilter.Checked;
-            // A null selection leaves the stored UI language unchanged. Otherwise a fresh
-            // CultureInfo is built from the selected entry's LCID.
-            if (this.MenuLanguage != null)
+            // A null selection or the same language leaves the stored UI language unchanged (setting
+            // it re-localises the windows). Otherwise a fresh CultureInfo is built from the selected
+            // entry's LCID.
+            if (this.MenuLanguage != null && this.MenuLanguage.LCID != s.UserSettings.UILanguage.LCID)
                 s.UserSettings.UILanguage = new CultureInfo(this.MenuLanguage.LCID);
             //Files
             s.UserSettings.ValidateLanguages = this.chkValidLanguages.Checked;

@@ -291,9 +291,11 @@ namespace Telvinia.TE.Client
             mnuEditRedo.Enabled = tsbtnRedo.Enabled = wndActive != null && wndActive.CanRedo;
         }
 
+        /// <summary>The main form's own captions (menus, tool strips); the docked windows localise theirs (UpdateLanguage).</summary>
         private void UpdateUILocale()
         {
-            ExLngTxts.LocalizeControl(this);
+            foreach (ToolStrip ts in toolstripMain.Controls.OfType<ToolStripPanel>().SelectMany(p => p.Controls.OfType<ToolStrip>()).Prepend(mnuMainMenu))
+                DefaultTexts.LocalizeToolstrip(ts, Name);
             UpdateStatusStrip();
         }
 
@@ -380,11 +382,16 @@ namespace Telvinia.TE.Client
         private void HandleClickToolsOptions(object sender, EventArgs e)
         {
             EnumPrgStyle ps = LicData.I.ProgramStyle;
-            frmOptions dlg = new frmOptions(DefaultTexts.Culs.Select(p => CulFac.FromSG(p)).ToArray(),
-                ps == EnumPrgStyle.TeNet || ps.isNetExtOrEnt(), Session_);
+            bool isnetversion = ps == EnumPrgStyle.TeNet || ps.isNetExtOrEnt();
+            frmOptions dlg = new frmOptions(DefaultTexts.Culs.Select(p => CulFac.FromSG(p)).ToArray(), isnetversion, Session_);
             if (dlg.ShowDialog(this) != DialogResult.OK)
                 return;
+            string dictionaryPath = Session_.UserSettings.SpellCheckDictionaryPath;
             dlg.ToSession(Session_);
+            if (isnetversion) // the servers tab
+                Session_.UserSettings.Servers = dlg.Servers;
+            if (Session_.UserSettings.SpellCheckDictionaryPath != dictionaryPath)
+                Session_.SpellDicManager = new SpellDicManager(Session_.UserSettings.SpellCheckDictionaryPath);
             Session_.UserSettings.Save();
             Notify(WindowInfo.UserSettingsChanged);
         }

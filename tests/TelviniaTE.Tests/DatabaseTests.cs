@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using Telvinia.Component;
 using Telvinia.Data.Base;
 using Telvinia.DbFactory;
+using Telvinia.Resources;
 using Telvinia.TE.Client;
 using Telvinia.TE.DataSource;
 using Telvinia.TE.Forms;
@@ -295,6 +296,43 @@ namespace TelviniaTE.Tests
                     Assert.Equal(new object[] { "Motor 1 an", "Motor 2 an" }, Enumerable.Range(0, grid.RowCount).Select(i => grid[de.ColNameText, i].Value).OrderBy(p => p));
                     call(main, "CloseFile", true);
                 }));
+            }
+        }
+
+        // Tools > Options > Servers (the tab of the network editions: the style their licence gives, set behind the check)
+        // adds the server under its host name; Database > Login logs in to it, and Database > Open lists the DBs at once
+        [Fact]
+        public void ServerAddedInOptionsIsUsedByLoginAndOpenListsTheDBs()
+        {
+            string server = (Environment.GetEnvironmentVariable("TE_PGFQDN") ?? "te-pg.localdomain") + ":" + pg.Port;
+            List<string> listed = null;
+            var ui = new UiAnswers()
+                .Form<frmOptions>(f =>
+                {
+                    UiAnswers.Press(f.Controls.Find("btnAdd", true)[0]);
+                    ((DataGridView)f.Controls.Find("dgServers", true)[0])[0, 0].Value = server;
+                    UiAnswers.Ok(f);
+                })
+                .Form<frmLogin>(f => { f.ServerPort = server; f.Credentials = new Creds(pg.User, pg.Password); UiAnswers.Ok(f); })
+                .Form<frmSelectTrn>(f => { listed = f.Controls.OfType<DGVSimpleTrnMetaData>().Single().Shown.Select(p => p.Name).ToList(); f.Close(); });
+            using (var dbs = new PgTestDBs())
+            {
+                var ps = dbs.NewProject(("Pumpe", "pump"));
+                ps.DS.Close();
+                try
+                {
+                    ui.Run(() => withMain(ui, null, main =>
+                    {
+                        LanguageTexts.DONTFETCHTEXTS = true; // the keys stand for the texts, as the program shows them
+                        typeof(LicData).GetProperty(nameof(LicData.ProgramStyle)).SetValue(LicData.I, EnumPrgStyle.TeNet);
+                        click(main, "HandleClickToolsOptions");
+                        click(main, "HandleClickDatabaseLogin");
+                        Assert.NotNull(((SessionIF)field(main, "Session_")).TEMaster);
+                        click(main, "hcTrnOpen");
+                    }));
+                }
+                finally { LicData.I.clrData(); LanguageTexts.DONTFETCHTEXTS = false; }
+                Assert.Contains(((DSDBIF)ps.DS).DatabaseName, listed);
             }
         }
 

@@ -77,6 +77,26 @@ namespace TelviniaTE.Tests
             Assert.Empty(new SpellDicManager(Path.Combine(d, "none")).Dictionaries);
         }
 
+        // Tools > Options of the main window (Program.CreateMainForm): the dictionary folder entered there, with spell check
+        // for new projects, marks the misspelt targets of the file opened next, without a restart
+        [Fact]
+        public void DictionaryFolderSetInOptionsMarksTheNextFileAtOnce()
+        {
+            string fn = GridMain.TextLibrary("1\tPumpe offen\tPump opne\r\n2\tVentil\tValve\r\n");
+            var ui = new UiAnswers().Form<frmOptions>(f =>
+            {
+                UiAnswers.Type(f, "txtDictionaryPath", Dir);
+                MainWindows.Ctl<CheckBox>(f, "chkActivateSpellCheck").Checked = true;
+                UiAnswers.Ok(f);
+            });
+            GridMain.Run(Path.GetDirectoryName(fn), m => m.Click("mnuToolsOptions"), m =>
+            {
+                m.call("OpenFile", fn);
+                var grid = (SpellCheckDataGridView)m.Grid;
+                Assert.Equal(new[] { "opne" }, grid.SpellCheck.GetEntry(0, m.Tgt).SelectMany(l => l).Select(w => w.word));
+            }, ui);
+        }
+
         // the misspelt words of a row's target as the grid's cells paint them
         private static IEnumerable<string> marked(MainWindows mw, int row) =>
             mw.Grid.SpellCheck.GetEntry(row, mw.Grid.Columns["txt|en-US"].Index).SelectMany(l => l).Select(w => w.word);

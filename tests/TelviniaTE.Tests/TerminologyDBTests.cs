@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Telvinia.Component;
 using Telvinia.Data.Base;
 using Telvinia.TE.Client;
+using Telvinia.Resources;
 using Telvinia.TE.LicenseCheck;
 using Telvinia.Spreadsheet;
 using Telvinia.TE.DataSource;
@@ -292,6 +293,41 @@ namespace TelviniaTE.Tests
             });
             Assert.Equal(new[] { "0|0", "|", "0|" }, marks);   // word 0 of "Pumpe an"/"pump on"; none; "Pumpe" only
             Assert.Equal("Pumpe,pump", shown);
+        }
+
+        // Tools > Options > OK in the main window with a DB project, its terminology in the term editor (the suite styles
+        // keep the terminology window: joined as in TermEditorEditsLandInTheDB) and the auto-translation window shown, with
+        // the UI language kept, then changed (a texts file of two languages): nothing throws, every caption stays
+        [Fact]
+        public void OptionsOkLeavesEveryCaptionOfTheOpenWindows()
+        {
+            var ps = ProjectWithTerminology(("Pumpe an", "pump on"));
+            string db = ((DSDBIF)ps.DS).DatabaseName, xml = Path.Combine(GridMain.NewDir(), "TranslationEditor.xml");
+            ps.DS.Close();
+            File.WriteAllText(xml, "<languagetexts><ltext><translation lang=\"en-US\"></translation><translation lang=\"de-DE\"></translation></ltext></languagetexts>");
+            var ui = new UiAnswers().Form<frmOptions>(UiAnswers.Ok)
+                .Form<frmOptions>(f => { ((ComboBox)f.Controls.Find("cbxMenuLanguage", true)[0]).SelectedIndex = 1; UiAnswers.Ok(f); });
+            string[] captions(Control c) => new[] { c.Text }.Concat((c as DataGridView)?.Columns.Cast<DataGridViewColumn>().Select(p => p.HeaderText) ?? new string[0])
+                .Concat(c.Controls.Cast<Control>().SelectMany(captions)).ToArray();
+            GridMain.Run(GridMain.NewDir(), m => { m.Session.TEMaster = pg.TEM; Assert.True(m.Frm.OpenDB(db, false, false)); }, m =>
+            {
+                LanguageTexts.DefaultTexts = new LanguageTexts(xml);
+                var w = new WindowTerminologyOLD(m.Session);
+                m.Frm.AddObs(w);
+                w.AddObs(m.Frm);
+                w.Update("frmMain", WindowInfo.PrimaryTerminologyChanged);
+                w.Show((DockPanel)m.field("dockPanelMain"), DockState.Document);
+                m.call("HandleClickViewAutoTranslation", m.Frm, EventArgs.Empty);
+                Assert.Contains("German (Germany)", captions(m.Frm));
+                // a changed language re-localises the main form's own tool strips
+                foreach (var (language, shown) in new[] { ("en-US", (Control)m.Frm), ("de-DE", (Control)m.field("dockPanelMain")) })
+                {
+                    string[] before = captions(shown);
+                    m.Click("mnuToolsOptions");
+                    Assert.Equal(language, m.Session.UserSettings.UILanguage.Name);
+                    Assert.Equal(before, captions(shown));
+                }
+            }, ui);
         }
 
         // the quick filters of terminology (used, unused, no entry; shown in the suite style only: clicked behind that
