@@ -53,6 +53,7 @@ public class DataRowCacheCtx : DataRowCacheBase<int, CtxTbl, CtxRow>
 
     protected override void EnHookRowChg()
     {
+        Tbl.RowAdded += RowAdded;
     }
 
     protected override void EnHookRowDel()
@@ -66,6 +67,11 @@ public class DataRowCacheCtx : DataRowCacheBase<int, CtxTbl, CtxRow>
 
     private void RowChanged(RowCol rc, object v)
     {
+    }
+
+    private void RowAdded(CtxRow r)
+    {
+        UpdateCache();
     }
 
     private void RowDeleted(CtxRow r)

@@ -16,6 +16,7 @@ namespace Telvinia.Data.Base {
             Title = title;
             Dsc = dsc;
             this.hasContent = hasContent;
+            updOS();
         }
         public int ID { get; private set; }
         public string Typ { get; private set; }

@@ -154,6 +154,8 @@ namespace Telvinia.TE.Client {
             },
             EnableRaisingEvents = true
           };
+          if (Type.GetType("Mono.Runtime") != null) // Mono's shell execute hands no document to the desktop's opener (Win32Exception): xdg-open opens it
+            p.StartInfo = new ProcessStartInfo("xdg-open", "\"" + path + "\"") { UseShellExecute = false };
           p.Start();
         }
         else

@@ -492,6 +492,7 @@ namespace Telvinia.TE.Client
             switch (info)
             {
                 case WindowInfo.DS_NEW_LOADED:
+                case WindowInfo.OnEndOpeningDataSource:
                     if (this.hasDS == false || this.DS_.SupportsContextInformation == false)
                     {
                         this.dgvContextInformation.Rows.Clear();
