@@ -259,7 +259,7 @@ namespace Telvinia.Data.Base
 			}
 		}
 		
-		public void ImportTrm(PrgSinkIF ps, List<TermRawXlsRow> import)
+		public virtual void ImportTrm(PrgSinkIF ps, List<TermRawXlsRow> import)
 		{
 			foreach(var row in import) {
 
@@ -273,7 +273,7 @@ namespace Telvinia.Data.Base
 		public void ImportRow(Guid relid, TermRawXlsRow row)
 		{
 			ImportHalf(relid, row.src, Culs.src);
-			ImportHalf(relid, row.tgt, null);
+			ImportHalf(relid, row.tgt, Culs.tgt);
 		}
 		
 		public void ImportHalf(Guid relid, TermRawXlsRowHalf row, Cul c)

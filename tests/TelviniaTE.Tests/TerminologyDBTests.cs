@@ -139,6 +139,38 @@ namespace TelviniaTE.Tests
             Assert.Empty(ui.Ids);
         }
 
+        // Generate terminology from a simple Excel file (the layout Export to Excel writes: terms from row 5, source in
+        // column 2, target in column 5), chosen in the dialog as a user picks it: its terms land in the terminology DB
+        [Fact]
+        public void GeneratedFromAnExcelFile()
+        {
+            var s = pg.NewProject(("Pumpe", ""));
+            string xlsx = Path.Combine(GridMain.NewDir(), "terms.xlsx");
+            using (var p = new OfficeOpenXml.ExcelPackage(new FileInfo(xlsx)))
+            {
+                var ws = p.Workbook.Worksheets.Add("terms");
+                (ws.Cells[5, 2].Value, ws.Cells[5, 5].Value, ws.Cells[6, 2].Value, ws.Cells[6, 5].Value) = ("Pumpe", "pump", "Ventil", "valve");
+                p.Save();
+            }
+            var t = ActionsTrm.CreateUpgradeTermiUncaught2(pg.TEM, s.Culs.Src, pg.NewName("trm"), PrgSinkDummy.I);
+            var ui = new UiAnswers().Form<frmAutoGenerateTerminology>(f =>
+            {
+                ((RadioButton)f.Controls.Find("rbSimpleExcel", true)[0]).Checked = true;
+                UiAnswers.Type(f, "txtExcelpath", xlsx);
+                UiAnswers.Ok(f);
+            });
+            ui.Run(() =>
+            {
+                ActionsTrm.TermiAddSafe(s, t);
+                UiAnswers.Click(Window(s), "mnuTerminologyGenerate");
+            });
+            Assert.Empty(ui.Ids);
+            var t2 = new PostgresDBTerminology(pg.TEM, t.NameShrt);   // as written to the DB
+            t2.Open(PrgSinkDummy.I);
+            t2.SwitchCul(s.Culs, false, PrgSinkDummy.I);
+            Assert.Equal(new[] { "Pumpe|pump", "Ventil|valve" }, t2.TC.TrmsByCul(s.Culs.Src).Select(p => p.Txt + "|" + t2.TC.TrmsByCul(s.Culs.Tgt).Single(q => q.RelID == p.RelID).Txt).OrderBy(p => p));
+        }
+
         // the main window as the program makes and shows it (in UiAnswers.Run), logged in to the test server, with the
         // project ps (its terminology connected) opened as Database › Open opens it
         private void withMain(UiAnswers ui, Session ps, Action<frmMain, SessionIF> job)

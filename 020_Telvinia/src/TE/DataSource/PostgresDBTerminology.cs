@@ -239,6 +239,15 @@ namespace Telvinia.TE.DataSource
 			}
 		}
 
+		public override void ImportTrm(PrgSinkIF ps, List<TermRawXlsRow> import)
+		{
+			using (beginTA())
+			{
+				base.ImportTrm(ps, import);
+				ctdba.SetSuccess();
+			}
+		}
+
 		public override void ImportTrm(PrgSinkIF ps, XmlNode import, ImportModes importmode)
 		{
 			DateTime exportdate = DateTime.Parse(import.OwnerDocument.DocumentElement.Attributes["exportdate"].Value);
