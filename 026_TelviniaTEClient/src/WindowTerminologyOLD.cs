@@ -487,7 +487,12 @@ namespace Telvinia.TE.Client
 			Trms.Remove( Trms.Selected );
 			Session_.Terminologies.SelectedName = null;
 
+			// Mono's ComboBox tells the removal of the selected item as a change to none selected (Windows tells nothing):
+			// nothing is announced until the next terminology is selected below
+			bool isMono = Type.GetType( "Mono.Runtime" ) != null;
+			if (isMono) cbxTerm.SelectedIndexChanged -= HandleTerminologySelectedIndexChanged;
 			cbxTerm.Items.RemoveAt( idx );
+			if (isMono) cbxTerm.SelectedIndexChanged += HandleTerminologySelectedIndexChanged;
 
 			if (cbxTerm.Items.Count == 0)
 			{

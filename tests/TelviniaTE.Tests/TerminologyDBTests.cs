@@ -245,6 +245,37 @@ namespace TelviniaTE.Tests
             Assert.Equal(("Pumpe", "pumps"), (src.Txt, t.TC.TrmsByCul(ps.Culs.Tgt).Single(p => p.RelID == src.RelID).Txt));
         }
 
+        // of two terminologies connected to the project opened through the main window, the selected one removed with the
+        // terminology window's button: the other is selected and the terminology context window shows its terms
+        [Fact]
+        public void OneOfTwoTerminologiesRemovedTheOtherStays()
+        {
+            var ps = ProjectWithTerminology(("Pumpe an", "pump on"));
+            var other = ActionsTrm.CreateUpgradeTermiUncaught2(pg.TEM, ps.Culs.Src, pg.NewName("trm"), PrgSinkDummy.I);
+            other.SwitchCul(ps.Culs, false, PrgSinkDummy.I);
+            other.AddTrm("pump", ps.Culs.Tgt, other.AddTrm("Pumpe", ps.Culs.Src).rel);
+            ps.Prj.AddTerminologyConnection(other);
+            string shown = null;
+            withMain(new UiAnswers(), ps, (main, s) =>
+            {
+                var w = new WindowTerminologyOLD(s);   // as TermEditorEditsLandInTheDB joins it
+                main.AddObs(w);
+                w.AddObs(main);
+                w.Update("frmMain", WindowInfo.PrimaryTerminologyChanged);
+                w.Show((DockPanel)field(main, "dockPanelMain"), DockState.Document);
+                var cbx = (ComboBox)w.Controls.Find("cbxTerminology", true)[0];
+                cbx.SelectedIndex = cbx.Items.IndexOf(s.Terminologies.All.Single(p => p.NameShrt != other.NameShrt).NameFull);
+                UiAnswers.Press(w.Controls.Find("btnRemoveTerminology", true)[0]);
+                Assert.Equal(other.NameShrt, s.Terminologies.Selected.NameShrt);
+                typeof(frmMain).GetMethod("HandleClickViewTerminologyContextWindow", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, new object[] { main, EventArgs.Empty });
+                var grid = (DataGridView)((Control)field(main, "wndTrn")).Controls.Find("dgvTranslation", true)[0];
+                grid.CurrentCell = grid["txt|en-US", 0];
+                shown = string.Join(",", ((System.Collections.IDictionary)field(field(field(main, "wndTrmCtx"), "trmView"), "m_positions")).Keys.OfType<TrmIF>().Select(p => p.Txt));
+            });
+            Assert.Equal(other.NameShrt, ps.Prj.GetConnectedTerminologies().All.Single().NameShrt);
+            Assert.Equal("Pumpe,pump", shown);
+        }
+
         // a file project with a terminology (Pumpe/pump, Ventil/valve) selected as the terminology window selects it
         private static void withTerms(MainWindows mw, params string[] rows)
         {
