@@ -101,9 +101,10 @@ namespace Telvinia.Data.Base {
 			}
 			set {
 				if (value != this.trmChckMode) {
-					disposeAll();
+					// the work of a bound updater restarts in the new mode (none is bound while no terminology is selected)
+					if (updater != null) disposeAll();
 					this.trmChckMode = value;
-					generateAll();
+					if (updater != null) generateAll();
 				}
 			}
 		}

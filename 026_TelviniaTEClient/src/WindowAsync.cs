@@ -52,7 +52,7 @@ namespace Telvinia.TE.Client
             case WindowInfo.TermiFinished:
                 releaseTerminology(); break;
             case WindowInfo.TermsContentsChanged:
-                bindTerminology(); break;
+                rebindTerminology(); break;
             case WindowInfo.TermiDeleted:
                 releaseTerminology(); break;
             case WindowInfo.DataContentsChanged:

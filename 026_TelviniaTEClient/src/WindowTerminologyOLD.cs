@@ -389,6 +389,7 @@ namespace Telvinia.TE.Client
 			}
 			updateControls();
 			Notify( WindowInfo.TerminologyNew );
+			Notify( WindowInfo.TermsContentsChanged );
 		}
 
 		private void hcAdd( object o, EventArgs e )

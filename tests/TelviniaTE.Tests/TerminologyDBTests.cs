@@ -245,6 +245,41 @@ namespace TelviniaTE.Tests
             Assert.Equal(("Pumpe", "pumps"), (src.Txt, t.TC.TrmsByCul(ps.Culs.Tgt).Single(p => p.RelID == src.RelID).Txt));
         }
 
+        // a PostgreSQL project without terminology opened through the main window, term matching for all rows (marks renewed
+        // on changes) chosen in Tools › Options; a terminology created in the terminology window and filled from the translations marks its terms
+        // in the grid at once, and turning term matching off afterwards throws nothing
+        [Fact]
+        public void TerminologyCreatedWhileOpenMarksItsTerms()
+        {
+            var ps = pg.NewProject(("Pumpe an", "pump on"), ("Ventil zu", ""));
+            string n = pg.NewName("trm");
+            string[] marks = null;
+            var ui = new UiAnswers()
+                .Form<frmOptions>(f => { f.matchTermChoice = ((int)TermCheckMode.ALL).ToString(); ((CheckBox)f.Controls.Find("chkTrmMarkInvAuto", true)[0]).Checked = true; UiAnswers.Ok(f); })
+                .Form<frmCreateTerminology>(f => { UiAnswers.Type(f, "brabevioTerm", n); UiAnswers.Ok(f); })
+                .Form<frmGenerateTerminology>(UiAnswers.Ok)
+                .Form<frmOptions>(f => { f.matchTermChoice = ((int)TermCheckMode.NONE).ToString(); UiAnswers.Ok(f); });
+            withMain(ui, ps, (main, s) =>
+            {
+                var options = typeof(frmMain).GetMethod("HandleClickToolsOptions", BindingFlags.NonPublic | BindingFlags.Instance);
+                options.Invoke(main, new object[] { main, EventArgs.Empty });
+                var w = new WindowTerminologyOLD(s);   // as TermEditorEditsLandInTheDB joins it
+                main.AddObs(w);
+                w.AddObs(main);
+                w.Update("frmMain", WindowInfo.PrimaryTerminologyChanged);
+                w.Show((DockPanel)field(main, "dockPanelMain"), DockState.Document);
+                UiAnswers.Click(w, "mnuTerminologyCreate");
+                UiAnswers.Click(w, "mnuTerminologyFill");
+                var rows = Enumerable.Range(0, s.CacheTrn.RowCntFiltered).Select(s.CacheTrn.getRowFiltered).ToArray();
+                var end = DateTime.Now.AddSeconds(20);
+                while (!rows.All(p => p.hasMarks()) && DateTime.Now < end)
+                    Application.DoEvents();
+                marks = rows.Select(p => p.getMarks()).Select(m => m == null ? null : string.Concat(m.Src.Marks.Marks.Keys)).ToArray();
+                options.Invoke(main, new object[] { main, EventArgs.Empty });
+            });
+            Assert.Equal(new[] { "01", "01" }, marks);   // the words of the source texts, each a term now
+        }
+
         // of two terminologies connected to the project opened through the main window, the selected one removed with the
         // terminology window's button: the other is selected and the terminology context window shows its terms
         [Fact]
