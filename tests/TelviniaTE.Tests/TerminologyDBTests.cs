@@ -140,6 +140,38 @@ namespace TelviniaTE.Tests
             Assert.Empty(ui.Ids);
         }
 
+        // Generate terminology from a simple Excel file (the layout Export to Excel writes: terms from row 5, source in
+        // column 2, target in column 5), chosen in the dialog as a user picks it: its terms land in the terminology DB
+        [Fact]
+        public void GeneratedFromAnExcelFile()
+        {
+            var s = pg.NewProject(("Pumpe", ""));
+            string xlsx = Path.Combine(GridMain.NewDir(), "terms.xlsx");
+            using (var p = new OfficeOpenXml.ExcelPackage(new FileInfo(xlsx)))
+            {
+                var ws = p.Workbook.Worksheets.Add("terms");
+                (ws.Cells[5, 2].Value, ws.Cells[5, 5].Value, ws.Cells[6, 2].Value, ws.Cells[6, 5].Value) = ("Pumpe", "pump", "Ventil", "valve");
+                p.Save();
+            }
+            var t = ActionsTrm.CreateUpgradeTermiUncaught2(pg.TEM, s.Culs.Src, pg.NewName("trm"), PrgSinkDummy.I);
+            var ui = new UiAnswers().Form<frmAutoGenerateTerminology>(f =>
+            {
+                ((RadioButton)f.Controls.Find("rbSimpleExcel", true)[0]).Checked = true;
+                UiAnswers.Type(f, "txtExcelpath", xlsx);
+                UiAnswers.Ok(f);
+            });
+            ui.Run(() =>
+            {
+                ActionsTrm.TermiAddSafe(s, t);
+                UiAnswers.Click(Window(s), "mnuTerminologyGenerate");
+            });
+            Assert.Empty(ui.Ids);
+            var t2 = new PostgresDBTerminology(pg.TEM, t.NameShrt);   // as written to the DB
+            t2.Open(PrgSinkDummy.I);
+            t2.SwitchCul(s.Culs, false, PrgSinkDummy.I);
+            Assert.Equal(new[] { "Pumpe|pump", "Ventil|valve" }, t2.TC.TrmsByCul(s.Culs.Src).Select(p => p.Txt + "|" + t2.TC.TrmsByCul(s.Culs.Tgt).Single(q => q.RelID == p.RelID).Txt).OrderBy(p => p));
+        }
+
         // the main window as the program makes and shows it (in UiAnswers.Run), logged in to the test server, with the
         // project ps (its terminology connected) opened as Database › Open opens it
         private void withMain(UiAnswers ui, Session ps, Action<frmMain, SessionIF> job)
@@ -212,6 +244,72 @@ namespace TelviniaTE.Tests
             t.SwitchCul(ps.Culs, false, PrgSinkDummy.I);
             var src = t.TC.TrmsByCul(ps.Culs.Src).Single();
             Assert.Equal(("Pumpe", "pumps"), (src.Txt, t.TC.TrmsByCul(ps.Culs.Tgt).Single(p => p.RelID == src.RelID).Txt));
+        }
+
+        // a PostgreSQL project without terminology opened through the main window, term matching for all rows (marks renewed
+        // on changes) chosen in Tools › Options; a terminology created in the terminology window and filled from the translations marks its terms
+        // in the grid at once, and turning term matching off afterwards throws nothing
+        [Fact]
+        public void TerminologyCreatedWhileOpenMarksItsTerms()
+        {
+            var ps = pg.NewProject(("Pumpe an", "pump on"), ("Ventil zu", ""));
+            string n = pg.NewName("trm");
+            string[] marks = null;
+            var ui = new UiAnswers()
+                .Form<frmOptions>(f => { f.matchTermChoice = ((int)TermCheckMode.ALL).ToString(); ((CheckBox)f.Controls.Find("chkTrmMarkInvAuto", true)[0]).Checked = true; UiAnswers.Ok(f); })
+                .Form<frmCreateTerminology>(f => { UiAnswers.Type(f, "brabevioTerm", n); UiAnswers.Ok(f); })
+                .Form<frmGenerateTerminology>(UiAnswers.Ok)
+                .Form<frmOptions>(f => { f.matchTermChoice = ((int)TermCheckMode.NONE).ToString(); UiAnswers.Ok(f); });
+            withMain(ui, ps, (main, s) =>
+            {
+                var options = typeof(frmMain).GetMethod("HandleClickToolsOptions", BindingFlags.NonPublic | BindingFlags.Instance);
+                options.Invoke(main, new object[] { main, EventArgs.Empty });
+                var w = new WindowTerminologyOLD(s);   // as TermEditorEditsLandInTheDB joins it
+                main.AddObs(w);
+                w.AddObs(main);
+                w.Update("frmMain", WindowInfo.PrimaryTerminologyChanged);
+                w.Show((DockPanel)field(main, "dockPanelMain"), DockState.Document);
+                UiAnswers.Click(w, "mnuTerminologyCreate");
+                UiAnswers.Click(w, "mnuTerminologyFill");
+                var rows = Enumerable.Range(0, s.CacheTrn.RowCntFiltered).Select(s.CacheTrn.getRowFiltered).ToArray();
+                var end = DateTime.Now.AddSeconds(20);
+                while (!rows.All(p => p.hasMarks()) && DateTime.Now < end)
+                    Application.DoEvents();
+                marks = rows.Select(p => p.getMarks()).Select(m => m == null ? null : string.Concat(m.Src.Marks.Marks.Keys)).ToArray();
+                options.Invoke(main, new object[] { main, EventArgs.Empty });
+            });
+            Assert.Equal(new[] { "01", "01" }, marks);   // the words of the source texts, each a term now
+        }
+
+        // of two terminologies connected to the project opened through the main window, the selected one removed with the
+        // terminology window's button: the other is selected and the terminology context window shows its terms
+        [Fact]
+        public void OneOfTwoTerminologiesRemovedTheOtherStays()
+        {
+            var ps = ProjectWithTerminology(("Pumpe an", "pump on"));
+            var other = ActionsTrm.CreateUpgradeTermiUncaught2(pg.TEM, ps.Culs.Src, pg.NewName("trm"), PrgSinkDummy.I);
+            other.SwitchCul(ps.Culs, false, PrgSinkDummy.I);
+            other.AddTrm("pump", ps.Culs.Tgt, other.AddTrm("Pumpe", ps.Culs.Src).rel);
+            ps.Prj.AddTerminologyConnection(other);
+            string shown = null;
+            withMain(new UiAnswers(), ps, (main, s) =>
+            {
+                var w = new WindowTerminologyOLD(s);   // as TermEditorEditsLandInTheDB joins it
+                main.AddObs(w);
+                w.AddObs(main);
+                w.Update("frmMain", WindowInfo.PrimaryTerminologyChanged);
+                w.Show((DockPanel)field(main, "dockPanelMain"), DockState.Document);
+                var cbx = (ComboBox)w.Controls.Find("cbxTerminology", true)[0];
+                cbx.SelectedIndex = cbx.Items.IndexOf(s.Terminologies.All.Single(p => p.NameShrt != other.NameShrt).NameFull);
+                UiAnswers.Press(w.Controls.Find("btnRemoveTerminology", true)[0]);
+                Assert.Equal(other.NameShrt, s.Terminologies.Selected.NameShrt);
+                typeof(frmMain).GetMethod("HandleClickViewTerminologyContextWindow", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, new object[] { main, EventArgs.Empty });
+                var grid = (DataGridView)((Control)field(main, "wndTrn")).Controls.Find("dgvTranslation", true)[0];
+                grid.CurrentCell = grid["txt|en-US", 0];
+                shown = string.Join(",", ((System.Collections.IDictionary)field(field(field(main, "wndTrmCtx"), "trmView"), "m_positions")).Keys.OfType<TrmIF>().Select(p => p.Txt));
+            });
+            Assert.Equal(other.NameShrt, ps.Prj.GetConnectedTerminologies().All.Single().NameShrt);
+            Assert.Equal("Pumpe,pump", shown);
         }
 
         // a file project with a terminology (Pumpe/pump, Ventil/valve) selected as the terminology window selects it
