@@ -285,6 +285,8 @@ namespace Telvinia.TE.Client
 
                 case WindowInfo.WindowsDestroyContent: // the data source closes: the own words are kept
                     SaveSpellCheck();
+                    jobListWriteTrn.WaitForAll(); // the pending writes go to the data source still open; then its rows leave the grid
+                    dgv_.RowCount = 0;
                     return;
 
                 case WindowInfo.ColumnsChanged:

@@ -457,6 +457,30 @@ namespace TelviniaTE.Tests
             Assert.Contains("1;Hallo;Hello", File.ReadAllText(fn));
         });
 
+        // Close, open another file, Close again and Exit (the grid painted after each Close, as the File menu closing over
+        // it has it painted): the grid closed paints no more rows, the next shows its own
+        [Fact]
+        public void CloseOpenAnotherCloseAndExit()
+        {
+            string second = GridMain.TextLibrary("1\tStop\tStop\r\n2\tSeite\tPage\r\n3\tAus\tOff\r\n");
+            withFile((f, s, ui, fn) =>
+            {
+                var trn = (WindowTranslation)field(f, "wndTrn");
+                var grid = trn.Controls.OfType<DataGridView>().First();
+                int tgt = ((DataGridViewColumn)typeof(WindowTranslation).GetField("colTgt", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(trn)).Index;
+                ((ToolStripItem)field(f, "mnuFileClose")).PerformClick();
+                grid.Refresh();
+                ((ToolStripItem)field(f, "mnuFileOpen")).PerformClick();
+                Application.DoEvents();
+                Assert.Equal(new[] { "Stop", "Page", "Off" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[tgt].Value));
+                ((ToolStripItem)field(f, "mnuFileClose")).PerformClick();
+                grid.Refresh();
+                ((ToolStripItem)field(f, "mnuFileExit")).PerformClick();
+                Application.DoEvents();
+                Assert.True(f.IsDisposed);
+            }, ui => ui.File(second));
+        }
+
         // the autosave timer runs every minute set; unlicensed its tick does not autosave (the messages window stays silent)
         [Fact]
         public void AutosaveTimerSkipsAnUnlicensedFile() => withFile((f, s, ui, fn) =>

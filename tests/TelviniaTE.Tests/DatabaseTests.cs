@@ -298,6 +298,29 @@ namespace TelviniaTE.Tests
             }
         }
 
+        // Database > Open of a second DB while one is open, then of the first again (the menu closing over the grid has it
+        // painted while the next opens): each shows its own rows
+        [Fact]
+        public void MainWindowOpensASecondDBThenTheFirstAgain()
+        {
+            using (var dbs = new PgTestDBs())
+            {
+                string made(params (string, string)[] rows) { var ps = dbs.NewProject(rows); ps.DS.Close(); return ((DSDBIF)ps.DS).DatabaseName; }
+                string a = made(("Pumpe", "Pump")), b = made(("Motor aus", "Motor off"), ("Ventil", "Valve"));
+                GridMain.Run(GridMain.NewDir(), m => m.Session.TEMaster = dbs.TEM, m =>
+                {
+                    foreach (var (db, srcs) in new[] { (a, new[] { "Pumpe" }), (b, new[] { "Motor aus", "Ventil" }), (a, new[] { "Pumpe" }) })
+                    {
+                        m.Grid.Invalidate();
+                        Assert.True(m.Frm.OpenDB(db, false, false));
+                        Assert.Equal(srcs, m.Grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[de.ColNameText].Value));
+                    }
+                    Assert.DoesNotContain(m.Msgs.Ids, p => p.StartsWith("error"));
+                    m.call("CloseFile", true);
+                });
+            }
+        }
+
         // Tools > User administration (frmDBAdministrationModel): the list shows the users of TEMaster; Delete asks,
         // and the user answered Yes for is gone from the list and from TEMaster.
         [Fact]
