@@ -114,7 +114,7 @@ namespace Telvinia.TE.Ops
 				var arguments=$"-v -O -h{dba.Server} -p{dba.Serverport.Port} -U{s.Username} -w -Fc -f \"{fn}\" \"{dbn}\"";
 
 				var p=Process.Start(new ProcessStartInfo(pgdump,Encoding.Default.GetString(Encoding.UTF8.GetBytes(arguments)))
-					{CreateNoWindow=true,UseShellExecute=false,RedirectStandardError=true,EnvironmentVariables={{"PGPASSWORD",dba.getPWWithSalt(dba.crd.pw)}}});
+					{CreateNoWindow=true,UseShellExecute=false,RedirectStandardError=true,EnvironmentVariables={["PGPASSWORD"]=dba.getPWWithSalt(dba.crd.pw)}});
 				output=p.StandardError.ReadToEnd();
 				p.WaitForExit();
 				exitcode=p.ExitCode;

@@ -179,7 +179,7 @@ namespace Telvinia.TE.Ops
 				var arguments=$"-v -O -h{dba.Server} -p{dba.Serverport.Port} -U{dba.crd.un} -w -Fc -d {QuoteArg(dbn)} \"{fn}\"";
 
 				var p=Process.Start(new ProcessStartInfo(pgrestore,Encoding.Default.GetString(Encoding.UTF8.GetBytes(arguments)))
-					{CreateNoWindow=true,UseShellExecute=false,RedirectStandardError=true,EnvironmentVariables={{"PGPASSWORD",dba.getPWWithSalt(dba.crd.pw)}}});
+					{CreateNoWindow=true,UseShellExecute=false,RedirectStandardError=true,EnvironmentVariables={["PGPASSWORD"]=dba.getPWWithSalt(dba.crd.pw)}});
 				output=p.StandardError.ReadToEnd();
 				p.WaitForExit();
 				exitcode=p.ExitCode;

@@ -321,6 +321,43 @@ namespace TelviniaTE.Tests
             }
         }
 
+        // Database > Backup, then Restore of the open DB (Options' PGDumpPath naming this system's PostgreSQL tools), also
+        // with PGPASSWORD set in the environment: the DB opens anew with the text of the backup
+        [Theory]
+        [InlineData(null)]
+        [InlineData("elsewhere")]
+        public void MainWindowRestoresTheBackupOfTheOpenDB(string pgpassword)
+        {
+            Environment.SetEnvironmentVariable("PGPASSWORD", pgpassword);
+            try
+            {
+                using (var dbs = new PgTestDBs())
+                {
+                    var ps = dbs.NewProject(("Pumpe", "Pump"));
+                    string db = ((DSDBIF)ps.DS).DatabaseName, file = Path.Combine(Path.GetTempPath(), dbs.NewName("bak") + ".tebak");
+                    ps.DS.Close();
+                    var ui = new UiAnswers()
+                        .Form<frmDumpDatabase>(f => { PgTestDBs.Ctl<ucRequireFile>(f, "ucFile").Val = file; f.DialogResult = DialogResult.OK; })
+                        .Form<frmRestoreDatabase>(f => { PgTestDBs.Ctl<ucRequireFile>(f, "ucFile").Val = file; f.DialogResult = DialogResult.OK; });
+                    GridMain.Run(GridMain.NewDir(), m =>
+                    {
+                        m.Session.TEMaster = dbs.TEM;
+                        m.Session.UserSettings.PGDumpPath = Path.GetDirectoryName(new[] { "/usr/lib/postgresql/15/bin/pg_dump", "/usr/bin/pg_dump" }.First(File.Exists));
+                        Assert.True(m.Frm.OpenDB(db, false, false));
+                    }, m =>
+                    {
+                        click(m.Frm, "HandleClickDatabaseBackup");
+                        m.Session.DS.Tbl.Rows[0][en.ColNameText] = "changed after the backup";
+                        click(m.Frm, "HandleClickDatabaseRestore");
+                        Assert.Equal(new[] { "info.BackupCompleted", "info.RestoreCompleted", "frmMain.LicNotValid" }, m.Msgs.Ids);
+                        Assert.Equal("Pump", m.Grid[en.ColNameText, 0].Value);
+                        m.call("CloseFile", true);
+                    }, ui);
+                }
+            }
+            finally { Environment.SetEnvironmentVariable("PGPASSWORD", null); }
+        }
+
         // Tools > User administration (frmDBAdministrationModel): the list shows the users of TEMaster; Delete asks,
         // and the user answered Yes for is gone from the list and from TEMaster.
         [Fact]
