@@ -336,6 +336,66 @@ namespace TelviniaTE.Tests
             }
         }
 
+        // Database > Open of a second DB while one is open, then of the first again (the menu closing over the grid has it
+        // painted while the next opens): each shows its own rows
+        [Fact]
+        public void MainWindowOpensASecondDBThenTheFirstAgain()
+        {
+            using (var dbs = new PgTestDBs())
+            {
+                string made(params (string, string)[] rows) { var ps = dbs.NewProject(rows); ps.DS.Close(); return ((DSDBIF)ps.DS).DatabaseName; }
+                string a = made(("Pumpe", "Pump")), b = made(("Motor aus", "Motor off"), ("Ventil", "Valve"));
+                GridMain.Run(GridMain.NewDir(), m => m.Session.TEMaster = dbs.TEM, m =>
+                {
+                    foreach (var (db, srcs) in new[] { (a, new[] { "Pumpe" }), (b, new[] { "Motor aus", "Ventil" }), (a, new[] { "Pumpe" }) })
+                    {
+                        m.Grid.Invalidate();
+                        Assert.True(m.Frm.OpenDB(db, false, false));
+                        Assert.Equal(srcs, m.Grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[de.ColNameText].Value));
+                    }
+                    Assert.DoesNotContain(m.Msgs.Ids, p => p.StartsWith("error"));
+                    m.call("CloseFile", true);
+                });
+            }
+        }
+
+        // Database > Backup, then Restore of the open DB (Options' PGDumpPath naming this system's PostgreSQL tools), also
+        // with PGPASSWORD set in the environment: the DB opens anew with the text of the backup
+        [Theory]
+        [InlineData(null)]
+        [InlineData("elsewhere")]
+        public void MainWindowRestoresTheBackupOfTheOpenDB(string pgpassword)
+        {
+            Environment.SetEnvironmentVariable("PGPASSWORD", pgpassword);
+            try
+            {
+                using (var dbs = new PgTestDBs())
+                {
+                    var ps = dbs.NewProject(("Pumpe", "Pump"));
+                    string db = ((DSDBIF)ps.DS).DatabaseName, file = Path.Combine(Path.GetTempPath(), dbs.NewName("bak") + ".tebak");
+                    ps.DS.Close();
+                    var ui = new UiAnswers()
+                        .Form<frmDumpDatabase>(f => { PgTestDBs.Ctl<ucRequireFile>(f, "ucFile").Val = file; f.DialogResult = DialogResult.OK; })
+                        .Form<frmRestoreDatabase>(f => { PgTestDBs.Ctl<ucRequireFile>(f, "ucFile").Val = file; f.DialogResult = DialogResult.OK; });
+                    GridMain.Run(GridMain.NewDir(), m =>
+                    {
+                        m.Session.TEMaster = dbs.TEM;
+                        m.Session.UserSettings.PGDumpPath = Path.GetDirectoryName(new[] { "/usr/lib/postgresql/15/bin/pg_dump", "/usr/bin/pg_dump" }.First(File.Exists));
+                        Assert.True(m.Frm.OpenDB(db, false, false));
+                    }, m =>
+                    {
+                        click(m.Frm, "HandleClickDatabaseBackup");
+                        m.Session.DS.Tbl.Rows[0][en.ColNameText] = "changed after the backup";
+                        click(m.Frm, "HandleClickDatabaseRestore");
+                        Assert.Equal(new[] { "info.BackupCompleted", "info.RestoreCompleted", "frmMain.LicNotValid" }, m.Msgs.Ids);
+                        Assert.Equal("Pump", m.Grid[en.ColNameText, 0].Value);
+                        m.call("CloseFile", true);
+                    }, ui);
+                }
+            }
+            finally { Environment.SetEnvironmentVariable("PGPASSWORD", null); }
+        }
+
         // Tools > User administration (frmDBAdministrationModel): the list shows the users of TEMaster; Delete asks,
         // and the user answered Yes for is gone from the list and from TEMaster.
         [Fact]
