@@ -283,6 +283,11 @@ namespace Telvinia.TE.Client
                     }
                     return;
 
+                case WindowInfo.ExpandChanged: // the expanded editor was set up (empty) for the document window activated
+                    if (Type.GetType("Mono.Runtime") != null && cell?.Parent != null) // Mono, no focus hook (frmMain sends the activation): it shows this grid's current cell before anything validates it
+                        HandleGridTranslationsCurrentCellChanged(null, EventArgs.Empty);
+                    return;
+
                 case WindowInfo.WindowsDestroyContent: // the data source closes: the own words are kept
                     SaveSpellCheck();
                     return;

@@ -140,6 +140,23 @@ namespace TelviniaTE.Tests
             Assert.Empty(m.Msgs.Ids);
         });
 
+        // opened in a licensed style (Extended, as the licence check sets it; its layout shows the term and TM windows too)
+        // the first row keeps its target, and the expanded editor shows it
+        [Fact]
+        public void OpeningInALicensedStyleKeepsTheFirstRowsTarget()
+        {
+            string fn = GridMain.TextLibrary("1\tPumpe an\tPump running\r\n2\tWelt\tworld\r\n");
+            GridMain.Run(Path.GetDirectoryName(fn), m =>
+            {
+                LicData.I.ExtendPrgStyle(new uint[] { 0, 0, 0, 0, 0, 0, 0, 0, (uint)EnumPrgStyle.TeExt });
+                m.call("OpenFile", fn);
+            }, m =>
+            {
+                Assert.Equal(new object[] { "Pump running", "world" }, m.Session.DS.Tbl.Rows.Cast<DataRow>().Select(r => r[m.Tgt]));
+                Assert.Equal("Pump running", ((ExpandedCell)m.Trn.GetExpandControl()).TETBTgt.GetData());
+            });
+        }
+
         // a WinCC VF file (a font per language and text): German in Arial, English in Tahoma
         private const string vf = "[Header]\r\nVersion;7\r\n[Languages]\r\nGerman;1031\r\nEnglish;1033\r\n[Pictures]\r\nt.pdl\r\n[Picture: t.pdl]\r\n"
             + "Object;Type;German;FontName;FontSize;Bold;Italic;Underline;English;FontName;FontSize;Bold;Italic;Underline\r\n"
