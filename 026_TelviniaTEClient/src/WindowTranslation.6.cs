@@ -164,11 +164,11 @@ namespace Telvinia.TE.Client
 
                     UpdateRowHeights();
     
-                    hTrnCacheChg();
-
                     ReloadSpellCheck((TETextBoxColumn)colTgt, TgtCul);
 
                     cell.CreateFromLayout(expCllLayout); // the editor checks with the spell check just made
+
+                    hTrnCacheChg(); // the current cell set anew goes into the editor, from the target column just laid out
 
                     dgvS_.sessionCompareLines = Ini_.Display.COMPAREBYLINES;
                     dgvS_.RecheckAll();

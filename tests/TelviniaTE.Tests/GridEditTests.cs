@@ -157,6 +157,22 @@ namespace TelviniaTE.Tests
             });
         }
 
+        // File › Properties swaps source and target language: the editor shows the new target, and File › Close writes
+        // nothing (it asks nothing of unsaved changes)
+        [Fact]
+        public void CloseAfterAPropertiesSwapWritesNothing() => withFile("1\tPumpe an\tPump running\r\n", m =>
+        {
+            click(m, "mnuFileProperties");
+            Assert.Equal("Pumpe an", ((ExpandedCell)m.Trn.GetExpandControl()).TETBTgt.GetData());
+            click(m, "mnuFileClose");
+            Assert.Equal(new[] { "frmMain.LicNotValid" }, m.Msgs.Ids); // basic style Te: the licence's note after the properties
+        }, new UiAnswers().Form<Telvinia.UIForms.TE.frmProperties>(f =>
+        {
+            ((ComboBox)f.Controls.Find("cbxSourceLanguage1", true)[0]).SelectedIndex = 1; // English
+            ((ComboBox)f.Controls.Find("cbxTargetLanguage", true)[0]).SelectedIndex = 0; // German
+            UiAnswers.Ok(f);
+        }));
+
         // a WinCC VF file (a font per language and text): German in Arial, English in Tahoma
         private const string vf = "[Header]\r\nVersion;7\r\n[Languages]\r\nGerman;1031\r\nEnglish;1033\r\n[Pictures]\r\nt.pdl\r\n[Picture: t.pdl]\r\n"
             + "Object;Type;German;FontName;FontSize;Bold;Italic;Underline;English;FontName;FontSize;Bold;Italic;Underline\r\n"
