@@ -27,6 +27,8 @@ namespace Telvinia.TE.Forms
 
             TETBTgt.Enter += hTBEnter;
             TETBTgt.Validated += hTETBTgtValidated;
+            if (Type.GetType("Mono.Runtime") != null) // Mono validates nothing when the focus goes to another window (a grid row clicked): its text area's LostFocus hands the text on
+                TETBTgt.TextArea.LostFocus += hTETBTgtValidated;
             TETBTgt.SetKeyAction(Keys.LButton | Keys.Control | Keys.Space, prevrecord);
             TETBTgt.SetKeyAction(Keys.RButton | Keys.Control | Keys.Space, nextrecord);
 

@@ -173,6 +173,26 @@ namespace TelviniaTE.Tests
             UiAnswers.Ok(f);
         }));
 
+        // text typed in the expanded editor goes into its row when another row of the grid is clicked (the click takes
+        // the focus, then moves the current cell)
+        [Fact]
+        public void ExpandedEditorHandsOnItsTextWhenAnotherRowIsClicked() => withFile("1\tHallo\thello\r\n2\tWelt\tworld\r\n", m =>
+        {
+            int tgt = m.Tgt;
+            m.Grid.CurrentCell = m.Grid[tgt, 1];
+            TETextBox tb = ((ExpandedCell)m.Trn.GetExpandControl()).TETBTgt;
+            tb.Focus();
+            tb.CaretPosition = DocPosFac.Create(0, 5);
+            typeof(Control).GetMethod("OnKeyPress", priv).Invoke(tb.TextArea, new object[] { new KeyPressEventArgs('!') });
+            var cell = m.Grid.GetCellDisplayRectangle(tgt, 0, false);
+            m.Grid.Focus();
+            typeof(Control).GetMethod("OnMouseDown", priv).Invoke(m.Grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, cell.X + 5, cell.Y + 5, 0) });
+            Assert.Equal(0, m.Grid.CurrentCell.RowIndex);
+            pump(() => m.Session.DS.Tbl.Rows[1][tgt] as string == "world!" && tb.GetData() == "hello");
+            Assert.Equal(new object[] { "hello", "world!" }, m.Session.DS.Tbl.Rows.Cast<DataRow>().Select(r => r[tgt]));
+            Assert.Equal("hello", tb.GetData());
+        });
+
         // a WinCC VF file (a font per language and text): German in Arial, English in Tahoma
         private const string vf = "[Header]\r\nVersion;7\r\n[Languages]\r\nGerman;1031\r\nEnglish;1033\r\n[Pictures]\r\nt.pdl\r\n[Picture: t.pdl]\r\n"
             + "Object;Type;German;FontName;FontSize;Bold;Italic;Underline;English;FontName;FontSize;Bold;Italic;Underline\r\n"
