@@ -116,10 +116,9 @@ namespace Telvinia.TE.Client
             }
             Session_.DS.UnlockCell( tablename, p.Y, colNm, cul );
 
-            if ( cell != null && dgv_.CurrentCellAddress.Y == p.Y ) // the editor shows the current row only
-            {
-                cell.UpdateCell( dgv_[ p.X, p.Y ] );
-            }
+            Action upd = () => { if ( cell != null && dgv_.CurrentCellAddress.Y == p.Y ) cell.UpdateCell( dgv_[ p.X, p.Y ] ); }; // the editor shows the current row only
+            if ( dgv_.IsHandleCreated ) dgv_.BeginInvoke( upd ); // on the window's thread (this runs on the write worker's), after a move of the current cell
+            else upd();
             UpdateRowHeight( p.Y );
         }
 
