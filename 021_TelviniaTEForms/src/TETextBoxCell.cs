@@ -225,6 +225,8 @@ namespace Telvinia.TE.Forms
             TETextBoxEditingControl editingControl = this.DataGridView.EditingControl as TETextBoxEditingControl;
             editingControl.Document.evDocChg -= _DocumentChanged;
             editingControl.Document.evFmtChg -= _FormatChanged;
+            if (Type.GetType("Mono.Runtime") != null) // Mono's grid has no editing panel to hide (see PositionEditingControl): the control itself is hidden
+                editingControl.Visible = false;
             base.DetachEditingControl();
         }
 
@@ -381,8 +383,8 @@ namespace Telvinia.TE.Forms
 
             #endregion
             // The cell under the editing control gets only its border; the control redraws the
-            // text itself.
-            if (this.DataGridView.EditingControl != null)
+            // text itself. (Mono keeps the control, hidden, after the edit: see DetachEditingControl.)
+            if (this.DataGridView.EditingControl != null && this.DataGridView.EditingControl.Visible)
                 if (DataGridView.CurrentCellAddress.X == ColumnIndex)
                     if (DataGridView.CurrentCellAddress.Y == RowIndex)
                     {
