@@ -141,7 +141,8 @@ namespace Telvinia.TE.Forms
             }
             set
             {
-                this.Parse(value.ToString());
+                if (System.Type.GetType("Mono.Runtime") == null || value.ToString() != this.GetData()) // Mono's grid sets the cell's text again after PrepareEditingControlForEdit: the same text keeps the document and caret
+                    this.Parse(value.ToString());
             }
         }
 
@@ -225,6 +226,19 @@ namespace Telvinia.TE.Forms
             int linecount = this.Document.LineCount - 1;
             int pos = this.Document.GetLineLength(linecount);
             this.CaretPosition = DocPosFac.Create(linecount, pos);
+        }
+        protected override void WndProc(ref Message m)
+        {
+            // Mono's grid keeps the focus and sends the keys it gets while editing (the one that began the edit too: WM_KEYDOWN,
+            // WM_CHAR) to this control's window: the text area takes them, and the focus, which Mono's own editing controls take
+            if (System.Type.GetType("Mono.Runtime") != null && (m.Msg == 0x0100 || m.Msg == 0x0102))
+            {
+                m.HWnd = this.TextArea.Handle;
+                this.TextArea.WindowTarget.OnMessage(ref m);
+                this.TextArea.Focus();
+                return;
+            }
+            base.WndProc(ref m);
         }
         bool ITETextBoxEditingControl.Focus()
         {
