@@ -164,11 +164,11 @@ namespace Telvinia.TE.Client
 
                     UpdateRowHeights();
     
-                    hTrnCacheChg();
-
                     ReloadSpellCheck((TETextBoxColumn)colTgt, TgtCul);
 
                     cell.CreateFromLayout(expCllLayout); // the editor checks with the spell check just made
+
+                    hTrnCacheChg(); // the current cell set anew goes into the editor, from the target column just laid out
 
                     dgvS_.sessionCompareLines = Ini_.Display.COMPAREBYLINES;
                     dgvS_.RecheckAll();
@@ -281,6 +281,11 @@ namespace Telvinia.TE.Client
                         else
                             return; // we don't know what to do
                     }
+                    return;
+
+                case WindowInfo.ExpandChanged: // the expanded editor was set up (empty) for the document window activated
+                    if (Type.GetType("Mono.Runtime") != null && cell?.Parent != null) // Mono, no focus hook (frmMain sends the activation): it shows this grid's current cell before anything validates it
+                        HandleGridTranslationsCurrentCellChanged(null, EventArgs.Empty);
                     return;
 
                 case WindowInfo.WindowsDestroyContent: // the data source closes: the own words are kept
