@@ -79,6 +79,12 @@ namespace Telvinia.TE.Client
                     if (UserSettingsChanged[nameof(UserSet.ShowCompressedNumbers)] && dgv_.Columns.Contains("compressed"))
                         dgv_.Columns["compressed"].Visible = UserSet.ShowCompressedNumbers;
 
+                    if (UserSettingsChanged[nameof(UserSet.SpellCheckDictionaryPath)] && hasDS) // the dictionaries of the new folder check the open file
+                    {
+                        ReloadSpellCheck((TETextBoxColumn)colTgt, TgtCul);
+                        dgvS_.RecheckAll();
+                    }
+
                     ClearUserSettingsChangedStatus();
                     return;
 

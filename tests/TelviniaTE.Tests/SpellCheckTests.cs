@@ -77,22 +77,22 @@ namespace TelviniaTE.Tests
             Assert.Empty(new SpellDicManager(Path.Combine(d, "none")).Dictionaries);
         }
 
-        // Tools > Options of the main window (Program.CreateMainForm): the dictionary folder entered there, with spell check
-        // for new projects, marks the misspelt targets of the file opened next, without a restart
+        // Tools > Options of the main window (Program.CreateMainForm): the dictionary folder entered there checks the open
+        // file at once with the dictionary its project names (as File > Properties assigns it)
         [Fact]
-        public void DictionaryFolderSetInOptionsMarksTheNextFileAtOnce()
+        public void DictionaryFolderSetInOptionsChecksTheOpenFileAtOnce()
         {
             string fn = GridMain.TextLibrary("1\tPumpe offen\tPump opne\r\n2\tVentil\tValve\r\n");
-            var ui = new UiAnswers().Form<frmOptions>(f =>
-            {
-                UiAnswers.Type(f, "txtDictionaryPath", Dir);
-                MainWindows.Ctl<CheckBox>(f, "chkActivateSpellCheck").Checked = true;
-                UiAnswers.Ok(f);
-            });
-            GridMain.Run(Path.GetDirectoryName(fn), m => m.Click("mnuToolsOptions"), m =>
+            var ui = new UiAnswers().Form<frmOptions>(f => { UiAnswers.Type(f, "txtDictionaryPath", Dir); UiAnswers.Ok(f); });
+            GridMain.Run(Path.GetDirectoryName(fn), m =>
             {
                 m.call("OpenFile", fn);
+                m.Session.DS.IniObject.Language.setDICT(m.Session.DS.CulCol.Tgt.Eff, "en_US.dic");
+            }, m =>
+            {
                 var grid = (SpellCheckDataGridView)m.Grid;
+                Assert.Null(grid.SpellCheck);
+                m.Click("mnuToolsOptions");
                 Assert.Equal(new[] { "opne" }, grid.SpellCheck.GetEntry(0, m.Tgt).SelectMany(l => l).Select(w => w.word));
             }, ui);
         }
