@@ -231,7 +231,7 @@ namespace Telvinia.TE.Forms
         {
             // Mono's grid keeps the focus and sends the keys it gets while editing (the one that began the edit too: WM_KEYDOWN,
             // WM_CHAR) to this control's window: the text area takes them, and the focus, which Mono's own editing controls take
-            if (System.Type.GetType("Mono.Runtime") != null && (m.Msg == 0x0100 || m.Msg == 0x0102))
+            if ((m.Msg == 0x0100 || m.Msg == 0x0102) && System.Type.GetType("Mono.Runtime") != null)
             {
                 m.HWnd = this.TextArea.Handle;
                 this.TextArea.WindowTarget.OnMessage(ref m);
