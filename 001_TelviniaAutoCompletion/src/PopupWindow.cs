@@ -120,7 +120,9 @@ namespace Telvinia.AutoCompletion
         {
             Rectangle caret = _w.getCaretPosScreen();
             Bounds = new Rectangle(caret.Left, caret.Bottom, 250, _list.ItemHeight * Math.Max(1, _list.Items.Count) + 4);
+            Enabled = Type.GetType("Mono.Runtime") == null; // Mono's Form.Show gives the keyboard focus to the list (or the form) despite ShowWithoutActivation; shown disabled, it takes none: the text keeps it
             Show();
+            Enabled = true;
         }
 
         private void hDrawItem(Object sender, DrawItemEventArgs e)

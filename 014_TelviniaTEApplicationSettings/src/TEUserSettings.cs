@@ -24,7 +24,7 @@ namespace Telvinia.TE.ApplicationSettings
             }
         }
 
-        [UserScopedSetting, DefaultSettingValue("en-US")]
+        [UserScopedSetting, DefaultSettingValue("en-GB")]
         public CultureInfo UILanguage { get => (CultureInfo)this[nameof(UILanguage)]; set => this[nameof(UILanguage)] = value; }
         [UserScopedSetting, DefaultSettingValue("False")]
         public bool EnableRTLInput { get => (bool)this[nameof(EnableRTLInput)]; set => this[nameof(EnableRTLInput)] = value; }

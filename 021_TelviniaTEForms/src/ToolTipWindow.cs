@@ -24,6 +24,8 @@ namespace Telvinia.TE.Forms
 
         public void Display(Point p)
         {
+            if (System.Type.GetType("Mono.Runtime") != null) // Mono's MaximumSize does not shrink the form (it would keep its default size): it takes its maximum size
+                this.Size = this.MaximumSize;
             int right = p.X;
             int bottom = p.Y;
             this.Location = p;

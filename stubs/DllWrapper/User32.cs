@@ -1,5 +1,7 @@
 // Stand-in for DllWrapper.User32 (a user32 wrapper library, not to be had here), with the one call 021's
-// ToolTipWindow makes: ShowWindow on a WinForms window, done through the control that owns the handle.
+// ToolTipWindow makes: ShowWindow on a WinForms window, done through the control that owns the handle. Mono's Form
+// focuses itself (or its first control) when made visible, ShowWithoutActivation or not; a disabled one cannot, so
+// the window is made visible disabled and then enabled again: the focus stays where it was (SW_SHOWNOACTIVATE).
 using System;
 using System.Windows.Forms;
 
@@ -18,8 +20,10 @@ namespace DllWrapper
             Control c = Control.FromHandle(hWnd);
             if (c == null)
                 return false;
-            bool was = c.Visible;
+            bool was = c.Visible, enabled = c.Enabled;
+            c.Enabled = false;
             c.Visible = true;
+            c.Enabled = enabled;
             return was;
         }
     }

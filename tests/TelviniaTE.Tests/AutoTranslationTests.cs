@@ -48,6 +48,7 @@ namespace TelviniaTE.Tests
                 p = Process.Start(new ProcessStartInfo("python3",
                     "stubs/webservices/webservices.py --port 18477 --key " + Key + " --max-chars 200")
                 { WorkingDirectory = dir.FullName, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
+                RecordPid(p);
                 if (p.StandardOutput.ReadLine() != null || DateTime.Now > end)
                     break;
                 p.WaitForExit();
@@ -60,6 +61,10 @@ namespace TelviniaTE.Tests
                 p.Kill();
             p.WaitForExit();
         }
+
+        // .ci/run ends the stand-in of a test host that crashed by this id (and no other run's stand-in)
+        internal static void RecordPid(Process p) =>
+            File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "webservices.pid"), p.Id.ToString());
     }
 
     // Auto translation (002) through each service's translater against the stand-in; the jobs of the main form's

@@ -37,6 +37,7 @@ namespace TelviniaTE.Tests
             while (!File.Exists(Path.Combine(dir.FullName, "stubs/webservices/webservices.py"))) dir = dir.Parent;
             p = Process.Start(new ProcessStartInfo("python3", "stubs/webservices/webservices.py --port 18477 --version " + Version)
             { WorkingDirectory = dir.FullName, UseShellExecute = false, RedirectStandardOutput = true });
+            WebServicesStandIn.RecordPid(p);
             p.StandardOutput.ReadLine(); // "listening on ..."
         }
 

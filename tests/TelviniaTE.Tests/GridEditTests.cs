@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -173,6 +174,32 @@ namespace TelviniaTE.Tests
             UiAnswers.Ok(f);
         }));
 
+        // a WinCC flexible text export with a length line, target highlighting by length info set in File › Properties: the
+        // expanded editor follows each row made current with its source, target and the limit, whose texts format in English and German
+        [Fact]
+        public void LengthInfoHighlightingShowsEachRowsLimitInTheExpandedEditor() => withFile("flex.txt", "$_Languages;\r\n7(1) German;9(1) English\r\n"
+            + "$_Typ;\r\n//$_Export Texte\r\n//Maximum text length: 20 characters\r\nPumpe an;Pump on\r\nVentil zu;\r\nMotor aus;Motor off\r\n", (m, fn) =>
+        {
+            click(m, "mnuFileProperties");
+            var ex = (ExpandedCell)m.Trn.GetExpandControl();
+            var srcs = (Dictionary<string, TETextBox>)typeof(ExpandedCell).GetProperty("TETBSrcs", priv).GetValue(ex);
+            foreach (var (r, src, tgt) in new[] { (1, "Ventil zu", ""), (2, "Motor aus", "Motor off"), (0, "Pumpe an", "Pump on") })
+            {
+                m.Grid.CurrentCell = m.Grid[m.Tgt, r];
+                Application.DoEvents();
+                Assert.Equal(src, srcs.Values.Single().GetData());
+                Assert.Equal(tgt, ex.TETBTgt.GetData());
+                Assert.Equal(20, ex.TETBTgt.LengthInfo.MaxChars);
+            }
+            Assert.Equal("Maximale Anzahl Zeichen: 20", string.Format("ExpandedCell.MaxChars".ExlngDefTxtDE(), 20));
+            Assert.Equal("Maximum lines: 2", string.Format("ExpandedCell.MaxLines".ExlngDefTxtEN(), 2));
+        }, new UiAnswers().Form<Telvinia.UIForms.TE.frmProperties>(f =>
+        {
+            f.EnableTargetHighlighting = true;
+            f.HighlightMode = HighlightMode.LengthInfo;
+            UiAnswers.Ok(f);
+        }));
+
         // text typed in the expanded editor goes into its row when another row of the grid is clicked (the click takes
         // the focus, then moves the current cell)
         [Fact]
@@ -290,5 +317,32 @@ namespace TelviniaTE.Tests
             db.Close();
             Assert.Equal(new[] { "info.AskEditstateAll" }, m.Msgs.Ids);
         }, ("Hallo", "Hello"), ("Welt", "World"));
+
+        // a WinCC flexible 2005 text export whose first row has a field (a tag) in source and target
+        private const string flexField = "\"$_Languages\";\"\"\r\n\"7(1) German\";\"9(1) English\"\r\n\"$_Typ\";\"\"\r\n\"//$_Export Texte\"\r\n"
+            + "\"<text>Druck <field type=\"\"tag\"\"><handletype>0</handletype><length>5</length><decimalplaces>0</decimalplaces><datatype>Real</datatype><handle>\\Tags\\Pressure</handle></field> bar</text>\";"
+            + "\"<text>Pressure <field type=\"\"tag\"\"><handletype>0</handletype><length>5</length><decimalplaces>0</decimalplaces><datatype>Real</datatype><handle>\\Tags\\Pressure</handle></field> bar</text>\"\r\n";
+
+        // the pointer over the field of the target cell being edited shows the field's description in a tooltip the
+        // size of its labels, each label high enough for its text, and the cell's text area keeps the focus
+        [Fact]
+        public void FieldTooltipShowsItsTextAndLeavesTheFocusInTheCell() => withFile("flex.txt", flexField, (m, fn) =>
+        {
+            m.Grid.Focus();
+            m.Grid.CurrentCell = m.Grid[m.Tgt, 0];
+            Assert.True(m.Grid.BeginEdit(false));
+            TextArea area = ((TETextBox)m.Grid.EditingControl).TextArea;
+            area.Focus();
+            Point over = Enumerable.Range(0, area.Width).Select(x => new Point(x, area.Height / 2)).First(p => area.GetImageAt(p) != null);
+            typeof(Control).GetMethod("OnMouseMove", priv).Invoke(area, new object[] { new MouseEventArgs(MouseButtons.None, 0, over.X, over.Y, 0) });
+            ToolTipWindow tip = Application.OpenForms.OfType<ToolTipWindow>().Single();
+            var labels = tip.Controls[0].Controls.Cast<Control>().SelectMany(r => r.Controls.OfType<ToolTipLabel>()).ToList();
+            Assert.Equal("Tag Pressure Data Type Real Length 5 Dec. Places 0", string.Join(" ", labels.Select(l => l.Text)));
+            Assert.All(labels, l => Assert.True(l.Height >= l.PreferredHeight, l.Text));
+            Size panel = tip.Controls[0].Size; // the window no narrower than the smallest window
+            Assert.Equal(new Size(Math.Max(panel.Width, SystemInformation.MinimumWindowSize.Width), panel.Height), tip.Size);
+            Assert.True(area.Focused);
+            typeof(Control).GetMethod("OnMouseLeave", priv).Invoke(area, new object[] { EventArgs.Empty }); // closes the tooltip
+        });
     }
 }

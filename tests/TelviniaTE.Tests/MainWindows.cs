@@ -120,7 +120,7 @@ namespace TelviniaTE.Tests
         // Tools › Options, OK
         public void Options(Action<frmOptions> edit)
         {
-            using (var f = new frmOptions(new[] { CulFac.FromIETF("en-US") }, false, S))
+            using (var f = new frmOptions(new[] { CulFac.FromIETF("en-GB") }, false, S))
             {
                 edit(f);
                 f.ToSession(S);

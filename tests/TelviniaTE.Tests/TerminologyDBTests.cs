@@ -339,27 +339,37 @@ namespace TelviniaTE.Tests
             Assert.Equal("Ventil,valve", shown);
         }
 
-        // autocompletion on (Tools › Options): typing in a target cell offers the terms of the target language, Enter
-        // takes the one offered
+        // autocompletion on (Tools › Options): typing in a target cell, its text area focused as a click into the cell
+        // leaves it, offers the terms of the target language ("pump" after "pu" and "pum"); the list shown (under Mono a
+        // form's Show gives its list the focus) leaves the focus, and so the typed keys, in the text area; Enter takes it
         [Fact]
         public void TypingInATargetCellCompletesATerm()
         {
+            var offered = new System.Collections.Generic.List<string>();
             string typed = null;
             MainWindows.Run(mw =>
             {
                 mw.Us.AutoCompletionEnabled = bool.TrueString;
-                withTerms(mw, "Ventil zu;");
-                mw.Notify(WindowInfo.OnEndOpeningDataSource);   // as frmMain's open sends it once the terminology is selected
+                withTerms(mw, "Pumpe an;", "Pumpe aus;pump off", "Ventil zu;valve closed");
+                mw.Notify(WindowInfo.OnEndOpeningDataSource);
                 mw.Grid.CurrentCell = mw.Grid["txt|en-US", 0];
                 Assert.True(mw.Grid.BeginEdit(true));
                 var ec = (TETextBoxEditingControl)mw.Grid.EditingControl;
-                foreach (char c in "va")
-                    typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ec.TextArea, new object[] { new KeyPressEventArgs(c) });
-                typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ec.TextArea, new object[] { new KeyEventArgs(Keys.Enter) });
+                void key(string on, EventArgs e) => typeof(Control).GetMethod(on, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ec.TextArea, new object[] { e });
+                ec.TextArea.Focus();
+                foreach (char c in "pum")
+                {
+                    key("OnKeyPress", new KeyPressEventArgs(c));
+                    Assert.True(ec.TextArea.Focused, "no focus after " + c);
+                    var list = Application.OpenForms.OfType<Telvinia.AutoCompletion.PopupWindow>().SingleOrDefault(p => p.Visible)?.Controls[0] as ListBox;
+                    offered.Add(string.Join(",", list?.Items.Cast<object>() ?? new object[0]));
+                }
+                key("OnKeyDown", new KeyEventArgs(Keys.Enter));
                 typed = (string)ec.EditingControlFormattedValue;
                 mw.Grid.CancelEdit();
             });
-            Assert.Equal("valve", typed);
+            Assert.Equal(new[] { "pump", "pump", "pump" }, offered);
+            Assert.Equal("pump", typed);
         }
             // a PostgreSQL project opened through the main window (the grid's columns in the DataTable's order), term matching
         // for all rows chosen in Tools › Options: the term marks fall on the term's words in the source and target texts
@@ -402,7 +412,7 @@ namespace TelviniaTE.Tests
             var ps = ProjectWithTerminology(("Pumpe an", "pump on"));
             string db = ((DSDBIF)ps.DS).DatabaseName, xml = Path.Combine(GridMain.NewDir(), "TranslationEditor.xml");
             ps.DS.Close();
-            File.WriteAllText(xml, "<languagetexts><ltext><translation lang=\"en-US\"></translation><translation lang=\"de-DE\"></translation></ltext></languagetexts>");
+            File.WriteAllText(xml, "<languagetexts><ltext><translation lang=\"en-GB\"></translation><translation lang=\"de-DE\"></translation></ltext></languagetexts>");
             var ui = new UiAnswers().Form<frmOptions>(UiAnswers.Ok)
                 .Form<frmOptions>(f => { ((ComboBox)f.Controls.Find("cbxMenuLanguage", true)[0]).SelectedIndex = 1; UiAnswers.Ok(f); });
             string[] captions(Control c) => new[] { c.Text }.Concat((c as DataGridView)?.Columns.Cast<DataGridViewColumn>().Select(p => p.HeaderText) ?? new string[0])
@@ -418,7 +428,7 @@ namespace TelviniaTE.Tests
                 m.call("HandleClickViewAutoTranslation", m.Frm, EventArgs.Empty);
                 Assert.Contains("German (Germany)", captions(m.Frm));
                 // a changed language re-localises the main form's own tool strips
-                foreach (var (language, shown) in new[] { ("en-US", (Control)m.Frm), ("de-DE", (Control)m.field("dockPanelMain")) })
+                foreach (var (language, shown) in new[] { ("en-GB", (Control)m.Frm), ("de-DE", (Control)m.field("dockPanelMain")) })
                 {
                     string[] before = captions(shown);
                     m.Click("mnuToolsOptions");
