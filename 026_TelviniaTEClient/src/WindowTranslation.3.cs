@@ -117,7 +117,8 @@ namespace Telvinia.TE.Client
             Session_.DS.UnlockCell( tablename, p.Y, colNm, cul );
 
             Action upd = () => { if ( cell != null && dgv_.CurrentCellAddress.Y == p.Y ) cell.UpdateCell( dgv_[ p.X, p.Y ] ); }; // the editor shows the current row only
-            if ( dgv_.IsHandleCreated ) dgv_.BeginInvoke( upd ); // on the window's thread (this runs on the write worker's), after a move of the current cell
+            if ( dgv_.IsHandleCreated ) // on the window's thread (this runs on the write worker's), after a move of the current cell
+                try { dgv_.BeginInvoke( upd ); } catch ( InvalidOperationException ) { } // the window was closed meanwhile: no editor to update (the worker must go on, or closing waits for it forever)
             else upd();
             UpdateRowHeight( p.Y );
         }
