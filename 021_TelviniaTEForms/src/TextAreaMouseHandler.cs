@@ -72,7 +72,10 @@ namespace Telvinia.TE.Forms
         {
             if (this.popup != null)
             {
-                this.popup.Close();
+                if (Type.GetType("Mono.Runtime") != null) // Mono's Close selects the active form's active control (the dock window), taking the focus from the text
+                    this.popup.Dispose();
+                else
+                    this.popup.Close();
                 this.popup = null;
             }
             this.area_.Invalidate();

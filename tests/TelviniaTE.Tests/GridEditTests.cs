@@ -46,6 +46,9 @@ namespace TelviniaTE.Tests
 
         private static void withDB(Action<GridMain> job, params (string, string)[] rows) => GridMain.WithDB(job, null, rows);
 
+        [System.Runtime.InteropServices.DllImport("libX11")] private static extern IntPtr XOpenDisplay(string name);
+        [System.Runtime.InteropServices.DllImport("libX11")] private static extern int XSetInputFocus(IntPtr dpy, IntPtr w, int revert, IntPtr time);
+        [System.Runtime.InteropServices.DllImport("libX11")] private static extern int XCloseDisplay(IntPtr dpy);
         private static void pump(Func<bool> until)
         {
             for (int i = 0; i < 200 && !until(); i++) { Application.DoEvents(); Thread.Sleep(25); }
@@ -324,17 +327,43 @@ namespace TelviniaTE.Tests
             + "\"<text>Pressure <field type=\"\"tag\"\"><handletype>0</handletype><length>5</length><decimalplaces>0</decimalplaces><datatype>Real</datatype><handle>\\Tags\\Pressure</handle></field> bar</text>\"\r\n";
 
         // the pointer over the field of the target cell being edited shows the field's description in a tooltip the
-        // size of its labels, each label high enough for its text, and the cell's text area keeps the focus
+        // size of its labels, each label high enough for its text, and the cell's text area keeps the focus; moved off
+        // the field, the tooltip closes and the cell stays in edit; keys typed while it shows land in the text (the
+        // first closes it); the same in the expanded editor's target
         [Fact]
         public void FieldTooltipShowsItsTextAndLeavesTheFocusInTheCell() => withFile("flex.txt", flexField, (m, fn) =>
         {
+            void move(TextArea a, Point p) => typeof(Control).GetMethod("OnMouseMove", priv).Invoke(a, new object[] { new MouseEventArgs(MouseButtons.None, 0, p.X, p.Y, 0) });
+            Point field(TextArea a) => Enumerable.Range(0, a.Height).SelectMany(y => Enumerable.Range(0, a.Width).Select(x => new Point(x, y))).First(p => a.GetImageAt(p) != null);
+            void offAndType(TETextBox tb)
+            {
+                IntPtr dpy = XOpenDisplay(null); // the main window takes the X focus, as a window manager gives it
+                XSetInputFocus(dpy, m.Frm.Handle, 2, IntPtr.Zero);
+                XCloseDisplay(dpy);
+                pump(() => Form.ActiveForm == m.Frm);
+                tb.TextArea.Select();
+                SendKeys.SendWait("{END}");
+                Point off = new Point(2, field(tb.TextArea).Y); // on "Pressure"
+                move(tb.TextArea, off);
+                move(tb.TextArea, field(tb.TextArea));
+                Assert.Single(Application.OpenForms.OfType<ToolTipWindow>());
+                SendKeys.SendWait("XY");
+                Assert.Contains(" barXY", tb.GetData());
+                move(tb.TextArea, off);
+                move(tb.TextArea, field(tb.TextArea));
+                Application.DoEvents();
+                move(tb.TextArea, off);
+                Application.DoEvents();
+                Assert.Empty(Application.OpenForms.OfType<ToolTipWindow>());
+                Assert.True(tb.TextArea.Focused);
+                Assert.Equal(tb == m.Grid.EditingControl, m.Grid.IsCurrentCellInEditMode);
+            }
             m.Grid.Focus();
             m.Grid.CurrentCell = m.Grid[m.Tgt, 0];
             Assert.True(m.Grid.BeginEdit(false));
             TextArea area = ((TETextBox)m.Grid.EditingControl).TextArea;
             area.Focus();
-            Point over = Enumerable.Range(0, area.Width).Select(x => new Point(x, area.Height / 2)).First(p => area.GetImageAt(p) != null);
-            typeof(Control).GetMethod("OnMouseMove", priv).Invoke(area, new object[] { new MouseEventArgs(MouseButtons.None, 0, over.X, over.Y, 0) });
+            move(area, field(area));
             ToolTipWindow tip = Application.OpenForms.OfType<ToolTipWindow>().Single();
             var labels = tip.Controls[0].Controls.Cast<Control>().SelectMany(r => r.Controls.OfType<ToolTipLabel>()).ToList();
             Assert.Equal("Tag Pressure Data Type Real Length 5 Dec. Places 0", string.Join(" ", labels.Select(l => l.Text)));
@@ -343,6 +372,9 @@ namespace TelviniaTE.Tests
             Assert.Equal(new Size(Math.Max(panel.Width, SystemInformation.MinimumWindowSize.Width), panel.Height), tip.Size);
             Assert.True(area.Focused);
             typeof(Control).GetMethod("OnMouseLeave", priv).Invoke(area, new object[] { EventArgs.Empty }); // closes the tooltip
+            offAndType((TETextBox)m.Grid.EditingControl);
+            Assert.True(m.Grid.EndEdit());
+            offAndType(((ExpandedCell)m.Trn.GetExpandControl()).TETBTgt);
         });
     }
 }
