@@ -343,14 +343,14 @@ namespace TelviniaTE.Tests
                 pump(() => Form.ActiveForm == m.Frm);
                 tb.TextArea.Select();
                 SendKeys.SendWait("{END}");
-                Point off = new Point(2, field(tb.TextArea).Y); // on "Pressure"
+                Point over = field(tb.TextArea), off = new Point(2, over.Y); // on "Pressure"
                 move(tb.TextArea, off);
-                move(tb.TextArea, field(tb.TextArea));
+                move(tb.TextArea, over);
                 Assert.Single(Application.OpenForms.OfType<ToolTipWindow>());
                 SendKeys.SendWait("XY");
                 Assert.Contains(" barXY", tb.GetData());
                 move(tb.TextArea, off);
-                move(tb.TextArea, field(tb.TextArea));
+                move(tb.TextArea, over);
                 Application.DoEvents();
                 move(tb.TextArea, off);
                 Application.DoEvents();
