@@ -22,6 +22,25 @@ namespace Telvinia.TE.Forms
             this.OnCellFormatting(e);
         }
 
+        // Mono's grid tabs to the next column in display order, a hidden one too, and loses its current cell there: Tab
+        // (Shift+Tab back) goes to the next visible cell, after a row's last to the next row's first, as on Windows
+        protected override bool ProcessDataGridViewKey(KeyEventArgs e)
+        {
+            if (Type.GetType("Mono.Runtime") == null || (e.KeyData & ~Keys.Shift) != Keys.Tab || this.CurrentCell == null)
+                return base.ProcessDataGridViewKey(e);
+            var cols = this.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).OrderBy(c => c.DisplayIndex).ToList();
+            int step = e.Shift ? -1 : 1, col = cols.IndexOf(this.CurrentCell.OwningColumn) + step, row = this.CurrentCell.RowIndex;
+            if (col < 0 || col >= cols.Count)
+            {
+                col = e.Shift ? cols.Count - 1 : 0;
+                row += step;
+            }
+            if (row < 0 || row >= this.RowCount)
+                return false;
+            this.CurrentCell = this[cols[col].Index, row];
+            return true;
+        }
+
         private List<List<string>> selectionRows()
         {
             var cells = this.SelectedCells.Cast<DataGridViewCell>().ToList();

@@ -695,6 +695,8 @@ namespace Telvinia.TE.Client
           ret.TargetValidated   += this.HandleExpandedCellTargetValidated;
           ret.TETBTgt.Enter     += this.HandleExpandedTextBoxEnter;
           ret.TETBTgt.Leave     += this.HandleExpandedTextBoxLeave;
+          if (Type.GetType("Mono.Runtime") != null) // Mono's grid ends its edit on Leave, which comes only from a control of its own window: the editor's text area taking the focus ends it
+            ret.TETBTgt.TextArea.GotFocus += (s, e) => dgv_.EndEdit(DataGridViewDataErrorContexts.LeaveControl);
         }
 
         return ret;

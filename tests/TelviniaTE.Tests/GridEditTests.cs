@@ -321,10 +321,11 @@ namespace TelviniaTE.Tests
             Assert.Equal(new[] { "info.AskEditstateAll" }, m.Msgs.Ids);
         }, ("Hallo", "Hello"), ("Welt", "World"));
 
-        // a WinCC flexible 2005 text export whose first row has a field (a tag) in source and target
+        // a WinCC flexible 2005 text export whose first row has a field (a tag) in source and target, its second plain text
         private const string flexField = "\"$_Languages\";\"\"\r\n\"7(1) German\";\"9(1) English\"\r\n\"$_Typ\";\"\"\r\n\"//$_Export Texte\"\r\n"
             + "\"<text>Druck <field type=\"\"tag\"\"><handletype>0</handletype><length>5</length><decimalplaces>0</decimalplaces><datatype>Real</datatype><handle>\\Tags\\Pressure</handle></field> bar</text>\";"
-            + "\"<text>Pressure <field type=\"\"tag\"\"><handletype>0</handletype><length>5</length><decimalplaces>0</decimalplaces><datatype>Real</datatype><handle>\\Tags\\Pressure</handle></field> bar</text>\"\r\n";
+            + "\"<text>Pressure <field type=\"\"tag\"\"><handletype>0</handletype><length>5</length><decimalplaces>0</decimalplaces><datatype>Real</datatype><handle>\\Tags\\Pressure</handle></field> bar</text>\"\r\n"
+            + "\"Welt\";\"World\"\r\n";
 
         // the pointer over the field of the target cell being edited shows the field's description in a tooltip the
         // size of its labels, each label high enough for its text, and the cell's text area keeps the focus; moved off
@@ -375,6 +376,54 @@ namespace TelviniaTE.Tests
             offAndType((TETextBox)m.Grid.EditingControl);
             Assert.True(m.Grid.EndEdit());
             offAndType(((ExpandedCell)m.Trn.GetExpandControl()).TETBTgt);
+        });
+
+        // the main window given the X focus (as a window manager gives it), the row's target cell in edit, keys typed
+        // into its text area; the expanded editor's target
+        private static TETextBox typeInCell(GridMain m, int row, string keys)
+        {
+            IntPtr dpy = XOpenDisplay(null);
+            XSetInputFocus(dpy, m.Frm.Handle, 2, IntPtr.Zero);
+            XCloseDisplay(dpy);
+            pump(() => Form.ActiveForm == m.Frm);
+            m.Grid.Focus();
+            m.Grid.CurrentCell = m.Grid[m.Tgt, row];
+            Assert.True(m.Grid.BeginEdit(false));
+            ((TETextBox)m.Grid.EditingControl).TextArea.Select();
+            SendKeys.SendWait(keys);
+            return ((ExpandedCell)m.Trn.GetExpandControl()).TETBTgt;
+        }
+
+        // the focus moved from the cell being edited into the expanded editor's target ends the cell's edit: the editor
+        // shows the row's text with it, and a letter then typed there is kept with it when another row is clicked
+        [Fact]
+        public void FocusIntoTheExpandedEditorEndsTheCellsEdit() => withFile("flex.txt", flexField, (m, fn) =>
+        {
+            TETextBox tb = typeInCell(m, 1, "{END}X");
+            tb.TextArea.Focus();
+            Assert.False(m.Grid.IsCurrentCellInEditMode);
+            pump(() => tb.GetData() == "WorldX");
+            Assert.Equal("WorldX", tb.GetData());
+            SendKeys.SendWait("{END}Y");
+            var cell = m.Grid.GetCellDisplayRectangle(m.Tgt, 0, false);
+            m.Grid.Focus();
+            typeof(Control).GetMethod("OnMouseDown", priv).Invoke(m.Grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, cell.X + 5, cell.Y + 5, 0) });
+            pump(() => m.Session.DS.Tbl.Rows[1][m.Tgt] as string == "WorldXY");
+            Assert.Equal("WorldXY", m.Session.DS.Tbl.Rows[1][m.Tgt]);
+        });
+
+        // Tab in the target's cell editor (the last visible column) keeps the edit and moves to the next row's first
+        // visible cell; the expanded editor shows that row's target
+        [Fact]
+        public void TabInTheCellEditorMovesToTheNextRow() => withFile("flex.txt", flexField, (m, fn) =>
+        {
+            TETextBox tb = typeInCell(m, 0, "{END}T");
+            Message tab = Message.Create(((TETextBox)m.Grid.EditingControl).TextArea.Handle, 0x0100, (IntPtr)Keys.Tab, IntPtr.Zero);
+            Assert.True(((TETextBox)m.Grid.EditingControl).TextArea.PreProcessMessage(ref tab)); // as the message loop hands it on
+            Assert.Equal(new Point(m.Grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).OrderBy(c => c.DisplayIndex).First().Index, 1), m.Grid.CurrentCellAddress);
+            pump(() => ((string)m.Session.DS.Tbl.Rows[0][m.Tgt]).Contains(" barT") && tb.GetData() == "World");
+            Assert.Contains(" barT", (string)m.Session.DS.Tbl.Rows[0][m.Tgt]);
+            Assert.Equal("World", tb.GetData());
         });
     }
 }
