@@ -338,10 +338,7 @@ namespace TelviniaTE.Tests
             Point field(TextArea a) => Enumerable.Range(0, a.Height).SelectMany(y => Enumerable.Range(0, a.Width).Select(x => new Point(x, y))).First(p => a.GetImageAt(p) != null);
             void offAndType(TETextBox tb)
             {
-                IntPtr dpy = XOpenDisplay(null); // the main window takes the X focus, as a window manager gives it
-                XSetInputFocus(dpy, m.Frm.Handle, 2, IntPtr.Zero);
-                XCloseDisplay(dpy);
-                pump(() => Form.ActiveForm == m.Frm);
+                focusMain(m);
                 tb.TextArea.Select();
                 SendKeys.SendWait("{END}");
                 Point over = field(tb.TextArea), off = new Point(2, over.Y); // on "Pressure"
@@ -378,14 +375,20 @@ namespace TelviniaTE.Tests
             offAndType(((ExpandedCell)m.Trn.GetExpandControl()).TETBTgt);
         });
 
-        // the main window given the X focus (as a window manager gives it), the row's target cell in edit, keys typed
-        // into its text area; the expanded editor's target
-        private static TETextBox typeInCell(GridMain m, int row, string keys)
+        // the main window takes the X focus, as a window manager gives it
+        private static void focusMain(GridMain m)
         {
             IntPtr dpy = XOpenDisplay(null);
             XSetInputFocus(dpy, m.Frm.Handle, 2, IntPtr.Zero);
             XCloseDisplay(dpy);
             pump(() => Form.ActiveForm == m.Frm);
+        }
+
+        // the main window focused, the row's target cell in edit, keys typed into its text area; the expanded
+        // editor's target
+        private static TETextBox typeInCell(GridMain m, int row, string keys)
+        {
+            focusMain(m);
             m.Grid.Focus();
             m.Grid.CurrentCell = m.Grid[m.Tgt, row];
             Assert.True(m.Grid.BeginEdit(false));
