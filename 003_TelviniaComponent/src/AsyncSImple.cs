@@ -35,7 +35,10 @@ namespace Telvinia.Component
         {
             bg = new BackgroundWorker();
             at = t;
-            new Action(AsyncCrea)();
+            var sc = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(null);
+            try { new Action(AsyncCrea)(); }
+            finally { SynchronizationContext.SetSynchronizationContext(sc); }
             while (bg.IsBusy) Thread.Sleep(50);
             bg = null;
             return result;
