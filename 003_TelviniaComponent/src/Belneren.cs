@@ -89,13 +89,13 @@ namespace Telvinia.Component {
 
 		public override int Compare(T x, T y) { //compare
 			int ret;
-			if (x.Equals(default(T))) {
-				if (y.Equals(default(T))) {
+			if (x == null) {
+				if (y == null) {
 					ret = 0;
 				} else {
 					ret = Int32.MinValue;
 				}
-			} else if (y.Equals(default(T))) {
+			} else if (y == null) {
 				ret = Int32.MaxValue;
 			} else {
 				ret = belneren(x, y);
@@ -167,7 +167,7 @@ namespace Telvinia.Component {
 		public BelnerenTupleStrIntByInt(bool asc = ASC_DEFAULT) : base(asc) { }
 
 		public override int belneren((string, int) x, (string, int) y) {
-			return x.Item2 - y.Item2;
+			return x.Item2.CompareTo(y.Item2);
 		}
 	}
 
