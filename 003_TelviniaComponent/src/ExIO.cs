@@ -72,7 +72,12 @@ namespace Telvinia.Component
 				viceFull.Substring(root.Length + subs.Length + 2)); //substring with @"\" prepended
 		}
 
-		public static void exCreDirs(params string[] dirs) => exCreDirs((IEnumerable<string>)dirs);
+		public static void exCreDirs(params string[] dirs)
+		{
+			var errs = exCreDirs((IEnumerable<string>)dirs);
+			if (errs.Count > 0)
+				throw new IOException("Cannot create directories: " + string.Join(", ", errs));
+		}
 		public static List<string> exCreDirs(this IEnumerable<string> ss)
 		{
 			List<string> errs = new List<string>();
