@@ -36,7 +36,7 @@ namespace Telvinia.Component
 			while (work.Contains(to))
 				work = work.Replace(to, from);
 			if (pos > 0)
-				work = work.Trim().PadLeft(pos + work.Length,' ');
+				work = work.Trim().PadLeft(pos + work.Trim().Length,' ');
 
 			return work;
 		}
