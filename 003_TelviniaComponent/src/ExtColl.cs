@@ -120,7 +120,7 @@ namespace Telvinia.Component
         {
             foreach(var k in d2.Keys)
                 d1.Add(k, 
-                    (object)d2[k] != (object)default(X)
+                    !EqualityComparer<X>.Default.Equals(d2[k], default(X))
                     ? convert(d2[k])
                     : default(V)
                 );
