@@ -10,7 +10,7 @@ namespace Telvinia.Component
 	static public class FileCompExtern
 	{
 		static public string getRunWinMergeCmd(string s1, string s2) {
-			return ExString.exFmt("\"{0}\" \"{1}\" \"{2}\"", winmerge, s1, s2);
+			return ExString.exFmt("{0} \"{1}\" \"{2}\"", winmerge, s1, s2);
 		}
 
 		static public void runArgsForWM(string prog, string arg1, string arg2, string flt){
@@ -120,7 +120,7 @@ namespace Telvinia.Component
 			runWinmerge(fld + "\\01", fld + "\\04");
 		}
 		static public void runWinmerge0104(string fld, FileExtEnum e) {
-			runWinmerge(fld + "\\01", fld + "\\04");
+			runWinmerge(fld + "\\01", fld + "\\04", e);
 		}
 		static public void runWinmerge0203(string fld) {
 			runWinmerge(fld +"\\02", fld + "\\03");
