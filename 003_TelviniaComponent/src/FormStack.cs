@@ -9,7 +9,7 @@ public class FormStack
 	private readonly Stack<telviniaFrm> wins = new Stack<telviniaFrm>();
 	private readonly Stack<Control> pnl = new Stack<Control>();
 
-    public telviniaFrm BottomFrm => wins.First();
+    public telviniaFrm BottomFrm => wins.Last();
     public Control BottomPnl => pnl.Last();
     public telviniaFrm peekFrm => wins.Peek();
 
@@ -21,6 +21,7 @@ public class FormStack
 	public void pop()
     {
 		pnl.Pop();
+		wins.Pop();
 	}
 
     public void Push2(Control pnl)
