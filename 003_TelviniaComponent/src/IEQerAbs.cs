@@ -18,6 +18,6 @@ namespace Telvinia.Component
 			return belneren(x,y);
 		}
         public bool Equals(T x, T y) { return this.Compare(x, y) == 0; }
-        public int GetHashCode(T obj) { return (object)obj == null ? 0 : obj.GetHashCode(); }
+        public int GetHashCode(T obj) { return 0; }
     }
 }
