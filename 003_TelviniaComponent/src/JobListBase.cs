@@ -21,7 +21,9 @@ namespace Telvinia.Component
                         Monitor.Wait(this);
                 while (Count > 0)
                 {
-                    var j = peek();
+                    T j;
+                    lock (this)
+                        j = peek();
                     j.Work();
                     j.Fin();
                     syncedDequeue();

@@ -144,10 +144,10 @@ namespace Telvinia.Component
         {
             reportDeqSch(null);
             TestWorker();
-            reportDeqING(peek());
             JobWriteTrn j;
             lock (this)
             {
+                reportDeqING(peek());
                 j = dequeue();
                 Monitor.PulseAll(this);
             }
