@@ -14,6 +14,7 @@ namespace Telvinia.Component
 		public void EnqSafe(JobUpdTrmMrk i) {
 			lock (this) {
 				q.Enqueue(i);
+				Monitor.PulseAll(this);
 			}
 		}
 		public void SyncedEnqueueNoBlock(JobUpdTrmMrk j) {
