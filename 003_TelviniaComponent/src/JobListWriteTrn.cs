@@ -102,7 +102,7 @@ namespace Telvinia.Component
         /// <returns></returns> avaiolable jobs
         public JobWriteTrn this[Point p] => pointToJob[p];
 
-        public bool ContainsKey(Point index) => pointToJob.ContainsKey(index);
+        public bool ContainsKey(Point index) { lock (this) return pointToJob.ContainsKey(index); }
 
         protected override JobWriteTrn peek() { TestWorker(); return q.Peek(); }
 
