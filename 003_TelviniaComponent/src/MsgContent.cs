@@ -22,7 +22,7 @@ namespace Telvinia.Component
         public MsgContent(MsgTyp typ, string msg, Exception x) : this(typ, new UITitle(typ.ToString()), msg, x) { }
 
         public MsgContent(MsgTyp typ, UITitle title, string msg, Exception x)
-            : this(typ, title, msg, x.StackTrace.Split('\n').Select(p => p.Trim()).ToList()) { }
+            : this(typ, title, msg, x.StackTrace == null ? new List<string>() : x.StackTrace.Split('\n').Select(p => p.Trim()).ToList()) { }
 
         public MsgContent(MsgTyp typ, UITitle title, string msg, IEnumerable<string> words)
         {
