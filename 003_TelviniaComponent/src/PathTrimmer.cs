@@ -38,7 +38,7 @@ public static class PathTrimmer
                         ANS.Insert(0, sa_in[sa_in.Count - 1 - i++]);
                         len = len + ANS[0].Length + "\\".Length;
                     }
-                if (i < sa_in.Count - 1) ANS.Insert(0, "...");
+                if (i < sa_in.Count) ANS.Insert(0, "...");
                     
                 return string.Join("\\", ANS.ToArray());
             }
