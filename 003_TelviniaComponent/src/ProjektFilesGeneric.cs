@@ -144,7 +144,7 @@ namespace Telvinia.Component
         public static ProjektFilesVV FlatDQuadF(FileExtEnum ap, string wrk, string p01, string p02, string p03,
             string p04)
             => new ProjektFilesVV(ProjektFilesVVNames.Quad(ap, p01, p02, p03, p04)
-                , ProjektFilesVVPaths.Part4(wrk));
+                , ProjektFilesVVPaths.Flat(wrk));
 
     
 
