@@ -51,7 +51,7 @@ namespace Telvinia.Component
             {
                 return readVersionNodesSingle(x.SelectSingleNode("version"));
             }
-            return new SortedDictionary<Version, VersionData>() { { new Version(5, 0), VersionData.FromXmlNode(x.SelectSingleNode("version")) } };
+            return new SortedDictionary<Version, VersionData>() { { new Version(5, 0), VersionData.FromXmlNode(x.DocumentElement) } };
         }
         private static SortedDictionary<Version, VersionData> readVersionNodesSingle(XmlNode n)
         {
