@@ -128,7 +128,7 @@ namespace Telvinia.Component
 		}
 		public DicCounterInt() : base(() => 0) {}
 		public DicCounterInt(IEnumerable<K> init, int val) : this() {
-			foreach(var q in init) { Inc(q, 1); }
+			foreach(var q in init) { Inc(q, val); }
 		}
 		public DicCounterInt(DicCounterAbs<K, int> init) : base(init) {}
 		public DicCounterInt(IDictionary<K, int> init) : base(() => 0, init) { }
@@ -177,7 +177,7 @@ namespace Telvinia.Component
 	{
 		public DicStringList():base(){	}
 		public override bool empty(List<string> v) {
-			return this.Keys.Count < 1;
+			return v.Count < 1;
 		}
 		public void Inc(string k,string v) {
 			Inc(k, new List<string>(new[] { v }));
