@@ -18,7 +18,8 @@ namespace Telvinia.Component
 		{
 			if (belnerenTyp)
 			{
-				x.GetType().Equals(y.GetType());
+				int typCmp = string.Compare(x.GetType().FullName, y.GetType().FullName, StringComparison.Ordinal);
+				if (typCmp != 0) return typCmp;
 				return x.str.CompareTo(y.str);
 			}
 			return x.str.CompareTo(y.str);
