@@ -52,6 +52,8 @@ namespace Telvinia.Data.Base {
 			ehead = doc.CreateElement(S.header);
 			etmx.AppendChild(ehead);
 			addAtt(ehead, "srclang", srclang);
+			addAtt(ehead, "datatype", datatype);
+			addAtt(ehead, "creationtool", creationtool);
 			ebody = doc.CreateElement(S.body);
 			etmx.AppendChild(ebody);
 		}
@@ -60,7 +62,7 @@ namespace Telvinia.Data.Base {
 			int c = 1;
 			foreach (TUIF tu in data) {
 				appTU(tu);
-				l.logProgMed(c);
+				l.logProgMed(c++);
 			}
 		}
 
@@ -75,7 +77,7 @@ namespace Telvinia.Data.Base {
 				if (tu.hasCul(c) && tu[c] != null && !string.IsNullOrEmpty(tu[c].txt)) {
 					var etuv = doc.CreateElement(S.tuv);
 					addAtt(etuv, "xml:lang", getCulStr(c));
-					addAtt(etuv, "changedate", tu[c].chd.ToString("yyyy-MM-dd"));
+					addAtt(etuv, "changedate", tu[c].chd.ExTMXToString());
 					etu.AppendChild(etuv);
 					var eseg = doc.CreateElement(S.seg);
 					etuv.AppendChild(eseg);

@@ -280,6 +280,7 @@ namespace TelviniaTE.Tests
             var x = new XmlDocument();
             x.Load(fa);
             Assert.Equal("de-DE", x.SelectSingleNode("/tmx/header/@srclang").Value);
+            Assert.Equal(("PlainText", "TE"), (x.SelectSingleNode("/tmx/header/@datatype")?.Value, x.SelectSingleNode("/tmx/header/@creationtool")?.Value));
             Assert.Equal("pump & on", x.SelectSingleNode("/tmx/body/tu/tuv[2]/seg").InnerText);
 
             var tu = new TUTMX(Guid.NewGuid(), TEContentType.Text, true);

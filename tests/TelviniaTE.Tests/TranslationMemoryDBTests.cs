@@ -199,7 +199,7 @@ namespace TelviniaTE.Tests
             Assert.Equal(new[] { "WindowTerminology.ExportXMLFinished", "WindowTerminology.ExportXMLFinished" }, ui.Ids);
             string tmx = File.ReadAllText(f("tm.tmx"));
             Assert.Contains("<seg>valve</seg>", tmx);
-            Assert.Contains("changedate=\"2023-06-07\"", tmx);
+            Assert.Contains($"changedate=\"{changed.ToUniversalTime().ExTMXToString()}\"", tmx);
             using (var x = new ExcelPackage(new FileInfo(f("tm.xlsx"))))
                 Assert.Contains("valve", x.Workbook.Worksheets.First().Cells.Select(p => p.Text));
 
