@@ -7,10 +7,10 @@ namespace Telvinia.Data.Base {
 	public class XlxAddr: XlxRngBase {
 		static readonly Regex rxLets = new Regex("[A-Z]+");
 		static readonly Regex rxNums = new Regex("[0-9]+");
-		public XlxAddr(int sheet, int col, int row, bool colzero = false): this(new XlxKey(sheet, row), col, false) { }
+		public XlxAddr(int sheet, int col, int row, bool colzero = false): this(new XlxKey(sheet, row), col, colzero) { }
 
-		public XlxAddr(int sheet, string cell, bool colzero = false) : this(new XlxKey(sheet, int.Parse(rxNums.Match(cell).Value)), rxLets.Match(cell).Value, false) { }
-		public XlxAddr(XlxKey k, string col, bool colzero = false) : this(k, col.toColNo(), false) { }
+		public XlxAddr(int sheet, string cell, bool colzero = false) : this(new XlxKey(sheet, int.Parse(rxNums.Match(cell).Value)), rxLets.Match(cell).Value, colzero) { }
+		public XlxAddr(XlxKey k, string col, bool colzero = false) : this(k, col.toColNo(), colzero) { }
 		public XlxAddr(XlxKey k, int col, bool colzero = false) {
 			this.k = k;
 			this.col = colzero ? col - 1 : col;
