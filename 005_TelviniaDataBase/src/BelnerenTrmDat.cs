@@ -57,7 +57,7 @@ namespace Telvinia.Data.Base
         }
         int IComparer<object>.Compare(object x, object y)
         {
-            return ((IComparer<TrmIF>)this).Compare((TrmIF)x, (TrmIF)y);
+            return ((IComparer<TrmData>)this).Compare((TrmData)x, (TrmData)y);
         }
     }
 }
