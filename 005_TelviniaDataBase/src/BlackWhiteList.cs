@@ -49,6 +49,7 @@ namespace Telvinia.Data.Base
             MaxLines = lines;
             MaxWidth = w;
             MaxHeight = h;
+            Font = fc;
         }
 
         public static string getLenRefChars(int len)
@@ -181,7 +182,7 @@ namespace Telvinia.Data.Base
         {
             var s2 = s;
             s2 = Trim ? s2.Trim() : s2;
-            s2 = CaseSens ? s2.ToLowerInvariant() : s2;
+            s2 = !CaseSens ? s2.ToLowerInvariant() : s2;
             return s2;
         }
         public bool TestString(string s)

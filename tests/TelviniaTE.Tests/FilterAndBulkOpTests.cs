@@ -171,12 +171,15 @@ namespace TelviniaTE.Tests
             ds.Add("Ein\r\nAus", "Switched\r\noff");
             ds.Rows[0].setLenRef("max5");
             ds.LengthInfos.Add("max5", new LengthInfo("max5", 5));
+            // a width limit in pixels, measured with the font stored for it (6 pixels a character)
+            ds.Rows[1].setLenRef("w20");
+            ds.LengthInfos.Add("w20", new LengthInfo("w20", w: 20, fc: new Telvinia.TE.Forms.FontCalcCSV("f6", "Pump".ToDictionary(c => c, c => new System.Drawing.Size(6, 10)))));
 
             Assert.Equal(new[] { "Ein\r\nAus" }, Kept(ds, new FilterLengthAbsolute(ds.EffTgtCul, 10, OrdRel.gt, false)));
             Assert.Empty(Kept(ds, new FilterLengthAbsolute(ds.EffTgtCul, 10, OrdRel.gt, true)));
             Assert.Empty(Kept(ds, new FilterLengthRelative(ds.EffCuls, 250, false)));
             Assert.Equal(new[] { "Ein\r\nAus" }, Kept(ds, new FilterLengthRelative(ds.EffCuls, 250, true)));
-            Assert.Equal(new[] { "Motor" }, Kept(ds, new FilterLengthInfo(ds.EffTgtCul, ds.LengthInfos)));
+            Assert.Equal(new[] { "Motor", "Pumpe aus" }, Kept(ds, new FilterLengthInfo(ds.EffTgtCul, ds.LengthInfos)));
 
             // the line-count filter on the first column (the source) of its dialog
             var data = new dataFilterLineTarget(new List<string> { "de", "en" }, new List<string> { ds.EffSrcCul.ColNameText, ds.EffTgtCul.ColNameText }) { index = 0, rel = OrdRel.eq, count = 2 };
