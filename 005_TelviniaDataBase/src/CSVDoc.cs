@@ -129,6 +129,10 @@ namespace Telvinia.Data.Base
                 {
                     attachlast(ret, s, CSVStateAdv.contquotys);
                 }
+                else if (last == CSVStateAdv.quoteopn)
+                {
+                    pipe(ret, s, CSVStateAdv.contquotys);
+                }
                 else throw null;
             }
             else if (raw == CSVStateRaw.sep)
@@ -146,6 +150,10 @@ namespace Telvinia.Data.Base
                 else if (last == CSVStateAdv.contquotys)
                 {
                     attachlast(ret, s, CSVStateAdv.contquotys);
+                }
+                else if (last == CSVStateAdv.quoteopn)
+                {
+                    pipe(ret, s, CSVStateAdv.contquotys);
                 }
                 else throw null;
             }
@@ -179,6 +187,7 @@ namespace Telvinia.Data.Base
                         pipe(ret, s.Last().ToString(), CSVStateAdv.quotecls);
                     }
                 }
+                else throw null;
             }
             else throw null;
         }
@@ -339,7 +348,7 @@ namespace Telvinia.Data.Base
             {
                 case AllowEnum.disallow: break;
                 case AllowEnum.allow:
-                    if (!ret.Contains(this.conf.Quote)) break;
+                    if (!ret.Contains(this.conf.Quote) && !ret.Contains(this.conf.Sep) && ret.IndexOfAny(this.conf.NL.ToCharArray()) < 0) break;
                     return string.Format("{0}{1}{0}", this.conf.Quote, ret);
                 case AllowEnum.always:
                     return string.Format("{0}{1}{0}", this.conf.Quote, ret);

@@ -50,6 +50,17 @@ namespace TelviniaTE.Tests
         }
 
         [Fact]
+        public void TECsvCellsMayStartWithTheSeparatorOrALineBreak()
+        {
+            string fn = Path.Combine(dir, "plant.csv");
+            CommonDoc d = Doc();
+            d.Rows[1].Clls[0].txt = ";aus";
+            d.Rows[1].Clls[1].txt = "\r\noff";
+            CvCsToComCsvTE.I.Save2(d, PrgSinkDummy.I, fn);
+            Assert.Equal(Texts(d), Texts(CvCsToComCsvTE.I.Load(fn)));
+        }
+
+        [Fact]
         public void TEXlsxRoundTrip()
         {
             string fn = Path.Combine(dir, "plant.xlsx");
