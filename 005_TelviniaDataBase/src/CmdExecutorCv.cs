@@ -128,8 +128,11 @@ namespace Telvinia.Data.Base
         {
             string ext = Path.GetExtension(fi.FullName).Trim('.');
 
-            FileExtEnum fe = (FileExtEnum) Enum.Parse(typeof(FileExtEnum), ext);
-            foreach(CvCsToComIF ada in this.ExtToNameToAda[fe].Values)
+            FileExtEnum fe;
+            SortedDictionary<FmtEnum, CvCsToComIF> adas;
+            if(!Enum.TryParse(ext, out fe) || !this.ExtToNameToAda.TryGetValue(fe, out adas))
+                return new CachedFile(null, false, fi, null);
+            foreach(CvCsToComIF ada in adas.Values)
             {
                 CachedFile f = ada.isCompatible(fi, ps);
                 if(f.Compatible)
