@@ -23,6 +23,6 @@ namespace Telvinia.Data.Base
 			Clls = clls;
 		}
 
-		public CommonCol this[Cul c] => Clls.Where(p => p.Cul.Equals(c)).First();
+		public CommonCol this[Cul c] => Clls.Where(p => p.hasCul && p.Cul.Equals(c)).First();
 	}
 }
