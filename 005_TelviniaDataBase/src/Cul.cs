@@ -31,6 +31,7 @@ namespace Telvinia.Data.Base {
                         f = new System.Drawing.Font(fstr, 11f);
                         if (f.Name == fstr)
                             return f;
+                        f.Dispose();
                     }
                 }
                 List<string> glfonts = new List<string> {
@@ -42,6 +43,7 @@ namespace Telvinia.Data.Base {
                     f = new System.Drawing.Font(s, 11f);
                     if (f.Name == s)
                         return f;
+                    f.Dispose();
                 }
                 // Reached only when none of the listed families is installed; the result is
                 // whatever GDI+ provides for this name.
@@ -117,7 +119,7 @@ namespace Telvinia.Data.Base {
         }
         public bool hasReg {
             get {
-                return RegStr.exIsNullOrEmpty();
+                return !RegStr.exIsNullOrEmpty();
             }
         }
 
