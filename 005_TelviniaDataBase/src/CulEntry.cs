@@ -178,7 +178,9 @@ namespace  Telvinia.Data.Base
 			foreach (CultureEntry ce in culs)
 				if (BelnerenCul.STRICT.Equals(ce.Eff, cul))
 				{
-					ce.IsSourceCulture = ce.IsVisible = true;
+					ce.IsSourceCulture = true;
+					if (forceVisible)
+						ce.IsVisible = true;
 				}
 				else
 				{
