@@ -65,7 +65,7 @@ namespace Telvinia.Data.Base {
 
         public static Cul FromColName(this String colName, Boolean isRef = false) {
             if (!colName.StartsWith("txt|")) { return null; }
-            return FromIETF(ExCol.getColSplit(colName).Cul);
+            return FromIETF(ExCol.getColSplit(colName).Cul, isRef);
         }
 
         public static Cul FromIETFRef(this String ietfref) {
