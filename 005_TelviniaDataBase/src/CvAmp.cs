@@ -69,6 +69,10 @@ namespace Telvinia.Data.Base
                 }
                 if (s.Peek[sub] == ';')
                 {
+                    if (num.TrimStart('x').Length == 0)
+                    {
+                        return returnOrThrow("&#" + num);
+                    }
                     s.PopChar(sub);
                     return parseNum(num);
                 }
@@ -124,6 +128,10 @@ namespace Telvinia.Data.Base
                 }
                 name = preview;
                 s.PopBool(sub);
+            }
+            if (s.Peek[sub] != ';' || !FixedEscapesTrimmed.ContainsKey(name))
+            {
+                return returnOrThrow("&" + name);
             }
             s.PopBool(sub);
             return FixedEscapesTrimmed[name].ToString();

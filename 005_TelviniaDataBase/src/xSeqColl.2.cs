@@ -36,9 +36,8 @@ namespace Telvinia.Data.Base
     }
     void newstate(IEnumerable<char> c, XSeqTypEnum s)
     {
-      if (c.Count() != 1)
-      { throw new Exception();}
       newstate(c.First(), s);
+      oldstate(c.Skip(1));
     }//newstate
 
     void changestate(char c, XSeqTypEnum s)

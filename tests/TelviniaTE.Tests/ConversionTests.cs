@@ -224,6 +224,15 @@ namespace TelviniaTE.Tests
             Assert.Throws<ErrorTypeException>(() => CvCSToComXBraberix.I.exLoadCom(Path.Combine(dir, "Dictionary.de.xaml"), PrgSinkDummy.I));
         }
 
+        // an ampersand that starts no complete reference stays as text
+        [Fact]
+        public void XBraberixKeepsStrayAmpersandsAsText()
+        {
+            string de = Path.Combine(dir, "Dictionary.de.xaml");
+            File.WriteAllText(de, "<ResourceDictionary>\r\n    <SYS:String x:Key=\"A\">&am; Motor &quotx &amp; &; &#;</SYS:String>\r\n</ResourceDictionary>");
+            Assert.Equal("&am; Motor &quotx & &; &#;", CvCSToComXBraberix.I.exLoadCom(de, PrgSinkDummy.I).Rows[0].Clls[0].txt);
+        }
+
         static readonly Cul cde = CulFac.FromIETF("de-DE"), cen = CulFac.FromIETF("en-US");
         static readonly CulPair cp = new CulPair(cde, cen);
 
