@@ -102,6 +102,8 @@ namespace Telvinia.Data.Base
             {
                 FileInfo fi = new FileInfo(d.getFullKey(key));
                 ExcelPackage epp = ExEPP.ExEPPOpenFI(d.getFullKey(key));
+                try
+                {
                 var wb = epp.Workbook;
                 List<XlxRow> xlxrows = new List<XlxRow>();
                 List<string> sheetnames = new List<string>();
@@ -131,8 +133,12 @@ namespace Telvinia.Data.Base
 
                 XlxDoc xlxdoc = new XlxDoc(sheetnames, ViceCustProp(epp.Workbook.Properties.CustomPropertiesXml, ps),
                     key, xlxrows);
-                epp.Dispose();
                 di.Add(key, xlxdoc);
+                }
+                finally
+                {
+                    epp.Dispose();
+                }
             }
             return new XlxDocAgg(di);
         }
