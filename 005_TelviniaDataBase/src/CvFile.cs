@@ -15,8 +15,10 @@ namespace Telvinia.Data.Base
 
         public void Vice(System.IO.FileInfo fi, System.IO.FileInfo fo, PrgSinkIF ps)
         {
-            CommonDoc vice = this.CvCsToComAP.Vice(new StreamSourceFile(fi.FullName, CvCsToComAP.agg), ps);
-            StreamSourceIF vers = this.CvCsToComTE.Vers(vice, ps);
+            CommonDoc vice;
+            using (StreamSourceFile src = new StreamSourceFile(fi.FullName, CvCsToComAP.agg))
+                vice = this.CvCsToComAP.Vice(src, ps);
+            using (StreamSourceIF vers = this.CvCsToComTE.Vers(vice, ps))
             using (CharSinkFileUTF8 s = new CharSinkFileUTF8(fo, this.CvCsToComTE.agg))
             {
                 s.Write(vers.CreCharSource(), new FileMapperSingle(fi.Name, fo.Name), ps);
@@ -25,7 +27,9 @@ namespace Telvinia.Data.Base
 
         public void Vers(System.IO.FileInfo fi, System.IO.FileInfo fo, PrgSinkIF ps)
         {
-            CommonDoc vice = this.CvCsToComTE.Vice(new StreamSourceFile(fi.FullName, CvCsToComTE.agg), ps);
+            CommonDoc vice;
+            using (StreamSourceFile src = new StreamSourceFile(fi.FullName, CvCsToComTE.agg))
+                vice = this.CvCsToComTE.Vice(src, ps);
             using (StreamSourceIF vers = this.CvCsToComAP.Vers(vice, ps))
             {
                 using (CharSinkFileUTF8 s = new CharSinkFileUTF8(fo, this.CvCsToComAP.agg))
