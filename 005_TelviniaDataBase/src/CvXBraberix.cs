@@ -54,6 +54,9 @@ namespace Telvinia.Data.Base {
                container = null;
             }
          }
+         foreach (var VARIABLE in rd.comments) {
+            rdt.Add(VARIABLE);
+         }
          return ret;
       }
       private void versTag(XTag p, XBraberixCellData row, String k = null) {
@@ -88,7 +91,7 @@ namespace Telvinia.Data.Base {
                XTag tag = rt as XTag;
                if (tag.FullName == CvXmlToXBraberixSingle.STRING) {
                   getSingle(txts, tag, coll);
-               } else if (tag.Name == CvXmlToXBraberixSingle.STRINGCOLL) {
+               } else if (tag.FullName == CvXmlToXBraberixSingle.STRINGCOLL) {
                   var k = tag.Atts[KEY].Value;
                   extraData.Add(k, new XBraberixCollData(new XmlComWSDeko(tag.ws, tag.WSClosing, coll)));
                   getMulti(txts, tag);
@@ -100,6 +103,7 @@ namespace Telvinia.Data.Base {
                throw new ErrorTypeException(r[CvXmlToXBraberixSingle.ResourceDictionary].First().FullName);
             }
          }
+         extraData[CvXmlToXBraberixSingle.ResourceDictionary] = new XBraberixCollData(new XmlComWSDeko(rd.ws, rd.WSClosing, coll));
          return new XBraberixDoc(XBraberixExt.FileToCul(r.Src.First), txts, extraData);
       }
       private bool getPreserve(XTag t) {

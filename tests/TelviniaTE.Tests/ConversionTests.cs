@@ -218,6 +218,16 @@ namespace TelviniaTE.Tests
         }
 
         [Fact]
+        public void XBraberixKeepsACommentAfterTheLastEntry()
+        {
+            string de = Path.Combine(dir, "Dictionary.de.xaml");
+            string xaml = Xaml.Replace("\r\n</ResourceDictionary>", "\r\n    <!-- Ende -->\r\n</ResourceDictionary>");
+            File.WriteAllText(de, xaml);
+            CvCSToComXBraberix.I.Save2(CvCSToComXBraberix.I.exLoadCom(de, PrgSinkDummy.I), PrgSinkDummy.I, de, FileAggregatorXBraberix.I);
+            Assert.Equal(xaml, File.ReadAllText(de));
+        }
+
+        [Fact]
         public void XBraberixRefusesOtherTags()
         {
             File.WriteAllText(Path.Combine(dir, "Dictionary.de.xaml"), "<ResourceDictionary>\r\n    <SYS:Double x:Key=\"W\">2</SYS:Double>\r\n</ResourceDictionary>");
