@@ -143,11 +143,11 @@ namespace Telvinia.Data.Base {
 
         public void AddFilter(FilterAbs<row> filter, Telvinia.Component.PrgSinkIF ps) {
             KeyToRowIndexFlt = KeyToRowIndexFlt ?? new SortedDictionary<TKey, int>();
-            KeyToRowIndexFlt.Clear();
             List<row> altered = filter.ApplyFilter(ps, RowsFiltered);
             filters.Add(filter);
             if (altered != null) {
                 RowsFiltered = altered;
+                KeyToRowIndexFlt.Clear();
                 completeRowHeights();
             }
         }
@@ -158,6 +158,11 @@ namespace Telvinia.Data.Base {
                 }
                 TKey k = getKey(getRowFiltered(rowcount));
                 KeyToRowIndexFlt.Add(k, rowcount);//key is either contentnr oder ID
+            }
+        }
+        private void reindexShown(int start) {
+            for (int i = start; i < RowsFiltered.Count; i++) {
+                KeyToRowIndexFlt[getKey(RowsFiltered[i])] = i;
             }
         }
         /// <summary>Finds the filter for the specified column and returns it.</summary>
@@ -192,8 +197,10 @@ namespace Telvinia.Data.Base {
 
             if (wasvisible) {
                 if (!filterapplies) {
+                    int idx = RowsFiltered.IndexOf(r);
                     RowsFiltered.Remove(r);
                     KeyToRowIndexFlt.Remove(key);
+                    reindexShown(Math.Max(idx, 0));
                 }
             } else {
                 if (filterapplies) {
@@ -232,6 +239,7 @@ namespace Telvinia.Data.Base {
                 sorter = CreateSorter(f, order, specialcontenttype);
                 RowsFiltered.Sort(sorter);
             }
+            reindexShown(0);
         }
 
         /// <summary>Clears the sorting information from the control and uses the original sort order of the table.</summary>
@@ -258,8 +266,10 @@ namespace Telvinia.Data.Base {
 
         /// <summary>Removes the row at the specified index, when not in edit mode/committing a new row.</summary>
         public void RemoveRow(int rowi) { //row at display index rowi
+            KeyToRowIndexFlt.Remove(getKey(getRowFiltered(rowi)));
             RowsAll.Remove(getRowFiltered(rowi));
             RowsFiltered.RemoveAt(rowi);
+            reindexShown(rowi);
         }
 
         /// <summary>Commits a pending addition to the cache, finishing a new row.</summary>

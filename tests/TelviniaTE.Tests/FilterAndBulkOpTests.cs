@@ -254,6 +254,26 @@ namespace TelviniaTE.Tests
             Assert.Equal(Enumerable.Range(0, 50).Where(i => i % 3 == 0).Select(i => i.ToString()), Kept(ds, new ThreadedEqual(ds.EffCuls)));
         }
 
+        // the grid's row cache (005 DataRowCacheTrn) on a table with a number column
+        private static DataRowCacheTrn NumberCache(params object[] numbers)
+        {
+            var t = new DataTable();
+            t.Columns.Add("nr", typeof(int));
+            t.Columns.Add("n", typeof(int));
+            for (int i = 0; i < numbers.Length; i++) t.Rows.Add(i + 1, numbers[i]);
+            var cds = new ColDefGrp();
+            foreach (DataColumn c in t.Columns) cds.Add(new ColDef(c.ColumnName, ColDefTbl.Trns, c.ColumnName, "", "", false));
+            return new DataRowCacheTrn(t, cds, "nr", () => false, true);
+        }
+
+        [Fact]
+        public void RowCacheFindsTheShownRowsAfterASort()
+        {
+            var cache = NumberCache(5, 9, 1);
+            cache.Sort(1, SortOrderEnum.Descending, false);
+            Assert.Equal(new[] { 1, 0, 2 }, new[] { 1, 2, 3 }.Select(cache.GetRowIndex));
+        }
+
         [Theory]
         [InlineData("mnuFormatTextUpperCasing", "Motor an", "motor start", "MOTOR START")]
         [InlineData("mnuFormatTextLowerCasing", "Motor an", "Motor START", "motor start")]
