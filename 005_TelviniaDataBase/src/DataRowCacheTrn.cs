@@ -104,7 +104,11 @@ namespace Telvinia.Data.Base {
                 r = y[index];
             }
 
-            IComparable cobjx = l as IComparable ?? "", cobjy = r as IComparable ?? "";
+            IComparable cobjx = l as IComparable, cobjy = r as IComparable;
+            if (cobjx == null || cobjy == null) {
+                int c = (cobjx == null ? 0 : 1) - (cobjy == null ? 0 : 1);
+                return Dirr == SortOrderEnum.Ascending ? c : -c;
+            }
             return Dirr == SortOrderEnum.Ascending ? cobjx.CompareTo(cobjy) : cobjy.CompareTo(cobjx);
         }
     }

@@ -274,6 +274,14 @@ namespace TelviniaTE.Tests
             Assert.Equal(new[] { 1, 0, 2 }, new[] { 1, 2, 3 }.Select(cache.GetRowIndex));
         }
 
+        [Fact]
+        public void RowCacheSortsANumberColumnWithEmptyCells()
+        {
+            var cache = NumberCache(5, DBNull.Value, 1);
+            cache.Sort(1, SortOrderEnum.Ascending, false);
+            Assert.Equal(new[] { 2, 3, 1 }, cache.RowsFiltered.Select(r => (int)r["nr"]));
+        }
+
         [Theory]
         [InlineData("mnuFormatTextUpperCasing", "Motor an", "motor start", "MOTOR START")]
         [InlineData("mnuFormatTextLowerCasing", "Motor an", "Motor START", "motor start")]
