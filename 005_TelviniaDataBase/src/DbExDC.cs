@@ -77,6 +77,7 @@ namespace Telvinia.Data.Base {
     public Database(Guid id, string dbname, ServerPort sp, Guid projectid, int version, string versiontext, Guid previousversionid, Guid nextversionid) {
       this.Id = id;
       this.DatabasenameInternal = dbname;
+      this._databasename = dbname;
       this.Server = sp.Server;
       this.Port = sp.Port;
       this.ProjectId = projectid;
@@ -87,7 +88,7 @@ namespace Telvinia.Data.Base {
     }
 
     public object Clone() {
-      return new Database(Id,_databasename,ServerPort,ProjectId,_version,VersionText,PreviousVersionId,NextVersionId);
+      return new Database(Id,DatabasenameInternal,ServerPort,ProjectId,_version,VersionText,PreviousVersionId,NextVersionId);
     }
 
     public bool Equals(Database other) {
