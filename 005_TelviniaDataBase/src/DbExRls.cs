@@ -182,30 +182,30 @@ namespace Telvinia.Data.Base {
     }
 
     private void FromRowCanA(System.Data.DataRow row) {
-      this.IsAdmin = (bool)row["isadmin"];
-      this.CanSeeProjects = (bool)row["canseeprojects"];
-      this.CanCreateProjects = (bool)row["cancreateprojects"];
-      this.CanAdminRoles = (bool)row["canadminroles"];
-      this.CanAdminUsers = (bool)row["canadminusers"];
+      this.IsAdmin = ConvertToBoolean(row["isadmin"]);
+      this.CanSeeProjects = ConvertToBoolean(row["canseeprojects"]);
+      this.CanCreateProjects = ConvertToBoolean(row["cancreateprojects"]);
+      this.CanAdminRoles = ConvertToBoolean(row["canadminroles"]);
+      this.CanAdminUsers = ConvertToBoolean(row["canadminusers"]);
     }
 
     private void FromRowCanB(System.Data.DataRow row) {
-      this.CanSeeOtherTasks = (bool)row["canseeothertasks"];
-      this.CanSeeProject = (bool)row["default_canseeproject"];
-      this.CanCreateTasks = (bool)row["default_cancreatetasks"];
-      this.CanAssignTasks = (bool)row["default_canassigntasks"];
-      this.CanEditProject = (bool)row["default_caneditproject"];
+      this.CanSeeOtherTasks = ConvertToBoolean(row["canseeothertasks"]);
+      this.CanSeeProject = ConvertToBoolean(row["default_canseeproject"]);
+      this.CanCreateTasks = ConvertToBoolean(row["default_cancreatetasks"]);
+      this.CanAssignTasks = ConvertToBoolean(row["default_canassigntasks"]);
+      this.CanEditProject = ConvertToBoolean(row["default_caneditproject"]);
     }
 
     private void FromRowRW(System.Data.DataRow row) {
-      this.TransR = (bool)row["default_translation_r"];
-      this.TransW = (bool)row["default_translation_w"];
-      this.TermR = (bool)row["default_term_r"];
-      this.TermW = (bool)row["default_term_w"];
-      this.TmR = (bool)row["default_tm_r"];
-      this.TmW = (bool)row["default_tm_w"];
-      this.StateR = (bool)row["default_state_r"];
-      this.StateW = (bool)row["default_state_w"];
+      this.TransR = ConvertToBoolean(row["default_translation_r"]);
+      this.TransW = ConvertToBoolean(row["default_translation_w"]);
+      this.TermR = ConvertToBoolean(row["default_term_r"]);
+      this.TermW = ConvertToBoolean(row["default_term_w"]);
+      this.TmR = ConvertToBoolean(row["default_tm_r"]);
+      this.TmW = ConvertToBoolean(row["default_tm_w"]);
+      this.StateR = ConvertToBoolean(row["default_state_r"]);
+      this.StateW = ConvertToBoolean(row["default_state_w"]);
     }
 
     public bool? IsAdmin {
