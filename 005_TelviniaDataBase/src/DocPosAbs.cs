@@ -60,7 +60,7 @@ namespace Telvinia.Data.Base
       return false ;
     }
 
-    public override int GetHashCode () { return base.GetHashCode() ; }
+    public override int GetHashCode () { unchecked { return ( Line * 397 ) ^ Column ; } }
 
     public override Point toPoint () { return new Point( Column, Line ) ; }
   }
