@@ -11,7 +11,8 @@ namespace Telvinia.Data.Base
                 case ApplicationType.ProTool:
                 case ApplicationType.InTouch:
                 case ApplicationType.IntouchXML:
-                case ApplicationType.IxdalinXML: return at.toAppKey();
+                case ApplicationType.IxdalinXML:
+                case ApplicationType.EPlanNeu: return at.toAppKey();
                 case ApplicationType.SimpleXLS: return "SimpleXLS";
                 case ApplicationType.WinCC7: return at.toAppKey();
                 case ApplicationType.WinCCFlex2004:
@@ -93,7 +94,7 @@ namespace Telvinia.Data.Base
                 default: throw null;
             }
         }
-        public static ApplicationType toAppType(this string s) { return Telvinia.Component.ExEnum.toEnum<ApplicationType>(s); }
+        public static ApplicationType toAppType(this string s) { if (s == "TIAV11") return ApplicationType.TIA; return Telvinia.Component.ExEnum.toEnum<ApplicationType>(s); }
         public static ApplicationType toAppType(this object s)
         {
             if (s.Equals("TIAV11"))

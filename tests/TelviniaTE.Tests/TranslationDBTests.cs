@@ -189,6 +189,18 @@ namespace TelviniaTE.Tests
             Assert.Empty(answers.Shown);
         }
 
+        // an EPLAN file imported is listed with its type, as the DB's list of imported files shows it (LVDatasources)
+        [Fact]
+        public void ImportedEplanFileIsListedWithItsType()
+        {
+            ExTEMessageBoxIF.ActiveUIFB = answers;
+            var s = pg.Session();
+            var ds = CreateAndOpen(s);
+            var f = (DSFileIF)DSFac.CreateFileDatasource(DataSourceFileTests.copy("eplanneu.csv"), true, forDB: true, ps: PrgSinkDummy.I).Item1;
+            Assert.True(Run(new AsyncImpFile(s, ds, f, OptsImpFile.DEFAULT, new CulPair(de, en))), string.Join("\n", answers.Shown));
+            Assert.Equal("EPlanNeu (CSV)", ds.ImportedFiles.Single().TypeFull);
+        }
+
         // Database > Revisions (frmRevisions: create with frmRevisionText's comment, switch, delete) and the
         // revision window's history and old text of a row (WindowRevisionContext, GetRevisionText).
         [Fact]
