@@ -21,7 +21,7 @@ public static class ExFilterMatchType
                 text = "^" + text;
                 break;
             default:
-                return (value ?? "").ToString().Equals(pattern);
+                return (value ?? "").ToString().Equals(pattern, caseSensitiv ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase);
         }
         Regex regex = new Regex(text, RegexOptions.None | ((!caseSensitiv) ? RegexOptions.IgnoreCase : RegexOptions.None));
         return regex.IsMatch((value ?? "").ToString());
