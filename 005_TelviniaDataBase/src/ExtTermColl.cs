@@ -161,7 +161,9 @@ namespace Telvinia.Data.Base
 		{
 			public int Compare(KeyValuePair<Guid, List<List<string>>> x, KeyValuePair<Guid, List<List<string>>> y)
 			{
-				return x.Value[0][0].CompareTo(y.Value[0][0]);
+				string a = x.Value[0].Count > 0 ? x.Value[0][0] : null;
+				string b = y.Value[0].Count > 0 ? y.Value[0][0] : null;
+				return string.Compare(a, b);
 			}
 		}
 		public class TermSorterByFirstTxt2 : IComparer<KeyValuePair<Guid, List<string>>>

@@ -78,6 +78,26 @@ namespace TelviniaTE.Tests
             Assert.Equal(4, File.ReadAllLines(f("Export.log")).Count(l => l.Contains("erfolgreich")));
         }
 
+        // an entry of the terminology with a target term only (no term in the source language) in the workbook export
+        [Fact]
+        public void TermWorkbookExportTakesAnEntryWithoutSourceTerm()
+        {
+            var de = CulFac.FromIETF("de-DE");
+            var en = CulFac.FromIETF("en-US");
+            string n = "Cli" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var trm = ActionsTrm.CreateUpgradeTermiUncaught2(pg.Tem, de, n, PrgSinkDummy.I);
+            trm.SwitchCul(new CulPair(de, en), false, PrgSinkDummy.I);
+            trm.AddTrm("pump", en, trm.TC.TrmToRel(trm.AddTrm("Pumpe", de)));
+            trm.AddTrm("valve", en);
+            int rc = te("-" + ActionFactory.exportTermXlsx, "-dbname", "term_" + n, "-exportfile", f("Term.xlsx"), "-AccountServer", pg.Server,
+                "-AccountUser", pg.User, "-AccountPassword", pg.Password, "-SourceCulture", "de-DE", "-TargetCulture", "en-US");
+            DBFacFac.ClearAllPools();
+            pg.Tem.DeleteDatabaseFinal("term_" + n, false);
+            Assert.Equal(0, rc);
+            using (var p = new OfficeOpenXml.ExcelPackage(new FileInfo(f("Term.xlsx"))))
+                Assert.Contains("valve", p.Workbook.Worksheets[1].Cells.Select(c => c.Text));
+        }
+
         // -4 for a duplicate or missing argument or a value without name, -2 for a server that does not answer or a host
         // name that does not resolve, -1 for a log file in a folder that does not exist
         [Fact]
