@@ -224,7 +224,7 @@ namespace Telvinia.Data.Base
         public static void exEPPHeaderBlackList(this string fn, FontSimpleEx f, params int[] ws)
         {
             exEPPColWitdhs(fn, null, ws);
-            exEPPRowFont(fn, fntHead, null, new[] { 1 });
+            exEPPRowFont(fn, f, null, new[] { 1 });
         }
         public static void exEPPHeaderBlackList(this string fn)
         {
@@ -278,7 +278,7 @@ namespace Telvinia.Data.Base
 
         public static ExcelPackage ExEPPOpenStream(this string fn)
         {
-            var rr = fn.ExEPPCreateNew();
+            var rr = new ExcelPackage();
             using (Stream stream = File.OpenRead(fn))
                 rr.Load(stream);
             return rr;
@@ -287,7 +287,7 @@ namespace Telvinia.Data.Base
         public static string ExEPPGetVals(this string fn, string wsn, int row, int col)
         {
             using (var p = fn.ExEPPOpenFI())
-                return p.Workbook.Worksheets[wsn].GetValue(row, col).ToString();
+                return p.Workbook.Worksheets[wsn].GetValue(row, col)?.ToString();
         }
 
         public static void ExEPPSetVals(this string fn, int wsn, List<string> vals, int col, int rowOffs = 0)
@@ -326,6 +326,8 @@ namespace Telvinia.Data.Base
             Dictionary<int, TxtPair> d = new Dictionary<int, TxtPair>();
             for (int i = 0; i < ws.Dimension.End.Row; i++)
             {
+                if (ws.Cells[i + 1 + rowOffs, col].Value == null)
+                    continue;
                 string s1 = ws.Cells[i + 1 + rowOffs, col].Value.ToString();
                 string s2 = f(s1);
                 if (s1 != s2)
@@ -477,8 +479,9 @@ namespace Telvinia.Data.Base
                     foreach (int i in j.sheets)
                         this.SheetToCols.Add(i, j.cols);
             foreach (var j in flats)
-                foreach (int i in j.sheets)
-                    this.heads.Add(i, j.Head);
+                if (j.sheets != null)
+                    foreach (int i in j.sheets)
+                        this.heads.Add(i, j.Head);
         }
         public List<int> this[int sheet] => this.SheetToCols[sheet];
         public int Head { get; private set; }
