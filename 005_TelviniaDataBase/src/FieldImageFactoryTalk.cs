@@ -73,7 +73,7 @@ namespace Telvinia.Data.Base
   {
     public FieldImageFactoryTalkReplace ( float fs, string raw ) : base( new Font( DEFAULT_FONT_NAME, fs ), raw ) { }
 
-    public override FieldImageIF Clone() => new FieldImageFactoryTalkUnrecognizedDisabled( Font.Size, Raw ) ;
+    public override FieldImageIF Clone() => new FieldImageFactoryTalkReplace( Font.Size, Raw ) ;
 
     public override List<ValueName> Description
     {
@@ -122,7 +122,7 @@ namespace Telvinia.Data.Base
     /// </summary>
     public string FullPath => Prps.FullPath ;
 
-    public bool Nofill { get ; }
+    public bool Nofill => Prps.Nofill ;
 
     public FieldImageFactoryTalkRecognizedDisabled ( float fs, string raw, TagFTPRops prps ) :
       this( new Font( DEFAULT_FONT_NAME, fs ), raw, prps ) { }
