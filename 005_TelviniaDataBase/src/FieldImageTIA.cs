@@ -14,7 +14,7 @@ namespace Telvinia.Data.Base {
         }
 
         public override List<(string, string)> Description => new List<(string paramname, string value)> { (Type.exToStringMaster(), Name), ("Length", VisLength.ToString()), ("Ref", RefIndex.ToString()) };
-        public override bool IsRecognized => Type == FieldType.unknown || Type == FieldType.Unknown;
+        public override bool IsRecognized => Type != FieldType.unknown && Type != FieldType.Unknown;
         public override FieldImageIF Clone() => new FieldImageTIA(Raw, Type, Name, VisLength, RefIndex, Font);
     }
 }
