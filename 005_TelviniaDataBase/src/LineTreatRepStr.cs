@@ -11,7 +11,7 @@ namespace Telvinia.Data.Base {
         public VVReps(System.Collections.Generic.Dictionary<string, string> pairs) {
             vices = new System.Collections.Generic.Dictionary<string, string>(pairs);
             verss = new System.Collections.Generic.Dictionary<string, string>();
-            pairs.Reverse().ToList().ForEach(p => verss.Add(p.Key, p.Value));
+            pairs.Reverse().ToList().ForEach(p => verss.Add(p.Value, p.Key));
         }
     }
 
