@@ -12,7 +12,7 @@ namespace Telvinia.Data.Base
         }
         public string Ori => ExString.exLinJoin(this.Rows);
 
-        public LinesDoc(string src, List<string> rows) : base(src.exToList(),FmtEnum.csv)
+        public LinesDoc(string src, List<string> rows) : base(src.exToList(),FmtEnum.lines)
         {
             this.Rows = rows;
         }
