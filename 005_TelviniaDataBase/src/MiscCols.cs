@@ -23,7 +23,7 @@ namespace Telvinia.Data.Base
 
     protected void SetBit ( int i ) { data = ( EnumMiscCols ) ( ( long ) data | 1 << i ) ; }
 
-    protected void ClrBit ( int i ) { data = ( EnumMiscCols ) ( ( long ) data ^ 1 << i ) ; }
+    protected void ClrBit ( int i ) { data = ( EnumMiscCols ) ( ( long ) data & ~( 1 << i ) ) ; }
 
     protected bool ChkBit ( int i ) { return ( ( long ) data & 1 << i ) != 0 ; }
 
@@ -35,7 +35,7 @@ namespace Telvinia.Data.Base
 
     protected void SetVal ( EnumMiscCols i ) { data |= i ; }
 
-    protected void ClrVal ( EnumMiscCols i ) { data ^= i ; }
+    protected void ClrVal ( EnumMiscCols i ) { data &= ~i ; }
 
     protected bool ChkVal ( EnumMiscCols i ) { return ( data & i ) != 0 ; }
 
