@@ -128,6 +128,8 @@ namespace Telvinia.Data.Base
         Y = v.toIntNullStrFromDB() ;
         return ;
       case "LengthRef" :
+        this.LenRef = v.toStrFromDB() ;
+        return ;
       case "TextType2" :
         TT2 = v.toStrFromDB() ;
         return ;
@@ -161,7 +163,7 @@ namespace Telvinia.Data.Base
       case "Font" :
         return this.RowFont ;
       case "LengthRef" :
-        return this.LenRef.ToString() ;
+        return this.LenRef ;
       case "rowchg" :
         return RowChg ;
       case "rownew" :
