@@ -53,7 +53,7 @@ namespace Telvinia.Data.Base {
         private T parse<T>(string s) where T: struct => (T)Enum.Parse(typeof(T), s);
 
         public List<int> DecodeListInt(string atts, bool createEMPTY = true) {
-            if (!createEMPTY && atts.exIsNullOrEmpty()) {
+            if (atts.exIsNullOrEmpty()) {
                 return new List<int>();
             }
             return atts.Split(this.sep)
