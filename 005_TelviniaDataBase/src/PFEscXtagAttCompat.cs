@@ -8,6 +8,7 @@ namespace Telvinia.Data.Base
     {
         public XPSegss Vers(string d)
         {
+            if (d == string.Empty) return new XPSegss();
             return new XPSegss(PFEscProps.I.DecodeListStr(d, true).Select(p => PFEscXPSeg.I.Vers(p)));
         }
 
