@@ -23,6 +23,7 @@ namespace Telvinia.Data.Base
 		public override string ToString() => $"{Server}:{Port}";
 		public int CompareTo(ServerPort other) => ToString().CompareTo(other.ToString());
 		public override bool Equals(object obj) => obj is ServerPort other && CompareTo(other)==0;
+		public override int GetHashCode() => StringComparer.CurrentCulture.GetHashCode(ToString());
 
 
 		public static readonly ServerPort localdocker = new ServerPort("local.docker.pg");
