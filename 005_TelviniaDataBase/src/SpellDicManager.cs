@@ -30,7 +30,7 @@ namespace Telvinia.Data.Base
                 try
                 {
                     string line;
-                    StreamReader reader = new StreamReader(spellCheckList);
+                    using (StreamReader reader = new StreamReader(spellCheckList))
                     while ((line = reader.ReadLine()) != null)
                     {
                         line = line.Trim();
@@ -51,7 +51,7 @@ namespace Telvinia.Data.Base
             }
 
             foreach (SpellDic dic in Dictionaries) {
-                set.Add(dic.DictName, true);
+                set[dic.DictName] = true;
             }
 
             DirectoryInfo dictionaryPath = new DirectoryInfo(path);

@@ -77,6 +77,17 @@ namespace TelviniaTE.Tests
             Assert.Empty(new SpellDicManager(Path.Combine(d, "none")).Dictionaries);
         }
 
+        // a list that names one dictionary file twice (as the program starts with the folder of the options)
+        [Fact]
+        public void DictionaryListNamingAFileTwiceStillLoads()
+        {
+            string d = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(d);
+            File.WriteAllText(Path.Combine(d, "spellcheck.lst"),
+                "de-DE\tDeutsch.dic\tDeutsch.aff\tDeutsch\tGerman\nde-AT\tDeutsch.dic\tDeutsch.aff\tDeutsch (AT)\tGerman (AT)\n");
+            Assert.Equal("Deutsch.dic", new SpellDicManager(d).FindMatchingDict(CulFac.FromIETF("de-DE")).DictName);
+        }
+
         // Tools > Options of the main window (Program.CreateMainForm): the dictionary folder entered there checks the open
         // file at once with the dictionary its project names (as File > Properties assigns it)
         [Fact]
