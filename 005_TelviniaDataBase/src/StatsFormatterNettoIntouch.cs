@@ -57,8 +57,8 @@ namespace Telvinia.Data.Base
 
             for(int i=0;i<trips.RowCount;i++)
             {
-                atexts.Add(trips.getLine(i).Select(p=>p.Aggregate(0,(s,p2)=> p2==null?0:s+stats.FileStats[p2].TextBrutto)).ToList());
-                awords.Add(trips.getLine(i).Select(p=>p.Aggregate(0,(s,p2)=> p2==null?0:s+stats.FileStats[p2].WordBrutto)).ToList());
+                atexts.Add(trips.getLine(i).Select(p=>p.Aggregate(0,(s,p2)=> p2==null?s:s+stats.FileStats[p2].TextBrutto)).ToList());
+                awords.Add(trips.getLine(i).Select(p=>p.Aggregate(0,(s,p2)=> p2==null?s:s+stats.FileStats[p2].WordBrutto)).ToList());
             }
 
             start.Add(new XlxRow(new XlxKey(0, 10), new string[3].exAppend(trips.Cols.ColNames).exAppendParam("Summe","Kontrolle")));

@@ -86,6 +86,19 @@ namespace TelviniaTE.Tests
                 lines.Skip(2).Select(l => string.Join(" ", l.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))));
         }
 
+        // a group cell whose files have an empty place between them (a project without that file) counts all its files
+        [Fact]
+        public void QuotationGroupCellCountsTheFilesAroundAnEmptyPlace()
+        {
+            var st = new StatisticsNetto("plant", new KomprKlasseKollGrouped(), new allCount(), 30, 4);
+            st.AddRange(new[] { new StatisticsFile("screens.xml", 10, 50), new StatisticsFile("lib.xml", 3, 9) });
+            var trips = new AngebotTextGroups(new List<string> { "Oberfläche" }, new AngebotGroupCols(new List<string> { "Paket A" }),
+                new List<AngebotTextGroup> { new AngebotTextGroup(new List<string> { "screens.xml", null, "lib.xml" }) });
+            XlxDoc doc = st.getDoc(new CulPair(de, en), "P-1", "ACME", "InTouch", "quotation.xlsx", trips);
+            // words in row 11, texts in row 14
+            Assert.Equal((59, 13), ((int)doc.Rows.Single(r => r.k.row == 11).get(3), (int)doc.Rows.Single(r => r.k.row == 14).get(3)));
+        }
+
         // the quotation workbook as ActionsDB.CreDBAngebotExpStats writes it (SaveStats2 less the DB query)
         [Fact]
         public void QuotationWorkbookSumsTheGroups()
