@@ -35,7 +35,7 @@ namespace Telvinia.Data.Base {
                 for (int i = 0; i < s.Count(); i++) {
                     if (pwr) {
                         if (i < s.Length - 1 && s.Substring(i, 2) == "/*" || i >= s.Length - 1) 
-                            new Exception(S.exFmt("illegal Factory Talk Tag:\r\n\"{0}\"", s));
+                            throw new Exception(S.exFmt("illegal Factory Talk Tag:\r\n\"{0}\"", s));
                         else if (s.Substring(i, 2) == "*/") {
                             sx += s[i].ToString();
                             sx += s[i + 1].ToString();
