@@ -188,7 +188,8 @@ namespace Telvinia.Data.Base
             {
                 var tag = tagsSrc[i];
 
-                var k = tagToCntTgtUsed[tag];
+                if (!tagToCntTgtUsed.TryGetValue(tag, out var k) || k >= tagToList[tag].Count)
+                    return null;
 
                 pos.Add(tagToList[tag][k]);
 
@@ -205,6 +206,9 @@ namespace Telvinia.Data.Base
 
             D.Detect(src, out var _, out var _, out var tagPositionsSrc, out var _, out var _, out var _, out var _);
             D.Detect(tgtTpl, out var  secs,out var _, out var _, out var _, out var _, out var _, out var _);
+
+            if (tagPositionsSrc.Count < tagMap.Count)
+                return null;
 
             StringBuilder sb = new StringBuilder();
             int tagi = 0;
@@ -223,7 +227,7 @@ namespace Telvinia.Data.Base
         {
             string s=tgt;
 
-            if (numMap == null)
+            if (numMap == null || s == null)
                 return null;
 
             D.Detect(s, out var secsTgt, out var _, out var _, out var _, out var _, out var _, out var _);
