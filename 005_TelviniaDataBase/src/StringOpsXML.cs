@@ -152,7 +152,7 @@ namespace Telvinia.Data.Base
             foreach (XmlNode node in xmlDoc.SelectNodes("/text/field/handle")) {
                 var handle = node.InnerText;
                 for (int i = 0; i < handle.Length; i++) {
-                    if (handle[i] > 128)
+                    if (handle[i] > 127)
                         return (true, node.InnerText);
                 }
             }
