@@ -238,11 +238,26 @@ namespace Telvinia.Data.Base
             {
                 XmlNode node = parent.ChildNodes[i];
                 if (node.LocalName.ToLowerInvariant() == field)
-                    node.InnerXml = nodeList[indexArray[index++]].InnerXml;
+                {
+                    int k = indexArray[index++];
+                    if (k >= 0)
+                        node.InnerXml = nodeList[k].InnerXml;
+                }
                 else
                     if (node.HasChildNodes)
+                {
                     replaceFields(node, nodeList, indexArray, index);
+                    index += countFields(node);
+                }
             }
+        }
+
+        private static int countFields(XmlNode parent)
+        {
+            int n = 0;
+            foreach (XmlNode c in parent.ChildNodes)
+                n += c.LocalName.ToLowerInvariant() == field ? 1 : countFields(c);
+            return n;
         }
 
         private static void treatNode(XmlNode n, ref int curArrayIndex, XmlNode[] nodeList, int[] stringPositionArray)

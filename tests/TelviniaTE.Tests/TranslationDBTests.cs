@@ -80,6 +80,22 @@ namespace TelviniaTE.Tests
             Assert.Equal(new[] { false, false, false, true, true }, amb.Select(p => p.ambiguous));
         }
 
+        static string Tag(int handle, int length = 4) => $"<field type=\"tag\"><handle>{handle}</handle><length>{length}</length></field>";
+
+        // A text of a compressed row takes the row's translation with its own numbers and fields
+        // (StringOpsXML2.transitiveTranslation): a field behind one inside a format takes the second field, a
+        // field the translator changed stays as translated.
+        [Fact]
+        public void TranslationOfACompressedRowTakesTheFieldsOfEachText()
+        {
+            var tp = new TxtPair($"<text><b>Motor {Tag(7)}</b> 1 an {Tag(9)}</text>", $"<text><b>motor {Tag(7)}</b> 1 on {Tag(9)}</text>");
+            Assert.Equal($"<text><b>motor {Tag(8)}</b> 2 on {Tag(10)}</text>",
+                StringOpsXML2.transitiveTranslation($"<text><b>Motor {Tag(8)}</b> 2 an {Tag(10)}</text>", tp, TEContentType.WinCCFlex));
+            tp = new TxtPair($"<text>Motor {Tag(7)} an {Tag(9)}</text>", $"<text>motor {Tag(7)} on {Tag(9, 6)}</text>");
+            Assert.Equal($"<text>motor {Tag(8)} on {Tag(9, 6)}</text>",
+                StringOpsXML2.transitiveTranslation($"<text>Motor {Tag(8)} an {Tag(10)}</text>", tp, TEContentType.WinCCFlex));
+        }
+
         [Fact]
         public void WhatIsWrittenIsReadBackOnOpen()
         {
