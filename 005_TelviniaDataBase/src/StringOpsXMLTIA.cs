@@ -7,13 +7,26 @@ namespace Telvinia.Data.Base
 {
     public class BelnerenNodeTIA : BelnerenAbsInvertibleCls<XmlNode>
     {
+        private readonly List<List<FieldType>> identicals;
+
         public BelnerenNodeTIA(List<List<FieldType>> identicals) : base(true)
         {
+            this.identicals = identicals;
         }
 
         public override int belneren(XmlNode x, XmlNode y)
         {
-            return string.Compare(x.OuterXml,y.OuterXml);
+            return string.Compare(Normalize(x.OuterXml), Normalize(y.OuterXml));
+        }
+
+        private string Normalize(string s)
+        {
+            if (identicals == null)
+                return s;
+            foreach (var group in identicals)
+                foreach (var t in group.Skip(1))
+                    s = s.Replace("\"" + t + "\"", "\"" + group[0] + "\"");
+            return s;
         }
     }
 
