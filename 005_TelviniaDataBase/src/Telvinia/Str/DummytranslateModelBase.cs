@@ -21,6 +21,7 @@ namespace Telvinia.Str
         public DummytranslateModelBase(string sample,int runlen, bool useWordBounds, bool replaceExist)
         {
             ReplaceExisting = replaceExist;
+            UseWordBounds = useWordBounds;
             SampleText=sample;
             RunLength=runlen;
             MaxIndex=SampleText.Length;
@@ -29,6 +30,7 @@ namespace Telvinia.Str
         public string DummyTranslate(List<(int, Telvinia.Component.TxtSec02)> secTxts = null, List<(int, Telvinia.Component.TxtSec02)> secOtrs = null)
         {
             StringBuilder ret = new StringBuilder();
+            if (secOtrs == null) secOtrs = new List<(int, Telvinia.Component.TxtSec02)>();
             int aa = secTxts.Count + secOtrs.Count;
             for (int i = 0; i < aa; i++)
             {
