@@ -15,5 +15,12 @@ namespace TelviniaTE.Tests
             Assert.True(close < 1f && far < close, $"close={close} far={far}");
             Assert.Equal(1f, StrMetricQGrams1.I.DistFlt("  Ventil ", "Ventil"));
         }
+
+        // a q-gram in both texts, more often in one, counts its surplus once: 20 q-grams, 6 of them unmatched
+        [Fact]
+        public void RepeatedQGramCountsItsSurplusOnce()
+        {
+            Assert.Equal(0.7f, StrMetricQGrams1.I.DistFlt("Pumpe Pumpe", "Pumpe"));
+        }
     }
 }

@@ -58,6 +58,7 @@ namespace Telvinia.Str
             }
             foreach (KeyValuePair<string, int> existingPair in str2Tokens)
             {
+                if (str1Tokens.ContainsKey(existingPair.Key)) continue;
                 int str1Val = str1Tokens.ContainsKey(existingPair.Key) ? str1Tokens[existingPair.Key] : 0;
                 int str2Val = existingPair.Value;
                 if (str1Val > str2Val) difference += (str1Val - str2Val); else difference += (str2Val - str1Val);
