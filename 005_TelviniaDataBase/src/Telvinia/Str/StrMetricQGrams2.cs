@@ -41,9 +41,7 @@ namespace Telvinia.Str
             List<string> list1 = tokenizeToArrayList(s1);
             List<string> list2 = tokenizeToArrayList(s2);
 
-            List<string> uList = list1.exAppendNew(list2);
-            uList.AddRange(list1);
-            uList.AddRange(list2);
+            List<string> uList = new List<string>(new HashSet<string>(list1.exAppendNew(list2)));
             int       difference = 0;
             foreach (var key in uList)
             {
