@@ -175,12 +175,12 @@ namespace Telvinia.Str
             foreach (var c in s)
             {
                 bool inp = false;
-                if ((byte)c > 127)
+                if (c > 127)
                 {
                     foreach (var nc in koi8list)
                     {
                         var (n, k) = nc;
-                        if (k == (byte)c)
+                        if (k == c)
                         {
                             strb = strb.Append(Convert.ToString(Convert.ToChar(n)));
                             inp = true;
@@ -190,7 +190,7 @@ namespace Telvinia.Str
                 }
                 if (!inp)
                 {
-                    strb = strb.Append('?');
+                    strb = strb.Append(c <= 127 ? c : '?');
                 }
             }
             return strb.ToString();
@@ -400,7 +400,7 @@ namespace Telvinia.Str
 
                 if (retlist[i] < 0)
                 {
-                    retlist[i] = nsp.findNumSplitSrcIndNumeric(i);
+                    retlist[i] = nsp.findNumSplitSrcIndTextual(i);
                 }
             }
 
@@ -716,6 +716,7 @@ namespace Telvinia.Str
         public override string Vers(string s)
         {
             StringBuilder ret = new StringBuilder();
+            inesc = false;
 
             foreach (char _c in s)
             {
