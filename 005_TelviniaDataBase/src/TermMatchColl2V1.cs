@@ -19,7 +19,7 @@ namespace Telvinia.Data.Base
 
         public override string ToString()
         {
-            return ExString.exFmt("{0}", tb, ExString.exJoin(", ", PercToTMC1.Select(p => p.Value.ToString())));
+            return ExString.exFmt("{0}: {1}", tb, ExString.exJoin(", ", PercToTMC1.Select(p => p.Value.ToString())));
         }
         #endregion
 
