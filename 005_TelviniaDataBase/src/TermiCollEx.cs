@@ -15,7 +15,7 @@ namespace Telvinia.Data.Base
 
         public TerminologyIF Find(string fullname)
         {
-            return Telvinia.Component.ExString.exIsNullOrEmpty(fullname) ? null : all[fullname];
+            return Telvinia.Component.ExString.exIsNullOrEmpty(fullname) ? null : (all.TryGetValue(fullname, out var found) ? found : null);
         }
 
         private readonly SortedDictionary<string, TerminologyIF> con = new SortedDictionary<string, TerminologyIF>();
