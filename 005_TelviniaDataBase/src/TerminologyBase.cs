@@ -252,6 +252,7 @@ namespace Telvinia.Data.Base
 					var ws = ws0; if (!casesensitive) { ws = ws.ToLower(this.Culs.src); }
 					if (!src.ContainsKey(ws)) {
 						AddTrm(TermType.Term, ws, this.Culs.src, string.Empty, PartOfSpeech.Unspecified, string.Empty, 50);
+						src.Add(ws, 0);
 					} else {
 						src[ws]++;
 					}
@@ -263,7 +264,7 @@ namespace Telvinia.Data.Base
 		{
 			foreach(var row in import) {
 
-				if (row.src.txt.exIsNullOrWS() && row.src.txt.exIsNullOrWS()) continue;
+				if (row.src.txt.exIsNullOrWS() && row.tgt.txt.exIsNullOrWS()) continue;
 
 				var rid = row.rel_id ?? (row.src.txt.exIsNullOrWS() ? throw null : AddRel().RelID);
 				ImportRow(rid,  row);

@@ -172,6 +172,19 @@ namespace TelviniaTE.Tests
             Assert.Equal(new[] { "Pumpe|pump", "Ventil|valve" }, t2.TC.TrmsByCul(s.Culs.Src).Select(p => p.Txt + "|" + t2.TC.TrmsByCul(s.Culs.Tgt).Single(q => q.RelID == p.RelID).Txt).OrderBy(p => p));
         }
 
+        // a row of that layout with a target only (a further translation in the row's group) adds it to the group's relation
+        [Fact]
+        public void ExcelRowWithATargetOnlyAddsItToTheRelationOfItsGroup()
+        {
+            var cp = new CulPair(de, en);
+            var t = TerminologyDummy.NewDummy("plant", cp, PrgSinkDummy.I);
+            t.AddTrm(new TxtPair("Pumpe", "pump"), DateTime.Now, cp);
+            Guid rel = t.TC.Rels.Single().RelID;
+            TermRawXlsRowHalf half(string txt) => new TermRawXlsRowHalf { txt = txt, abb = "", com = "" };
+            t.ImportTrm(PrgSinkDummy.I, new System.Collections.Generic.List<TermRawXlsRow> { new TermRawXlsRow { rel_id = rel, src = half(""), tgt = half("feed pump") } });
+            Assert.Equal(new[] { "feed pump", "pump" }, t.TC.TrmsByCul(en).Where(p => p.RelID == rel).Select(p => p.Txt).OrderBy(p => p));
+        }
+
         // the main window as the program makes and shows it (in UiAnswers.Run), logged in to the test server, with the
         // project ps (its terminology connected) opened as Database › Open opens it
         private void withMain(UiAnswers ui, Session ps, Action<frmMain, SessionIF> job)
