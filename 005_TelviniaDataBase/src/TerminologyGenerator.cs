@@ -27,7 +27,7 @@ namespace Telvinia.Data.Base
 			foreach (var t in txts) { gt.fuelleWoerterlisten(t); ps.Inc(); }
 			gt.fillAllocation();
 			ps.Reset("Filling Asso", txts.Count);
-			foreach (var t in txts) { gt.fuelleZuordnung(t); }
+			foreach (var t in txts) { gt.fuelleZuordnung(t); ps.Inc(); }
 		}
 		
 		public void TrmGen(PrgSinkIF ps, bool split, List<TxtPair> tps)
