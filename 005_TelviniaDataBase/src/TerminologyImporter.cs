@@ -80,7 +80,7 @@ namespace Telvinia.Data.Base
 				case ImportModes.External: return true;
 				case ImportModes.Internal: return dbterm.ChangeDate <= exportdate;
 				case ImportModes.LastChanged: return xmlterm.ChangeDate > dbterm.ChangeDate;
-				case ImportModes.Manual: return dbterm.ChangeDate>exportdate && MessageBox.Show(msg(), "",MessageBoxButtons.YesNo) == DialogResult.Yes;
+				case ImportModes.Manual: return dbterm.ChangeDate<=exportdate || MessageBox.Show(msg(), "",MessageBoxButtons.YesNo) == DialogResult.Yes;
 				default: throw null;
 			}
 		}

@@ -285,6 +285,7 @@ namespace TelviniaTE.Tests
         [InlineData(ImportModes.Internal, false, true)]
         [InlineData(ImportModes.Internal, true, false)]
         [InlineData(ImportModes.LastChanged, true, false)]
+        [InlineData(ImportModes.Manual, false, true)]
         public void TbxImportModes(ImportModes mode, bool dbChangedLater, bool taken)
         {
             var t = Termi("plant");
