@@ -29,7 +29,7 @@ namespace Telvinia.Data.Base {
         public override int belneren(TrmIF x, TrmIF y) {
             var d = this.gCnts.Invoke();
             var diff = (d.ContainsKey(x.UID) ? d[x.UID] : int.MinValue)
-                    - (d.ContainsKey(y.UID) ? d[y.UID] : int.MinValue);
+                    .CompareTo(d.ContainsKey(y.UID) ? d[y.UID] : int.MinValue);
             return diff == 0 ? this.cmpfallback.Compare(x.data.data, y.data.data) : diff;
         }
     }
