@@ -17,6 +17,7 @@ namespace Telvinia.Data.Base
 		public TrmData(TermType Typ, PartOfSpeech POS, Cul cul, string txt, string cat, string dsc, int pri)
 		{
 			tc = new TxtCul(txt, cul);
+			Flags = new TrmFlags(tc);
 			Cat =cat;
 			Dsc =dsc;
 			this.Typ =Typ;
