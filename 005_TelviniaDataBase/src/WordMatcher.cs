@@ -30,7 +30,7 @@ namespace Telvinia.Data.Base
             TextMatch tm = tb.CreMatchWV2(sp.tc);
                 try
                 {
-                    foreach (Match found in Regex.Matches(tm.DocWord, tm.SearchText))
+                    foreach (Match found in Regex.Matches(tm.DocWord, Regex.Escape(tm.SearchText)))
                     {
                         string upUntilHere = tm.DocWord.Substring(0, found.Index);
                         int newLineCount = 0;
@@ -48,6 +48,7 @@ namespace Telvinia.Data.Base
                 }
                 catch (Exception)
                 {
+                    throw;
                 }
 
 

@@ -67,6 +67,10 @@ namespace TelviniaTE.Tests
             MarksDocPair m = tc.GetRowMarks(new TxtCulPair(new TxtPair("Pumpe", "動く\r\nポンプが"), new CulPair(de, ja)));
             // the letters 2-4 (counted without the line break) lie in the second word
             Assert.Equal("1:ポンプが:100", Marks(m.Tgt));
+            // a term with characters a regular expression reads otherwise is found as written
+            tc = Terms(new CulPair(de, ja), ("Pumpe", "ポンプ(大)"));
+            m = tc.GetRowMarks(new TxtCulPair(new TxtPair("Pumpe", "ポンプ(大)が"), new CulPair(de, ja)));
+            Assert.Equal("0:ポンプ:100,1:大:100", Marks(m.Tgt));
         }
 
         // the grid as frmMain joins it: the asynchronous window binds the selected terminology to the translation
