@@ -307,7 +307,7 @@ namespace Telvinia.Data.Base {
 				var L = new List<XlxAddr>();
 				for (int i = 0; i < w; i++) {
 					for (int j = 0; j < h; j++) {
-						L.Add(new XlxAddr(0, col + i, row + j));
+						L.Add(new XlxAddr(sheet, col + i, row + j));
 					}
 				}
 				return L;
@@ -327,14 +327,14 @@ namespace Telvinia.Data.Base {
 		public override string ToString() => "=SUM({1}{0}:{2}{0})"
 			.exFmt(row, col.toColStr(), rgt.toColStr());
 		public XlxSumHorizontal(int col, int row, int w) : base(col, row, w, 1) { }
-		public XlxAddr Sum => new XlxAddr(0, col + 1, row);
+		public XlxAddr Sum => new XlxAddr(0, rgt + 1, row);
 	}
 	public class XlxSumVertical : XlxSum {
 		public override XlxAddr Addr => new XlxAddr(0, rgt, bot + 1);
 		public override string ToString() => "=SUM({0}{1}:{0}{2})"
 			.exFmt(col.toColStr(), row, bot);
 		public XlxSumVertical(int col, int row, int h) : base(col, row, 1, h) { }
-		public XlxAddr Sum => new XlxAddr(0, col, row + 1);
+		public XlxAddr Sum => new XlxAddr(0, col, bot + 1);
 	}
 	public class XLXSumList : XLXList<XlxAddSum, XlxSum> {
 		public XLXSumList() : base() { }
