@@ -23,7 +23,7 @@ namespace Telvinia.Data.Base
         }
         public SortedDictionary<int, string> getStrDic()
         {
-            return ExDic.ExCvValSrt(Clls, p => p.ToString());
+            return ExDic.ExCvValSrt(Clls, p => p?.ToString());
         }
         public List<object> getValList()
         {
@@ -31,7 +31,7 @@ namespace Telvinia.Data.Base
         }
         public List<string> getStrList()
         {
-            return Clls.Values.Select(p => p.ToString()).ToList();
+            return Clls.Values.Select(p => p?.ToString()).ToList();
         }
         public XlxRow(XlxKey k, string[] row) : this(k, row.ToList())
         {
@@ -68,7 +68,7 @@ namespace Telvinia.Data.Base
         }
         public void AddRange(IEnumerable<String> ss)
         {
-            int max = Clls.Keys.Max();
+            int max = Clls.Count > 0 ? Clls.Keys.Max() : -1;
             foreach (var s in ss)
             {
                 Clls.Add(++max, s);
@@ -80,7 +80,7 @@ namespace Telvinia.Data.Base
         }
         public void Add(String s)
         {
-            Add(Clls.Keys.Max() + 1, s);
+            Add(Clls.Count > 0 ? Clls.Keys.Max() + 1 : 0, s);
         }
         public void ShiftR(int i = 1)
         {
@@ -125,7 +125,7 @@ namespace Telvinia.Data.Base
         /// <summary>   TRue if the Colth column is empty. </summary>
         public Boolean isColEmpty(int col)
         {
-            return (Clls[col] as string).exIsNullOrEmpty();
+            return (Clls[col]?.ToString()).exIsNullOrEmpty();
         }
     }
 }
