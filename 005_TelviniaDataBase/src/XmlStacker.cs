@@ -65,7 +65,7 @@ namespace Telvinia.Data.Base
                 xx = xsc[i++];
             else
                 throw null;
-            if (xx.stat != XSeqTypEnum.Tag_Clos && xx.cont != ">")
+            if (xx.stat != XSeqTypEnum.Tag_Clos || xx.cont != ">")
                 throw null;
             rotate(CurrTag);
             ts.Pop();
