@@ -109,7 +109,7 @@ namespace Telvinia.Data.Base
         protected void writeAtt(XAtt att)
         {
             if (att.Value == null)
-                sw.Write(att.Name, sub);
+                sw.Write(" " + att.Name, sub);
             else
             {
                 var cont = this.conf.EscaperXMLProp.Vers(att.Value);
