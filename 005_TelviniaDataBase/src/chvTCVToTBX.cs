@@ -33,7 +33,7 @@ namespace Telvinia.Data.Base {
       this.href = href;
       this.schema = zwo;
     }
-    public override string ToString() => Telvinia.Resources.S.exFmt("<?mxl-model href=\"{0}\" type=\"application/xml\" schematypens=\"{1}\"?>\r\n", new[] { href, schema });
+    public override string ToString() => Telvinia.Resources.S.exFmt("<?xml-model href=\"{0}\" type=\"application/xml\" schematypens=\"{1}\"?>\r\n", new[] { href, schema });
   }
   public class TBXbody : DocAbs<conceptEntry> {
     public static readonly Dictionary<string, string> attsstatic = new Dictionary<string, string>() {
