@@ -17,11 +17,14 @@ namespace Telvinia.Data.Base
         public static bool Covers(this string t, string c)
         {
 			var i= c.ExOrdIndexOf(t) ;
-			if (i < 0) return false;
+			while (i >= 0)
+			{
             var l = c.Substring(0, i);
             var r = c.Substring(i + t.Length);
             if ((l.Length>0 || r.Length>0) && (l.Length < 1 || wsChars.Contains(l.Last())) && (r.Length < 1 || wsChars.Contains(r.First())))
 				return true;
+				i = t.Length > 0 ? c.IndexOf(t, i + 1, StringComparison.Ordinal) : -1;
+			}
 			return false;
 		}
     }
