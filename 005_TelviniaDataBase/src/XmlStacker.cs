@@ -177,6 +177,8 @@ namespace Telvinia.Data.Base
                         continue;
                     case XSeqTypEnum.PropEqul:
                         continue;
+                    case XSeqTypEnum.wsAftEqu:
+                        continue;
                     case XSeqTypEnum.Propname:
                         res.Atts.Add(new XAtt(xx.cont, null));
                         continue;

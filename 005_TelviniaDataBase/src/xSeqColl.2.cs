@@ -93,6 +93,13 @@ namespace Telvinia.Data.Base
             default: illegalChar(c); break;
           } break;
 
+        case XSeqTypEnum.wsAftEqu: switch (c)
+          {
+            case ' ': oldstate(c); break;
+            case '"': newstate(c, XSeqTypEnum.PropCont, false); break;
+            default: illegalChar(c); break;
+          } break;
+
         case XSeqTypEnum.Propname: switch (c)
           {
             case ' ': newstate(c, XSeqTypEnum.wsInTagAft); break;
@@ -113,7 +120,9 @@ namespace Telvinia.Data.Base
             default: oldstate(c); break;
           }break;
 
-        case XSeqTypEnum.Com_Clos: switch (c)
+        case XSeqTypEnum.Com_Clos:
+          if (currCont == "-" && c != '-') { ss.RemoveAt(ss.Count - 1); currCont += "-" + c; break; }
+          switch (c)
           {
             case '-':
               if (currCont.Equals("-")) oldstate(c);
@@ -190,6 +199,9 @@ namespace Telvinia.Data.Base
             case '/': newstate(c, XSeqTypEnum.Tag_Clos); break;
             case '?': newstate(c, XSeqTypEnum.Tag_Clos); break;//in Qm Only
             case '>': newstate(c, XSeqTypEnum.Tag_Clos); break;
+            case '\t':
+            case '\n':
+            case '\r':
             case ' ': newstate(c, XSeqTypEnum.wsInTagAft, false); break;
             default: oldstate(c); break;
           } break;
@@ -200,6 +212,9 @@ namespace Telvinia.Data.Base
             case '/':
             case '>': newstate(c, XSeqTypEnum.Tag_Clos); break;
             case '?': newstate(c, XSeqTypEnum.Tag_Clos); break;//in Qm Only
+            case '\t':
+            case '\n':
+            case '\r':
             case ' ': oldstate(c); break;
             default: newstate(c, XSeqTypEnum.Propname); break;
           } break;

@@ -217,6 +217,18 @@ namespace TelviniaTE.Tests
             Assert.Equal(Xaml.Replace("Motor &amp; Pumpe ein", "Motor &lt;ein&gt;"), File.ReadAllText(de));
         }
 
+        // attributes on lines of their own and after "= ", a comment with a hyphen
+        [Fact]
+        public void XBraberixReadsAttributesOnTheirOwnLinesAndCommentsWithAHyphen()
+        {
+            string de = Path.Combine(dir, "Dictionary.de.xaml");
+            File.WriteAllText(de, "<ResourceDictionary>\r\n    <!-- Motor - Pumpe -->\r\n    <SYS:String\r\n\tx:Key= \"MotorOn\">Motor ein</SYS:String>\r\n</ResourceDictionary>");
+            CommonDoc d = CvCSToComXBraberix.I.exLoadCom(de, PrgSinkDummy.I);
+            Assert.Equal("Motor ein", d.Rows.Single().Clls[d.Culs.FindIndex(c => c.Name == "de-DE")].txt);
+            CvCSToComXBraberix.I.Save2(d, PrgSinkDummy.I, de, FileAggregatorXBraberix.I);
+            Assert.Equal("<ResourceDictionary>\r\n    <!-- Motor - Pumpe -->\r\n    <SYS:String x:Key=\"MotorOn\">Motor ein</SYS:String>\r\n</ResourceDictionary>", File.ReadAllText(de));
+        }
+
         [Fact]
         public void XBraberixKeepsACommentAfterTheLastEntry()
         {
