@@ -21,6 +21,17 @@ namespace TelviniaTE.Tests
             Assert.Equal(WCF, p.DocToRaw(doc));
         }
 
+        // removing text with a field in it moves the field behind it to the removed field's column, with its own data
+        [Fact]
+        public void RemovingTextWithAFieldKeepsTheFieldBehindIt()
+        {
+            string f(int h) => "<field type=\"tag\"><handle>" + h + "</handle><length>4</length></field>";
+            TextParserIF p = TEContentType.WinCCFlex.GetParser();
+            DocumentIF doc = p.RawToDoc("<text>a" + f(1) + "bc" + f(2) + "</text>");
+            doc.Remove(DocPosFac.Create(0, 1), DocPosFac.Create(0, 4));
+            Assert.Equal("<text>a" + f(2) + "</text>", p.DocToRaw(doc));
+        }
+
         [Fact]
         public void CaseOperationsChangeOnlyTheTextKeepingFormatsAndFields()
         {

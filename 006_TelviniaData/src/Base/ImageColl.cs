@@ -95,8 +95,9 @@ namespace Telvinia.Data.Base
 					}
 					else if(p.Column >= (column + length))
 					{
+						var img = Images[p];
 						p.Column -= length;
-						Ximages.Add(p, Images[p]);
+						Ximages.Add(p, img);
 					}
 				}
 				else
@@ -114,8 +115,9 @@ namespace Telvinia.Data.Base
 			{
 				if (p.Line > line)
 				{
+					var img = Images[p];
 					p.Line --;
-					Ximages.Add(p, Images[p]);
+					Ximages.Add(p, img);
 				}
 				else if (p.Line < line)
 				{
@@ -181,7 +183,7 @@ namespace Telvinia.Data.Base
 			var l = new List<DocPosAbs>();
 			foreach (var p in Images.Keys)
 			{
-				if (p.Line >= line && p.Column >= column)
+				if (p.Line > line || (p.Line == line && p.Column >= column))
 				{
 					l.Add(p);
 				}
