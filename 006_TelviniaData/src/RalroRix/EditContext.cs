@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Reflection;
 using Telvinia.Data.Base;
 using Telvinia.Data;
 
@@ -31,8 +32,8 @@ namespace Telvinia.Data.RalroRix {
 
 		public void setDefaults() {
 			Caret = EmptyPosition.Instance;
-			foreach (PropertyDescriptor pr in TypeDescriptor.GetProperties(this)) {
-				if (pr.GetType() == typeof(int)) {
+			foreach (FieldInfo pr in GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)) {
+				if (pr.FieldType == typeof(int)) {
 					pr.SetValue(this, -1);
 				}
 			}
