@@ -57,7 +57,7 @@ namespace Telvinia.Data.RalroRix {
 			if (length == 0)
 				return;
 
-			if (line == LineCount)
+			if (line == Lines.Count)
 				Lines.Add(length);
 
 			else if (line < LineCount && line > -1) {
