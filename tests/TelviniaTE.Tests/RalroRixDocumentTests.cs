@@ -46,6 +46,19 @@ namespace TelviniaTE.Tests
             Assert.Equal("mOTOR sTART  oK", doc.GetText());
         }
 
+        // a FactoryTalk text with an unclosed tag, or a tag begun inside a tag, stays whole as plain text
+        [Fact]
+        public void FactoryTalkTextWithAnUnclosedTagStaysWhole()
+        {
+            TextParserIF p = TEContentType.FacTalk.GetParser();
+            foreach (string raw in new[] { "Druck /*N:3 bar", "Druck /*N:3 /*T:1*/ bar" })
+            {
+                DocumentIF doc = p.RawToDoc(raw);
+                Assert.Equal(raw, doc.GetText());
+                Assert.Equal(raw, p.DocToRaw(doc));
+            }
+        }
+
         [Fact]
         public void ContentTypeChoosesTheParser()
         {

@@ -51,8 +51,7 @@ namespace Telvinia.Data.RalroRix
                     {
                         if (i >= raw.Length - 1 || (raw.Substring(i, 2) == "/*"))
                         {
-                            new DataSourceException(ExString.exFmt("illegal Factory Talk Tag:\r\n\"{0}\"", raw));
-                            continue;
+                            break;
                         }
                         else if (raw.Substring(i, 2) == "*/")
                         {
@@ -81,6 +80,12 @@ namespace Telvinia.Data.RalroRix
                         curSeg += raw[i];
                         if (i == raw.Length - 1) doc.InsertAtEnd(curSeg);
                     }
+                }
+                if (img)
+                {
+                    // an unclosed tag or a tag start inside a tag: the raw text stays whole, as plain text
+                    doc = new Document(TEContentType.FacTalk, DefaultFont, DefaultBackColor, DefaultForeColor);
+                    doc.InsertAtEnd(raw);
                 }
             }
             else doc.InsertAtEnd(raw);
