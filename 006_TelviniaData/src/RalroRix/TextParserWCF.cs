@@ -46,7 +46,7 @@ namespace Telvinia.Data.RalroRix
         protected override void ImgRead(XmlTextReader reader, DocumentIF doc)
         {
             var raw = reader.ReadOuterXml();
-            var bytes = System.Text.Encoding.ASCII.GetBytes(raw);
+            var bytes = System.Text.Encoding.UTF8.GetBytes(raw);
             var stream = new MemoryStream();
             stream.Write(bytes, 0, bytes.Length);
             stream.Seek(0, SeekOrigin.Begin);
