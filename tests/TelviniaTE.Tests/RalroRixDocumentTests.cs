@@ -21,6 +21,14 @@ namespace TelviniaTE.Tests
             Assert.Equal(WCF, p.DocToRaw(doc));
         }
 
+        // formatting tags in capitals format too; they are written back in small letters
+        [Fact]
+        public void CapitalFormattingTagsKeepTheirFormat()
+        {
+            TextParserIF p = TEContentType.WinCCFlex.GetParser();
+            Assert.Equal("<text>motor <b>start</b></text>", p.DocToRaw(p.RawToDoc("<text>motor <B>start</B></text>")));
+        }
+
         // removing text with a field in it moves the field behind it to the removed field's column, with its own data
         [Fact]
         public void RemovingTextWithAFieldKeepsTheFieldBehindIt()

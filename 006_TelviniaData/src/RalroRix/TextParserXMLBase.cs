@@ -78,7 +78,7 @@ namespace Telvinia.Data.RalroRix
             }
             else
             {
-                switch (name)
+                switch (name.ToLowerInvariant())
                 {
                     case "b":
                         font = new Font(font, FontStyle.Bold | font.Style);
@@ -127,7 +127,7 @@ namespace Telvinia.Data.RalroRix
                 }
                 else
                 {
-                    switch (name)
+                    switch (name.ToLowerInvariant())
                     {
                         case "b":
                             font = new Font(font, font.Style & ~FontStyle.Bold);
