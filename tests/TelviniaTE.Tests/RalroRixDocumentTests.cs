@@ -54,6 +54,21 @@ namespace TelviniaTE.Tests
             Assert.Equal("mOTOR sTART  oK", doc.GetText());
         }
 
+        // a replacement (a removal, then an insertion queued to it) is undone and redone as one step
+        [Fact]
+        public void ReplacementIsUndoneAndRedoneAsOneStep()
+        {
+            DocumentIF doc = TEContentType.Text.GetParser().RawToDoc("motor start");
+            doc.UndoStack.AcceptChanges = true;
+            doc.Remove(DocPosFac.Create(0, 0), DocPosFac.Create(0, 5));
+            doc.Insert(DocPosFac.Create(0, 0), "pump", true);
+            doc.UndoStack.Undo();
+            Assert.Equal("motor start", doc.GetText());
+            doc.UndoStack.Redo();
+            Assert.Equal("pump start", doc.GetText());
+            Assert.False(doc.UndoStack.CanRedo);
+        }
+
         // a FactoryTalk text with an unclosed tag, or a tag begun inside a tag, stays whole as plain text
         [Fact]
         public void FactoryTalkTextWithAnUnclosedTagStaysWhole()

@@ -48,7 +48,7 @@ namespace Telvinia.Data.RalroRix
                 act = redo.Pop();
                 undo.Push(act);
                 next = act.Redo(Doc);
-            } while (act.IsQueued);
+            } while (redo.Count > 0 && redo.Peek().IsQueued);
             return next;
         }
 
