@@ -48,6 +48,23 @@ namespace TelviniaTE.Tests
             Assert.Equal("conveyor belt", t2.TC.TrmsByCul(en).Single(p => p.RelID == trm.RelID).Txt);
         }
 
+        // a term stored without category and description, as imports leave it, is changed in the DB
+        [Fact]
+        public void TermWithoutCategoryAndDescriptionIsChanged()
+        {
+            string n = pg.NewName("trm");
+            var t = ActionsTrm.CreateUpgradeTermiUncaught2(pg.TEM, de, n, PrgSinkDummy.I);
+            t.SwitchCul(new CulPair(de, en), false, PrgSinkDummy.I);
+            var trm = t.AddTrm(TermType.Term, "Förderband", de, null, PartOfSpeech.Unspecified, null, 50);
+            trm.data.Txt = "Band";
+            t.UpdTrm(trm);
+
+            var t2 = new PostgresDBTerminology(pg.TEM, n);
+            t2.Open(PrgSinkDummy.I);
+            t2.SwitchCul(new CulPair(de, en), false, PrgSinkDummy.I);
+            Assert.Equal("Band", t2.TC.TrmsByCul(de).Single().Txt);
+        }
+
         [Fact]
         public void FactoryPathWritesVersion7ForTheUpgrade()
         {

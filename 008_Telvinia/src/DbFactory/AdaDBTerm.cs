@@ -187,11 +187,11 @@ namespace Telvinia.DbFactory {
 				string.Format("update trm set(typ, txt, cat, pos, chd, chu, com, pri) =(:typ, :txt, :cat, :pos, :chd, :chu, :com, :pri) where uid='{0}'", uid));
 			cmd.Parameters.Add(dbf.CreateParameter("typ", DbType.String, trm.Typ.ToString()));
 			cmd.Parameters.Add(dbf.CreateParameter("txt", DbType.String, trm.Txt));
-			cmd.Parameters.Add(dbf.CreateParameter("cat", DbType.String, trm.Cat));
+			cmd.Parameters.Add(dbf.CreateParameter("cat", DbType.String, (object)trm.Cat ?? DBNull.Value));
 			cmd.Parameters.Add(dbf.CreateParameter("pos", DbType.String, trm.POS.ToString()));
 			cmd.Parameters.Add(dbf.CreateParameter("chd", DbType.DateTime, trm.ChangeDate));
 			cmd.Parameters.Add(dbf.CreateParameter("chu", DbType.String, trm.ChangeUser));
-			cmd.Parameters.Add(dbf.CreateParameter("com", DbType.String, trm.Dsc));
+			cmd.Parameters.Add(dbf.CreateParameter("com", DbType.String, (object)trm.Dsc ?? DBNull.Value));
 			cmd.Parameters.Add(dbf.CreateParameter("pri", DbType.Int32, trm.Pri));
 
 			cmd.ExecuteNonQuery();
