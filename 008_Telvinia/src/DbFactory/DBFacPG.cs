@@ -13,7 +13,7 @@ namespace Telvinia.DbFactory
 
         public override DbConnection CreateConnection()
         {
-            return new NpgsqlConnection();
+            return new NpgsqlConnection(ConStr);
         }
 
         public override DbConnectionStringBuilder CreateConnectionSB()
