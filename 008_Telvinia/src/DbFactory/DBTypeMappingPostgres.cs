@@ -14,7 +14,7 @@ namespace Telvinia.DbFactory
             return new Dictionary<string, Type>
             {
                 { "unknown", typeof(string) },
-                { "integer", typeof(long) },
+                { "integer", typeof(int) },
                 { "bigint", typeof(long) },
                 { "int8", typeof(long) },
                 { "oid", typeof(long) },
