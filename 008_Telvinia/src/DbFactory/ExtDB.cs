@@ -250,7 +250,11 @@ namespace Telvinia.DbFactory
 
         public static int GetScalarInt(this DbConnection dbc, string cmdstr)
         {
-            object o = dbc.CreateCommand(cmdstr).ExecuteScalar();
+            object o;
+            using (DbCommand q = dbc.CreateCommand(cmdstr))
+            {
+                o = q.ExecuteScalar();
+            }
             if (o is int)
             {
                 return ((int)o) + 1;
@@ -263,12 +267,18 @@ namespace Telvinia.DbFactory
 
         public static int GetScalarInt2(this DbConnection dbc, string cmdstr)
         {
-            return Convert.ToInt32(dbc.CreateCommand(cmdstr).ExecuteScalar());
+            using (DbCommand q = dbc.CreateCommand(cmdstr))
+            {
+                return Convert.ToInt32(q.ExecuteScalar());
+            }
         }
 
         public static int GetScalarInt2(this DbTransaction dbc, string cmdstr)
         {
-            return Convert.ToInt32(dbc.CreateCommand(cmdstr).ExecuteScalar());
+            using (DbCommand q = dbc.CreateCommand(cmdstr))
+            {
+                return Convert.ToInt32(q.ExecuteScalar());
+            }
         }
 
         public static DbCommand CreateCommand(this DbTransaction dba, string cmdstr)
@@ -282,6 +292,7 @@ namespace Telvinia.DbFactory
         {
             using (DbConnection dbc = dbf.CreateConnection())
             {
+                dbc.Open();
                 dbc.ExCmd(cmdstr);
             }
         }
