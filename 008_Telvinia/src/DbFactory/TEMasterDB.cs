@@ -469,6 +469,7 @@ namespace Telvinia.DbFactory
         }
         public bool UpdateUser(User user)
         {
+            var oldUser = GetUser(user.Id);
             using (DbConnection conn = dbf__.OpenConnection()) {
                 var trans = conn.BeginTransaction();
                 try {
@@ -509,6 +510,8 @@ namespace Telvinia.DbFactory
                     cmd2.Parameters.Add(dbf__.CreateParameter("userid", DbType.Guid, user.Id));
                     cmd2.ExecuteNonQuery();
 
+                    if (oldUser != null && oldUser.UserName != user.UserName)
+                        trans.ExCmd("ALTER ROLE \"" + EscapeIdent(oldUser.UserName) + "\" RENAME TO \"" + EscapeIdent(user.UserName) + "\";");
                     UpdatePostgresMasterAccess(trans, user.UserName, user.Flags.IsAdmin.Value);
 
                     trans.Commit();
@@ -940,7 +943,9 @@ order by t1.id;");
             }
             if (Creds.un == username) {
                 Creds = Creds.setPW(pw);
+                var oldDbf = dbf__;
                 dbf__ = DBFacFac.PrvPG(DBAccess, masterdb_, true);
+                oldDbf.Dispose();
             }
             return true;
         }
@@ -1050,7 +1055,7 @@ order by t1.id;");
                 try {
                     // Delete Role
                     var cmd1 = trans.CreateCommand("delete from tbl_roles where id=:roleid;" +
-                        "update tbl_roles set baseroleid=-1 where baseroleid=:roleid;" +
+                        "update tbl_roles set baseroleid=null where baseroleid=:roleid;" +
                         "delete from tbl_userroles where roleid=:roleid;" +
                         "delete from tbl_rolelanguages where roleid=:roleid;" +
                         "delete from tbl_taskroles where roleid=:roleid;" +
@@ -1155,7 +1160,9 @@ order by t1.id;");
                     cmd.ExecuteNonQuery();
 
                     foreach (var db in databases) {
-                        var cmd2 = trans.CreateCommand("insert into tbl_databases(projectid, databasename, server, port, version, versiontext, previousversionid, nextversionid, createuser, createdate, changeuser, changedate) values(currval('tbl_projects_id_seq'), :database, :server, :port, :version, :versiontext, -1, -1, :createuser, :createdate, :changeuser, :changedate);");
+                        var cmd2 = trans.CreateCommand("insert into tbl_databases(projectid, databasename, server, port, version, versiontext, previousversionid, nextversionid, createuser, createdate, changeuser, changedate) values(currval('tbl_projects_id_seq'), :database, :server, :port, :version, :versiontext, :previd, :nextid, :createuser, :createdate, :changeuser, :changedate);");
+                        cmd2.Parameters.Add(dbf__.CreateParameter("previd", DbType.Guid, Guid.Empty));
+                        cmd2.Parameters.Add(dbf__.CreateParameter("nextid", DbType.Guid, Guid.Empty));
                         cmd2.Parameters.Add(dbf__.CreateParameter("database", DbType.String, db.DatabasenameInternal));
                         cmd2.Parameters.Add(dbf__.CreateParameter("server", DbType.String, db.Server));
                         cmd2.Parameters.Add(dbf__.CreateParameter("port", DbType.String, db.Port.ToString()));
@@ -1318,7 +1325,7 @@ order by t1.id;");
                         cmd.Parameters.Add(dbf__.CreateParameter("roleid", DbType.Guid, role.Id));
                         if (cmd.ExecuteNonQuery() == 0) {
                             var cmd2 = trans.CreateCommand("insert into tbl_taskroles(taskid, roleid, translation_r, translation_w, term_r, term_w, tm_r, tm_w, state_r, state_w, createuser, createdate, changeuser, changedate) values(:taskid, :roleid, :transr, :transw, :termr, :termw, :tmr, :tmw, :stater, :statew, :createuser, :createdate, :changeuser, :changedate);");
-                            cmd2.Parameters.Add(dbf__.CreateParameter("taskid", DbType.Guid, role.TaskId));
+                            cmd2.Parameters.Add(dbf__.CreateParameter("taskid", DbType.Guid, taskid));
                             cmd2.Parameters.Add(dbf__.CreateParameter("roleid", DbType.Guid, role.Id));
                             cmd2.Parameters.Add(dbf__.CreateParameter("transr", DbType.Boolean, role.Flags.TransR));
                             cmd2.Parameters.Add(dbf__.CreateParameter("transw", DbType.Boolean, role.Flags.TransW));
@@ -1448,7 +1455,9 @@ order by t1.id;");
 
                     foreach (var db in databases) {
                         if (db.Id == Guid.Empty) {
-                            var cmd2 = trans.CreateCommand("insert into tbl_databases(projectid, databasename, server, port, version, versiontext, previousversionid, nextversionid, createuser, createdate, changeuser, changedate) values(:prjid, :dbname, :server, :port, :version, :versiontext, -1, -1, :createuser, :createdate, :changeuser, :changedate);");
+                            var cmd2 = trans.CreateCommand("insert into tbl_databases(projectid, databasename, server, port, version, versiontext, previousversionid, nextversionid, createuser, createdate, changeuser, changedate) values(:prjid, :dbname, :server, :port, :version, :versiontext, :previd, :nextid, :createuser, :createdate, :changeuser, :changedate);");
+                            cmd2.Parameters.Add(dbf__.CreateParameter("previd", DbType.Guid, Guid.Empty));
+                            cmd2.Parameters.Add(dbf__.CreateParameter("nextid", DbType.Guid, Guid.Empty));
                             cmd2.Parameters.Add(dbf__.CreateParameter("prjid", DbType.Guid, db.ProjectId));
                             cmd2.Parameters.Add(dbf__.CreateParameter("dbname", DbType.String, db.DatabasenameInternal));
                             cmd2.Parameters.Add(dbf__.CreateParameter("server", DbType.String, db.Server));
@@ -1625,7 +1634,7 @@ order by t1.id;");
 
         private int GetNumberOfTexts(string dbname, ServerPort sp, Creds crd)
         {
-            var dbf = DBFacFac.PrvPG(sp, crd, dbname, true);
+            using (var dbf = DBFacFac.PrvPG(sp, crd, dbname, true))
             try {
                 using (var conn = dbf.OpenConnection()) {
                     return conn.GetScalarInt2("select count(distinct compressid) from tbl_expand;");
