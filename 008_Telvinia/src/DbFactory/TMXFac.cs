@@ -10,7 +10,14 @@ namespace Telvinia.DbFactory {
         public static TmxBody GetTMX(DbFacIF dbf, string name, CulPair cp, PrgSinkIF ps = null) {
             TmxBody t = new TmxBody();
             using (DbConnection dbc = dbf.OpenConnection()) {
-                int cnt = Convert.ToInt32(dbc.CreateCommand("select count(*) from tbl_tm_entries").ExecuteScalar());
+                DbCommand ccmd = dbc.CreateCommand(
+@"
+select count(*)
+from tbl_tm_entries t, tbl_tm_texts ts, tbl_tm_texts tt
+where t.sourceid=ts.id and substr(ts.culture, 1, 2)=@srclng and t.targetid=tt.id and substr(tt.culture, 1, 2)=@tgtlng");
+                ccmd.Parameters.Add(dbf.CreateParameter("srclng", DbType.String, cp.Src.LngStr));
+                ccmd.Parameters.Add(dbf.CreateParameter("tgtlng", DbType.String, cp.Tgt.LngStr));
+                int cnt = Convert.ToInt32(ccmd.ExecuteScalar());
                 DbCommand cmd = dbc.CreateCommand(
 @"
 select t.id, t.contenttype as ct, t.projectname as prj, t.changedate as chd, t.createdate as crd, t.changeid as chu, t.createid as cru, 
