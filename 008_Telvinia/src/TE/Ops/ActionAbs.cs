@@ -64,10 +64,13 @@ namespace Telvinia.TE.Ops
             {
                 throw new ArgumentException("InvariantCulture not supported");
             }
-            FileInfo fi = new FileInfo(paras.file.orig);
-            if (fi.Exists)
+            using (var rd = new RemCon(paras.file.share))
             {
-                fi.Delete();
+                FileInfo fi = new FileInfo(paras.file.orig);
+                if (fi.Exists)
+                {
+                    fi.Delete();
+                }
             }
             readData();
             procData();
@@ -247,10 +250,10 @@ namespace Telvinia.TE.Ops
                 {
                     data.FirstSheet.SetValue(row, ++col, kv.Key.ToString());
                 }
-                data.FirstSheet.SetValue(row, ++col, kv.Value[col - 1]);//src from factory
+                data.FirstSheet.SetValue(row, ++col, kv.Value[exportID ? col - 2 : col - 1]);//src from factory
                 foreach (var cul in tgts)
                 {
-                    data.FirstSheet.SetValue(row, ++col, kv.Value[col - 1]);
+                    data.FirstSheet.SetValue(row, ++col, kv.Value[exportID ? col - 2 : col - 1]);
                 }
                 l.logProgMed(row - 6);//slow
                 row++;
