@@ -110,6 +110,7 @@ namespace Telvinia.Drawing.GDI
             System.IntPtr hdc = g.GetHdc();
             DeviceContext.InvertRegion(hdc, hrgn);
             g.ReleaseHdc(hdc);
+            region.ReleaseHrgn(hrgn);
         }
 
         /// <summary>
