@@ -61,7 +61,7 @@ namespace Telvinia.Drawing.GDI
         public static extern int GetTextExtentPoint32W(IntPtr hdc, byte[] str,
             int len, ref SIZE size);
 
-        [DllImport("gdi32.dll")]
+        [DllImport("gdi32.dll", CharSet = CharSet.Unicode)]
         public static extern int GetTextExtentExPointW(IntPtr hdc, string str, int len,
             int nmax, ref IntPtr fit, [In, Out] int[] pdx, ref SIZE size);
 
@@ -94,7 +94,7 @@ namespace Telvinia.Drawing.GDI
         /// <param name="hdc">[in] Handle to the device context.</param>
         /// <param name="hrgn">[in] Handle to the region to be inverted. The coordinates for the region are
         /// specified in device units.</param>
-        [DllImport("user32.dll")]
+        [DllImport("gdi32.dll")]
         public static extern bool InvertRgn(System.IntPtr hdc, System.IntPtr hrgn);
 
         /// <summary>
