@@ -23,6 +23,6 @@ namespace Telvinia.Resources {
 		/// <summary>
 		/// Indian numbers (Hindi/Bengali/Marathi/...) 0..9
 		/// </summary>
-		public static readonly Char[] indianDigits = "01234567890".ToCharArray();
+		public static readonly Char[] indianDigits = "0123456789".ToCharArray();
 	}
 }
