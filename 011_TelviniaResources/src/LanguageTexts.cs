@@ -184,7 +184,12 @@ namespace Telvinia.Resources
 
 		public void SetLanguage(string language)
 		{
-			CurrentCulture = GetCulture(language);
+			CultureInfo cul = GetCulture(language);
+			if (cul == null)
+			{
+				throw new ArgumentException("Language does not exist");
+			}
+			CurrentCulture = cul;
 		}
 
 		public string GetTextX(string key)
@@ -213,7 +218,7 @@ namespace Telvinia.Resources
 			{
 				return null;
 			}
-			return this[key][culture];
+			return this[key][(this[key].ContainsKey(culture)) ? culture : DEFAULT];
 		}
 
 		public void LocalizeToolstripItem(ToolStripItem item, string pre)
