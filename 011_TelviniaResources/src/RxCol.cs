@@ -10,7 +10,7 @@ namespace Telvinia.Resources {
     public static readonly Regex CodeTagObPattern = new Regex(@"\[OB[0-9]+\]", RegexOptions.Compiled);
 
     public static readonly Regex OfferPattern = new Regex(@"\.angebot");
-    public static readonly Regex regVersion = new Regex(@"V [0-9]+.[0-9]+.[0-9]+", RegexOptions.Compiled);
+    public static readonly Regex regVersion = new Regex(@"V [0-9]+\.[0-9]+\.[0-9]+", RegexOptions.Compiled);
     public static readonly Regex slashnumslash = new Regex(@"\[[0-9]+\]", RegexOptions.Compiled);
     public static readonly Regex NumEnd = new Regex(@"[0-9]+$", RegexOptions.Compiled);
     public static readonly Regex NumStart = new Regex(@"^[0-9]+", RegexOptions.Compiled);
