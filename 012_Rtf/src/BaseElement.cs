@@ -120,8 +120,8 @@ namespace Rtf
             }
             else
                 if (otherAny.children != null
-                && otherAny.children.Count() == otherAny.children.Count()
-                && (children.GetType().GetGenericArguments().Equals(otherAny.children.GetType().GetGenericArguments()))   // check for Type of generic in both parents
+                && children.Count() == otherAny.children.Count()
+                && (children.GetType().GetGenericArguments().SequenceEqual(otherAny.children.GetType().GetGenericArguments()))   // check for Type of generic in both parents
                 ) {
                 BaseElement[] me = children.ToArray();
                 var otherp = otherAny.children.ToArray();
@@ -129,6 +129,8 @@ namespace Rtf
                     ret += me[i].CompareTo(otherp[i]);
                 }
             }
+            else if (otherAny.children != null)
+                ret++;
             return ret;
         }
 
