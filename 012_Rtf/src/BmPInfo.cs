@@ -29,7 +29,7 @@ namespace Rtf
         [DefaultTag("wbmplanes")]
         protected internal int? wbmplanesN { get { return 1; } }
 
-        [DefaultTag("wbmwidthbytesN"), DefaultValue(24)]
+        [DefaultTag("wbmwidthbytes"), DefaultValue(24)]
         protected internal int? wbmwidthbytesN { get; set; }
 
 
