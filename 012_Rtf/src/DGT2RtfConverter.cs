@@ -202,10 +202,10 @@ namespace Rtf
             {
                 nodes = new TranslationsRtfTextNode[]
                     {
-                        new TranslationsRtfTextNode(nodekvp.Item2.Text.Substring(0, imgkvp.Item1 - nodekvp.Item1),nodekvp.Item2.RawFormat,true),
+                        new TranslationsRtfTextNode(nodekvp.Item2.Text.Substring(0, imgkvp.Item1 - nodekvp.Item1),nodekvp.Item2.RawFormat,false),
                         new TranslationsRtfTextNode(imgkvp.Item2.Image)
                     };
-                curNodeKvp = (imgkvp.Item1, new TranslationsRtfTextNode(nodekvp.Item2.Text.Substring(imgkvp.Item1 - nodekvp.Item1, nodekvp.Item2.Text.Length - (imgkvp.Item1 - nodekvp.Item1)), nodekvp.Item2.RawFormat,true));
+                curNodeKvp = (imgkvp.Item1, new TranslationsRtfTextNode(nodekvp.Item2.Text.Substring(imgkvp.Item1 - nodekvp.Item1, nodekvp.Item2.Text.Length - (imgkvp.Item1 - nodekvp.Item1)), nodekvp.Item2.RawFormat,false));
             }
             return new KeyValuePair<IEnumerable<TranslationsRtfTextNode>, (int, TranslationsRtfTextNode)>(nodes, curNodeKvp);
         }

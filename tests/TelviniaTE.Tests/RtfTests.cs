@@ -39,6 +39,27 @@ namespace TelviniaTE.Tests
             }
         }
 
+        // a field inside a formatted range (a tag in bold WinCC flexible text): the text on both sides of its picture stays
+        [Fact]
+        public void FieldInsideFormattedTextKeepsTheTextAroundIt()
+        {
+            using (var f = new Form())
+            {
+                var g = new CnPDataGridView { AllowUserToAddRows = false };
+                g.Columns.Add(new DataGridViewTextBoxColumn { Name = "contenttype", Visible = false });
+                g.Columns.Add(new TETextBoxColumn("txt|de-DE", "Deutsch", false, true));
+                g.Rows.Add("WinCCFlex", "<text>Motor <b>an <field type=\"tag\"><handle>7</handle><length>4</length></field> ein</b> aus</text>");
+                f.Controls.Add(g);
+                f.CreateControl();
+                g.ClearSelection();
+                g[1, 0].Selected = true;
+
+                string rtf = Encoding.UTF8.GetString(RtfDoc.CreateMS(g).ToArray());
+                Assert.Equal(1, Count(rtf, "\\pict"));
+                Assert.Matches("Motor an \\s*ein aus", new RichTextBox { Rtf = rtf }.Text);
+            }
+        }
+
         static int Count(string s, string p) { int n = 0; for (int i = s.IndexOf(p); i >= 0; i = s.IndexOf(p, i + 1)) n++; return n; }
     }
 }
