@@ -44,7 +44,7 @@ namespace Rtf
                 && ! string.IsNullOrEmpty((string)pio)
                 )
                 {
-                sw.Write("\\"+(string)pio);
+                sw.Write((text != null ? tag : "") + " " + (string)pio);
             }
             return;
         }

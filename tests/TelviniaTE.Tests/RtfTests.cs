@@ -28,6 +28,8 @@ namespace TelviniaTE.Tests
                 g[1, 0].Selected = g[2, 0].Selected = g[3, 0].Selected = g[2, 1].Selected = true;
 
                 string rtf = Encoding.UTF8.GetString(RtfDoc.CreateMS(g).ToArray());
+                // the font table gives each font's name as text after its control words
+                Assert.Matches(@"\{\\fonttbl(\{\\f\d+\\f[a-z]+\\fcharset\d+ [^\\;{}]+;\})+\}", rtf);
                 // a header row with the column titles, one row per selected grid row; the edit state is an icon
                 Assert.Equal(3, Count(rtf, "\\row"));
                 Assert.Equal(1, Count(rtf, "\\pict"));
