@@ -88,7 +88,8 @@ namespace Rtf
         {
             if (this._font.Name.ToLower().Contains("roman")) return fontfamily.Roman;
             if (this._font.Name.ToLower().Contains("palatino")) return fontfamily.Roman;
-            if (this._font.Name.ToLower().Contains("serif")) return fontfamily.SansSerif;
+            if (this._font.Name.ToLower().Contains("sans")) return fontfamily.fswiss;
+            if (this._font.Name.ToLower().Contains("serif")) return fontfamily.Roman;
             if (this._font.Name.ToLower().Contains("courier")) return fontfamily.SansSerif;
             if (this._font.Name.ToLower().Contains("pica")) return fontfamily.SansSerif;
             if (this._font.Name.ToLower().Contains("arial")) return fontfamily.fswiss;
