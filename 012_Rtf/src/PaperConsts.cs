@@ -15,7 +15,7 @@ namespace Rtf
         public const int DEF_PAGE_MARGIN_LR = 1800;
         public const int DEF_PAGE_MARGIN_TB = 1440;
 
-        public static double CM_TO_INCH(double cm) { return cm * 2.54; }
+        public static double CM_TO_INCH(double cm) { return cm / 2.54; }
         public static double INCH_TO_CM(double inch) { return inch / 2.54; }
         public static int POINTS_TO_TWIPS(int i) { return (int)i * POINT; }
         public static int INCH_TO_TWIPS(double i) { return Convert.ToInt32(i * (double) INCH); }
