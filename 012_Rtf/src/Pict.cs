@@ -39,8 +39,10 @@ namespace Rtf
             this.type = typ;
             Graphics SomeGraph = Graphics.FromHwnd(IntPtr.Zero);
             var size = iimg.GetSize(SomeGraph);
+            SomeGraph.Dispose();
             img = new Bitmap(size.Width, size.Height);
-            iimg.DrawGDI(Graphics.FromImage(img), 0, 0,new Rectangle(Point.Empty,size));
+            using (var imgGraph = Graphics.FromImage(img))
+                iimg.DrawGDI(imgGraph, 0, 0,new Rectangle(Point.Empty,size));
             children = new List<BaseElement>() { new PictSize(size) };
         }
 
