@@ -34,7 +34,7 @@ namespace Rtf
             {
                 if (c>255)
                 {
-                    w.Write(@"\u"+Convert.ToString((int)c,10)+"?");
+                    w.Write(@"\u"+Convert.ToString(unchecked((short)c),10)+"?");
                 }
                 else
                 w.Write(c);
