@@ -54,10 +54,12 @@ namespace Rtf
         protected internal virtual void emitToFile(string path = null, string filename = null, string fileExtension = null)
         {
             var p = path ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), filename ?? "testfile." + (fileExtension ?? "rtf"));
-            FileStream fs = new FileStream(p, FileMode.Create);
-            emitToStream(fs);
-            fs.Flush();
-            fs.Close();
+            using (FileStream fs = new FileStream(p, FileMode.Create))
+            {
+                emitToStream(fs);
+                fs.Flush();
+                fs.Close();
+            }
         }
 
         protected internal virtual void emitToDataObject(DataObject dataobj)
