@@ -186,8 +186,8 @@ namespace Telvinia.Spreadsheet
         public override void SetFill(int rowindex, int colindex, BaseFill fill)
         {
             sheet_.Cells.Cell(rowindex, colindex).FillPattern = EXLPattern.exlPatternSolid;
-            sheet_.Cells.Cell(rowindex, colindex).FillPatternBGColorRGB = fill.BackgroundColor.ToArgb();
-            sheet_.Cells.Cell(rowindex, colindex).FillPatternFGColorRGB = fill.ForegroundColor.ToArgb();
+            sheet_.Cells.Cell(rowindex, colindex).FillPatternBGColorRGB = ColorTranslator.ToOle(fill.BackgroundColor);
+            sheet_.Cells.Cell(rowindex, colindex).FillPatternFGColorRGB = ColorTranslator.ToOle(fill.ForegroundColor);
         }
         public override void SetFill(int rowindex, BaseFill fill)
         {
