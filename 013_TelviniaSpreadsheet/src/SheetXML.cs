@@ -36,7 +36,7 @@ namespace Telvinia.Spreadsheet
         {
             get
             {
-                return sheet_.Dimension.End.Row;
+                return sheet_.Dimension == null ? 0 : sheet_.Dimension.End.Row;
             }
         }
 
@@ -206,12 +206,12 @@ namespace Telvinia.Spreadsheet
 
         public int lastColumn()
         {
-            return sheet_.Dimension.End.Column;
+            return sheet_.Dimension == null ? 0 : sheet_.Dimension.End.Column;
         }
 
         public int lastRow()
         {
-            return sheet_.Dimension.End.Row;
+            return sheet_.Dimension == null ? 0 : sheet_.Dimension.End.Row;
         }
     }
 }
