@@ -127,6 +127,7 @@ namespace Telvinia.Spreadsheet
                 }
             }
 
+            this.EPP.Dispose();
             this.EPP = EPPIntermediate;
         }
 
