@@ -51,7 +51,14 @@ namespace Telvinia.TE.ApplicationSettings
             var xdoc = new XmlDocument();
             if (File.Exists(settingsFilename))
             {
-                xdoc.Load(settingsFilename);
+                try
+                {
+                    xdoc.Load(settingsFilename);
+                }
+                catch (XmlException)
+                {
+                    xdoc = new XmlDocument();
+                }
             };
 
             // Temp node for value deserialization

@@ -30,6 +30,14 @@ namespace TelviniaTE.Tests
             Assert.Empty(s.Servers);
         }
 
+        // a settings file cut short (e.g. by a crash while it was written) gives the defaults
+        [Fact]
+        public void TruncatedSettingsFileGivesTheDefaults()
+        {
+            File.WriteAllText(new TEUserSettingsProvider().settingsFilename, "<?xml version=\"1.0\" encoding=\"utf-8\"?><settings><Telvinia");
+            Assert.Equal(-1, new TEUserSettings("Te").AutosaveInterval);
+        }
+
         [Fact]
         public void SavedSettingsAreReadBackPerProgramStyle()
         {
