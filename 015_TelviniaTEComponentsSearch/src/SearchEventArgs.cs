@@ -49,14 +49,8 @@ namespace Telvinia.TE.Components.Search
         #endregion
         public virtual SearchEventArgs Clone()
         {
-            return new SearchEventArgs()
-            {
-                SearchText = SearchText,
-                Options = Options,
-                ReplaceText = ReplaceText,
-                SearchDown = SearchDown,
-                Engine = Engine
-            };
+            return new SearchEventArgs(Engine, Action, Settings, SearchText, ReplaceText, Invert, SearchDown,
+                ColIndices, Options, SearchStart, ResetStart);
         }
     } // public class SearchEventArgs 
 
