@@ -8,8 +8,8 @@ namespace Telvinia.TE.Components.Search
         public static SearchResult CreateFresh(string txt, bool searchDown, int col, int row)
         {   // first cell (by use of col and row), here search start position shall be set
             if (!searchDown)
-                return FromEnd(txt);
-            return FromBegin(txt);
+                return FromEnd(txt, col, row);
+            return FromBegin(txt, col, row);
         }
         public static SearchResult CreateFresh(string txt, bool searchDown)
         {   // first cell ( col, row == 0), start position shall be set
