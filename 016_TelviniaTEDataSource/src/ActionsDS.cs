@@ -72,13 +72,15 @@ namespace Telvinia.TE.DataSource
                 return;
             }
 
-            var form = new frmDumpDatabase(s);
+            using (var form = new frmDumpDatabase(s))
+            {
             form.TranslationMemoryEnabled = (s.TM != null);
             form.TerminologyEnabled = s.Terminologies.hasAnyTermi;
             if (form.ShowDialog() == DialogResult.Cancel)  return;
             var fr = new PGWDialogwKey(new AsyncDBBackup(s, pgPath, form.Translations,
                     form.Terminology, form.TranslationMemory, form.BackupFile), "progress.BackupDatabase");
             fr.DoWorkerAndWait(false,true);
+            }
         }
 
         /// <param name="hPreRestore">closes the session's data source: the server renames no DB a connection still uses</param>
