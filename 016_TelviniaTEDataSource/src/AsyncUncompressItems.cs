@@ -85,8 +85,9 @@ namespace Telvinia.TE.DataSource
 
                               updRepRow(dba,cRow);
                               dba.Commit();
+                              int ins = 1;
                               foreach (var r in UNRows)
-                                    Tbl.Rows.InsertAt(r, rowNoc + 1);
+                                    Tbl.Rows.InsertAt(r, rowNoc + ins++);
                               cRow.setUBelneren( true);
                               return UNRows;
                         }
