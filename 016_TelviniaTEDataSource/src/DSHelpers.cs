@@ -141,6 +141,7 @@ namespace Telvinia.TE.DataSource
             catch (Exception exc)
             {
                 Console.WriteLine(exc.ToString());
+                throw;
             }
             st.Position = prevpos;
 
@@ -260,8 +261,8 @@ namespace Telvinia.TE.DataSource
             if (Regex.IsMatch(termlower, @"\W")) {
                 if (textlower.Contains(termlower))
                     return true;
-                if (Regex.IsMatch(textlower, string.Format(@"\b\d*{0}\d*\b", termlower)))
-                    return true;
+            } else if (Regex.IsMatch(textlower, string.Format(@"\b\d*{0}\d*\b", Regex.Escape(termlower)))) {
+                return true;
             }
 
             return false;
@@ -439,16 +440,22 @@ namespace Telvinia.TE.DataSource
             }
         }
 
+        private static string XPathLiteral(string s) {
+            if (!s.Contains("'")) return "'" + s + "'";
+            if (!s.Contains("\"")) return "\"" + s + "\"";
+            return "concat('" + s.Replace("'", "',\"'\",'") + "')";
+        }
+
         public override void Save(bool quoted) {
             foreach (KeyValuePair<string, Dictionary<string, string>> section in Sections) {
-                System.Xml.XmlNode sectionnode = iniNode.SelectSingleNode(Resources.S.exFmt("inisection[@name='{0}']", new[] { section.Key }));
+                System.Xml.XmlNode sectionnode = iniNode.SelectSingleNode(Resources.S.exFmt("inisection[@name={0}]", new[] { XPathLiteral(section.Key) }));
                 if (sectionnode == null) {
                     sectionnode = iniNode.OwnerDocument.CreateElement("inisection");
                     sectionnode.Attributes.Append(iniNode.OwnerDocument.CreateAttribute("name")).Value = section.Key;
                     iniNode.AppendChild(sectionnode);
                 }
                 foreach (KeyValuePair<string, string> inientry in section.Value) {
-                    System.Xml.XmlNode entrynode = sectionnode.SelectSingleNode(Resources.S.exFmt("inientry[@name='{0}']", new[] { inientry.Key }));
+                    System.Xml.XmlNode entrynode = sectionnode.SelectSingleNode(Resources.S.exFmt("inientry[@name={0}]", new[] { XPathLiteral(inientry.Key) }));
                     if (entrynode == null) {
                         entrynode = iniNode.OwnerDocument.CreateElement("inientry");
                         entrynode.Attributes.Append(iniNode.OwnerDocument.CreateAttribute("name")).Value = inientry.Key;

@@ -336,6 +336,17 @@ namespace TelviniaTE.Tests
             s.DS.Close();
         }
 
+        // the translations of a term (context window of a terminology entry): the rows whose source holds it as a word
+        [Fact]
+        public void TranslationsMatchingATermHoldItAsAWord()
+        {
+            string fn = copy("simple.txt");
+            File.WriteAllText(fn, "de-DE;en-US\r\nMotor 1 an;Motor 1 on\r\nMotorschutz;Motor guard\r\n");
+            Session s = openAsMain(fn);
+            Assert.Equal(new[] { "Motor 1 an" }, s.DS.GetTranslationsMatchingTerm(null, "motor", s.DS.EffCuls).Select(t => t.tp.Src));
+            s.DS.Close();
+        }
+
         // Statistics of a file: the dialog shows the data source's statistics text, without the database export button
         [Fact]
         public void StatisticsDialogShowsTheFileStatistics()
