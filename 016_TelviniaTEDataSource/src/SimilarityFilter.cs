@@ -207,6 +207,7 @@ namespace Telvinia.TE.DataSource
             {
                 int count1 = 0;
                 int count2 = 0;
+                index = 0;
                 while ((index = value1.IndexOf(text, index)) != -1)
                 {
                     count1++;

@@ -143,6 +143,7 @@ namespace TelviniaTE.Tests
             Assert.Equal(new[] { "Motor 12 an." }, Kept(ds, new FilterSimilarity(SimilarityType.Digits, null, null, ds.EffCuls, true)));
             Assert.Equal(new[] { "Pumpe 7: aus" }, Kept(ds, new FilterSimilarity(SimilarityType.Characters, new List<char> { ':' }, null, ds.EffCuls, true)));
             Assert.Equal(new[] { "Motor 12 an." }, Kept(ds, new FilterSimilarity(SimilarityType.Strings, null, new List<string> { "an" }, ds.EffCuls, true)));
+            Assert.Equal(new[] { "Motor 12 an.", "Motor" }, Kept(ds, new FilterSimilarity(SimilarityType.Strings, null, new List<string> { "Motor", "an" }, ds.EffCuls, true)));
             Assert.Equal(new[] { "Ventil", "Motor" }, Kept(ds, new FilterEqualTranslations(ds.EffCuls)));
             Assert.Equal(new[] { "Motor", "Motor" }, Kept(ds, new FilterSimilarTranslations(ds.EffCuls)));
             Assert.Equal(new[] { "Zeile a\r\nZeile b" }, Kept(ds, new FilterLineCount(ds.EffCuls)));
