@@ -184,6 +184,7 @@ namespace Telvinia.TE.DataSource
 			{
 				// Handling the key here means the base processing for AcceptButton and
 				// CancelButton is never reached.
+				this.DialogResult = key == Keys.Return ? DialogResult.OK : DialogResult.Cancel;
 				this.Close();
 				return true;
 			}
