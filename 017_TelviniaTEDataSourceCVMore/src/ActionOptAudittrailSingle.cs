@@ -70,7 +70,8 @@ namespace Telvinia.TE.DataSource.CVMore
         }
         public ActionErrors proVice(PrgSinkIF ps)
         {
-            var re = ActionErrors.EMPTY.Append(ChecksFile.CheckFolders(new string[] { Files.help01, Files.help02 }));
+            var re = ActionErrors.EMPTY.Append(ChecksFile.CheckFolder(Folders.atpro02))
+                .Append(ChecksFile.CheckFiles(Files.help01));
             if (re.hasError) return re;
             new OptRun(true, Culs, Fmts.flats, Files.atExt,
                 Files.atFNwoExt, Folders.atpro).Vice(ps);
@@ -79,7 +80,7 @@ namespace Telvinia.TE.DataSource.CVMore
         public ActionErrors proVers(PrgSinkIF ps)
         {
             var r = ChecksFile.CheckFoldersThrow(Files.Folders.atpro);
-            bool r2 = r ? ChecksFile.CheckFoldersThrow(Files.help03, Files.help04) : false;
+            bool r2 = r ? ChecksFile.CheckFolderThrow(Folders.atpro04) && ChecksFile.CheckFileThrow(Files.help03) : false;
             new OptRun(true, Culs, Fmts.flats, Files.atExt,
                   Files.atFNwoExt, Folders.atpro).Vers(ps);
             return ActionErrors.EMPTY;
