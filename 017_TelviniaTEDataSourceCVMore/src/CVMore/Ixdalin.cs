@@ -149,9 +149,9 @@ namespace CVMore
                 d2 = cv3xTE.Vice(ssf2,ps).First;
 
             var l3 = new List<XlxRow>();
-            int i = 1;
+            int i = 2;
             var ncs = culs2.Count;
-            foreach (var row in d2.Rows)
+            foreach (var row in d2.Rows.Skip(1))
             {
                 var r = new XROOT(vv.apipart);
                 var fld = r.Add(SpecificField);
