@@ -168,6 +168,8 @@ namespace Telvinia.TE.DataSource.CVMore
 			}
 			var qps4 = getQPS(qps2, new string[] { "TablixColumnHierarchy", "TablixMembers" });
 			ret.AddRange(hMembers(qps4, x["TablixColumnHierarchy"][0]["TablixMembers"][0]));
+			var qps5 = getQPS(qps2, new string[] { "TablixRowHierarchy", "TablixMembers" });
+			ret.AddRange(hMembers(qps5, x["TablixRowHierarchy"][0]["TablixMembers"][0]));
 			return ret;
 		}
 		List<RowRDL> hRow( XPSegss qps, XTag row, int rowi )
@@ -286,7 +288,8 @@ namespace Telvinia.TE.DataSource.CVMore
 		{
 			foreach( var y in doc.Rows )
 			{
-				y.Txt = PathToTarget[ PFEscXPSegs.I.Vice( y.Path ) ];
+				if( PathToTarget.TryGetValue( PFEscXPSegs.I.Vice( y.Path ), out var t ) )
+					y.Txt = t;
 			}
 		}
 	}

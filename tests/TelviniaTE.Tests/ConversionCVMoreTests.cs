@@ -203,6 +203,20 @@ namespace TelviniaTE.Tests
             Assert.Equal(Rdl.Replace("Chargenbericht", "Batch report").TrimEnd(), File.ReadAllText(outRdl));
         }
 
+        const string Tb = "<Textbox Name=\"{0}\"><Paragraphs><Paragraph><TextRuns><TextRun><Value>{1}</Value></TextRun></TextRuns></Paragraph></Paragraphs></Textbox>";
+
+        // a table's texts: those of its cells and those of the headers of its column and row groups
+        [Fact]
+        public void RdlTableTextsWithTheRowGroupHeaders()
+        {
+            string rdl = put(dir(), "t.rdl", "<?xml version=\"1.0\" encoding=\"utf-8\"?>\r\n<Report><ReportSections><ReportSection><Body><ReportItems><Tablix Name=\"T\">"
+                + "<TablixBody><TablixRows><TablixRow><TablixCells><TablixCell><CellContents>" + string.Format(Tb, "C", "Wert") + "</CellContents></TablixCell></TablixCells></TablixRow></TablixRows></TablixBody>"
+                + "<TablixColumnHierarchy><TablixMembers><TablixMember><TablixHeader><CellContents>" + string.Format(Tb, "S", "Spalte") + "</CellContents></TablixHeader></TablixMember></TablixMembers></TablixColumnHierarchy>"
+                + "<TablixRowHierarchy><TablixMembers><TablixMember><TablixHeader><CellContents>" + string.Format(Tb, "Z", "Linie") + "</CellContents></TablixHeader></TablixMember></TablixMembers></TablixRowHierarchy>"
+                + "</Tablix></ReportItems></Body><Page></Page></ReportSection></ReportSections></Report>\r\n");
+            Assert.Equal(new[] { "Wert", "Spalte", "Linie" }, new CVCSToComRDL(deen, true).Load(rdl).Rows.Select(r => r.Clls[0].txt));
+        }
+
         // Siemens PL resource tables, as CSV (in their code page; written with a Chinese column added and each cell closed by ';')
         // and as workbook, through the harness with their ids kept
         [Fact]
