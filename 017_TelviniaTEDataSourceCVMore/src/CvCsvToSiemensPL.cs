@@ -80,7 +80,7 @@ namespace Telvinia.TE.DataSource.CVMore
 					igncols.Add(i);
 				}
 			}
-			if (!strs.Contains("zh"))
+			if (!strs.Any(p => p == "zh" || (p != null && p.StartsWith("zh-"))))
 			{
 				strs.Add("zh-CN");
 			}

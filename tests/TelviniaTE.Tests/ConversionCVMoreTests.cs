@@ -239,6 +239,14 @@ namespace TelviniaTE.Tests
                 Assert.Equal("ID_1 Tür Door", string.Join(" ", Enumerable.Range(1, 3).Select(c => p.Workbook.Worksheets[1].Cells[2, c].Text)));
         }
 
+        // a Siemens PL table whose header names the Chinese column with its full tag gets no second Chinese column
+        [Fact]
+        public void SiemensPLTableWithAChineseColumn()
+        {
+            string fn = put(dir(), "pm.pmLanguage", ";de;en;zh-CN\r\nID_1;Tür;Door;门\r\n");
+            Assert.Equal(new[] { "de-DE", "en-US", "zh-CN" }, CvCsToComSPLCSV.CreateCSV(Encoding.UTF8).exLoadApp(fn, PrgSinkDummy.I).Culs.Select(p => p.Name));
+        }
+
         // workbook cells split at " - " and ": " (Opt), column groups of a workbook (XLSX groups), Belvotor scripts
         // (source in "#define eingabe5", target in "#define eingabe6")
         [Fact]
