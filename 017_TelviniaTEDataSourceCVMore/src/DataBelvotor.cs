@@ -211,25 +211,30 @@ namespace Telvinia.TE.DataSource.CVMore
         }
         public override void InjectApp(string fn, DocBelvotor d, PrgSinkIF ps)
         {
-            var c = new OleDbConnection("Provider=Microsoft.ACE.OLEDB.16.0;Data Source=" + fn);
-            c.Open();
-            var cmd = new OleDbCommand(@"UPDATE tblDyn_Script SET tblDyn_Script.Val_Script=@v WHERE (((tblDyn_Script.oID)=@id));"
-                , c);
-            cmd.Parameters.Add("v", BSTR);
-            cmd.Parameters.Add("id", Integer);
-            foreach (var row in d.Rows)
+            using (var c = new OleDbConnection("Provider=Microsoft.ACE.OLEDB.16.0;Data Source=" + fn))
             {
-                cmd.Parameters["v"].Value = row.script;
-                cmd.Parameters["id"].Value = row.ObjectIdNumber;
-                cmd.ExecuteNonQuery();
+                c.Open();
+                using (var cmd = new OleDbCommand(@"UPDATE tblDyn_Script SET tblDyn_Script.Val_Script=@v WHERE (((tblDyn_Script.oID)=@id));"
+                    , c))
+                {
+                    cmd.Parameters.Add("v", BSTR);
+                    cmd.Parameters.Add("id", Integer);
+                    foreach (var row in d.Rows)
+                    {
+                        cmd.Parameters["v"].Value = row.script;
+                        cmd.Parameters["id"].Value = row.ObjectIdNumber;
+                        cmd.ExecuteNonQuery();
+                    }
+                }
+                c.Close();
             }
-            c.Close();
         }
 
         public override DocBelvotor ExtractApp(string fn,PrgSinkIF ps)
         {
             List<XlxRow> l1 = new List<XlxRow>();
-            var c = new OleDbConnection("Provider=Microsoft.ACE.OLEDB.16.0;Data Source=" + fn);
+            using (var c = new OleDbConnection("Provider=Microsoft.ACE.OLEDB.16.0;Data Source=" + fn))
+            {
             c.Open();
             int k = 1;
             l1.Add(new XlxRow(new XlxKey(0, k++)));
@@ -251,6 +256,7 @@ namespace Telvinia.TE.DataSource.CVMore
             var d1 = new CVXlxToBelvotor(cp).Vice(new XlxDocAgg(new XlxDoc("qry_script", null, f1, l1)),ps);
             c.Close();
             return d1;
+            }
         }
     }
 
