@@ -14,7 +14,7 @@ namespace Telvinia.TE.DataSource.CVMore
 			: base(typ, ver, dba, cp, db, root, flds, ext, tm, klk, allowDBDrops)
 		{	}
 
-		public List<ProjektFilesFolderSrcTgt> FldPairs => FoldersRaw.Select(p=>new ProjektFilesFolderSrcTgt(Path.Combine(Fld,"01",p),Path.Combine(Fld,"02", p),Ext,true)).ToList();
+		public List<ProjektFilesFolderSrcTgt> FldPairs => FoldersRaw.Select(p=>new ProjektFilesFolderSrcTgt(Path.Combine(Fld,p,"01"),Path.Combine(Fld,p,"02"),Ext,true)).ToList();
 
 		public List<string> Folders => FoldersRaw.Select(p => Path.Combine(Fld, p)).ToList();
 
