@@ -53,7 +53,9 @@ namespace Telvinia.TE.DataSource.CVMore
         }
         public static DBProperties2 fromJSONDBPropsAccessReplaced(DBProperties2 dbpVorlage, JObj dbj, bool reqPrjNo)
         {
-            var r = DBProperties2.fromJSONDBP(dbj.getJObj("Eigenschaften"), dbpVorlage?.Sprachen, reqPrjNo, "Produktion", dbpVorlage.ProjektNummer);
+            var r = DBProperties2.fromJSONDBP(dbj.getJObj("Eigenschaften"), dbpVorlage?.Sprachen, reqPrjNo, "Produktion", dbpVorlage?.ProjektNummer);
+            if (dbpVorlage == null)
+                return r;
             if (r.KundenNummer < 0)
                 r.KundenNummer = dbpVorlage.KundenNummer;
             if (r.OrgName == null)
