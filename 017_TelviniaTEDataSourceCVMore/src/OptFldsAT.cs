@@ -22,7 +22,7 @@ namespace Telvinia.TE.DataSource.CVMore {
         public string atvtr02 => Path.Combine(this.atvtr, "02");
         public string atvtr03 => Path.Combine(this.atvtr, "03");
         public string atvtr04 => Path.Combine(this.atvtr, "04");
-        public override List<string> All => new List<string> { this.atvtr, this.atvtr01, this.atvtr02, this.atvtr03, this.atpro, this.atpro01, this.atpro02, this.atpro03, this.atpro04, this.atpro05, this.atpro06, this.atpro07, this.atpro08, this.atproLOG };
+        public override List<string> All => new List<string> { this.atvtr, this.atvtr01, this.atvtr02, this.atvtr03, this.atvtr04, this.atpro, this.atpro01, this.atpro02, this.atpro03, this.atpro04, this.atpro05, this.atpro06, this.atpro07, this.atpro08, this.atproLOG };
 
         public OptFldsAT(string main) : base(main) { }
         
