@@ -84,7 +84,7 @@ namespace Telvinia.TE.DataSource.CVMore
         {
             for (int i = 0; i < 11; i++)
             {
-                if (idToContent.ContainsKey(o + i))
+                if (idToContent.ContainsKey(o + i) && idToContent.ContainsKey(o + 20 + i))
                 {
                     yield return new OptParaRow(o + i, o + 20 + i, idToContent[o + i].da, idToContent[o + 20 + i].da, idToContent[o + i].txt, idToContent[o + 20 + i].txt);
                 }

@@ -296,6 +296,15 @@ namespace TelviniaTE.Tests
             Assert.Equal("Kopf\r\n#101 =Pumpe\r\n#121 =Pump\r\n#102 =Ventil\r\n#122 =Valve", File.ReadAllText(Path.Combine(d, "04", "p1.txt")));
         }
 
+        // a FactoryTalk parameter whose target line is missing is left out; the others are read
+        [Fact]
+        public void FactoryTalkParameterWithoutTargetLine()
+        {
+            var lines = new List<string> { "#101 =Pumpe", "#121 =Pump", "#102 =Ventil" };
+            var paras = new CvLinesToOptPara(deen, false).Vice(new LinesDocAgg("p1.txt", new LinesDoc("p1.txt", lines)), PrgSinkDummy.I);
+            Assert.Equal(new[] { "Pumpe Pump" }, paras.Rows.Select(p => p.TxtPair.Src + " " + p.TxtPair.Tgt));
+        }
+
         const string Win = "<?xml version=\"1.0\" encoding=\"utf-8\"?>\r\n<ArrayOfPhraseItem>\r\n{0}</ArrayOfPhraseItem>\r\n";
         const string Phrase = "  <PhraseItem Phrase=\"{0}\">\r\n    <Translation>{0}</Translation>\r\n"
             + "    <TranslatedFontName>Arial</TranslatedFontName>\r\n    <TranslatedFontProperty>Regular</TranslatedFontProperty>\r\n    <TranslatedFontSize>10</TranslatedFontSize>\r\n"
