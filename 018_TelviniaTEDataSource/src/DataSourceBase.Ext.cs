@@ -36,7 +36,7 @@ namespace Telvinia.TE.DataSource
       string[] cll;
       while ((cll = fds.exDSParseCSVLine()) != null)
       {
-        if (coli < (cll.Length - 1))
+        if (coli < cll.Length)
         {
           profile.Add( cll[coli]);
         }
@@ -109,7 +109,7 @@ namespace Telvinia.TE.DataSource
         }
         else
         {
-          clsExtra.Add( ss[i], null);
+          clsExtra[ss[i]] = null;
         }
       }
 
