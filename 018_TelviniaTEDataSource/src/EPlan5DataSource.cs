@@ -65,6 +65,8 @@ namespace Telvinia.TE.DataSource
             DataRow row, List<CulInd> culs, string[] clls, int rowi)
         {
             int j = 0;
+            if (clls.Length < culs.Count)
+                Array.Resize(ref clls, culs.Count);
 
             foreach (var culInd in culs)
             {
@@ -86,7 +88,8 @@ namespace Telvinia.TE.DataSource
             TrnTxts tts = new TrnTxts(TEContentType.Text);
 
             foreach (var x in CulCol.getAllCuls())
-               tts.Add(x, hloadCll(clls[j++],x));
+               if (j < clls.Length)
+                  tts.Add(x, hloadCll(clls[j++],x));
 
             return NewRow(tts,
                 new MiscInfo(rowi, rowi, false, null, null, null, null, null, null, null, null,

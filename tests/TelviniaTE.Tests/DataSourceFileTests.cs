@@ -95,6 +95,20 @@ namespace TelviniaTE.Tests
         // EPLAN 5 loads and saves in the OEM code page of each language: "ü" must come back as "ü"
         [Fact] public void Eplan5() => roundTrip<EPlan5DataSource>(copy("eplan5.plc"), "Grün, hell");
 
+        // an EPLAN 5 row with fewer cells than languages loads, and its missing text can be given and saved
+        [Fact]
+        public void Eplan5RowWithoutTarget()
+        {
+            string fn = Path.Combine(dir(), "short.plc");
+            File.WriteAllText(fn, "\"1:deutsch\",\"2:englisch\"\r\nHallo,Hello\r\nWelt\r\n");
+            FileDataSource ds = open(fn);
+            Assert.Equal(2, ds.Tbl.Rows.Count);
+            ds.Tbl.Rows[1][culs(ds)[1].ColNameText] = "World";
+            ds.SaveTranslations(culs(ds), false, BackupFileFormat.BakCsv, PrgSinkDummy.I);
+            ds.Close();
+            Assert.Equal("\"1:deutsch\",\"2:englisch\"\r\nHallo,Hello\r\nWelt,World\r\n", File.ReadAllText(fn));
+        }
+
         static string workbook(string name, bool xls, params string[][] rows)
         {
             string fn = Path.Combine(dir(), name);
