@@ -217,8 +217,8 @@ namespace Telvinia.TE.DataSource {
 
       using (fss.WToken()) {
         try {
-          File.Copy(fss.WorkFN, filename);
-          File.Copy(fss.WorkFN, filename + ".tmp");
+          File.Copy(fss.WorkFN, filename, true);
+          File.Copy(fss.WorkFN, filename + ".tmp", true);
         } catch (Exception e) {
           throw new DataSourceException("File could not be saved to " + filename, e);
         }
@@ -287,6 +287,8 @@ namespace Telvinia.TE.DataSource {
     public override void ImportData(PrgSinkIF ps, DataTable tbl, Cul src, Cul tgt) {
       GetTranslations(ps);
       Tbl = tbl;
+      Tbl.ColumnChanged -= HandleColumnChanged;
+      Tbl.ColumnChanged += HandleColumnChanged;
     }
 
     private Action<DataRow, FullRowTxts, string> getSaveTrn() { return PersistText; }

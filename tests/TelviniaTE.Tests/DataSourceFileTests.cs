@@ -294,6 +294,19 @@ namespace TelviniaTE.Tests
             Assert.Equal("Hello|Earth", tgts(openAsMain(fn2)));
         }
 
+        // Save As onto a file that is there already (the save dialog asked to replace it) replaces the file
+        [Fact]
+        public void SaveAsReplacesAnExistingFile()
+        {
+            string fn = copy("winccTL.txt"), fn2 = Path.Combine(Path.GetDirectoryName(fn), "old.txt");
+            File.WriteAllText(fn2, "old");
+            Session s = openAsMain(fn);
+            setTgt(s, 1, "Earth");
+            ((DSFileIF)s.DS).SaveTranslations(PrgSinkDummy.I, fn2, s.DS.EffTgtCul.exToList());
+            s.DS.Close();
+            Assert.Equal("Hello|Earth", tgts(openAsMain(fn2)));
+        }
+
         // Autosave writes the work copy only; after a crash the file opens again recovered, with the edit
         [Fact]
         public void AutosaveKeepsEditsInTheWorkCopyForRecovery()
