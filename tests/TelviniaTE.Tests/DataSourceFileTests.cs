@@ -294,14 +294,17 @@ namespace TelviniaTE.Tests
             Assert.Equal("Hello|Earth", tgts(openAsMain(fn2)));
         }
 
-        // Save As onto a file that is there already (the save dialog asked to replace it) replaces the file
+        // Save As onto a file that is there already (the save dialog asked to replace it) replaces the file and its side file
         [Fact]
         public void SaveAsReplacesAnExistingFile()
         {
             string fn = copy("winccTL.txt"), fn2 = Path.Combine(Path.GetDirectoryName(fn), "old.txt");
             File.WriteAllText(fn2, "old");
+            File.WriteAllText(fn2 + ".te3.ini", "old");
             Session s = openAsMain(fn);
             setTgt(s, 1, "Earth");
+            Assert.True(run(new AsyncSaveAs(s, fn2, new object())));
+            Assert.Contains("TargetCulture=en-US", File.ReadAllText(fn2 + ".te3.ini"));
             ((DSFileIF)s.DS).SaveTranslations(PrgSinkDummy.I, fn2, s.DS.EffTgtCul.exToList());
             s.DS.Close();
             Assert.Equal("Hello|Earth", tgts(openAsMain(fn2)));

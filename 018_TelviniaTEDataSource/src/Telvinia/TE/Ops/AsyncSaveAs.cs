@@ -37,10 +37,12 @@ namespace Telvinia.TE.Ops
                     {
                         try
                         {
-                            File.Copy(iniObjectFile.Filename, fp + ".te3.ini");
+                            File.Copy(iniObjectFile.Filename, fp + ".te3.ini", true);
                         }
-                        catch
-                        { }
+                        catch (System.Exception ex)
+                        {
+                            LogError("Could not copy ini file", ex);
+                        }
                     }
 
                     if (ExDSIF.IsDataSourceLicensed(s.DS))
