@@ -82,8 +82,8 @@ namespace Telvinia.TE.DataSource.IntouchXml
             if (d.Head != null)
             {
                 cols = new List<CommonCol>();
-                cols.Add(new CommonCol(this.ViceCell(d.Head.src), CulFac.FromLCID(d.Rows.First<IntRow>().src.langid, false)));
-                cols.Add(new CommonCol(this.ViceCell(d.Head.tgt), CulFac.FromLCID(d.Rows.First<IntRow>().tgt.langid, false)));
+                cols.Add(new CommonCol(this.ViceCell(d.Head.src), CulFac.FromLCID(d.Rows.Count > 0 ? d.Rows.First<IntRow>().src.langid : d.Head.src.langid, false)));
+                cols.Add(new CommonCol(this.ViceCell(d.Head.tgt), CulFac.FromLCID(d.Rows.Count > 0 ? d.Rows.First<IntRow>().tgt.langid : d.Head.tgt.langid, false)));
             }
             else
             {

@@ -57,6 +57,16 @@ namespace TelviniaTE.Tests
             Assert.Equal("1", back.aopPrps["Version"]);
         }
 
+        // a document with its header row ("Do not edit") and no phrase takes its languages from the header
+        [Fact]
+        public void IntouchHeaderWithoutPhrasesGivesTheLanguages()
+        {
+            var f = new FontSimpleEx("Arial", 10);
+            var head = new IntRowHead(new IntCll("Do not edit", f, 1031), new IntCll("Do not edit", f, 1033), "Context", "0");
+            var doc = new IntDoc("apo.xml", new Dictionary<string, string>(), head, new List<IntRow>());
+            Assert.Equal(new[] { "de-DE", "en-US" }, CvIntToCom.I.Vice(doc, PrgSinkDummy.I).Culs.Select(p => p.Name));
+        }
+
         // a Siemens PL workbook (ids in column 1, a language per column) reads into the common document and back, ids kept
         [Fact]
         public void SiemensPLWorkbookKeepsIds()
