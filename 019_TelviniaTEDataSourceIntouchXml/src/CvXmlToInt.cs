@@ -134,7 +134,7 @@ namespace Telvinia.TE.DataSource.IntouchXml
             }
 
             head = (IntRowHead)null;
-            if (intRowList[0].src.text.Equals("Do not edit"))
+            if (intRowList.Count > 0 && intRowList[0].src.text.Equals("Do not edit"))
             {
                 head = new IntRowHead(intRowList[0].src, intRowList[0].tgt, intRowList[0].Context, intRowList[0].PhraseID);
                 intRowList.RemoveAt(0);
