@@ -37,7 +37,7 @@ namespace Telvinia.TE.DataSource
             }
 
             AutoRevisionContext rc = new AutoRevisionContext(s);
-            if (ignorerev)
+            if (!ignorerev)
             {
                 rc.CreateRevision(null, "info.AutoRevFileImportBefore", false, false);
             }
