@@ -60,7 +60,7 @@ namespace Telvinia.TE.DataSource
         }
         public override bool exists(string s)
         {
-            return getExisting().Contains(s);
+            return getExisting().Contains(s) || this.s.Terminologies.DB.Any(p => p.NameShrt == s);
         }
 
         public override List<string> getExisting()
