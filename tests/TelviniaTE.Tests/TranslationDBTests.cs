@@ -289,6 +289,28 @@ namespace TelviniaTE.Tests
             }
         }
 
+        // a client that opens the DB after another client's edit has nothing of its own to undo (HistoryDB keeps
+        // to its session's entries)
+        [Fact]
+        public void UndoOfALaterClientLeavesTheEditOfAnother()
+        {
+            ExTEMessageBoxIF.ActiveUIFB = answers;
+            var s = pg.Session();
+            var a = CreateAndOpen(s);
+            Import(s, a);
+            Assert.True(SpinWait.SpinUntil(() => a.PID != 0, 10000));
+            var undoA = a.History;
+            Row(a, "Welt")[en.ColNameText] = "Earth";
+            Assert.True(undoA.CanUndo);
+            using (var b = new PostgreSQLDataSource(pg.Session(), s.TEMaster, a.DatabaseName))
+            {
+                b.Open(PrgSinkDummy.I);
+                Assert.True(SpinWait.SpinUntil(() => b.PID != 0, 10000));
+                Assert.Equal("Earth", Row(b, "Welt").getTxtRaw(en));
+                Assert.False(b.History.CanUndo);
+            }
+        }
+
         // Database > Backup and Restore (ActionsDS.Backup/Restor, frmDumpDatabase/frmRestoreDatabase: all three DBs
         // in one file) with the PostgreSQL client tools of this system in Options' PGDumpPath. The restore puts back the
         // texts, TM and terminology of the backup, the replaced DBs kept as del_…, the connections pointing at the new.

@@ -65,9 +65,9 @@ namespace Telvinia.TE.DataSource
         // Then insert or update will be performed in history
         private void loadUndoIndex(DbConnection dbc)
         {
-            // An empty table yields DBNull, which maps to -1; RedoIndex is always reset, since a
+            // A session without entries yields DBNull, which maps to -1; RedoIndex is always reset, since a
             // reload follows either construction or a fresh edit.
-            var o = ExtDB.CreateCommand(dbc, "select max(idx) from tbl_history").ExecuteScalar();
+            var o = ExtDB.CreateCommand(dbc, "select max(idx) from tbl_history where usersessionid={0}".exFmt(this.pid)).ExecuteScalar();
             this.UndoIndex = o is DBNull ? -1 : Convert.ToInt32(o);
             this.RedoIndex = -1;
         }
@@ -128,7 +128,7 @@ namespace Telvinia.TE.DataSource
                 }
                 finally
                 {
-                    // Runs on success and on failure, so the undo position becomes the newest idx
+                    // Runs on success and on failure, so the undo position becomes this session's newest idx
                     // and redo is cleared.
                     loadUndoIndex(con);
                 }
