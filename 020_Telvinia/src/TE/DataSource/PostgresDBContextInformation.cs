@@ -311,6 +311,7 @@ public class PostgresDBContextInformation : CtxInfoAbs
 
             var tmpTbl = new List<CtxRow>(); //avoid lock in sql table to the table
             int lid = this.LastCid;
+            var cancelled = false;
             var oldsql = "INSERT into tbl_contextinformation (id, createusr, createdate, changeusr, changedate, datatype, title, content) VALUES (:id, :createusr, :createdate, :changeusr, :changedate, :datatype, :title, :content)";
 
             using ( DbConnection conn = this.dbf__.OpenConnection( false ) )
@@ -337,15 +338,18 @@ public class PostgresDBContextInformation : CtxInfoAbs
                             trans.Rollback();
                             this.LastCid = lid;
                             tmpTbl.Clear();
+                            cancelled = true;
                             break;
                         }
 
                         Byte[] blob;
                         try
                         {
-                            var strm = new FileStream( file, FileMode.Open, FileAccess.Read );
-                            blob = (byte[])Encode( strm );
-                            strm.Close();
+                            using ( var strm = new FileStream( file, FileMode.Open, FileAccess.Read ) )
+                            {
+                                blob = (byte[])Encode( strm );
+                                strm.Close();
+                            }
                         }
                         catch ( Exception ) { continue; } //this file is not available any more, so ignore it or all transaction is aborted
                         //sql stmt
@@ -367,7 +371,7 @@ public class PostgresDBContextInformation : CtxInfoAbs
                             tmpTbl.Add( newrow );
                         }
                     }
-                    if ( !ps.CancellationPending )
+                    if ( !cancelled )
                     {
                         trans.Commit(); //save all new files
                     }
@@ -460,6 +464,7 @@ public class PostgresDBContextInformation : CtxInfoAbs
             }
             catch ( DbException e )
             {
+                this.Tbl = null;
                 throw new DataSourceException( "Could not retrieve the content", e );
             }
             this.Tbl.CllChging += HandleColumnChanging;
