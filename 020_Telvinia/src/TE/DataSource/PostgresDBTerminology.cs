@@ -264,9 +264,10 @@ namespace Telvinia.TE.DataSource
 						foreach (XmlNode nlset in nentry.SelectNodes("langSet"))
 						{
 							// <langSet lang="en">
-							TrmIF trm = new Trm(CulFac.FromIETF(nlset.Attributes["xml:lang"].Value));
+							Cul trmcul = CulFac.FromIETF(nlset.Attributes["xml:lang"].Value);
 							foreach (XmlNode nnode in nlset.SelectNodes("tig"))
 							{
+								TrmIF trm = new Trm(trmcul);
 								foreach (XmlNode nstng in nnode.ChildNodes)
 								{
 									if (nstng.Name == "term")
@@ -323,7 +324,6 @@ namespace Telvinia.TE.DataSource
 										}
 									}
 								}
-							}
 							if (imports.ContainsKey(trm.UID))
 							{
 								if (trm.ChangeDate > exportdate)
@@ -348,6 +348,7 @@ namespace Telvinia.TE.DataSource
 								addTrmSrc_(trm);
 								trm.rel = imprels.ContainsKey(relid) ? imprels[relid] : TermRelFac.I.FromDB(TC, relid, "");
 								TC.AddTrm(trm);
+							}
 							}
 						}
 					}
