@@ -774,12 +774,12 @@ namespace Telvinia.TE.DataSource
 			if (importMap.duplicates > 0)
 				OnDataSourceWarning("warning.ImportMultipleTranslations", importMap.duplicates);
 
-			if (tm != null)
-				tm.LockChanges = !updTM;
 			using (DbConnection dbc = dbf__.OpenConnection())
 			{
 				dbaImporttrn = dbc.BeginTransaction();
 				try {
+					if (tm != null)
+						tm.LockChanges = !updTM;
 					SuspendColumnChanged = true;
 					int irs = TranslationImport.ImportAll(this, getSaveTrn(tm), ps, rows, ow, importMap);
 					dbaImporttrn.Commit();

@@ -132,14 +132,15 @@ namespace Telvinia.TE.DataSource
                     }
 
                     transaction.Commit();
-                    if (entryTempOrPrj != null)
+                    if (entryTempOrPrj == null || entry != null)
                     {
                         try
                         {
                             if (entry != null && !entry.TUVPair.TxtPair.Tgt.exIsNullOrEmpty())
                                 OnDataChangedEx(new TMDataChangedEventArgs(entry.exToArray(), TMDataChangeActions.Removal));
 
-                            OnDataChangedEx(new TMDataChangedEventArgs(new TUTE(entry == null ? tuidTempOrPrj : entry.tuid, tp.txts, tp.culs, ct, prj, true, chd, TEMaster.Creds.un, chd, TEMaster.Creds.un).exToArray(), TMDataChangeActions.Addition));
+                            if (entryTempOrPrj == null)
+                                OnDataChangedEx(new TMDataChangedEventArgs(new TUTE(entry == null ? tuidTempOrPrj : entry.tuid, tp.txts, tp.culs, ct, prj, true, chd, TEMaster.Creds.un, chd, TEMaster.Creds.un).exToArray(), TMDataChangeActions.Addition));
                         }
                         catch (Exception e)
                         {
@@ -274,12 +275,11 @@ namespace Telvinia.TE.DataSource
             if (!cp.Src.Equals(import.SrcCul))
                 throw new DataSourceException("Different source language in translation memories");
 
-            LockChanges = true;
-
             using (var conn = dbf__.OpenConnection())
             {
                 using (var transaction = conn.BeginTransaction())
                 {
+                    LockChanges = true;
                     try
                     {
                         ExPrgSinkIF.Reset(ps, import.tus.Count);
@@ -383,14 +383,13 @@ namespace Telvinia.TE.DataSource
             if (!cp.Src.Equals(cp2.Src))
                 throw new DataSourceException("Translation Memory has a different source culture.");
 
-            LockChanges = true;
-
             ExPrgSinkIF.Reset(ps, doc.Count);
 
             using (var conn = dbf__.OpenConnection())
             {
                 using (var transaction = conn.BeginTransaction())
                 {
+                    LockChanges = true;
                     try
                     {
                         foreach (var kv in doc)
