@@ -57,16 +57,22 @@ public class TokenCounterDB : TokenCounterAbs
 
     protected override void rel()
     {
-        //case invalid range (throw an exception)
-        if ( this.Failed == TriStateEnum.Undefined ) { throw new System.ArgumentException( "no disposal state for data was set" ); }
+        try
+        {
+            //case invalid range (throw an exception)
+            if ( this.Failed == TriStateEnum.Undefined ) { throw new System.ArgumentException( "no disposal state for data was set" ); }
 
-        if ( this.Failed == TriStateEnum.Yes ) { this.dba.Rollback(); }
-        else { this.dba.Commit(); }
-        this.dba.Dispose();
-        this.dba = null;
-        this.dbc.Close();
-        this.dbc.Dispose();
-        this.dbc = null;
+            if ( this.Failed == TriStateEnum.Yes ) { this.dba.Rollback(); }
+            else { this.dba.Commit(); }
+        }
+        finally
+        {
+            this.dba.Dispose();
+            this.dba = null;
+            this.dbc.Close();
+            this.dbc.Dispose();
+            this.dbc = null;
+        }
     }
 
     public void SetFailed() { this.Failed = TriStateEnum.Yes; }
