@@ -74,6 +74,7 @@ namespace Telvinia.TE.DataSource
 			List<string> ret = new List<string>();
 			for (int i = 0; i < loaded.Rows.Count; i++)
 			{
+				ps.Inc();
 				if (ps.CancellationPending)
 					break;
 				TxtPair tp=loaded.Rows[i].TagTelviniaRem();
