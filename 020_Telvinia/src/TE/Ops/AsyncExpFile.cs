@@ -57,6 +57,7 @@ namespace Telvinia.TE.Ops {
             if(dt != null) {
                 var x = DSFac.CreateFileDatasource(this.rd.TgtFull, false, true, e.ps);
                 FileDataSource fds = x.Item1;
+                try {
                 CulEntryColl coll = this.pgds.GetCultureMappings(this.rd.Key);
                 foreach(CultureEntry ce in fds.CulCol.getCulsForImport()) {
                     if(ce.Int.Equals(Cul.InvariantCulture)) {
@@ -79,7 +80,9 @@ namespace Telvinia.TE.Ops {
                         if(owLic || ExDSIF.IsDataSourceLicensed(fds))
                             fds.SaveTranslations(this.Culs, s.UserSettings.BackupFiles, s.UserSettings.BackupFilesFormat, e.ps);
                     }
-                    fds.Close();
+                }
+                } finally {
+                    if(fds != null) fds.Close();
                 }
             }
             if(e.ps.CancellationPending)
