@@ -34,7 +34,7 @@ namespace Telvinia.UIForms
             lstFiles.Columns[2].Text = ExLngTxts.ExlngDefTxt("frmImportFile.dgvColNoTexts");
 
             // The order of images fixes the ImageIndex values used below: 0 check mark, 1 warning,
-            // 2 error, 3 the recurring symbol that new rows start with.
+            // 2 error, 3 the recurring symbol that rows start with.
             var imgList = new ImageList
             {
                 ColorDepth = ColorDepth.Depth8Bit,
@@ -129,10 +129,10 @@ namespace Telvinia.UIForms
         public void UpdIcon(int n)
         {
             var state = EXDSIF.getDSCulState(this[n].DS, Culs);
-            // Priority order: Item1 gives 4; otherwise Item4 or Item5 gives 2; otherwise Item2 or
+            // Priority order: Item1 gives 3; otherwise Item4 or Item5 gives 2; otherwise Item2 or
             // Item3 gives 1; otherwise 0. For example, Item1, Item4 and Item5 false with Item3
             // true gives 1.
-            var i = state.Item1 ? 4 : (state.Item4 || state.Item5 ? 2 : (state.Item2 || state.Item3 ? 1 : 0));
+            var i = state.Item1 ? 3 : (state.Item4 || state.Item5 ? 2 : (state.Item2 || state.Item3 ? 1 : 0));
             UpdIcon(n, i);
         }
 
@@ -183,7 +183,7 @@ namespace Telvinia.UIForms
         {
             var itm = new LVIDS(ifi)
             {
-                ImageIndex = 5,
+                ImageIndex = 3,
                 Text = fn, ToolTipText = fn,
                 ForeColor = Color.Gray
             };
