@@ -26,10 +26,9 @@ namespace Telvinia.UIForms.TE
             this.Text = ExLngTxts.ExlngDefTxt("frmCreateTerminology.Create");
             brabevioTerm.DropDownStyle = ComboBoxStyle.DropDown;
             brabevioTerm.Text = db;
-            // Subscribing after Text is set means a prefilled name leaves OK disabled until the
-            // user edits or picks one.
+            // Subscribing after Text is set, so OK is enabled here from the prefilled name.
             brabevioTerm.TextChanged += brabevioTerm_TextChanged;
-            btnOK.Enabled = false;
+            btnOK.Enabled = hasTermiName;
         }
 
         public string TermiName => brabevioTerm.Text;
