@@ -216,7 +216,7 @@ namespace Telvinia.UIForms.TE {
 					}
 				}
 			}
-			dgvDSCuls.MultiSelect=newcult==null;
+			dgvDSCuls.MultiSelect=newcult!=null;
 			SetCuls(newcult);
 		}
 		void hChkCompr(object sender,EventArgs e) {
@@ -371,7 +371,7 @@ namespace Telvinia.UIForms.TE {
 					foreach(var fi in subdir.GetFiles(filter)){
 						var ext=Path.GetExtension(fi.Name).TrimStart('.');
 						var lftrext=filter.Split('.').Last();
-						if(ext!=lftrext){continue;}
+						if(!string.Equals(ext,lftrext,StringComparison.OrdinalIgnoreCase)){continue;}
 						files.Add(fi.FullName);
 					}
 				}
