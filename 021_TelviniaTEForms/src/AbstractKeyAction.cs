@@ -138,7 +138,7 @@ namespace Telvinia.TE.Forms
             if (column == ExDocumentIFLine.GetLineLength(area.Doc, line))
             {
                 area.Doc.ConcatLines(line, line + 1);
-                return false;
+                return true;
             }
             if (ExDocumentIFImg.HasImageAt(area.Doc, line, column, 1) == true && area.KeepImages == true)
             {
