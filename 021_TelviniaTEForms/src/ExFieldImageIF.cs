@@ -130,6 +130,7 @@ namespace Telvinia.TE.Forms
             g.DrawRectangle(Pens.Black, imgrect);
 
             g.Clip = region;
+            region.Dispose();
 
             return new Size((int)fs.Width + 3, (int)fs.Height + 3);
         }
