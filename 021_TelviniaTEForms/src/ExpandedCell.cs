@@ -188,8 +188,6 @@ namespace Telvinia.TE.Forms
             menu.Opened += hCtxMenuOpened;
             menu.Closed += (o, e) => { menu.Items.Clear(); menu.Items.AddRange(all.ToArray()); };
 
-            foreach (ToolStripItem item in menu.Items) all.Add(item);
-
             tetb.ContextMenuStrip = menu;
         }
 
@@ -391,13 +389,13 @@ namespace Telvinia.TE.Forms
                     }
             if (cell.DataGridView.Columns.Contains("CommentEN"))
             {
-                dictTxtComment["CommentEN"].Text = commentEN + S.ENL + row.Cells["CommentEN"].Value.ToString();
+                dictTxtComment["CommentEN"].Text = commentEN + S.ENL + row.Cells["CommentEN"].Value?.ToString();
                 splitMain.Panel1Collapsed = false;
             }
             
             if (cell.DataGridView.Columns.Contains("CommentDE"))
             {
-                dictTxtComment["CommentDE"].Text = commentDE + S.ENL + row.Cells["CommentDE"].Value.ToString();
+                dictTxtComment["CommentDE"].Text = commentDE + S.ENL + row.Cells["CommentDE"].Value?.ToString();
                 splitMain.Panel1Collapsed = false;
             }
 
@@ -428,11 +426,20 @@ namespace Telvinia.TE.Forms
             this.SetSourceFonts(lo);
             this.SetTarget(lo);
 
+            this.TETBTgt.ContextMenuStrip?.Dispose();
             CreateContextMenu(this.TETBTgt);
         }
 
         private void setTabSrc(ExpCellSettings la, bool canwrite)
         {
+            foreach (TETextBox old in this.TETBSrcs.Values)
+            {
+                old.Enter -= hTBEnter;
+                old.Validated -= hTETBSrcValidated;
+                old.ContextMenuStrip?.Dispose();
+            }
+            foreach (TabPage oldPage in this.tabSource.TabPages.Cast<TabPage>().ToList())
+                oldPage.Dispose();
             this.tabSource.TabPages.Clear();
             this.TETBSrcs.Clear();
             this.tabSource.TabPages.Clear();
