@@ -184,12 +184,14 @@ namespace Telvinia.TE.Forms
                 }
                 else
                 {
-                    var proc = new System.Diagnostics.Process
+                    using (var proc = new System.Diagnostics.Process
                     {
                         StartInfo = new System.Diagnostics.ProcessStartInfo(tmppath),
                         EnableRaisingEvents = true
-                    };
-                    proc.Start();
+                    })
+                    {
+                        proc.Start();
+                    }
                 }
             }
             catch (Exception ex)
@@ -217,7 +219,7 @@ namespace Telvinia.TE.Forms
             // remove the eventually appended NL
             if (s.Length > 0)
             {
-                s = s.Remove(s.Length - S.ENL.Length - 1, S.ENL.Length);
+                s = s.Remove(s.Length - Environment.NewLine.Length);
             }
 
             if (dgvRow.Cells["description"].Value.ToString() == s)
@@ -339,7 +341,12 @@ namespace Telvinia.TE.Forms
 
             try
             {
+                Image oldImage = pbxPicture.Image;
                 pbxPicture.Image = Image.FromStream(stream__, false, false);
+                if (oldImage != null && oldImage != pbxPicture.ErrorImage)
+                {
+                    oldImage.Dispose();
+                }
 
                 pbxPicture.Size = pbxPicture.Image.Size;
             }
@@ -374,6 +381,7 @@ namespace Telvinia.TE.Forms
                 // cell changed: ask whether to store
                 if (!ExTEMessageBoxIF.ActiveUIFB.ShowYesNo("", "ExpandedStreamCell.ChangeStream"))
                 {
+                    StreamChg = false;
                     return;
                 }
 
@@ -438,6 +446,12 @@ namespace Telvinia.TE.Forms
             if (streamRefresh && ContextInformation != null && (bool)dgvRow.Cells["_hascontent"].Value)
             {
                 this.stream__ = ContextInformation.GetContent((int)dgvRow.Cells["id"].Value).Stream as MemoryStream;
+                this.StreamChg = false;
+                this.RenderStream();
+            }
+            else if (streamRefresh)
+            {
+                this.stream__ = null;
                 this.StreamChg = false;
                 this.RenderStream();
             }

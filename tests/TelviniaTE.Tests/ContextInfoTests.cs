@@ -35,6 +35,20 @@ namespace TelviniaTE.Tests
             Assert.Equal(1, loads);
         }
 
+        // a description typed into the expanded context cell is stored as typed when the box is left
+        [Fact]
+        public void DescriptionIsStoredAsTyped()
+        {
+            var dgv = new DataGridView();
+            foreach (var c in new[] { "title", "datatype", "description", "_hascontent", "id" }) dgv.Columns.Add(c, c);
+            dgv.Rows.Add("note", "pdf", "", false, 1);
+            var esc = new Telvinia.TE.Forms.ExpandedStreamCell();
+            esc.UpdateCell(dgv["title", 0]);
+            esc.Controls.Find("rtbDescription", true).Single().Text = "Pump manual";
+            esc.ValidateInput();
+            Assert.Equal("Pump manual", dgv["description", 0].Value);
+        }
+
         // a PostgreSQL project opened through the main window with its context-information window (shown as frmMain shows
         // it in the styles that have it): a file dropped on it is listed; its row dragged onto a row of the translation
         // grid attaches it; View › Context content lists it for that row and Show Content opens it
