@@ -15,7 +15,7 @@ namespace Telvinia.TE.Forms
             // fontid: fontname, fontsize
             var data = fir.fontdata.Split(new char[] { ',' });
 
-            return new FontCalcTTF(fir.fontref, data[0], float.Parse(data[1]));
+            return new FontCalcTTF(fir.fontref, data[0], float.Parse(data[1], System.Globalization.CultureInfo.InvariantCulture));
         }
 
         public override string FontType
