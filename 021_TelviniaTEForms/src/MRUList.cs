@@ -75,7 +75,7 @@ namespace Telvinia.TE.Forms
                 }
                 string[] names = key.GetValueNames();
                 int added = 0;
-                Array.Sort(names);
+                Array.Sort(names, (a, b) => a.Length != b.Length ? a.Length.CompareTo(b.Length) : string.CompareOrdinal(a, b));
                 for (int i = names.Length - 1; i >= 0; i--)
                 {
                     if (names[i].StartsWith(REG_KEYWORD))
