@@ -66,6 +66,7 @@ namespace Telvinia.TE.Forms
                 if (curImagePos.Column == pos.Column - 1)
                 {
                     pos.Column--;
+                    moved = true;
                 }
                 else if (curImagePos.Column < pos.Column)
                 {
@@ -319,7 +320,7 @@ namespace Telvinia.TE.Forms
             DocPosAbs tmp = area.GetPositionFromPoint(point);
 
             area.Caret.Position = tmp.Equals(EmptyPosition.Instance) ? new System.Drawing.Point(0, 0) : new System.Drawing.Point(tmp.Column, tmp.Line);
-            area._TmpCaretPosition = new System.Drawing.Point(area._TmpCaretPosition.X, area.Padding);
+            area._TmpCaretPosition = new System.Drawing.Point(area._TmpCaretPosition.X, area.Caret.ScreenPosition.Y);
 
 
             return true;
