@@ -38,8 +38,9 @@ namespace Telvinia.TE.Forms
                         throw new ArgumentException("column does not belong to the DataGridView");
                     }
                 }
+                var newcols = new List<DataGridViewColumn>(value);
                 cols_.Clear();
-                cols_.AddRange(value);
+                cols_.AddRange(newcols);
             }
         }
 
@@ -92,7 +93,7 @@ namespace Telvinia.TE.Forms
             {
                 var list = new List<string>();
 
-                DocumentIF doc = parser.RawToDoc(cell.Value.ToString());
+                DocumentIF doc = parser.RawToDoc(Convert.ToString(cell.Value));
                 for (int l = 0; l < doc.LineCount; l++)
                 {
                     list.Add(doc.GetLine(l));
