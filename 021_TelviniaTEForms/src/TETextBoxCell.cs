@@ -191,7 +191,7 @@ namespace Telvinia.TE.Forms
             TETextBoxEditingControl editingControl = this.DataGridView.EditingControl as TETextBoxEditingControl;
             TETextBoxColumn teColumn = this.OwningColumn as TETextBoxColumn;
             TEContentType contentType = TEContentType.Text;
-            if (teColumn.UseContentType)
+            if (teColumn.UseContentType && this.DataGridView.Columns.Contains("contenttype"))
                 contentType = this.DataGridView["contenttype", rowIndex].Value.toContentType();
             editingControl.ContentType = contentType;
             editingControl.Font = dataGridViewCellStyle.Font;
@@ -285,7 +285,7 @@ namespace Telvinia.TE.Forms
             TextParserIF textParserIf = Telvinia.Data.RalroRix.ExTEContentType.GetParser(TEContentType.Text);
             if (this.tecolumn != null && this.tecolumn.UseContentType)
             {
-                if (this.DataGridView["contenttype", rowIndex] == null)
+                if (!this.DataGridView.Columns.Contains("contenttype") || this.DataGridView["contenttype", rowIndex] == null)
                 {
                     formattedValue = "[missing contenttype]" + formattedValue.ToString();
                 }
@@ -477,7 +477,7 @@ namespace Telvinia.TE.Forms
             if (tecolumn != null && tecolumn.LengthCheck)
             {
                 string reflength = tecolumn.DataGridView.getLenRef(rowi);
-                if (!string.IsNullOrEmpty(reflength) && tecolumn.LengthInfo.ContainsKey(reflength))
+                if (!string.IsNullOrEmpty(reflength) && tecolumn.LengthInfo != null && tecolumn.LengthInfo.ContainsKey(reflength))
                 {
                     var maxwidth = tecolumn.LengthInfo[reflength].MaxWidth;
                     if (maxwidth > 0)
