@@ -42,8 +42,8 @@ namespace Telvinia.TE.Forms
         }
 
         /// <summary>
-        /// Forwards to the template; reading always gives false, because TETextBoxCell reports
-        /// false from its getter.
+        /// Forwards to the template and to the cells of rows already added, which were cloned from
+        /// it; reading always gives false, because TETextBoxCell reports false from its getter.
         /// </summary>
         public override bool ReadOnly
         {
@@ -54,6 +54,9 @@ namespace Telvinia.TE.Forms
             set
             {
                 CellTemplate.ReadOnly = value;
+                if (DataGridView != null)
+                    for (int i = 0; i < DataGridView.Rows.Count; i++)
+                        DataGridView.Rows.SharedRow(i).Cells[Index].ReadOnly = value;
             }
         }
 
