@@ -152,7 +152,7 @@ namespace Telvinia.TE.Forms
         private bool locked = false;
 
         /// <summary>
-        /// While locked, assignments are ignored; otherwise every assignment, even false, reports
+        /// While locked, assignments are ignored; otherwise every assignment of true reports
         /// the current cell as dirty.
         /// </summary>
         public bool EditingControlValueChanged
@@ -166,7 +166,8 @@ namespace Telvinia.TE.Forms
                 if (!this.locked)
                 {
                     this.changed = value;
-                    this.datagridview.NotifyCurrentCellDirty(true);
+                    if (value)
+                        this.datagridview.NotifyCurrentCellDirty(true);
                 }
             }
         }
@@ -189,9 +190,9 @@ namespace Telvinia.TE.Forms
 
         /// <summary>
         /// locked keeps the style changes from marking the cell dirty, and ReadOnly is cleared
-        /// around them and restored afterwards. The back color comes from the row's default or
-        /// alternating color, not from the style passed in, or is the system control color when the
-        /// control is read-only.
+        /// around them and restored afterwards. In a SpellCheckDataGridView the back color comes from
+        /// the row's default or alternating color, otherwise from the style passed in, or is the system
+        /// control color when the control is read-only.
         /// </summary>
         public void ApplyCellStyleToEditingControl(DataGridViewCellStyle dataGridViewCellStyle)
         {
@@ -199,7 +200,7 @@ namespace Telvinia.TE.Forms
             bool ro = this.ReadOnly;
             this.ReadOnly = false;
             base.Font = dataGridViewCellStyle.Font;
-            this.BackColor = ro ? SystemColors.Control : ((SpellCheckDataGridView)this.EditingControlDataGridView).getDefaultCellBgColor(this.EditingControlRowIndex);
+            this.BackColor = ro ? SystemColors.Control : (this.EditingControlDataGridView is SpellCheckDataGridView ? ((SpellCheckDataGridView)this.EditingControlDataGridView).getDefaultCellBgColor(this.EditingControlRowIndex) : dataGridViewCellStyle.BackColor);
             base.ForeColor = dataGridViewCellStyle.ForeColor;
             base.Padding = PADDING;
             this.ReadOnly = ro;
