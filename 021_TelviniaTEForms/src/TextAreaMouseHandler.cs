@@ -348,7 +348,7 @@ namespace Telvinia.TE.Forms
                 {
                     if (selend.Line == DropPosition.Line)
                     {
-                        DropPosition.Column -= (selend.Line != selstart.Line ? selend.Column : (selend.Column - selstart.Column));
+                        DropPosition.Column -= (selend.Column - selstart.Column);
                     }
                     DropPosition.Line -= (selend.Line - selstart.Line);
                 }
@@ -473,6 +473,7 @@ namespace Telvinia.TE.Forms
             {
                 this.area_.ContextMenuStrip.Opened += new EventHandler(this.hContextMenuPopup);
                 this.area_.ContextMenuStrip.Disposed += new EventHandler(this.hContextMenuDisposed);
+                this.area_.ContextMenuStrip.Closed += new ToolStripDropDownClosedEventHandler(this.hContextMenuClosed);
             }
         }
         private void hContextMenuPopup(object sender, EventArgs e)
@@ -480,6 +481,10 @@ namespace Telvinia.TE.Forms
             this.contextmenu = true;
         }
         private void hContextMenuDisposed(object sender, EventArgs e)
+        {
+            this.contextmenu = false;
+        }
+        private void hContextMenuClosed(object sender, ToolStripDropDownClosedEventArgs e)
         {
             this.contextmenu = false;
         }
