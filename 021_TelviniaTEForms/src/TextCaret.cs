@@ -86,7 +86,10 @@ namespace Telvinia.TE.Forms {
                 this._caretmode = value;
                 // The caret is rebuilt on every mode change; both modes create it with the same
                 // Size.
-                User32Wrappers.DestroyCaret();
+                if ( _created )
+                {
+                    User32Wrappers.DestroyCaret();
+                }
                 _created = false;
                 this._size.Height = this._control.GetLineSize(Line).Height;
                 _CreateSelf();
@@ -120,12 +123,12 @@ namespace Telvinia.TE.Forms {
             get { return _visible; }
             set
             {
-                // HideCaret is called only on a change from visible to hidden; every other
-                // assignment calls ShowCaret.
+                // HideCaret is called only on a change from visible to hidden; every
+                // assignment of true calls ShowCaret.
                 if ( !value && _visible )
                 {
                     User32Wrappers.HideCaret(_control.Handle);
-                } else
+                } else if ( value )
                 {
                     User32Wrappers.ShowCaret(_control.Handle);
                 }
@@ -227,7 +230,10 @@ namespace Telvinia.TE.Forms {
             _SetPosition();
 
             // A newly created Win32 caret stays hidden until ShowCaret is called.
-            User32Wrappers.ShowCaret(_control.Handle);
+            if (_visible)
+            {
+                User32Wrappers.ShowCaret(_control.Handle);
+            }
         }
 
         private void _SetPosition()
@@ -238,6 +244,8 @@ namespace Telvinia.TE.Forms {
 
         public void Dispose()
         {
+            _control.GotFocus -= _GotFocus;
+            _control.LostFocus -= _LostFocus;
             if (_created)
             {
                 User32Wrappers.DestroyCaret();
