@@ -18,10 +18,12 @@ namespace Telvinia.TE.Ops
 
 		public static void RevCre(DSDBIF db)
 		{
-			var d = new frmRevisionText();
-			if (d.ShowDialog() == DialogResult.Cancel)
-				return;
-			new PGWDialogwKey(new AsyncRevCreate(db,d.txtRevisionText.Text),"progress.CreateNewRevision").DoWorkerAndWait(false);
+			using (var d = new frmRevisionText())
+			{
+				if (d.ShowDialog() == DialogResult.Cancel)
+					return;
+				new PGWDialogwKey(new AsyncRevCreate(db,d.txtRevisionText.Text),"progress.CreateNewRevision").DoWorkerAndWait(false);
+			}
 		}
 
 		public static bool isRevisionAllowed(this SessionIF s,string msgKeyFail)
