@@ -17,7 +17,7 @@ namespace Telvinia.TE.Ops
 		public override void Error(ComplArgs e)
 		{
 			LogError("Creting revision failed",e.Error);
-			MsgError("frmRevisions.CreateError",e.Error.InnerException.Message);
+			MsgError("frmRevisions.CreateError",(e.Error.InnerException??e.Error).Message);
 		}
 	}
 }
