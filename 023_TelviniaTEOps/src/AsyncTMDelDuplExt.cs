@@ -57,7 +57,7 @@ namespace Telvinia.TE.Ops
                                     {
                                         d2.Add(c, new List<TUIF>());
                                     }
-                                    d2[c].AddRange(l2);
+                                    d2[c].AddRange(l2.Where(p => !d2[c].Any(q => q.tuid.Equals(p.tuid))).ToList());
                                 }
                             }
                         }

@@ -228,6 +228,19 @@ namespace TelviniaTE.Tests
         }
 
         [Fact]
+        public void DuplicatesWithTheSameTranslationKeepOneEntry()
+        {
+            var s = pg.NewProject(("Motor", "motor"));
+            var tm = Connect(s, ("Pumpe", "pump"));
+            Write(tm, ("Pumpe", "pump"));
+            var ui = new UiAnswers();
+
+            ui.Run(() => ActionsTM.DelDuplExt(s, ActionsTM.getTMData(s, DBName(tm))));
+            Assert.Equal("pump", ActionsTM.getTMData(s, DBName(tm)).Rows.Single().TxtPair.Tgt);
+            Assert.Empty(ui.Ids);
+        }
+
+        [Fact]
         public void DuplicatesInsideAnEntryRemovedKeepingTheLatestChange()
         {
             var s = pg.NewProject(("Motor", "motor"));
