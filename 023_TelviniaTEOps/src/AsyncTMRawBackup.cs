@@ -19,10 +19,13 @@ namespace Telvinia.TE.Ops
 
         public override void Run2(WorkArgs e)
         {
-            RawTM tm = AdaDBTM.I.getRawTM(ExtTEMasterDBIF.GetTelviniaDbFactory(tem, db));
+            using (var dbf = ExtTEMasterDBIF.GetTelviniaDbFactory(tem, db))
+            {
+                RawTM tm = AdaDBTM.I.getRawTM(dbf);
 
-            AsyncTMRawBackup2 a = new AsyncTMRawBackup2(tm, fn);
-            a.Run2(e);
+                AsyncTMRawBackup2 a = new AsyncTMRawBackup2(tm, fn);
+                a.Run2(e);
+            }
         }
 
         public override void Error(ComplArgs e)
@@ -71,7 +74,10 @@ namespace Telvinia.TE.Ops
         public override void Run2(WorkArgs e)
         {
             Telvinia.Data.Base.RawTM rtm = ExtCvCs.LoadApp(CVCsToComRawTM.I, fn,e.ps);
-            AdaDBTM.I.ClearAndRestore(ExtTEMasterDBIF.GetTelviniaDbFactory(tem, db), rtm,e.ps);
+            using (var dbf = ExtTEMasterDBIF.GetTelviniaDbFactory(tem, db))
+            {
+                AdaDBTM.I.ClearAndRestore(dbf, rtm,e.ps);
+            }
         }
 
         public override void Error(ComplArgs e)
