@@ -134,7 +134,7 @@ namespace Telvinia.TE.Ops
                         return false;
                     }
                     int oldline = line;
-                    if (exportEmpty)
+                    if (exportEmpty || l2.Exists(t => Cul.IsSameLng(t.Cul, termi.Culs.tgt) && !string.IsNullOrEmpty(t.Txt)))
                     {
                         if (!exportNonProj)
                         {

@@ -157,6 +157,33 @@ namespace TelviniaTE.Tests
             Assert.Empty(ui.Ids);
         }
 
+        // the same export with "remove empty" ticked: the relation without a translation is left out, the others are written
+        [Fact]
+        public void ExportedToXlsWithoutEmptyRelationsKeepsTheTranslatedOnes()
+        {
+            var s = pg.NewProject(("Pumpe", "pump"), ("Motor", ""));
+            string xls = Path.Combine(Path.GetTempPath(), "tmterm", pg.NewName("x") + ".xls");
+            var t = ActionsTrm.CreateUpgradeTermiUncaught2(pg.TEM, s.Culs.Src, pg.NewName("trm"), PrgSinkDummy.I);
+            var ui = new UiAnswers();
+            ui.Form<frmAutoGenerateTerminology>(UiAnswers.Ok);
+            ui.Form<frmExportTerm>(f => { ((CheckBox)f.Controls.Find("chkRemoveEmpty", true)[0]).Checked = true; UiAnswers.Ok(f); }).File(xls);
+            ui.Run(() =>
+            {
+                ActionsTrm.TermiAddSafe(s, t);
+                var w = Window(s);
+                UiAnswers.Click(w, "mnuTerminologyGenerate");
+                UiAnswers.Click(w, "mnuTerminologyExportXLS");
+            });
+            var ss = SpreadSheetFac.OpenOrCreate(xls, false, true);
+            try
+            {
+                var rows = Enumerable.Range(5, ss.FirstSheet.RowCount - 4).Select(i => ss.FirstSheet.GetValue(i, (int)XLSColumns.SRC) + "|" + ss.FirstSheet.GetValue(i, (int)XLSColumns.TGT));
+                Assert.Equal(new[] { "Pumpe|pump" }, rows);
+            }
+            finally { ss.Close(); }
+            Assert.Empty(ui.Ids);
+        }
+
         // Generate terminology from a simple Excel file (the layout Export to Excel writes: terms from row 5, source in
         // column 2, target in column 5), chosen in the dialog as a user picks it: its terms land in the terminology DB
         [Fact]
