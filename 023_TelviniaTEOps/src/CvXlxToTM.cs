@@ -211,8 +211,16 @@ namespace Telvinia.TE.Ops
         public SpreadSheetBase vers(tmWithLength tm, PrgSinkIF ps, string fn)
         {
             SpreadSheetBase doc = SpreadSheetFac.OpenOrCreate(fn, true, false);
-            PrepareSheet(doc, tm);
-            ExportRows(tm, ps, doc);
+            try
+            {
+                PrepareSheet(doc, tm);
+                ExportRows(tm, ps, doc);
+            }
+            catch
+            {
+                doc.Close();
+                throw;
+            }
             return doc;
         }
     }
