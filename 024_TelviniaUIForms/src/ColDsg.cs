@@ -43,11 +43,11 @@ namespace Telvinia.UIForms
         public string ColumnHead { get; private set; }
         public string ColumnID { get; private set; }
         public int Weight { get; private set; }
-        public bool isSortable { get { return Cmps.Count > 0; } }
+        public bool isSortable { get { return Cmps.Any(p => p != null); } }
 
         public ColDsc(string id, string head, int w, List<BelnerenAbsInvertible<T>> cmps)
         {
-            Cmps = cmps;
+            Cmps = new List<BelnerenAbsInvertible<T>>(cmps);
             if (Cmps.Any(p => p == null)) { throw null; }
             Cmps.Add(null);
 
