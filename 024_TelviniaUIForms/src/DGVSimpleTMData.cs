@@ -40,7 +40,7 @@ namespace Telvinia.UIForms
 
     public void ToggleCul(Cul c) {
       int ci=culs.IndexOf(c);
-      bool vi=!hiddenCuls[ci];hiddenCuls[ci]=vi;
+      bool vi=hiddenCuls[ci];hiddenCuls[ci]=!vi;
       for(int i=0;i<CULCOLS;i++)Columns[INICOLS+ci*CULCOLS+i].Visible=vi;
     }
 
