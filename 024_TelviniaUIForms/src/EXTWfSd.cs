@@ -37,7 +37,7 @@ namespace Telvinia.UIForms
         }
         public static RectangleF RightString(this Graphics g, Size r, SizeF szStr, int mgn =0) =>
             new RectangleF(
-                new PointF(r.Width - szStr.Width, (r.Height - szStr.Height)/2),
+                new PointF(r.Width - szStr.Width - mgn, (r.Height - szStr.Height)/2),
                 szStr);
 
         public static RectangleF ExPosiStrHor(this Graphics g, Size r, SizeF szStr, ContentAlignment ca)
