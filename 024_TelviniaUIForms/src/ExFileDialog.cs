@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 namespace Telvinia.UIForms
@@ -122,6 +123,16 @@ namespace Telvinia.UIForms
             if (img is System.Drawing.Bitmap) { return img as System.Drawing.Bitmap; }
             return null;
         }
-        public static System.Drawing.Icon toIcon(this System.Drawing.Bitmap i) { return System.Drawing.Icon.FromHandle(i.GetHicon()); }
+        public static System.Drawing.Icon toIcon(this System.Drawing.Bitmap i)
+        {
+            IntPtr h = i.GetHicon();
+            try
+            {
+                using (System.Drawing.Icon tmp = System.Drawing.Icon.FromHandle(h)) { return (System.Drawing.Icon)tmp.Clone(); }
+            }
+            finally { DestroyIcon(h); }
+        }
+        [DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr hIcon);
     }
 }
