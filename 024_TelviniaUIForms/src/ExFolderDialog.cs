@@ -43,12 +43,13 @@ namespace Telvinia.UIForms {
             return x.ShowDialog() == System.Windows.Forms.DialogResult.Cancel ? null : x.SelectedPath;
         }
         private string ShowWACP(string dsc = null, string path = null, Boolean showBtn = true) {
-            var x = new Microsoft.WindowsAPICodePack.Dialogs.CommonOpenFileDialog() {
+            using (var x = new Microsoft.WindowsAPICodePack.Dialogs.CommonOpenFileDialog() {
                 Title = dsc,
                 InitialDirectory = path,
                 IsFolderPicker = true,
-            };
-            return x.ShowDialog() == Microsoft.WindowsAPICodePack.Dialogs.CommonFileDialogResult.Cancel ? null : x.FileName;
+            }) {
+                return x.ShowDialog() == Microsoft.WindowsAPICodePack.Dialogs.CommonFileDialogResult.Cancel ? null : x.FileName;
+            }
         }
     }
 }

@@ -11,7 +11,7 @@ namespace Microsoft.WindowsAPICodePack.Dialogs
         Cancel = 2,
     }
 
-    public class CommonOpenFileDialog
+    public class CommonOpenFileDialog : System.IDisposable
     {
         public string Title { get; set; }
         public string InitialDirectory { get; set; }
@@ -33,5 +33,7 @@ namespace Microsoft.WindowsAPICodePack.Dialogs
             FileName = fn;
             return CommonFileDialogResult.Ok;
         }
+
+        public void Dispose() { }
     }
 }
