@@ -28,7 +28,9 @@ namespace Telvinia.UIForms
         }
         public void hBackChg(object o, System.EventArgs e)
         {
+            var old = this.backBrush;
             this.backBrush = new System.Drawing.SolidBrush(lb.BackColor);
+            old?.Dispose();
         }
 
 
