@@ -58,9 +58,10 @@ namespace Telvinia.UIForms
         {
             string title = ExLngTxts.ExlngDefTxt(titlekey);
             WinDialogTE win = new WinDialogTE(w?.FindForm(), c, gv, title);
-            // Localize runs after construction and sets Text last, from the panel's type name. It
-            // needs a non-null panel because it reads c's type.
+            // Localize runs after construction and sets Text from the panel's type name, so the
+            // title from the key is set again after it. It needs a non-null panel because it reads c's type.
             win.Localize();
+            win.Text = title;
             return win;
         }
 
@@ -111,6 +112,9 @@ namespace Telvinia.UIForms
         }
 
 private bool gvRep() { return true; }
+        [System.Runtime.InteropServices.DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr handle);
+        private IntPtr hIcon = IntPtr.Zero;
         private readonly Func<bool> gv;
         private readonly System.Windows.Forms.Control c;
         private readonly System.Windows.Forms.IWin32Window win;
@@ -143,8 +147,11 @@ private bool gvRep() { return true; }
             // panel and the user cannot resize it.
             if (resizable)
             {
-                this.ClientSize = this.c.Size;
-                this.c.Dock = System.Windows.Forms.DockStyle.Fill;
+                if (this.c != null)
+                {
+                    this.ClientSize = this.c.Size;
+                    this.c.Dock = System.Windows.Forms.DockStyle.Fill;
+                }
             }
             else
             {
@@ -153,7 +160,8 @@ private bool gvRep() { return true; }
             }
             this.Text = title ?? this.Text;
             this.ShowIcon = false;
-            this.Icon = System.Drawing.Icon.FromHandle(Resources.Resources.ImageTELogo.GetHicon());
+            this.hIcon = Resources.Resources.ImageTELogo.GetHicon();
+            this.Icon = System.Drawing.Icon.FromHandle(this.hIcon);
             if (this.c != null)
             {
                 this.Controls.Add(this.c);
@@ -218,6 +226,11 @@ private bool gvRep() { return true; }
                 components.Dispose();
             }
             base.Dispose(disposing);
+            if (hIcon != IntPtr.Zero)
+            {
+                DestroyIcon(hIcon);
+                hIcon = IntPtr.Zero;
+            }
         }
 
         private System.ComponentModel.IContainer components = null;

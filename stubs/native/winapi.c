@@ -22,7 +22,7 @@ BOOL HideCaret(void *hWnd) { return 0; }
 BOOL SetCaretBlinkTime(uint32_t msecs) { return 0; }
 uint32_t GetCaretBlinkTime(void) { return 530; } /* the Windows default */
 
-/* user32: windows and messages (003 Win32Helpers, 024 EXTWfSd), regions (009 GDIWrappers) */
+/* user32: windows and messages (003 Win32Helpers, 024 EXTWfSd), regions (009 GDIWrappers), icons (024) */
 void *FindWindowEx(void *hwndParent, void *hwndChildAfter, const char *lpszClass, const char *lpszWindow) { return 0; }
 intptr_t SendMessage(void *hWnd, uint32_t msg, intptr_t wParam, intptr_t lParam) { return 0; }
 BOOL PostMessage(void *hWnd, uint32_t msg, intptr_t wParam, intptr_t lParam) { return 0; }
@@ -30,6 +30,7 @@ short GetKeyState(int vKey) { return 0; } /* no key down, no toggle */
 BOOL LockWindowUpdate(void *hWndLock) { return 0; }
 BOOL InvertRgn(void *hdc, void *hrgn) { return 0; }
 BOOL InvertRect(void *hdc, void *rect) { return 0; }
+BOOL DestroyIcon(void *hIcon) { return 0; } /* 024 WinDialogTE, ExFileDialog: the HICON of Bitmap.GetHicon is libgdiplus's, left to it */
 
 /* kernel32 (003 Win32Helpers) */
 int GetCurrentThreadId(void) { return (int)syscall(SYS_gettid); }
