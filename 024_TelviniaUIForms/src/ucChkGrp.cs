@@ -47,7 +47,7 @@ namespace Telvinia.UIForms
             {
                 if (Items__ == value) { return; }
                 Items__ = value;
-                keyToCtl.Values.exForEach(p => p.evChg -= () => onChg());
+                keyToCtl.Values.exForEach(p => { p.evChg -= chkChg; p.Dispose(); });
                 this.Controls.Clear(); keyToCtl.Clear(); nameToVals.Clear(); chks.Clear();
                 int i = 0; foreach (T t in Items) { CreateItem(t, i++); }
                 lo.Wrap(keyToCtl.Values);
@@ -59,9 +59,11 @@ namespace Telvinia.UIForms
             string key = gDisp(t);
             nameToVals.Add(key, t);
             keyToCtl.Add(key, new ucCheckInput(key, rgt, CheckState.Unchecked, true));
-            keyToCtl[key].evChg += () => onChg();
+            keyToCtl[key].evChg += chkChg;
             chks.Add(keyToCtl[key]);
         }
+
+        private void chkChg() { onChg(); }
 
         protected ucCheckInput this[string s] { get { return keyToCtl[s]; } }
         protected ucCheckInput this[int s] { get { return chks[s]; } }

@@ -57,11 +57,11 @@ namespace Telvinia.UIForms {
     [System.ComponentModel.Browsable(false)] public List<string> Opts { get { return Items__; }
         set { if (Items__ ==  value) return;
           Items__ = value;
-          keyToCtl.Values.exForEach(p => p.evChg -= () => onChg());
+          keyToCtl.Values.exForEach(p => { p.evChg -= onChg; p.Dispose(); });
           Controls.Clear(); keyToCtl.Clear(); for (var i = 0; i < Opts.Count; i++) CreateItem(Opts[i], i); lo.Wrap(keyToCtl.Values);
         }
     }
     protected void CreateItem(string s, int i) { keyToCtl.Add(s, new ucRadioInput(s,min:true));
-      keyToCtl[s].evChg += () => { if (suspChg) return; suspChg = true; Opt = s; suspChg = false; }; keyToCtl[s].evChg += () => onChg(); }
+      keyToCtl[s].evChg += () => { if (suspChg) return; suspChg = true; Opt = s; suspChg = false; }; keyToCtl[s].evChg += onChg; }
   }
 }
