@@ -145,7 +145,7 @@ namespace Telvinia.UIForms
                 this.Model.lblIETF, this.Model.tbIETF, this.Model.lblLCID, this.Model.tbLCID));
         }
         public event Action evValChg;
-        public override bool Valid => !Model.hasCul;
+        public override bool Valid => Model.hasCul;
     }
 
     public class ucLanguage : ucWrapPanel
@@ -172,12 +172,12 @@ namespace Telvinia.UIForms
             var l2 = this.lblIETF = new ucLbl("IETF:", Style.Sizes.narrPrt);
             var tb0 = this.tbIETF = new ucTB(Style.Sizes.narrPrt) { TextAlign = HorizontalAlignment.Center };
 
-            this.Model = new ucLangModel(null,l0,l1,l2, tb0,
+            this.Model = new ucLangModel(() => { this.evValChg?.Invoke(); },l0,l1,l2, tb0,
                 this.lblLCID = new ucLbl("LCID:", Style.Sizes.narrPrt), this.tbLCID = new ucTB(Style.Sizes.narrPrt));
             this.lo.Wrap(this.lblLng, this.lblLngDisp, this.lblIETF, this.tbIETF, this.lblLCID, this.tbLCID);
         }
 
         public event Action evValChg;
-        public override bool Valid => !Model.hasCul;
+        public override bool Valid => Model.hasCul;
     }
 }
