@@ -31,7 +31,7 @@ namespace Telvinia.UIForms {
       Controls.Add(ucChkGrpTrmPckCulsSrc = new ucChkGrpTrmPckCuls() { TabIndex = 0 });
       Controls.Add(ucChkGrpTrmPckCulsTgt = new ucChkGrpTrmPckCuls() { TabIndex = 1 });
       SetVals(tc);
-      ucChkGrpTrmPckCulsTgt.Location = new Point(ucChkGrpTrmPckCulsSrc.Width + ucChkGrpTrmPckCulsSrc.Margin.Vertical, 0);
+      ucChkGrpTrmPckCulsTgt.Location = new Point(ucChkGrpTrmPckCulsSrc.Width + ucChkGrpTrmPckCulsSrc.Margin.Horizontal, 0);
       lo.Wrap(ucChkGrpTrmPckCulsSrc, ucChkGrpTrmPckCulsTgt);
       Size = new Size(ucChkGrpTrmPckCulsSrc.Width + ucChkGrpTrmPckCulsTgt.Width, Math.Max(ucChkGrpTrmPckCulsSrc.Height, ucChkGrpTrmPckCulsTgt.Height));
     }
