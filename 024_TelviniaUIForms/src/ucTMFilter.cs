@@ -16,7 +16,7 @@ namespace Telvinia.UIForms {
                 ckSpecChar = new ucCheckInput("Sonderzeichen nicht berücksichtigen", false, CheckState.Checked) { Name = "ckSpecChar" },
                 nmThrshhld = new ucSpinnerIntPrc("Schwellwert in %, ab dem die Übersetzung als Übereinstimmung gilt", false, true, 100) { Name = "nmThrshhld" },
                 new ucSpacer(), new ucLabelSecHead("Verwendete Sprachen:") { Name = "lblUsedCuls" },
-                uc = new ucChkGrpTrmPckCuls { Name = "ckCaseSens", Items = culs.allTgts, Selection = culs.culs.Tgt.exToList() }, new ucBtnsOKCancel());
+                uc = new ucChkGrpTrmPckCuls { Name = "ckUsedCuls", Items = culs.allTgts, Selection = culs.culs.Tgt.exToList() }, new ucBtnsOKCancel());
         }
 
         #endregion constructor
