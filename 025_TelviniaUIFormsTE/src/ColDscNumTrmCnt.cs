@@ -6,14 +6,15 @@ namespace Telvinia.UIForms.TE
 {
 	public class ColDscNumTrmCnt : ColDscNum<TrmIF>
 	{
-		readonly SortedDictionary<Guid, int> freqs = new SortedDictionary<Guid, int>();
+		readonly Func<SortedDictionary<Guid, int>> gFreqs;
 		public ColDscNumTrmCnt(Func<SortedDictionary<Guid, int>> gFreqs)
 			: base(new List<Telvinia.Component.BelnerenAbsInvertible<TrmIF>>() { new BelnerenTrmCount(gFreqs, true), new BelnerenTrmCount(gFreqs, false) }, "#")
-		{ }
+		{ this.gFreqs = gFreqs; }
 
 		public override object getDspVal(TrmIF t)
 		{
-			return freqs.ContainsKey(t.UID) ? freqs[t.UID] : -1;
+			var f = gFreqs();
+			return f.ContainsKey(t.UID) ? f[t.UID] : -1;
 		}
 	}
 }
