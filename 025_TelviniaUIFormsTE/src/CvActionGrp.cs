@@ -27,9 +27,12 @@ namespace Telvinia.UIForms.TE
         #region PUBLIC METHODS
         internal void set(string n,params (string n,Action a)[] acts)
         {
+            this.Text = n;
             w = Math.Min(acts.Length,WCNT)*W;
-            h = Math.Max(1, acts.Length / WCNT + 1)*H;
+            h = Math.Max(1, (acts.Length + WCNT - 1) / WCNT)*H;
             this.Size = new Size(w,h);
+            foreach (var act in acts)
+                setBtn(act.n, act.a);
         }
         internal void setBtn(string s, Action a)
         {
