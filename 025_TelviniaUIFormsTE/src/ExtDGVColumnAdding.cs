@@ -177,7 +177,7 @@ namespace Telvinia.UIForms.TE
         {
             TETextBoxColumn tbc = new TETextBoxColumn(colDef.Name, colDef.Display, true, false) ;
             tbc.DataPropertyName = colDef.Name;
-            var cul = i.Display.SINGLEFONT ? cp.Src : cp.Tgt;
+            var cul = i.Display.SINGLEFONT ? cp.Tgt : cp.Src;
             tbc.DefaultCellStyle.Font = i.Cols.BuildIniFont(cul);
             tbc.ValueType = colDef.Typ;
             dgv.Columns.Add(tbc);
