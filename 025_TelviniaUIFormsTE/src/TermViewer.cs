@@ -220,7 +220,7 @@ namespace Telvinia.UIForms.TE
 																Color.White);
 							}
 
-							m_currentline = new Rectangle(PointToScreen(new Point(pair.Value.Left, pair.Value.Bottom)),
+							m_currentline = new Rectangle(PointToScreen(new Point(pair.Value.Left, pair.Value.Bottom - scroll_y)),
 															new Size(pair.Value.Width, pair.Value.Height));
 
 							m_linedrawn = true;
@@ -410,7 +410,7 @@ namespace Telvinia.UIForms.TE
 					m_positions.Add(t, new Rectangle(OFFSET_TERM, py, (int)drawpos.Width, (int)drawpos.Height + 2 * padd_y));
 					py = py + (int)drawpos.Height + 2 * padd_y; // position for subterm
 
-					Font fnt = sourcelang ? m_sourcefontnormal : m_targetfontnormal;
+					Font fnt = sourcelang ? m_sourcefontitalic : m_targetfontitalic;
 
 					tempfont = sourcelang ? m_sourcefontitalic : m_targetfontitalic;
 
@@ -651,7 +651,10 @@ namespace Telvinia.UIForms.TE
 		{
 			if (CurrentSourceCell != null && m_datasource != null && m_datacache != null)
 			{
-				e.Graphics.FillRectangle(new SolidBrush(BackColor), e.ClipRectangle);
+				using (var backbrush = new SolidBrush(BackColor))
+				{
+					e.Graphics.FillRectangle(backbrush, e.ClipRectangle);
+				}
 
 				int py = 0;
 
@@ -740,6 +743,7 @@ namespace Telvinia.UIForms.TE
 						}   
 						
 						g.FillRectangle(c, new Rectangle(0, py - scroll_y, OFFSET_MATCH, (int)drawpos.Height + 2 * padd_y));
+						c.Dispose();
 						
 						if (t.MatchPercent == 100 && t.HasTargetMatch == false)
 						{
