@@ -519,6 +519,7 @@ namespace Telvinia.UIForms.TE
         private HostState CheckHostAvailabilty(string server)
         {
             HostState state;
+            TcpClient client = null;
 
             try
             {
@@ -529,7 +530,7 @@ namespace Telvinia.UIForms.TE
                 int Port = s.Item2;
 
                 // Create a TCP/IP  client socket.
-                TcpClient client = new TcpClient();
+                client = new TcpClient();
 
                 // Set send and receive timeouts
                 client.SendTimeout = 5;
@@ -546,9 +547,6 @@ namespace Telvinia.UIForms.TE
                 {
                     state = HostState.VALID;
                 }
-                // Release the socket.
-                client.Close();
-
             }
             catch (HostArgumentException)
             {
@@ -575,6 +573,12 @@ namespace Telvinia.UIForms.TE
             catch (System.Security.SecurityException)
             {
                 state = HostState.REFUSED;
+            }
+            finally
+            {
+                // Release the socket.
+                if (client != null)
+                    client.Close();
             }
             return state;
         }
@@ -668,7 +672,7 @@ namespace Telvinia.UIForms.TE
             {
                 // The choice is applied only for exactly "1", "2" or "3". Values such as "4", "12"
                 // or " 2" leave both the radio buttons and the stored choice as they were.
-                if (new Regex("^[123]$").IsMatch(value))
+                if (value != null && new Regex("^[123]$").IsMatch(value))
                 {
                     // Checking a radio button here also raises
                     // terminologyMarkModeButtongroup_CheckedChanged, which stores the same digit

@@ -101,6 +101,14 @@ namespace TelviniaTE.Tests
                  back.AutoCompletionEnabled, back.AddAutoFilterBase, back.ThreadChunkCount));
         });
 
+        // a settings file without a term match option: the options dialog still opens
+        [Fact]
+        public void OptionsDialogOpensWithoutTermMatchOption() => UiAnswers.OnMainThread(() =>
+        {
+            using (var f = new frmOptions(new[] { En, De }, true, new Session(new TEUserSettings("Te") { TermMatchOption = null })))
+                Assert.Null(f.matchTermChoice);
+        });
+
         class MemIni : IniObject { public override void Save(bool quoted) { } }
 
         [Fact]
