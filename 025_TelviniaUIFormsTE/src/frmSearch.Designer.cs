@@ -90,7 +90,7 @@ namespace Telvinia.UIForms.TE
             ucSearch.Invert = false;
             ucSearch.Location = new System.Drawing.Point(0, 0);
             ucSearch.Margin = new Padding(0);
-            ucSearch.Modus = ModusSearch.Replace;
+            ucSearch.Modus = ModusSearch.Search;
             ucSearch.Name = "ucSearch";
             ucSearch.Opts = searchExtraSettings1;
             ucSearch.SearchChanged = false;
