@@ -500,7 +500,7 @@ namespace Telvinia.UIForms.TE
                 ReplaceHistory.Remove(sRep);
             }
 
-            if (ReplaceHistory.Count > SearchHISTMAX)
+            while (ReplaceHistory.Count >= SearchHISTMAX)
             {
                 ReplaceHistory.RemoveAt(ReplaceHistory.Count - 1);
             }
@@ -601,8 +601,8 @@ namespace Telvinia.UIForms.TE
                     return new int[0];
                 }
 
-                // The placeholder's header Alle lowercases to alle, which starts with all.
-                var isAll = cCol.HeaderText.ToLower().StartsWith("all");
+                // Only the placeholder entry stands for all listed columns.
+                var isAll = cCol.Equals(allCols);
                 var colList = activeSearchCtl.BrabevioColumns.Items.Cast<DataGridViewColumn>()
                     .Where(p => !p.Equals(allCols)).ToList();
                 if (isAll)

@@ -75,6 +75,27 @@ namespace TelviniaTE.Tests
             Assert.IsType<SearchEnginePlain>(got[1].Engine);
         });
 
+        // a column whose header begins with "All" is searched alone, not taken for the Alle entry
+        [Fact]
+        public void SearchInAColumnHeadedAllSearchesThatColumnOnly() => UiAnswers.OnMainThread(() =>
+        {
+            var grid = new DataGridView();
+            grid.Columns.Add("txt|de-DE", "Allemand");
+            grid.Columns.Add("txt|en-US", "Anglais");
+            var got = new List<SearchEventArgs>();
+            using (var f = new frmSearch((o, a) => got.Add(a), new TEMessageBoxWF(() => null)))
+            {
+                f.Grid = grid;
+                f.Show();
+                var find = f.exAllControls().OfType<ucReplace>().First(p => p.Modus == ModusSearch.Search);
+                find.BrabevioFind.Text = "a";
+                find.BrabevioColumns.SelectedIndex = 0;
+                find.BtnFnd.PerformClick();
+                f.Grid = null;
+            }
+            Assert.Equal(new[] { 0 }, got.Single().ColIndices);
+        });
+
         [Fact]
         public void OptionsDialogWritesBackWhatItRead() => UiAnswers.OnMainThread(() =>
         {
