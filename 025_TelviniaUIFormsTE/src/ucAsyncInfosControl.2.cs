@@ -19,10 +19,12 @@ namespace Telvinia.UIForms.TE
         public void Rem(string k)
         {
             data.Remove(k);
+            order.Remove(k);
         }
         public void Add(AsyncInfo ai)
         {
             data.Add(ai.Key, ai);
+            order.Add(ai.Key);
         }
         public int Count
         {
@@ -30,7 +32,7 @@ namespace Telvinia.UIForms.TE
         }
         public List<string> Keys
         {
-            get { return data.Keys.ToList(); }
+            get { return order.ToList(); }
         }
         public List<string> getSuccKeys(string k)
         {
@@ -41,6 +43,7 @@ namespace Telvinia.UIForms.TE
            return Keys.IndexOf(k);
         }
         Dictionary<string, AsyncInfo> data = new Dictionary<string, AsyncInfo>();
+        List<string> order = new List<string>();
     }
     public class AsyncInfo
     {
