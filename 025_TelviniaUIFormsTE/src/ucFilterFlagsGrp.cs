@@ -207,12 +207,13 @@ namespace Telvinia.UIForms.TE
             {
                 this.ActiveBit  = -1;
                 this.ActiveMask =  0;
+                this.InvertMask =  0;
             }
             else
             {
-                // Single mode uses the UI index i as the bit; i = 3 gives ActiveMask 8, and the
+                // Single mode uses the data index of tile i as the bit; data index 3 gives ActiveMask 8, and the
                 // InvertMask becomes 8 when the tile's state is false and 0 when it is true.
-                this.ActiveBit  = i;
+                this.ActiveBit  = this.Parameters.getDataIndex(i);
                 this.ActiveMask =  1;
 
                 this.ActiveMask <<= this.ActiveBit;
