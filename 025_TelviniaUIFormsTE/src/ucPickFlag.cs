@@ -77,13 +77,15 @@ namespace Telvinia.UIForms.TE
 			}
             // The label covers part of the control and gets its own mouse events, so it needs the
             // same handler for clicks on the caption to toggle.
-            this.Controls[0].MouseClick += new MouseEventHandler(HandleMouseClick);
+            if (this.Controls.Count > 0)
+                this.Controls[0].MouseClick += new MouseEventHandler(HandleMouseClick);
             updateText();
             this.ResumeLayout(true);
         }
 
         private void updateText()
         {
+            if (Controls.Count == 0) return;
             string formatString = null;
             if (DataIndex > 0)
             {
