@@ -303,7 +303,7 @@ namespace Telvinia.UIForms.TE
 					Collapsed = Collapsed,
 					CurrentReplaceText = cbxReplace.Text,
 					CurrentSearchText = cbxFind.Text,
-					SearchForw = ucSearchOptions.Back,
+					SearchForw = ucSearchOptions.SearchDown,
 					SearchType = SearchType,
 					Options = Opts,
 					Invert = Invert,
