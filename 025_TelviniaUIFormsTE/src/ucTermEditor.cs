@@ -458,7 +458,7 @@ namespace Telvinia.UIForms.TE
 			using (updateControlEvent.getToken())
 			{
 				updateGridContent2();
-				if ((ucGrid.SelectedItem != null) && (ucGrid.ItemsFlt.Count > 0))
+				if ((ucGrid.SelectedItem == null) && (ucGrid.ItemsFlt.Count > 0))
 				{
 					ucGrid.SelectedItem = ucGrid.ItemsFlt.First();
 				}
