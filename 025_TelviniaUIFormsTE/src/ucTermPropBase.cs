@@ -137,7 +137,7 @@ public class ucTermPropEditorEx : ucTermPropBase {
 	[Browsable(false)]
 	public TrmDataEx TermData {
 		get {
-			var r =  new TrmDataEx(ucBRABEVIOTyp.SelectedItem, ucTxtTxt.Val, ucChd.Val,ucChu.Val,ucCrd.Val,ucCru.Val, ucBRABEVIOCul.SelectedItem, ucTxtCat.Val, ucBRABEVIOPos.SelectedItem, ucTxtCom.Val);
+			var r =  new TrmDataEx(ucBRABEVIOTyp.SelectedItem, ucTxtTxt.Val, ucCrd.Val,ucCru.Val,ucChd.Val,ucChu.Val, ucBRABEVIOCul.SelectedItem, ucTxtCat.Val, ucBRABEVIOPos.SelectedItem, ucTxtCom.Val);
 			return r;
 		}
 		set {
@@ -150,10 +150,10 @@ public class ucTermPropEditorEx : ucTermPropBase {
 			ucBRABEVIOPos.SelectedItem = value==null?PartOfSpeech.Unspecified:trm_.POS;
 			ucTxtCom. Val         = value == null ? null       :trm_.Dsc;
 			ucBRABEVIOCul.SelectedItem = value==null?null:trm_.Cul;
-			ucCrd.   Val          = value == null ? max         :trm_.CreateDate;
-			ucChd.   Val          = value == null ? max         :trm_.ChangeDate; ;
-			ucCru.   Val          = value == null ? null       :trm_.CreateUser; ;
-			ucChu.   Val          = value == null ? null       :trm_.ChangeUser;
+			ucCrd.   Val          = value == null ? max         :trm_.ChangeDate;
+			ucChd.   Val          = value == null ? max         :trm_.CreateDate; ;
+			ucCru.   Val          = value == null ? null       :trm_.ChangeUser; ;
+			ucChu.   Val          = value == null ? null       :trm_.CreateUser;
 			ucBRABEVIOTyp. Enabled		= ucTxtTxt.  Enabled = ucTxtCat. Enabled = ucBRABEVIOPos.Enabled = ucTxtCom. Enabled = (trm_!=null);
 			susp             = false;
 			Edited           = false;
