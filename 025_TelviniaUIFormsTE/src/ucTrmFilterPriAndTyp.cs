@@ -32,15 +32,19 @@ namespace Telvinia.UIForms.TE
     public ucTrmFilterPriAndTyp ()
       {
       InitializeComponent();
-      // Setting the check boxes here raises CheckedChanged, so the number boxes' enabled state and
+      // load applies the check boxes' state here, so the number boxes' enabled state and
       // OK already match the restored values.
       load();
       // The host form is hooked only after a parent is set, because FindForm has no form to return
       // before that.
       ParentChanged += (o,e) =>
         {
-        FindForm().FormClosing += hFormClosing;
-        FindForm().FormClosed += hFormClosed;
+        Form f = FindForm();
+        if (f == null) return;
+        f.FormClosing -= hFormClosing;
+        f.FormClosing += hFormClosing;
+        f.FormClosed -= hFormClosed;
+        f.FormClosed += hFormClosed;
         };
       }
     void load()
@@ -52,6 +56,7 @@ namespace Telvinia.UIForms.TE
       Trms    = lNrm ;
       Nons    = lNon ;
       SüperFilter2000 = lsuper;
+      hcChkChg(this, EventArgs.Empty);
       }
     void save()
       {

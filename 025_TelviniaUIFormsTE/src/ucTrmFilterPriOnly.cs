@@ -32,9 +32,10 @@ namespace Telvinia.UIForms.TE {
 		private static Int32 lmin = 50, lmax = 99;
 
 		private void load() {
-			// Setting the checkboxes and numbers raises their change handlers, so button state
-			// follows whenever a value actually changes.
+			// load applies the checkboxes' state itself, so the number boxes and OK match the
+			// restored values even where no value changes.
 			useMin = lumin; useMax = lumax; MinPri = lmin; MaxPri = lmax;
+			hcChkChg(this, EventArgs.Empty);
 		}
 
 		private void save() {
