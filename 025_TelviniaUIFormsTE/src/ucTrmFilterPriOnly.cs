@@ -16,13 +16,26 @@ namespace Telvinia.UIForms.TE {
 	/// <p>Die aktuelle Auswahl kann mit der Eigenschaft <see cref="Pri"/> abgerufen werden.</p>
 	/// </summary>
 	public partial class ucTrmFilterPriOnly : UserControl {
+		private Form hostForm;
+
 		public ucTrmFilterPriOnly() {
 			InitializeComponent();
 			load();
-			ParentChanged += delegate(object o, EventArgs e) {
-				FindForm().FormClosing += new FormClosingEventHandler(hFormClosing);
-				FindForm().FormClosed  += new FormClosedEventHandler(hFormClosed);
+			EventHandler attach = delegate(object o, EventArgs e) {
+				Form f = FindForm();
+				if (f == hostForm) return;
+				if (hostForm != null) {
+					hostForm.FormClosing -= new FormClosingEventHandler(hFormClosing);
+					hostForm.FormClosed  -= new FormClosedEventHandler(hFormClosed);
+				}
+				hostForm = f;
+				if (f != null) {
+					f.FormClosing += new FormClosingEventHandler(hFormClosing);
+					f.FormClosed  += new FormClosedEventHandler(hFormClosed);
+				}
 			};
+			ParentChanged += attach;
+			Load += attach;
 		}
 
 		/// <summary>
