@@ -43,7 +43,7 @@ namespace Telvinia.UIForms.TE
             ucRequireFileDS = new ucRequireFile(true, FileExtEnum.NONE, "");
             ucFileInputTMX = new ucRequireFile(true, FileExtEnum.tmx, "TMX Datei");
             ucFileInputTBX = new ucRequireFile(true, FileExtEnum.tbx, "TBX Datei");
-            ucbot = new ucStackPanel(ucFileInputTBX, ucFileInputTMX, ucRequireListSelTbx, ucRequireListSelTmx);
+            ucbot = new ucStackPanel(ucFileInputTBX, ucFileInputTMX, ucRequireListSelTbx, ucRequireListSelTmx, ucRequireFileDS, ucRequireListSelDS);
             lo.Wrap(ucbot, uctop);
         }
         void hChg()
@@ -61,7 +61,7 @@ namespace Telvinia.UIForms.TE
             ucRequireListSelTbx.Visible = ucRadioTrmImpSrc1.TrmPG;
             ucFileInputTMX.Visible = ucRadioTrmImpSrc1.TMTMX;
             ucRequireListSelTmx.Visible = ucRadioTrmImpSrc1.TMPG;
-            ucRequireFileDS.Visible = ucRadioTrmImpSrc1.TMTMX;
+            ucRequireFileDS.Visible = ucRadioTrmImpSrc1.DSFile;
             ucRequireListSelDS.Visible = ucRadioTrmImpSrc1.DSPG;
             ucChkGrpTrmImpOpts21.Visible = useTM || useTrn;
             ucRadioTrmImportMode1.Visible = useTrm;
