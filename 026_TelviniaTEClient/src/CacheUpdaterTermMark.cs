@@ -85,7 +85,7 @@ namespace Telvinia.TE.Client
             if (ChcTrn_ == null) return null;
 
             DataRow row = ChcTrn_.IDToRow(rowID);
-            return RecheckRow(row, row[colTgt] as string, false);
+            return RecheckRow(row, colTgt >= 0 ? row[colTgt] as string : null, false);
         }
 
         /// <summary>
