@@ -87,7 +87,7 @@ namespace Telvinia.TE.Client
 				}
 			}
 			m_headerheight = headerheight + 2;  // add some space 
-			return headerheight;
+			return m_headerheight;
 		}
 		
 		private void CalculateColumnWidths()
@@ -201,12 +201,19 @@ namespace Telvinia.TE.Client
 			int rowheight;
 			int i = 0;
 			int lastcolumn = dgv_.ColumnCount-1;
+			bool selection = Document.PrinterSettings.PrintRange == PrintRange.Selection;
+			if(Document.PrinterSettings.PrintRange == PrintRange.SomePages){
+				while(m_currentpage + 1 < Document.PrinterSettings.FromPage && lastRow_ < dgv_.RowCount){
+					SkipPage(g, mbounds);
+				}
+			}
 			DrawHeader(g, mbounds, pbounds);
 			DrawFooter(g, pbounds);
 			iy += m_headerheight;
 			for(i = lastRow_+1; i < dgv_.RowCount; i++){
+				if(selection && !dgv_.Rows[i].Selected) continue;
 				ix = mbounds.Left;
-				rowheight = GetRowHeight(g, (RectangleF)mbounds, i);
+				rowheight = Math.Min(GetRowHeight(g, (RectangleF)mbounds, i), mbounds.Height - m_headerheight);
 				row = dgv_.Rows[i];
 				
 				if (iy + rowheight > mbounds.Bottom) { 		//too long for one page
@@ -257,6 +264,9 @@ namespace Telvinia.TE.Client
 							StringFormatFlags flags = format__.FormatFlags;
 							if (cell.FormattedValueType != typeof(Image)) {
 								g.DrawString(cell.FormattedValue.ToString(), font, Brushes.Black, rect, format__);
+							} else {
+								Image img = (Image)cell.FormattedValue;
+								g.DrawImage(img, rect.X, rect.Y, (float)img.Width, (float)img.Height);
 							}
 							format__.FormatFlags = flags;
 						} else {
@@ -272,11 +282,27 @@ namespace Telvinia.TE.Client
 				iy += rowheight;
 			}
 			lastRow_ = i;
-			e.HasMorePages = lastRow_ < dgv_.RowCount;
+			e.HasMorePages = lastRow_ < dgv_.RowCount && (Document.PrinterSettings.PrintRange != PrintRange.SomePages || m_currentpage < Document.PrinterSettings.ToPage);
 			if(!e.HasMorePages) {
 				lastRow_ = -1;
 				m_currentpage = 0;
 			}
+		}
+		
+		private void SkipPage(Graphics g, Rectangle mbounds)
+		{
+			int iy = mbounds.Top + m_headerheight;
+			int i;
+			for(i = lastRow_+1; i < dgv_.RowCount; i++){
+				int rowheight = Math.Min(GetRowHeight(g, (RectangleF)mbounds, i), mbounds.Height - m_headerheight);
+				if(iy + rowheight > mbounds.Bottom){
+					--i;
+					break;
+				}
+				iy += rowheight;
+			}
+			lastRow_ = i;
+			m_currentpage++;
 		}
 		
 		private void RenderToRect(Graphics g, RectangleF rectf, ref PointF offset, Font font, string text, float spacewidth, Color bgcolor, bool rtl)
@@ -306,7 +332,9 @@ namespace Telvinia.TE.Client
 						printedFirstWord = false;
 					}
 					if(bgcolor != Color.Empty){
-						g.FillRectangle(new SolidBrush(bgcolor), (rtl) ? offset.X - padding_size.Width : offset.X, offset.Y, padding_size.Width, font.Height);
+						using(SolidBrush bgbrush = new SolidBrush(bgcolor)){
+							g.FillRectangle(bgbrush, (rtl) ? offset.X - padding_size.Width : offset.X, offset.Y, padding_size.Width, font.Height);
+						}
 					}
 					if(!rtl){
 						g.DrawString(part, font, Brushes.Black, padding_rect, format__);
@@ -320,7 +348,9 @@ namespace Telvinia.TE.Client
 				return;
 			}
 			if(bgcolor != Color.Empty){
-				g.FillRectangle(new SolidBrush(bgcolor), (rtl) ? offset.X - padding_size.Width : offset.X, offset.Y, padding_size.Width, font.Height);
+				using(SolidBrush bgbrush = new SolidBrush(bgcolor)){
+					g.FillRectangle(bgbrush, (rtl) ? offset.X - padding_size.Width : offset.X, offset.Y, padding_size.Width, font.Height);
+				}
 			}
 			g.DrawString(text, font, Brushes.Black, padding_rect, format__);
 			offset.X = (!rtl) ? offset.X + padding_size.Width : offset.X - padding_size.Width;
@@ -370,7 +400,9 @@ namespace Telvinia.TE.Client
 									offset2 += str2.Length;
 									RenderToRect(g, rectf, ref offset, font, str2, spacewidth, Color.Empty, rtl);
 									str2 = str.Substring(offset2, (int)Math.Min(format.Length, str.Length-offset2));
-									RenderToRect(g, rectf, ref offset, new Font(font, format.Font.Style), str2, spacewidth, format.BgColor, rtl);
+									using(Font segfont = new Font(font, format.Font.Style)){
+										RenderToRect(g, rectf, ref offset, segfont, str2, spacewidth, format.BgColor, rtl);
+									}
 									offset2 += str2.Length;
 								}
 							}
@@ -409,7 +441,9 @@ namespace Telvinia.TE.Client
 									start = format.Start;
 								}
 								segment = text.Substring((int)start, (int)format.Start + (int)format.Length-(int)start);
-								RenderToRect(g, rectf, ref offset, new Font(font, format.Font.Style), segment, spacewidth, format.BgColor, rtl);
+								using(Font segfont = new Font(font, format.Font.Style)){
+									RenderToRect(g, rectf, ref offset, segfont, segment, spacewidth, format.BgColor, rtl);
+								}
 								start += format.Start + (int)format.Length - (int)start;
 							}
 						}
@@ -427,7 +461,9 @@ namespace Telvinia.TE.Client
 						}
 						segment = text.Substring((int)format.Start, (int)format.Length);
 						start = format.Start + format.Length;
-						RenderToRect(g, rectf, ref offset, new Font(font, format.Font.Style), segment, spacewidth, format.BgColor, rtl);
+						using(Font segfont = new Font(font, format.Font.Style)){
+							RenderToRect(g, rectf, ref offset, segfont, segment, spacewidth, format.BgColor, rtl);
+						}
 					}
 					if(start < text.Length){
 						segment = text.Substring((int)start);
