@@ -276,7 +276,7 @@ namespace Telvinia.TE.Client
 							DrawWinCCFlexContent(g, rect, doc, font, intext.RTLEnabled);
 						}
 						
-						ix += (int)rect.Width;
+						ix = (int)(rect.X + rect.Width);
 					}
 				}
 				iy += rowheight;
@@ -392,7 +392,7 @@ namespace Telvinia.TE.Client
 							int offset2 = 0;
 							foreach(FormatInformation format in formats){
 								if(format.Start - start < offset2 && format.Start-start+format.Length > offset2){
-									string str2 = str.Substring(offset2, (int)(format.Start - start + format.Length - offset2));
+									string str2 = str.Substring(offset2, (int)Math.Min(format.Start - start + format.Length - offset2, str.Length - offset2));
 									RenderToRect(g, rectf, ref offset, font, str2, spacewidth, Color.Empty, rtl);
 									offset2 += str2.Length;
 								} else if(format.Start - start >= offset2 && format.Start - start <= offset2 + str.Length) {

@@ -119,7 +119,7 @@ namespace Telvinia.TE.Client
                 max = Math.Max(max, (int)Math.Ceiling(textSize.Height));
             }
             headerHeight = max + 2;
-            return max;
+            return headerHeight;
         }
 
 		private void CalculateColumnWidths()
@@ -218,12 +218,35 @@ namespace Telvinia.TE.Client
             return max;
         }
 
+        private void SkipPage(Graphics g, Rectangle mbounds)
+        {
+            int curY = mbounds.Top + headerHeight;
+            int row = lastRow_ + 1;
+            while (row < dgv.RowCount && curY + Math.Min(GetRowHeight(g, mbounds, row), mbounds.Height - headerHeight) <= mbounds.Bottom)
+            {
+                curY += Math.Min(GetRowHeight(g, mbounds, row), mbounds.Height - headerHeight);
+                row++;
+            }
+            lastRow_ = row < dgv.RowCount ? row - 1 : row;
+            PageCur++;
+        }
+
         private void hPrintPage(object sender, PrintPageEventArgs e)
 		{
 			Graphics g = e.Graphics;
 			Rectangle bounds = e.PageBounds;
 			Rectangle mbounds = e.MarginBounds;
 			Rectangle bounds2 = new Rectangle(0, 0, mbounds.Width, 0);
+			PrinterSettings ps = Document.PrinterSettings;
+			bool someRange = ps.PrintRange == PrintRange.SomePages;
+			bool selection = ps.PrintRange == PrintRange.Selection;
+			if (someRange)
+			{
+				while (PageCur + 1 < ps.FromPage && lastRow_ + 1 < dgv.RowCount)
+				{
+					SkipPage(g, mbounds);
+				}
+			}
 
 			RectangleF cBounds = new RectangleF(0, 0, 0, 0);
 
@@ -237,8 +260,9 @@ namespace Telvinia.TE.Client
 			int row;
 			for (row = lastRow_ + 1; row < dgv.RowCount; row++)
 			{
+				if (selection && !dgv.Rows[row].Selected) continue;
 				int curX = mbounds.Left;
-				int rowHeight = GetRowHeight(g, mbounds, row);
+				int rowHeight = Math.Min(GetRowHeight(g, mbounds, row), mbounds.Height - headerHeight);
 				DataGridViewRow r = dgv.Rows[row];
                 if (curY + rowHeight > mbounds.Bottom)
                 {
@@ -303,6 +327,11 @@ namespace Telvinia.TE.Client
                         {
                             g.DrawString(cell.FormattedValue.ToString(), font, Brushes.Black, cBounds, format__);
                         }
+                        else
+                        {
+                            Image img = (Image)cell.FormattedValue;
+                            g.DrawImage(img, cBounds.X, cBounds.Y, (float)img.Width, (float)img.Height);
+                        }
                         format__.FormatFlags = flags2;
                     }
                     else
@@ -312,12 +341,12 @@ namespace Telvinia.TE.Client
                         DrawWinCCFlexContent(g, cBounds, doc, font, column.RTLEnabled);
                     }
 
-                    curX += (int)cBounds.Width;
+                    curX = (int)(cBounds.X + cBounds.Width);
                 }
 				curY += rowHeight;
 			}
             lastRow_ = row;
-			e.HasMorePages = lastRow_ < dgv.RowCount;
+			e.HasMorePages = lastRow_ < dgv.RowCount && !(someRange && PageCur >= ps.ToPage);
 			if (!e.HasMorePages)
 			{
                 lastRow_ = -1;
@@ -355,7 +384,10 @@ namespace Telvinia.TE.Client
                     }
                     if (bgcolor != Color.Empty)
                     {
-                        g.FillRectangle(new SolidBrush(bgcolor), rtl ? offset.X - size.Width : offset.X, offset.Y, size.Width, font.Height);
+                        using (SolidBrush brush = new SolidBrush(bgcolor))
+                        {
+                            g.FillRectangle(brush, rtl ? offset.X - size.Width : offset.X, offset.Y, size.Width, font.Height);
+                        }
                     }
 
                     g.DrawString(w, font, Brushes.Black, rectf2, format__);
@@ -368,7 +400,10 @@ namespace Telvinia.TE.Client
              
             if (bgcolor != Color.Empty)
             {
-                g.FillRectangle(new SolidBrush(bgcolor), rtl ? offset.X - size.Width : offset.X, offset.Y, size.Width, font.Height);
+                using (SolidBrush brush = new SolidBrush(bgcolor))
+                {
+                    g.FillRectangle(brush, rtl ? offset.X - size.Width : offset.X, offset.Y, size.Width, font.Height);
+                }
             }
             g.DrawString(text, font, Brushes.Black, rectf2, format__);
             offset.X = rtl ? offset.X - size.Width : offset.X + size.Width;
@@ -413,7 +448,10 @@ namespace Telvinia.TE.Client
                             RenderToRect(g, rectf, ref p, font, line.Substring(cur, format.Start - cur), spaceWidth, Color.Empty, rtl);
                         }
                         cur = format.StartPLen;
-                        RenderToRect(g, rectf, ref p, new Font(font, format.Font.Style), line.Substring(format.Start, format.Length), spaceWidth, format.BgColor, rtl);
+                        using (Font runFont = new Font(font, format.Font.Style))
+                        {
+                            RenderToRect(g, rectf, ref p, runFont, line.Substring(format.Start, format.Length), spaceWidth, format.BgColor, rtl);
+                        }
                     }
                     if (cur < line.Length)
                     {
@@ -443,7 +481,7 @@ namespace Telvinia.TE.Client
                             //spliting into two, BackColor setting doesn't work without.
                             if (format.Start - start < curText && endPart > curText)
                             {
-                                string part = textpart.Substring(curText, format.StartPLen - start - curText);
+                                string part = textpart.Substring(curText, Math.Min(format.StartPLen - start - curText, textpart.Length - curText));
                                 RenderToRect(g, rectf, ref p, font, part, spaceWidth, Color.Empty, rtl);
                                 curText += part.Length;
                                 continue;
@@ -456,7 +494,10 @@ namespace Telvinia.TE.Client
                                 RenderToRect(g, rectf, ref p, font, part, spaceWidth, Color.Empty, rtl);
 
                                 part = textpart.Substring(curText, Math.Min(format.Length, textpart.Length - curText));
-                                RenderToRect(g, rectf, ref p, new Font(font, format.Font.Style), part, spaceWidth, format.BgColor, rtl);
+                                using (Font runFont = new Font(font, format.Font.Style))
+                                {
+                                    RenderToRect(g, rectf, ref p, runFont, part, spaceWidth, format.BgColor, rtl);
+                                }
                                 curText += part.Length;
                             }
                         }
@@ -507,7 +548,10 @@ namespace Telvinia.TE.Client
                                 }
                                 //draw format
                                 string textpart = line.Substring(index, format.StartPLen - index);
-                                RenderToRect(g, rectf, ref p, new Font(font, format.Font.Style), textpart, spaceWidth, format.BgColor, rtl);
+                                using (Font runFont = new Font(font, format.Font.Style))
+                                {
+                                    RenderToRect(g, rectf, ref p, runFont, textpart, spaceWidth, format.BgColor, rtl);
+                                }
                                 index += format.Start + format.Length - index;
                             }
 
