@@ -64,6 +64,15 @@ namespace Telvinia.UIForms.TE {
             UserSettingsChanged.Add("WindowMaximized", false);
             UserSettingsChanged.Add("WindowSize", false);
         }
+        protected override void Dispose(bool disposing) {
+            if (disposing) {
+                var userSettings = Session_?.UserSettings as TEUserSettings;
+                if (userSettings != null) {
+                    userSettings.PropertyChanged -= UserSettings_PropertyChanged;
+                }
+            }
+            base.Dispose(disposing);
+        }
         protected void ClearUserSettingsChangedStatus() {
             foreach (string key in new List<string>(UserSettingsChanged.Keys)) {
                 UserSettingsChanged[key] = false;
