@@ -314,7 +314,7 @@ namespace Telvinia.TE.Client
                 return;
             }
             int rows = UserSet.RowHeightLines;
-            Control c = new Control();
+            using (Control c = new Control())
             using (Graphics g = c.CreateGraphics())
             {
                 foreach (SimTrnBase csdata in matches)
