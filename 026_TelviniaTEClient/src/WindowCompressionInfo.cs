@@ -210,11 +210,11 @@ namespace Telvinia.TE.Client
 
         private void hDGVValNeed(object sender, DataGridViewCellValueEventArgs e)
         {
-            ComprRow row = cache[e.RowIndex];
-
-            if (e.RowIndex >= cache.RowCnt) {
+            if (cache == null || e.RowIndex >= cache.RowCnt) {
                 return; //Empty Row. Should never happen
             }
+
+            ComprRow row = cache[e.RowIndex];
 
             if (e.ColumnIndex > cache.Cols.Count - 2) //Misc-cols are on the last column
             {
