@@ -193,6 +193,7 @@ namespace Telvinia.TE.Client {
       var id = (int) dgv__.CurrentRow.Cells["Id"].Value;
       var type = (string) dgv__.CurrentRow.Cells["DataType"].Value;
       stream_ = ((List<ContentStream>) dgv__.DataSource)[dgv__.CurrentRow.Index].Stream;
+      ReleasePicture();
 
       if (stream_ == Stream.Null || stream_ == null || stream_.Length == 0)
       {
@@ -210,6 +211,7 @@ namespace Telvinia.TE.Client {
         if (ContentStream.IsTypImageS(type))
           try
           {
+            stream_.Seek(0, SeekOrigin.Begin);
             pbxPicture.Image = Image.FromStream(stream_, false, false);
             pbxPicture.Size = pbxPicture.Image.Size;
           }
@@ -235,6 +237,14 @@ namespace Telvinia.TE.Client {
             splitview_.Panel2.Controls.Add(btnShowContent);
         }
       }
+    }
+
+    private void ReleasePicture()
+    {
+      var old = pbxPicture.Image;
+      pbxPicture.Image = null;
+      if (old != null && old != pbxPicture.ErrorImage)
+        old.Dispose();
     }
 
     private void StartUpdateTimer()
