@@ -317,7 +317,7 @@ namespace Telvinia.TE.Client
                     if (ask == false)
                     {
                         ask = true;
-                        if (ExTEMessageBoxIF.ActiveUIFB.ShowYesNo("TODO", "WindowContextInformation.AskDeleteRefs"))
+                        if (!ExTEMessageBoxIF.ActiveUIFB.ShowYesNo("TODO", "WindowContextInformation.AskDeleteRefs"))
                         {
                             return;
                         }

@@ -88,6 +88,28 @@ namespace TelviniaTE.Tests
             }, null, ("Pumpe", "pump"));
         }
 
+        // Remove Entry on a file attached to a row, the question about its references answered yes: the entry is gone
+        [Fact]
+        public void RemovingAnAttachedEntryAnsweredYesRemovesIt()
+        {
+            string fn = Path.Combine(GridMain.NewDir(), "note.txt");
+            File.WriteAllText(fn, "Schaltplan");
+            GridMain.WithDB(m =>
+            {
+                var ci = (WindowContextInformation)m.field("wndCtxInfo");
+                ci.Show((DockPanel)m.field("dockPanelMain"), DockState.Document);
+                var dgv = MainWindows.Ctl<DataGridView>(ci, "dgvContextInformation");
+                drop(dgv, DataFormats.FileDrop, new[] { fn });
+                m.Trn.Show();
+                var at = m.Grid.PointToScreen(m.Grid.GetCellDisplayRectangle(m.Tgt, 0, false).Location + new System.Drawing.Size(5, 5));
+                drop(m.Grid, WindowContextInformation.DRAG_CONTEXTINFO, new List<int> { (int)dgv["id", 0].Value }, at);
+                dgv.CurrentCell = dgv["title", 0];
+                dgv.ContextMenuStrip.Items["RemoveEntry"].PerformClick();
+                Assert.Equal(new[] { "WindowContextInformation.AskDeleteRefs" }, m.Msgs.Ids);
+                Assert.Equal(0, dgv.RowCount);
+            }, null, ("Pumpe", "pump"));
+        }
+
         private static void drop(Control c, string format, object data, System.Drawing.Point at = default) =>
             typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] {
                 new DragEventArgs(new DataObject(format, data), 0, at.X, at.Y, DragDropEffects.All, DragDropEffects.Link) });
