@@ -88,8 +88,8 @@ namespace Telvinia.TE.Client {
 
     private void UpdateSelf(DataGridViewCell cell)
     {
-      if(DockState == DockState.Unknown || DockState == DockState.Hidden) return;
       m_currentcell = cell;
+      if(DockState == DockState.Unknown || DockState == DockState.Hidden) return;
       if(cell == null) {
         return;
       }
@@ -104,7 +104,8 @@ namespace Telvinia.TE.Client {
         sws = new List<string>();
       var words = StringOps2.SplitWords(ExDGV.getTxtTT(cell, SrcCul), true);
       var panels = new SortedDictionary<String, FlowLayoutPanel>();
-      m_panel.Controls.Clear();
+      while(m_panel.Controls.Count > 0)
+        m_panel.Controls[0].Dispose();
       var maxwidth = 0;
       string el;
       Label  lbl;
