@@ -218,7 +218,7 @@ namespace Telvinia.TE.Client {
                     string strSourceText = dataRow.getTxtFT(SrcCul, eContentType);
                     string strTargetText = dataRow.getTxtTT(TgtCul, eContentType);
 
-                    if (!replaceTexts && strTargetText.exIsNullOrEmpty()) { continue; }
+                    if (!replaceTexts && !strTargetText.exIsNullOrEmpty()) { continue; }
                     originaltextsize += strSourceText.Length;
                 }
                 catch (Exception) { }
@@ -229,13 +229,14 @@ namespace Telvinia.TE.Client {
 
         void hcFntSet(object sender, EventArgs e1) {
             if (!(ExTEMessageBoxIF.ActiveUIFB.ShowYesNo("msgBox.Info", "info.AskChangeFileFont"))) return;
-            FontDialog dlg = new FontDialog();
-            DialogResult result = dlg.ShowDialog();
-            if (result == DialogResult.Cancel) return;
+            using (FontDialog dlg = new FontDialog()) {
+                DialogResult result = dlg.ShowDialog();
+                if (result == DialogResult.Cancel) return;
 
-            if (!Session_.GetLicensedCultures(false).Contains(TgtCul)) return;
-            var worker = new PGWDialogwKey(new AsyncFntChg(Session_, dlg.Font.toSimple()), "progress.ChangeFonts");
-            worker.DoWorkerAndWait(false);
+                if (!Session_.GetLicensedCultures(false).Contains(TgtCul)) return;
+                var worker = new PGWDialogwKey(new AsyncFntChg(Session_, dlg.Font.toSimple()), "progress.ChangeFonts");
+                worker.DoWorkerAndWait(false);
+            }
         }
 
         void hcFntCopy(object o, EventArgs e) {
@@ -306,7 +307,7 @@ namespace Telvinia.TE.Client {
         void setCharsIfNecessary() {
             if (dgv_.IsCurrentCellInEditMode && dgv_.CurrentCell.OwningColumn == colTgt && dgv_.EditingControl is TETextBoxEditingControl) { return; }
 
-            if (dgv_.CurrentRow.Index > 1) {
+            if (dgv_.CurrentRow.Index > -1) {
                 DocumentIF targetDoc = CurrentRowByRow.getCT().GetParser().RawToDoc(dgv_.CurrentRow.Cells[colTgt.Index].Value as string);
                 _editContext.CurChars = targetDoc.GetText().Length;
             }
