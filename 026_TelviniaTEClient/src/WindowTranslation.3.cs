@@ -205,6 +205,8 @@ namespace Telvinia.TE.Client
                             int x = 0;
                             if ( regs.Length != 0 )
                                 x = ( int ) regs[ 0 ].GetBounds( e.Graphics ).Width;
+                            foreach ( Region reg in regs )
+                                reg.Dispose();
 
                             e.Graphics.DrawLine( Pens.Blue, e.CellBounds.Left + x, e.CellBounds.Top, e.CellBounds.Left + x, e.CellBounds.Bottom );
                             e.Graphics.DrawLine( x > linf.MaxWidth ?
