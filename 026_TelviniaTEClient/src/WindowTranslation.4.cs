@@ -103,8 +103,8 @@ namespace Telvinia.TE.Client
             }
 
             var row = ChcTrn_.getRowFiltered(rowi);
-            var frm = new Control();
             int maxHeight = 0;
+            using (var frm = new Control())
             using (Graphics gfx = frm.CreateGraphics())
             {
                 foreach (TETextBoxColumn tetx in translations)
@@ -158,7 +158,7 @@ namespace Telvinia.TE.Client
                     }
                 }
 
-                var frm = new Control();
+                using (var frm = new Control())
             using (Graphics gfx = frm.CreateGraphics()) { 
                 foreach (DataRow row in DS_.Tbl.Rows)
                 {
