@@ -424,16 +424,17 @@ namespace Telvinia.TE.Client
       }
     }
 
-    private void checkClrFilters ()
+    private bool tryClrFilters ()
     {
       if (ChcTrn_.HasFilters)
       {
         var r = ExTEMessageBoxIF.ShowRemoveFilter (ExTEMessageBoxIF.ActiveUIFB);
-        if (DiaRes.Cancel == r) return;
+        if (DiaRes.Cancel == r) return false;
 
         if (DiaRes.Yes==r)
           ChcTrn_.ClearFilters ();
       }
+      return true;
     }
 
     public override void Filter()
@@ -466,7 +467,7 @@ namespace Telvinia.TE.Client
       {
         if (dgv_.CurrentCell.IsInEditMode)
         {
-          selectedText = ((TETextBox)((TETextBoxEditingControl)dgv_.EditingControl)).Selection?.GetText();
+          selectedText = ((TETextBox)(dgv_.EditingControl as TETextBoxEditingControl))?.Selection?.GetText();
         }
         else if (dgv_.CurrentCell.OwningColumn is TETextBoxColumn)
         {
@@ -491,15 +492,17 @@ namespace Telvinia.TE.Client
       f.Init();
       var r = f.ShowDialog();
       _lastTextSearchColumn = dgv_.Columns[f.FilterColumnName];
-      if (DialogResult.OK != r)
+      if (DialogResult.OK != r || !tryClrFilters ())
+      {
+        f.Dispose();
         return;
-
-      checkClrFilters ();
+      }
 
 
       this.TopLevelControl.Cursor = Cursors.WaitCursor;
 
       var newFilter = getFilterTrn (f, col is TETextBoxColumn, TgtCul);
+      f.Dispose();
 
       dgv_.SuspendLayout();
       new PGWDialogwKey (new BWEventHandlerDel (wa =>
@@ -614,6 +617,8 @@ namespace Telvinia.TE.Client
         aPPD.Document = printer.Document;
         this.TopLevelControl.Cursor = Cursors.Default;
         aPPD.ShowDialog();
+        aPPD.Dispose();
+        printer.Document.Dispose();
       }
       catch (Exception aEx)
       {

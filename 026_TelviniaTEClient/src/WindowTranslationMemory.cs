@@ -599,7 +599,7 @@ namespace Telvinia.TE.Client
 				curguid = CurrentID;
 				if (dgv_.CurrentCell.IsInEditMode)
 				{
-					var dcm = ((TETextBoxEditingControl)dgv_.EditingControl).Selection;
+					var dcm = (dgv_.EditingControl as TETextBoxEditingControl)?.Selection;
 					if (dcm != null)
 						filter_txt = dcm.GetText();
 				}
@@ -630,11 +630,18 @@ namespace Telvinia.TE.Client
 			_lastTextSearchColumn = dgv_.Columns[form.FilterColumnName];
 
 			if (dr != DialogResult.OK)
+			{
+				form.Dispose();
 				return;
+			}
 			if (ChcTM_.HasFilters)
 			{
 				var dialogResult = ExTEMessageBoxIF.ShowRemoveFilter(ExTEMessageBoxIF.ActiveUIFB);
-				if (dialogResult == DiaRes.Cancel) return;
+				if (dialogResult == DiaRes.Cancel)
+				{
+					form.Dispose();
+					return;
+				}
 				if (dialogResult == DiaRes.Yes)
 					ChcTM_.ClearFilters();
 			}
@@ -642,6 +649,7 @@ namespace Telvinia.TE.Client
 			TopLevelControl.Cursor = Cursors.WaitCursor;
 
 			var newf = form.getFilterTM();
+			form.Dispose();
 
 			// only filtering enumerable and no changes in grid, workerbackgroundmode
 			dgv_.SuspendLayout();

@@ -122,6 +122,25 @@ namespace TelviniaTE.Tests
             }, ui);
         }
 
+        // a second text filter whose remove-filter question is answered Cancel: nothing is filtered further
+        [Fact]
+        public void CancelInTheRemoveFilterQuestionKeepsTheFilterShown()
+        {
+            var ui = new UiAnswers().Form<frmFilter>(UiAnswers.Ok).Form<frmFilter>(f => { UiAnswers.Type(f, "txtFilter", "Stop"); UiAnswers.Ok(f); });
+            withFile("1\tHallo\tHello\r\n2\tWelt\tWorld\r\n3\tStop\tStop\r\n", m =>
+            {
+                int tgt = ((DataGridViewColumn)trn(m, "colTgt")).Index;
+                m.Grid.CurrentCell = m.Grid[tgt, 1];
+                m.Click("mnuViewApplyTextFilter");
+                Assert.Equal(1, rows(m));
+                m.Msgs.Answer_ = DiaRes.Cancel;
+                m.Click("mnuViewApplyTextFilter");
+                Assert.Equal(new[] { "info.AskRemoveFilter" }, m.Msgs.Ids);
+                Assert.Equal(1, rows(m));
+                Assert.Equal("World", m.Grid[tgt, 0].Value);
+            }, ui);
+        }
+
         [Fact]
         public void ReplaceAllReplacesInEveryRowAndFindNextSelectsTheMatch() => withFile("1\tHallo\tHello World\r\n2\tWelt\tWorld\r\n3\tStop\tStop\r\n", m =>
         {
