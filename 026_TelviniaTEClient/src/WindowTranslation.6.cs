@@ -50,9 +50,9 @@ namespace Telvinia.TE.Client
                         releaseCompletion();
                     if (autoCompletionEnabled && !doAutoComplete && hasDS)
                         bindCompletion();
+                    doAutoComplete = autoCompletionEnabled;
                     if (UserSettingsChanged[nameof(UserSet.TermMatchOption)])
                     {
-                        doAutoComplete = autoCompletionEnabled;
                         Session_.CacheTrnTrmMarkAsync.TermCheckMode = (TermCheckMode)System.Convert.ToInt32(UserSet.TermMatchOption);
                     }
 
@@ -277,7 +277,7 @@ namespace Telvinia.TE.Client
                             var column = (int)data[1];
                             for (int i = 0; i < dgv_.Rows.Count; i++)
                             {
-                                if (dgv_.Rows.SharedRow(i).Cells["id"].Value == rowid)
+                                if (Equals(dgv_.Rows.SharedRow(i).Cells["id"].Value, rowid))
                                 {
                                     dgv_.CurrentCell = dgv_[column, i];
                                     break;
@@ -324,7 +324,7 @@ namespace Telvinia.TE.Client
                         UpdateRowHeight(ChcTrn_.GetRowIndexFlt(row));
                     dgv_.RowCount = ChcTrn_.RowCntFiltered;
                     dgv_.Refresh();
-                    if (current != null && current.RowIndex > 0)
+                    if (current != null && current.RowIndex >= 0)
                         dgv_.CurrentCell = current;
                     return;
             }
