@@ -311,7 +311,7 @@ namespace Telvinia.TE.Client
 				{
 				}
 			}
-			dgv_.UpdateRowHeightInfo(dgv_.RowCount - 1, false);
+			dgv_.UpdateRowHeightInfo(0, true);
 		}
 
 		void HandleCurrentCellChanged(object sender, EventArgs e)
@@ -882,7 +882,10 @@ namespace Telvinia.TE.Client
 					{
 						dgv_.CurrentCell = curCellPos;
 						if (ChcTM_ != null)
+						{
+							ChcTM_.CacheChanged -= hTMCacheChg;
 							ChcTM_.CacheChanged += hTMCacheChg;
+						}
 					}
 					catch (Exception)
 					{
@@ -966,7 +969,7 @@ namespace Telvinia.TE.Client
 					return;
 				if (c.IsInEditMode)
 					TEHelpers.CopyFromControl(TEHelpers.GetActiveControl(this));
-				else if (c.Value.ToString() != "")
+				else if (c.Value != null && c.Value.ToString() != "")
 					Clipboard.SetText(c.Value.ToString());
 			}
 		}
