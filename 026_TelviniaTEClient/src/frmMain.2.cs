@@ -69,6 +69,7 @@ namespace Telvinia.TE.Client
       {
          Telvinia.Component.PrgSinkIF ps = null;
          Telvinia.Data.Base.SessionIF s = f.Session_;
+         Telvinia.TE.DataSource.PostgreSQLDataSource openedDs = null;
          try
          {
             f.Cursor = Cursors.WaitCursor;
@@ -91,6 +92,7 @@ namespace Telvinia.TE.Client
             }
 
             pgds.Open(Telvinia.Component.PrgSinkDummy.I);
+            openedDs = pgds;
 
             if (tm != null)
             {
@@ -150,6 +152,11 @@ namespace Telvinia.TE.Client
          {
             ErrorManager.Write("Could not create session", e);
             ExTEMessageBoxIF.ActiveUIFB.ShowError("error.OpenDB", dbname, e.Message);
+            if (openedDs != null)
+            {
+               openedDs.Close();
+               openedDs.Dispose();
+            }
             s.Set();
             s.Terminologies = null;
             s.TM = null;
@@ -232,7 +239,10 @@ namespace Telvinia.TE.Client
 
       private void HandleClickDatabaseLogout(object sender, EventArgs e)
       {
-         DatabaseLogout();
+         if (!DatabaseLogout())
+         {
+            return;
+         }
          // now login as ourselves
          Session_.TEMaster = ExtSession.DatabaseLogin(Session_, null);
          if (Session_.TEMaster == null)
@@ -444,6 +454,8 @@ namespace Telvinia.TE.Client
             CloseSplash();
             ErrorManager.Write("Could not create session", e3);
             ExTEMessageBoxIF.ActiveUIFB.ShowError("error.GenericError", e3.Message);
+            ds.Close();
+            ds.Dispose();
             Session_.Set();
             Session_.Terminologies = null;
             Session_.TM = null;
