@@ -652,9 +652,11 @@ namespace Telvinia.TE.Client
                 Version actVersion;
                 try
                 {
-                    StreamReader sr = new StreamReader(Path.Combine(dictionaryPath, "version.txt"));
-                    actVersion = new Version(sr.ReadLine());
-                    sr.Close();
+                    using (StreamReader sr = new StreamReader(Path.Combine(dictionaryPath, "version.txt")))
+                    {
+                        actVersion = new Version(sr.ReadLine());
+                        sr.Close();
+                    }
                 }
                 catch (Exception)
                 {
