@@ -1,6 +1,6 @@
 /*
  * Stand-in for the COM library olexlsf (an .xls file object), which can't be had here. It has
- * only the members 013_TelviniaSpreadsheet (SpreadsheetXLS, SheetXLS) calls and hands them on to
+ * only the members Telvinia.Spreadsheet (SpreadsheetXLS, SheetXLS) calls and hands them on to
  * NPOI's HSSF (.xls, BIFF8). Sheet, row and column numbers are 1-based, as in olexlsf. Colours
  * given as RGB ints are Win32 COLORREFs (0x00BBGGRR; higher bits are ignored) and take the nearest
  * colour of the workbook palette. A cell's format change derives a new cell style from its

@@ -1,8 +1,0 @@
-namespace Telvinia.Data.Base
-{
-    public enum TermCompEnum
-    {
-        TextAscending,
-        TextDescending,
-    }
-}
