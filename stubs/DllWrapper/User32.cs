@@ -1,4 +1,4 @@
-// Stand-in for DllWrapper.User32 (a user32 wrapper library, not to be had here), with the one call 021's
+// Stand-in for DllWrapper.User32 (a user32 wrapper library, not to be had here), with the one call Telvinia.TE.Forms'
 // ToolTipWindow makes: ShowWindow on a WinForms window, done through the control that owns the handle. Mono's Form
 // focuses itself (or its first control) when made visible, ShowWithoutActivation or not; a disabled one cannot, so
 // the window is made visible disabled and then enabled again: the focus stays where it was (SW_SHOWNOACTIVATE).

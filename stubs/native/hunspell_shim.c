@@ -1,7 +1,7 @@
 /*
- * Stand-in for the Windows libhunspell.dll that 007 HunspellWrappers imports (old hunspell_* exports):
+ * Stand-in for the Windows libhunspell.dll that HunspellWrappers imports (old hunspell_* exports):
  * a shim handing each call on to Debian's libhunspell (Hunspell_*). Mapped by the dllmap in App.config.
- * 007 puts one byte of the dictionary's encoding into each char (SpellCheck.ConvertFromUnicode) and
+ * SpellCheck puts one byte of the dictionary's encoding into each char (SpellCheck.ConvertFromUnicode) and
  * Mono marshals LPStr as UTF-8, so words come in as UTF-8 of the chars U+0000..U+00FF: the shim turns
  * them back into those bytes (UTF-8 -> ISO-8859-1), and the words it returns the other way round.
  * Built by TelviniaTE.csproj (target BuildNative): gcc -shared -fPIC ... -lhunspell

@@ -10,7 +10,7 @@
 
 typedef int BOOL;
 
-/* user32: caret (021 User32Wrappers): the one caret of the process, not drawn; its position is kept
+/* user32: caret (User32Wrappers): the one caret of the process, not drawn; its position is kept
    for GetCaretPos, which the text box reads to move the caret between lines */
 static int caret_made, caret_x, caret_y;
 BOOL CreateCaret(void *hWnd, int hBitmap, int nWidth, int nHeight) { caret_made = 1; caret_x = caret_y = 0; return 1; }
@@ -22,7 +22,7 @@ BOOL HideCaret(void *hWnd) { return 0; }
 BOOL SetCaretBlinkTime(uint32_t msecs) { return 0; }
 uint32_t GetCaretBlinkTime(void) { return 530; } /* the Windows default */
 
-/* user32: windows and messages (003 Win32Helpers, 024 EXTWfSd), regions (009 GDIWrappers), icons (024) */
+/* user32: windows and messages (Win32Helpers, EXTWfSd), regions (GDIWrappers), icons (WinDialogTE, ExFileDialog) */
 void *FindWindowEx(void *hwndParent, void *hwndChildAfter, const char *lpszClass, const char *lpszWindow) { return 0; }
 intptr_t SendMessage(void *hWnd, uint32_t msg, intptr_t wParam, intptr_t lParam) { return 0; }
 BOOL PostMessage(void *hWnd, uint32_t msg, intptr_t wParam, intptr_t lParam) { return 0; }
@@ -30,12 +30,12 @@ short GetKeyState(int vKey) { return 0; } /* no key down, no toggle */
 BOOL LockWindowUpdate(void *hWndLock) { return 0; }
 BOOL InvertRgn(void *hdc, void *hrgn) { return 0; }
 BOOL InvertRect(void *hdc, void *rect) { return 0; }
-BOOL DestroyIcon(void *hIcon) { return 0; } /* 024 WinDialogTE, ExFileDialog: the HICON of Bitmap.GetHicon is libgdiplus's, left to it */
+BOOL DestroyIcon(void *hIcon) { return 0; } /* WinDialogTE, ExFileDialog: the HICON of Bitmap.GetHicon is libgdiplus's, left to it */
 
-/* kernel32 (003 Win32Helpers) */
+/* kernel32 (Win32Helpers) */
 int GetCurrentThreadId(void) { return (int)syscall(SYS_gettid); }
 
-/* gdi32 (009 GDIWrappers, 012 Pict) */
+/* gdi32 (GDIWrappers, Rtf's Pict) */
 int SetBkMode(void *hdc, int mode) { return 0; }
 void *SelectObject(void *hdc, void *hgdiObj) { return 0; }
 BOOL DeleteObject(void *hObject) { return 0; }
@@ -52,5 +52,5 @@ BOOL SetWorldTransform(void *hdc, const void *form) { return 0; }
 BOOL GetWorldTransform(void *hdc, void *form) { return 0; }
 uint32_t GetEnhMetaFileBits(int hemf, int cbBuffer, unsigned char *lpbBuffer) { return 0; }
 
-/* hhctrl.ocx (026 frmMain, EntryPoint HtmlHelpW): no help viewer */
+/* hhctrl.ocx (frmMain, EntryPoint HtmlHelpW): no help viewer */
 void *HtmlHelpW(void *hwnd, const uint16_t *file, uint32_t cmd, uintptr_t data) { return 0; }

@@ -1,16 +1,16 @@
 #!/usr/bin/env python3
 """Stand-in for the web hosts the program calls, on loopback HTTP (Python 3, standard library only):
 
-- DeepL (002 DeepLTranslater):  GET  /v1/translate?text=&source_lang=&target_lang=&auth_key=&preserve_formatting=&split_sentences=
+- DeepL (DeepLTranslater):  GET  /v1/translate?text=&source_lang=&target_lang=&auth_key=&preserve_formatting=&split_sentences=
   reply {"translations":[{"detected_source_language":"DE","text":"..."}]}, or an error status with {"message":"..."}:
   403 wrong auth_key, 400 bad request (no text, language not served), 413 text longer than --max-chars,
   429 more than --rate requests in one second, 456 character quota (--quota) used up.
-- Google (002 GoogleTranslater): GET /language/translate/v2?key=&source=&target=&q=&callback=
+- Google (GoogleTranslater): GET /language/translate/v2?key=&source=&target=&q=&callback=
   JSONP reply callback({"data": {"translations": [{"translatedText": "..."}]}}), errors as JSONP too (status 200):
   "API key not valid" (wrong key), "Daily Limit Exceeded" (quota used up), reason "invalid" (too long, language).
-- Microsoft (002 MicrosoftTranslater): GET /V1/Http.svc/GetLanguages?appId= (one code a line),
+- Microsoft (MicrosoftTranslater): GET /V1/Http.svc/GetLanguages?appId= (one code a line),
   POST /V1/Http.svc/Translate?appId=&from=&to= with a text/plain body, plain-text reply; 400 for a wrong appId.
-- Update server (003 UpdateCheck, 026 dictionary check): GET of any other path gives the version file
+- Update server (UpdateCheck, the client's dictionary check): GET of any other path gives the version file
   <version><lastversion/><downloadurl/><downloadtext/><de_DE/><en_GB/></version> for --version.
 
 Translations are computed from the request: word by word through the small glossary below (case kept); words it

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace TelviniaTE.Tests
 {
-    // Auto completion (001 WrapperBase, CompletionWindowStatus, PopupWindow) over a plain text box.
+    // Auto completion (WrapperBase, CompletionWindowStatus, PopupWindow) over a plain text box.
     public class AutoCompletionTests
     {
         private class Texts : ITextProvider, IIconProvider

@@ -67,7 +67,7 @@ namespace TelviniaTE.Tests
             File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "webservices.pid"), p.Id.ToString());
     }
 
-    // Auto translation (002) through each service's translater against the stand-in; the jobs of the main form's
+    // Auto translation (Telvinia.AutoTranslation) through each service's translater against the stand-in; the jobs of the main form's
     // windows on the tests' one UI thread (MainWindows.Run), as every form of this class.
     public class AutoTranslationTests : IClassFixture<WebServicesStandIn>
     {

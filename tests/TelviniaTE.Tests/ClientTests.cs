@@ -49,7 +49,7 @@ namespace TelviniaTE.Tests
         }
     }
 
-    // The start (026) and the main window's own tools, as Program.Main starts it (without a licence: style Te), each
+    // The start (Telvinia.TE.Client) and the main window's own tools, as Program.Main starts it (without a licence: style Te), each
     // through the menu item, toolbar button or handler the user reaches; message boxes are recorded.
     [Collection("LicData")]
     public class ClientTests : IClassFixture<UpdateServerStandIn>, IDisposable

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace TelviniaTE.Tests
 {
-    // 003/010 text and file helpers the data sources rest on: string conversions, text files with a
+    // Text and file helpers (Telvinia.Component, Telvinia.Belneren.IOStream) the data sources rest on: string conversions, text files with a
     // byte order mark, stream copies, file checks, progress.
     public class ComponentIOTests
     {

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace TelviniaTE.Tests
 {
-    // 003 Component: paths, collection/dictionary helpers, flag covering, the licence file reader (ConfigFile), downloads.
+    // Telvinia.Component: paths, collection/dictionary helpers, flag covering, the licence file reader (ConfigFile), downloads.
     public class ComponentTests
     {
         [Fact]

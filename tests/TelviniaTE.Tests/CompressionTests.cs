@@ -7,7 +7,7 @@ using Xunit;
 
 namespace TelviniaTE.Tests
 {
-    // Compressed files (010 CompressedFileStream) through the native Telvinia.IO.Compression library.
+    // Compressed files (CompressedFileStream) through the native Telvinia.IO.Compression library.
     public class CompressionTests
     {
         [Fact]

@@ -12,7 +12,7 @@ using System;
 
 namespace TelviniaTE.Tests
 {
-    // 019 InTouch XML and 017 conversions: InTouch windows through the "convert" command, the InTouch document
+    // InTouch XML (Telvinia.TE.DataSource.IntouchXml) and CVMore conversions: InTouch windows through the "convert" command, the InTouch document
     // to the common document and back, Siemens PL workbooks, strike lists (black/white lists), TIA project lists.
     public class ConversionCVMoreTests
     {
@@ -111,7 +111,7 @@ namespace TelviniaTE.Tests
             Assert.Equal("win00013.Text2;Text;1;1", doc.Rows.Single().prps[RowPrpEnum.ctx]);
         }
 
-        // the round-trip harness of 017 (StepConversionDirect): 01/<fn>.<ext> -> 02/<fn>.xlsx, copied to 03, -> 04/<fn>.<ext>
+        // the round-trip harness of CVMore (StepConversionDirect): 01/<fn>.<ext> -> 02/<fn>.xlsx, copied to 03, -> 04/<fn>.<ext>
         class Run : StepConversionDirect
         {
             public Run(CvCsToComIF cv, ProjektFilesVV vv) { Conv = cv; vvFiles = vv; }
@@ -156,7 +156,7 @@ namespace TelviniaTE.Tests
 
         static readonly CulPair deen = new CulPair(CulFac.FromIETF("de-DE"), CulFac.FromIETF("en-US"));
 
-        // 019 alarm comments through the harness: xml -> TE workbook -> xml, the translation written back
+        // InTouch alarm comments through the harness: xml -> TE workbook -> xml, the translation written back
         [Fact]
         public void IntouchAlarmCommentsThroughTheHarness()
         {

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace TelviniaTE.Tests
 {
-    // 005 conversion: the editor's own JSON model, the TE-CSV/TE-XLSX exchange files, the "convert" command line and the
+    // Conversion (Telvinia.Data.Base): the editor's own JSON model, the TE-CSV/TE-XLSX exchange files, the "convert" command line and the
     // round-trip harness, Lokalise JSON, XBraberix XAML, TBX and TMX, the InTouch strike list.
     public class ConversionTests : IDisposable
     {
@@ -149,7 +149,7 @@ namespace TelviniaTE.Tests
             Assert.Equal("ガイド パン A", cv.Vers("ｶﾞｲﾄﾞ ﾊﾟﾝ A"));
         }
 
-        // the harness of 017's Tests folder: app file -> TE-XLSX (02), copied to 03, -> app file (04)
+        // the harness of src/Tests: app file -> TE-XLSX (02), copied to 03, -> app file (04)
         class TeRun : StepConversionDirect
         {
             public TeRun(string wrk) { vvFiles = ProjektFilesVV.PartDQuadF(FileExtEnum.csv, wrk, "plant", "plant"); }

@@ -25,7 +25,7 @@ using Xunit;
 
 namespace TelviniaTE.Tests
 {
-    // 018 file data sources: DSFac picks the format by extension and content, the data source loads the texts,
+    // File data sources: DSFac picks the format by extension and content, the data source loads the texts,
     // saves a changed target into the file (through its work copy) and the file reads back the same way.
     // Every test file holds the source text "Hallo" and the target "Hello" in its first row.
     // The file jobs of the main window run its actions on a session as frmMain fills it, without a licence (style Te):

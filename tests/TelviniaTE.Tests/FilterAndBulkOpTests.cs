@@ -14,7 +14,7 @@ using Xunit;
 
 namespace TelviniaTE.Tests
 {
-    // Filters of the translation grid (016: which rows a filter keeps) and bulk operations (016: how each
+    // Filters of the translation grid (which rows a filter keeps) and bulk operations (how each
     // changes the target text, edit state or flags of the rows), on a data source held in memory.
     public class FilterAndBulkOpTests
     {
@@ -255,7 +255,7 @@ namespace TelviniaTE.Tests
             Assert.Equal(Enumerable.Range(0, 50).Where(i => i % 3 == 0).Select(i => i.ToString()), Kept(ds, new ThreadedEqual(ds.EffCuls)));
         }
 
-        // the grid's row cache (005 DataRowCacheTrn) on a table with a number column
+        // the grid's row cache (DataRowCacheTrn) on a table with a number column
         private static DataRowCacheTrn NumberCache(params object[] numbers)
         {
             var t = new DataTable();

@@ -22,7 +22,7 @@ using Xunit;
 
 namespace TelviniaTE.Tests
 {
-    // Editing jobs of the translation grid (026 WindowTranslation) as frmMain joins them: bulk operations of the menus
+    // Editing jobs of the translation grid (WindowTranslation) as frmMain joins them: bulk operations of the menus
     // on the selected rows, edit states and flags, the clipboard over several cells, the expanded editor. The main
     // window as Program.Main makes it, a WinCC 7 text library opened as File › Open opens it, the message boxes
     // recorded; all on the tests' one UI thread (UiAnswers.Run).

@@ -21,7 +21,7 @@ using Xunit;
 
 namespace TelviniaTE.Tests
 {
-    // Editing in the translation grid (026 WindowTranslation) as frmMain joins it: the main window as Program.Main
+    // Editing in the translation grid (WindowTranslation) as frmMain joins it: the main window as Program.Main
     // makes it, a WinCC 7 text library opened as File › Open opens it (languages taken as found), the message boxes
     // recorded. Runs on a thread named TEMain, like the program's main thread.
     [Collection("LicData")]

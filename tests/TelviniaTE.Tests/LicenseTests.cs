@@ -7,7 +7,7 @@ using Xunit;
 
 namespace TelviniaTE.Tests
 {
-    // The licence check (022): without a licence file the dongle stand-ins find nothing and the editor is the basic
+    // The licence check (Telvinia.TE.LicenseCheck): without a licence file the dongle stand-ins find nothing and the editor is the basic
     // style; only licence entries whose key matched count.
     [Collection("LicData")]
     public class LicenseTests

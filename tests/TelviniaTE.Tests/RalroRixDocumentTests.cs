@@ -5,7 +5,7 @@ using Xunit;
 
 namespace TelviniaTE.Tests
 {
-    // The editor's cell document (006): a formatted cell is parsed by the parser its content type
+    // The editor's cell document (Telvinia.Data.RalroRix): a formatted cell is parsed by the parser its content type
     // names, edited as plain text with fields kept as images, and written back as the same markup.
     public class RalroRixDocumentTests
     {

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace TelviniaTE.Tests
 {
-    // 011: which characters a code page holds (the code-page search and filter), and the flag images.
+    // Telvinia.Resources: which characters a code page holds (the code-page search and filter), and the flag images.
     public class ResourcesTests
     {
         [Fact]

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace TelviniaTE.Tests
 {
-    // 012: the selected cells of the translation grid as an RTF table (what a copy puts on the clipboard besides text).
+    // Rtf: the selected cells of the translation grid as an RTF table (what a copy puts on the clipboard besides text).
     public class RtfTests
     {
         [Fact]

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace TelviniaTE.Tests
 {
-    // Find and replace in a grid (015 search engines over GridTraverser), the grid in virtual mode over a table
+    // Find and replace in a grid (search engines of Telvinia.TE.Components.Search over GridTraverser), the grid in virtual mode over a table
     // like the translation window; column 1 is searched, column 0 holds decoys.
     public class SearchTests
     {

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace TelviniaTE.Tests
 {
-    // User settings (014 TEUserSettings over TEUserSettingsProvider), in a user folder of their own.
+    // User settings (TEUserSettings over TEUserSettingsProvider), in a user folder of their own.
     public class SettingsTests
     {
         public SettingsTests()

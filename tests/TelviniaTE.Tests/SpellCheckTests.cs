@@ -13,7 +13,7 @@ using Xunit;
 
 namespace TelviniaTE.Tests
 {
-    // Spell check (007 SpellCheck over HunspellWrappers) with Debian's dictionaries (hunspell-en-us, hunspell-de-de),
+    // Spell check (SpellCheck over HunspellWrappers) with Debian's dictionaries (hunspell-en-us, hunspell-de-de),
     // and as the main form runs it: the dictionary folder of Options, the dictionary per language of Project ›
     // Properties, the marks in the translation grid and the editor, its context menu, the own words and the
     // spelling filter.

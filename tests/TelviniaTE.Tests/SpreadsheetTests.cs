@@ -9,8 +9,8 @@ using Xunit;
 
 namespace TelviniaTE.Tests
 {
-    // 013: cells written through SpreadSheetFac come back from the saved file, .xls (olexlsf stand-in on NPOI) and .xlsx (EPPlus).
-    // 005: values, formats and sum formulas injected into an existing workbook (ExtracInjecXlx*EPP).
+    // Telvinia.Spreadsheet: cells written through SpreadSheetFac come back from the saved file, .xls (olexlsf stand-in on NPOI) and .xlsx (EPPlus).
+    // Telvinia.Data.Base: values, formats and sum formulas injected into an existing workbook (ExtracInjecXlx*EPP).
     public class SpreadsheetTests
     {
         [Theory]

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace TelviniaTE.Tests
 {
-    // The text box the translation grid edits its cells in (021 TETextBox over its TextArea): typing,
+    // The text box the translation grid edits its cells in (TETextBox over its TextArea): typing,
     // selection, deletion, undo/redo and the clipboard on a formatted document, written back as markup.
     public class TextEditingTests
     {

@@ -20,7 +20,7 @@ namespace TelviniaTE.Tests
 {
     // Translation memories (tm_<n>) on PostgreSQL: made from the shipped SQLCreateDBTranslationMemory
     // scripts (version 5), entries written and found again as fuzzy matches; the TM jobs as the TM window's menu,
-    // ActionsTM and the 023 workers run them for an open translation DB (behind the licence gate: the menu's handlers).
+    // ActionsTM and the Telvinia.TE.Ops workers run them for an open translation DB (behind the licence gate: the menu's handlers).
     [Collection("LicData")]
     public class TranslationMemoryDBTests : IDisposable
     {

@@ -16,7 +16,7 @@ using Xunit;
 
 namespace TelviniaTE.Tests
 {
-    // The dialogs of 025 (search, options, properties, term filter) and the progress dialog of 024.
+    // The dialogs of Telvinia.UIForms.TE (search, options, properties, term filter) and the progress dialog of Telvinia.UIForms.
     // All on the tests' UI thread: a form made on another thread keeps Mono's WinForms from starting the progress dialogs' jobs.
     public class UIFormsTETests
     {

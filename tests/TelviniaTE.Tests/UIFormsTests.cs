@@ -5,7 +5,7 @@ using Xunit;
 
 namespace TelviniaTE.Tests
 {
-    // The layout of the uc* panels that every dialog of 024/025 is built from.
+    // The layout of the uc* panels that every dialog of Telvinia.UIForms (and .TE) is built from.
     public class UIFormsTests
     {
         [Fact]
