@@ -22,16 +22,16 @@ public abstract class ucTermPropBase : ucPanel {
 		ucBRABEVIOPos  = new ucBRABEVIOInputPOS();
 		ucTxtCom  = new ucTextInput("Beschreibung");
 		 if (showAuthor) {
-			ucChu  = new ucTextInput("Erstellung Author") {
+			ucCreateUser  = new ucTextInput("Erstellung Author") {
 				Enabled = false
 			};
-			ucChd  = new ucDateInput("Erstellung Datum") {
+			ucCreateDate  = new ucDateInput("Erstellung Datum") {
 				Enabled = false
 			};
-			ucCru  = new ucTextInput("Aenderung Author") {
+			ucChangeUser  = new ucTextInput("Aenderung Author") {
 				Enabled = false
 			};
-			ucCrd  = new ucDateInput("Aenderung Datum") {
+			ucChangeDate  = new ucDateInput("Aenderung Datum") {
 				Enabled = false
 			};
 		}
@@ -44,7 +44,7 @@ public abstract class ucTermPropBase : ucPanel {
 
 		ucBRABEVIOCul.Enabled = false;
 		if (showAuthor) {
-			lo.Wrap(ucBRABEVIOTyp,ucTxtTxt,ucBRABEVIOCul,ucTxtCat,ucBRABEVIOPos,ucTxtCom ,ucChu,ucChd,ucCru, ucCrd );}
+			lo.Wrap(ucBRABEVIOTyp,ucTxtTxt,ucBRABEVIOCul,ucTxtCat,ucBRABEVIOPos,ucTxtCom ,ucCreateUser,ucCreateDate,ucChangeUser, ucChangeDate );}
 		else {
 			lo.Wrap(ucBRABEVIOTyp,ucTxtTxt,ucBRABEVIOCul,ucTxtCat,ucBRABEVIOPos,ucTxtCom );
 		}
@@ -54,13 +54,13 @@ public abstract class ucTermPropBase : ucPanel {
 	public ucBRABEVIOInputCul        ucBRABEVIOCul { get; }
 	public ucBRABEVIOInputTermType        ucBRABEVIOTyp     { get; private set; }
 	public ucBRABEVIOInputPOS        ucBRABEVIOPos  { get; }
-	public ucDateInput                 ucCrd   { get; }
-	public ucDateInput                 ucChd   { get; }
+	public ucDateInput                 ucChangeDate   { get; }
+	public ucDateInput                 ucCreateDate   { get; }
 	public ucTextInput ucTxtCom { get; }
 	public ucTextInput ucTxtCat { get; }
 	public ucTextInput ucTxtTxt { get; }
-	public ucTextInput ucCru { get; }
-	public ucTextInput ucChu { get; }
+	public ucTextInput ucChangeUser { get; }
+	public ucTextInput ucCreateUser { get; }
 
 	[Browsable(false)]
 	public bool Edited {
@@ -137,7 +137,7 @@ public class ucTermPropEditorEx : ucTermPropBase {
 	[Browsable(false)]
 	public TrmDataEx TermData {
 		get {
-			var r =  new TrmDataEx(ucBRABEVIOTyp.SelectedItem, ucTxtTxt.Val, ucCrd.Val,ucCru.Val,ucChd.Val,ucChu.Val, ucBRABEVIOCul.SelectedItem, ucTxtCat.Val, ucBRABEVIOPos.SelectedItem, ucTxtCom.Val);
+			var r =  new TrmDataEx(ucBRABEVIOTyp.SelectedItem, ucTxtTxt.Val, ucChangeDate.Val,ucChangeUser.Val,ucCreateDate.Val,ucCreateUser.Val, ucBRABEVIOCul.SelectedItem, ucTxtCat.Val, ucBRABEVIOPos.SelectedItem, ucTxtCom.Val);
 			return r;
 		}
 		set {
@@ -150,10 +150,10 @@ public class ucTermPropEditorEx : ucTermPropBase {
 			ucBRABEVIOPos.SelectedItem = value==null?PartOfSpeech.Unspecified:trm_.POS;
 			ucTxtCom. Val         = value == null ? null       :trm_.Dsc;
 			ucBRABEVIOCul.SelectedItem = value==null?null:trm_.Cul;
-			ucCrd.   Val          = value == null ? max         :trm_.ChangeDate;
-			ucChd.   Val          = value == null ? max         :trm_.CreateDate; ;
-			ucCru.   Val          = value == null ? null       :trm_.ChangeUser; ;
-			ucChu.   Val          = value == null ? null       :trm_.CreateUser;
+			ucChangeDate.   Val          = value == null ? max         :trm_.ChangeDate;
+			ucCreateDate.   Val          = value == null ? max         :trm_.CreateDate; ;
+			ucChangeUser.   Val          = value == null ? null       :trm_.ChangeUser; ;
+			ucCreateUser.   Val          = value == null ? null       :trm_.CreateUser;
 			ucBRABEVIOTyp. Enabled		= ucTxtTxt.  Enabled = ucTxtCat. Enabled = ucBRABEVIOPos.Enabled = ucTxtCom. Enabled = (trm_!=null);
 			susp             = false;
 			Edited           = false;
