@@ -137,8 +137,7 @@ public class ucTermPropEditorEx : ucTermPropBase {
 	[Browsable(false)]
 	public TrmDataEx TermData {
 		get {
-			var r =  new TrmDataEx(ucBRABEVIOTyp.SelectedItem, ucTxtTxt.Val, ucChangeDate.Val,ucChangeUser.Val,ucCreateDate.Val,ucCreateUser.Val, ucBRABEVIOCul.SelectedItem, ucTxtCat.Val, ucBRABEVIOPos.SelectedItem, ucTxtCom.Val);
-			return r;
+			return new TrmDataEx(ucBRABEVIOTyp.SelectedItem, ucTxtTxt.Val, ucChangeDate.Val,ucChangeUser.Val,ucCreateDate.Val,ucCreateUser.Val, ucBRABEVIOCul.SelectedItem, ucTxtCat.Val, ucBRABEVIOPos.SelectedItem, ucTxtCom.Val);
 		}
 		set {
 			if (trm_ == value) return;
