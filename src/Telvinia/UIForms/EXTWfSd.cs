@@ -21,10 +21,10 @@ namespace Telvinia.UIForms
         public static object Invoke(this Form f, Action a) => f.Invoke((Delegate)a);
         public static Size reqLinSize(this IEnumerable<Control> ctls, bool horz)
         {
-            var tot0 = horz ? ctls.Sum(p => p.exWdtMgn()) : ctls.Max(p => p.exWdtMgn());
-            var tot1 = horz ? ctls.Max(p => p.exHgtMgn()) : ctls.Sum(p => p.exHgtMgn());
+            var width = horz ? ctls.Sum(p => p.exWdtMgn()) : ctls.Max(p => p.exWdtMgn());
+            var height = horz ? ctls.Max(p => p.exHgtMgn()) : ctls.Sum(p => p.exHgtMgn());
 
-            return new Size(tot0, tot1);
+            return new Size(width, height);
         }
         public static Point exAdd(this Point p1, Point p2) => new Point(p1.X + p2.X, p1.Y + p2.Y);
         public static Size toInt(this SizeF szf) => new Size((int)Math.Ceiling(szf.Width), (int)Math.Ceiling(szf.Height));
