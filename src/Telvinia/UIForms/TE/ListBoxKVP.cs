@@ -40,8 +40,8 @@ namespace Telvinia.UIForms.TE
       var (ky, v) = f(Items[e.Index]);
       var s_kv = gr.MeasureString(ky + v, FONT);
       var s_v = gr.MeasureString(v, FONT);
-      e.ItemWidth = XOffset + (int)s_v.Width + 4;
-      e.ItemHeight= (int)s_kv.Height + 4;
+      e.ItemWidth = XOffset + (int)s_v.Width + PAD2;
+      e.ItemHeight= (int)s_kv.Height + PAD2;
     }
 
     protected override void hDrawItem(object o, DrawItemEventArgs e)
