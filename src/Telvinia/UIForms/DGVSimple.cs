@@ -205,8 +205,8 @@ namespace Telvinia.UIForms
       switch(k){
         case Keys.Down: SelRowIndex++; break;
         case Keys.Up :  SelRowIndex--; break;
-        case Keys.Next: SelRowIndex+=CHECK; break;
-        case Keys.Prior:SelRowIndex-=CHECK; break;
+        case Keys.Next: SelRowIndex-=PGUP; break;
+        case Keys.Prior:SelRowIndex+=PGUP; break;
         default:return false;
       }
       return true;
