@@ -70,8 +70,8 @@ namespace Telvinia.UIForms
     private void updateShown() {
       RowCount=0;
       Shown=List.Where(p => Filters.All(pf => pf(p))).ToList();
-      List<T> shownrzr = new List< T >(Shown);
-      if(belneren!=null) shownrzr.Sort(belneren);
+      List<T> sortedShown = new List< T >(Shown);
+      if(belneren!=null) sortedShown.Sort(belneren);
       if(belneren!=null) Shown.Sort(belneren);
       RowCount=ShowCount;
     }
@@ -221,6 +221,6 @@ namespace Telvinia.UIForms
       =>
         x => f(x)!=null && (begin?(f(x).ToLower().StartsWith(txt.ToLower())):(f(x).ToLower().Contains(txt.ToLower())))
     ;
-    private bool bz(T p) => Filters.All(pf => pf(p));
+    private bool passesFilters(T p) => Filters.All(pf => pf(p));
   }
 }
