@@ -16,15 +16,15 @@ namespace Telvinia.UIForms
     }
 
     private void dgServers_CellValidating(object sender, DataGridViewCellValidatingEventArgs e) {
-      bool erron=false;
+      bool invalid=false;
       string sn=e.FormattedValue as string;
       if(e.ColumnIndex==0){
         try {
           if(ExString.exIsNullOrWS(sn)) throw new HostArgumentException();
           ExtFullDBAddress.GetServerAndPort(sn);
-        } catch(HostArgumentException) { erron=true; } catch(Exception) { throw; }
-        setValid(e.RowIndex,erron);
-        this[e.ColumnIndex,e.RowIndex].ErrorText=(erron?"Server name must not be empty":"");
+        } catch(HostArgumentException) { invalid=true; } catch(Exception) { throw; }
+        setValid(e.RowIndex,invalid);
+        this[e.ColumnIndex,e.RowIndex].ErrorText=(invalid?"Server name must not be empty":"");
       }
     }
 
