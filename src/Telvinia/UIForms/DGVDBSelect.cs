@@ -23,14 +23,14 @@ namespace Telvinia.UIForms
 
 
     public const string zzzstr = null;
-    public static readonly (string txt,int width,bool visible) COLDB = (Datenbank,150,true);
-    public static readonly (string txt,int width,bool visible) ColCrd = (CreateDate,40,true);
-    public static readonly (string txt,int width,bool visible) COLVersion = (Version,40,false);
-    public static readonly (string txt,int width,bool visible) COLTxtCnt = (TxtCnt,40,true);
-    public static readonly (string txt,int width,bool visible) COLSRC = (SourceCul,100,true);
-    public static readonly (string txt,int width,bool visible) COLART = (ProjectArt,100,false);
-    public static readonly (string txt,int width,bool visible) COLNO = (ProjectNo,40,false);
-    public static readonly (string txt,int width,bool visible) COLORG = (OrgName,100,true);
+    public static readonly (string txt,int width,bool visible) COLDB = (Datenbank,LONG,true);
+    public static readonly (string txt,int width,bool visible) ColCrd = (CreateDate,DATE,true);
+    public static readonly (string txt,int width,bool visible) COLVersion = (Version,NUM,false);
+    public static readonly (string txt,int width,bool visible) COLTxtCnt = (TxtCnt,NUM,true);
+    public static readonly (string txt,int width,bool visible) COLSRC = (SourceCul,TEXT,true);
+    public static readonly (string txt,int width,bool visible) COLART = (ProjectArt,TEXT,false);
+    public static readonly (string txt,int width,bool visible) COLNO = (ProjectNo,NUM,false);
+    public static readonly (string txt,int width,bool visible) COLORG = (OrgName,TEXT,true);
     public static readonly (string txt,int width,bool visible) COLZZZ = (zzzstr,0,false);
     public abstract List< (string txt,int width,bool visible) > Cols { get; }
     public abstract List< string > FilCols { get; }

@@ -19,12 +19,12 @@ namespace Telvinia.UIForms {
                 return d[c];
             }
             AddCol("DB", 80, true);
-            AddCol("Version", 40, true);
+            AddCol("Version", NUM, true);
             AddCol("Source", 40, true);
-            AddCol("Entries", 40, true);
-            AddCol("Tmp. Entries", 40, true);
-            AddCol("Creation", 40, true);
-            AddCol("Last Change", 40, true);
+            AddCol("Entries", NUM, true);
+            AddCol("Tmp. Entries", NUM, true);
+            AddCol("Creation", DATE, true);
+            AddCol("Last Change", DATE, true);
             evCVNeed += f;
             SetData(tms);
         }
