@@ -255,7 +255,7 @@ namespace Telvinia.UIForms.TE
 			{
 				var i = ucGrid.SelectedIndex;
 				Termi.DelRel(rel);
-				updateGridContent2();
+				updateGridContent();
 				FillListInput(ucListTrmTgt);
 				FillListInputandSel(ucListTrmSrc, GridSelection);
 				ucListTrmSrc.Select();
@@ -275,7 +275,7 @@ namespace Telvinia.UIForms.TE
 			return td;
 		}
 
-		void AddTrm2InControl(bool src)
+		void AddTrmInControl(bool src)
 		{
 			using (updateControlEvent.getToken())
 			{
@@ -290,7 +290,7 @@ namespace Telvinia.UIForms.TE
 			}
 		}
 
-		void AddTrm1Dialog(bool src)
+		void AddTrmByDialog(bool src)
 		{
 			var cul = src ? dsCuls.Src : dsCuls.Tgt;
 			using (updateControlEvent.getToken())
@@ -318,11 +318,11 @@ namespace Telvinia.UIForms.TE
 
 		void hAddTrmSrc()
 		{
-			AddTrm2InControl(true);
+			AddTrmInControl(true);
 		}
 		void hAddTrmTgt()
 		{
-			AddTrm2InControl(false);
+			AddTrmInControl(false);
 		}
 
 		void hRemTrm(bool src)
@@ -457,7 +457,7 @@ namespace Telvinia.UIForms.TE
 		{
 			using (updateControlEvent.getToken())
 			{
-				updateGridContent2();
+				updateGridContent();
 				if ((ucGrid.SelectedItem == null) && (ucGrid.ItemsFlt.Count > 0))
 				{
 					ucGrid.SelectedItem = ucGrid.ItemsFlt.First();
@@ -471,12 +471,12 @@ namespace Telvinia.UIForms.TE
 			var oldsel = GridSelection;
 			using (ucGrid.tmActRow.getToken())
 			{
-				updateGridContent2();
+				updateGridContent();
 			}
 			ucGrid.trySelect(sel, oldsel, ucGrid.ItemsFlt.FirstOrDefault());
 			ucGrid.Refresh();
 		}
-		void updateGridContent2()
+		void updateGridContent()
 		{
 			var dst =dsCuls == null || TC == null ? new List<TrmIF>() : TC.TrmsByCul(Culs.selSrcs).ToList();
 			dst.Sort(new TermComparer());
