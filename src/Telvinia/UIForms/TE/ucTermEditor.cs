@@ -271,8 +271,7 @@ namespace Telvinia.UIForms.TE
 
 			updateControlEvent.Raise();
 
-			td = tpe.TermData;
-			return td;
+			return tpe.TermData;
 		}
 
 		void AddTrmInControl(bool src)
