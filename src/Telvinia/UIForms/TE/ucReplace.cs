@@ -151,7 +151,7 @@ namespace Telvinia.UIForms.TE
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void HandleMoreLessClick2(object sender, EventArgs e)
+        private void btnOptsLess_Click(object sender, EventArgs e)
         {
             // Shares its body with btnOptsMore_Click; this handler serves the "Options < <"
             // button, the other serves "Options > >".
@@ -440,7 +440,7 @@ namespace Telvinia.UIForms.TE
             this.btnOptsLess.TabIndex = 91;
             this.btnOptsLess.Text = "Options < <";
             this.btnOptsLess.UseVisualStyleBackColor = true;
-            this.btnOptsLess.Click += new System.EventHandler(this.HandleMoreLessClick2);
+            this.btnOptsLess.Click += new System.EventHandler(this.btnOptsLess_Click);
             // 
             // pnlTextEnter
             // 
