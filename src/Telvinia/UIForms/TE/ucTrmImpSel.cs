@@ -50,13 +50,13 @@ namespace Telvinia.UIForms.TE
         {
             updInput();
         }
-        void updInput1()
+        void hideInputs()
         {
             ucFileInputTBX.Visible = ucFileInputTMX.Visible = ucRequireFileDS.Visible = ucRequireListSelTbx.Visible = ucRequireListSelTmx.Visible = ucRequireListSelDS.Visible = false;
         }
         void updInput()
         {
-            updInput1();
+            hideInputs();
             ucFileInputTBX.Visible = ucRadioTrmImpSrc1.TrmTBX;
             ucRequireListSelTbx.Visible = ucRadioTrmImpSrc1.TrmPG;
             ucFileInputTMX.Visible = ucRadioTrmImpSrc1.TMTMX;
