@@ -65,14 +65,14 @@ namespace Telvinia.UIForms
         {
             try
             {
-                var l = int.Parse(this.tbLCID.Text);
-                if (l == 127)
+                var lcid = int.Parse(this.tbLCID.Text);
+                if (lcid == 127)
                 {
                     this.updCtls();
                 }
                 else
                 {
-                    this._cul = Data.Base.CulFac.FromLCID(l);
+                    this._cul = Data.Base.CulFac.FromLCID(lcid);
                 }
             }
             catch (Exception)
