@@ -16,7 +16,7 @@ namespace Telvinia.UIForms {
                 ckSpecChar = new ucCheckInput("Sonderzeichen nicht berücksichtigen", false, CheckState.Checked) { Name = "ckSpecChar" },
                 nmThrshhld = new ucSpinnerIntPrc("Schwellwert in %, ab dem die Übersetzung als Übereinstimmung gilt", false, true, 100) { Name = "nmThrshhld" },
                 new ucSpacer(), new ucLabelSecHead("Verwendete Sprachen:") { Name = "lblUsedCuls" },
-                uc = new ucChkGrpTrmPckCuls { Name = "ckUsedCuls", Items = culs.allTgts, Selection = culs.culs.Tgt.exToList() }, new ucBtnsOKCancel());
+                ckUsedCuls = new ucChkGrpTrmPckCuls { Name = "ckUsedCuls", Items = culs.allTgts, Selection = culs.culs.Tgt.exToList() }, new ucBtnsOKCancel());
         }
 
         #endregion constructor
@@ -25,7 +25,7 @@ namespace Telvinia.UIForms {
         private readonly ucCheckInput ckCaseSens;
         private readonly ucCheckInput ckSpecChar;
         private readonly ucSpinnerIntPrc nmThrshhld;
-        private readonly ucChkGrpTrmPckCuls uc;
+        private readonly ucChkGrpTrmPckCuls ckUsedCuls;
         private readonly ucWrapPanel wp1, wp2;
 
         public int TrheshholdPrc { get { return nmThrshhld.ValInt; } }
@@ -36,7 +36,7 @@ namespace Telvinia.UIForms {
 
         public bool SpecChar { get { return ckSpecChar.Checked; } }
 
-        public List<Cul> TgtCuls { get { return uc.Selection; } }
+        public List<Cul> TgtCuls { get { return ckUsedCuls.Selection; } }
 
         public override bool Valid { get { return TgtCuls.Count > 0; } }
     }
