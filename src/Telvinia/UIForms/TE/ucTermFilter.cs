@@ -11,22 +11,22 @@ public class ucTermFilter : ucFillPanel {
 	private readonly ucCheckFlagsTermType ucCheckFlagsTermType1;
 
 	private readonly ucCheckFlagsPOS       ucCheckFlagsPOS1;
-	private readonly ucTextChkInput        ucTextInput2;
+	private readonly ucTextChkInput        ucTxtCat;
 	private readonly ucWrapPanel pnl;
-	private readonly ucTextChkInput        ucTextInput1;
+	private readonly ucTextChkInput        ucTxtTrm;
 	private bool susp;
 
 	public          ucTermFilter() : this (null)             { }
 	public ucTermFilter(FilterTermiData? data) : base(true) {
-		ucTextInput1 = new ucTextChkInput("SuchText");
-		ucTextInput1.evChg += onCommit;
-		ucTextInput2 = new ucTextChkInput("Kategorie");
-		ucTextInput2.evChg += onCommit;
+		ucTxtTrm = new ucTextChkInput("SuchText");
+		ucTxtTrm.evChg += onCommit;
+		ucTxtCat = new ucTextChkInput("Kategorie");
+		ucTxtCat.evChg += onCommit;
 		ucCheckFlagsTermType1        = new ucCheckFlagsTermType();
 		ucCheckFlagsTermType1.evChg += onCommit;
 		ucCheckFlagsPOS1             = new ucCheckFlagsPOS();
 		ucCheckFlagsPOS1.evChg      += onCommit;
-		pnl = new ucWrapPanel(false, ucTextInput1, ucTextInput2);
+		pnl = new ucWrapPanel(false, ucTxtTrm, ucTxtCat);
 		lo.Fill(pnl, new Size(1200, 161), ucCheckFlagsTermType1, ucCheckFlagsPOS1, pnl);
 		Data = data ?? new FilterTermiData();
 		updateControls();
@@ -93,25 +93,25 @@ public class ucTermFilter : ucFillPanel {
 
 	[Browsable(false)]
 	public string SearchTxtTrm {
-		get => (ucTextInput1.ValueT ?? "").Trim();
-		set => ucTextInput1.ValueT = value;
+		get => (ucTxtTrm.ValueT ?? "").Trim();
+		set => ucTxtTrm.ValueT = value;
 	}
 
 	[Browsable(false)]
 	public bool TxtSns {
-		get => ucTextInput1.ValueB;
-		set => ucTextInput1.ValueB = value;
+		get => ucTxtTrm.ValueB;
+		set => ucTxtTrm.ValueB = value;
 	}
 	[Browsable(false)]
 	public string SearchTxtCat {
-		get => (ucTextInput2.ValueT ?? "").Trim();
-		set => ucTextInput2.ValueT = value;
+		get => (ucTxtCat.ValueT ?? "").Trim();
+		set => ucTxtCat.ValueT = value;
 	}
 
 	[Browsable(false)]
 	public bool CatSns {
-		get => ucTextInput2.ValueB;
-		set => ucTextInput2.ValueB = value;
+		get => ucTxtCat.ValueB;
+		set => ucTxtCat.ValueB = value;
 	}
 
 	public bool Edited => Prev!=Data;
