@@ -18,7 +18,7 @@ public class ucTermAdd : ucTabbed {
 	private TabPage tbdbp => base[dbp];
 	private readonly List<string> dbs;
 	private readonly ucListInputSearchString dblist;
-	private readonly ucRequireFile fp1;
+	private readonly ucRequireFile fileInput;
 	public ucTermAdd(List<string> dbs) : this() {
 		this.dbs = dbs;
 		dblist.ItemsAll = this.dbs;
@@ -37,12 +37,12 @@ public class ucTermAdd : ucTabbed {
 			CloseOnDoubleClick = true,
 		};
 		add(dbp, dblist);
-		fp1 = new ucRequireFile(true, FileExtEnum.TE_DBMS, "Termi:", true);
-		add(tbx, fp1);
+		fileInput = new ucRequireFile(true, FileExtEnum.TE_DBMS, "Termi:", true);
+		add(tbx, fileInput);
 	}
 	public bool useDB => Active==dbp;
-	public bool isOk => useDB ? dblist.SelectedItem!=null : fp1.ValAsFileValid;
-	public string ValFile => fp1.Val;
+	public bool isOk => useDB ? dblist.SelectedItem!=null : fileInput.ValAsFileValid;
+	public string ValFile => fileInput.Val;
 	public string ValDB => dblist.SelectedItem;
 	public string Val => useDB?ValDB:ValFile;
 }

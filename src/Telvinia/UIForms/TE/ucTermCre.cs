@@ -15,7 +15,7 @@ public partial class ucTermCre : ucTabbed {
 	private TabPage tbdbp => base[dbp];
 	private readonly List<string> dbs;
 	private readonly ucListInputSearchString dblist;
-	private readonly ucRequireFile fp1;
+	private readonly ucRequireFile fileInput;
 	private readonly CreationFacIF<TerminologyIF> facDB;
 	private readonly CreationFacIF<TerminologyIF> facTBX;
 	public CreationFacIF<TerminologyIF> activeFac => useDB ? facDB : facTBX;
@@ -40,11 +40,11 @@ public partial class ucTermCre : ucTabbed {
 		};
 		add(dbp, dblist);
 		InitializeComponent();
-		fp1 = new ucRequireFile(true, FileExtEnum.TE_DBMS, "Termi:");
-		add(tbx, fp1);
+		fileInput = new ucRequireFile(true, FileExtEnum.TE_DBMS, "Termi:");
+		add(tbx, fileInput);
 	}
 	public bool useDB => Active==dbp;
-	public string ValFile => fp1.Val;
+	public string ValFile => fileInput.Val;
 	public string ValDB => dblist.SelectedItem;
 	public string Val => useDB?ValDB:ValFile;
 }
