@@ -8,7 +8,7 @@ namespace Telvinia.UIForms.TE {
         public ucCheckFlagsEnumFlagSet(Func<T, string> gDisp, Func<T, T, T> aggr, Func<T, T, bool> sepa) : base(gDisp, true) {
             this.aggr = aggr;
             this.sepa = sepa;
-            this.Items = Items2;
+            this.Items = SingleFlags;
         }
         readonly Func<T, T, T> aggr;
         readonly Func<T, T, bool> sepa;
@@ -26,12 +26,12 @@ namespace Telvinia.UIForms.TE {
             }
             set {
                 var r = new SortedDictionary<T, bool>();
-                foreach(var kv in Items2) {
+                foreach(var kv in SingleFlags) {
                     r.Add(kv, sepa(value, kv));
                 }
                 Flags = r;
             }
         }
-        public abstract List<T> Items2 { get; }
+        public abstract List<T> SingleFlags { get; }
     }
 }

@@ -5,6 +5,6 @@ using Telvinia.Data.Base;
 namespace Telvinia.UIForms.TE;
 
 public class ucCheckFlagsPOS : ucCheckFlagsEnumFlagSet<PartOfSpeech> {
-	public override List<PartOfSpeech> Items2 => ExtPartOfSpeech.posToFrd.Keys.ToList();
+	public override List<PartOfSpeech> SingleFlags => ExtPartOfSpeech.posToFrd.Keys.ToList();
 	public ucCheckFlagsPOS() : base(ExtPartOfSpeech.toFrdly, (all, b) => all | b, ExtPartOfSpeech.Covers) { }
 }
