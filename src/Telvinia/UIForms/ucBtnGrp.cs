@@ -50,8 +50,8 @@ namespace Telvinia.UIForms {
     public override List<string> getLbls { get { return ls; } } }
 
   public abstract class ucBtnsItem<T> : ucBtnGrpIndex { private T u;
-    public abstract List<string> getLbls2 { get; }
+    public abstract List<string> getItemLbls { get; }
     public ucBtnsItem(int c) : base(c) { }
     public bool hasItem { get { return Item != null; } }
     public T Item { get { return u; } set { u = value; Upd(); } }
-    public override List<string> getLbls { get { if (Item != null) return getLbls2; return new List<string>(); } } } }
+    public override List<string> getLbls { get { if (Item != null) return getItemLbls; return new List<string>(); } } } }
