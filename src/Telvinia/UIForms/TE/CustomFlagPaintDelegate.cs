@@ -238,21 +238,21 @@ namespace Telvinia.UIForms.TE
                 return ((uiIndex / TilesPerRow) * TrueTileSize);
             }
 
-            public Point getPosition(int dataIndex) => getPosition(dataIndex, Maxrect);
+            public Point getPosition(int uiIndex) => getPosition(uiIndex, Maxrect);
 
-            /// <summary>This functon assumes places UI index as input! arguemet daraIndex is missleading</summary>
-            public Point getPosition(int dataIndex, System.Drawing.Rectangle ClipRectangle)
+            /// <summary>This functon takes the UI index as input, not the data index</summary>
+            public Point getPosition(int uiIndex, System.Drawing.Rectangle ClipRectangle)
             {
-                var X = getXShift(dataIndex);
-                var Y = getYShift(dataIndex);
+                var X = getXShift(uiIndex);
+                var Y = getYShift(uiIndex);
 
                 return new Point(ClipRectangle.X + (Shift ? X : 0), ClipRectangle.Y + (Shift ? Y : 0));
             }
 
-            internal Point getPositionWithOffset(int dataIndex, System.Drawing.Rectangle ClipRectangle, Point offset)
+            internal Point getPositionWithOffset(int uiIndex, System.Drawing.Rectangle ClipRectangle, Point offset)
             {
-                var X = getXShift(dataIndex);
-                var Y = getYShift(dataIndex);
+                var X = getXShift(uiIndex);
+                var Y = getYShift(uiIndex);
 
                 return new Point(offset.X + ClipRectangle.X + (Shift ? X : 0), offset.Y + ClipRectangle.Y + (Shift ? Y : 0));
             }
