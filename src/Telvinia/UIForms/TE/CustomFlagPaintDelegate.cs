@@ -27,21 +27,21 @@ namespace Telvinia.UIForms.TE
             if (state == StateEnum.Unseltec)
                 return null;
 
-            return images[index, (int)state, 0];
+            return images[index, (int)state, (int)SizeEnum.sMini];
         }
         public static Image getImage16(int index, StateEnum state)
         {
             if (state == StateEnum.Unseltec)
                 return null;
 
-            return images[index, (int)state, 1];
+            return images[index, (int)state, (int)SizeEnum.sSmall];
         }
         public static Image getImage24(int index, StateEnum state)
         {
             if (state == StateEnum.Unseltec)
                 return Resources.Resources.CustomFlagIcon_full_24x24;
 
-            return images[index, (int)state, 2];
+            return images[index, (int)state, (int)SizeEnum.sMenu];
         }
 
         internal static class suffix
@@ -76,19 +76,19 @@ namespace Telvinia.UIForms.TE
                 String fbfileName = FlagBitmapFileName + "_" + (i).ToString("D3");
 
                 fileName = fbfileName + "_" + suffix.Full + suffix.size12;
-                arr[i, (int)StateEnum.Selected, 0] = (Image)rm.GetObject(fileName);
+                arr[i, (int)StateEnum.Selected, (int)SizeEnum.sMini] = (Image)rm.GetObject(fileName);
                 fileName = fbfileName + "_" + suffix.Strk + suffix.size12;
-                arr[i, (int)StateEnum.Unselected, 0] = (Image)rm.GetObject(fileName);
+                arr[i, (int)StateEnum.Unselected, (int)SizeEnum.sMini] = (Image)rm.GetObject(fileName);
 
                 fileName = fbfileName + "_" + suffix.Full + suffix.size16;
-                arr[i, (int)StateEnum.Selected, 1] = (Image)rm.GetObject(fileName);
+                arr[i, (int)StateEnum.Selected, (int)SizeEnum.sSmall] = (Image)rm.GetObject(fileName);
                 fileName = fbfileName + "_" + suffix.Strk + suffix.size16;
-                arr[i, (int)StateEnum.Unselected, 1] = (Image)rm.GetObject(fileName);
+                arr[i, (int)StateEnum.Unselected, (int)SizeEnum.sSmall] = (Image)rm.GetObject(fileName);
 
                 fileName = fbfileName + "_" + suffix.Full + suffix.size24;
-                arr[i, (int)StateEnum.Selected, 2] = (Image)rm.GetObject(fileName);
+                arr[i, (int)StateEnum.Selected, (int)SizeEnum.sMenu] = (Image)rm.GetObject(fileName);
                 fileName = fbfileName + "_" + suffix.Strk + suffix.size24;
-                arr[i, (int)StateEnum.Unselected, 2] = (Image)rm.GetObject(fileName);
+                arr[i, (int)StateEnum.Unselected, (int)SizeEnum.sMenu] = (Image)rm.GetObject(fileName);
             }
             return arr;
         }
