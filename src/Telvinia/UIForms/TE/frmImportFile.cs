@@ -245,11 +245,11 @@ namespace Telvinia.UIForms.TE {
 		}
 
 		/// <summary>
-		/// Returns at once when the boxes are locked. A negative updI skips the icon refresh.
+		/// Returns at once when the boxes are locked. A negative iconRow skips the icon refresh.
 		/// </summary>
-		internal void UpdateCultures(int updI) {
+		internal void UpdateCultures(int iconRow) {
 			if(!cbxSourceLanguage.Enabled) {return ;}
-			Cul oldAru=SelSrc,oldDru=SelTgt;
+			Cul oldSrc=SelSrc,oldTgt=SelTgt;
 			cbxSourceLanguage.DataSource=null;
 			cbxTargetLanguage.DataSource=null;
 			List<Cul> allCuls = getAllCuls();
@@ -261,16 +261,16 @@ namespace Telvinia.UIForms.TE {
 			cbxTargetLanguage.DataSource=tgts;
 			// The old source is kept if still offered, otherwise the first entry is chosen. The
 			// old target is kept only if still offered.
-			if(allCuls.Contains(oldAru)) {
-				SelSrc=oldAru;
+			if(allCuls.Contains(oldSrc)) {
+				SelSrc=oldSrc;
 			}else if(allCuls.Count>0) {
 				cbxSourceLanguage.SelectedIndex=0;
 			}
-			if(tgts.Contains(oldDru)) {
-				SelTgt=oldDru;
+			if(tgts.Contains(oldTgt)) {
+				SelTgt=oldTgt;
 			}
-			if(updI<0) {return;}
-			LVDS.UpdIcon(updI);
+			if(iconRow<0) {return;}
+			LVDS.UpdIcon(iconRow);
 		}
 
 		/// <summary>
