@@ -538,8 +538,7 @@ ALTER FUNCTION public.uuid_generate_v4()
             }
         }
         private string crePGRoleCmd(string un, string pw) {
-            var rt = "CREATE ROLE " + QuoteIdent(un) + " LOGIN PASSWORD '" + QuoteLit(pw) + "' SUPERUSER INHERIT CREATEDB CREATEROLE  REPLICATION;";
-            return rt;
+            return "CREATE ROLE " + QuoteIdent(un) + " LOGIN PASSWORD '" + QuoteLit(pw) + "' SUPERUSER INHERIT CREATEDB CREATEROLE  REPLICATION;";
         }
         private static string QuoteIdent(string name) {
             return "\"" + (name ?? "").ToLowerInvariant().Replace("\"", "\"\"") + "\"";

@@ -36,9 +36,8 @@ namespace Telvinia.DbFactory {
 				"select trm.* from trm where substr(cul, 1, 2)=:p0 or cul=:p1"
 				: "select trm.* from trm where substr(cul, 1, 2)=:p0 or substr(cul, 1, 2)=:p1";
 
-			List<TrmIF> tts = loadTrmsFromQueryOLD(dbc, rels, query, progTrigger,
+			return loadTrmsFromQueryOLD(dbc, rels, query, progTrigger,
 				cp.Src.LngStr, useChkCul ? cp.Tgt.Name : cp.Tgt.LngStr);
-			return tts;
 		}
 
 		public List<TrmIF> loadTrmsByCulPair(DbConnection dbc, bool useChkCul,
@@ -48,15 +47,13 @@ namespace Telvinia.DbFactory {
 				"select trm.* from trm where substr(cul, 1, 2)=:p0 or cul=:p1"
 				: "select trm.* from trm where substr(cul, 1, 2)=:p0 or substr(cul, 1, 2)=:p1";
 
-			List<TrmIF> tts = loadTrmsFromQuery(dbc, query, progTrigger,
+			return loadTrmsFromQuery(dbc, query, progTrigger,
 				cp.Src.LngStr, useChkCul ? cp.Tgt.Name : cp.Tgt.LngStr);
-			return tts;
 		}
 
 		public List<TrmIF> loadTrmsAll(DbConnection dbc, Action progTrigger) {
 			string query = "select * from trm";
-			List<TrmIF> tts = loadTrmsFromQuery(dbc, query, progTrigger);
-			return tts;
+			return loadTrmsFromQuery(dbc, query, progTrigger);
 		}
 
 		private static void addArgs(DbCommand cmd, object[] args) {
