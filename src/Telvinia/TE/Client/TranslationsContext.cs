@@ -222,8 +222,7 @@ namespace Telvinia.TE.Client
         {
             lock (workerManager)
             {
-                var ret = TM.GetSimilarTranslations(bw, r.stxt, r.ct, r.cp, Ini_.ContextWins.USECULONLY, DS_.Filename).Cast<SimTrnBase>().ToList();
-                return ret;
+                return TM.GetSimilarTranslations(bw, r.stxt, r.ct, r.cp, Ini_.ContextWins.USECULONLY, DS_.Filename).Cast<SimTrnBase>().ToList();
             }
         }
         private void hErrDS(Exception msg)
@@ -296,8 +295,7 @@ namespace Telvinia.TE.Client
         {
             lock (workerManager)
             {
-                var ret = DS_.GetTranslationsMatchingTerm(bw, args.stxt, args.cp).Cast<SimTrnBase>().ToList();
-                return ret;
+                return DS_.GetTranslationsMatchingTerm(bw, args.stxt, args.cp).Cast<SimTrnBase>().ToList();
             }
         }
         #endregion

@@ -117,7 +117,7 @@ namespace Telvinia.TE.Forms
         /// </summary>
         public override bool KeyEntersEditMode(KeyEventArgs e)
         {
-            bool result =
+            return
                 (    (
                         (char.IsLetterOrDigit((char)e.KeyCode) && !((
                                 (e.KeyCode >= Keys.F1) && (e.KeyCode <= Keys.F24))))
@@ -129,7 +129,6 @@ namespace Telvinia.TE.Forms
                     ) 
                 && !e.Alt && !e.Control
                 ) || base.KeyEntersEditMode(e);
-            return result;
         }
 
         protected override void Dispose(bool disposing)
