@@ -399,7 +399,7 @@ namespace Telvinia.TE.Client
 									string str2 = str.Substring(offset2, (int)Math.Min(format.Start - start - offset2, str.Length-offset2));
 									offset2 += str2.Length;
 									RenderToRect(g, rectf, ref offset, font, str2, spacewidth, Color.Empty, rtl);
-									str2 = str.Substring(offset2, (int)Math.Min(format.Length, str.Length-offset2));
+									str2 = str.Substring(offset2, Math.Min(format.Length, str.Length-offset2));
 									using(Font segfont = new Font(font, format.Font.Style)){
 										RenderToRect(g, rectf, ref offset, segfont, str2, spacewidth, format.BgColor, rtl);
 									}
@@ -427,7 +427,7 @@ namespace Telvinia.TE.Client
 						lastcount++;
 					}
 					if(lastpos-lastcount < text.Length){
-						long start = (int)(lastpos-Math.Max(lastcount-1, 0));
+						long start = lastpos-Math.Max(lastcount-1, 0);
 						foreach(FormatInformation format in formats){
 							if(start < format.Start){
 								segment = text.Substring((int)start, format.Start-(int)start);
@@ -436,15 +436,15 @@ namespace Telvinia.TE.Client
 							}
 							if(format.Start + format.Length > start){
 								if(format.Start > start){
-									segment = text.Substring((int)start, (int)format.Start-(int)start);
+									segment = text.Substring((int)start, format.Start-(int)start);
 									RenderToRect(g, rectf, ref offset, font, segment, spacewidth, Color.Empty, rtl);
 									start = format.Start;
 								}
-								segment = text.Substring((int)start, (int)format.Start + (int)format.Length-(int)start);
+								segment = text.Substring((int)start, format.Start + format.Length-(int)start);
 								using(Font segfont = new Font(font, format.Font.Style)){
 									RenderToRect(g, rectf, ref offset, segfont, segment, spacewidth, format.BgColor, rtl);
 								}
-								start += format.Start + (int)format.Length - (int)start;
+								start += format.Start + format.Length - (int)start;
 							}
 						}
 						if(start < text.Length){
@@ -459,7 +459,7 @@ namespace Telvinia.TE.Client
 							segment = text.Substring((int)start, format.Start-(int)start);
 							RenderToRect(g, rectf, ref offset, font, segment, spacewidth, Color.Empty, rtl);
 						}
-						segment = text.Substring((int)format.Start, (int)format.Length);
+						segment = text.Substring(format.Start, format.Length);
 						start = format.Start + format.Length;
 						using(Font segfont = new Font(font, format.Font.Style)){
 							RenderToRect(g, rectf, ref offset, segfont, segment, spacewidth, format.BgColor, rtl);
