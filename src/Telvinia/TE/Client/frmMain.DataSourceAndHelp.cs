@@ -577,7 +577,7 @@ namespace Telvinia.TE.Client
         /// <summary>
         /// When the "Info" item in the help menu is pressed, the About window is opened.
         /// </summary>
-        private void hcAbout(object sender, EventArgs e)
+        private void HandleClickHelpAbout(object sender, EventArgs e)
         {
             frmAbout f = new frmAbout(this);
             f.ShowDialog();

@@ -433,7 +433,7 @@ namespace Telvinia.TE.Client
          {
             this.Session_.Set(ds, proj);
             this.Session_.DS.DataSourceWarning += new DataSourceWarningHandler(this.HandleDataSourceWarning);
-            opentmterm(this.Session_, this.HandleDataSourceWarning, null);
+            OpenTerminologiesAndTM(this.Session_, this.HandleDataSourceWarning, null);
             Cursor = Cursors.WaitCursor;
             if (!this.InitializeData())
             {
@@ -476,7 +476,7 @@ namespace Telvinia.TE.Client
          CloseSplash();
       }
 
-      private static void opentmterm(Telvinia.Data.Base.SessionIF s, Telvinia.Component.DataSourceWarningHandler dswh, Telvinia.Component.PrgSinkIF ps)
+      private static void OpenTerminologiesAndTM(Telvinia.Data.Base.SessionIF s, Telvinia.Component.DataSourceWarningHandler dswh, Telvinia.Component.PrgSinkIF ps)
       {
          s.Terminologies = s.Prj.GetConnectedTerminologies();
          if (s.Terminologies != null)
@@ -496,7 +496,7 @@ namespace Telvinia.TE.Client
             s.TM.Open2(ps, s.DS.EffCuls);
          }
       }
-      private void hcImpExpFFiles(object sender, EventArgs e)
+      private void HandleClickFileImportExportFiles(object sender, EventArgs e)
       {
          ImpExpFiles();
       }

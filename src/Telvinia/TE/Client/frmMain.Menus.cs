@@ -297,7 +297,7 @@ namespace Telvinia.TE.Client
             this.mnuFileClose.Click += this.HandleClickFileClose;
             this.mnuFileSave.Click += this.HandleClickFileSave;
             this.mnuFileSaveAs.Click += this.HandleClickFileSaveAs;
-            this.mnuFileImportExportFiles.Click += this.hcImpExpFFiles;
+            this.mnuFileImportExportFiles.Click += this.HandleClickFileImportExportFiles;
             this.mnuFileExportXLS.Click += this.HandleClickFileExportXLS;
             this.mnuFileImportXLS.Click += this.HandleClickFileImportXLS;
             this.mnuFileImportDS.Click += this.HandleClickFileImportDS;
@@ -324,7 +324,7 @@ namespace Telvinia.TE.Client
             this.mnuViewRevisionContext.Click += this.HandleClickViewRevisionContext;
             this.mnuToolsOptions.Click += this.HandleClickToolsOptions;
             this.mnuToolsUserAdministration.Click += this.HandleClickToolsUserAdministration;
-            this.mnuHelpAbout.Click += this.hcAbout;
+            this.mnuHelpAbout.Click += this.HandleClickHelpAbout;
             this.mnuHelpUpdateCheck.Click += this.HandleClickHelpUpdateCheck;
             this.mnuHelpContents.Click += this.HandleClickHelpContents;
             this.mnuHelpDictInstall.Click += this.HandleClickDictInstall;
