@@ -57,7 +57,7 @@ namespace Telvinia.TE.Client {
 
             this.GotFocus += (o, e) => { onEditContextChanged(); };
 
-            dgv_ = new SpellCheckDataGridView(bp,
+            dgv_ = new SpellCheckDataGridView(MarksDocAt,
             () => { return Session_.UserSettings.TermMatchEdit; });
 
             dgv_.CellBeginEdit += HandleCellBeginEdit;

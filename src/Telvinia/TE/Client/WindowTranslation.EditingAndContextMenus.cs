@@ -58,7 +58,7 @@ namespace Telvinia.TE.Client
             }
         }
 
-        /// <summary>The cell being edited is locked in the data source; fin() unlocks it once the value is written.</summary>
+        /// <summary>The cell being edited is locked in the data source; FinishCellWrite() unlocks it once the value is written.</summary>
         private (string tablename, string colNm, string cul) cellLockKey(int columnIndex)
         {
             string colNm = dgv_.Columns[columnIndex].Name;

@@ -85,7 +85,7 @@ namespace Telvinia.TE.Client
             //\note Some parts of the WorkDelegate are only relevant for main TrnGrid and not Quick/SpellCheck Grids.
             return () =>
             {
-                fin( p );
+                FinishCellWrite( p );
                 // ===================== other parts of WorkDelegate are also meant for TrmMarkCache
 
                 CacheUpdaterTermMarkBase trnupd = Session_.CacheTrnTrmMarkAsync.TrmMarkUpdateJobs;
@@ -102,7 +102,7 @@ namespace Telvinia.TE.Client
             };
         }
 
-        private void fin( Point p )
+        private void FinishCellWrite( Point p )
         {
             string colNm = dgv_.Columns[ p.X ].Name;
             string cul = null;
@@ -162,9 +162,9 @@ namespace Telvinia.TE.Client
                 }
                 if ( Session_?.DS?.Tbl != null && isDynCol( e.ColumnIndex ) )
                 {
-                    string initmp1 = ( isDB ? ( DB_ as PostgreSQLDataSource ).ColDefs[ e.ColumnIndex ].Name :
+                    string colName = ( isDB ? ( DB_ as PostgreSQLDataSource ).ColDefs[ e.ColumnIndex ].Name :
                                                 DS_.GetTranslationColumns()[ e.ColumnIndex ].Name );
-                    e.Value = row.getMsc().getVal( initmp1 );
+                    e.Value = row.getMsc().getVal( colName );
 
                     return;
                 }

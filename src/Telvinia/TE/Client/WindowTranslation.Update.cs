@@ -332,7 +332,7 @@ namespace Telvinia.TE.Client
 
         /// <summary>look up the marksdoc for column col of visible row rowid at the moment</summary>
         /// <remarks>void | this == null | hasTrm == false | rowid out of range | data(rowid, TableTranslation.Col.MarksPairs) == null</remarks>
-        private MarksDoc bp(RowCol rc)
+        private MarksDoc MarksDocAt(RowCol rc)
         {
             if (!hasTrm)
                 return null;
