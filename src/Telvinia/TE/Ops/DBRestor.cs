@@ -33,7 +33,7 @@ namespace Telvinia.TE.Ops
 
 		public void Run(PrgSinkIF ps)
 		{
-			string n1="",n3="";
+			string termName="",tmName="";
 			using (var fs=new FileStream(fn,FileMode.Open))
 			{
 				var buffHead="DCCTEBACKUP".Length;
@@ -49,14 +49,14 @@ namespace Telvinia.TE.Ops
 				var l2n=ReadLength(fs,b4,true);
 				var l2nb=new byte[l2n];
 				fs.Read(l2nb,0,l2n);
-				n1=Encoding.UTF8.GetString(l2nb);
+				termName=Encoding.UTF8.GetString(l2nb);
 
 				var l3=ReadLength(fs,b4,false);
 				var zl3=ReadLength(fs,b4,true);
 				var l3n=ReadLength(fs,b4,true);
 				var l3nb=new byte[l3n];
 				fs.Read(l3nb,0,l3n);
-				n3=Encoding.UTF8.GetString(l3nb);
+				tmName=Encoding.UTF8.GetString(l3nb);
 
 				var buff2=new byte[zl1];
 				var buff1=new byte[l1];
@@ -100,20 +100,20 @@ namespace Telvinia.TE.Ops
 				}
 				if (trm)
 				{
-					if (!tem.DeleteDatabase("term_"+n1))
+					if (!tem.DeleteDatabase("term_"+termName))
 						throw new Exception();
-					tem.CreateDatabase(n1,EnumTelviniaDBType.Terminology,false);
-					var tcd=dbaddr.NewDB("term_"+n1);
+					tem.CreateDatabase(termName,EnumTelviniaDBType.Terminology,false);
+					var tcd=dbaddr.NewDB("term_"+termName);
 					RestoreDatabase(buff3,tcd,tem.Creds,pgrestore1,out e,out errtxt);
 					if (e!=0)
 						throw new Exception(errtxt);
 				}
 				if (tm)
 				{
-					if (!tem.DeleteDatabase("tm_"+n3))
+					if (!tem.DeleteDatabase("tm_"+tmName))
 						throw new Exception();
-					tem.CreateDatabase(n3,EnumTelviniaDBType.TranslationMemory,false);
-					var tcd=dbaddr.NewDB("tm_"+n3);
+					tem.CreateDatabase(tmName,EnumTelviniaDBType.TranslationMemory,false);
+					var tcd=dbaddr.NewDB("tm_"+tmName);
 					RestoreDatabase(buff5,tcd,tem.Creds,pgrestore1,out e,out errtxt);
 					if (e!=0)
 						throw new Exception(errtxt);
@@ -125,12 +125,12 @@ namespace Telvinia.TE.Ops
 				if (trm)
 				{
 					con1.CreateCommand("delete from tbl_dictionaries where dictionarytype='PGTerm'").ExecuteNonQuery();
-					InsertDictionary(con1,$"{n1}@{dbaddr.server}:{dbaddr.port}","insert into tbl_dictionaries values(@name, 'PGTerm')");
+					InsertDictionary(con1,$"{termName}@{dbaddr.server}:{dbaddr.port}","insert into tbl_dictionaries values(@name, 'PGTerm')");
 				}
 				if (tm)
 				{
 					con1.CreateCommand("delete from tbl_dictionaries where dictionarytype='PGTM'").ExecuteNonQuery();
-					InsertDictionary(con1,$"{n3}@{dbaddr.server}:{dbaddr.port}","insert into tbl_dictionaries values(@name, 'PGTM')");
+					InsertDictionary(con1,$"{tmName}@{dbaddr.server}:{dbaddr.port}","insert into tbl_dictionaries values(@name, 'PGTM')");
 				}
 			}
 		}
