@@ -40,10 +40,10 @@ namespace Telvinia.TE.Forms
     {
         public override bool Run(TETextBox textbox)
         {
-            var tmp = textbox.Undo();
-            if ( tmp != null )
+            var pos = textbox.Undo();
+            if ( pos != null )
             {
-                textbox.TextArea.Caret.Position = new System.Drawing.Point(tmp.Column, tmp.Line);
+                textbox.TextArea.Caret.Position = new System.Drawing.Point(pos.Column, pos.Line);
                 textbox.TextArea._TmpCaretPosition = textbox.TextArea.Caret.ScreenPosition;
             }
             return true;
@@ -54,10 +54,10 @@ namespace Telvinia.TE.Forms
     {
         public override bool Run(TETextBox textbox)
         {
-            var tmp = textbox.Redo();
-            if (tmp != null)
+            var pos = textbox.Redo();
+            if (pos != null)
             {
-                textbox.TextArea.Caret.Position = new System.Drawing.Point(tmp.Column, tmp.Line);
+                textbox.TextArea.Caret.Position = new System.Drawing.Point(pos.Column, pos.Line);
                 textbox.TextArea._TmpCaretPosition = textbox.TextArea.Caret.ScreenPosition;
             }
             return true;
