@@ -113,8 +113,8 @@ and t1.sourceid=ts.id");
 		}
 
 		public Guid SelOrCreateGroupID(DbFacIF dbf, DbTransaction action, CulPair cp, string srctxt) {
-			var x = SelGroupIDCC(dbf, action, cp, srctxt);
-			return (x == null) ? Guid.NewGuid() : (Guid)x;
+			var groupId = SelGroupIDCC(dbf, action, cp, srctxt);
+			return (groupId == null) ? Guid.NewGuid() : (Guid)groupId;
 		}
 
 

@@ -855,8 +855,8 @@ order by t1.id;");
         {
             var list = GetUsers();
             foreach (var user in list) {
-                var tmp = GetUserWithEffectiveRights(user.Id, projectid, taskid);
-                user.Flags.FromTemplate(tmp.Flags);
+                var effectiveUser = GetUserWithEffectiveRights(user.Id, projectid, taskid);
+                user.Flags.FromTemplate(effectiveUser.Flags);
             }
             return list;
         }
