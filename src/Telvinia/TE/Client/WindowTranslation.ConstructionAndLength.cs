@@ -202,7 +202,7 @@ namespace Telvinia.TE.Client {
         }
 
         void HandleDataChanged(int headerid, string columnname) {
-            int orgColi = ((DataGridView)dgv_).Columns.IndexOf(((DataGridView)dgv_).Columns[columnname]);
+            int orgColi = dgv_.Columns.IndexOf(dgv_.Columns[columnname]);
             if (ChcTrn_.isShownKey(headerid)) {
                 int rowi = ChcTrn_.KeyToIndexShown(headerid);
                 dgv_.UpdateCellValue(orgColi, rowi);

@@ -269,7 +269,7 @@ namespace Telvinia.TE.Forms
             teTextBoxCell.RTL = this.RTL;
             teTextBoxCell.MaxInputLength = this.maxinputlength;
             teTextBoxCell.Multiline = this.Multiline;
-            return (object)teTextBoxCell;
+            return teTextBoxCell;
         }
 
         /// <summary>
