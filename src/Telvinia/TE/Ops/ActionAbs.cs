@@ -206,24 +206,24 @@ namespace Telvinia.TE.Ops
         Dictionary<Guid, List<string>> dataFiltered;
         protected override void procData()
         {
-            int i1 = 0;
+            int processed = 0;
             dataFiltered = new Dictionary<Guid, List<string>>();
             foreach (var kv in dataraw)
             {
                 //drop rows without target translation
-                int i2 = 0;//count non empty translations
+                int nonEmptyCount = 0;//count non empty translations
                 for (int i = 0; i < tgts.Count; i++)
                 {
                     if (!string.IsNullOrEmpty(kv.Value[i + 1]))
                     {
-                        i2++;
+                        nonEmptyCount++;
                     }
                 }
-                if (i2 > 0)
+                if (nonEmptyCount > 0)
                 {
                     dataFiltered.Add(kv.Key, kv.Value);
                 }
-                l.logProgFast(i1++);// screen to slow
+                l.logProgFast(processed++);// screen to slow
             }
         }
         protected override void writData(PrgSinkIF ps)

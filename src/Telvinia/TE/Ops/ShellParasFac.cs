@@ -131,14 +131,14 @@ namespace Telvinia.TE.Ops
 
                         if (arg.StartsWith("-"))
                         {
-                            var v2 = arg.Substring(1);
-                            if (paras.ContainsKey(v2))
+                            var paraName = arg.Substring(1);
+                            if (paras.ContainsKey(paraName))
                             {
-                                throw new Component.consExcArgument(string.Format("Argument Error: duplicate parameter {0}", v2));
+                                throw new Component.consExcArgument(string.Format("Argument Error: duplicate parameter {0}", paraName));
                             }
                             else
                             {
-                                paras.Add(v2, null);
+                                paras.Add(paraName, null);
                                 needcommand = false;
                             }
                         }
