@@ -30,18 +30,18 @@ namespace Telvinia.TE.Forms
 
         public FontCalcTTF(string id, string fontname, float fontsize) : base(id)
         {
-            string fontname2 = fontname;
+            string usedFontName = fontname;
             FontStyle fs = FontStyle.Regular;
             if (fontname == "Univers 57 Condensed")
             {
-                fontname2 = "Frutiger CE 45 Light";
+                usedFontName = "Frutiger CE 45 Light";
             }
             else if (fontname == "Univers 67 Condensed Bold")
             {
-                fontname2 = "Frutiger CE 45 Light";
+                usedFontName = "Frutiger CE 45 Light";
                 fs = FontStyle.Bold;
             }
-            var ff = new FontFamily(fontname2);
+            var ff = new FontFamily(usedFontName);
             Font = new Font(ff, fontsize, fs, GraphicsUnit.Point);
         }
 

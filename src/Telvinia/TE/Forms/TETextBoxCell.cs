@@ -425,16 +425,16 @@ namespace Telvinia.TE.Forms
             // count.
             if (spell != null && spell.Count > 0)
             {
-                int num2 = 0;
-                for (; num2 < document.LineCount && num2 < spell.Count; ++num2)
+                int lineIndex = 0;
+                for (; lineIndex < document.LineCount && lineIndex < spell.Count; ++lineIndex)
                 {
                     point.Y += DocumentDraw.PaintSpellCheckLine(
                         this.context, gr, content, 
                         cllBnds.Right, ref point, 
                         TETextBoxEditingControl.PADDING, 
                         document, 
-                        num2, this.RTL, selected, 
-                        spell[num2], term);
+                        lineIndex, this.RTL, selected, 
+                        spell[lineIndex], term);
                     point.X = content.X;
                     if (point.Y >= content.Bottom)
                         break;
