@@ -12,7 +12,7 @@ namespace Telvinia.DbFactory
         public static DirectoryInfo TryToFindScripts2(string dir, string backup = null)
         {
             string startupPath = System.Windows.Forms.Application.StartupPath;
-            List<string> cs = new string[]
+            List<string> candidates = new string[]
             {
                 Path.Combine(startupPath, dir),
                 Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, dir),
@@ -22,11 +22,11 @@ namespace Telvinia.DbFactory
             }.ToList();
             if(backup != null)
             {
-                cs.Add(Path.Combine(backup, dir));
+                candidates.Add(Path.Combine(backup, dir));
             }
-            foreach (string type in cs)
+            foreach (string candidate in candidates)
             {
-                DirectoryInfo dirinfo2 = new DirectoryInfo(type);
+                DirectoryInfo dirinfo2 = new DirectoryInfo(candidate);
                 if (dirinfo2.Exists)
                 {
                     return dirinfo2;
