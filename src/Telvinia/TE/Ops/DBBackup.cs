@@ -11,12 +11,12 @@ namespace Telvinia.TE.Ops
 	class DBBackup
 	{
 		readonly SessionIF s;
-		readonly string pgdump1;
+		readonly string pgdump;
 		readonly bool trn,trm,tm;
 		readonly string fn;
 
 		public DBBackup(SessionIF s,string pgdump,bool trn,bool trm,bool tm,string fn)
-		{ this.s=s; pgdump1=pgdump; this.trn=trn; this.trm=trm; this.tm=tm; this.fn=fn; }
+		{ this.s=s; this.pgdump=pgdump; this.trn=trn; this.trm=trm; this.tm=tm; this.fn=fn; }
 
 		public void Run(PrgSinkIF ps)
 		{
@@ -34,7 +34,7 @@ namespace Telvinia.TE.Ops
 				if (trn)
 				{
 					var dba=s.DS.Filename.Split('@',':');
-					var bb=DumpDatabase(dba[1],int.Parse(dba[2]),"trans_"+dba[0],pgdump1,out int exitcode,out string err);
+					var bb=DumpDatabase(dba[1],int.Parse(dba[2]),"trans_"+dba[0],pgdump,out int exitcode,out string err);
 					if (exitcode!=0) throw new Exception(err);
 					lenTrans=bb.Length;
 					using (var z=new GZipStream(m1,CompressionMode.Compress,true))
@@ -45,7 +45,7 @@ namespace Telvinia.TE.Ops
 				if (trm)
 				{
 					var dba=s.Terminologies.Selected.NameFull.Split('@',':');
-					var bb=DumpDatabase(dba[1],int.Parse(dba[2]),"term_"+dba[0],pgdump1,out int exitcode,out string err);
+					var bb=DumpDatabase(dba[1],int.Parse(dba[2]),"term_"+dba[0],pgdump,out int exitcode,out string err);
 					if (exitcode!=0) throw new Exception(err);
 					lenTerms=bb.Length;
 					using (var z=new GZipStream(m2,CompressionMode.Compress,true))
@@ -56,7 +56,7 @@ namespace Telvinia.TE.Ops
 				if (tm)
 				{
 					var dba=s.TM.Name.Split('@',':');
-					var bb=DumpDatabase(dba[1],int.Parse(dba[2]),"tm_"+dba[0],pgdump1,out int exitcode,out string err);
+					var bb=DumpDatabase(dba[1],int.Parse(dba[2]),"tm_"+dba[0],pgdump,out int exitcode,out string err);
 					if (exitcode!=0) throw new Exception(err);
 					lenTransDict=bb.Length;
 					using (var z=new GZipStream(m3,CompressionMode.Compress,true))

@@ -13,7 +13,7 @@ namespace Telvinia.TE.Ops
 	class DBRestor
 	{
 		readonly SessionIF s;
-		readonly string pgrestore1;
+		readonly string pgrestore;
 		readonly bool trn,trm,tm;
 		readonly string fn;
 		readonly TEMasterDBIF tem;
@@ -22,7 +22,7 @@ namespace Telvinia.TE.Ops
 		public DBRestor(SessionIF s,TEMasterDBIF tem,FullDBAddress dbaddr,string pgrestore,bool trn,bool trm,bool tm,string fn)
 		{
 			this.s=s;
-			pgrestore1=pgrestore;
+			this.pgrestore=pgrestore;
 			this.tem=tem;
 			this.dbaddr=dbaddr;
 			this.trn=trn;
@@ -94,7 +94,7 @@ namespace Telvinia.TE.Ops
 						throw new Exception();
 					tem.CreateDatabase(dbaddr.dbname,EnumTelviniaDBType.Translation,false);
 					var tcd=dbaddr.NewDB("trans_"+dbaddr.dbname);
-					RestoreDatabase(buff1,tcd,tem.Creds,pgrestore1,out e,out errtxt);
+					RestoreDatabase(buff1,tcd,tem.Creds,pgrestore,out e,out errtxt);
 					if (e!=0)
 						throw new Exception(errtxt);
 				}
@@ -104,7 +104,7 @@ namespace Telvinia.TE.Ops
 						throw new Exception();
 					tem.CreateDatabase(termName,EnumTelviniaDBType.Terminology,false);
 					var tcd=dbaddr.NewDB("term_"+termName);
-					RestoreDatabase(buff3,tcd,tem.Creds,pgrestore1,out e,out errtxt);
+					RestoreDatabase(buff3,tcd,tem.Creds,pgrestore,out e,out errtxt);
 					if (e!=0)
 						throw new Exception(errtxt);
 				}
@@ -114,7 +114,7 @@ namespace Telvinia.TE.Ops
 						throw new Exception();
 					tem.CreateDatabase(tmName,EnumTelviniaDBType.TranslationMemory,false);
 					var tcd=dbaddr.NewDB("tm_"+tmName);
-					RestoreDatabase(buff5,tcd,tem.Creds,pgrestore1,out e,out errtxt);
+					RestoreDatabase(buff5,tcd,tem.Creds,pgrestore,out e,out errtxt);
 					if (e!=0)
 						throw new Exception(errtxt);
 				}
