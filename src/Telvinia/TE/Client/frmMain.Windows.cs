@@ -105,7 +105,7 @@ namespace Telvinia.TE.Client
             wndAutoTrn = new WindowAutoTranslationContext(Session_);
             wndRev = new WindowRevisionContext(Session_);
 
-            wndTrn.editContext = _sbinf;
+            wndTrn.editContext = _editContext;
 
             foreach (Window w in AllWindows)
             {

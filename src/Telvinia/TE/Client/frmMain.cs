@@ -31,7 +31,7 @@ namespace Telvinia.TE.Client
         readonly List<IObserver> m_observerlist = new List<IObserver>();
         public Object SaveLock { get; } = new Object();
 
-        readonly EditContext _sbinf = new EditContext();
+        readonly EditContext _editContext = new EditContext();
         readonly SetEnabledFunction SetEnabled =
             delegate (ToolStripItem item, bool v)
             {
@@ -440,14 +440,14 @@ namespace Telvinia.TE.Client
         {
             string descript = ExLngTxts.ExlngDefTxt("info.CharDescr");
 
-            tssLabelMaxLen.Text = _sbinf.getLimitString(ExLngTxts.ExlngDefTxt("info.Maximum"),
+            tssLabelMaxLen.Text = _editContext.getLimitString(ExLngTxts.ExlngDefTxt("info.Maximum"),
                 descript,
                 ExLngTxts.ExlngDefTxt("info.MaxPerLine"),
                 ExLngTxts.ExlngDefTxt("info.MaxTotal"));
 
-            tssLabelCursor.Text = _sbinf.getCompleteCursorString(ExLngTxts.ExlngDefTxt("info.Cursor"), descript);
-            tssLabelCurLen.Text = _sbinf.getCurrentString(ExLngTxts.ExlngDefTxt("info.Current"), descript);
-            tssLabelSelLen.Text = _sbinf.getSelectString(ExLngTxts.ExlngDefTxt("info.Select"), descript);
+            tssLabelCursor.Text = _editContext.getCompleteCursorString(ExLngTxts.ExlngDefTxt("info.Cursor"), descript);
+            tssLabelCurLen.Text = _editContext.getCurrentString(ExLngTxts.ExlngDefTxt("info.Current"), descript);
+            tssLabelSelLen.Text = _editContext.getSelectString(ExLngTxts.ExlngDefTxt("info.Select"), descript);
         }
         #endregion
     }
