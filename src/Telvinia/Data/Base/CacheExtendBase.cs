@@ -35,12 +35,12 @@ public abstract class CacheExtendBase<K, R, T, V, C, U> where C : DataRowCacheBa
 
     public abstract bool eq(K k1, K k2);
 
-    public V Wrk2(K k)
+    public V RecheckRow(K k)
     {
         return updater.RecheckRow(k);
     }
 
-    public bool go2(K k)
+    public bool NeedsUpdate(K k)
     {
         return updater.NeedsUpdate(k);
     }
@@ -140,37 +140,37 @@ public abstract class CacheExtendBase<K, R, T, V, C, U> where C : DataRowCacheBa
             num++;
             try
             {
-                bool flag = false;
-                V arg = default(V);
-                K val = INVALID;
-                R val2 = default(R);
+                bool rechecked = false;
+                V result = default(V);
+                K rowId = INVALID;
+                R row = default(R);
                 lock (this)
                 {
                     if (Stopped)
                     {
                         break;
                     }
-                    bool flag2 = !workerQPri.isEmpty;
-                    bool flag3 = !workerQSec.isEmpty;
-                    if (flag2 || flag3)
+                    bool hasPri = !workerQPri.isEmpty;
+                    bool hasSec = !workerQSec.isEmpty;
+                    if (hasPri || hasSec)
                     {
-                        val2 = (flag2 ? workerQPri.DequeueFront() : workerQSec.DequeueFront());
-                        val = RowToID(val2);
+                        row = (hasPri ? workerQPri.DequeueFront() : workerQSec.DequeueFront());
+                        rowId = RowToID(row);
                         _ = updater;
-                        flag = updater != null && !updater.NeedsUpdate(val);
-                        if (flag)
+                        rechecked = updater != null && !updater.NeedsUpdate(rowId);
+                        if (rechecked)
                         {
-                            arg = Wrk2(val);
+                            result = RecheckRow(rowId);
                         }
                     }
                 }
-                if (isValid(val))
+                if (isValid(rowId))
                 {
                     Thread.Sleep((workerQPri.isEmpty && workerQSec.isEmpty) ? 250 : 1);
                 }
-                else if (!Stopped && flag)
+                else if (!Stopped && rechecked)
                 {
-                    onClcFin(val, arg);
+                    onClcFin(rowId, result);
                 }
             }
             catch (ThreadAbortException)
@@ -180,31 +180,31 @@ public abstract class CacheExtendBase<K, R, T, V, C, U> where C : DataRowCacheBa
         }
     }
 
-    public void QSetPriRowsModelA(IEnumerable<R> rows2)
+    public void QSetPriRowsModelA(IEnumerable<R> rows)
     {
         lock (this)
         {
-            List<R> list = new List<R>();
-            List<R> list2 = new List<R>();
-            list2.AddRange(workerQPri.All);
-            list2.AddRange(workerQSec.All);
-            foreach (R item in rows2)
+            List<R> priRows = new List<R>();
+            List<R> secRows = new List<R>();
+            secRows.AddRange(workerQPri.All);
+            secRows.AddRange(workerQSec.All);
+            foreach (R item in rows)
             {
-                if (list2.Contains(item))
+                if (secRows.Contains(item))
                 {
-                    list.Add(item);
-                    list2.Remove(item);
+                    priRows.Add(item);
+                    secRows.Remove(item);
                 }
             }
             workerQPri.Clear();
             workerQSec.Clear();
-            for (int num = 0; num < list.Count; num++)
+            for (int i = 0; i < priRows.Count; i++)
             {
-                workerQPri.EnQueueFront(list[list.Count - 1 - num]);
+                workerQPri.EnQueueFront(priRows[priRows.Count - 1 - i]);
             }
-            for (int num2 = 0; num2 < list2.Count; num2++)
+            for (int i = 0; i < secRows.Count; i++)
             {
-                workerQSec.EnQueueFront(list2[list2.Count - 1 - num2]);
+                workerQSec.EnQueueFront(secRows[secRows.Count - 1 - i]);
             }
         }
     }
