@@ -156,7 +156,6 @@ public abstract class CacheExtendBase<K, R, T, V, C, U> where C : DataRowCacheBa
                     {
                         row = (hasPri ? workerQPri.DequeueFront() : workerQSec.DequeueFront());
                         rowId = RowToID(row);
-                        _ = updater;
                         rechecked = updater != null && !updater.NeedsUpdate(rowId);
                         if (rechecked)
                         {
@@ -166,7 +165,7 @@ public abstract class CacheExtendBase<K, R, T, V, C, U> where C : DataRowCacheBa
                 }
                 if (isValid(rowId))
                 {
-                    Thread.Sleep((workerQPri.isEmpty && workerQSec.isEmpty) ? 250 : 1);
+                    Thread.Sleep((workerQPri.isEmpty && workerQSec.isEmpty) ? SLEEP : 1);
                 }
                 else if (!Stopped && rechecked)
                 {
