@@ -1,7 +1,7 @@
 using System;
 
 namespace Telvinia.Data.Base {
-  public static class ExHelper0001 {
+  public static class ExToGuid {
     /// <summary>
     /// Wie normale Convertierung - nur besser lesbar.
     /// </summary>
