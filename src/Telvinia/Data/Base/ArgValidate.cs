@@ -32,11 +32,11 @@ namespace Telvinia.Data.Base
 
         public bool Validate(Args a)
         {
-            bool x1 = a.ValNo.All(checkN);
-            bool x2 = a.ValYs.All(checkY);
-            bool x3 = this.manVN.All(p => a.ValNo.Contains(p));
-            bool x4 = this.manVY.Keys.All(p => a.ValYs.ContainsKey(p));
-            return x1 & x2 & x3 & x4;
+            bool flagsKnown = a.ValNo.All(checkN);
+            bool valuesKnown = a.ValYs.All(checkY);
+            bool mandatoryFlagsGiven = this.manVN.All(p => a.ValNo.Contains(p));
+            bool mandatoryValuesGiven = this.manVY.Keys.All(p => a.ValYs.ContainsKey(p));
+            return flagsKnown & valuesKnown & mandatoryFlagsGiven & mandatoryValuesGiven;
         }
     }
 }
