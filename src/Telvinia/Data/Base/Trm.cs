@@ -20,7 +20,7 @@ namespace Telvinia.Data.Base
         /// </summary>
         public static TrmIF CreateDefault(RelIF rel, string user, Cul c)
         {
-            return new Trm(rel.RelID, Guid.NewGuid(), TermType.Term, "", DateTime.Now, user, c, "", PartOfSpeech.Unspecified, "", 50);
+            return new Trm(rel.RelID, Guid.NewGuid(), TermType.Term, "", DateTime.Now, user, c, "", PartOfSpeech.Unspecified, "", Trm.DefPrio);
 
         }
     }
