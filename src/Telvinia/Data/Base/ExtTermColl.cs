@@ -51,29 +51,29 @@ namespace Telvinia.Data.Base
 			foreach (RelIF rif in tc.Rels)
 			{
 				sortedDictionary.Add(rif.RelID, new List<KeyValuePair<string, string>>());
-				List<TrmIF> list = new List<TrmIF>();
-				List<TrmIF> list2 = new List<TrmIF>();
+				List<TrmIF> tgtTrms = new List<TrmIF>();
+				List<TrmIF> srcTrms = new List<TrmIF>();
 				foreach (TrmIF trmIF in rif.Trms)
 				{
 					if (trmIF.isAbbOrTerm)
 					{
 						if (trmIF.Cul.Equals(tgt))
 						{
-							list.Add(trmIF);
+							tgtTrms.Add(trmIF);
 						}
 						else if (trmIF.Cul.Equals(src))
 						{
-							list2.Add(trmIF);
+							srcTrms.Add(trmIF);
 						}
 					}
 				}
-				foreach (TrmIF trmIF2 in list2)
+				foreach (TrmIF srcTrm in srcTrms)
 				{
-					foreach (TrmIF trmIF3 in list)
+					foreach (TrmIF tgtTrm in tgtTrms)
 					{
-						if (!trmIF2.Cul.Equals(trmIF3.Cul))
+						if (!srcTrm.Cul.Equals(tgtTrm.Cul))
 						{
-							sortedDictionary[rif.RelID].Add(new KeyValuePair<string, string>(trmIF2.Txt, trmIF3.Txt));
+							sortedDictionary[rif.RelID].Add(new KeyValuePair<string, string>(srcTrm.Txt, tgtTrm.Txt));
 						}
 					}
 				}
@@ -86,29 +86,29 @@ namespace Telvinia.Data.Base
 			foreach (RelIF rif in tc.Rels)
 			{
 				sortedDictionary.Add(rif.RelID, new List<TrmPair>());
-				List<TrmIF> list = new List<TrmIF>();
-				List<TrmIF> list2 = new List<TrmIF>();
+				List<TrmIF> tgtTrms = new List<TrmIF>();
+				List<TrmIF> srcTrms = new List<TrmIF>();
 				foreach (TrmIF trmIF in rif.Trms)
 				{
 					if (trmIF.isAbbOrTerm)
 					{
 						if (trmIF.Cul.Equals(tgt))
 						{
-							list.Add(trmIF);
+							tgtTrms.Add(trmIF);
 						}
 						else if (trmIF.Cul.Equals(src))
 						{
-							list2.Add(trmIF);
+							srcTrms.Add(trmIF);
 						}
 					}
 				}
-				foreach (TrmIF trmIF2 in list2)
+				foreach (TrmIF srcTrm in srcTrms)
 				{
-					foreach (TrmIF trmIF3 in list)
+					foreach (TrmIF tgtTrm in tgtTrms)
 					{
-						if (!trmIF2.Cul.Equals(trmIF3.Cul))
+						if (!srcTrm.Cul.Equals(tgtTrm.Cul))
 						{
-							sortedDictionary[rif.RelID].Add(new TrmPair(trmIF2, trmIF3));
+							sortedDictionary[rif.RelID].Add(new TrmPair(srcTrm, tgtTrm));
 						}
 					}
 				}
@@ -134,21 +134,21 @@ namespace Telvinia.Data.Base
 			foreach (RelIF rif in tc.Rels)
 			{
 				List<List<List<string>>> list = new List<List<List<string>>>();
-				bool flag = true;
+				bool noTgtTrms = true;
 				foreach (Cul cul in tgts)
 				{
 					if (rif.ContainsCul(cul))
 					{
 						list.Add((from p in rif.TrmsByCul(cul)
 								  select p.Txt.exToList<string>()).ToList<List<string>>());
-						flag = false;
+						noTgtTrms = false;
 					}
 					else
 					{
 						list.Add(new List<List<string>>());
 					}
 				}
-				if (!flag)
+				if (!noTgtTrms)
 				{
 					dictionary.Add(rif.RelID.ToString(), list);
 					list.Insert(0, (from p in rif.TrmsByCul(src)
