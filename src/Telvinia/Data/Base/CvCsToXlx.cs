@@ -87,7 +87,7 @@ namespace Telvinia.Data.Base
                 c = viceObject(c);
                 clls.Add(col, c != null ? c.ToString() : "");
             }
-            ((XlxKey)new XlxKey(sheet, row)).ToString();
+            new XlxKey(sheet, row).ToString();
             return new XlxRow(new XlxKey(sheet, row), clls);
         }
 
