@@ -37,10 +37,10 @@ namespace Telvinia.Data.Base
             }
             return x;
         }
-        private int getCol1(ExcelWorksheet ws, int wsi)
+        private int getFirstCol(ExcelWorksheet ws, int wsi)
         {
-            var tmp = getCols(ws, wsi);
-            return tmp.Count > 0 ? tmp.First() : 1;
+            var cols = getCols(ws, wsi);
+            return cols.Count > 0 ? cols.First() : 1;
         }
         private IEnumerable<int> getSheets(ExcelWorkbook wb)
         {
@@ -127,7 +127,7 @@ namespace Telvinia.Data.Base
                             subrows.Add(viceRow(ws, ss, row));
                         }
                     }
-                    xlxrows.AddRange(removeEmptyTrail ? ExXlxRow.ExFilterRowsPendingEmpty(subrows, getCol1(ws, ss)) : subrows);
+                    xlxrows.AddRange(removeEmptyTrail ? ExXlxRow.ExFilterRowsPendingEmpty(subrows, getFirstCol(ws, ss)) : subrows);
                     ps.Inc();
                 }
 
