@@ -64,7 +64,7 @@ namespace Telvinia.Data.Base
                 RowAgg rowAgg = new RowAgg(PthFac.Empty(SEP));
                 foreach(var l in rs)
                     rowAgg.Insert(l.Value);
-                var obj = buildFromaggs2(k, new JObj(), rowAgg);
+                var obj = buildJObjFromAggs(k, new JObj(), rowAgg);
                 var jdoc = new JDoc(k, obj);
                 jdocs.Add(k,  jdoc);
             }
@@ -72,7 +72,7 @@ namespace Telvinia.Data.Base
             return new JDocAgg(jdocs);
         }
 
-        private JObj buildFromaggs2(string file, JObj o, RowAgg agg)
+        private JObj buildJObjFromAggs(string file, JObj o, RowAgg agg)
         {
             if(agg.Row != null)
             {
@@ -87,7 +87,7 @@ namespace Telvinia.Data.Base
                     if(p1.Value.Row == null)
                     {
                         if(p1.Value.aggs.Count < 1) throw new System.Exception("empty node " + p1.Value.Pth);
-                        o.props.Add(p1.Key, buildFromaggs2(file, new JObj(), p1.Value));
+                        o.props.Add(p1.Key, buildJObjFromAggs(file, new JObj(), p1.Value));
                     }
                     else
                     {
