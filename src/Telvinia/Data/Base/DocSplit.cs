@@ -31,7 +31,7 @@ namespace Telvinia.Data.Base
 
             this.tc = tc;
             SplitStr = tc.SplitWordsEx();
-            SplitComboTCs = getSecCombos2();
+            SplitComboTCs = getSecCombos();
         }
         public List<DocSplitSecCombo> SplitComboTCs { get; private set; }
 
@@ -54,12 +54,12 @@ namespace Telvinia.Data.Base
 
 
         // Creates all combinations of continuous words for all lengths
-        private List<DocSplitSecCombo> getSecCombos2()
+        private List<DocSplitSecCombo> getSecCombos()
         {
             List<DocSplitSecCombo> ssc = new List<DocSplitSecCombo>();
             foreach (var kvp in exMathTemp01.getSectionIndicesLen(SplitStr.Count, TermOpts.DocSecLen))
             {
-                ssc.Add(getSec2(kvp));
+                ssc.Add(getSecCombo(kvp));
             }
 
             foreach (var item in ssc)
@@ -71,7 +71,7 @@ namespace Telvinia.Data.Base
             return ssc;
         }
 
-        private DocSplitSecCombo getSec2(KeyValuePair<int, int> kvp)
+        private DocSplitSecCombo getSecCombo(KeyValuePair<int, int> kvp)
         {
             int l = kvp.Value;
             StringBuilder sb = new StringBuilder();
