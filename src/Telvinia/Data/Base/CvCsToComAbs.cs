@@ -83,8 +83,7 @@ namespace Telvinia.Data.Base
         public A ViceApp(StreamSourceIF src, PrgSinkIF ps)
         {
             R raw = cvRaw.Vice(src, ps);
-            A d = cvApp.Vice(raw, ps);
-            return d;
+            return cvApp.Vice(raw, ps);
         }
         public StreamSourceIF Vers(CommonDoc d, PrgSinkIF ps)
         {

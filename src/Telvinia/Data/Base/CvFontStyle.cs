@@ -28,8 +28,7 @@ namespace Telvinia.Data.Base {
 		}
 
 		public string Vice(FontStyle d) {
-			string r = ((d & FontStyle.Bold) == FontStyle.Bold ? "b" : "") + ((d & FontStyle.Italic) == FontStyle.Italic ? "i" : "") + ((d & System.Drawing.FontStyle.Strikeout) == System.Drawing.FontStyle.Strikeout ? "s" : "") + ((d & FontStyle.Underline) == FontStyle.Underline ? "u" : "");
-			return r;
+			return ((d & FontStyle.Bold) == FontStyle.Bold ? "b" : "") + ((d & FontStyle.Italic) == FontStyle.Italic ? "i" : "") + ((d & System.Drawing.FontStyle.Strikeout) == System.Drawing.FontStyle.Strikeout ? "s" : "") + ((d & FontStyle.Underline) == FontStyle.Underline ? "u" : "");
 		}
 
 		public FontStyle Vers(string d) {

@@ -199,8 +199,7 @@ namespace Telvinia.Data.Base {
                }
                rows.Add(new CommonRow(RowDic.FromRowID(item),cs));
             }
-         var ret = CommonDoc.fromFmtOther(di,braberix.Src,colls,rows);
-         return ret;
+         return CommonDoc.fromFmtOther(di,braberix.Src,colls,rows);
       }
       private XBraberixDoc versDocSingle(CommonDoc doc,int culNo) {
          Cul src = doc.Culs[culNo];
@@ -251,18 +250,15 @@ namespace Telvinia.Data.Base {
             {  XMLPrpEnum.xmlws2,ExtPFXmlEscProps.encodeWS(cll.WS2) },
             {  XMLPrpEnum.xmlcoms,ExtPFXmlEscProps.encodeComs(cll.comments) },
          };
-         String ret = PFEscProps.I.EncodeDic<XMLPrpEnum>(dic);
-         return ret;
+         return PFEscProps.I.EncodeDic<XMLPrpEnum>(dic);
       }
       public static Dictionary<string,XBraberixCollData> versStrCollDekoAll(this String dekos) {
          var helper = PFEscProps.I.DecodeDicStr(dekos);
-         var ret = helper.ExCvValNrm(p => versStrCollDeko(p));
-         return ret;
+         return helper.ExCvValNrm(p => versStrCollDeko(p));
       }
       public static String viceStrCollDekoAll(this Dictionary<string,XBraberixCollData> dekos) {
          var tob = dekos.ExCvValNrm(p => viceStrCollDeko(p));
-         var helper = PFEscProps.I.EncodeDicStr(tob);
-         return helper;
+         return PFEscProps.I.EncodeDicStr(tob);
       }
 
       public static XBraberixCollData versStrCollDeko(this String deko) {
@@ -277,8 +273,7 @@ namespace Telvinia.Data.Base {
             {  XMLPrpEnum.xmlws2,ExtPFXmlEscProps.encodeWS(deko.deko.WS2) },
             {  XMLPrpEnum.xmlcoms,ExtPFXmlEscProps.encodeComs(deko.deko.comments) },
          };
-         String ret = PFEscProps.I.EncodeDic<XMLPrpEnum>(dic);
-         return ret;
+         return PFEscProps.I.EncodeDic<XMLPrpEnum>(dic);
       }
 
 

@@ -6,8 +6,7 @@ namespace Telvinia.Data.Base {
 	public static class ExCommonRow {
 		public static int exOriRow(this CommonRow row) {
 			string v = row.prps[RowPrpEnum.oriRowNo];
-			int ori = int.Parse(v);
-			return ori;
+			return int.Parse(v);
 		}
 
 		public static List<CommonRow> ExFilterRowsPendingEmpty(List<CommonRow> rows) {

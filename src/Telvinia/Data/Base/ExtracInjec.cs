@@ -272,8 +272,7 @@ namespace Telvinia.Data.Base
             var fi = new FileInfo(fn);
             if (!fi.Exists)
                 throw new ExcFile(fn);
-            var rr = new ExcelPackage(fi);
-            return rr;
+            return new ExcelPackage(fi);
         }
 
         public static ExcelPackage ExEPPOpenStream(this string fn)
