@@ -122,7 +122,7 @@ public abstract class CacheExtendBase<K, R, T, V, C, U> where C : DataRowCacheBa
     public List<BGW> crebgws()
     {
         List<BGW> list = new List<BGW>();
-        for (int i = 0; i < 1; i++)
+        for (int i = 0; i < WRKCNT; i++)
         {
             list.Add(crebgw());
         }
