@@ -79,29 +79,29 @@ namespace Telvinia.Data.Base {
         }
 
         public override TEDoc Vers(CommonDoc d, PrgSinkIF ps) {
-            var msg = new List<string>() { "Ignore" };
+            var firstCells = new List<string>() { "Ignore" };
             foreach (var p in d.Head.Clls) {
-                msg.Add(p.Cul.IetfLanguageTag);
-                msg.Add("Ignore");
+                firstCells.Add(p.Cul.IetfLanguageTag);
+                firstCells.Add("Ignore");
             }
-            var msg1 = new StrRow(msg);
+            var firstRow = new StrRow(firstCells);
             var pd = new SortedDictionary<DocPrpEnum, string>(d.prps ?? new SortedDictionary<DocPrpEnum, string>()){
                 { DocPrpEnum.src, d.Src.ToString()}
             };
-            var msg2 = new List<string>() { this.VersPrps(pd) };
+            var secondCells = new List<string>() { this.VersPrps(pd) };
             foreach (var p in d.Head.Clls) {
                 if (p.cll == null) {
-                    msg2.Add("");
-                    msg2.Add("");
+                    secondCells.Add("");
+                    secondCells.Add("");
                 }
                 else {
-                    msg2.Add(p.cll.txt);
-                    msg2.Add(this.VersPrps(p.cll.prps));
+                    secondCells.Add(p.cll.txt);
+                    secondCells.Add(this.VersPrps(p.cll.prps));
                 }
             }
-            var msg2R = new StrRow(msg2);
-            var red = this.VersRows(d.Rows);
-            return new TEDoc(d.Src, msg1, msg2R, red);
+            var secondRow = new StrRow(secondCells);
+            var rows = this.VersRows(d.Rows);
+            return new TEDoc(d.Src, firstRow, secondRow, rows);
         }
     }
 }
