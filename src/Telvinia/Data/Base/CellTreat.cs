@@ -12,7 +12,7 @@ namespace Telvinia.Data.Base
         {
             this.vvr = vvr;
         }
-        private string go(string ss, Dictionary<string, string> dic)
+        private string replaceAll(string ss, Dictionary<string, string> dic)
         {
             string o = ss;
             foreach (var kvp in dic)
@@ -24,12 +24,12 @@ namespace Telvinia.Data.Base
         /// <summary>   Vices. </summary>
         public override string Vice(string ss)
         {
-            return go(ss, vvr.vices);
+            return replaceAll(ss, vvr.vices);
         }
         /// <summary>   Versus. </summary>
         public override string Vers(string ss)
         {
-            return go(ss, vvr.verss);
+            return replaceAll(ss, vvr.verss);
         }
     }
     public class CellTreatNL : CellTreatRepStr

@@ -18,7 +18,7 @@ namespace Telvinia.Data.Base {
             verss = viceOrderLT.Reverse().ToList();
         }
 
-        private List<String> go(List<LineHook> treats, List<string> row, bool vice) {
+        private List<String> applyAll(List<LineHook> treats, List<string> row, bool vice) {
             List<String> ret = new List<string>(row);
             foreach(var hook in treats) {
                 ret = vice ? hook.Vice(ret) : hook.Vers(ret);
@@ -26,7 +26,7 @@ namespace Telvinia.Data.Base {
             return ret;
         }
 
-        public override List<string> Vice(List<string> ss) => go(vices, ss, true);
-        public override List<string> Vers(List<string> ss) => go(verss, ss, false);
+        public override List<string> Vice(List<string> ss) => applyAll(vices, ss, true);
+        public override List<string> Vers(List<string> ss) => applyAll(verss, ss, false);
     }
 }

@@ -23,14 +23,14 @@ namespace Telvinia.Data.Base {
             this.indices = indices;
 
         }
-        private List<String> go(List<String> ss, Func<String, String> f) {
+        private List<String> applyToCells(List<String> ss, Func<String, String> f) {
             Int32 i = 0;
             
             return (ss.Select(p => (indices == null || indices.Contains(i++)) ? f(p) : p).ToList());
         }
 
-        public override List<String> Vice(List<String> ss) => go(ss, ct.Vice);
-        public override List<String> Vers(List<String> ss) => go(ss, ct.Vers);
+        public override List<String> Vice(List<String> ss) => applyToCells(ss, ct.Vice);
+        public override List<String> Vers(List<String> ss) => applyToCells(ss, ct.Vers);
     }
 
     public class LineTreatIntouch : LineHookAcc {

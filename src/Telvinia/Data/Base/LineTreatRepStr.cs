@@ -20,7 +20,7 @@ namespace Telvinia.Data.Base {
         public LineTreatRepStr(VVReps vvr) {
             this.vvr = vvr;
         }
-        private System.Collections.Generic.List<string> go(System.Collections.Generic.Dictionary<string,string> pairs, System.Collections.Generic.List<string> row) {
+        private System.Collections.Generic.List<string> replaceAll(System.Collections.Generic.Dictionary<string,string> pairs, System.Collections.Generic.List<string> row) {
             var res = new System.Collections.Generic.List<string>(row);
             for (int i = 0; i < row.Count; i++) {
                 foreach (var p in pairs) {
@@ -29,7 +29,7 @@ namespace Telvinia.Data.Base {
             }
             return res;
         }
-        public override System.Collections.Generic.List<string> Vice(System.Collections.Generic.List<string> ss) => go(vvr.vices, ss);
-        public override System.Collections.Generic.List<string> Vers(System.Collections.Generic.List<string> ss) => go(vvr.verss, ss);
+        public override System.Collections.Generic.List<string> Vice(System.Collections.Generic.List<string> ss) => replaceAll(vvr.vices, ss);
+        public override System.Collections.Generic.List<string> Vers(System.Collections.Generic.List<string> ss) => replaceAll(vvr.verss, ss);
     }
 }
