@@ -12,7 +12,7 @@ namespace Telvinia.Data.Base
         { 
             this.sub = sub;
             this.cs = cs;
-            w(this.j, false);
+            insVal(this.j, false);
         }
 
 

@@ -12,7 +12,7 @@ namespace Telvinia.Data.Base
         public JWriterSB(J j, WriterConfJSON conf) : base(j, conf)
         {
             sb = new StringBuilder();
-            w(this.j, false);
+            insVal(this.j, false);
         }
 
         protected override void WriteLine() { sb.AppendLine(); }

@@ -31,7 +31,7 @@ namespace Telvinia.Data.Base
         private void insProp(string name, J val, bool coma)
         {
             insPrpName(name);
-            w(val, coma);
+            insVal(val, coma);
             insWSNL();
         }
 
@@ -76,7 +76,7 @@ namespace Telvinia.Data.Base
         {
             Write("null");
         }
-        protected void w(J j, bool coma)
+        protected void insVal(J j, bool coma)
         {
 
             if (j is JObj)
@@ -95,7 +95,7 @@ namespace Telvinia.Data.Base
                 {
                     foreach (var v in (j as JArr).list)
                     {
-                        w(v, v != (j as JArr).list.Last());
+                        insVal(v, v != (j as JArr).list.Last());
                         insWSNL();
                     }
                 }
