@@ -186,7 +186,7 @@ namespace Telvinia.Data.Base {
             return filtercolumns.ToArray();
         }
 
-        protected void _reApplyFilterTEMP(row r) {
+        protected void reApplyFilter(row r) {
             bool wasvisible, filterapplies;
 
             int unfiltpos = RowsAll.IndexOf(r);

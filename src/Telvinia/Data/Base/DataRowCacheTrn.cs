@@ -44,7 +44,7 @@ namespace Telvinia.Data.Base {
             if (e.Action == DataRowAction.Add) {
                 UpdateCache();
             } else if (e.Action == DataRowAction.Change) {
-                if (gDynFilter.Invoke()) { _reApplyFilterTEMP(e.Row); }
+                if (gDynFilter.Invoke()) { reApplyFilter(e.Row); }
             }
         }
 
