@@ -37,8 +37,8 @@ namespace Telvinia.Data.Base {
                // first
                container = rdt.Add(CvXmlToXBraberixSingle.STRINGCOLL, ((TagWSXml)null), ((TagWSXml)null));
                container.Atts.Add(KEY, h);
-               foreach (var VARIABLE in doc.CollData[h].deko.comments) {
-                  container.Add(VARIABLE);
+               foreach (var comment in doc.CollData[h].deko.comments) {
+                  container.Add(comment);
                }
                container.ws = doc.CollData[h].deko.WS1;
                container.WSClosing = doc.CollData[h].deko.WS2;
@@ -54,14 +54,14 @@ namespace Telvinia.Data.Base {
                container = null;
             }
          }
-         foreach (var VARIABLE in rd.comments) {
-            rdt.Add(VARIABLE);
+         foreach (var comment in rd.comments) {
+            rdt.Add(comment);
          }
          return ret;
       }
       private void versTag(XTag p, XBraberixCellData row, String k = null) {
-         foreach (var VARIABLE in row.deko.comments) {
-            p.Add(VARIABLE);
+         foreach (var comment in row.deko.comments) {
+            p.Add(comment);
          }
 
          var config = p.Add(CvXmlToXBraberixSingle.STRING, ((TagWSXml)null), ((TagWSXml)null));
