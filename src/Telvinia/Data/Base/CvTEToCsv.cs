@@ -30,10 +30,10 @@ namespace Telvinia.Data.Base {
         }
 
         public override CSVDocAgg Vers(TEDoc d, PrgSinkIF ps) {
-            var red = new List<StrRow>(d.Rows.Select(p => new StrRow(p.Clls)));
-            red.Insert(0, d.Second);
-            red.Insert(0, d.First);
-            return new CSVDocAgg(new CSVDoc(d.Src.Lead, red));
+            var rows = new List<StrRow>(d.Rows.Select(p => new StrRow(p.Clls)));
+            rows.Insert(0, d.Second);
+            rows.Insert(0, d.First);
+            return new CSVDocAgg(new CSVDoc(d.Src.Lead, rows));
         }
     }
 }

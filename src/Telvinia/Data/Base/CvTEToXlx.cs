@@ -31,10 +31,10 @@ namespace Telvinia.Data.Base {
 
         public override XlxDocAgg Vers(TEDoc d, PrgSinkIF ps) {
             var i = 3;
-            var red = new List<XlxRow>(d.Rows.Select(p => new XlxRow(new XlxKey(0, i++), p.Clls)));
-            red.Insert(0, new XlxRow(new XlxKey(0, 2), d.Second.Clls));
-            red.Insert(0, new XlxRow(new XlxKey(0, 1), d.First.Clls));
-            return new XlxDocAgg(new XlxDoc((0).ToString().exToList(), null, d.Src.First, red));
+            var rows = new List<XlxRow>(d.Rows.Select(p => new XlxRow(new XlxKey(0, i++), p.Clls)));
+            rows.Insert(0, new XlxRow(new XlxKey(0, 2), d.Second.Clls));
+            rows.Insert(0, new XlxRow(new XlxKey(0, 1), d.First.Clls));
+            return new XlxDocAgg(new XlxDoc((0).ToString().exToList(), null, d.Src.First, rows));
         }
     }
 }
