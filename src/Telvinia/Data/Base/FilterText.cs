@@ -24,7 +24,7 @@ public class FilterText<row> : FilterAbs<row>
 
     public override bool lineDelegate(row a)
     {
-        object o = (HasCT ? ((object)StringOpsXML.TagNatToTelviniaTT(propGetter(a, "contenttype").toContentType(), propGetter(a, textFilterData.Field).ToString())) : ((object)propGetter(a, textFilterData.Field)));
+        object o = (HasCT ? StringOpsXML.TagNatToTelviniaTT(propGetter(a, "contenttype").toContentType(), propGetter(a, textFilterData.Field).ToString()) : propGetter(a, textFilterData.Field));
         return textFilterData.Check(o);
     }
 }
