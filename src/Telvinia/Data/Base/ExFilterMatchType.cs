@@ -8,22 +8,22 @@ public static class ExFilterMatchType
 {
     public static bool Matches(this FilterMatchType type, object value, string pattern, bool caseSensitiv)
     {
-        string text = Regex.Escape(pattern);
+        string expr = Regex.Escape(pattern);
         switch (type)
         {
             case FilterMatchType.Indifferent:
-                text = ".*" + text + ".*";
+                expr = ".*" + expr + ".*";
                 break;
             case FilterMatchType.FromEnd:
-                text += "$";
+                expr += "$";
                 break;
             case FilterMatchType.FromStart:
-                text = "^" + text;
+                expr = "^" + expr;
                 break;
             default:
                 return (value ?? "").ToString().Equals(pattern, caseSensitiv ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase);
         }
-        Regex regex = new Regex(text, RegexOptions.None | ((!caseSensitiv) ? RegexOptions.IgnoreCase : RegexOptions.None));
+        Regex regex = new Regex(expr, RegexOptions.None | ((!caseSensitiv) ? RegexOptions.IgnoreCase : RegexOptions.None));
         return regex.IsMatch((value ?? "").ToString());
     }
 
