@@ -47,10 +47,10 @@ namespace Telvinia.Data.Base
 		}
 		public static SortedDictionary<Guid, List<KeyValuePair<string, string>>> getPermutatedMatchesByRel(this TCIF tc, Cul src, Cul tgt, Action a)
 		{
-			SortedDictionary<Guid, List<KeyValuePair<string, string>>> sortedDictionary = new SortedDictionary<Guid, List<KeyValuePair<string, string>>>();
+			SortedDictionary<Guid, List<KeyValuePair<string, string>>> pairsByRel = new SortedDictionary<Guid, List<KeyValuePair<string, string>>>();
 			foreach (RelIF rif in tc.Rels)
 			{
-				sortedDictionary.Add(rif.RelID, new List<KeyValuePair<string, string>>());
+				pairsByRel.Add(rif.RelID, new List<KeyValuePair<string, string>>());
 				List<TrmIF> tgtTrms = new List<TrmIF>();
 				List<TrmIF> srcTrms = new List<TrmIF>();
 				foreach (TrmIF trmIF in rif.Trms)
@@ -73,19 +73,19 @@ namespace Telvinia.Data.Base
 					{
 						if (!srcTrm.Cul.Equals(tgtTrm.Cul))
 						{
-							sortedDictionary[rif.RelID].Add(new KeyValuePair<string, string>(srcTrm.Txt, tgtTrm.Txt));
+							pairsByRel[rif.RelID].Add(new KeyValuePair<string, string>(srcTrm.Txt, tgtTrm.Txt));
 						}
 					}
 				}
 			}
-			return sortedDictionary;
+			return pairsByRel;
 		}
 		public static SortedDictionary<Guid, List<TrmPair>> getPermutatedMatchesByRelv2(this TCIF tc, Cul src, Cul tgt, Action a)
 		{
-			SortedDictionary<Guid, List<TrmPair>> sortedDictionary = new SortedDictionary<Guid, List<TrmPair>>();
+			SortedDictionary<Guid, List<TrmPair>> pairsByRel = new SortedDictionary<Guid, List<TrmPair>>();
 			foreach (RelIF rif in tc.Rels)
 			{
-				sortedDictionary.Add(rif.RelID, new List<TrmPair>());
+				pairsByRel.Add(rif.RelID, new List<TrmPair>());
 				List<TrmIF> tgtTrms = new List<TrmIF>();
 				List<TrmIF> srcTrms = new List<TrmIF>();
 				foreach (TrmIF trmIF in rif.Trms)
@@ -108,25 +108,25 @@ namespace Telvinia.Data.Base
 					{
 						if (!srcTrm.Cul.Equals(tgtTrm.Cul))
 						{
-							sortedDictionary[rif.RelID].Add(new TrmPair(srcTrm, tgtTrm));
+							pairsByRel[rif.RelID].Add(new TrmPair(srcTrm, tgtTrm));
 						}
 					}
 				}
 			}
-			return sortedDictionary;
+			return pairsByRel;
 		}
 		public static List<KeyValuePair<string, string>> getPermutatedMatches(this TCIF tc, Cul src, Cul tgt, Action a)
 		{
 			SortedDictionary<Guid, List<KeyValuePair<string, string>>> permutatedMatchesByRel = tc.getPermutatedMatchesByRel(src, tgt, a);
-			List<KeyValuePair<string, string>> list = new List<KeyValuePair<string, string>>();
+			List<KeyValuePair<string, string>> pairs = new List<KeyValuePair<string, string>>();
 			foreach (Guid key in permutatedMatchesByRel.Keys)
 			{
 				foreach (KeyValuePair<string, string> item in permutatedMatchesByRel[key])
 				{
-					list.Add(item);
+					pairs.Add(item);
 				}
 			}
-			return list;
+			return pairs;
 		}
 		private static Dictionary<string, List<List<List<string>>>> getData3dic(this TCIF tc, Cul src, List<Cul> tgts)
 		{
