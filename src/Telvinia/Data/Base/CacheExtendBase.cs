@@ -121,12 +121,12 @@ public abstract class CacheExtendBase<K, R, T, V, C, U> where C : DataRowCacheBa
 
     public List<BGW> crebgws()
     {
-        List<BGW> list = new List<BGW>();
+        List<BGW> bgws = new List<BGW>();
         for (int i = 0; i < WRKCNT; i++)
         {
-            list.Add(crebgw());
+            bgws.Add(crebgw());
         }
-        return list;
+        return bgws;
     }
 
     public bool Stopped { get; private set; }
@@ -212,9 +212,9 @@ public abstract class CacheExtendBase<K, R, T, V, C, U> where C : DataRowCacheBa
     {
         lock (this)
         {
-            for (int num = 0; num < rows.Count; num++)
+            for (int i = 0; i < rows.Count; i++)
             {
-                workerQSec.EnQueueFront(rows[rows.Count - 1 - num]);
+                workerQSec.EnQueueFront(rows[rows.Count - 1 - i]);
             }
         }
     }
@@ -223,9 +223,9 @@ public abstract class CacheExtendBase<K, R, T, V, C, U> where C : DataRowCacheBa
     {
         lock (this)
         {
-            for (int num = 0; num < rows.Count; num++)
+            for (int i = 0; i < rows.Count; i++)
             {
-                workerQPri.EnQueueFront(rows[rows.Count - 1 - num]);
+                workerQPri.EnQueueFront(rows[rows.Count - 1 - i]);
             }
         }
     }
