@@ -9,7 +9,7 @@ public abstract class FilterAbs<T>
 
     public virtual List<T> ApplyFilter(PrgSinkIF ps, List<T> rowstofilter)
     {
-        List<T> list = new List<T>();
+        List<T> filtered = new List<T>();
         if (ps != null)
         {
             ps.Reset(rowstofilter.Count);
@@ -26,9 +26,9 @@ public abstract class FilterAbs<T>
             }
             if (lineDelegate(item))
             {
-                list.Add(item);
+                filtered.Add(item);
             }
         }
-        return list;
+        return filtered;
     }
 }
