@@ -11,7 +11,7 @@ using Xunit;
 namespace TelviniaTE.Tests
 {
     // Term matching compares a term with every run of continuous words of a segment (DocSplit); the marks of a row
-    // (ExtTermColl2.GetRowMarks, the grid's term colouring) and the filters (TermMatcher100) rest on it.
+    // (ExtTermCollRow.GetRowMarks, the grid's term colouring) and the filters (TermMatcher100) rest on it.
     public class TermMatchTests
     {
         [Fact]

@@ -2,7 +2,7 @@ using System.Linq;
 
 namespace Telvinia.Data.Base
 {
-    public static class ExtTermColl2
+    public static class ExtTermCollRow
     {
         public static TermContextData GetRowContext(this TCIF tc, TxtCulPair tcp)
         {
