@@ -67,11 +67,11 @@ namespace Telvinia.Data.Base {
     }
 
     private string[] splitWSNoDuplicates(string txt) {
-      var tmp = new List<string>();
+      var words = new List<string>();
       foreach (var s in Telvinia.Component.StringOps2.SplitTermImport(txt)) {
-        if( !tmp.Contains(s)) tmp.Add(s);
+        if( !words.Contains(s)) words.Add(s);
       }
-      return tmp.ToArray();
+      return words.ToArray();
     }
     // ermittelt anhand einen Wortpaares den Zuordnungswert eines Wortpaares
     public void fuelleZuordnung(TxtPair tp) {
