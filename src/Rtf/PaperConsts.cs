@@ -17,7 +17,7 @@ namespace Rtf
 
         public static double CM_TO_INCH(double cm) { return cm / 2.54; }
         public static double INCH_TO_CM(double inch) { return inch / 2.54; }
-        public static int POINTS_TO_TWIPS(int i) { return (int)i * POINT; }
+        public static int POINTS_TO_TWIPS(int i) { return i * POINT; }
         public static int INCH_TO_TWIPS(double i) { return Convert.ToInt32(i * (double) INCH); }
         public static double TWIPS_TO_CM(int i) { return (i / (PaperConsts.CM*1.0)); }
         public static int CM_TO_TWIPS(double i) { return 0; }

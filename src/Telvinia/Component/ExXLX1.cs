@@ -19,12 +19,12 @@ namespace Telvinia.Component
         public static string toColStr(this int s)
         {
             if (s > 26) {
-                string hi = new string((char)((int)((s - 1) / 26 + cOffsetInt2ColStr - 1)),1);
-                string lo = new string((char)((int)((s - 1) % 26 + cOffsetInt2ColStr)), 1);
+                string hi = new string((char)((s - 1) / 26 + cOffsetInt2ColStr - 1),1);
+                string lo = new string((char)((s - 1) % 26 + cOffsetInt2ColStr), 1);
                 return hi + lo;
             }
             else {
-                string val = new string((char)((int)(s + cOffsetInt2ColStr - 1)), 1);
+                string val = new string((char)(s + cOffsetInt2ColStr - 1), 1);
                 return val;
             }
         }
