@@ -24,8 +24,7 @@ namespace Telvinia.Component
                 return hi + lo;
             }
             else {
-                string val = new string((char)(s + cOffsetInt2ColStr - 1), 1);
-                return val;
+                return new string((char)(s + cOffsetInt2ColStr - 1), 1);
             }
         }
 

@@ -101,20 +101,20 @@ namespace Telvinia.Component
         }
 
         public static List<myStr>   Castmystr<I>(this IEnumerable<I> lst) where I : myStr
-                {var ANS = CastList<myStr,I>(lst); return ANS;}
+                {return CastList<myStr,I>(lst);}
         public static List<string>  getStrs(this IEnumerable<myStr> lst) {
             return lst.Select(p => p.str).ToList();}
         public static List<string>  CasTtl_(this IEnumerable<myStr> lst) {
-            var ANS = CastList<string,myStr>(lst); return ANS;}
+            return CastList<string,myStr>(lst);}
         public static List<string>  CastImg(this IEnumerable<myStr> lst) {
-            var ANS = CastList<string,myStr>(lst); return ANS;}
+            return CastList<string,myStr>(lst);}
         public static List<string>  CastSrc(this IEnumerable<myStr> lst) {
-            var ANS = CastList<string,myStr>(lst); return ANS;}
+            return CastList<string,myStr>(lst);}
         
         public static List<O>   CastList<O,I>(this IEnumerable<I> lst) {
-            var ANS = lst.Cast<O>().ToList(); return ANS;}
+            return lst.Cast<O>().ToList();}
         public static O[]       CastAray<O,I>(this IEnumerable<I> lst) {
-            var ANS = lst.Cast<O>().ToArray();return ANS;}
+            return lst.Cast<O>().ToArray();}
 
         public static void    telviniaAddConvVal<K,V,X>(this IDictionary<K,V> d1, IDictionary<K,X> d2, Func<X,V> convert)
         {

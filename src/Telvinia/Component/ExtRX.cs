@@ -12,8 +12,7 @@ namespace Telvinia.Component
 
         public static List<string> getGroupVals(this Match m)
         {
-            var ANS = m.Groups.Cast<Group>().Select(p => p.Value).ToList();
-            return ANS;
+            return m.Groups.Cast<Group>().Select(p => p.Value).ToList();
         }
     }
 }

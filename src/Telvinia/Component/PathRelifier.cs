@@ -64,9 +64,7 @@ public static class PathRelifier
 
 		    var ars1 = sa_refe2.GetRange(comAncPrt, sa_refe2.Count - comAncPrt);
 		    var ars2 = sa_subj2.GetRange(comAncPrt, sa_subj2.Count - comAncPrt);
-            var ANS = S.PATH.upi(ars1.Count) + S.PATH.join(ars2);
-
-			return ANS ;
+            return S.PATH.upi(ars1.Count) + S.PATH.join(ars2);
 
 		} catch (Exception e) {
 			ErrHnd.FAIL(ExString.exFmt("Could not build Relative Path from: \n\"{0}\" in:\n{1} ", subjPath, refePath.FullName), e);
