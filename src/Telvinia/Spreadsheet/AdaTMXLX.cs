@@ -41,31 +41,31 @@ namespace Telvinia.Spreadsheet
             int col;
             if (File.Exists(fn))
                 File.Delete(fn);
-            var xls1 = new SpreadsheetXML(fn);
+            var xls = new SpreadsheetXML(fn);
             row = 5;
             col = 1;
-            xls1.FirstSheet.SetValue(row, col++, src.DisplayName + " : " + src.IetfLanguageTag);
+            xls.FirstSheet.SetValue(row, col++, src.DisplayName + " : " + src.IetfLanguageTag);
 
             foreach (Cul tgt in tgts)
-                xls1.FirstSheet.SetValue(row, col++, tgt.DisplayName + " : " + tgt.IetfLanguageTag);
+                xls.FirstSheet.SetValue(row, col++, tgt.DisplayName + " : " + tgt.IetfLanguageTag);
             row++;
             foreach (TUIF tu in rows)
             {
                 col = 1;
-                xls1.FirstSheet.SetValue(row, col++, tu[src].txt);
+                xls.FirstSheet.SetValue(row, col++, tu[src].txt);
 
                 foreach (Cul tgt in tgts)
                 {
 
                     if (tu.hasCul(tgt))
-                        xls1.FirstSheet.SetValue(row, col, tu[tgt].txt);
+                        xls.FirstSheet.SetValue(row, col, tu[tgt].txt);
                     col++;
                 }
                 l.logProgMed(row - 5 - 1);
                 row++;
             }
-            FormatterXlsxTMExport.All(xls1, tm.db.Substring(3), false, tgts.Count + 1, rows.Count);
-            xls1.Save();
+            FormatterXlsxTMExport.All(xls, tm.db.Substring(3), false, tgts.Count + 1, rows.Count);
+            xls.Save();
         }
     }
 }
