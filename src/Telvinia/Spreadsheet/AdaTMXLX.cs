@@ -42,7 +42,7 @@ namespace Telvinia.Spreadsheet
             if (File.Exists(fn))
                 File.Delete(fn);
             var xls = new SpreadsheetXML(fn);
-            row = 5;
+            row = FormatterXlsxTMExport.headrow;
             col = 1;
             xls.FirstSheet.SetValue(row, col++, src.DisplayName + " : " + src.IetfLanguageTag);
 
@@ -61,7 +61,7 @@ namespace Telvinia.Spreadsheet
                         xls.FirstSheet.SetValue(row, col, tu[tgt].txt);
                     col++;
                 }
-                l.logProgMed(row - 5 - 1);
+                l.logProgMed(row - FormatterXlsxTMExport.headrow - 1);
                 row++;
             }
             FormatterXlsxTMExport.All(xls, tm.db.Substring(3), false, tgts.Count + 1, rows.Count);
