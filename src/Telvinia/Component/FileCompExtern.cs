@@ -66,10 +66,10 @@ namespace Telvinia.Component
 			const string d = ".\\";
 			var s1 = d+PthFac.Split(pf.Src, '\\').SubtractFromBack(1).FromBack(1).conc;
 			var s2 = d+PthFac.Split(pf.Tgt, '\\').SubtractFromBack(1).FromBack(1).conc;
-			var f0 = PthFac.Split(pf.Tgt, '\\').SubtractFromBack(2).Append("runwmg.cmd").conc;
-			var f1 = PthFac.Split(pf.Tgt, '\\').SubtractFromBack(2).Append("runmld.cmd").conc;
-			saveCompCmd(f0, winmergeexe, s1, s2);
-			saveCompCmd(f1, meldexe    , s1, s2);
+			var winMergeCmd = PthFac.Split(pf.Tgt, '\\').SubtractFromBack(2).Append("runwmg.cmd").conc;
+			var meldCmd = PthFac.Split(pf.Tgt, '\\').SubtractFromBack(2).Append("runmld.cmd").conc;
+			saveCompCmd(winMergeCmd, winmergeexe, s1, s2);
+			saveCompCmd(meldCmd, meldexe    , s1, s2);
 		}
 
 		static public void saveCompareFile(FilePair pf, string way3 = null) {
@@ -77,10 +77,10 @@ namespace Telvinia.Component
 			var s1   = PthFac.Split(pf.Src, '\\').FromBack(1).conc;
 			var s2   = PthFac.Split(pf.Tgt, '\\').FromBack(1).conc;
 			var s3   = way3==null?null:PthFac.Split(way3, '\\').FromBack(1).conc;
-			var f0   = PthFac.Split(pf.Tgt, '\\').SubtractFromBack(1).Append("runwmg.cmd").conc;
-			var f1   = PthFac.Split(pf.Tgt, '\\').SubtractFromBack(1).Append("runmld.cmd").conc;
-			saveCompCmd(f0, winmergeexe, s1, s2, s3);
-			saveCompCmd(f1, meldexe    , s1, s2, s3);
+			var winMergeCmd   = PthFac.Split(pf.Tgt, '\\').SubtractFromBack(1).Append("runwmg.cmd").conc;
+			var meldCmd   = PthFac.Split(pf.Tgt, '\\').SubtractFromBack(1).Append("runmld.cmd").conc;
+			saveCompCmd(winMergeCmd, winmergeexe, s1, s2, s3);
+			saveCompCmd(meldCmd, meldexe    , s1, s2, s3);
 		}
 
 		static public void CreateBelnerenWM0104(string root, string fn,params FileExtEnum[] exts) {
@@ -135,10 +135,10 @@ namespace Telvinia.Component
 			runSSCompare(d.Item1, d.Item2);
 		}
 		static public void runSSCompare(string s1, string s2) {
-			string tmp_zuo=Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".txt");
-			string txt_zuo=s1+"\r\n"+s2;
-			File.WriteAllText(tmp_zuo,txt_zuo);
-			runArgs(appvlp, ssCompare, tmp_zuo);
+			string listFile=Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".txt");
+			string fileList=s1+"\r\n"+s2;
+			File.WriteAllText(listFile,fileList);
+			runArgs(appvlp, ssCompare, listFile);
 		}
 		static public void checkAndSSBelneren(string f1, string f2) {
 			ChecksFile.CheckFilesThrow(f1,f2);
