@@ -74,9 +74,9 @@ namespace Telvinia.Component
 		public static string exSubStringSafe(this string s, int len) => s.exSubStringSafe(0, len);
 		public static string exSubStringSafe(this string s, int beg, int len)
 		{
-			int p1 = Math.Min(s.Length, beg);
-			int p0 = Math.Min(s.Length, beg+len);
-			return s.Substring(p1, Math.Max(0, p0 - p1));
+			int start = Math.Min(s.Length, beg);
+			int end = Math.Min(s.Length, beg+len);
+			return s.Substring(start, Math.Max(0, end - start));
 		}
 
 		public static string exJoin(this string s, IEnumerable<object> ss) => s.exJoin(ss.Select(p => p.ToString()).Cast<string>().ToArray());
@@ -128,9 +128,9 @@ namespace Telvinia.Component
 		public static string ReadUntilNonDigits(this string s, ref int pos) => s.ReadUntil(ref pos, ExChar.exIsNotDigit);
 		public static string ReadUntil(this string s, ref int pos, Func<char, bool> contDel)
 		{
-			int p1 = pos;
+			int start = pos;
 			while (pos < s.Length && contDel(s[pos])) pos += 1;
-			return s.Substring(p1, pos - p1);
+			return s.Substring(start, pos - start);
 		}
 
 		public static int exParseInt(this string s) => int.Parse(s);
