@@ -54,25 +54,25 @@ namespace Telvinia.Component
     /// </summary>
     public class TokenCounter : TokenCounterAbs
     {
-        readonly Action grb2;
-        readonly Action rel2;
+        readonly Action grabAction;
+        readonly Action releaseAction;
 
         public TokenCounter(Action rel) : this(null, rel) { }
 
         public TokenCounter(Action grb, Action rel)
         {
-            this.grb2 = grb;
-            this.rel2 = rel;
+            this.grabAction = grb;
+            this.releaseAction = rel;
         }
 
         protected override void rel()
         {
-            if (rel2 != null) rel2();
+            if (releaseAction != null) releaseAction();
         }
 
         protected override void grb()
         {
-            if (this.grb2 != null) grb2();
+            if (this.grabAction != null) grabAction();
         }
     }
 
