@@ -8,12 +8,12 @@ namespace Telvinia.Resources {
     public static readonly FlagDic Instance = new FlagDic();
     private FlagDic() {
       foreach (DictionaryEntry c in ResourcesFlags.ResourceManager.GetResourceSet(CultureInfo.InvariantCulture, true, false)) {
-        var k1 = (string)c.Key;
-        if (k1.StartsWith("ImageFlag_")) {
+        var name = (string)c.Key;
+        if (name.StartsWith("ImageFlag_")) {
           var img = (Image)c.Value;
-          var s1 = k1.Substring(10);
-          if (!this.FlagImages.ContainsKey(s1)) {
-            this.FlagImages.Add(s1, img);
+          var flagStr = name.Substring(10);
+          if (!this.FlagImages.ContainsKey(flagStr)) {
+            this.FlagImages.Add(flagStr, img);
           }
         }
       }
