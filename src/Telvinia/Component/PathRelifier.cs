@@ -62,9 +62,9 @@ public static class PathRelifier
 				comAncPrt = i + 1;
 			}
 
-		    var ars1 = sa_refe2.GetRange(comAncPrt, sa_refe2.Count - comAncPrt);
-		    var ars2 = sa_subj2.GetRange(comAncPrt, sa_subj2.Count - comAncPrt);
-            return S.PATH.upi(ars1.Count) + S.PATH.join(ars2);
+		    var refeRest = sa_refe2.GetRange(comAncPrt, sa_refe2.Count - comAncPrt);
+		    var subjRest = sa_subj2.GetRange(comAncPrt, sa_subj2.Count - comAncPrt);
+            return S.PATH.upi(refeRest.Count) + S.PATH.join(subjRest);
 
 		} catch (Exception e) {
 			ErrHnd.FAIL(ExString.exFmt("Could not build Relative Path from: \n\"{0}\" in:\n{1} ", subjPath, refePath.FullName), e);
