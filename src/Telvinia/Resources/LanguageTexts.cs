@@ -225,7 +225,7 @@ namespace Telvinia.Resources
 		{
 			if (!string.IsNullOrEmpty(item.Name))
 			{
-				item.Text = getTxt3(item.Text, pre, item.Name);
+				item.Text = getTxtOrPrevious(item.Text, pre, item.Name);
 			}
 			if (item is ToolStripDropDownItem toolStripDropDownItem)
 			{
@@ -239,14 +239,14 @@ namespace Telvinia.Resources
 
 		public void LocalizeToolstrip(ToolStrip strip, string pre)
 		{
-			strip.Text = getTxt3(strip.Text, pre, strip.Name);
+			strip.Text = getTxtOrPrevious(strip.Text, pre, strip.Name);
 			foreach (ToolStripItem item in strip.Items)
 			{
 				LocalizeToolstripItem(item, pre);
 			}
 		}
 
-		private string getTxt3(string prv, string pre, string key)
+		private string getTxtOrPrevious(string prv, string pre, string key)
 		{
 			string text = GetText2(pre, key);
 			if (!string.IsNullOrEmpty(text))
@@ -260,7 +260,7 @@ namespace Telvinia.Resources
 		{
 			if (!(control is TextBoxBase textBox) || textBox.ReadOnly) // an input box holds the user's text
 			{
-				control.Text = getTxt3(control.Text, pre, control.Name);
+				control.Text = getTxtOrPrevious(control.Text, pre, control.Name);
 			}
 			foreach (Control control2 in control.Controls)
 			{
@@ -280,7 +280,7 @@ namespace Telvinia.Resources
 			DataGridViewColumnCollection columns = dataGridView.Columns;
 			foreach (DataGridViewColumn item in columns)
 			{
-				item.HeaderText = getTxt3(item.HeaderText, pre, item.Name);
+				item.HeaderText = getTxtOrPrevious(item.HeaderText, pre, item.Name);
 				item.DataGridView.InvalidateColumn(item.Index);
 			}
 		}
