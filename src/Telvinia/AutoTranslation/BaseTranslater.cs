@@ -14,9 +14,9 @@ namespace Telvinia.AutoTranslation {
         private List<Cul> _Culs;
 
         public Cul getEffCul(Cul ci) {
-            if (Culs3.Contains(ci)) return ci;
+            if (Culs.Contains(ci)) return ci;
             ci = ci.getNeutral();
-            if (Culs3.Contains(ci)) return ci;
+            if (Culs.Contains(ci)) return ci;
             return null;
         }
 
@@ -32,9 +32,9 @@ namespace Telvinia.AutoTranslation {
             ApiKey = key;
         }
 
-        public virtual List<string> IETFs3 => _IETFs ?? (_IETFs = createIETFs());
+        public virtual List<string> IETFs => _IETFs ?? (_IETFs = createIETFs());
 
-        public virtual List<Cul> Culs3 => _Culs ?? (_Culs = IETFs3 == null ? null : EXTCul.StringToCul(IETFs3));
+        public virtual List<Cul> Culs => _Culs ?? (_Culs = IETFs == null ? null : EXTCul.StringToCul(IETFs));
 
         public abstract List<string> createIETFs();
         public virtual void DoWork(object data) {
@@ -55,7 +55,7 @@ namespace Telvinia.AutoTranslation {
         public TrnReqRemote Query { get; protected set; }
 
         public virtual bool TranslationPossible(CulPair cp) {
-            var cl = Culs3;
+            var cl = Culs;
             return cl == null ? false : (cl.Contains(cp.Src) || cl.Contains(cp.Src.getNeutral())) && (cl.Contains(cp.Tgt) || cl.Contains(cp.Tgt.getNeutral()));
         }
 

@@ -97,7 +97,7 @@ namespace Telvinia.AutoTranslation {
 				var srcCultureIonteract = CulFac.FromIETF(tr.cp.Src.IetfLanguageTag.Substring(0, 2), false);
 				var tgtCultureIinteract = CulFac.FromIETF(tr.cp.Tgt.IetfLanguageTag.Substring(0, 2), false);
 				string toSend = mhttp.enmask(tr.stxt);
-				if (!(Culs3.Contains(srcCultureIonteract) && Culs3.Contains(tgtCultureIinteract))) {
+				if (!(Culs.Contains(srcCultureIonteract) && Culs.Contains(tgtCultureIinteract))) {
 					tr.Result = TranlateResultEnum.__cultureUnavailable__;
 					return;
 

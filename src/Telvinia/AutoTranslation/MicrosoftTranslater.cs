@@ -16,7 +16,7 @@ namespace Telvinia.AutoTranslation {
 		public MicrosoftTranslater() : base(null) { }
 
 		public override void DoWork2(TrnReqRemote tr) {
-			if (Culs3 == null || Culs3.Count == 0) {
+			if (Culs == null || Culs.Count == 0) {
 				tr.Result = new TranslationResult(TranlateResultEnum.__langListMissing__);
 				return;
 			}
