@@ -94,16 +94,16 @@ namespace Telvinia.AutoTranslation {
 		public override void DoWork2(TrnReqRemote tr) {
 			try {
 
-				var srcCultureIonteract = CulFac.FromIETF(tr.cp.Src.IetfLanguageTag.Substring(0, 2), false);
-				var tgtCultureIinteract = CulFac.FromIETF(tr.cp.Tgt.IetfLanguageTag.Substring(0, 2), false);
+				var srcCulture = CulFac.FromIETF(tr.cp.Src.IetfLanguageTag.Substring(0, 2), false);
+				var tgtCulture = CulFac.FromIETF(tr.cp.Tgt.IetfLanguageTag.Substring(0, 2), false);
 				string toSend = mhttp.enmask(tr.stxt);
-				if (!(Culs.Contains(srcCultureIonteract) && Culs.Contains(tgtCultureIinteract))) {
+				if (!(Culs.Contains(srcCulture) && Culs.Contains(tgtCulture))) {
 					tr.Result = TranlateResultEnum.__cultureUnavailable__;
 					return;
 
                 }
-				string lsrci = srcCultureIonteract.IetfLanguageTag.ToUpper();
-				string ltgti = tgtCultureIinteract.IetfLanguageTag.ToUpper(); //translate endpoint needs capital letters
+				string lsrci = srcCulture.IetfLanguageTag.ToUpper();
+				string ltgti = tgtCulture.IetfLanguageTag.ToUpper(); //translate endpoint needs capital letters
 				var url = BuildReq(lsrci, ltgti, toSend, true, false);
 
 				string translationPure = "";
