@@ -14,10 +14,10 @@ namespace Telvinia.Spreadsheet
                 {
                     File.Delete(file);
                 }
-            var pathrest = getRealExt(file);
-            if (pathrest == FileExtEnum.xls.toDotEnding())
+            var ext = getRealExt(file);
+            if (ext == FileExtEnum.xls.toDotEnding())
                 return new SpreadsheetXLS(file);
-            if (pathrest == FileExtEnum.xlsx.toDotEnding())
+            if (ext == FileExtEnum.xlsx.toDotEnding())
                 return new SpreadsheetXML(file);
 
             throw new ArgumentException("Unsupported extension");
@@ -25,10 +25,10 @@ namespace Telvinia.Spreadsheet
 
         public static string getRealExt(string fn)
         {
-            var tmpe = Path.GetExtension(fn);
-            if (tmpe == FileExtEnum.gz.toDotEnding())
-                tmpe = Path.GetExtension(fn.Substring(0, fn.Length - tmpe.Length));
-            return tmpe.ToLower();
+            var ext = Path.GetExtension(fn);
+            if (ext == FileExtEnum.gz.toDotEnding())
+                ext = Path.GetExtension(fn.Substring(0, fn.Length - ext.Length));
+            return ext.ToLower();
         }
 
         public static SpreadsheetXML OpenOrCreateXML(string file, bool overwrite, bool isreadonly)
