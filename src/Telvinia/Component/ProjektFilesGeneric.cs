@@ -35,14 +35,14 @@ namespace Telvinia.Component
 
         public List<FilePairIO> getFilePairs()
         {
-            var l = getFilesIn();
-            var l2 = new List<FilePairIO>();
+            var filesIn = getFilesIn();
+            var pairs = new List<FilePairIO>();
 
-            foreach (var f in l)
-                l2.Add(new FilePairIO(f
+            foreach (var f in filesIn)
+                pairs.Add(new FilePairIO(f
                         , this.fxPath.xform(this.fxExt == null ? f : this.fxExt.xform(f))));
 
-            return l2;
+            return pairs;
         }
     }
     public class ProjektFilesFolderSrcTgt : ProjektFilesFolderSrcTgtAbs
