@@ -7,7 +7,7 @@ namespace Rtf
         public const int TWIP = 1;
         public const int POINT = 20; // 20 TWIP
         public const int INCH = 1440; //20*72; // 20-TWIP = 72-Point=1-Inch
-        public static readonly int CM = Convert.ToInt32(INCH_TO_CM(1440));
+        public static readonly int CM = Convert.ToInt32(INCH_TO_CM(INCH));
         public const int A4_WDITH = 11905;
         public const int MONITOR_DPI = 96;
         public const int DEF_PAGE_WIDTH = 12240;
