@@ -18,9 +18,9 @@ namespace TelviniaTE.Tests
         [Fact]
         public void PercentOfTotal()
         {
-            Assert.Equal(25, exMathTemp01.GetPerc(200, 50));
-            Assert.Equal(0, exMathTemp01.GetPerc(0, 5));
-            Assert.Equal(115.0, exMathTemp01.GetPerc(1.0, 1.15), 6);
+            Assert.Equal(25, ExMath.GetPerc(200, 50));
+            Assert.Equal(0, ExMath.GetPerc(0, 5));
+            Assert.Equal(115.0, ExMath.GetPerc(1.0, 1.15), 6);
         }
 
         static readonly Cul de = CulFac.FromIETF("de-DE"), en = CulFac.FromIETF("en-US");

@@ -17,7 +17,7 @@ namespace TelviniaTE.Tests
         [Fact]
         public void EveryRunOfWordsUpToTheLongestTerm()
         {
-            var runs = exMathTemp01.getSectionIndicesLen(4, 2).Select(p => (p.Key, p.Value)).ToList();
+            var runs = ExMath.getSectionIndicesLen(4, 2).Select(p => (p.Key, p.Value)).ToList();
             Assert.Equal(new[] { (0, 1), (0, 2), (1, 1), (1, 2), (2, 1), (2, 2), (3, 1) }, runs);
         }
 

@@ -197,7 +197,7 @@ namespace Telvinia.UIForms
       }
     }
 
-    public int ClampIndex(int i) => Telvinia.Component.exMathTemp01.Clamp(i,0,RowCount-1);
+    public int ClampIndex(int i) => Telvinia.Component.ExMath.Clamp(i,0,RowCount-1);
 
     public T SelItem => SelRowIndex>-1?Shown[SelRowIndex]:default;
 

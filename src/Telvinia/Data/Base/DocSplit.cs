@@ -57,7 +57,7 @@ namespace Telvinia.Data.Base
         private List<DocSplitSecCombo> getSecCombos()
         {
             List<DocSplitSecCombo> ssc = new List<DocSplitSecCombo>();
-            foreach (var kvp in exMathTemp01.getSectionIndicesLen(SplitStr.Count, TermOpts.DocSecLen))
+            foreach (var kvp in ExMath.getSectionIndicesLen(SplitStr.Count, TermOpts.DocSecLen))
             {
                 ssc.Add(getSecCombo(kvp));
             }

@@ -4,7 +4,7 @@ using Telvinia.Resources;
 namespace Telvinia.Data.Base {
 	public static class ExCul {
 		public static double getRunLengthPercent(this CulPair cp) {
-			return exMathTemp01.GetPerc(RunLength.getRunLength(cp.Src.IetfLanguageTag), RunLength.getRunLength(cp.Tgt.IetfLanguageTag));
+			return ExMath.GetPerc(RunLength.getRunLength(cp.Src.IetfLanguageTag), RunLength.getRunLength(cp.Tgt.IetfLanguageTag));
 		}
 	}
 }

@@ -152,19 +152,19 @@ namespace Telvinia.Data.Base
         public int wrdNettTrnPrcShown => 
                netto.word.shown <= 0
             ? 0 
-            : exMathTemp01.GetPerc(netto.word.shown, trn.word.shown);
+            : ExMath.GetPerc(netto.word.shown, trn.word.shown);
 
         public int wrdNettTrnPrcTotal => 
                netto.word.Total <= 0
-            ? 0 : exMathTemp01.GetPerc(netto.word.Total, trn.word.Total);
+            ? 0 : ExMath.GetPerc(netto.word.Total, trn.word.Total);
 
         public int txtNettTrnPrcShown => 
                netto.text.shown <= 0
-            ? 0 : exMathTemp01.GetPerc(netto.text.shown, trn.text.shown);
+            ? 0 : ExMath.GetPerc(netto.text.shown, trn.text.shown);
 
         public int txtNettTrnPrcTotal => 
                netto.text.Total <= 0
-            ? 0 : exMathTemp01.GetPerc(netto.text.Total, trn.text.Total);
+            ? 0 : ExMath.GetPerc(netto.text.Total, trn.text.Total);
     }
 
     public class StatsFormatterBruttoDB : StatsFormatterBruttoAbs

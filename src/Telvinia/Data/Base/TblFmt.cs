@@ -61,7 +61,7 @@ namespace Telvinia.Data.Base
 			return r;
 		}
 
-		public int max => exMathTemp01.Max(new int[] { COLCHECK, COLIMGName, COLIMGNo });
+		public int max => ExMath.Max(new int[] { COLCHECK, COLIMGName, COLIMGNo });
 		public bool SplitKey => ColComb < 0;
 		public static TblFmt DEFAULT = new TblFmt(0, 0, 2, 1, int.MinValue);
 	}

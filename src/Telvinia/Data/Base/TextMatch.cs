@@ -71,7 +71,7 @@ namespace Telvinia.Data.Base
         {
             get
             {
-                return exMathTemp01.GetPerc(len, dst);
+                return ExMath.GetPerc(len, dst);
             }
         }
 

@@ -268,7 +268,7 @@ namespace Telvinia.Data.Base {
         public int Max {
             get {
                 int max1 = culToCol.Values.Select(p => p.Col).Max();
-                return exMathTemp01.Max(new int[] { max1, hasWinName ? WinName : 0, hasWinID ? WinID : 0, hasPth ? colPth : 0, hasTID ? colTxtID : 0, hasTyp ? colTxtTyp : 0
+                return ExMath.Max(new int[] { max1, hasWinName ? WinName : 0, hasWinID ? WinID : 0, hasPth ? colPth : 0, hasTID ? colTxtID : 0, hasTyp ? colTxtTyp : 0
                 , hasPixWdt ? colPixWidth : 0 , hasPixHgt ? colPixHeight : 0, hasFnt? colFntNam:0 , hasFnt? colFntSiz : 0
                 , hasCharHgt ? colCharHeight : 0 , hasCharWdt ? colCharWidth  : 0 , hasCharTot ? colCharTotal : 0, hasTIACat ? tiacat : 0 , hasTIASub ? tiasub : 0
                 , hasLineLabel ? linelabel : 0

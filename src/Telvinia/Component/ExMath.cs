@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace Telvinia.Component
 {
-    public static class exMathTemp01
+    public static class ExMath
     {
         /// <summary>part as a percentage of total (0 for an empty total)</summary>
         public static int GetPerc(int total, int part) { return total == 0 ? 0 : part * 100 / total; }
