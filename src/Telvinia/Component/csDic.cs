@@ -14,7 +14,7 @@ namespace Telvinia.Component
 		public virtual void Clear() {
 			this.intern.Clear();
 		}
-		public Dic(Dic<K,V> tmp):this(tmp.def, tmp.intern){ }
+		public Dic(Dic<K,V> source):this(source.def, source.intern){ }
 		public Dic(Func<V> def, IDictionary<K,V> init):this(def){ 
 			if (init != null) {
 				foreach (var k in init.Keys) {
@@ -132,8 +132,8 @@ namespace Telvinia.Component
 		}
 		public DicCounterInt(DicCounterAbs<K, int> init) : base(init) {}
 		public DicCounterInt(IDictionary<K, int> init) : base(() => 0, init) { }
-		public override bool empty(int k) {
-			return k == 0;
+		public override bool empty(int v) {
+			return v == 0;
 		}
 		public override void Inc(K k, int v) {
 			this[k] += v;
@@ -167,8 +167,8 @@ namespace Telvinia.Component
 		}
 		public int SumPart(IEnumerable<K> sel) {
 			int ret = 0;
-			foreach (var v in sel) {
-				if (ContainsKey(v)) ret += this[v];
+			foreach (var k in sel) {
+				if (ContainsKey(k)) ret += this[k];
 			}
 			return ret;
 		}
