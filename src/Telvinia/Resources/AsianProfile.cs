@@ -12,13 +12,13 @@ namespace Telvinia.Resources {
 
 		private void CheckAsianSubtype(String s) {
 			if (s == null || s.Length < 2) return;
-			String w = RemoveASCII(s);
-			if (w.Length < 2) return; //defaults to GBK if the whole string is ASCII
-			Int32 ee = w.Length - 2;
-			for (Int32 i = 0; i <= ee; i++) {
+			String nonAscii = RemoveASCII(s);
+			if (nonAscii.Length < 2) return; //defaults to GBK if the whole string is ASCII
+			Int32 last = nonAscii.Length - 2;
+			for (Int32 i = 0; i <= last; i++) {
 				// GBK: you'll find many characters with their second byte in the range 0x30 to 0x39.
 				// Big 5: Second byte ranges from 0x40 to 0xFE
-				Int32 c = Convert.ToInt32(w[i + 1]);
+				Int32 c = Convert.ToInt32(nonAscii[i + 1]);
 				if (c >= '@' && c <= '~') {
 					big5tests++;
 					return;
