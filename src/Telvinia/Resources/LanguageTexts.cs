@@ -128,22 +128,22 @@ namespace Telvinia.Resources
 			{
 				xPathNavigator = new XPathDocument(xmlReader).CreateNavigator();
 			}
-			XPathNodeIterator xPathNodeIterator = xPathNavigator.Select("languagetexts/ltext");
-			while (xPathNodeIterator.MoveNext())
+			XPathNodeIterator entries = xPathNavigator.Select("languagetexts/ltext");
+			while (entries.MoveNext())
 			{
-				if (xPathNodeIterator.Current.Evaluate("string(@tag)") is string text && !ConKey(text) && xPathNodeIterator.Current.HasChildren)
+				if (entries.Current.Evaluate("string(@tag)") is string tag && !ConKey(tag) && entries.Current.HasChildren)
 				{
-					Dictionary<CultureInfo, string> dictionary = AddEmpty(text);
-					XPathNodeIterator xPathNodeIterator2 = xPathNodeIterator.Current.Select(TRANSLATIONNODE);
-					while (xPathNodeIterator2.MoveNext())
+					Dictionary<CultureInfo, string> dictionary = AddEmpty(tag);
+					XPathNodeIterator translations = entries.Current.Select(TRANSLATIONNODE);
+					while (translations.MoveNext())
 					{
-						if (xPathNodeIterator2.Current.Evaluate("string(@lang)") is string text2)
+						if (translations.Current.Evaluate("string(@lang)") is string lang)
 						{
-							string value = FixRemoveLeadingTabsLineWiese(xPathNodeIterator2.Current.Value);
-							CultureInfo cur = GetCulture(text2);
+							string value = FixRemoveLeadingTabsLineWiese(translations.Current.Value);
+							CultureInfo cur = GetCulture(lang);
 							if (cur == null)
 							{
-								cur = new CultureInfo(text2);
+								cur = new CultureInfo(lang);
 								Culs.Add(cur);
 							}
 							if (!dictionary.ContainsKey(cur))
