@@ -32,18 +32,18 @@ namespace Telvinia.Component
 	}
 	internal class CharSinkSB : CharSinkIF2, IDisposable
 	{
-		public StringBuilder sw { get; protected set; }
+		public StringBuilder sb { get; protected set; }
 
 		public CharSinkSB() {
-			sw = new StringBuilder();
+			sb = new StringBuilder();
 		}
 
 		public void Append(string s) {
-			sw.Append(s);
+			sb.Append(s);
 		}
 
 		public void Append(char s) {
-			sw.Append(s);
+			sb.Append(s);
 		}
 		public void Dispose() {
 		}
