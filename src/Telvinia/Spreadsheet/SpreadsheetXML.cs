@@ -74,7 +74,7 @@ namespace Telvinia.Spreadsheet
             return EPP.Workbook.Properties.GetCustomPropertyValue(Name);
         }
 
-        public void GetCustomPropertyValue(string Name, object Value)
+        public void SetCustomPropertyValue(string Name, object Value)
         {
             EPP.Workbook.Properties.SetCustomPropertyValue(Name, Value);
         }
