@@ -58,14 +58,14 @@ namespace Telvinia.Component
 
             int rnd;
             string strFilename;
-            var combine = "";
+            var path = "";
             do {
                 rnd = _randomizer.Next();
                 strFilename = string.Format("{0}{1}.{2}", PREFIX_FILE, rnd, SUFFIX_FILE);
-                combine = Path.Combine(TempDirectory, strFilename);
-            } while (File.Exists(combine));
-            File.Create(combine).Close();
-            return combine;
+                path = Path.Combine(TempDirectory, strFilename);
+            } while (File.Exists(path));
+            File.Create(path).Close();
+            return path;
         }
 
         public static string CreateDirectory()
@@ -73,15 +73,15 @@ namespace Telvinia.Component
             if (!IsInitialized())
                 throw new MethodAccessException("class not properly initialized");
             int rnd;
-            string strFilename;
-            var combine = "";
+            string dirName;
+            var path = "";
             do {
                 rnd = _randomizer.Next();
-                strFilename = string.Format("{0}{1}", PREFIX_DIRECTORY, rnd);
-                combine = Path.Combine(TempDirectory, strFilename);
-            } while (Directory.Exists(combine));
-            Directory.CreateDirectory(combine);
-            return combine;
+                dirName = string.Format("{0}{1}", PREFIX_DIRECTORY, rnd);
+                path = Path.Combine(TempDirectory, dirName);
+            } while (Directory.Exists(path));
+            Directory.CreateDirectory(path);
+            return path;
         }
     }
 }
