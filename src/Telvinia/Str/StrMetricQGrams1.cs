@@ -43,8 +43,7 @@ namespace Telvinia.Str
             if (sum == 0) return 0f;
 
             float cnt = getUnNormalisedSimilarity(hash_s1, hash_s2);
-            float ret = (sum - cnt) / sum;
-            return ret;
+            return (sum - cnt) / sum;
         }
         private float getUnNormalisedSimilarity(Dictionary<string, int> str1Tokens, Dictionary<string, int> str2Tokens)
         {

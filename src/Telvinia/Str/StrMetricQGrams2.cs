@@ -32,8 +32,7 @@ namespace Telvinia.Str
             if (sum == 0) return 0f;
 
             float cnt = getUnNormalisedSimilarity(s1, s2);
-            float ret = (sum - cnt) / sum;
-            return ret;
+            return (sum - cnt) / sum;
         }
 
         private float getUnNormalisedSimilarity(string s1, string s2)
