@@ -84,8 +84,7 @@ namespace Telvinia.Data.Base {
         }
 
         public CharSourceString CreateSrc() {
-            var r = new CharSourceString(sb.ExCvValNrm(p => p.ToString()));
-            return r;
+            return new CharSourceString(sb.ExCvValNrm(p => p.ToString()));
         }
     }
 

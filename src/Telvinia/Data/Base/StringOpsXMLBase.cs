@@ -219,8 +219,7 @@ namespace Telvinia.Data.Base
             }
             StringOpsNum.replaceNodeNumbers(nodeArray, stringPositionArray, newNumberArray);
 
-            string result = transitionTree.ChildNodes[0].OuterXml;
-            return result;
+            return transitionTree.ChildNodes[0].OuterXml;
         }
 
         private static string replaceFields(string text, List<XmlNode> nodeList, List<int> indexArray)

@@ -175,8 +175,7 @@ namespace Telvinia.Data.Base
 		protected TrmIF addTrmCasc(TermType typ, string txt, Cul cul, string cat, PartOfSpeech pos, string com, int pri, RelIF rel1)
 		{
 			var rel = rel1 ?? addRel();
-			var res = addTrm(typ, txt, cul, cat, pos, com, pri, rel);
-			return res;			
+			return addTrm(typ, txt, cul, cat, pos, com, pri, rel);			
 		}
 		
 		protected TrmIF addTrm(TermType typ, string txt, Cul cul, string cat, PartOfSpeech pos, string com, int pri, RelIF rel)

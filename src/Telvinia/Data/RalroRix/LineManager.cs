@@ -127,8 +127,7 @@ namespace Telvinia.Data.RalroRix {
 		}
 
 		public LineManagerIF Clone() {
-			var lm = new LineManager(new List<int>(Lines));
-			return lm;
+			return new LineManager(new List<int>(Lines));
 		}
 
 	}
