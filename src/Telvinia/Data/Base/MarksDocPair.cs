@@ -14,7 +14,7 @@ namespace Telvinia.Data.Base
     }
     public class MarksDocPairWithInds : SrcTgtPair<MarksDocWithInd>
     {
-        public MarksDocPairWithInds(MarksDocPair mp, IntPair ip):base(new MarksDocWithInd(((SrcTgtPair<int>)ip).Src, mp.Src), new MarksDocWithInd(((SrcTgtPair<int>)ip).Tgt, mp.Tgt))
+        public MarksDocPairWithInds(MarksDocPair mp, IntPair ip):base(new MarksDocWithInd(ip.Src, mp.Src), new MarksDocWithInd(ip.Tgt, mp.Tgt))
         {
 
         }
