@@ -32,7 +32,7 @@ namespace Telvinia.Data.RalroRix
                 var raw = imgs[index].Image.Raw;
                 var pos = ExDocumentIFLine.GetLineStart(doc, poss[index].Line);
                 var offs = 2 * poss[index].Line;
-                text = text.Insert(pos + offs + poss[index].Column - (int)index, raw);
+                text = text.Insert(pos + offs + poss[index].Column - index, raw);
             }
             return text;
         }
