@@ -117,21 +117,21 @@ namespace Telvinia.Data.RalroRix
             }
             imgposl.Reverse();
             var l = new List<(int, string)>();
-            int idxraus = 0;
-            int istgraus = 0;
+            int imgShift = 0;
+            int removedLength = 0;
             foreach (var imgpos in imgposl)
             {
-                var txt = zeile.Substring(imgpos.Column - 1 + idxraus);
+                var txt = zeile.Substring(imgpos.Column - 1 + imgShift);
                 if (txt.exIsNotNullOrEmpty())
                 {
-                    l.Add((textlength - idxraus - istgraus - txt.Length, txt));
+                    l.Add((textlength - imgShift - removedLength - txt.Length, txt));
                 }
-                zeile = zeile.Substring(0, imgpos.Column - 1 + idxraus);
+                zeile = zeile.Substring(0, imgpos.Column - 1 + imgShift);
                 if (isLF)
                 {
-                    idxraus++;
+                    imgShift++;
                 }
-                istgraus += txt.Count();
+                removedLength += txt.Count();
             }
             l.Add((0, zeile));
             return l;
@@ -150,19 +150,19 @@ namespace Telvinia.Data.RalroRix
             var textlength = zeile.Length;
             imgposl.Reverse();
             var l = new List<(int, string)>();
-            int idxraus = 0;
-            int istgraus = doc.GetImagePositions(line).Count;
+            int removedLength = 0;
+            int imgsLeft = doc.GetImagePositions(line).Count;
             foreach (var imgpos in imgposl)
             {
-                var txt = zeile.Substring(imgpos.Column - istgraus + 1);
+                var txt = zeile.Substring(imgpos.Column - imgsLeft + 1);
                 textlength -= txt.Length;
                 if (txt.exIsNotNullOrEmpty())
                 {
                     l.Add((textlength, txt));
                 }
-                zeile = zeile.Substring(0, imgpos.Column - istgraus + 1);
-                istgraus--;
-                idxraus += txt.Count();
+                zeile = zeile.Substring(0, imgpos.Column - imgsLeft + 1);
+                imgsLeft--;
+                removedLength += txt.Count();
             }
             l.Add((0, zeile));
             l.Reverse();
@@ -284,24 +284,24 @@ namespace Telvinia.Data.RalroRix
         /// <returns></returns>
         public static DocPosAbs OffsetToTextPositionWONLCR(this DocumentIF doc, int offset)
         {
-            int los = 0;
+            int posLine = 0;
             for (int line = 0; line < doc.LineCount; line++)
             {
-                int itg = doc.Lines.GetLengthWONLCR(line);
-                if (offset == 0 && itg == 0)
+                int lineLength = doc.Lines.GetLengthWONLCR(line);
+                if (offset == 0 && lineLength == 0)
                 {
-                    return DocPosFac.Create(los, 0);
+                    return DocPosFac.Create(posLine, 0);
                 }
-                if (los == doc.LineCount - 1 && offset == itg)
+                if (posLine == doc.LineCount - 1 && offset == lineLength)
                 {
-                    return DocPosFac.Create(los, offset);
+                    return DocPosFac.Create(posLine, offset);
                 }
-                if (offset <= itg)
+                if (offset <= lineLength)
                 {
-                    return DocPosFac.Create(los, offset);
+                    return DocPosFac.Create(posLine, offset);
                 }
-                offset -= itg;
-                los++;
+                offset -= lineLength;
+                posLine++;
             }
             return null;
         }
@@ -315,28 +315,28 @@ namespace Telvinia.Data.RalroRix
         public static DocPosAbs OffsetToTextPositionW_NLCR(this DocumentIF doc, int offset)
         {
             int offs = offset;
-            int los = 0;
+            int posLine = 0;
             for (int line = 0; line < doc.LineCount; line++)
             {
-                int itg = doc.Lines.GetLengthW_NLCR(line);
-                if (offs == 0 && itg == 0)
+                int lineLength = doc.Lines.GetLengthW_NLCR(line);
+                if (offs == 0 && lineLength == 0)
                 {
-                    return DocPosFac.Create(los, 0);
+                    return DocPosFac.Create(posLine, 0);
                 }
-                if (los == doc.LineCount - 1 && offs == itg)
+                if (posLine == doc.LineCount - 1 && offs == lineLength)
                 {
-                    return DocPosFac.Create(los, offs);
+                    return DocPosFac.Create(posLine, offs);
                 }
-                if (offs < itg)
+                if (offs < lineLength)
                 {
-                    return DocPosFac.Create(los, offs);
+                    return DocPosFac.Create(posLine, offs);
                 }
-                else if (offs == itg)
+                else if (offs == lineLength)
                 {
-                    return DocPosFac.Create(los + 1, 0);
+                    return DocPosFac.Create(posLine + 1, 0);
                 }
-                offs -= itg;
-                los++;
+                offs -= lineLength;
+                posLine++;
             }
             return null;
         }
