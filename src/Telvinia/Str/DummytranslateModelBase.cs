@@ -31,8 +31,8 @@ namespace Telvinia.Str
         {
             StringBuilder ret = new StringBuilder();
             if (secOtrs == null) secOtrs = new List<(int, Telvinia.Component.TxtSec02)>();
-            int aa = secTxts.Count + secOtrs.Count;
-            for (int i = 0; i < aa; i++)
+            int secCount = secTxts.Count + secOtrs.Count;
+            for (int i = 0; i < secCount; i++)
             {
                 Telvinia.Component.TxtSec02 t1 = secTxts.Where(p => p.Item1 == i).FirstOrDefault().Item2;
                 Telvinia.Component.TxtSec02 t2 = secOtrs.Where(p => p.Item1 == i).FirstOrDefault().Item2;
