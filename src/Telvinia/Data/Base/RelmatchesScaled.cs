@@ -87,24 +87,24 @@ namespace Telvinia.Data.Base {
       return ret;
     }
     public void Filter(TrmFilterIF f) {
-      var d1 = new SortedDictionary<int,SortedDictionary<string,TermMatchColl2IF>>();
+      var filteredNon = new SortedDictionary<int,SortedDictionary<string,TermMatchColl2IF>>();
       foreach(int prc in non.Keys) {
-        var d2 = Filter(f,non[prc]);
-        if (d2.Count> 0) {
-          d1.Add(prc,d2);
+        var nonAtPrc = Filter(f,non[prc]);
+        if (nonAtPrc.Count> 0) {
+          filteredNon.Add(prc,nonAtPrc);
         }
       }
-      this.non=d1;
+      this.non=filteredNon;
 
 
-      var d3 = new SortedDictionary<int,List<TermMatchColl2IF>>();
+      var filteredNrm = new SortedDictionary<int,List<TermMatchColl2IF>>();
       foreach(int prc in nrm.Keys) {
-        var su = Filter(f,nrm[prc]);
-        if (su.Count> 0) {
-          d3.Add(prc,su);
+        var nrmAtPrc = Filter(f,nrm[prc]);
+        if (nrmAtPrc.Count> 0) {
+          filteredNrm.Add(prc,nrmAtPrc);
         }
       }
-      this.nrm=d3;
+      this.nrm=filteredNrm;
     }
 
     public List<TermMatchColl2IF> this[int prc] { get { return nrm[prc]; } }
