@@ -9,10 +9,10 @@ namespace Telvinia.Data.Base {
       public override RelMatchCollIF getAllMatches(DocSplitPair dsp) {
          var ret = new RelMatchColl(dsp);
          foreach(RelIF rel in tc.Rels) {
-            var h1 = GetRelMatches(rel,dsp.Src,thp.Src);
-            if (h1.hasNrmMatches) {
-               RelmatchesIF h2 = GetRelMatches(rel,dsp.Tgt,thp.Tgt);
-               ret.Add(new RelMatchPair(rel,h1,h2));
+            var srcMatches = GetRelMatches(rel,dsp.Src,thp.Src);
+            if (srcMatches.hasNrmMatches) {
+               RelmatchesIF tgtMatches = GetRelMatches(rel,dsp.Tgt,thp.Tgt);
+               ret.Add(new RelMatchPair(rel,srcMatches,tgtMatches));
             }
          }
          return ret;

@@ -22,14 +22,14 @@ namespace Telvinia.Data.Base {
 				var ms = WordMatcher.SearchMatchesFilter(trm,dsp.Src);
 				if (ms.hasMatchCalced) {
 					bool containsit = ret.Contains(trm.rel);
-					var f1 = containsit ? ret[trm.rel] : new RelMatchPair(trm.rel,new Relmatches100(),GetRelMatches(trm.rel,dsp.Tgt,th: 100));
+					var relMatch = containsit ? ret[trm.rel] : new RelMatchPair(trm.rel,new Relmatches100(),GetRelMatches(trm.rel,dsp.Tgt,th: 100));
 
-					f1.Src.Add(ms);
+					relMatch.Src.Add(ms);
 					if (containsit == false)
-						ret.Add(f1);
+						ret.Add(relMatch);
 					if (f!=null) {
-						var q1 = f(f1);
-						if (q1) return ret;
+						var stop = f(relMatch);
+						if (stop) return ret;
 					}
 				}
 			}
