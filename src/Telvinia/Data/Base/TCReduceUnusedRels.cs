@@ -19,8 +19,8 @@ public class TCReduceUnusedRels : TCReduce
 
     public override TCIF Reduce(PrgSinkIF ps,TCIF tc)
     {
-        var tc1 =new TermCounter (lower);
-        var tcrf= tc1.Count(ps,ds, tc, srcs);
+        var termCounter =new TermCounter (lower);
+        var tcrf= termCounter.Count(ps,ds, tc, srcs);
         var cnts = tcrf.Individual;
         var r =
             new TermColl(()=>ExString .exFmt("reduced by Unused Entries by {0}",ds));
