@@ -27,35 +27,35 @@ namespace Telvinia.Data.Base {
         public static readonly List<Regex> rxs = new List<Regex>();
 
         protected override List<(int pos, int len)> detectSecsTag(string s) {
-            string sx = "";
+            string secTxt = "";
             List<(int pos, int len)> ret = new List<(int pos, int len)>();
-            void oz(int pos, TxtSecType t, string d) { int p = pos - d.Length; if (t == TxtSecType.tag) ret.Add((p, d.Length)); }
-            bool pwr = false;
+            void addSec(int pos, TxtSecType t, string d) { int p = pos - d.Length; if (t == TxtSecType.tag) ret.Add((p, d.Length)); }
+            bool inTag = false;
             if (s.Contains("/*"))
                 for (int i = 0; i < s.Count(); i++) {
-                    if (pwr) {
+                    if (inTag) {
                         if (i < s.Length - 1 && s.Substring(i, 2) == "/*" || i >= s.Length - 1) 
                             throw new Exception(S.exFmt("illegal Factory Talk Tag:\r\n\"{0}\"", s));
                         else if (s.Substring(i, 2) == "*/") {
-                            sx += s[i].ToString();
-                            sx += s[i + 1].ToString();
-                            oz(i + 2/*pos*/, TxtSecType.tag, sx);
-                            pwr = false;
-                            sx = "";
+                            secTxt += s[i].ToString();
+                            secTxt += s[i + 1].ToString();
+                            addSec(i + 2/*pos*/, TxtSecType.tag, secTxt);
+                            inTag = false;
+                            secTxt = "";
                             i++;
                         } else {
-                            sx += s[i].ToString();
+                            secTxt += s[i].ToString();
                         }
                     } else if (i < s.Length - 1 && s.Substring(i, 2) == "/*") {
-                        if (sx != "") oz(i/*pos*/, TxtSecType.normal, sx);
-                        sx = "";
-                        sx += s[i].ToString();
-                        sx += s[i + 1].ToString();
-                        pwr = true;
+                        if (secTxt != "") addSec(i/*pos*/, TxtSecType.normal, secTxt);
+                        secTxt = "";
+                        secTxt += s[i].ToString();
+                        secTxt += s[i + 1].ToString();
+                        inTag = true;
                         i++;
                     } else {
-                        sx += s[i].ToString();
-                        if (i == s.Length - 1) oz(i + 1/*pos*/, TxtSecType.normal, sx);
+                        secTxt += s[i].ToString();
+                        if (i == s.Length - 1) addSec(i + 1/*pos*/, TxtSecType.normal, secTxt);
                     }
                 }
             ret.Select(p => s.exSubString(p)).ToList();
