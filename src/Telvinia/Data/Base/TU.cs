@@ -58,8 +58,8 @@ namespace Telvinia.Data.Base {
 
 		public virtual TUVPair TUVPair {
 			get {
-				var kvz = this.TUVList;
-				return Base.TUVPair.Merge(kvz[0], kvz[1]);
+				var tuvs = this.TUVList;
+				return Base.TUVPair.Merge(tuvs[0], tuvs[1]);
 			}
 		}
 
