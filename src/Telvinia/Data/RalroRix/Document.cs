@@ -344,11 +344,11 @@ namespace Telvinia.Data.RalroRix
 			int offset = ExDocumentIFTxt.PositionToTextOffsetWONLCR(this, DocPosFac.Create(first, 0));
 
 			// store the current length of line <c>first</c>
-			int base1 = Lines.GetLengthWONLCR(first);
+			int firstLineLength = Lines.GetLengthWONLCR(first);
 
 			// store the current position for the undo operation
 			// add the number of images within the line to the column length
-			int pos = base1 + ExDocumentIFImg.GetImages(this, first).Count;
+			int pos = firstLineLength + ExDocumentIFImg.GetImages(this, first).Count;
 
 			// merge the line
 			// 1. remove the line break character
@@ -356,7 +356,7 @@ namespace Telvinia.Data.RalroRix
 			// 3. merge the image data
 			Lines.ConcatLines(first, second);
 
-			ImgColl.ConcatLines(first, base1 + ExDocumentIFImg.GetImages(this, first).Count, second);
+			ImgColl.ConcatLines(first, firstLineLength + ExDocumentIFImg.GetImages(this, first).Count, second);
 
 			// store the concat operation on the undo stack
 			this.UndoStack.Push(new UndoConcatLine(first, pos, false));
@@ -1438,19 +1438,19 @@ namespace Telvinia.Data.RalroRix
 
 		private int positionToOffset(DocPosAbs pos)
 		{
-			int ld = 0;
+			int lineStart = 0;
 			if (pos.Line >= this.LineCount)
 				return this.Lines.TotalLength + this.ImgColl.Count;
 
 			for (int i = 0; i < pos.Line; ++i)
 			{
-				ld += this.Lines.GetLengthWONLCR(i);
-				ld += ExDocumentIFImg.GetImages(this, i).Count;
+				lineStart += this.Lines.GetLengthWONLCR(i);
+				lineStart += ExDocumentIFImg.GetImages(this, i).Count;
 			}
 
-			int x = this.Lines.GetLengthWONLCR(pos.Line) + ExDocumentIFImg.GetImages(this, pos.Line).Count;
-			if (pos.Column <= x)
-				return ld + pos.Column;
+			int lineLength = this.Lines.GetLengthWONLCR(pos.Line) + ExDocumentIFImg.GetImages(this, pos.Line).Count;
+			if (pos.Column <= lineLength)
+				return lineStart + pos.Column;
 
 			throw new ArgumentOutOfRangeException("pos.Column", pos.Column, "Column exceeds the maximum length of the line");
 		}
