@@ -343,7 +343,7 @@ namespace Telvinia.Str
     {
         public static bool exIsNumZh(this char c)
         {
-            return (c >= 65296 && c < 65306);
+            return (c >= CharConstants.zhZero && c < 65306);
         }
 
         public static string exNumZhtoZero(this string s)
@@ -365,13 +365,13 @@ namespace Telvinia.Str
 
         public static char exNumZhtoAr(this char c)
         {
-            var ss = c - (char)65296 + '0';
+            var ss = c - (char)CharConstants.zhZero + '0';
             return (char)(ss);
         }
 
         public static char exNumArtoZh(this char c)
         {
-            var ss = c - '0' + (char)65296;
+            var ss = c - '0' + (char)CharConstants.zhZero;
             return (char)(ss);
         }
 
