@@ -537,11 +537,11 @@ namespace Telvinia.Str
 
             if (startnum >= 0)
             {
-                char isfirstdigitzh = str[startnum];
+                char firstDigit = str[startnum];
                 str = str.Remove(startnum, endnum - startnum + 1);
 
 
-                if (isfirstdigitzh.exIsNumZh())
+                if (firstDigit.exIsNumZh())
                 {
                     str = str.Insert(startnum, num);
                 }
