@@ -239,23 +239,23 @@ namespace Telvinia.Str
             int prevoffset = 0;
             var wordList = new List<WordEntry>();
 
-            foreach (var cutlielm in Regex.Split(text, @"[^\b\w+]", RegexOptions.Compiled))
+            foreach (var token in Regex.Split(text, @"[^\b\w+]", RegexOptions.Compiled))
             {
-                if (cutlielm.Length == 0)
+                if (token.Length == 0)
                 {
                     prevoffset += 1;
                     continue;
                 }
 
-                var len0 = cutlielm.Length;
+                var len0 = token.Length;
 
-                var cutlielm2 = cutlielm.TrimStart(prefixPunct);
-                prevoffset += len0 - cutlielm2.Length;
+                var tokenNoPrefix = token.TrimStart(prefixPunct);
+                prevoffset += len0 - tokenNoPrefix.Length;
 
-                var word = cutlielm2.TrimEnd(suffixPunct);
-                len0 = cutlielm2.Length - word.Length;
+                var word = tokenNoPrefix.TrimEnd(suffixPunct);
+                len0 = tokenNoPrefix.Length - word.Length;
 
-                var we = new WordEntry(prevoffset, len0 > 1 ? cutlielm2 : word);
+                var we = new WordEntry(prevoffset, len0 > 1 ? tokenNoPrefix : word);
                 wordList.Add(we);
 
                 if (len0 == 1) { prevoffset += 1; }  // non-letter non-space symbol
