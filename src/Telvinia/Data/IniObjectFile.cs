@@ -34,16 +34,16 @@ namespace Telvinia.Data
             StreamReader reader = new StreamReader(filename);
 
             Dictionary<string, string> currentsection = null;
-            string rv;
-            while((rv=reader.ReadLine()) != null)
+            string line;
+            while((line=reader.ReadLine()) != null)
             {
-                if(rv.Length == 0)
+                if(line.Length == 0)
                 {
                     continue;
                 }
-                if(rv.StartsWith("["))
+                if(line.StartsWith("["))
                 {   // Start of a new Section
-                    string secKey=rv.Replace("[","").Replace("]","");
+                    string secKey=line.Replace("[","").Replace("]","");
                     if(!Sections.ContainsKey(secKey))
                     {
                         Sections.Add(secKey,new Dictionary<string, string>());
@@ -51,9 +51,9 @@ namespace Telvinia.Data
                     currentsection = Sections[secKey];
                 }
                 else if( (currentsection !=null) &&
-                    rv.IndexOf('=') > 0)
+                    line.IndexOf('=') > 0)
                 {
-                    string [] splittemp = rv.Split(new char[]{'='},2);
+                    string [] splittemp = line.Split(new char[]{'='},2);
                     currentsection[splittemp[0]] = splittemp[1];
                 }
             }
