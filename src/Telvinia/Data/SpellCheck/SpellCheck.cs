@@ -74,27 +74,26 @@ namespace Telvinia.Data.SpellCheck
                 return "";
             }
 
-            List<byte> list = new List<byte>();
-            string text2 = text;
-            for (int i = 0; i < text2.Length; i++)
+            List<byte> bytes = new List<byte>();
+            for (int i = 0; i < text.Length; i++)
             {
-                int num = Convert.ToInt32(text2[i]);
-                if (num < 256)
+                int code = Convert.ToInt32(text[i]);
+                if (code < 256)
                 {
-                    list.Add((byte)num);
+                    bytes.Add((byte)code);
                     continue;
                 }
 
-                list.Add(63);
+                bytes.Add(63);
             }
 
-            string text3 = Encoding.GetString(list.ToArray());
-            if (text3.Length > 0 && text3[text3.Length - 1] == '\0')
+            string decoded = Encoding.GetString(bytes.ToArray());
+            if (decoded.Length > 0 && decoded[decoded.Length - 1] == '\0')
             {
-                text3 = text3.Substring(0, text3.Length - 1);
+                decoded = decoded.Substring(0, decoded.Length - 1);
             }
 
-            return text3;
+            return decoded;
         }
 
         public bool Check(string s)
