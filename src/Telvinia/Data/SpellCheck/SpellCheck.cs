@@ -21,30 +21,30 @@ namespace Telvinia.Data.SpellCheck
         public SpellCheck(string dictfile, string afffile)
         {
             context = HunspellWrappers.hunspell_initialize(afffile, dictfile);
-            string text = Marshal.PtrToStringAnsi(HunspellWrappers.hunspell_get_dic_encoding(context)).ToLowerInvariant();
-            switch (text)
+            string encodingName = Marshal.PtrToStringAnsi(HunspellWrappers.hunspell_get_dic_encoding(context)).ToLowerInvariant();
+            switch (encodingName)
             {
                 case "microsoft-cp1251":
-                    text = "windows-1251";
+                    encodingName = "windows-1251";
                     break;
                 case "iscii-devanagari":
-                    text = "x-iscii-de";
+                    encodingName = "x-iscii-de";
                     break;
             }
 
-            if (text.StartsWith("iso") && !text.StartsWith("iso-"))
+            if (encodingName.StartsWith("iso") && !encodingName.StartsWith("iso-"))
             {
-                text = text.Replace("iso", "iso-");
+                encodingName = encodingName.Replace("iso", "iso-");
             }
 
-            if (text == "tis620-2533")
+            if (encodingName == "tis620-2533")
             {
-                text = "iso-8859-11";
+                encodingName = "iso-8859-11";
             }
 
             try
             {
-                Encoding = Encoding.GetEncoding(text);
+                Encoding = Encoding.GetEncoding(encodingName);
             }
             catch (ArgumentException)
             {
