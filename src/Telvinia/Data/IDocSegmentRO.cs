@@ -23,10 +23,10 @@ namespace  Telvinia.Data {
 
         event EventHandler Changed;
 
-        void Select(int ooffset, int noffset);
+        void Select(int offset, int length);
         void Reset();
 
         bool Intersects(IDocSegmentRO seg);
-        bool Intersects(int i1, int i2);
+        bool Intersects(int start, int stop);
     }
 }
