@@ -195,13 +195,13 @@ namespace Telvinia.Data.Base {
         public override bool EOF(string sub) => Peek[sub] == '\0';
 
         private readonly Dictionary<string, int> count;
-        private readonly Dictionary<string, int> i;
-        private readonly Dictionary<string, char[]> bs;
+        private readonly Dictionary<string, int> bufPos;
+        private readonly Dictionary<string, char[]> buf;
 
-        private bool BufEnd(string sub) => i[sub] == count[sub];
+        private bool BufEnd(string sub) => bufPos[sub] == count[sub];
 
         private void setPeek(string sub) { 
-            Peek[sub] = BufEnd(sub) && count[sub] != bufsiz ? '\0' : bs[sub][i[sub]++];
+            Peek[sub] = BufEnd(sub) && count[sub] != bufsiz ? '\0' : buf[sub][bufPos[sub]++];
         }
         protected override char popchar(string sub) {
             if (BufEnd(sub)) { load(sub); }
@@ -217,9 +217,9 @@ namespace Telvinia.Data.Base {
 
         public CharSourceStream(List<string> fn, StreamSourceIF s) : base(fn, FmtEnum.file) {
             ss = s;
-            i = ss.stream.ExCvValNrm(p => 0);
+            bufPos = ss.stream.ExCvValNrm(p => 0);
             count = ss.stream.ExCvValNrm(p => 0);
-            bs = ss.stream.ExCvValNrm(p => new char[bufsiz]);
+            buf = ss.stream.ExCvValNrm(p => new char[bufsiz]);
             ss.stream.Keys.exForEach(p => ss.stream[p].Seek(0, SeekOrigin.Begin));
             sr = ss.stream.ExCvValNrm(p => new StreamReader(p));
             sr.Keys.exForEach(p => load(p));
@@ -227,8 +227,8 @@ namespace Telvinia.Data.Base {
         }
 
         void load(string sub) { 
-            i[sub] = 0;
-            count[sub] = sr[sub].Read(bs[sub], 0, bs[sub].Length);
+            bufPos[sub] = 0;
+            count[sub] = sr[sub].Read(buf[sub], 0, buf[sub].Length);
         }
 
         public override void Dispose() { }
