@@ -14,7 +14,7 @@ namespace Telvinia.Data.Base
         { }
         protected abstract string fldIndStart { get; }
         protected abstract string fldIndStop { get; }
-        protected int cnt => fldIndStop.Length;
+        protected int fldIndStopLength => fldIndStop.Length;
 
         public override string ReplaceNum(string s, string rep) => s;
 
@@ -24,7 +24,7 @@ namespace Telvinia.Data.Base
             int i = ret.IndexOf(fldIndStart);
             while (i != -1)
             {
-                ret = ret.Remove(i, ret.IndexOf(fldIndStop) + cnt - i);
+                ret = ret.Remove(i, ret.IndexOf(fldIndStop) + fldIndStopLength - i);
                 if (rep != null) ret = ret.Insert(i, rep);
                 i = ret.IndexOf(fldIndStart);
             }
@@ -40,7 +40,7 @@ namespace Telvinia.Data.Base
             int i = 0, iLast = ret.IndexOf(fldIndStart);
             while (iLast != -1)
             {
-                ret = ret.Remove(iLast, ret.IndexOf(fldIndStop) + cnt - iLast);
+                ret = ret.Remove(iLast, ret.IndexOf(fldIndStop) + fldIndStopLength - iLast);
                 if (!remTags)
 					ret = ret.Insert(iLast, StringOpsTELVINIA.BuildPlaceHolder(i++));
                 iLast = ret.IndexOf(fldIndStart);
