@@ -125,7 +125,7 @@ namespace Telvinia.Data.RalroRix {
 		}
 
 		public void Insert(GeneralSelection segment, FormatInformation format) {
-			Segments.Add((GeneralSelection)segment.Clone(), format);
+			Segments.Add(segment.Clone(), format);
 			return;
 		}
 
@@ -219,7 +219,7 @@ namespace Telvinia.Data.RalroRix {
 					s.Length = offset - s.Start;
 					dict.Add(
 						SelectionFactory.CreateFromOffsetAndLength(end, origEnd - end),
-						(FormatInformation)Segments[s].Clone()
+						Segments[s].Clone()
 					);
 				}
 			}
@@ -248,7 +248,7 @@ namespace Telvinia.Data.RalroRix {
 				if (s.Start < offset && s.Stop > offset) {
 					var additional = SelectionFactory.CreateFromOffsetAndLength(end, s.Stop - offset, s.ID);
 
-					fmtToAdd.Add(additional, (FormatInformation)Segments[s].Clone());
+					fmtToAdd.Add(additional, Segments[s].Clone());
 
 					s.Length = offset - s.Start;
 					result.Add(new[]{
@@ -278,7 +278,7 @@ namespace Telvinia.Data.RalroRix {
 		public object Clone() {
 			var fmgr = new FormattingManager();
 			foreach (var s in this.Segments.Keys) {
-				fmgr.Segments.Add((GeneralSelection)s.Clone(), (FormatInformation)this.Segments[s].Clone());
+				fmgr.Segments.Add(s.Clone(), this.Segments[s].Clone());
 			}
 			return fmgr;
 		}

@@ -253,7 +253,7 @@ namespace Telvinia.Data.RalroRix.Undo
         public UndoInsertFormat(GeneralSelection lineseg, FormatInformation fmt, bool queued) : base(queued) 
         {
             this.seg = SelectionFactory.CreateFromOffsetAndLength(lineseg.Start, lineseg.Length, lineseg.ID);
-            this.fmt = (FormatInformation)fmt.Clone();
+            this.fmt = fmt.Clone();
         }
 
         /// <summary>
