@@ -298,7 +298,7 @@ namespace Telvinia.Data.RalroRix
         /// <summary>
         /// Sets the formats, calls remove first.
         /// </summary>
-        void SetFormats(GeneralSelection[] lss, FormatInformation[] fis);
+        void SetFormats(GeneralSelection[] keys, FormatInformation[] values);
 
         /// <summary>
         /// Returns the format at a given position (null iff no format was found)
