@@ -398,7 +398,7 @@ namespace Telvinia.Data.RalroRix
         /// <param name="text">text</param>
         /// <param name="pstart">start location</param>
         /// <param name="pend">end location</param>
-        bool FindText(string text, bool i, Cul cul, int offset, out DocPosAbs pstart, out DocPosAbs pend);
+        bool FindText(string text, bool caseinsensitive, Cul cul, int offset, out DocPosAbs pstart, out DocPosAbs pend);
 
         /// <summary>
         /// Replaces one text with another. True iff something was replaced
