@@ -249,7 +249,7 @@ namespace Telvinia.Data.RalroRix
         /// </summary>
         /// <param name="pos"></param>
         /// <param name="txt"></param>
-        DocPosAbs Insert(DocPosAbs pos, string txt, bool b);
+        DocPosAbs Insert(DocPosAbs pos, string txt, bool queued);
 
         /// <summary>
         /// Removes a part of the data
@@ -406,11 +406,11 @@ namespace Telvinia.Data.RalroRix
         /// <param name="text"></param>
         /// <param name="replace"></param>
         /// <param name="offset"></param>
-        /// <param name="i"></param>
+        /// <param name="caseinsensitive"></param>
         /// <param name="cul"></param>
         /// <param name="matchindex"></param>
         /// <returns></returns>
-        bool ReplaceText(string text, string replace, int offset, bool i, Cul cul, ref int matchindex);
+        bool ReplaceText(string text, string replace, int offset, bool caseinsensitive, Cul cul, ref int matchindex);
 
         /// <summary>
         /// Gets the selection end offset
