@@ -162,10 +162,10 @@ namespace Telvinia.Data.Base
 			TC.RemTrm(trm);
 		}
 
-		public TrmIF AddTrm(string txt, Cul cul) { return AddTrm(TermType.Term, txt, cul, string.Empty, PartOfSpeech.Unspecified, string.Empty, 50); }
+		public TrmIF AddTrm(string txt, Cul cul) { return AddTrm(TermType.Term, txt, cul, string.Empty, PartOfSpeech.Unspecified, string.Empty, Trm.DefPrio); }
 		public TrmIF AddTrm(TermType typ, string txt, Cul cul, string cat, PartOfSpeech pos, string com, int pri)
 			{ return AddTrm(typ, txt, cul, cat, pos, com, pri, null); }
-		public TrmIF AddTrm(string txt, Cul cul, RelIF rel)  { return AddTrm(TermType.Term, txt, cul, string.Empty, PartOfSpeech.Unspecified, string.Empty, 50, rel); }
+		public TrmIF AddTrm(string txt, Cul cul, RelIF rel)  { return AddTrm(TermType.Term, txt, cul, string.Empty, PartOfSpeech.Unspecified, string.Empty, Trm.DefPrio, rel); }
 		public TrmIF AddTrm(TrmIF trm) { return addTrm(trm); }
 		
 		public virtual TrmIF AddTrm(TermType typ, string txt, Cul cul, string cat, PartOfSpeech pos, string com, int pri, RelIF rel) {
@@ -208,7 +208,7 @@ namespace Telvinia.Data.Base
 		}
 
 		protected virtual TrmIF CreTrm(RelIF r,string txt, Cul src) {
-			return new Trm(r.RelID, Guid.NewGuid(), TermType.Term, txt, DateTime.Now, Username, src, "", PartOfSpeech.Unspecified, null, 50) { rel = r };
+			return new Trm(r.RelID, Guid.NewGuid(), TermType.Term, txt, DateTime.Now, Username, src, "", PartOfSpeech.Unspecified, null, Trm.DefPrio) { rel = r };
 		}
 
 		public virtual void AddTrmSrc(PrgSinkIF ps, List<string> newWrds, Cul src)
@@ -250,7 +250,7 @@ namespace Telvinia.Data.Base
 				{
 					var ws = ws0; if (!casesensitive) { ws = ws.ToLower(this.Culs.src); }
 					if (!src.ContainsKey(ws)) {
-						AddTrm(TermType.Term, ws, this.Culs.src, string.Empty, PartOfSpeech.Unspecified, string.Empty, 50);
+						AddTrm(TermType.Term, ws, this.Culs.src, string.Empty, PartOfSpeech.Unspecified, string.Empty, Trm.DefPrio);
 						src.Add(ws, 0);
 					} else {
 						src[ws]++;

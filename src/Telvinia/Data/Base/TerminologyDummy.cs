@@ -63,8 +63,8 @@ namespace Telvinia.Data.Base
         public void AddTrm(TxtPair tp, DateTime crd,	DateTime chdsrc,DateTime chdtgt, CulPair cp)
 		{
 			var r = AddRel();
-			AddTrm(new Trm(r.RelID, Guid.NewGuid(), TermType.Term, tp.Src, chdsrc, "dummyuser", crd, "dummyuser", cp.Src, "", PartOfSpeech.Unspecified, "", 50));
-			AddTrm(new Trm(r.RelID, Guid.NewGuid(), TermType.Term, tp.Tgt, chdtgt, "dummyuser", crd, "dummyuser", cp.Tgt, "", PartOfSpeech.Unspecified, "", 50));
+			AddTrm(new Trm(r.RelID, Guid.NewGuid(), TermType.Term, tp.Src, chdsrc, "dummyuser", crd, "dummyuser", cp.Src, "", PartOfSpeech.Unspecified, "", Trm.DefPrio));
+			AddTrm(new Trm(r.RelID, Guid.NewGuid(), TermType.Term, tp.Tgt, chdtgt, "dummyuser", crd, "dummyuser", cp.Tgt, "", PartOfSpeech.Unspecified, "", Trm.DefPrio));
 		}
 		public void AddTrm(TxtPair tp, DateTime dt, CulPair cp) => AddTrm(tp, dt, dt, dt, cp);
 

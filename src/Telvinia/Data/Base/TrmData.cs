@@ -8,7 +8,7 @@ namespace Telvinia.Data.Base
 		private TxtCul tc;
 		public static TrmData CreateDefault(Cul c) => new TrmData(c);
 		public override string ToString() => ExString.exFmt("{0}: {1}", Typ, Txt);
-		public TrmData(Cul c) : this(TermType.Term,PartOfSpeech.Unspecified,c, string.Empty, string.Empty, string.Empty, 50)
+		public TrmData(Cul c) : this(TermType.Term,PartOfSpeech.Unspecified,c, string.Empty, string.Empty, string.Empty, Trm.DefPrio)
 			
 		{ }
 		public TrmData(TrmData td) : this(td.Typ, td.POS, td.Cul, td.Txt, td.Cat, td.Dsc, td.Pri)

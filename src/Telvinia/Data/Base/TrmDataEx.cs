@@ -5,7 +5,7 @@ namespace Telvinia.Data.Base
 	public class TrmDataEx
 	{
 		public TrmDataEx(TrmDataEx tmp) :this(tmp.Typ,tmp.Txt,tmp.ChangeDate,tmp.ChangeUser, tmp.CreateDate, tmp.CreateUser, tmp.Cul, tmp.Cat, tmp.POS, tmp.Dsc) { }
-		public TrmDataEx(TermType typ,string txt, DateTime chd, string cha, DateTime crd, string cra, Cul cul, string cat, PartOfSpeech pos, string dsc) : this(chd,cha,crd,cra,new TrmData(typ,pos,cul,txt, cat, dsc,50)) { }
+		public TrmDataEx(TermType typ,string txt, DateTime chd, string cha, DateTime crd, string cra, Cul cul, string cat, PartOfSpeech pos, string dsc) : this(chd,cha,crd,cra,new TrmData(typ,pos,cul,txt, cat, dsc,Trm.DefPrio)) { }
 		public TrmDataEx(DateTime d, string u, TrmData data) : this(d, u,d,u, data) { }
 		public TrmDataEx(DateTime chd, string cha, DateTime crd, string cra, TrmData d)
 		{
