@@ -16,7 +16,7 @@ namespace Telvinia.Data.Base
         {
             reset();
             XROOT res = new XROOT(fn);
-            ts.Push(res);
+            tagStack.Push(res);
             CurrElem = res;
             int i = 0;
             while (i < xsc.Count)
@@ -27,7 +27,7 @@ namespace Telvinia.Data.Base
             {
                 res.ApplyRecurring(checkPureText);
             }
-            if (ts.Count != 1)
+            if (tagStack.Count != 1)
             {
                 throw null;
             }
@@ -38,37 +38,37 @@ namespace Telvinia.Data.Base
             return res;
         }
 
-        private readonly Stack<XTag> ts = new Stack<XTag>();
+        private readonly Stack<XTag> tagStack = new Stack<XTag>();
         private string ws;
         private string pre;
 
         private void reset()
         {
-            ts.Clear();
+            tagStack.Clear();
             LastElem = null;
             CurrElem = null;
         }
         private XElm LastElem { get; set; }
         private XElm CurrElem { get; set; }
-        private XTag CurrTag { get { return ts.Peek(); } }
+        private XTag CurrTag { get { return tagStack.Peek(); } }
 
         private void handleTagLeave(xSeqColl xsc, ref int i)
         {
-            XSeq xx;
-            xx = xsc[i++];
+            XSeq seq;
+            seq = xsc[i++];
             setWS();
-            if (xx.stat == XSeqTypEnum.wsInTagBef)
-                xx = xsc[i++];
-            if (xx.stat != XSeqTypEnum.Tag_Name)
+            if (seq.stat == XSeqTypEnum.wsInTagBef)
+                seq = xsc[i++];
+            if (seq.stat != XSeqTypEnum.Tag_Name)
                 throw null;
-            if (xx.cont.Equals(CurrTag.FullName))
-                xx = xsc[i++];
+            if (seq.cont.Equals(CurrTag.FullName))
+                seq = xsc[i++];
             else
                 throw null;
-            if (xx.stat != XSeqTypEnum.Tag_Clos || xx.cont != ">")
+            if (seq.stat != XSeqTypEnum.Tag_Clos || seq.cont != ">")
                 throw null;
             rotate(CurrTag);
-            ts.Pop();
+            tagStack.Pop();
         }
 
         private void checkPureText(XTag xChecked)
@@ -106,17 +106,17 @@ namespace Telvinia.Data.Base
             setWS();
             XDT res = new XDT(null);
             CurrTag.Add(res);
-            XSeq xx;
+            XSeq seq;
             while (true)
             {
-                xx = xsc[i++];
-                switch (xx.stat)
+                seq = xsc[i++];
+                switch (seq.stat)
                 {
                     case XSeqTypEnum.DOCTYPE_Open:
-                        handleDTEnter(xsc, ref i, xx);
+                        handleDTEnter(xsc, ref i, seq);
                         continue;
                     case XSeqTypEnum.DT_Cont:
-                        res.Txt = xx.cont;
+                        res.Txt = seq.cont;
                         continue;
                     case XSeqTypEnum.Com_Clos:
                         break;
@@ -141,14 +141,14 @@ namespace Telvinia.Data.Base
             setWS();
             XCom res = new XCom(null);
             CurrTag.Add(res);
-            XSeq xx;
+            XSeq seq;
             while (true)
             {
-                xx = xsc[i++];
-                switch (xx.stat)
+                seq = xsc[i++];
+                switch (seq.stat)
                 {
                     case XSeqTypEnum.Com_Cont:
-                        res.Txt = xx.cont;
+                        res.Txt = seq.cont;
                         continue;
                     case XSeqTypEnum.Com_Clos:
                         break;
@@ -165,25 +165,25 @@ namespace Telvinia.Data.Base
             setWS();
             XTag res = new XTag((string)null) { isQm = opener.cont.Equals("<?") };
             CurrTag.Add(res);
-            ts.Push(res);
-            XSeq xx;
+            tagStack.Push(res);
+            XSeq seq;
             while (true)
             {
-                xx = xsc[i++];
-                switch (xx.stat)
+                seq = xsc[i++];
+                switch (seq.stat)
                 {
                     case XSeqTypEnum.Tag_Name:
-                        res.Name = xx.cont;
+                        res.Name = seq.cont;
                         continue;
                     case XSeqTypEnum.PropEqul:
                         continue;
                     case XSeqTypEnum.wsAftEqu:
                         continue;
                     case XSeqTypEnum.Propname:
-                        res.Atts.Add(new XAtt(xx.cont, null));
+                        res.Atts.Add(new XAtt(seq.cont, null));
                         continue;
                     case XSeqTypEnum.PropCont:
-                        res.CurrAtt.Value = xx.cont;
+                        res.CurrAtt.Value = seq.cont;
                         continue;
                     case XSeqTypEnum.Tag_Clos:
                         break;
@@ -196,29 +196,29 @@ namespace Telvinia.Data.Base
                 }
                 break;
             }
-            if (xx.cont == ">")
+            if (seq.cont == ">")
             {
                 if (opener.cont.Equals("<?"))
                 {
                     throw null;
                 }
             }
-            else if (xx.cont == "?>")
+            else if (seq.cont == "?>")
             {
                 if (opener.cont.Equals("<?"))
                 {
-                    ts.Pop();
+                    tagStack.Pop();
                 }
                 else
                 {
                     throw null;
                 }
             }
-            else if (xx.cont == "/>")
+            else if (seq.cont == "/>")
             {
                 if (opener.cont.Equals("<"))
                 {
-                    ts.Pop();
+                    tagStack.Pop();
                 }
                 else
                 {
@@ -231,44 +231,44 @@ namespace Telvinia.Data.Base
         }
         private void handle(xSeqColl xsc, ref int i)
         {
-            XSeq xx;
-            xx = xsc[i++];
-            switch (xx.stat)
+            XSeq seq;
+            seq = xsc[i++];
+            switch (seq.stat)
             {
                 case XSeqTypEnum.NONE: throw null;
                 case XSeqTypEnum.wsInTagBef: throw null;
                 case XSeqTypEnum.wsInTagAft: throw null;
                 case XSeqTypEnum.wsAftTag2:
                     {
-                        ws = xx.cont;
+                        ws = seq.cont;
                         return;
                     }
                 case XSeqTypEnum.txt:
                     {
-                        handleTxtEnter(xsc, ref i, xx);
+                        handleTxtEnter(xsc, ref i, seq);
                         return;
                     }
                 case XSeqTypEnum.DOCTYPE_Open:
                     {
-                        handleDTEnter(xsc, ref i, xx);
+                        handleDTEnter(xsc, ref i, seq);
                         return;
                     }
                 case XSeqTypEnum.Com_Open:
                     {
-                        handleComEnter(xsc, ref i, xx);
+                        handleComEnter(xsc, ref i, seq);
                         return;
                     }
                 case XSeqTypEnum.Tag_Open:
                     {
-                        if (xx.cont.Equals("<?"))
+                        if (seq.cont.Equals("<?"))
                         {
-                            handleTagEnter(xsc, ref i, xx); return;
+                            handleTagEnter(xsc, ref i, seq); return;
                         }
-                        else if (xx.cont.Equals("<"))
+                        else if (seq.cont.Equals("<"))
                         {
-                            handleTagEnter(xsc, ref i, xx); return;
+                            handleTagEnter(xsc, ref i, seq); return;
                         }
-                        else if (xx.cont.Equals("</"))
+                        else if (seq.cont.Equals("</"))
                         {
                             handleTagLeave(xsc, ref i); return;
                         }
