@@ -13,9 +13,9 @@ namespace Telvinia.Str
 
             List<WordEntryEx> WordEntryList = new List<WordEntryEx>();
             IEnumerable<MatchCollection> lines = lineMatchRegex.Split(text).Select(line => wordMatchRegex.Matches(line)).ToList();
-            List<int> a = lineMatchRegex.Matches(text).Cast<Match>().Select(m => m.Index).ToList();
-            List<int> lineStarts = new List<int>(a.Count + 1) { 0 };
-            while (lineStarts.Count < a.Count + 1) lineStarts.Add(a[lineStarts.Count - 1] + 2);
+            List<int> lineBreaks = lineMatchRegex.Matches(text).Cast<Match>().Select(m => m.Index).ToList();
+            List<int> lineStarts = new List<int>(lineBreaks.Count + 1) { 0 };
+            while (lineStarts.Count < lineBreaks.Count + 1) lineStarts.Add(lineBreaks[lineStarts.Count - 1] + 2);
 
             int i = 0;
             int index = 0;
