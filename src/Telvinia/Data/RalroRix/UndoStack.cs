@@ -75,12 +75,12 @@ namespace Telvinia.Data.RalroRix
         {
             if(CanUndo)
             {
-                var widths = new List<UndoAction>();
+                var popped = new List<UndoAction>();
                 for (int i = 0; i < amount; ++i)
                 {
                     if(undo.Count > 0)
                     {
-                        widths.Add(undo.Pop());
+                        popped.Add(undo.Pop());
                     }
                 }
             }
