@@ -267,15 +267,15 @@ namespace Telvinia.Data.RalroRix
 
             if (formatqueue_.Count > 0)
             {
-                var widths = new Queue<FontStyle>();
+                var requeued = new Queue<FontStyle>();
                 while (formatqueue_.Count > 1)
                 {
                     var testStyle = formatqueue_.Dequeue();
                     if (((byte)newstyle & (byte)testStyle) != (byte)testStyle) closing = (byte)laststyle;
-                    widths.Enqueue(testStyle);
+                    requeued.Enqueue(testStyle);
                 }
-                widths.Enqueue(formatqueue_.Dequeue());
-                formatqueue_ = widths;
+                requeued.Enqueue(formatqueue_.Dequeue());
+                formatqueue_ = requeued;
             }
 
             if ((closing & (byte)FontStyle.Strikeout) == (byte)FontStyle.Strikeout) endXmlFormat(writer);
