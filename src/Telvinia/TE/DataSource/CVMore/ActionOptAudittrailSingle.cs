@@ -126,21 +126,21 @@ namespace Telvinia.TE.DataSource.CVMore
         {
             var r = ChecksFile.CheckFolderThrow(Files.Folders.atpro05);
             var r2 = r ? ChecksFile.CheckFileThrow(Files.help04) : false;
-            var p13 = ExEPP.exEPPRemLFs(Files.help04, Files.help05LF, Fmts.flats);
+            var replacedLinesBySheet = ExEPP.exEPPRemLFs(Files.help04, Files.help05LF, Fmts.flats);
             const string separater = "\r\n\r\n";
             const string LF = "\r\n";
             var head = (separater + string.Format("{0}: {1}", DateTime.Now, Files.atFNwExt) + separater);
             var logHelp02 = head 
-                + ExString.exJoin(separater, p13.Select(p => ExString.exFmt("Sheet: {0}:\r\nLines: {1}\r\n{2}", p.Key, p.Value.Count,
+                + ExString.exJoin(separater, replacedLinesBySheet.Select(p => ExString.exFmt("Sheet: {0}:\r\nLines: {1}\r\n{2}", p.Key, p.Value.Count,
                 ExString.exJoin(LF,
                 p.Value.Select(p2 => ExString.exFmt("Line {0}: {1}", 
                 p2.Key, StringOps2.MaskLFs(p2.Value.ToString())))
                 ))
                     ));
             var resHelp02 = Files.atFNwExt + ": " + separater 
-                + ExString.exJoin(LF, p13.Select(p => string.Format("Sheet: {0}: {1} affected Lines", p.Key, p.Value.Count)));
+                + ExString.exJoin(LF, replacedLinesBySheet.Select(p => string.Format("Sheet: {0}: {1} affected Lines", p.Key, p.Value.Count)));
             log(Files.logLF, logHelp02);
-            return (string.Format("Replacements in {0} Sheets", p13.Where(p => p.Value.Count > 0).Count()), resHelp02
+            return (string.Format("Replacements in {0} Sheets", replacedLinesBySheet.Where(p => p.Value.Count > 0).Count()), resHelp02
                 );
         }
 

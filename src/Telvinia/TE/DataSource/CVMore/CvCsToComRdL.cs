@@ -47,9 +47,9 @@ namespace Telvinia.TE.DataSource.CVMore
             var cpx = new CulPair(d.Culs[0], d.Culs[1]);
             var coli = d.getCulMappping()[this.TreatCul.IetfLanguageTag];
 
-            var cs0 = d.Rows.Select(p => versRow(p,coli));
+            var rows = d.Rows.Select(p => versRow(p,coli));
 
-            var dr = new DocRDL(Src? d.Culs[0] : d.Culs[1], d.Src.First, cs0);
+            var dr = new DocRDL(Src? d.Culs[0] : d.Culs[1], d.Src.First, rows);
             return dr;
         }
 

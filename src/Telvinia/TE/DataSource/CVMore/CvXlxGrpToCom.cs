@@ -26,9 +26,9 @@ namespace Telvinia.TE.DataSource.CVMore {
         }
 
         private RowDocXlx versRow(CommonRow r) {
-            var r1 = new XlxKey(r.prps[RowPrpEnum.rowid].Trim(':'));
-            var r2 = r.Clls.Select(p => p.txt).ToList();
-            return new RowDocXlx(r1, r2);
+            var rowKey = new XlxKey(r.prps[RowPrpEnum.rowid].Trim(':'));
+            var cellTexts = r.Clls.Select(p => p.txt).ToList();
+            return new RowDocXlx(rowKey, cellTexts);
         }
     }
 }

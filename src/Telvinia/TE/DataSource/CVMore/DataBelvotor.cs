@@ -252,10 +252,10 @@ namespace Telvinia.TE.DataSource.CVMore
                         ));
                 }
             }
-            var f1 = Path.GetFileName(fn);
-            var d1 = new CVXlxToBelvotor(cp).Vice(new XlxDocAgg(new XlxDoc("qry_script", null, f1, l1)),ps);
+            var fileName = Path.GetFileName(fn);
+            var doc = new CVXlxToBelvotor(cp).Vice(new XlxDocAgg(new XlxDoc("qry_script", null, fileName, l1)),ps);
             c.Close();
-            return d1;
+            return doc;
             }
         }
     }

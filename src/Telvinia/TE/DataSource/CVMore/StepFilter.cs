@@ -30,10 +30,10 @@ namespace Telvinia.TE.DataSource.CVMore {
             var fs = new StreamSourceFile(this.FilterSettings.SourceLanguage, FileAggregatorSingleFile.I);
             ps.Reset("Loading Blackwhitelist");
             var bwl = new CvCsToComXlxBwl(RowToKey, this.FilterSettings.TableFormat, this.filenameModifikator).ViceApp(fs, ps);
-            var d2 = this.FilterSettings.FileCollection.getFilePairs();
-            ps.Reset("Filtering Files", d2.Count);
+            var filePairs = this.FilterSettings.FileCollection.getFilePairs();
+            ps.Reset("Filtering Files", filePairs.Count);
             var dh = new DocHookRowFilterSL(bwl, this.FilterSettings.MatchOptions);
-            foreach (var item in d2) {
+            foreach (var item in filePairs) {
                 if (ps.CancellationPending) {
                     return;
                 }

@@ -14,9 +14,9 @@ namespace Telvinia.TE.DataSource.CVMore {
             var mcol = DefineRegex.Matches(s);
             foreach(Match m in mcol)
             {
-                string m1 = m.Groups[1].Value; //n
-                string m2 = m.Groups[2].Value; //val
-                dRet.Add(int.Parse(m1), m2);
+                string defNo = m.Groups[1].Value; //n
+                string defValue = m.Groups[2].Value; //val
+                dRet.Add(int.Parse(defNo), defValue);
             }
             return dRet;
         }
