@@ -32,8 +32,7 @@ namespace Telvinia.TE.DataSource.CVMore {
             {
                 cRows.Add(viceRow(r) ); 
             }
-            var doc = CommonDoc.fromFmtOther(new DocDic(), d.Src, cCols, cRows);
-            return doc;
+            return CommonDoc.fromFmtOther(new DocDic(), d.Src, cCols, cRows);
         }
 
         public DocBelvotor Vers(CommonDoc d, PrgSinkIF ps)

@@ -50,8 +50,7 @@ namespace Telvinia.TE.DataSource.CVMore {
             foreach(var def in CVXlxToBelvotor.defs) {  defs2.Add(def, null);  }
             foreach(var def in defs.Keys)  { defs2[def] = defs[def]; }
             int val = System.Int32.Parse(s[4]); 
-            var dRetRow = new RowBelvotor(val.ToString(), s[0], s[1], s[2], defs2[5], defs2[6], defs2.ContainsKey(7) ? defs2[7] : null, defs2.ContainsKey(1) ? defs2[1] : null, s[3]); 
-            return dRetRow; 
+            return new RowBelvotor(val.ToString(), s[0], s[1], s[2], defs2[5], defs2[6], defs2.ContainsKey(7) ? defs2[7] : null, defs2.ContainsKey(1) ? defs2[1] : null, s[3]); 
         }
     }
 }

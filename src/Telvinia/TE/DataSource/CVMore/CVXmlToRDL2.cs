@@ -245,8 +245,7 @@ namespace Telvinia.TE.DataSource.CVMore
 		List<RowRDL> hPara( XPSegss qps, XTag p )
 		{
 			var qps2 = getQPS(qps, "TextRuns");
-			var ret = hRuns(qps2, p["TextRuns"][0]);
-			return ret;
+			return hRuns(qps2, p["TextRuns"][0]);
 		}
 		List<RowRDL> hRuns( XPSegss qps, XTag x )
 		{
@@ -261,8 +260,7 @@ namespace Telvinia.TE.DataSource.CVMore
 		RowRDL hRun( XPSegss qps, XTag x, int i )
 		{
 			var qps2 = getQPS(qps, "TextRun", "", i);
-			RowRDL ret = hValue(qps2, x["Value"][0]);
-			return ret;
+			return hValue(qps2, x["Value"][0]);
 		}
 		RowRDL hValue( XPSegss qps, XTag x )
 		{

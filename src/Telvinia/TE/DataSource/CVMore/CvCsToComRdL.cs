@@ -49,17 +49,15 @@ namespace Telvinia.TE.DataSource.CVMore
 
             var rows = d.Rows.Select(p => versRow(p,coli));
 
-            var dr = new DocRDL(Src? d.Culs[0] : d.Culs[1], d.Src.First, rows);
-            return dr;
+            return new DocRDL(Src? d.Culs[0] : d.Culs[1], d.Src.First, rows);
         }
 
         RowRDL versRow(CommonRow r, int coli)
         {
             var xp = PFEscXPSegs.I.Vers(r
                 .prps[RowPrpEnum.path]);
-            var r2 = new RowRDL(xp, 
+            return new RowRDL(xp, 
                 r.Clls[coli].txt);
-            return r2;
         }
 
         public CommonDoc Vice(DocRDL d, PrgSinkIF ps, 
@@ -76,8 +74,7 @@ namespace Telvinia.TE.DataSource.CVMore
                 ExPrgSinkIF.Inc(ps);
             }
 
-            var cc = CommonDoc.fromFmtOther(new DocDic(), d.Src, csc, rsc);
-            return cc;
+            return CommonDoc.fromFmtOther(new DocDic(), d.Src, csc, rsc);
         }
 
         CommonRow viceRow(RowRDL r)

@@ -36,8 +36,7 @@ namespace Telvinia.TE.DataSource.CVMore {
 
             var prp = new DocDic();
             prp.Add(DocPrpEnum.sheetnames, sheets);
-            var doc = CommonDoc.fromFmtOther(prp, d.Src, cols.Clls, rows);
-            return doc;
+            return CommonDoc.fromFmtOther(prp, d.Src, cols.Clls, rows);
         }
 
         public override OptDoc Vers(CommonDoc d, PrgSinkIF upd)

@@ -41,8 +41,7 @@ namespace Telvinia.TE.DataSource.CVMore {
                 }
 
             }
-            var dRet = new OptDoc(d.sheetnames, d.Src.First, dRows);
-            return dRet;
+            return new OptDoc(d.sheetnames, d.Src.First, dRows);
         }
 
         (List<string> parts, List<List<string>> parts2, List<string> strs, List<string> seps) getSepsNStrs(string s)
@@ -95,8 +94,7 @@ namespace Telvinia.TE.DataSource.CVMore {
                         }); 
                 }).ToList(); 
             var dNrm3 = new XlxDoc(d.Sheetnames, null, d.Src.First, rowsTmp);
-            var dNrm = new XlxDocAgg(dNrm3);
-            return dNrm;
+            return new XlxDocAgg(dNrm3);
         }
     }
 } 

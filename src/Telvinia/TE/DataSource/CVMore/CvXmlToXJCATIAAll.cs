@@ -20,8 +20,7 @@ namespace Telvinia.TE.DataSource.CVMore
         {
             TIAImgs imgs = CvXmlToXJCATIAImg.Instance.Vice(d, ps);
             TIATL_s tls = CvXmlToXJCATIATL_.Instance.Vice(d, ps);
-            TIAAll ret = new TIAAll(d.Keys.First(), imgs, tls);
-            return ret;
+            return new TIAAll(d.Keys.First(), imgs, tls);
         }
     }
 }

@@ -46,8 +46,7 @@ namespace Telvinia.TE.DataSource.CVMore
                 lgs.Add(new TIAImg(i++, name));
             }
 
-            TIAImgs ret = new TIAImgs(d.Keys, lgs);
-            return ret;
+            return new TIAImgs(d.Keys, lgs);
         }
     }
 }

@@ -26,8 +26,7 @@ namespace Telvinia.TE.DataSource.CVMore
             XTag tExts = hmiInfo["Textlists"].First();
             List<string> imgs = screens.ChildTags.Select(p => p.InnerText).ToList();
             List<string> tls = tExts.ChildTags.Select(p => p.InnerText).ToList();
-            TIAPrjInf ret = new TIAPrjInf(d.Keys.First(), hmiInfo.Atts["Name"].Value, imgs, tls);
-            return ret;
+            return new TIAPrjInf(d.Keys.First(), hmiInfo.Atts["Name"].Value, imgs, tls);
         }
     }
 }

@@ -26,8 +26,7 @@ namespace Telvinia.TE.DataSource.CVMore
                 string name = d[k]["Document"].First()["Hmi.TextGraphicList.TextList"].First()["AttributeList"].First()["Name"].First().InnerText;
                 lgs.Add(new TIATL_(i++, name));
             }
-            TIATL_s ret = new TIATL_s(d.Keys, lgs);
-            return ret;
+            return new TIATL_s(d.Keys, lgs);
         }
     }
 }

@@ -22,8 +22,7 @@ namespace Telvinia.TE.DataSource.CVMore
             List<BlackWhiteListEntry> pl02 =
                 tias.Imgs.Select(p => new BlackWhiteListEntry(getNameScreens(tias.hmiName), (imgi++).ToString(), p, string.Empty)).ToList();
 
-            BlackWhiteList ret = new BlackWhiteList(tias.hmiName, pl02, pl01);
-            return ret;
+            return new BlackWhiteList(tias.hmiName, pl02, pl01);
         }
         public (BlackWhiteList, BlackWhiteList) Vice1(TIAPrjInf tias)
         {
