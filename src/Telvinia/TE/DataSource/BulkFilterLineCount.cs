@@ -29,10 +29,10 @@ namespace Telvinia.TE.DataSource
             var docs = tp.RawToDoc(txts.Src);
             var doct = tp.RawToDoc(txts.Tgt);
             
-            var l1 = docs.LineCount;
-            var l2 = doct.LineCount;
+            var srcLineCount = docs.LineCount;
+            var tgtLineCount = doct.LineCount;
 
-            return l1 != l2;
+            return srcLineCount != tgtLineCount;
         }
     }
 }

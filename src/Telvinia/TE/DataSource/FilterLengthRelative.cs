@@ -35,18 +35,18 @@ namespace Telvinia.TE.DataSource
             TxtPair txt = row.getTxtsTT(cp);
             if (CompareByLine)
             {
-                var t1 = txt.Src.exSplit("\r\n");
-                var t2 = txt.Tgt.exSplit("\r\n");
+                var srcLines = txt.Src.exSplit("\r\n");
+                var tgtLines = txt.Tgt.exSplit("\r\n");
 
-                for (int i = 0; i < Math.Min(t1.Count, t2.Count); i++)
+                for (int i = 0; i < Math.Min(srcLines.Count, tgtLines.Count); i++)
                 {
-                    if (calc(t1[i], t2[i]))
+                    if (calc(srcLines[i], tgtLines[i]))
                     { return true; }
                 }
 
-                for (int i = t1.Count; i < t2.Count; i++)
+                for (int i = srcLines.Count; i < tgtLines.Count; i++)
                 {
-                    if (t2[i].Length > 0)
+                    if (tgtLines[i].Length > 0)
                     { return true; }
                 }
                 return false;

@@ -113,9 +113,9 @@ namespace Telvinia.TE.DataSource
                     }
                 }
 
-                foreach (var kntdb in alldbs)
+                foreach (var trnDbName in alldbs)
                 {
-                    using (var con = ExtTEMasterDBIF.GetTelviniaDbFactoryTrn(tem, kntdb).OpenConnection())
+                    using (var con = ExtTEMasterDBIF.GetTelviniaDbFactoryTrn(tem, trnDbName).OpenConnection())
                     {
                         var cmd = ExtDB.CreateCommand(con, "select sourcefilename from tbl_datasource");
                         using (var rdr = cmd.ExecuteReader())
@@ -123,7 +123,7 @@ namespace Telvinia.TE.DataSource
                             while (rdr.Read())
                             {
                                 if (!connections.ContainsKey(rdr[0].ToString()))
-                                    connections.Add(rdr[0].ToString(), string.Format("{0}@{1}", kntdb, tem.ServerPort));
+                                    connections.Add(rdr[0].ToString(), string.Format("{0}@{1}", trnDbName, tem.ServerPort));
                             }
                         }
                     }
@@ -218,24 +218,24 @@ namespace Telvinia.TE.DataSource
                 {
                     foreach (var vl in ditranslations[id])
                     {
-                        var id1 = Guid.NewGuid();
-                        var id2 = Guid.NewGuid();
+                        var sourceTextId = Guid.NewGuid();
+                        var targetTextId = Guid.NewGuid();
                         cmd2 = ExtDB.CreateCommand(dba, @"insert into tbl_tm_texts(id, txt, culture) values(:id,:txt,:culture)");
-                        cmd2.Parameters.Add(dbf__.CreateParameter("id", System.Data.DbType.Guid, id1));
+                        cmd2.Parameters.Add(dbf__.CreateParameter("id", System.Data.DbType.Guid, sourceTextId));
                         cmd2.Parameters.Add(dbf__.CreateParameter("txt", System.Data.DbType.String, kp.Key));
                         cmd2.Parameters.Add(dbf__.CreateParameter("culture", System.Data.DbType.String, tmlang.Name));
                         cmd2.ExecuteNonQuery();
 
                         cmd2 = ExtDB.CreateCommand(dba, @"insert into tbl_tm_texts(id, txt, culture) values(:id,:txt,:culture)");
-                        cmd2.Parameters.Add(dbf__.CreateParameter("id", System.Data.DbType.Guid, id2));
+                        cmd2.Parameters.Add(dbf__.CreateParameter("id", System.Data.DbType.Guid, targetTextId));
                         cmd2.Parameters.Add(dbf__.CreateParameter("txt", System.Data.DbType.String, vl[1]));
                         cmd2.Parameters.Add(dbf__.CreateParameter("culture", System.Data.DbType.String, (string)vl[2]));
                         cmd2.ExecuteNonQuery();
 
                         cmd2 = ExtDB.CreateCommand(dba, @"insert into tbl_tm_entries(id, sourceid, targetid, groupid, projectname, isxml, istemporary, createdate, createid, changedate, changeid)values(:id,:sourceid,:targetid,:groupid,:project,:isxml,false,:createdate,:createid,:changedate,:changeid)");
                         cmd2.Parameters.Add(dbf__.CreateParameter("id", System.Data.DbType.Guid, Guid.NewGuid()));
-                        cmd2.Parameters.Add(dbf__.CreateParameter("sourceid", System.Data.DbType.Guid, id1));
-                        cmd2.Parameters.Add(dbf__.CreateParameter("targetid", System.Data.DbType.Guid, id2));
+                        cmd2.Parameters.Add(dbf__.CreateParameter("sourceid", System.Data.DbType.Guid, sourceTextId));
+                        cmd2.Parameters.Add(dbf__.CreateParameter("targetid", System.Data.DbType.Guid, targetTextId));
                         cmd2.Parameters.Add(dbf__.CreateParameter("groupid", System.Data.DbType.Guid, guid));
                         if (connections.ContainsKey(vl[4].ToString()))
                             cmd2.Parameters.Add(dbf__.CreateParameter("project", System.Data.DbType.String, connections[vl[4].ToString()]));        // projects not guid based anymore ... its the same in metadata anyway
