@@ -43,8 +43,7 @@ namespace Telvinia.TE.DataSource
            };
 
             ExtDSGetTrn.exDSAddCuls(this, culsl);
-            var dds = new DSColIndices(culsl, 2, 3, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1);
-            return dds;
+            return new DSColIndices(culsl, 2, 3, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1);
         }
 
         protected override int lrsColCount() {

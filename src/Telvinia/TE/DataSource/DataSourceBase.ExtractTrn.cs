@@ -416,8 +416,7 @@ namespace Telvinia.TE.DataSource
       public static CulIndTxt getCulIndTxtFlex(this string cll, int i)
       {
         var s = cll.Split(' ');
-        var cit = new CulIndTxt( s.exDSGetCulFlexCll(), i, s[1]);
-        return cit;
+        return new CulIndTxt( s.exDSGetCulFlexCll(), i, s[1]);
       }
 
       // 09.12.20
