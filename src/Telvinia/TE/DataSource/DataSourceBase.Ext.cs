@@ -119,14 +119,14 @@ namespace Telvinia.TE.DataSource
       var wini = clsExtra.ContainsKey( "WindowName".ToLower()) ? ss.IndexOf( "WindowName".ToLower()) : -1;
       var typi = -1;
       var prpi = -1;
-      var iteti = clsExtra.ContainsKey( "TextID".ToLower()) ? ss.IndexOf( "TextID".ToLower()) : -1;
+      var textidi = clsExtra.ContainsKey( "TextID".ToLower()) ? ss.IndexOf( "TextID".ToLower()) : -1;
       var textypei = clsExtra.ContainsKey( "texttype") ? ss.IndexOf( "texttype") : -1;
       var propi = -1;
       var hardcodei = -1;
-      var losti = clsExtra.ContainsKey( "maxlength") ? ss.IndexOf( "maxlength") : -1;
+      var maxlengthi = clsExtra.ContainsKey( "maxlength") ? ss.IndexOf( "maxlength") : -1;
       var fonti = clsExtra.ContainsKey( "Font".ToLower()) ? ss.IndexOf( "Font".ToLower()) : -1;
 
-      var cols = new DSColIndices( culsNew, wini, typi, prpi, iteti, textypei, propi, hardcodei, fonti, losti
+      var cols = new DSColIndices( culsNew, wini, typi, prpi, textidi, textypei, propi, hardcodei, fonti, maxlengthi
         , -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1);
       
       return cols;

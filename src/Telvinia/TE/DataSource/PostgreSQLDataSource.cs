@@ -614,11 +614,11 @@ namespace Telvinia.TE.DataSource
         {
             int retID = -1;
 
-            var testrr = AdaDBDS.I.getSrcFiles(dbf__);
+            var srcFiles = AdaDBDS.I.getSrcFiles(dbf__);
 
             if (filecrc != 0)
             {
-                var crcMatches = testrr.FindAll(p => p.crc == filecrc).ToList();
+                var crcMatches = srcFiles.FindAll(p => p.crc == filecrc).ToList();
                 if (crcMatches.Count == 1)
                     retID = crcMatches[0].id;
             }
@@ -626,7 +626,7 @@ namespace Telvinia.TE.DataSource
             if (retID != -1)
                 return retID;
 
-            foreach (var r in testrr.RowsCopy)
+            foreach (var r in srcFiles.RowsCopy)
             {
                 if (sourcefile == r.path)
                     retID = r.id;
@@ -637,7 +637,7 @@ namespace Telvinia.TE.DataSource
 
             if (fuzzy_match)
             {
-                foreach (var r in testrr.RowsCopy)
+                foreach (var r in srcFiles.RowsCopy)
                 {
                     if (Path.GetFileName(sourcefile) == Path.GetFileName(r.path))
                         retID = r.id;
@@ -726,7 +726,7 @@ namespace Telvinia.TE.DataSource
 
 			DataTable dtResult = CreateTranslationDataTable();
 
-            var vtess = new List<tblExpRow>();
+            var exportRows = new List<tblExpRow>();
 
 			if (hasTID)
 				dtResult.Columns.Add(new DataColumn("TextID", typeof(string)));
@@ -756,7 +756,7 @@ namespace Telvinia.TE.DataSource
                     newKeys.CulToTxt.Add(cultureRow.Rep.IetfLanguageTag, entry);
                 }
                 dtResult.Rows.Add(newrow);
-                vtess.Add(new tblExpRow(newKeys, new MiscInfo(row.TrnID, row.LineNO, false)));
+                exportRows.Add(new tblExpRow(newKeys, new MiscInfo(row.TrnID, row.LineNO, false)));
                 ExPrgSinkIF.Inc(ps);
 			}
 
@@ -1108,13 +1108,13 @@ namespace Telvinia.TE.DataSource
 				// add missing fonts to database
 				foreach (string key in ds.FontInfo.Keys)
 				{
-					FontCalc fcz = ds.FontInfo[key];
+					FontCalc fontCalc = ds.FontInfo[key];
 
 					// add missing fonts
 					if (!FontInfo.ContainsKey(key))
 					{
-						Guid id = InsertFont(dba, fcz, key);
-						FontInfo.Add(key, fcz);
+						Guid id = InsertFont(dba, fontCalc, key);
+						FontInfo.Add(key, fontCalc);
 						postGresFonts.Add(key, id);
 					}
 				}
@@ -1891,10 +1891,10 @@ namespace Telvinia.TE.DataSource
                 Dictionary<int, string> htblTransFull = gethtblTransFull(CulCol.Src.Eff);
                 allCount dbStats;
 
-                dbStats = gettotalbruttoandnetto(dbc, out StatsBruttoFile sbo1);
+                dbStats = gettotalbruttoandnetto(dbc, out StatsBruttoFile statsBruttoFile);
                 var comprDetails = KomprKlasseKollFac.CreatePower2(getCompressionDetails(CulCol.Src.Eff));
 
-				StatisticsNetto statsHandler = new StatisticsNetto(Filename, comprDetails, dbStats, sbo1.trnnon.word.shown, sbo1.trnnon.text.shown);
+				StatisticsNetto statsHandler = new StatisticsNetto(Filename, comprDetails, dbStats, statsBruttoFile.trnnon.word.shown, statsBruttoFile.trnnon.text.shown);
                 List<StatisticsFile> statsFile = getFilesStats(dbc, htblTransFull);
                 statsHandler.AddRange(statsFile);
                 return statsHandler;
@@ -2041,8 +2041,8 @@ namespace Telvinia.TE.DataSource
 					if (withcontextinformation)
 						CopyToRevTable(TblTI.tbl_contextinformation_name, rev.ID, dba);
 
-					DbCommand cuurev = ExtDB.CreateCommand(dba, ExString.exFmt("update {0} set {1}={2}", Telvinia.DbFactory.TblI.tbl_info_name, TblI.tbl_info_datafield_currentrevision, rev.RevisionNumber));
-					cuurev.ExecuteNonQuery();
+					DbCommand setCurrentRevision = ExtDB.CreateCommand(dba, ExString.exFmt("update {0} set {1}={2}", Telvinia.DbFactory.TblI.tbl_info_name, TblI.tbl_info_datafield_currentrevision, rev.RevisionNumber));
+					setCurrentRevision.ExecuteNonQuery();
 
 
 					if (ps != null)
@@ -2103,8 +2103,8 @@ namespace Telvinia.TE.DataSource
 					if (ps != null)
                         ps.Inc(10);
 
-                    DbCommand cuurev = ExtDB.CreateCommand(dba, ExString.exFmt("update {0} set {1}={2}", Telvinia.DbFactory.TblI.tbl_info_name, TblI.tbl_info_datafield_currentrevision, rev.RevisionNumber));
-                    cuurev.ExecuteNonQuery();
+                    DbCommand setCurrentRevision = ExtDB.CreateCommand(dba, ExString.exFmt("update {0} set {1}={2}", Telvinia.DbFactory.TblI.tbl_info_name, TblI.tbl_info_datafield_currentrevision, rev.RevisionNumber));
+                    setCurrentRevision.ExecuteNonQuery();
 
                     dba.Commit();
 
@@ -2214,8 +2214,8 @@ namespace Telvinia.TE.DataSource
                     branch = Revisions.DeleteRevision(rev);
                     if (branch)
                     {
-                        DbCommand cuurev = ExtDB.CreateCommand(dba, ExString.exFmt("update {0} set {1}={2}", TblI.tbl_info_name, TblI.tbl_info_datafield_currentrevision, rev.Parent.RevisionNumber));
-                        cuurev.ExecuteNonQuery();
+                        DbCommand setCurrentRevision = ExtDB.CreateCommand(dba, ExString.exFmt("update {0} set {1}={2}", TblI.tbl_info_name, TblI.tbl_info_datafield_currentrevision, rev.Parent.RevisionNumber));
+                        setCurrentRevision.ExecuteNonQuery();
                     }
 
                     dba.Commit();
