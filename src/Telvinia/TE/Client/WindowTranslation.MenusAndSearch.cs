@@ -686,8 +686,8 @@ namespace Telvinia.TE.Client
             this.masterMenuPlugin.update(dss, w);
 
 #region Set menu item states
-            mnuEditFontsCopy.Available = mnuEditChangeFonts.Available = dss._tsvis1;
-            mnuEditFontsCopy.Enabled = mnuEditChangeFonts.Enabled = dss._tsvis1 && dss.CanTransWrite;
+            mnuEditFontsCopy.Available = mnuEditChangeFonts.Available = dss.FontMenusVisible;
+            mnuEditFontsCopy.Enabled = mnuEditChangeFonts.Enabled = dss.FontMenusVisible && dss.CanTransWrite;
             mnuEditTexts.Available = dss.Exists;
             mnuEditTexts.Enabled = dss.Exists;
 

@@ -17,7 +17,7 @@ namespace Telvinia.TE.DataSource {
             CanTMRead = Taskrigths.CanReadTranslationMemory;
             HasTerm = s.Terminologies != null && s.Terminologies.hasAnyTermi;
             HasTM = s.TM != null;
-            _tsvis1 = Exists && (ds.HasFontInfo || ds is DataSourceBase b && b.CanChangeFonts);
+            FontMenusVisible = Exists && (ds.HasFontInfo || ds is DataSourceBase b && b.CanChangeFonts);
         }
 
         public TaskRights Taskrigths { get; }
@@ -33,6 +33,6 @@ namespace Telvinia.TE.DataSource {
         public bool HasTM { get; }
         public bool HasSpellcheck { get; set; }
         /// <summary>the font menus are shown (the data source has fonts or can change them)</summary>
-        public bool _tsvis1 { get; }
+        public bool FontMenusVisible { get; }
     }
 }
