@@ -141,11 +141,11 @@ namespace Telvinia.TE.DataSource
 
         private void UpgradeToVersion2( DbTransaction dba )
         {
-            object obj2 = ExtDB.CreateCommand( dba, "select languages from tbl_info" ).ExecuteScalar();
+            object languages = ExtDB.CreateCommand( dba, "select languages from tbl_info" ).ExecuteScalar();
             Cul sourceLanguage = CulFac.FromIETF( "de-DE", false );
-            if ( !( obj2 is DBNull ) )
+            if ( !( languages is DBNull ) )
             {
-                sourceLanguage = CulFac.FromIETF( ( string )obj2, false );
+                sourceLanguage = CulFac.FromIETF( ( string )languages, false );
             }
             ExtDB.ExCmd( dba, "alter table tbl_info add sourcelanguage character varying(10);" );
             DbCommand command = ExtDB.CreateCommand( dba, "update tbl_info set sourcelanguage=:lang" );
@@ -168,21 +168,21 @@ namespace Telvinia.TE.DataSource
             //=============================================================================
             // 旧コメントテーブルのコメントを読み込む
             //=============================================================================
-            Dictionary<int, SubTerm_V4> dictionary = new Dictionary<int, SubTerm_V4>();
-            using ( DbDataReader reader3 = ExtDB.CreateCommand( dba, "select * from tbl_term_comment" ).ExecuteReader() )
+            Dictionary<int, SubTerm_V4> commentsById = new Dictionary<int, SubTerm_V4>();
+            using ( DbDataReader commentReader = ExtDB.CreateCommand( dba, "select * from tbl_term_comment" ).ExecuteReader() )
             {
-                while ( reader3.Read() )
+                while ( commentReader.Read() )
                 {
-                    if ( reader3[ "txt" ].ToString() != "" )
+                    if ( commentReader[ "txt" ].ToString() != "" )
                     {
                         SubTerm_V4 item = new SubTerm_V4();
                         item.Type = TermType.Description;
-                        item.Text = reader3[ "txt" ].ToString();
-                        item.CreateDate = Convert.ToDateTime( (reader3[ "createdate" ].ToString() == "") ? DateTime.Now : reader3[ "createdate" ] );
-                        item.CreateUser = ( reader3[ "createusr" ].ToString() == "" ) ? tem.Creds.un : reader3[ "createusr" ].ToString();
-                        item.ChangeDate = Convert.ToDateTime( (reader3[ "changedate" ].ToString() == "") ? DateTime.Now : reader3[ "changedate" ] );
-                        item.ChangeUser = ( reader3[ "changeusr" ].ToString() == "" ) ? tem.Creds.un : reader3[ "changeusr" ].ToString();
-                        dictionary.Add( ( int )reader3[ "id" ], item );
+                        item.Text = commentReader[ "txt" ].ToString();
+                        item.CreateDate = Convert.ToDateTime( (commentReader[ "createdate" ].ToString() == "") ? DateTime.Now : commentReader[ "createdate" ] );
+                        item.CreateUser = ( commentReader[ "createusr" ].ToString() == "" ) ? tem.Creds.un : commentReader[ "createusr" ].ToString();
+                        item.ChangeDate = Convert.ToDateTime( (commentReader[ "changedate" ].ToString() == "") ? DateTime.Now : commentReader[ "changedate" ] );
+                        item.ChangeUser = ( commentReader[ "changeusr" ].ToString() == "" ) ? tem.Creds.un : commentReader[ "changeusr" ].ToString();
+                        commentsById.Add( ( int )commentReader[ "id" ], item );
                     }
                 }
             }
@@ -190,47 +190,47 @@ namespace Telvinia.TE.DataSource
             //=============================================================================
             // （旧）ターム属性にしたがって整理し直し。なお、旧コメントの情報の追記は条件付き
             //=============================================================================
-            Dictionary<int, List<MainTerm_V4>> dictionary2 = new Dictionary<int, List<MainTerm_V4>>();
-            using ( DbDataReader reader4 = ExtDB.CreateCommand( dba, "select * from tbl_term" ).ExecuteReader() )
+            Dictionary<int, List<MainTerm_V4>> termsByEntryId = new Dictionary<int, List<MainTerm_V4>>();
+            using ( DbDataReader termReader = ExtDB.CreateCommand( dba, "select * from tbl_term" ).ExecuteReader() )
             {
-                while ( reader4.Read() )
+                while ( termReader.Read() )
                 {
-                    int id = Convert.ToInt32( reader4[ "termentryid" ] );
-                    Cul culture = CulFac.FromIETF( reader4[ "culture" ].ToString(), false );
+                    int id = Convert.ToInt32( termReader[ "termentryid" ] );
+                    Cul culture = CulFac.FromIETF( termReader[ "culture" ].ToString(), false );
                     
 
                     MainTerm_V4 item = new MainTerm_V4();
-                    if ( !dictionary2.ContainsKey( id ) )
+                    if ( !termsByEntryId.ContainsKey( id ) )
                     {
 
-                        dictionary2.Add( id, new List<MainTerm_V4>() );
+                        termsByEntryId.Add( id, new List<MainTerm_V4>() );
                     }
 
                     //旧略語とかに登録できてしまう空のタームを弾く
-                    if ( ( reader4[ "txt" ].ToString() != "" ) || ( reader4[ "abbrev" ].ToString() != "" ) )
+                    if ( ( termReader[ "txt" ].ToString() != "" ) || ( termReader[ "abbrev" ].ToString() != "" ) )
                     {
 
                         //旧マスター・旧略語のレコードはここ
-                        if ( reader4[ "txt" ].ToString() == "" )
+                        if ( termReader[ "txt" ].ToString() == "" )
                         {
 
                             item.ID = id;
                             item.Type = TermType.Abbreviation;
-                            item.Text = reader4[ "abbrev" ].ToString();
+                            item.Text = termReader[ "abbrev" ].ToString();
                             item.Culture = culture;
                             item.Category = "";
-                            item.CreateDate = Convert.ToDateTime( (reader4[ "createdate" ].ToString() == "") ? DateTime.Now : reader4[ "createdate" ] );
-                            item.CreateUser = ( reader4[ "createusr" ].ToString() == "" ) ? tem.Creds.un : reader4[ "createusr" ].ToString();
-                            item.ChangeDate = Convert.ToDateTime( (reader4[ "changedate" ].ToString() == "") ? DateTime.Now : reader4[ "changedate" ] );
-                            item.ChangeUser = ( reader4[ "changeusr" ].ToString() == "" ) ? tem.Creds.un : reader4[ "changeusr" ].ToString();
+                            item.CreateDate = Convert.ToDateTime( (termReader[ "createdate" ].ToString() == "") ? DateTime.Now : termReader[ "createdate" ] );
+                            item.CreateUser = ( termReader[ "createusr" ].ToString() == "" ) ? tem.Creds.un : termReader[ "createusr" ].ToString();
+                            item.ChangeDate = Convert.ToDateTime( (termReader[ "changedate" ].ToString() == "") ? DateTime.Now : termReader[ "changedate" ] );
+                            item.ChangeUser = ( termReader[ "changeusr" ].ToString() == "" ) ? tem.Creds.un : termReader[ "changeusr" ].ToString();
                             item.SubTerms = new SortedList<ITerm_V4, object>( new TermComparer_V4() );
-                            if ( dictionary.ContainsKey( id ) && ( culture.Equals( sourceLanguage ) ) )
+                            if ( commentsById.ContainsKey( id ) && ( culture.Equals( sourceLanguage ) ) )
                             {
 
-                                item.SubTerms.Add( dictionary[ id ], null );
+                                item.SubTerms.Add( commentsById[ id ], null );
                             }
 
-                            dictionary2[ id ].Add( item );
+                            termsByEntryId[ id ].Add( item );
                         }
 
                         else
@@ -238,32 +238,32 @@ namespace Telvinia.TE.DataSource
 
                             item.ID = id;
                             item.Type = TermType.Term;
-                            item.Text = reader4[ "txt" ].ToString();
+                            item.Text = termReader[ "txt" ].ToString();
                             item.Culture = culture;
                             item.Category = "";
-                            item.CreateDate = Convert.ToDateTime( (reader4[ "createdate" ].ToString() == "") ? DateTime.Now : reader4[ "createdate" ] );
-                            item.CreateUser = ( reader4[ "createusr" ].ToString() == "" ) ? tem.Creds.un : reader4[ "createusr" ].ToString();
-                            item.ChangeDate = Convert.ToDateTime( (reader4[ "changedate" ].ToString() == "") ? DateTime.Now : reader4[ "changedate" ] );
-                            item.ChangeUser = ( reader4[ "changeusr" ].ToString() == "" ) ? tem.Creds.un : reader4[ "changeusr" ].ToString();
+                            item.CreateDate = Convert.ToDateTime( (termReader[ "createdate" ].ToString() == "") ? DateTime.Now : termReader[ "createdate" ] );
+                            item.CreateUser = ( termReader[ "createusr" ].ToString() == "" ) ? tem.Creds.un : termReader[ "createusr" ].ToString();
+                            item.ChangeDate = Convert.ToDateTime( (termReader[ "changedate" ].ToString() == "") ? DateTime.Now : termReader[ "changedate" ] );
+                            item.ChangeUser = ( termReader[ "changeusr" ].ToString() == "" ) ? tem.Creds.un : termReader[ "changeusr" ].ToString();
                             item.SubTerms = new SortedList<ITerm_V4, object>( new TermComparer_V4() );
-                            if ( reader4[ "abbrev" ].ToString() != "" )
+                            if ( termReader[ "abbrev" ].ToString() != "" )
                             {
-                                SubTerm_V4 item3 = new SubTerm_V4();
-                                item3.Type = TermType.Abbreviation;
-                                item3.Text = reader4[ "abbrev" ].ToString();
-                                item3.CreateDate = Convert.ToDateTime( (reader4[ "createdate" ].ToString() == "") ? DateTime.Now : reader4[ "createdate" ] );
-                                item3.CreateUser = ( reader4[ "createusr" ].ToString() == "" ) ? tem.Creds.un : reader4[ "createusr" ].ToString();
-                                item3.ChangeDate = Convert.ToDateTime( (reader4[ "changedate" ].ToString() == "") ? DateTime.Now : reader4[ "changedate" ] );
-                                item3.ChangeUser = ( reader4[ "changeusr" ].ToString() == "" ) ? tem.Creds.un : reader4[ "changeusr" ].ToString();
-                                item.SubTerms.Add( item3, null );
+                                SubTerm_V4 abbrevSubTerm = new SubTerm_V4();
+                                abbrevSubTerm.Type = TermType.Abbreviation;
+                                abbrevSubTerm.Text = termReader[ "abbrev" ].ToString();
+                                abbrevSubTerm.CreateDate = Convert.ToDateTime( (termReader[ "createdate" ].ToString() == "") ? DateTime.Now : termReader[ "createdate" ] );
+                                abbrevSubTerm.CreateUser = ( termReader[ "createusr" ].ToString() == "" ) ? tem.Creds.un : termReader[ "createusr" ].ToString();
+                                abbrevSubTerm.ChangeDate = Convert.ToDateTime( (termReader[ "changedate" ].ToString() == "") ? DateTime.Now : termReader[ "changedate" ] );
+                                abbrevSubTerm.ChangeUser = ( termReader[ "changeusr" ].ToString() == "" ) ? tem.Creds.un : termReader[ "changeusr" ].ToString();
+                                item.SubTerms.Add( abbrevSubTerm, null );
                             }
-                            if ( dictionary.ContainsKey( id ) && ( culture.Equals( sourceLanguage ) ) )
+                            if ( commentsById.ContainsKey( id ) && ( culture.Equals( sourceLanguage ) ) )
                             {
 
-                                item.SubTerms.Add( dictionary[ id ], null );
+                                item.SubTerms.Add( commentsById[ id ], null );
                             }
 
-                            dictionary2[ id ].Add( item );
+                            termsByEntryId[ id ].Add( item );
                         }
 
                     }
@@ -273,39 +273,39 @@ namespace Telvinia.TE.DataSource
             //=============================================================================
             // 重複するタームをDB上の１レコードに入れ直す
             //=============================================================================
-            Dictionary<string, MainTerm_V4> dictionary3 = new Dictionary<string, MainTerm_V4>();
-            foreach ( KeyValuePair<int, List<MainTerm_V4>> pair in dictionary2 )
+            Dictionary<string, MainTerm_V4> sourceTermByText = new Dictionary<string, MainTerm_V4>();
+            foreach ( KeyValuePair<int, List<MainTerm_V4>> pair in termsByEntryId )
             {
-                bool flag = false;
-                foreach ( MainTerm_V4 item4 in pair.Value )
+                bool duplicateFound = false;
+                foreach ( MainTerm_V4 term in pair.Value )
                 {
                     
-                    if ( item4.Culture.Equals( sourceLanguage ) )
+                    if ( term.Culture.Equals( sourceLanguage ) )
                     {
 
-                        if ( dictionary3.ContainsKey( item4.Text ) )
+                        if ( sourceTermByText.ContainsKey( term.Text ) )
                         {
-                            flag = true;
-                            foreach ( MainTerm_V4 item5 in pair.Value )
+                            duplicateFound = true;
+                            foreach ( MainTerm_V4 entryTerm in pair.Value )
                             {
-                                if ( item5.Culture.Equals( sourceLanguage ) )
+                                if ( entryTerm.Culture.Equals( sourceLanguage ) )
                                 {
 
-                                    foreach ( SubTerm_V4 item6 in item5.SubTerms.Keys )
+                                    foreach ( SubTerm_V4 subTerm in entryTerm.SubTerms.Keys )
                                     {
-                                        if ( !dictionary3[ item4.Text ].SubTerms.ContainsKey( item6 ) )
+                                        if ( !sourceTermByText[ term.Text ].SubTerms.ContainsKey( subTerm ) )
                                         {
 
-                                            dictionary3[ item4.Text ].SubTerms.Add( item6, null );
+                                            sourceTermByText[ term.Text ].SubTerms.Add( subTerm, null );
                                         }
                                     }
                                     
-                                    item5.SubTerms.Clear();
+                                    entryTerm.SubTerms.Clear();
                                 }
                                 else
                                 {
 
-                                    dictionary2[ dictionary3[ item4.Text ].ID ].Add( item5 );
+                                    termsByEntryId[ sourceTermByText[ term.Text ].ID ].Add( entryTerm );
                                 }
                             }
 
@@ -313,13 +313,13 @@ namespace Telvinia.TE.DataSource
                             continue;
                         }
                         
-                        dictionary3.Add( item4.Text, item4 );
+                        sourceTermByText.Add( term.Text, term );
                     }
                 }
-                if ( flag )
+                if ( duplicateFound )
                 {
 
-                    dictionary2[ pair.Key ].Clear();
+                    termsByEntryId[ pair.Key ].Clear();
                 }
             }
 
@@ -365,50 +365,50 @@ namespace Telvinia.TE.DataSource
             //=============================================================================
             // 新テーブルに再登録
             //=============================================================================
-            DbCommand command2 = ExtDB.CreateCommand( dba, "insert into tbl_term (id, type, txt, culture, category, partofspeech, createdate, createusr, changedate, changeusr) values(default, :type, :txt, :culture, '', '', :createdate, :createusr, :changedate, :changeusr)" );
-            command2.Parameters.Add( this.dbf.CreateParameter( "type", DbType.String ) );
-            command2.Parameters.Add( this.dbf.CreateParameter( "txt", DbType.String ) );
-            command2.Parameters.Add( this.dbf.CreateParameter( "culture", DbType.String ) );
-            command2.Parameters.Add( this.dbf.CreateParameter( "createdate", DbType.DateTime ) );
-            command2.Parameters.Add( this.dbf.CreateParameter( "createusr", DbType.String ) );
-            command2.Parameters.Add( this.dbf.CreateParameter( "changedate", DbType.DateTime ) );
-            command2.Parameters.Add( this.dbf.CreateParameter( "changeusr", DbType.String ) );
-            command2.Prepare();
-            DbCommand command3 = ExtDB.CreateCommand( dba, "insert into tbl_subterm (id, termid, type, txt, createdate, createusr, changedate, changeusr) values(default, currval('tbl_term_id_seq'), :type, :txt, :createdate, :createusr, :changedate, :changeusr)" );
-            command3.Parameters.Add( this.dbf.CreateParameter( "type", DbType.String ) );
-            command3.Parameters.Add( this.dbf.CreateParameter( "txt", DbType.String ) );
-            command3.Parameters.Add( this.dbf.CreateParameter( "createdate", DbType.DateTime ) );
-            command3.Parameters.Add( this.dbf.CreateParameter( "createusr", DbType.String ) );
-            command3.Parameters.Add( this.dbf.CreateParameter( "changedate", DbType.DateTime ) );
-            command3.Parameters.Add( this.dbf.CreateParameter( "changeusr", DbType.String ) );
-            command3.Prepare();
-            DbCommand command4 = ExtDB.CreateCommand( dba, "insert into tbl_termrelation (id, termid) values(:id, currval('tbl_term_id_seq'))" );
-            command4.Parameters.Add( this.dbf.CreateParameter( "id", DbType.Int32 ) );
-            command4.Prepare();
+            DbCommand insertTerm = ExtDB.CreateCommand( dba, "insert into tbl_term (id, type, txt, culture, category, partofspeech, createdate, createusr, changedate, changeusr) values(default, :type, :txt, :culture, '', '', :createdate, :createusr, :changedate, :changeusr)" );
+            insertTerm.Parameters.Add( this.dbf.CreateParameter( "type", DbType.String ) );
+            insertTerm.Parameters.Add( this.dbf.CreateParameter( "txt", DbType.String ) );
+            insertTerm.Parameters.Add( this.dbf.CreateParameter( "culture", DbType.String ) );
+            insertTerm.Parameters.Add( this.dbf.CreateParameter( "createdate", DbType.DateTime ) );
+            insertTerm.Parameters.Add( this.dbf.CreateParameter( "createusr", DbType.String ) );
+            insertTerm.Parameters.Add( this.dbf.CreateParameter( "changedate", DbType.DateTime ) );
+            insertTerm.Parameters.Add( this.dbf.CreateParameter( "changeusr", DbType.String ) );
+            insertTerm.Prepare();
+            DbCommand insertSubTerm = ExtDB.CreateCommand( dba, "insert into tbl_subterm (id, termid, type, txt, createdate, createusr, changedate, changeusr) values(default, currval('tbl_term_id_seq'), :type, :txt, :createdate, :createusr, :changedate, :changeusr)" );
+            insertSubTerm.Parameters.Add( this.dbf.CreateParameter( "type", DbType.String ) );
+            insertSubTerm.Parameters.Add( this.dbf.CreateParameter( "txt", DbType.String ) );
+            insertSubTerm.Parameters.Add( this.dbf.CreateParameter( "createdate", DbType.DateTime ) );
+            insertSubTerm.Parameters.Add( this.dbf.CreateParameter( "createusr", DbType.String ) );
+            insertSubTerm.Parameters.Add( this.dbf.CreateParameter( "changedate", DbType.DateTime ) );
+            insertSubTerm.Parameters.Add( this.dbf.CreateParameter( "changeusr", DbType.String ) );
+            insertSubTerm.Prepare();
+            DbCommand insertTermRelation = ExtDB.CreateCommand( dba, "insert into tbl_termrelation (id, termid) values(:id, currval('tbl_term_id_seq'))" );
+            insertTermRelation.Parameters.Add( this.dbf.CreateParameter( "id", DbType.Int32 ) );
+            insertTermRelation.Prepare();
 
-            foreach ( KeyValuePair<int, List<MainTerm_V4>> pair5 in dictionary2 )
+            foreach ( KeyValuePair<int, List<MainTerm_V4>> termEntry in termsByEntryId )
             {
-                foreach ( MainTerm_V4 item7 in pair5.Value )
+                foreach ( MainTerm_V4 mainTerm in termEntry.Value )
                 {
-                    command2.Parameters[ "type" ].Value = item7.Type.ToString();
-                    command2.Parameters[ "txt" ].Value = item7.Text;
-                    command2.Parameters[ "culture" ].Value = item7.Culture.Name;
-                    command2.Parameters[ "createdate" ].Value = item7.CreateDate;
-                    command2.Parameters[ "createusr" ].Value = item7.CreateUser;
-                    command2.Parameters[ "changedate" ].Value = item7.ChangeDate;
-                    command2.Parameters[ "changeusr" ].Value = item7.ChangeUser;
-                    command2.ExecuteNonQuery();
-                    command4.Parameters[ "id" ].Value = pair5.Key;
-                    command4.ExecuteNonQuery();
-                    foreach ( SubTerm_V4 item8 in item7.SubTerms.Keys )
+                    insertTerm.Parameters[ "type" ].Value = mainTerm.Type.ToString();
+                    insertTerm.Parameters[ "txt" ].Value = mainTerm.Text;
+                    insertTerm.Parameters[ "culture" ].Value = mainTerm.Culture.Name;
+                    insertTerm.Parameters[ "createdate" ].Value = mainTerm.CreateDate;
+                    insertTerm.Parameters[ "createusr" ].Value = mainTerm.CreateUser;
+                    insertTerm.Parameters[ "changedate" ].Value = mainTerm.ChangeDate;
+                    insertTerm.Parameters[ "changeusr" ].Value = mainTerm.ChangeUser;
+                    insertTerm.ExecuteNonQuery();
+                    insertTermRelation.Parameters[ "id" ].Value = termEntry.Key;
+                    insertTermRelation.ExecuteNonQuery();
+                    foreach ( SubTerm_V4 subTerm in mainTerm.SubTerms.Keys )
                     {
-                        command3.Parameters[ "type" ].Value = item8.Type.ToString();
-                        command3.Parameters[ "txt" ].Value = item8.Text;
-                        command3.Parameters[ "createdate" ].Value = item8.CreateDate;
-                        command3.Parameters[ "createusr" ].Value = item8.CreateUser;
-                        command3.Parameters[ "changedate" ].Value = item8.ChangeDate;
-                        command3.Parameters[ "changeusr" ].Value = item8.ChangeUser;
-                        command3.ExecuteNonQuery();
+                        insertSubTerm.Parameters[ "type" ].Value = subTerm.Type.ToString();
+                        insertSubTerm.Parameters[ "txt" ].Value = subTerm.Text;
+                        insertSubTerm.Parameters[ "createdate" ].Value = subTerm.CreateDate;
+                        insertSubTerm.Parameters[ "createusr" ].Value = subTerm.CreateUser;
+                        insertSubTerm.Parameters[ "changedate" ].Value = subTerm.ChangeDate;
+                        insertSubTerm.Parameters[ "changeusr" ].Value = subTerm.ChangeUser;
+                        insertSubTerm.ExecuteNonQuery();
                     }
                 }
             }
