@@ -179,13 +179,13 @@ namespace Telvinia.TE.DataSource.CVMore
         public static string getAllFile(string fn) => Path.Combine(getAllFld(fn).FullName,"alles.txt");
         public static void extract(CulPair cp, string fn,PrgSinkIF ps)
         {
-            DirectoryInfo di1 = getSglFld(fn);
-            DirectoryInfo di2 = getAllFld(fn);
-            if (!di1.Exists)
-                di1.Create();
-            if (!di2.Exists)
-                di2.Create();
-            extract(new EICsToBelvotor(cp).ExtractApp(fn,ps), di1.FullName,getAllFile(fn),ps);
+            DirectoryInfo singleDir = getSglFld(fn);
+            DirectoryInfo allDir = getAllFld(fn);
+            if (!singleDir.Exists)
+                singleDir.Create();
+            if (!allDir.Exists)
+                allDir.Create();
+            extract(new EICsToBelvotor(cp).ExtractApp(fn,ps), singleDir.FullName,getAllFile(fn),ps);
         }
         public static void extract(DocBelvotor d, string dirSingle, string fileAll,PrgSinkIF ps)
         {

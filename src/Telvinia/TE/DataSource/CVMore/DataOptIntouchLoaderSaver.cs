@@ -11,9 +11,9 @@ namespace Telvinia.TE.DataSource.CVMore
     {
         public override OptDataIntouch FromJSON(JObj j, string json)
         {
-            var v0 = getCheckedTypVer(j, "Optima Intouch", 1d);
-            var type = v0.Item1;
-            var version = v0.Item2;
+            var typVer = getCheckedTypVer(j, "Optima Intouch", 1d);
+            var type = typVer.Item1;
+            var version = typVer.Item2;
             var csp = j.ToJSONCulPair();
             var dbs = fromJSONDBPVtrProKurzAccess(j, csp);
             var dbV = dbs.Item1;

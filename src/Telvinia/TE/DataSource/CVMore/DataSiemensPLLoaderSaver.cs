@@ -11,17 +11,17 @@ namespace Telvinia.TE.DataSource.CVMore
 		public override DataSiemensPL FromJSON(JObj j, string json)
 		{
 			var cp = ExCulPair.ToJSONCulPair(j);
-			var tuple2 = getCheckedTypVer(j, "Siemens PM", 1.0);
-			string typ = tuple2.Item1;
-			double ver = tuple2.Item2;
+			var typVer = getCheckedTypVer(j, "Siemens PM", 1.0);
+			string typ = typVer.Item1;
+			double ver = typVer.Item2;
 			var tupleBase = fromJSONBase(j, json);
 			string name = tupleBase.Item1;
 			bool allowDBDrops = tupleBase.Item3;
 			string tm = tupleBase.Item4;
 			string klk = tupleBase.Item5;
-			var tuple1 = ExDBProperties.fromJSONDBPropsAccess(j, cp, "Datenbank");
-			DBPropertiesEx dbp = tuple1.Item1;
-			DBAccess dbac = tuple1.Item2;
+			var dbPropsAccess = ExDBProperties.fromJSONDBPropsAccess(j, cp, "Datenbank");
+			DBPropertiesEx dbp = dbPropsAccess.Item1;
+			DBAccess dbac = dbPropsAccess.Item2;
 			var fldRt = j.getArrStr("Ordner").ToList();
 			var ext = j.getJStr("Dateiendung").toEnumFileExt();
 			return new DataSiemensPL(typ, ver, dbac, cp, dbp, name, fldRt, ext, tm, klk, allowDBDrops);

@@ -118,10 +118,10 @@ namespace Telvinia.TE.DataSource.CVMore {
             this.Prjs.ForEach(p => p.parent = this);
             this.SheetListFileTelvinia = sldcc;
             this.SLFNkde = slkde ?? this.SheetListFileTelvinia;
-            var e01 = this.Prjs.Select(p => new KeyValuePair<string, string>(p.IntNBKFN, p.INTSLSheet)).ExtoDicNrm();
-            var e02 = this.Prjs.Select(p => new KeyValuePair<string, string>(p.INTSLSheetKundeEff, p.IntFNRaw + "." + FileExtEnum.xml.ToString())).ExtoDicNrm();
-            this.CreateSheetListData = new CreateSLData(this.OptFlds.NbkProjectFiles, e01, TblFmt.DEFAULT, this.SheetListFileTelvinia, this.SLFNkde);            
-            this.FilterSheetListData = new FilterSLDataIntouch(this.SLFNFullKde, this.OptFlds.FilteredProjectFiles, TblFmt.DEFAULT, this.MatchOpts, false, true, cp, e02);
+            var nbkFileToSheet = this.Prjs.Select(p => new KeyValuePair<string, string>(p.IntNBKFN, p.INTSLSheet)).ExtoDicNrm();
+            var sheetToRawFile = this.Prjs.Select(p => new KeyValuePair<string, string>(p.INTSLSheetKundeEff, p.IntFNRaw + "." + FileExtEnum.xml.ToString())).ExtoDicNrm();
+            this.CreateSheetListData = new CreateSLData(this.OptFlds.NbkProjectFiles, nbkFileToSheet, TblFmt.DEFAULT, this.SheetListFileTelvinia, this.SLFNkde);            
+            this.FilterSheetListData = new FilterSLDataIntouch(this.SLFNFullKde, this.OptFlds.FilteredProjectFiles, TblFmt.DEFAULT, this.MatchOpts, false, true, cp, sheetToRawFile);
         }
 
         
