@@ -140,9 +140,9 @@ namespace Telvinia.TE.DataSource
             int cc = 0;
             ps.Reset("Loading Data");
 
-            List<string> text1 = new List<string>();
+            List<string> checkedCtxs = new List<string>();
 
-            List<string> text2 = new List<string>();
+            List<string> allCtxs = new List<string>();
 
             foreach (var v in doc.Rows)
             {
@@ -150,7 +150,7 @@ namespace Telvinia.TE.DataSource
 
                 List<string> spl = v.prps[RowPrpEnum.ctx].exSplit(';');
 
-                if (IntouchInterpretation.textcheck(spl)) text1.Add(src);
+                if (IntouchInterpretation.textcheck(spl)) checkedCtxs.Add(src);
 
                 FontSimpleEx f = new FontSimpleEx(v.Clls[0].prps.ContainsKey(CllPrpEnum.fnt) ? v.Clls[0].prps[CllPrpEnum.fnt] : null);
                 string[] s = { v.Clls[0].txt,
@@ -169,7 +169,7 @@ namespace Telvinia.TE.DataSource
                 ExPrgSinkIF.Inc(ps);
 
 
-                text2.Add(src);
+                allCtxs.Add(src);
             }
         }
 

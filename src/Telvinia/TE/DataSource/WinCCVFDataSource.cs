@@ -397,12 +397,12 @@ namespace Telvinia.TE.DataSource
                             if (opls != null)
                                 fss.MainFS.WriteLine(opls);
 
-                            string[] str3 = ExtDSGetTrn.ExDSSplitCSVLine(opls!, CSVConf);
+                            string[] headerClls = ExtDSGetTrn.ExDSSplitCSVLine(opls!, CSVConf);
                             foreach (Cul cul in cols.Culs)
                             {
                                 for (int j = 0; j < 6; j++)
                                 {
-                                    if (str3[((CulInd)cols.culToCol[cul]).Col + j] == "FontName")
+                                    if (headerClls[((CulInd)cols.culToCol[cul]).Col + j] == "FontName")
                                     {
                                         fontlines[cul] = ((CulInd)cols.culToCol[cul]).Col + j;
                                         break;
@@ -485,12 +485,12 @@ namespace Telvinia.TE.DataSource
                             if (opls != null)
                                 fss.MainFS.WriteLine(opls);
 
-                            string[] str3 = ExtDSGetTrn.ExDSSplitCSVLine(opls!, CSVConf);
+                            string[] headerClls = ExtDSGetTrn.ExDSSplitCSVLine(opls!, CSVConf);
                             foreach (Cul cul in cols.Culs)
                             {
                                 for (int j = 0; j < 6; j++)
                                 {
-                                    if (str3[((CulInd)cols.culToCol[cul]).Col + j] == "FontName")
+                                    if (headerClls[((CulInd)cols.culToCol[cul]).Col + j] == "FontName")
                                     {
                                         fontlines[cul] = ((CulInd)cols.culToCol[cul]).Col + j;
                                         break;
