@@ -139,12 +139,12 @@ namespace Telvinia.TE.DataSource
                 value1 = ConvertDigitsToASCII(cp.Src, value1);
                 value2 = ConvertDigitsToASCII(cp.Tgt, value2);
             }
-            NumSplit split1 = StringOpsNum.getNumSplit(value1);
-            NumSplit split2 = StringOpsNum.getNumSplit(value2);
-            if (split1.NumCnt != split2.NumCnt || split1.NumCntDistinct != split2.NumCntDistinct)
+            NumSplit srcSplit = StringOpsNum.getNumSplit(value1);
+            NumSplit tgtSplit = StringOpsNum.getNumSplit(value2);
+            if (srcSplit.NumCnt != tgtSplit.NumCnt || srcSplit.NumCntDistinct != tgtSplit.NumCntDistinct)
                 return false;
-            List<string> numstrs1 = split1.NumStrs;
-            List<string> numstrs2 = split2.NumStrs;
+            List<string> numstrs1 = srcSplit.NumStrs;
+            List<string> numstrs2 = tgtSplit.NumStrs;
             numstrs1.Sort();
             numstrs2.Sort();
             for (int i = 0; i < numstrs1.Count; i++)
@@ -160,12 +160,12 @@ namespace Telvinia.TE.DataSource
             if (value2 == null)
                 return false;
 
-            Dictionary<char, int> list1 = new Dictionary<char, int>();
-            Dictionary<char, int> list2 = new Dictionary<char, int>();
+            Dictionary<char, int> srcCharCounts = new Dictionary<char, int>();
+            Dictionary<char, int> tgtCharCounts = new Dictionary<char, int>();
             foreach (char c in Characters)
             {
-                list1.Add(c, 0);
-                list2.Add(c, 0);
+                srcCharCounts.Add(c, 0);
+                tgtCharCounts.Add(c, 0);
             }
             if (UseASCII)
             {
@@ -174,17 +174,17 @@ namespace Telvinia.TE.DataSource
             }
             foreach (char c in value1)
             {
-                if (list1.ContainsKey(c))
-                    list1[c]++;
+                if (srcCharCounts.ContainsKey(c))
+                    srcCharCounts[c]++;
             }
             foreach (char c in value2)
             {
-                if (list2.ContainsKey(c))
-                    list2[c]++;
+                if (tgtCharCounts.ContainsKey(c))
+                    tgtCharCounts[c]++;
             }
-            foreach (KeyValuePair<char, int> entry in list1)
+            foreach (KeyValuePair<char, int> entry in srcCharCounts)
             {
-                if (list2[entry.Key] != entry.Value)
+                if (tgtCharCounts[entry.Key] != entry.Value)
                     return false;
             }
             return true;
@@ -205,21 +205,21 @@ namespace Telvinia.TE.DataSource
             }
             foreach (string text in Strings)
             {
-                int count1 = 0;
-                int count2 = 0;
+                int srcCount = 0;
+                int tgtCount = 0;
                 index = 0;
                 while ((index = value1.IndexOf(text, index)) != -1)
                 {
-                    count1++;
+                    srcCount++;
                     index++;
                 }
                 index = 0;
                 while ((index = value2.IndexOf(text, index)) != -1)
                 {
-                    count2++;
+                    tgtCount++;
                     index++;
                 }
-                if (count1 != count2)
+                if (srcCount != tgtCount)
                     return false;
             }
             return true;
