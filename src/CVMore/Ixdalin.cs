@@ -61,45 +61,45 @@ namespace CVMore
 
         public void ConvertAppToTe(PrgSinkIF ps)
         {
-            var s1 = vv.apofull;
+            var appFile = vv.apofull;
             XlxDoc doc;
-            using (StreamSourceIF ssf = new StreamSourceFile(s1, FileAggregatorSingleFile.I))
+            using (StreamSourceIF ssf = new StreamSourceFile(appFile, FileAggregatorSingleFile.I))
                 doc = cv1xTIA.Vice(ssf,ps).First;
 
-            var l1 = new List<string>();
+            var cellXmls = new List<string>();
 
             for (int i = 1; i<doc.Rows.Count; i++)
             {
 
-                l1.Add(doc.Rows[i].getStr(ColumnNo - 1));
+                cellXmls.Add(doc.Rows[i].getStr(ColumnNo - 1));
             }
 
-            var l2 = new List<XlxRow>();
-            for (int k = 0; k < l1.Count; k++)
+            var rows = new List<XlxRow>();
+            for (int k = 0; k < cellXmls.Count; k++)
             {
-                var str = l1[k];
+                var str = cellXmls[k];
                 using (var ssm = new StreamSourceMem(str, str))
                 {
-                    string[] txts2;
+                    string[] cellTxts;
                     if (str.exIsNullOrWS())
-                        txts2 = culs2.Select(p => string.Empty).ToArray();
+                        cellTxts = culs2.Select(p => string.Empty).ToArray();
                     else
                     {
                         var xtag = ((cv2xml.Vice(ssm,ps).First)).getChild(0);
-                        var dic3 = getDicFromXSpec(xtag);
-                        txts2 = getContent(dic3);
+                        var txtByCul = getDicFromXSpec(xtag);
+                        cellTxts = getContent(txtByCul);
                     }
 
-                    l2.Add(new XlxRow(new XlxKey(0, k + 2), txts2));
+                    rows.Add(new XlxRow(new XlxKey(0, k + 2), cellTxts));
                 }
             }
 
-            l2.Insert(0, getheader(culs2));
-            var fpart1 = vv.teipart;
-            var fpart2 = vv.teifull;
-            var xldoc = new XlxDoc("1", new List<custprop>(), fpart1, l2);
+            rows.Insert(0, getheader(culs2));
+            var tePart = vv.teipart;
+            var teFile = vv.teifull;
+            var xldoc = new XlxDoc("1", new List<custprop>(), tePart, rows);
 
-            cv3xTE.Vers(new XlxDocAgg(xldoc), ps).SaveStreams(fpart2.exToList());
+            cv3xTE.Vers(new XlxDocAgg(xldoc), ps).SaveStreams(teFile.exToList());
 
         }
 
@@ -143,26 +143,26 @@ namespace CVMore
 
         public void ConvertTeToApp(PrgSinkIF ps)
         {
-            var s2 = vv.teofull;
-            XlxDoc d2;
-            using (StreamSourceIF ssf2 = new StreamSourceFile(s2, FileAggregatorSingleFile.I))
-                d2 = cv3xTE.Vice(ssf2,ps).First;
+            var teFile = vv.teofull;
+            XlxDoc doc;
+            using (StreamSourceIF ssf = new StreamSourceFile(teFile, FileAggregatorSingleFile.I))
+                doc = cv3xTE.Vice(ssf,ps).First;
 
-            var l3 = new List<XlxRow>();
+            var rows = new List<XlxRow>();
             int i = 2;
             var ncs = culs2.Count;
-            foreach (var row in d2.Rows.Skip(1))
+            foreach (var row in doc.Rows.Skip(1))
             {
                 var r = new XROOT(vv.apipart);
                 var fld = r.Add(SpecificField);
                 for (int k = 0; k < ncs; k++)
                     fld.Add(Entry, content: row.getStr(k)).Atts.Add(Language, culs2[k].IetfLanguageTag);
                 var str = cv2xml.Vers(new XROOTAgg(r), ps).StreamsToStrings().First();
-                l3.Add(new XlxRow(new XlxKey(0, i++), str));
+                rows.Add(new XlxRow(new XlxKey(0, i++), str));
             }
-            var fpart1 = vv.apipart;
+            var appPart = vv.apipart;
             var f = vv.apifull;
-            var xldoc = new XlxDoc(f, null, fpart1, l3);
+            var xldoc = new XlxDoc(f, null, appPart, rows);
             cv1xTIA.Vers(new XlxDocAgg(xldoc), ps).SaveStreams(f.exToList());
         }
     }
