@@ -19,7 +19,7 @@ namespace Telvinia.Belneren.IOStream
             Seek(0, SeekOrigin.Begin);
             var filedata = new Byte[Length];
             var insize = (uint)Read(filedata, 0, (int)Length);
-            var outsize =(uint)CompressionWrappers.CalcDecompressSize(filedata, (uint) Length);
+            var outsize =CompressionWrappers.CalcDecompressSize(filedata, (uint) Length);
             var uncompressedData = new byte[outsize];
             if (!CompressionWrappers.DecompressData(filedata, insize, uncompressedData, ref outsize))
                 throw new IOException("could not decompress the data");
@@ -30,7 +30,7 @@ namespace Telvinia.Belneren.IOStream
         {
             Seek(0, SeekOrigin.Begin);
             uint datalen;
-            datalen = (uint)CompressionWrappers.CalcCompressSize(data, (uint)data.Length);
+            datalen = CompressionWrappers.CalcCompressSize(data, (uint)data.Length);
             var CompressedData = new Byte[datalen];
             if (!CompressionWrappers.CompressData(data, (uint)data.Length, CompressedData, ref datalen))
                 throw new IOException("could not compress the data");
