@@ -109,9 +109,9 @@ namespace Telvinia.TE.DataSource.CVMore
 
             var r = ChecksFile.CheckFolderThrow(Files.Folders.atpro08);
             var r2 = r ? ChecksFile.CheckFilesThrow(Files.help01, Files.help07LEN2) : false;
-            var C = ExtCvCs.Load(new CvCsToComXlxTE(true), Files.help07LEN2);
+            var lengthDoc = ExtCvCs.Load(new CvCsToComXlxTE(true), Files.help07LEN2);
             var l = new XLXValList();
-            foreach (var p in C.Rows)
+            foreach (var p in lengthDoc.Rows)
             {
                 var k = new XlxKey(p.prps[RowPrpEnum.sheetrow]);
                 var subst = Fmts[k.sheet][1];
@@ -149,37 +149,37 @@ namespace Telvinia.TE.DataSource.CVMore
             string separater = "\r\n\r\n";
             string LF = "\r\n";
 
-            var p13 = ExEPPChecks.exEPPTestMinus(Files.help05LF, Fmts.flats);
+            var minusLinesBySheet = ExEPPChecks.exEPPTestMinus(Files.help05LF, Fmts.flats);
             var logHelp02 = ExString.exFmt(
                 separater + "{0}: {1}" + separater, DateTime.Now.ToString(), Files.atFNwExt
-                ) + ExString.exJoin(separater, p13.Select(p => ExString.exFmt("Sheet: {0}:\r\nLines: {1}\r\n{2}",
+                ) + ExString.exJoin(separater, minusLinesBySheet.Select(p => ExString.exFmt("Sheet: {0}:\r\nLines: {1}\r\n{2}",
                 p.Key, p.Value.Count,
                 ExString.exJoin(", ", p.Value.Select(p2 => p2.ToString()))
                      )
                 ));
             var resHelp02 = ExString.exFmt(
-                "{0}: " + separater, Files.atFNwExt) + ExString.exJoin(LF, p13.Select(p =>
+                "{0}: " + separater, Files.atFNwExt) + ExString.exJoin(LF, minusLinesBySheet.Select(p =>
                 ExString.exFmt("Sheet: {0}: {1} affected Lines", p.Key, p.Value.Count)));
             log(Files.logMinus, logHelp02);
-            return (ExString.exFmt("{0} Weird Minus(es)", p13.Count < 1 ? "No" : p13.Count.ToString()), resHelp02
+            return (ExString.exFmt("{0} Weird Minus(es)", minusLinesBySheet.Count < 1 ? "No" : minusLinesBySheet.Count.ToString()), resHelp02
                  );
         }
         public (string value, string log) CheckLengthStr()
         {
             string separater = "\r\n\r\n";
             string LF = "\r\n";
-            var p13 = ExEPPChecks.exEPPTestLen(Files.help05LF, Fmts.flats);
+            var tooLongLinesBySheet = ExEPPChecks.exEPPTestLen(Files.help05LF, Fmts.flats);
             var logHelp02 = (
                ExString.exFmt(
                separater + "{0}: {1}" + separater, DateTime.Now.ToString(), Files.atFNwExt
-               ) + ExString.exJoin(separater, p13.Select(p => ExString.exFmt("Sheet: {0}:\r\nLines: {1}\r\n{2}", p.Key, p.Value.Count,
+               ) + ExString.exJoin(separater, tooLongLinesBySheet.Select(p => ExString.exFmt("Sheet: {0}:\r\nLines: {1}\r\n{2}", p.Key, p.Value.Count,
                ExString.exJoin(", ", p.Value.Select(p2 => p2.ToString())))
                       )));
             var resHelp02 = ExString.exFmt(
-                "{0}: " + separater, Files.atFNwExt) + ExString.exJoin(LF, p13.Select(p =>
+                "{0}: " + separater, Files.atFNwExt) + ExString.exJoin(LF, tooLongLinesBySheet.Select(p =>
                 ExString.exFmt("Sheet: {0}: {1} affected Lines", p.Key, p.Value.Count)));
             log(Files.logLens, logHelp02);
-            return (ExString.exFmt("{0} Length Violation(s)", p13.Count < 1 ? "No" : p13.Count.ToString()), resHelp02
+            return (ExString.exFmt("{0} Length Violation(s)", tooLongLinesBySheet.Count < 1 ? "No" : tooLongLinesBySheet.Count.ToString()), resHelp02
                  );
         }
         public bool deleteScripts { get; }
