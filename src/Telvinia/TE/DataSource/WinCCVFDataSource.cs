@@ -102,17 +102,17 @@ namespace Telvinia.TE.DataSource
         {
             if (int.TryParse(lcid, out int int_lcid))
             {
-                var _tag = CulFac.FromLCID(int_lcid, false);
-                if (_tag.Name.StartsWith("zh-"))
+                var lcidCul = CulFac.FromLCID(int_lcid, false);
+                if (lcidCul.Name.StartsWith("zh-"))
                 {
                     if (cul == "Chinese (PRC)")
                         return CulFac.FromIETF("zh-CN", false);
 
                     // Find the proper chinese culture, the LCID would not tell us the country variaty
-                    return ExDS.getAsian(this, _tag, coli);
+                    return ExDS.getAsian(this, lcidCul, coli);
                 }
 
-                return _tag;
+                return lcidCul;
             }
 
             return null;
