@@ -145,21 +145,21 @@ public class PostgresDBContextInformation : CtxInfoAbs
             MemoryStream retstream = new MemoryStream( bufferSize );
 
             long lDataIndex = 0;
-            long retval = 0;
+            long bytesRead = 0;
 
             //find content col - != "content" -> will break!
             var contOrd = reader.GetOrdinal( "content" );
 
             // Get data from db
-            retval = reader.GetBytes( contOrd, lDataIndex, outByte, 0, bufferSize );
-            if ( retval == 0 ) { return Stream.Null; }
-            while ( retval == bufferSize )
+            bytesRead = reader.GetBytes( contOrd, lDataIndex, outByte, 0, bufferSize );
+            if ( bytesRead == 0 ) { return Stream.Null; }
+            while ( bytesRead == bufferSize )
             {
                 retstream.Write( outByte, 0, bufferSize );
                 lDataIndex += bufferSize;
-                retval = reader.GetBytes( contOrd, lDataIndex, outByte, 0, bufferSize );
+                bytesRead = reader.GetBytes( contOrd, lDataIndex, outByte, 0, bufferSize );
             }
-            retstream.Write( outByte, 0, (int)retval ); //write last bit
+            retstream.Write( outByte, 0, (int)bytesRead ); //write last bit
 
             return retstream;
         }
@@ -559,20 +559,20 @@ public class PostgresDBContextInformation : CtxInfoAbs
         public override object Encode( System.IO.Stream data )
         {
             data.Seek( 0, SeekOrigin.Begin );
-            var le = data.Length - data.Position;
-            if ( le > 0x7FFFFFFF ) { throw new DataSourceException( "stream size exceeds limits" ); }
-            Byte[] chars = new Byte[ le ];
-            data.Read( chars, 0, (int)le );
-            return chars;
+            var length = data.Length - data.Position;
+            if ( length > 0x7FFFFFFF ) { throw new DataSourceException( "stream size exceeds limits" ); }
+            Byte[] bytes = new Byte[ length ];
+            data.Read( bytes, 0, (int)length );
+            return bytes;
         }
 
         public override System.IO.Stream Decode( object data )
         {
-            Byte[] down;
-            if ( data.GetType() == typeof( byte[] ) ) { down = (Byte[])data; }
+            Byte[] bytes;
+            if ( data.GetType() == typeof( byte[] ) ) { bytes = (Byte[])data; }
             else { throw new DataSourceException( "cannot decode non-character data" ); }
-            if ( down.Length > 0x7FFFFFFF ) { throw new DataSourceException( "data size exceeds limits" ); }
-            return new System.IO.MemoryStream( down );
+            if ( bytes.Length > 0x7FFFFFFF ) { throw new DataSourceException( "data size exceeds limits" ); }
+            return new System.IO.MemoryStream( bytes );
         }
     }
 }
