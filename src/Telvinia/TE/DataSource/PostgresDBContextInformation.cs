@@ -560,7 +560,7 @@ public class PostgresDBContextInformation : CtxInfoAbs
         {
             data.Seek( 0, SeekOrigin.Begin );
             var length = data.Length - data.Position;
-            if ( length > 0x7FFFFFFF ) { throw new DataSourceException( "stream size exceeds limits" ); }
+            if ( length > int.MaxValue ) { throw new DataSourceException( "stream size exceeds limits" ); }
             Byte[] bytes = new Byte[ length ];
             data.Read( bytes, 0, (int)length );
             return bytes;
@@ -571,7 +571,7 @@ public class PostgresDBContextInformation : CtxInfoAbs
             Byte[] bytes;
             if ( data.GetType() == typeof( byte[] ) ) { bytes = (Byte[])data; }
             else { throw new DataSourceException( "cannot decode non-character data" ); }
-            if ( bytes.Length > 0x7FFFFFFF ) { throw new DataSourceException( "data size exceeds limits" ); }
+            if ( bytes.Length > int.MaxValue ) { throw new DataSourceException( "data size exceeds limits" ); }
             return new System.IO.MemoryStream( bytes );
         }
     }
