@@ -53,29 +53,28 @@ namespace Telvinia.TE.DataSource.IntouchXml
 
         private XTag versRow(IntRow itr)
         {
-            XTag xtag1 = new XTag(tagPhrase, new XAtt[1]
+            XTag phrase = new XTag(tagPhrase, new XAtt[1]
             {
         new XAtt("Phrase", itr.src.text)
             });
-            XTag xtag2 = xtag1;
             XTag element = new XTag("Translation", itr.tgt.text);
             element.ws = nlxws;
-            xtag2.Add(element);
+            phrase.Add(element);
             if (hasFonts)
             {
-                xtag1.Add(new XTag("TranslatedFontName", ((FontSimple)itr.tgt.font).Name));
-                xtag1.Add(new XTag("TranslatedFontProperty", versFS(itr.tgt.font.Prop)));
-                xtag1.Add(new XTag("TranslatedFontSize", ((FontSimple)itr.tgt.font).Size.ToString()));
-                xtag1.Add(new XTag("BaseFontName", ((FontSimple)itr.src.font).Name));
-                xtag1.Add(new XTag("BaseFontProperty", versFS(itr.src.font.Prop)));
-                xtag1.Add(new XTag("BaseFontSize", ((FontSimple)itr.src.font).Size.ToString()));
+                phrase.Add(new XTag("TranslatedFontName", ((FontSimple)itr.tgt.font).Name));
+                phrase.Add(new XTag("TranslatedFontProperty", versFS(itr.tgt.font.Prop)));
+                phrase.Add(new XTag("TranslatedFontSize", ((FontSimple)itr.tgt.font).Size.ToString()));
+                phrase.Add(new XTag("BaseFontName", ((FontSimple)itr.src.font).Name));
+                phrase.Add(new XTag("BaseFontProperty", versFS(itr.src.font.Prop)));
+                phrase.Add(new XTag("BaseFontSize", ((FontSimple)itr.src.font).Size.ToString()));
             }
 
-            xtag1.Add(new XTag("Context", itr.Context));
-            xtag1.Add(new XTag("PhraseID", itr.PhraseID));
-            xtag1.Add(new XTag("LanguageID", itr.src.langid.ToString()));
-            xtag1.Add(new XTag("ForeignLanguageID", itr.tgt.langid.ToString()));
-            return xtag1;
+            phrase.Add(new XTag("Context", itr.Context));
+            phrase.Add(new XTag("PhraseID", itr.PhraseID));
+            phrase.Add(new XTag("LanguageID", itr.src.langid.ToString()));
+            phrase.Add(new XTag("ForeignLanguageID", itr.tgt.langid.ToString()));
+            return phrase;
         }
 
         private string viceFS(string s) => s;
@@ -145,13 +144,13 @@ namespace Telvinia.TE.DataSource.IntouchXml
 
         public override IntDoc Vice(XROOTAgg ds, PrgSinkIF ps, DocHook<XROOTAgg, IntDoc> hook = null)
         {
-            XTag xtag1 = (XTag)ds.First;
+            XTag root = (XTag)ds.First;
             ps.Reset("Converting Xml to Intouch");
-            XTag element = xtag1.Elements(tagArray).First<XTag>();
+            XTag element = root.Elements(tagArray).First<XTag>();
             IntRowHead head;
             List<IntRow> rows = viceRows(element, out head, ps);
             Dictionary<string, string> aopPrps = new Dictionary<string, string>();
-            ((List<XAtt>)xtag1.getChild(1).Atts).ForEach((Action<XAtt>)(p => aopPrps.Add(p.Name, p.Value)));
+            ((List<XAtt>)root.getChild(1).Atts).ForEach((Action<XAtt>)(p => aopPrps.Add(p.Name, p.Value)));
             return new IntDoc(((DocAgg<XROOT>)ds).Src.First, aopPrps, head, rows);
         }
     }
