@@ -112,7 +112,7 @@ namespace Telvinia.TE.DataSource.IntouchXml
           XTag array,
           out IntRowHead head,
           PrgSinkIF ps,
-          int max = -2147483648)
+          int max = int.MinValue)
         {
             List<IntRow> intRowList = new List<IntRow>();
             foreach (XTag xtag in array.Elements(tagPhrase))
