@@ -1162,11 +1162,11 @@ namespace Telvinia.TE.DataSource
                     }
                     ReadLengthInfo(dbc);
 
-                    DbCommand test = ExtDB.CreateCommand(dbc, "select " + TblI.tbl_info_datafield_changedfromcurrentrevision + " from " + TblI.tbl_info_name);
-                    changedFromCurrentRev = Convert.ToBoolean(test.ExecuteScalar());
+                    DbCommand infoCmd = ExtDB.CreateCommand(dbc, "select " + TblI.tbl_info_datafield_changedfromcurrentrevision + " from " + TblI.tbl_info_name);
+                    changedFromCurrentRev = Convert.ToBoolean(infoCmd.ExecuteScalar());
 
-                    test = ExtDB.CreateCommand(dbc, "select " + TblI.tbl_info_datafield_currentrevision + " from " + TblI.tbl_info_name);
-                    object ret = test.ExecuteScalar();
+                    infoCmd = ExtDB.CreateCommand(dbc, "select " + TblI.tbl_info_datafield_currentrevision + " from " + TblI.tbl_info_name);
+                    object ret = infoCmd.ExecuteScalar();
 
                     Revisions = new RevisionTree(AdaDBDS.I.getRevisons(dbc));
                     if (ret is int)
@@ -2121,10 +2121,10 @@ namespace Telvinia.TE.DataSource
 
         public override List<TranslationRevision> GetRevisionHistory(int tid, Cul srccul, string srctxt, Cul tgtcul, string tgttxt)
         {
-            Dictionary<int, Revision> revisammtien = new Dictionary<int, Revision>();
+            Dictionary<int, Revision> ancestorRevisions = new Dictionary<int, Revision>();
             Revision r = Revisions.Current;
             while (r!=null){
-                revisammtien.Add(r.RevisionNumber, r);
+                ancestorRevisions.Add(r.RevisionNumber, r);
                 r = r.Parent;
             }
 
@@ -2142,7 +2142,7 @@ namespace Telvinia.TE.DataSource
                 while (dr.Read())
                 {
                     int revision = (int)dr["revision"];
-                    if (revisammtien.ContainsKey(revision))
+                    if (ancestorRevisions.ContainsKey(revision))
                     {
                         TranslationRevision tr = new TranslationRevision((string)dr["src"], (string)dr["tgt"]);
                         tr.Revision = revision;
