@@ -157,18 +157,18 @@ namespace Telvinia.TE.DataSource
                 insTSC.Parameters.Add(dbf2.CreateParameter("sourcefilecrc", DbType.Int64, r["sourcefilecrc"]));
                 insTSC.ExecuteNonQuery();
             }
-            DbCommand dropskscs = ExtDB.CreateCommand(dba,
+            DbCommand dropSourceFileColumns = ExtDB.CreateCommand(dba,
                 "ALTER TABLE ONLY tbl_datasource DROP COLUMN sourcefiledata CASCADE; " +
                 "ALTER TABLE ONLY tbl_datasource DROP COLUMN  sourcefilecrc CASCADE;");
-            dropskscs.ExecuteNonQuery();
+            dropSourceFileColumns.ExecuteNonQuery();
         }
 
         private void UpgradeToVersion8(DbTransaction dba)
         {
             ScriptHandler.ExecuteScript("SQLCreateDB", "095 tbl_fontinfo.sql", dba);
             ScriptHandler.ExecuteScript("SQLCreateDB", "096 tbl_lengthinfo.sql", dba);
-            DbCommand Tabl2SCP = ExtDB.CreateCommand(dba, "alter table tbl_expand add isambiguous boolean not null default false");
-            Tabl2SCP.ExecuteNonQuery();
+            DbCommand addIsAmbiguous = ExtDB.CreateCommand(dba, "alter table tbl_expand add isambiguous boolean not null default false");
+            addIsAmbiguous.ExecuteNonQuery();
         }
 
         private void UpgradeToVersion9(DbTransaction dba)
