@@ -250,7 +250,7 @@ namespace Telvinia.TE.DataSource {
     public override void Dispose() { fss.ReleaseStreams(); }
 
     public override List<SimTrnDS> GetTranslationsMatchingTerm(PrgSinkIF ps, string term, CulPair cp) {
-      List<SimTrnDS> ll = new List<SimTrnDS>();
+      List<SimTrnDS> simTrns = new List<SimTrnDS>();
 
       foreach (DataRow r in Tbl.Rows) {
         if (ps != null && ps.CancellationPending)
@@ -261,13 +261,13 @@ namespace Telvinia.TE.DataSource {
         var txtsr = r.getTxtsRaw(cp);
         var ct = r.getCT();
         if (DSHelpers.ContainsTerm(StringOpsXML.TagNatToTelviniaTT(ct, txtsr.Src), term))
-          ll.Add(new SimTrnDS("", 0, txtsr, cp, "", ct));
+          simTrns.Add(new SimTrnDS("", 0, txtsr, cp, "", ct));
       }
 
       if (ps != null && ps.CancellationPending)
-        { ll.Clear (); return ll; }
+        { simTrns.Clear (); return simTrns; }
 
-      return ll;
+      return simTrns;
     }
 
     public override List<KeyValuePair<TEContentType, TxtPair>> getRawTxts(PrgSinkIF ps) { return this.CreateTM2(ps); }
