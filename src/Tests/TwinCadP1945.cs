@@ -6,22 +6,22 @@ namespace Tests
 {
     class TwinCadP1945
     {
-        private static void twincadalarmREALVICE(string fn1)
+        private static void twincadalarmREALVICE(string fileName)
         {
-            var froot1 = @"C:\Users\user01\Desktop\1945\02 fromApp\EventConfig\Event Configuration.xml Files\";
-            var froot2 = @"C:\Users\user01\Desktop\1945\03 toTE\EventConfig\Event Configuration.xml Files\";
-            var x = new List<string> { "convert", "-infile", $"{froot1}{fn1}.xml", "-otfile", $"{froot2}{fn1}.csv", "-format", FmtEnum.tc3alarm.ToString()
+            var inFolder = @"C:\Users\user01\Desktop\1945\02 fromApp\EventConfig\Event Configuration.xml Files\";
+            var outFolder = @"C:\Users\user01\Desktop\1945\03 toTE\EventConfig\Event Configuration.xml Files\";
+            var args = new List<string> { "convert", "-infile", $"{inFolder}{fileName}.xml", "-otfile", $"{outFolder}{fileName}.csv", "-format", FmtEnum.tc3alarm.ToString()
                 , "-direction", "vice" };
-            CLIDispatcher.I.Full(x);
+            CLIDispatcher.I.Full(args);
         }
 
-        private static void twincadalarmREALVERS(string fn1)
+        private static void twincadalarmREALVERS(string fileName)
         {
-            var froot1 = @"C:\Users\user01\Desktop\1945\04 from TE\EventConfig\Event Configuration.xml Files\";
-            var froot2 = @"C:\Users\user01\Desktop\1945\05 toApp\EventConfig\Event Configuration.xml Files\";
-            var x = new List<string> { "convert", "-infile", $"{froot1}{fn1}.csv", "-otfile",
-                $"{froot2}{fn1}.xml", "-format", FmtEnum.tc3alarm.ToString(), "-direction", "vers" };
-            CLIDispatcher.I.Full(x);
+            var inFolder = @"C:\Users\user01\Desktop\1945\04 from TE\EventConfig\Event Configuration.xml Files\";
+            var outFolder = @"C:\Users\user01\Desktop\1945\05 toApp\EventConfig\Event Configuration.xml Files\";
+            var args = new List<string> { "convert", "-infile", $"{inFolder}{fileName}.csv", "-otfile",
+                $"{outFolder}{fileName}.xml", "-format", FmtEnum.tc3alarm.ToString(), "-direction", "vers" };
+            CLIDispatcher.I.Full(args);
         }
 
         public static void twincadalarmREALVICE()
