@@ -67,12 +67,12 @@ namespace Telvinia.TE.DataSource.CVMore
       
             DocDic dic = new DocDic();
             dic.Add(DocPrpEnum.rawOriDoc, PFEscProps.I.EncodeDicStr(fnToRaw));
-            var cd2 = CommonDoc.fromFmtTE(
+            var allParDoc = CommonDoc.fromFmtTE(
                 dic
             , new SrcData(fnOut.exToList(), FmtEnum.PFTableEscaped)
             , cols, allRows);
 
-            CvCsToComXlxTE.FilterNO.Save2(cd2, ps, fullOut, null);
+            CvCsToComXlxTE.FilterNO.Save2(allParDoc, ps, fullOut, null);
             
         }
 
@@ -112,13 +112,13 @@ namespace Telvinia.TE.DataSource.CVMore
                     if (owSrc) rows.ForEach(r => r.CopyTgtToSrc());
                     rows.Sort(BelnerenCommonrowPrpIntOriRow.A);
 
-                    DocDic dic2 = new DocDic();
-                    dic2.Add(DocPrpEnum.rawOriDoc, fnToRaw[p1.Name]);
+                    DocDic fileDocPrps = new DocDic();
+                    fileDocPrps.Add(DocPrpEnum.rawOriDoc, fnToRaw[p1.Name]);
 
-                    var cd2 = CommonDoc.fromFmtTE(dic2
+                    var fileDoc = CommonDoc.fromFmtTE(fileDocPrps
                         ,new SrcData(p1.Name.exToList(), FmtEnum.PFTableEscaped)
                         ,cols, rows);
-                    cv2.Save2(cd2, ps, fileOut, null);
+                    cv2.Save2(fileDoc, ps, fileOut, null);
                 }
 
                 );

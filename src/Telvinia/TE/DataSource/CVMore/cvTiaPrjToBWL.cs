@@ -16,27 +16,27 @@ namespace Telvinia.TE.DataSource.CVMore
         {
             int tli = 0;
             int imgi = 0;
-            List<BlackWhiteListEntry> pl01 =
+            List<BlackWhiteListEntry> textlistEntries =
                 tias.Tl_s.Select(p => new BlackWhiteListEntry(getNameTextlist(tias.hmiName), (tli++).ToString(), p, string.Empty)).ToList();
 
-            List<BlackWhiteListEntry> pl02 =
+            List<BlackWhiteListEntry> screenEntries =
                 tias.Imgs.Select(p => new BlackWhiteListEntry(getNameScreens(tias.hmiName), (imgi++).ToString(), p, string.Empty)).ToList();
 
-            return new BlackWhiteList(tias.hmiName, pl02, pl01);
+            return new BlackWhiteList(tias.hmiName, screenEntries, textlistEntries);
         }
         public (BlackWhiteList, BlackWhiteList) Vice1(TIAPrjInf tias)
         {
             int tli = 0;
             int imgi = 0;
-            List<BlackWhiteListEntry> pl01 =
+            List<BlackWhiteListEntry> textlistEntries =
                 tias.Tl_s.Select(p => new BlackWhiteListEntry(tias.hmiName, (tli++).ToString(), p, string.Empty)).ToList();
 
-            List<BlackWhiteListEntry> pl02 =
+            List<BlackWhiteListEntry> screenEntries =
                 tias.Imgs.Select(p => new BlackWhiteListEntry(tias.hmiName, (imgi++).ToString(), p, string.Empty)).ToList();
 
-            BlackWhiteList ret1 = new BlackWhiteList(tias.hmiName, pl02);
-            BlackWhiteList ret2 = new BlackWhiteList(tias.hmiName, pl01);
-            return (ret1, ret2);
+            BlackWhiteList screenList = new BlackWhiteList(tias.hmiName, screenEntries);
+            BlackWhiteList textlistList = new BlackWhiteList(tias.hmiName, textlistEntries);
+            return (screenList, textlistList);
         }
     }
 }
