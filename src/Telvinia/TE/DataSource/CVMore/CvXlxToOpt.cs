@@ -20,23 +20,19 @@ namespace Telvinia.TE.DataSource.CVMore {
             foreach(var row in d.Rows)
             { 
                 int split = 0;
-                (_, _, var strs, var seps) = getSepsNStrs(row.Clls.First().Value.ToString()) ;
-                var sepsR = strs;
-                var sepsC = seps; 
+                (_, _, var srcStrs, var srcSeps) = getSepsNStrs(row.Clls.First().Value.ToString()) ;
 
 
-                (_, _, var strs2, var seps2) = getSepsNStrs(row.Clls.Last().Value.ToString()) ;
-                var sepsR2 = strs2;
-                var sepsC2 = seps2; 
+                (_, _, var tgtStrs, var tgtSeps) = getSepsNStrs(row.Clls.Last().Value.ToString()) ;
 
-                if(!ExIenumerable.exEqual((p,q) => p == q, sepsC, sepsC2)) //fallback
+                if(!ExIenumerable.exEqual((p,q) => p == q, srcSeps, tgtSeps)) //fallback
                 {
-                    var rowsTmp = sepsC.exZip(sepsR, (sep, txt) => new OptSplitRow(new OptKey(row.k.sheet, row.k.row, split++), sep, txt, "")); 
+                    var rowsTmp = srcSeps.exZip(srcStrs, (sep, txt) => new OptSplitRow(new OptKey(row.k.sheet, row.k.row, split++), sep, txt, "")); 
                     dRows.AddRange(rowsTmp);
                 }
                 else 
                 {
-                    var rowsTmp = sepsC.exZip(sepsR, sepsR2, (sep, src, tgt) => new OptSplitRow(new OptKey(row.k.sheet, row.k.row, split++), sep, src, tgt) );
+                    var rowsTmp = srcSeps.exZip(srcStrs, tgtStrs, (sep, src, tgt) => new OptSplitRow(new OptKey(row.k.sheet, row.k.row, split++), sep, src, tgt) );
                     dRows.AddRange(rowsTmp);
                 }
 
