@@ -46,11 +46,11 @@ namespace Telvinia.TE.DataSource.CVMore {
         {
             var defs = Sylenor.getDefs( s[3]); 
 
-            var defs2 = new SortedDictionary<int,string>(); 
-            foreach(var def in CVXlxToBelvotor.defs) {  defs2.Add(def, null);  }
-            foreach(var def in defs.Keys)  { defs2[def] = defs[def]; }
+            var allDefs = new SortedDictionary<int,string>(); 
+            foreach(var def in CVXlxToBelvotor.defs) {  allDefs.Add(def, null);  }
+            foreach(var def in defs.Keys)  { allDefs[def] = defs[def]; }
             int val = System.Int32.Parse(s[4]); 
-            return new RowBelvotor(val.ToString(), s[0], s[1], s[2], defs2[5], defs2[6], defs2.ContainsKey(7) ? defs2[7] : null, defs2.ContainsKey(1) ? defs2[1] : null, s[3]); 
+            return new RowBelvotor(val.ToString(), s[0], s[1], s[2], allDefs[5], allDefs[6], allDefs.ContainsKey(7) ? allDefs[7] : null, allDefs.ContainsKey(1) ? allDefs[1] : null, s[3]); 
         }
     }
 }

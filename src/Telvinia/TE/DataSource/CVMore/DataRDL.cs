@@ -19,9 +19,9 @@ namespace Telvinia.TE.DataSource.CVMore
             var (fld, zeroVar, checksOn, d, msg) 
                 = fromJSONBase(j, json);
 
-            var (ddbpx, dba) = ExDBProperties.fromJSONDBPropsAccess(j, cp, "Datenbank");
+            var (dbProps, dba) = ExDBProperties.fromJSONDBPropsAccess(j, cp, "Datenbank");
 
-            return new DataRDL(sTyp, dVer, dba, cp, ddbpx,
+            return new DataRDL(sTyp, dVer, dba, cp, dbProps,
                 fld, j.getArrStr("Dateinamen"), checksOn);
         }
 
