@@ -20,11 +20,11 @@ namespace Telvinia.TE.DataSource
 			List<string> vl = raw.exSplit("\r\n");
 			for (int i = 0; i < vl.Count; i++)
 			{
-				string s2 = Trim(vl[i]);
-				if (!s2.Equals(vl[i]))
+				string trimmed = Trim(vl[i]);
+				if (!trimmed.Equals(vl[i]))
 				{
 					modified = true;
-					vl[i] = s2;
+					vl[i] = trimmed;
 				}
 			}
 

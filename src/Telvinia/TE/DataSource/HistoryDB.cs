@@ -306,9 +306,9 @@ namespace Telvinia.TE.DataSource
             // Sub-item 1 holds the status text, which is rewritten only when the text differs,
             // e.g. 42 gives "Analyzing... 42%"; the return value tells the caller whether it
             // changed.
-            var sc = this.SubItems[1].Text;
-            var ss = string.Format("Analyzing... {0}%", v);
-            if (!sc.Equals(ss)) { this.SubItems[1].Text = ss;  return true; }
+            var currentText = this.SubItems[1].Text;
+            var newText = string.Format("Analyzing... {0}%", v);
+            if (!currentText.Equals(newText)) { this.SubItems[1].Text = newText;  return true; }
 
             return false;
         }

@@ -9,7 +9,7 @@ namespace Telvinia.TE.DataSource
 {
   public abstract class IFilter : FilterAbs<DataRow>
   {
-    List<DataRow>[] results1;
+    List<DataRow>[] partResults;
 
     private readonly int tc;
     private readonly int cc;
@@ -36,21 +36,21 @@ namespace Telvinia.TE.DataSource
 
     public List<DataRow> ApplyFilterMulti(PrgSinkIF ps, List<DataRow> rowstofilter)
     {
-      results1 = new List<DataRow>[cc];
+      partResults = new List<DataRow>[cc];
       var bwm = new BGWMulti(tc, cc);
       var tsks = bwm.ItemSplit(rowstofilter);
       var acts = new List<Action>();
-      for (var i1 = 0; i1 < tsks.Count; i1++)
+      for (var part = 0; part < tsks.Count; part++)
       {
-        acts.Add(CreACtion(bwm, i1, tsks[i1]));
+        acts.Add(CreACtion(bwm, part, tsks[part]));
       }
       bwm.Run(ps, rowstofilter.Count, acts);
       if (bwm.CancellationPending)
         return null;
       var res = new List<DataRow>();
-      for (var i1 = 0; i1 < tsks.Count; i1++)
+      for (var part = 0; part < tsks.Count; part++)
       {
-        res.AddRange(results1[i1]);
+        res.AddRange(partResults[part]);
       }
       return res;
     }
@@ -64,7 +64,7 @@ namespace Telvinia.TE.DataSource
     protected void ApplyFilterPartial1(BGWMulti bwm, int k, List<DataRow> rows)
     {
       var res = ApplyFilterPartial(bwm, k, rows);
-      results1[k] = res;
+      partResults[k] = res;
     }
 
     protected List<DataRow> ApplyFilterPartial(BGWMulti bwm, int tr, List<DataRow> rows)
