@@ -17,13 +17,12 @@ namespace Telvinia.TE.DataSource.IntouchXml
         {
             CllDic cllDic = new CllDic();
             cllDic.Add(CllPrpEnum.cul, c.langid.ToString());
-            CllDic attBase = cllDic;
             if (c.font != null)
             {
-                attBase.Add(CllPrpEnum.fnt, c.font.ToString());
+                cllDic.Add(CllPrpEnum.fnt, c.font.ToString());
             }
 
-            return attBase;
+            return cllDic;
         }
 
         private RowDic viceRowAtts(IntRow intr)
@@ -61,12 +60,11 @@ namespace Telvinia.TE.DataSource.IntouchXml
         public override CommonDoc Vice(IntDoc d, PrgSinkIF ps, DocHook<IntDoc, CommonDoc> hook = null)
         {
             ps.Reset("Converting Intouch Rows to Cache ", d.Rows.Count);
-            List<CommonRow> list = d.Rows.Select(p => this.viceRow(p)).ToList();
+            List<CommonRow> rows = d.Rows.Select(p => this.viceRow(p)).ToList();
             ps.Reset("Decoding Intouch Props...", d.Rows.Count);
             string encDicStr = PFEscProps.I.EncodeDicStr((IDictionary<string, string>)d.aopPrps);
-            DocDic docDic1 = new DocDic();
-            docDic1.Add(DocPrpEnum.aop, encDicStr);
-            DocDic docBase = docDic1;
+            DocDic docPrps = new DocDic();
+            docPrps.Add(DocPrpEnum.aop, encDicStr);
             ps.Reset("Converting Intouch Header...", d.Rows.Count);
             if (d.Head != null)
             {
@@ -75,7 +73,7 @@ namespace Telvinia.TE.DataSource.IntouchXml
           d.Head.PhraseID.ToString(),
           d.Head.Context.ToString()
         });
-                docBase.Add(DocPrpEnum.head, encList);
+                docPrps.Add(DocPrpEnum.head, encList);
             }
 
             List<CommonCol> cols;
@@ -92,13 +90,13 @@ namespace Telvinia.TE.DataSource.IntouchXml
                 cols.Add(new CommonCol((CommonCll)null, CulFac.FromLCID(d.Rows.First<IntRow>().tgt.langid, false)));
             }
 
-            return CommonDoc.fromFmtOther(docBase, d.Src, cols, list);
+            return CommonDoc.fromFmtOther(docPrps, d.Src, cols, rows);
         }
 
         public override IntDoc Vers(CommonDoc d, PrgSinkIF ps)
         {
             ps.Reset("Converting Cache to Intouch ", d.Rows.Count);
-            List<IntRow> list = d.Rows.Select<CommonRow, IntRow>(p =>
+            List<IntRow> rows = d.Rows.Select<CommonRow, IntRow>(p =>
             {
                 ps.Inc();
                 if (ps.CancellationPending)
@@ -109,15 +107,15 @@ namespace Telvinia.TE.DataSource.IntouchXml
                 return this.VersRow(p);
             }).ToList<IntRow>();
             ps.Reset("Encoding Intouch Props...", d.Rows.Count);
-            IntRowHead itr = (IntRowHead)null;
+            IntRowHead head = (IntRowHead)null;
             if (d.prps.ContainsKey(DocPrpEnum.head))
             {
-                List<string> stringList = PFEscProps.I.DecodeListStr(d[DocPrpEnum.head], true);
-                itr = new IntRowHead(this.VersCell(d.Head.Clls[0].cll), this.VersCell(d.Head.Clls[1].cll), stringList[1], stringList[0]);
+                List<string> headParts = PFEscProps.I.DecodeListStr(d[DocPrpEnum.head], true);
+                head = new IntRowHead(this.VersCell(d.Head.Clls[0].cll), this.VersCell(d.Head.Clls[1].cll), headParts[1], headParts[0]);
             }
 
-            Dictionary<string, string> dictionary = PFEscProps.I.DecodeDicStr(d[DocPrpEnum.aop]);
-            return new IntDoc(d.Src.First, dictionary, itr, list);
+            Dictionary<string, string> aopPrps = PFEscProps.I.DecodeDicStr(d[DocPrpEnum.aop]);
+            return new IntDoc(d.Src.First, aopPrps, head, rows);
         }
 
         public static readonly CvIntToCom I = new CvIntToCom();
