@@ -107,7 +107,7 @@ namespace Telvinia.TE.DataSource.IntouchXml
                 return this.VersRow(p);
             }).ToList<IntRow>();
             ps.Reset("Encoding Intouch Props...", d.Rows.Count);
-            IntRowHead head = (IntRowHead)null;
+            IntRowHead head = null;
             if (d.prps.ContainsKey(DocPrpEnum.head))
             {
                 List<string> headParts = PFEscProps.I.DecodeListStr(d[DocPrpEnum.head], true);
