@@ -206,12 +206,12 @@ namespace Telvinia.TE.DataSource
                 }
                 catch (AccessDeniedException)
                 {
-                    var temas = ExtSession.DatabaseLoginSU(s, s.TEMaster.ServerPort);
-                    if (temas == null)
+                    var teMasterSU = ExtSession.DatabaseLoginSU(s, s.TEMaster.ServerPort);
+                    if (teMasterSU == null)
                     {
                         return false;
                     }
-                    pgt = new PostgresDBTerminology(temas, name);
+                    pgt = new PostgresDBTerminology(teMasterSU, name);
                 }
             }
             if (ver_db < pgt.VersionLatest)
