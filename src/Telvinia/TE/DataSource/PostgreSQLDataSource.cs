@@ -678,29 +678,29 @@ namespace Telvinia.TE.DataSource
             var vexp = ExpandTranslations(ps, src);
             if (vexp == null)
                 return (null, null);
-            var retdict1 = new Dictionary<int, Dictionary<Cul, TrnRow>>();
-            var retdict2 = new Dictionary<Cul, Dictionary<int, TrnRow>>();
+            var byTid = new Dictionary<int, Dictionary<Cul, TrnRow>>();
+            var byCul = new Dictionary<Cul, Dictionary<int, TrnRow>>();
             var itco = tblCuls.GetEnumerator();
             while (itco.MoveNext())
             {
                 var culRow = itco.Current;
-                var retdict2_in = new Dictionary<int, TrnRow>();
+                var tidToRow = new Dictionary<int, TrnRow>();
 
-                var vinlen = vexp.Where(p => p.cul == culRow.Rep);
-                foreach (var p in vinlen)
+                var culTrns = vexp.Where(p => p.cul == culRow.Rep);
+                foreach (var p in culTrns)
                 {
-                    retdict2_in.Add(p.tid, p);
+                    tidToRow.Add(p.tid, p);
                 }
-                retdict2.Add(culRow.Rep, retdict2_in);
+                byCul.Add(culRow.Rep, tidToRow);
 
-                foreach (var p2 in vinlen)
+                foreach (var p2 in culTrns)
                 {
-                    if (!retdict1.ContainsKey(p2.tid))
-                        retdict1.Add(p2.tid, new Dictionary<Cul, TrnRow>());
-                    retdict1[p2.tid].Add(culRow.Rep, p2);
+                    if (!byTid.ContainsKey(p2.tid))
+                        byTid.Add(p2.tid, new Dictionary<Cul, TrnRow>());
+                    byTid[p2.tid].Add(culRow.Rep, p2);
                 }
             }
-            return (retdict1, retdict2);
+            return (byTid, byCul);
         }
         public DataTable GetExportTranslations(PrgSinkIF ps, Telvinia.Data.Base.Cul src, string file, bool fuzzy)
         {
@@ -721,8 +721,8 @@ namespace Telvinia.TE.DataSource
 				return null;
 
 
-			var vtup3 = getCulToTIDToRow(tblCuls, src, ps);
-            Dictionary<int, Dictionary<Cul, TrnRow>> vall4ser = vtup3.byTid;
+			var rowMaps = getCulToTIDToRow(tblCuls, src, ps);
+            Dictionary<int, Dictionary<Cul, TrnRow>> trnsByTid = rowMaps.byTid;
 
 			DataTable dtResult = CreateTranslationDataTable();
 
@@ -750,8 +750,8 @@ namespace Telvinia.TE.DataSource
 
                 foreach (var cultureRow in tblCuls)
                 {
-                    var vz = vall4ser[row.TrnID][cultureRow.Rep];
-                    string entry = vz.Trn;
+                    var trn = trnsByTid[row.TrnID][cultureRow.Rep];
+                    string entry = trn.Trn;
                     newrow[cultureRow.Rep.ColNameText] = entry;
                     newKeys.CulToTxt.Add(cultureRow.Rep.IetfLanguageTag, entry);
                 }
