@@ -33,9 +33,9 @@ namespace Telvinia.TE.DataSource.CVMore
             c.Vice(ps);
         }
 
-        public static void RunVice(bool rem, List<SheetToColFlat> fmtsm, FileExtEnum ext, CulPair cp, string fn, string pth1, PrgSinkIF ps)
+        public static void RunVice(bool rem, List<SheetToColFlat> fmtsm, FileExtEnum ext, CulPair cp, string fn, string folder, PrgSinkIF ps)
         {
-            var c = new XlxGrpRun(ProjektFilesVV.PartDSingleF(ext, pth1, ProjektFilesVVPaths.part4v2, fn),
+            var c = new XlxGrpRun(ProjektFilesVV.PartDSingleF(ext, folder, ProjektFilesVVPaths.part4v2, fn),
                 new CvCsToComXlxGrp(rem, 2, cp.asList, fmtsm));
             c.Vice(ps);
         }
@@ -46,16 +46,16 @@ namespace Telvinia.TE.DataSource.CVMore
             c.Vers(ps);
         }
 
-        public static void runXlxgrpVers(bool rem, List<SheetToColFlat> fmtsm, FileExtEnum ext, CulPair cp, string fn, string pth1, PrgSinkIF ps)
+        public static void runXlxgrpVers(bool rem, List<SheetToColFlat> fmtsm, FileExtEnum ext, CulPair cp, string fn, string folder, PrgSinkIF ps)
         {
-            var c = new XlxGrpRun(ProjektFilesVV.PartDSingleF(ext, pth1, ProjektFilesVVPaths.part4v2, fn),
+            var c = new XlxGrpRun(ProjektFilesVV.PartDSingleF(ext, folder, ProjektFilesVVPaths.part4v2, fn),
                 new CvCsToComXlxGrp(rem, 2, cp.asList, fmtsm));
             c.Vers(ps);
         }
 
-        public static void runXlxgrpVers(bool rem, List<SheetToColFlat> fmtsm, List<Cul> culs, string fn, string pth1, PrgSinkIF ps)
+        public static void runXlxgrpVers(bool rem, List<SheetToColFlat> fmtsm, List<Cul> culs, string fn, string folder, PrgSinkIF ps)
         {
-            var c = new XlxGrpRun(ProjektFilesVV.PartDSingleF(FileExtEnum.xlsx, pth1, ProjektFilesVVPaths.part4v2, fn),
+            var c = new XlxGrpRun(ProjektFilesVV.PartDSingleF(FileExtEnum.xlsx, folder, ProjektFilesVVPaths.part4v2, fn),
                 new CvCsToComXlxGrp(rem, 2, culs, fmtsm));
             c.Vers(ps);
         }
