@@ -146,6 +146,22 @@ namespace TelviniaTE.Tests
             }
         }
 
+        // a user made with his login role, role and entry at once (CreUsrAll) is entered under his name, with no trace of his
+        // password in the tables; RemUsrAll takes all three away again
+        [Fact]
+        public void UserMadeWithAllPartsKeepsThePasswordOutOfTheTables()
+        {
+            string un = uniq("tu"), pw = "pw-" + un;
+            var dba = new DBAccess(new ServerPort(pg.Host, pg.Port), new Creds(pg.User, pg.Password));
+            AdaDBTEMaster.I.CreUsrAll(dba, un, pw);
+            var u = pg.Tem.GetUser(un);
+            using (var m = DBFacFac.PrvPG(dba, "TEMaster", false))
+                Assert.Equal((un, un), (u.FullName, m.exSca<string>("select description from tbl_roles where id = :rid",
+                    m.CreateParameter("rid", DbType.Guid, AdaDBTEMaster.I.getRoleID(m, u.Id)))));
+            AdaDBTEMaster.I.RemUsrAll(dba, pg.Tem, un);
+            Assert.Null(pg.Tem.GetUser(un));
+        }
+
         // the main window as Program.CreateMainForm makes it (run in UiAnswers.Run), logged in to tem, settings in a folder of its own
         static void withMain(UiAnswers ui, TEMasterDBIF tem, Action<frmMain> job)
         {

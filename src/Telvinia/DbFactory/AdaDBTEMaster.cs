@@ -483,8 +483,8 @@ ALTER FUNCTION public.uuid_generate_v4()
             using (var cn = dfM.OpenConnection()) {
                 using (var tr = cn.BeginTransaction()) {
                     CreUsrPG2(tr, name, crd.getPWWithSalt(srt));
-                    var rid = InsRol(dfM, tr, name, srt);
-                    InsUsr(dfM, tr, name, srt, rid);
+                    var rid = InsRol(dfM, tr, name, name);
+                    InsUsr(dfM, tr, name, name, rid);
                     tr.Commit();
                 }
             }
