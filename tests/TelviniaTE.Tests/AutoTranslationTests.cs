@@ -82,6 +82,11 @@ namespace TelviniaTE.Tests
             Assert.Equal("Hallo & \"welt\"", at.Translate("Hello & \"world\""));
         }
 
+        // an answer holding DeepL's message instead of translations is no translation
+        [Fact]
+        public void DeepLMessageIsNoTranslation() =>
+            Assert.Null(new DeepLTranslater(WebServicesStandIn.Key).parseJSON("{\"message\": \"Quota exceeded\"}"));
+
         [Fact]
         public void GoogleTranslates()
         {

@@ -80,10 +80,9 @@ namespace Telvinia.AutoTranslation {
 			List<string> ll;
 			if (s.Contains("\"message\":")) {
 				var i = new JDeepMsg(r.o as JObj);
-				ll = new List<string> {
-					// because of remote comm, we don't send submittetd message to calling place, only throw to log facilities locally on server
-					i.Msg
-				};
+				// because of remote comm, the message is not sent to the calling place, only written to the local log
+				ErrorManager.Write(i.Msg, ErrorType.Info);
+				ll = new List<string>();
 			} else if (s.Contains("{\"translations\":")) {
 				var h = new JDeepTransl(r.o as JObj);
 				ll = h.rets.Where(p => !string.IsNullOrEmpty(p.detected)).Select(p => p.text).ToList();
