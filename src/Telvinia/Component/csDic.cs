@@ -58,7 +58,7 @@ namespace Telvinia.Component
 				Add(k,def());
 		}
 		public virtual void Add(K k) {
-			if (!intern.ContainsKey(k)) ErrHnd.MARK();
+			if (intern.ContainsKey(k)) ErrHnd.MARK();
 			Add(k, def());
 		}
 		public virtual void Add(K k, V v) {
