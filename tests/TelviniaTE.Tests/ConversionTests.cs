@@ -60,6 +60,16 @@ namespace TelviniaTE.Tests
             Assert.Equal(Texts(d), Texts(CvCsToComCsvTE.I.Load(fn)));
         }
 
+        // lines ended by a bare line feed (the configured alternative newline) read as lines
+        [Fact]
+        public void TECsvWithLineFeedsOnlyReads()
+        {
+            string fn = Path.Combine(dir, "plant.csv");
+            CvCsToComCsvTE.I.Save2(Doc(), PrgSinkDummy.I, fn);
+            File.WriteAllText(fn, File.ReadAllText(fn).Replace("\r\n", "\n"));
+            Assert.Equal(Texts(Doc()).Select(r => r.Select(t => t.Replace("\r\n", "\n"))), Texts(CvCsToComCsvTE.I.Load(fn)));
+        }
+
         [Fact]
         public void TEXlsxRoundTrip()
         {

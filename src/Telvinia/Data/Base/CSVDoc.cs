@@ -79,10 +79,11 @@ namespace Telvinia.Data.Base
 
         void pipeNLs(CSVSeqCol<CSVStateAdv> ret, string s)
         {
-            var sp = cfg.NL.Length;
+            var nl = cfg.altNL != null && !s.StartsWith(cfg.NL) ? cfg.altNL : cfg.NL;
+            var sp = nl.Length;
             for (int i = 0; i < s.Length / sp; i++)
             {
-                if (!s.Substring(i * sp, sp).Equals(cfg.NL))
+                if (!s.Substring(i * sp, sp).Equals(nl))
                     throw null;
 
                 pipe(ret, s.Substring(i * sp, sp), CSVStateAdv.nl2);
