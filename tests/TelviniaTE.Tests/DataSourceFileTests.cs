@@ -88,7 +88,7 @@ namespace TelviniaTE.Tests
         [Fact] public void WinCCFlex2005Csv() => roundTrip<WinCCFlex2005CSVDataSource>(copy("flex2005.txt"));
         [Fact] public void IntouchCsv() => roundTrip<IntouchDataSource>(copy("intouch.csv"));
         [Fact] public void EplanNeu() => roundTrip<DSEplanNeu>(copy("eplanneu.csv"));
-        [Fact] public void SimpleCsv() => roundTrip<SimpleCSVDataSource>(copy("simple.txt"));
+        [Fact] public void SimpleCsv() => roundTrip<SimpleCSVDataSource>(copy("simple.txt"), "Hi; \"there\"");
         [Fact] public void IntouchXmlWindows() => roundTrip<DSIntouchWin>(copy("intouchwin.xml"));
         [Fact] public void IntouchXmlAlarms() => roundTrip<DSIntouchAlm>(copy("intouchalm.xml"));
         [Fact] public void LanguageTexts() => roundTrip<LanguageTextDataSource>(copy("languagetexts.xml"));

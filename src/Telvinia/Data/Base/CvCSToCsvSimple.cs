@@ -13,7 +13,7 @@ namespace Telvinia.Data.Base {
         }
 
         private string viceCell(string s) {
-            return s.Contains(conf.NL) ?
+            return s.Contains(conf.NL) || s.IndexOf(conf.Sep) >= 0 || s.IndexOf(conf.Quote) >= 0 ?
               (char.ToString(conf.Quote) + s.Replace(char.ToString(conf.Quote), new String(conf.Quote, 2))
               + conf.Quote) : s
               ;
