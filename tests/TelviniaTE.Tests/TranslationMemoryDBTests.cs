@@ -385,7 +385,7 @@ namespace TelviniaTE.Tests
     
 
         // the TM window as frmMain shows it beside the translation window: once the file is open it lists the entries of
-        // the connected TM; its grid sorts (context menu), copies (Edit › Copy), filters (View › Apply filter, OK) and
+        // the connected TM; its grid sorts by the chosen column's texts (context menu), copies (Edit › Copy), filters (View › Apply filter, OK) and
         // removes an entry (context menu on the selected row, Yes)
         [Fact]
         public void WindowListsTheEntriesAndSortsCopiesFiltersAndRemovesThem() => MainWindows.Run(mw =>
@@ -397,7 +397,7 @@ namespace TelviniaTE.Tests
             {
                 tm.PrepareTranslationMemory(mw.S.Culs.Src);
                 tm.Open2(PrgSinkDummy.I, mw.S.Culs);
-                tm.CreateEntries(PrgSinkDummy.I, "other", mw.S.Culs, new[] { ("Pumpe", "pump"), ("Ventil", "valve"), ("Motor", "motor") }
+                tm.CreateEntries(PrgSinkDummy.I, "other", mw.S.Culs, new[] { ("Pumpe", "pump"), ("Ventil", "fitting"), ("Motor", "motor") }
                     .Select(p => new KeyValuePair<TEContentType, TxtPair>(TEContentType.Text, new TxtPair(p.Item1, p.Item2))).ToList());
                 tm.Reload(PrgSinkDummy.I, false);
                 mw.S.TM = tm;
@@ -411,11 +411,11 @@ namespace TelviniaTE.Tests
                 dgv.ContextMenuStrip.Items["SortDescending"].PerformClick();
                 Assert.Equal("Ventil,Pumpe,Motor", rows("txt|de-DE"));
                 dgv.ContextMenuStrip.Items["SortAscending"].PerformClick();
-                Assert.Equal(("Motor,Pumpe,Ventil", "motor,pump,valve"), (rows("txt|de-DE"), rows("txt|en-US")));
+                Assert.Equal(("Motor,Pumpe,Ventil", "motor,pump,fitting"), (rows("txt|de-DE"), rows("txt|en-US")));
 
                 dgv.CurrentCell = dgv["txt|en-US", 2];
                 w.Copy(null, EventArgs.Empty);
-                Assert.Equal("valve", Clipboard.GetText());
+                Assert.Equal("fitting", Clipboard.GetText());
 
                 dgv.CurrentCell = dgv["txt|de-DE", 1];   // the column filtered
                 MainWindows.OnDialog<frmFilter>(f => { UiAnswers.Type(f, "txtFilter", "ump"); UiAnswers.Ok(f); });

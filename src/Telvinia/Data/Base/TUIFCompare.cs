@@ -22,7 +22,7 @@ namespace Telvinia.Data.Base {
 
 		protected int belnerenTgtTxtPP(TUIF x, TUIF y) => x.TUVPair.Tgt.preParsedText.CompareTo(y.TUVPair.Tgt.preParsedText);
 
-		protected int belnerenTxtPP(TUIF x, TUIF y, Cul c) => string.Compare(x.TUVPair.Tgt.preParsedText, y.TUVPair.Tgt.preParsedText, true, c.SGCul);
+		protected int belnerenTxtPP(TUIF x, TUIF y, Cul c) => string.Compare((string)DataRowCacheTM.GETPROP(x, c.ColNameText), (string)DataRowCacheTM.GETPROP(y, c.ColNameText), true, c.SGCul);
 
 		protected int belnerenTxtPair(TUIF x, TUIF y) => BelnerenTxtPair.I.Compare(x.TxtPair, y.TxtPair);
 
