@@ -83,7 +83,6 @@ namespace Telvinia.Data.Base
 
                     TrmIF thisTrm = TrmFac.CreateDefault(thisrel, "unknown", t.Cul);
                     thisTrm.SetVals(t.data.data);
-                    thisrel.AddTrm(thisTrm);
                     AddTrm(thisTrm);
                 }
             }
