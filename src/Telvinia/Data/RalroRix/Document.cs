@@ -97,7 +97,7 @@ namespace Telvinia.Data.RalroRix
 		{
 		}
 
-		public Document(TEContentType ct, FormatInformation fmt = null) : this(ct, fmt?.Format.Font, fmt?.Format.FgColor, fmt?.Format.BgColor) { }
+		public Document(TEContentType ct, FormatInformation fmt = null) : this(ct, fmt?.Format.Font, fmt?.Format.BgColor, fmt?.Format.FgColor) { }
 
 		public Document(TEContentType ct, Font f, Color? bg, Color? fg)
 		  : this()
