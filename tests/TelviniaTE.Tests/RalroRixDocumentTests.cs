@@ -67,6 +67,15 @@ namespace TelviniaTE.Tests
             doc.UndoStack.Redo();
             Assert.Equal("pump start", doc.GetText());
             Assert.False(doc.UndoStack.CanRedo);
+
+            // the same when the insertion is queued to the removal afterwards (QueueActions)
+            doc = TEContentType.Text.GetParser().RawToDoc("motor start");
+            doc.UndoStack.AcceptChanges = true;
+            doc.Remove(DocPosFac.Create(0, 0), DocPosFac.Create(0, 5));
+            doc.Insert(DocPosFac.Create(0, 0), "pump", false);
+            doc.UndoStack.QueueActions(1);
+            doc.UndoStack.Undo();
+            Assert.Equal("motor start", doc.GetText());
         }
 
         // a FactoryTalk text with an unclosed tag, or a tag begun inside a tag, stays whole as plain text

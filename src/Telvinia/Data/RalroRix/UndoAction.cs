@@ -8,7 +8,7 @@ namespace Telvinia.Data.RalroRix
         /// <summary>
         /// quered actions are skipped and not returned to the client
         /// </summary>
-        public bool IsQueued { get; }
+        public bool IsQueued { get; internal set; }
         public abstract DocPosAbs Undo(DocumentIF document);
         public abstract DocPosAbs Redo(DocumentIF document);
         public UndoAction(bool queued = false)

@@ -83,6 +83,11 @@ namespace Telvinia.Data.RalroRix
                         popped.Add(undo.Pop());
                     }
                 }
+                for (int i = popped.Count - 1; i >= 0; --i)
+                {
+                    popped[i].IsQueued = true;
+                    undo.Push(popped[i]);
+                }
             }
         }
     }
