@@ -167,7 +167,7 @@ namespace Telvinia.Belneren.IOStream
                     WriteByte(Convert.ToByte(ch / 256));
                     WriteByte(Convert.ToByte(ch & 255));
                 }
-                else if (FileEncoding != FileEncoding.Other)
+                else
                 {
                     WriteByte(Convert.ToByte(ch));
                 }
