@@ -21,7 +21,7 @@ namespace Telvinia.UIForms
 
         public ucChkGrp(Func<T, string> gDisp, Size elm, bool rgt = true) : base(false, elm, Style.Sizes.pad0) { this.rgt = rgt; this.gDisp = gDisp; }
         public ucChkGrp(Func<T, string> gDisp, bool rgt = true) : this(gDisp, Style.Sizes.chklabeledAsGroup, rgt) { }
-        public ucChkGrp() : this(null, true) { }
+        public ucChkGrp() : this(p => p.ToString(), true) { }
 
         public bool hasCheck { get { return keyToCtl.Any(p => p.Value.Checked); } }
         public int CheckCount { get { return keyToCtl.Where(p => p.Value.Checked).Count(); } }
