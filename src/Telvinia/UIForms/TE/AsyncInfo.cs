@@ -47,6 +47,11 @@ namespace Telvinia.UIForms.TE
     }
     public class AsyncInfo
     {
+        public AsyncInfo(string key, string text)
+        {
+            Key = key;
+            Text = text;
+        }
         public string Text
         {
             get;
