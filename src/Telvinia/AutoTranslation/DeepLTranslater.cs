@@ -135,6 +135,7 @@ namespace Telvinia.AutoTranslation {
 					}
 				
 				var us = parseJSON(translationPure);
+				if (us == null) { tr.Result = TranlateResultEnum.__invalid__; return; }
 				string result = mjson.unmask(us ?? string.Empty);
 
                 tr.Result = new TranslationResult(result);
