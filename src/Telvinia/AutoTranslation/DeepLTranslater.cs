@@ -136,7 +136,7 @@ namespace Telvinia.AutoTranslation {
 				
 				var us = parseJSON(translationPure);
 				if (us == null) { tr.Result = TranlateResultEnum.__invalid__; return; }
-				string result = mjson.unmask(us ?? string.Empty);
+				string result = mjson.unmask(us);
 
                 tr.Result = new TranslationResult(result);
 			} catch (ThreadAbortException e) {
