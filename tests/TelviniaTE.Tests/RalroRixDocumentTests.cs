@@ -101,5 +101,26 @@ namespace TelviniaTE.Tests
 
             Assert.Equal("<b>x</b>", TEContentType.Text.GetParser().RawToDoc("<b>x</b>").GetText());
         }
+
+        // every field type the TIA parser reads is written back under the same name
+        [Fact]
+        public void TiaFieldTypesAreWrittenBackAsRead()
+        {
+            foreach (string type in new[] { "KeyWord", "placeholder" })
+            {
+                string tia = "<text>a <field ref=\"0\" type=\"" + type + "\" name=\"K\" /></text>";
+                TextParserIF p = TEContentType.TIAV11.GetParser();
+                Assert.Equal(tia, p.DocToRaw(p.RawToDoc(tia)));
+            }
+        }
+
+        // a removal over three lines removes the characters between its two positions only
+        [Fact]
+        public void RemovalOverThreeLinesJoinsTheOuterParts()
+        {
+            DocumentIF doc = TEContentType.Text.GetParser().RawToDoc("ab\r\ncd\r\nefg");
+            doc.Remove(DocPosFac.Create(0, 1), DocPosFac.Create(2, 1));
+            Assert.Equal("afg", doc.GetText());
+        }
     }
 }

@@ -352,7 +352,8 @@ namespace Telvinia.Data.Base {
                 case FieldType.Textliste: return Textliste;
                 case FieldType.Unknown: return unknown;
                 case FieldType.Schluesselwort: return Schluesselwort;
-                case FieldType.KeyWord: return keyword;
+                case FieldType.KeyWord: return KeyWord;
+                case FieldType.placeholder: return placeholder;
                 case FieldType.INVALIDREF: return INVALIDREF;
                 default: throw null;
             }
