@@ -307,6 +307,17 @@ namespace TelviniaTE.Tests
             Assert.All(ds.Rows, r => Assert.Equal(expected, r.getTxtRaw(ds.EffTgtCul)));
         }
 
+        // clearing a WinCC flexible target keeps its fields, each once
+        [Fact]
+        public void ClearTargetKeepsTheFields()
+        {
+            const string tag = "<field type=\"tag\"><handle>7</handle><length>4</length></field>", ph = "<field type=\"placeholder\"><index>1</index></field>";
+            var ds = new MemDS();
+            ds.Add("<text>Motor</text>", "<text>Motor " + tag + " an " + ph + "</text>", TEContentType.WinCCFlex);
+            BulkDelegateInitFact.CreateBulkOpDelegateShell("mnuEditTextClearTarget", Shell(ds)).Start();
+            Assert.Equal("<text>" + tag + ph + "</text>", ds.Rows[0].getTxtRaw(ds.EffTgtCul));
+        }
+
         [Fact]
         public void BulkOperationsOnEditStatesFlagsAndMarks()
         {

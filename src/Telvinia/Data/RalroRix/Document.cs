@@ -413,8 +413,9 @@ namespace Telvinia.Data.RalroRix
 			// unregister undo stack to avoid removing line feed characters
 			UndoStack.AcceptChanges = false;
 			for (int i = posStart.Line; i < posEnd.Line; i++)
+				size += ExDocumentIFLine.GetLineLength(this, i);
+			for (int i = posStart.Line; i < posEnd.Line; i++)
 			{
-				size += ExDocumentIFLine.GetLineLength(this, posStart.Line);
 				ConcatLines(posStart.Line, posStart.Line + 1);
 			}
 			UndoStack.AcceptChanges = accept;
@@ -1224,12 +1225,13 @@ namespace Telvinia.Data.RalroRix
 				return;
 
 			int lineNumber = 0;
+			var images = this.ImgColl.Imgs.ToList();
 
 			// Clear everything
 			this.Clear();
 
 			this.UndoStack.AcceptChanges = false;
-			foreach (ImageEntryIF image in this.ImgColl.Imgs)
+			foreach (ImageEntryIF image in images)
 				ExDocumentIFTxt.Insert(this, 0, lineNumber++, image.Image);
 			this.UndoStack.AcceptChanges = true;
 		}

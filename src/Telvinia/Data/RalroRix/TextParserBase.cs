@@ -16,7 +16,7 @@ namespace Telvinia.Data.RalroRix {
 		public abstract DocumentIF RawToDoc(string data);
 		public abstract string DocToRaw(DocumentIF content);
 
-		protected void clear() {
+		protected virtual void clear() {
 			pos_ = null;
 			formats_.Clear();
 			curFmt = null;

@@ -131,6 +131,13 @@ namespace Telvinia.Data.RalroRix
         }
         #endregion
 
+        // the placeholders read stay in their fields' raw markup: only those added after the parse go to the hook
+        protected override void clear()
+        {
+            base.clear();
+            Placeholders.Clear();
+        }
+
         #region SAVE
         protected override void ImgWrite(XmlWriter writer, FieldImageWCFBase image)
         {
