@@ -294,11 +294,14 @@ namespace TelviniaTE.Tests
         {
             var t = Termi("plant");
             t.AddTrm("Pumpe", cde);
-            var body = new TBXbody("dsc", "plant", new List<tbxModel> { tbxModel.xml2 }, null);
+            var body = new TBXbody("dsc", "plant", new List<tbxModel> { tbxModel.xml2 }, new Dictionary<string, string> { { "id", "main" } });
             CvTBXToTCV.I.Vers(new termRequestSgl(t.TC, cp), PrgSinkDummy.I).Rows.ForEach(body.Add);
             string fn = Path.Combine(dir, "plant.tbx");
             CvCsToComTBX.iso2019.Save2App(new tbxRequest(body, cde), PrgSinkDummy.I, fn, new FileMapperSingle("plant", "plant.tbx"));
-            Assert.Equal(new[] { tbxModel.xml2.href }, CvCsToComTBX.iso2019.exLoadApp(fn, PrgSinkDummy.I).body.models.Select(p => p.href));
+            TBXbody back = CvCsToComTBX.iso2019.exLoadApp(fn, PrgSinkDummy.I).body;
+            Assert.Equal(new[] { tbxModel.xml2.href }, back.models.Select(p => p.href));
+            // and the attributes of its body stay on the body
+            Assert.Equal("main", back.atts["id"]);
         }
 
         // A known term is taken from the file only if it changed there after the export, and then as the mode says.

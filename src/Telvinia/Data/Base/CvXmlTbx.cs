@@ -60,7 +60,6 @@ namespace Telvinia.Data.Base
             mt.Atts.Add("type", "TBX");
 
             mt.Atts.Add("xml:lang", src.Name);
-            mt.Atts.AddRange(bd.atts.Select(p => new XAtt(p.Key, p.Value)));
             var mh = mt.Add(mfs.headTag);
             var mf = mh.Add("fileDesc");
             var mti = mf.Add("titleStmt");
@@ -68,6 +67,7 @@ namespace Telvinia.Data.Base
             var mti2 = mf.Add("sourceDesc");
             mti2.Add("p", dsc);
             var te = mt.Add("text").Add("body");
+            te.Atts.AddRange(bd.atts.Select(p => new XAtt(p.Key, p.Value)));
 
             foreach (var t in bd.Rows)
             {
