@@ -95,6 +95,22 @@ namespace TelviniaTE.Tests
         // EPLAN 5 loads and saves in the OEM code page of each language: "ü" must come back as "ü"
         [Fact] public void Eplan5() => roundTrip<EPlan5DataSource>(copy("eplan5.plc"), "Grün, hell");
 
+        // a blank line inside a file or after the WinCC 7 languages ends neither
+        static string edited(string f, string old, string nw)
+        {
+            string fn = copy(f);
+            File.WriteAllText(fn, File.ReadAllText(fn).Replace(old, nw));
+            return fn;
+        }
+        [Fact] public void SimpleCsvWithABlankLine() => Assert.Equal(2, open(edited("simple.txt", "Hello\r\n", "Hello\r\n\r\n")).Tbl.Rows.Count);
+        [Fact]
+        public void WinCC7WithABlankLineAfterTheLanguages()
+        {
+            string fn = copy("wincc7_Texts.csv", "wincc7_Languages.csv");
+            File.AppendAllText(Path.Combine(Path.GetDirectoryName(fn), "wincc7_Languages.csv"), "\r\n");
+            roundTrip<WinCC7DataSourceCSV>(fn);
+        }
+
         // an EPLAN 5 row with fewer cells than languages loads, and its missing text can be given and saved
         [Fact]
         public void Eplan5RowWithoutTarget()

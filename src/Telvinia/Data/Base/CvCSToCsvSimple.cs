@@ -43,7 +43,11 @@ namespace Telvinia.Data.Base {
                     while (true)
                     {
                         strs = sr.ReadUntilNL(k, conf, useCurr: true, useNL: false);
-                        if (strs.Count < 2 && strs[0].Trim('\0').exIsNullOrEmpty()) { rdict.Add(k, new CSVDoc(k, ds)); break; }
+                        if (strs.Count < 2 && strs[0].Trim('\0').exIsNullOrEmpty())
+                        {
+                            if (sr.Curr[k] != '\0') continue; // a blank line inside the file
+                            rdict.Add(k, new CSVDoc(k, ds)); break;
+                        }
                         ds.Add(new StrRow(strs));
                     }
                 }

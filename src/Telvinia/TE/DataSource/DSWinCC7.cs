@@ -74,7 +74,7 @@ namespace Telvinia.TE.DataSource
             while ((line = file.ReadLine()) != null)
                 {
                 string[] entry = line.Split(Sep);
-                if (entry.Length != 0)
+                if (entry.Length > 1)
                     cults.Add(new (CulFac.FromLCID(entry[1]).CreateSafeCulture, int.MinValue, entry[0]));
                 }
 
