@@ -290,6 +290,8 @@ namespace TelviniaTE.Tests
             bel.Vers();
             using (var p = new ExcelPackage(new FileInfo(Path.Combine(b, "04", "nv.xlsx"))))
                 Assert.Contains("#define eingabe6 \"Path 1 fresh air\"", p.Workbook.Worksheets.SelectMany(w => w.Cells.Select(c => c.Text)).First(t => t.Contains("eingabe6")));
+            // the written workbook reads back with its script row
+            Assert.Equal("Weg1", new CVCSToComBelvotor(deen).exLoadApp(Path.Combine(b, "04", "nv.xlsx"), PrgSinkDummy.I).Rows.Single().oName);
         }
 
         // FactoryTalk parameter files: 01/*.txt -> 02/allParFiles.xlsx, translated in 03 -> 04/*.txt

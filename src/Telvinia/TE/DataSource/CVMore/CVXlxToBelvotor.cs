@@ -35,6 +35,7 @@ namespace Telvinia.TE.DataSource.CVMore {
         {
             var dxlx = new List<XlxRow>();
             int i = 1; 
+            dxlx.Add(new XlxRow(new XlxKey(0, i++), "oName", "oType", "pName", "Val_Script", "oID"));
             foreach(var r in d.Rows)
             {
                 dxlx.Add(new XlxRow(new XlxKey(0, i++), r.oName, r.oType, r.pName, r.script, r.ObjectId.ToString())); 
