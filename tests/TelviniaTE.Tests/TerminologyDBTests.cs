@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Telvinia.Component;
 using Telvinia.Data.Base;
+using Telvinia.DbFactory;
 using Telvinia.TE.Client;
 using Telvinia.Resources;
 using Telvinia.TE.LicenseCheck;
@@ -75,6 +76,26 @@ namespace TelviniaTE.Tests
             Assert.Equal(7, t.VersionCurrent);
             new UpgradeDBTrmPG(t).UpgradeDatabase(PrgSinkDummy.I);
             Assert.Equal(PostgresDBTerminology.CURRENT_DB_VERSION, t.VersionCurrent);
+        }
+
+        // a terminology of version 3 whose entry holds the same German term twice is upgraded with the entry's terms
+        [Fact]
+        public void Version3EntryWithATermTwiceIsUpgraded()
+        {
+            string n = pg.NewName("trm");
+            pg.TEM.CreateDatabase(n, EnumTelviniaDBType.Terminology, false);
+            using (var dbf = pg.TEM.GetTelviniaDbFactoryTrm(n))
+                dbf.exNon("create table tbl_info (infoid serial primary key, version integer, sourcelanguage varchar(10), createdate timestamptz, createusr varchar(255), changedate timestamptz, changeusr varchar(255));"
+                    + "insert into tbl_info (version, sourcelanguage) values (3, 'de-DE');"
+                    + "create table tbl_term (id serial, termentryid integer, culture text, txt text, abbrev text, createdate timestamptz, createusr text, changedate timestamptz, changeusr text);"
+                    + "create table tbl_term_comment (id integer, txt text, createdate timestamptz, createusr text, changedate timestamptz, changeusr text);"
+                    + "insert into tbl_term (termentryid, culture, txt, abbrev) values (1, 'de-DE', 'Pumpe', ''), (1, 'de-DE', 'Pumpe', ''), (1, 'en-US', 'pump', '')");
+            var t = new PostgresDBTerminology(pg.TEM, n);
+            new UpgradeDBTrmPG(t).UpgradeDatabase(PrgSinkDummy.I);
+            t.Open(PrgSinkDummy.I);
+            t.SwitchCul(new CulPair(de, en), false, PrgSinkDummy.I);
+            var pump = t.TC.TrmsByCul(en).Single();
+            Assert.Contains(t.TC.TrmsByCul(de), p => p.Txt == "Pumpe" && p.RelID == pump.RelID);
         }
 
         // the terminology window with the project's terminologies, as frmMain shows it after opening the DB

@@ -51,6 +51,25 @@ namespace TelviniaTE.Tests
             }
         }
 
+        // a TM from before the info table (all its texts in tbl_translationmemory) is upgraded with German as its source language
+        [Fact]
+        public void TMWithoutAnInfoTableIsUpgraded()
+        {
+            string n = pg.NewName("tm");
+            pg.TEM.CreateDatabase(n, EnumTelviniaDBType.TranslationMemory, false);
+            using (var dbf = pg.TEM.GetTelviniaDbFactoryTM(n))
+                dbf.exNon("create table tbl_translationmemory (id integer, txt text, culture text, isxml boolean, sourcefilename text, createdate timestamp, createid text, changedate timestamp, changeid text);"
+                    + "insert into tbl_translationmemory values (1, 'Pumpe', 'de-DE', false, 'a.txt', null, 'u', null, 'u'), (1, 'pump', 'en-US', false, 'a.txt', null, 'u', null, 'u')");
+            using (var tm = new PostgresDBTranslationMemory(null, pg.TEM, n))
+            {
+                new UpgradeDBTMPG(tm).UpgradeDatabase(PrgSinkDummy.I);
+                Assert.Equal(tm.LatestVersion, tm.GetDatabaseVersion());
+                tm.Open(PrgSinkDummy.I);
+                tm.Open2(PrgSinkDummy.I, cp);
+                Assert.Equal("pump", tm.GetSimilarTranslations(PrgSinkDummy.I, "Pumpe", TEContentType.Text, cp, false, "prj")[0].tp.Tgt);
+            }
+        }
+
         private static string DBName(TranslationMemoryIF tm) => ((PostgresDBTranslationMemory)tm).DBName;
 
         // the TM window with the project open, as frmMain's Open reaches it

@@ -77,7 +77,7 @@ namespace Telvinia.TE.DataSource
 
         private void UpgradeToVersion1(DbTransaction dba)
         {
-            ExtDB.CreateCommand(dba, @"create table tbl_info(infoid serial not NULL primary key,version integer,createdate timestamp with time zone,createusr character varying(255),changedate timestamp with time zone,changeusr character varying(255))").ExecuteNonQuery();
+            ExtDB.CreateCommand(dba, @"create table tbl_info(infoid serial not NULL primary key,version integer,createdate timestamp with time zone,createusr character varying(255),changedate timestamp with time zone,changeusr character varying(255),languages character varying(255))").ExecuteNonQuery();
 
             var cmd = ExtDB.CreateCommand(dba, "insert into tbl_info (version,changedate,changeusr,createdate,createusr) values (:version,:changedate,:changeusr,:createdate,:createusr)");
             cmd.Parameters.Add(dbf__.CreateParameter("version", System.Data.DbType.Int32, (Int32)1));
@@ -132,7 +132,7 @@ namespace Telvinia.TE.DataSource
 
             // read existing translation memory and extract languages
             var cmd2 = ExtDB.CreateCommand(dba, "select languages from tbl_info");
-            var lngs = cmd2.ExecuteScalar().ToString();
+            var lngs = cmd2.ExecuteScalar() is string l ? l : "de-DE";
             var tmlang = CulFac.FromIETF(lngs, false);
             tmlang = tmlang.ToNeutralCulture;           // we might just pick the neutral culture here.
 

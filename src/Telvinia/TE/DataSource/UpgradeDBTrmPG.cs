@@ -129,7 +129,7 @@ namespace Telvinia.TE.DataSource
 
         private void UpgradeToVersion1( DbTransaction dba )
         {
-            ExtDB.CreateCommand( dba, "create table tbl_info(infoid serial not NULL,version integer,createdate timestamp with time zone,createusr character varying(255),changedate timestamp with time zone,changeusr character varying(255),CONSTRAINT pk_tbl_info PRIMARY KEY (infoid))" ).ExecuteNonQuery();
+            ExtDB.CreateCommand( dba, "create table tbl_info(infoid serial not NULL,version integer,createdate timestamp with time zone,createusr character varying(255),changedate timestamp with time zone,changeusr character varying(255),languages character varying(255),CONSTRAINT pk_tbl_info PRIMARY KEY (infoid))" ).ExecuteNonQuery();
             DbCommand command = ExtDB.CreateCommand( dba, "insert into tbl_info (version,changedate,changeusr,createdate,createusr) values (:version,:changedate,:changeusr,:createdate,:createusr)" );
             command.Parameters.Add( this.dbf.CreateParameter( "version", DbType.Int32, 0 ) );
             command.Parameters.Add( this.dbf.CreateParameter( "changedate", DbType.DateTime, DateTime.Now ) );
@@ -285,6 +285,7 @@ namespace Telvinia.TE.DataSource
 
                         if ( sourceTermByText.ContainsKey( term.Text ) )
                         {
+                            if ( sourceTermByText[ term.Text ].ID == pair.Key ) continue;
                             duplicateFound = true;
                             foreach ( MainTerm_V4 entryTerm in pair.Value )
                             {
