@@ -25,6 +25,7 @@ namespace Telvinia.DbFactory
       catch (Exception)
       {
         DropDB(fac0);
+        throw;
       }
     }
     

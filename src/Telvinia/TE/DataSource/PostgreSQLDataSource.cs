@@ -871,6 +871,8 @@ namespace Telvinia.TE.DataSource
                 catch (Exception)
                 {
                     dba.Rollback();
+                    SuspendColumnChanged = false;
+                    throw;
                 }
             }
             SuspendColumnChanged = false;
