@@ -97,7 +97,7 @@ namespace Telvinia.Data.Base
         {
             if (!nameToNL.ContainsKey(tag.FullName))
             {
-                return TagDefNL;
+                return TagDefNL == XMLNewLineEnum.undefined ? XMLNewLineEnum.noNewLines : TagDefNL;
             }
             else
             {

@@ -302,7 +302,7 @@ namespace Telvinia.TE.Client {
 
         public string getTxtTgt(int rowi) { return ChcTrn_.getRowFiltered(rowi)[colTgt.Index] as string; }
 
-        public string getTxtID(int rowi) { return ChcTrn_.getRowFiltered(rowi)[colTgt.Index] as string; }
+        public string getTxtID(int rowi) { return ChcTrn_.getRowFiltered(rowi).getTxtID(); }
 
         void setCharsIfNecessary() {
             if (dgv_.IsCurrentCellInEditMode && dgv_.CurrentCell.OwningColumn == colTgt && dgv_.EditingControl is TETextBoxEditingControl) { return; }

@@ -52,7 +52,12 @@ namespace Telvinia.TE.DataSource.CVMore
             JObj jco_cse = new JObj();
 
             jco_cse.Add("CompareResults", Show);
+            jco_cse.Add("PreferCompactTags", ClosedTags);
+            var (jfi, jfo) = ExProjektFilesFolderSrcTgtAbs.ToJson(FileCollection);
+            jco_cse.Add("Folders", jfo);
+            jco_cse.Add("Files", jfi);
             JObj jpars = new JObj();
+            jpars.Add("Dateiname", SourceLanguage);
 
             jpars.Add("Format", TblFmt.ToJson(TableFormat));
             jpars.Add("MatchOptions", MatchOpts.ToJson(MatchOptions));
