@@ -96,13 +96,13 @@ namespace TelviniaTE.Tests
         [Fact] public void Eplan5() => roundTrip<EPlan5DataSource>(copy("eplan5.plc"), "Grün, hell");
 
         // a blank line inside a file or after the WinCC 7 languages ends neither
-        static string edited(string f, string old, string nw)
+        [Fact]
+        public void SimpleCsvWithABlankLine()
         {
-            string fn = copy(f);
-            File.WriteAllText(fn, File.ReadAllText(fn).Replace(old, nw));
-            return fn;
+            string fn = Path.Combine(dir(), "simple.txt");
+            File.WriteAllText(fn, "de-DE;en-US\r\nHallo;Hello\r\n\r\nWelt;World\r\n");
+            Assert.Equal(2, open(fn).Tbl.Rows.Count);
         }
-        [Fact] public void SimpleCsvWithABlankLine() => Assert.Equal(2, open(edited("simple.txt", "Hello\r\n", "Hello\r\n\r\n")).Tbl.Rows.Count);
         [Fact]
         public void WinCC7WithABlankLineAfterTheLanguages()
         {
