@@ -1,3 +1,4 @@
+using System.Linq;
 using Telvinia.Data.Base;
 using Telvinia.Data.RalroRix;
 using Telvinia.TE.Components;
@@ -121,6 +122,40 @@ namespace TelviniaTE.Tests
             DocumentIF doc = TEContentType.Text.GetParser().RawToDoc("ab\r\ncd\r\nefg");
             doc.Remove(DocPosFac.Create(0, 1), DocPosFac.Create(2, 1));
             Assert.Equal("afg", doc.GetText());
+        }
+
+        // a field counts as one column in the document and not at all in its text: searching back from a selection,
+        // the formats of a selection and the font at a column take the text's own offsets; a search back without
+        // the selection flag looks through the whole text
+        [Fact]
+        public void SearchAndFormatsCountFieldsAsTheTextDoes()
+        {
+            TextParserIF p = TEContentType.WinCCFlex.GetParser();
+            var doc = (Document)p.RawToDoc("<text>ab<field type=\"tag\"><handle>7</handle><length>4</length></field>a<b>bc</b></text>");
+            Assert.True(doc.FindTextReverse("ab", false, null, false, out DocPosAbs s, out DocPosAbs e));
+            Assert.Equal((3, 5), (s.Column, e.Column));
+            doc.Select(DocPosFac.Create(0, 4), DocPosFac.Create(0, 5));
+            Assert.True(doc.FindTextReverse("ab", false, null, true, out s, out e));
+            Assert.Equal((0, 2), (s.Column, e.Column));
+            Assert.Empty(doc.GetFormats(DocPosFac.Create(0, 3), DocPosFac.Create(0, 4)));
+            Assert.Single(doc.GetFormats(DocPosFac.Create(0, 4), DocPosFac.Create(0, 5)));
+            Assert.True(doc.getFontAt(DocPosFac.Create(0, 5)).Bold);
+        }
+
+        // a replacement running past the end of its line and a field put on a line yet to come keep the lines whole
+        [Fact]
+        public void ReplaceAndFieldInsertKeepTheLinesWhole()
+        {
+            TextParserIF p = TEContentType.WinCCFlex.GetParser();
+            DocumentIF doc = p.RawToDoc("<text>ab</text>");
+            doc.Replace(DocPosFac.Create(0, 1), "xyz");
+            Assert.Equal(((Document)doc).TxtBuffer.Text, doc.GetText());
+
+            FieldImageIF f = ExDocumentIFImg.GetImages(p.RawToDoc(WCF)).Single().Image;
+            DocEvArgs ev = null;
+            doc.evDocChg += a => ev = a;
+            doc.Insert(DocPosFac.Create(2, 0), f);
+            Assert.Equal((2, 1), (ev.End.Line, ev.End.Column));
         }
     }
 }

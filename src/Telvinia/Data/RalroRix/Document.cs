@@ -290,7 +290,6 @@ namespace Telvinia.Data.RalroRix
 				for (int i = Lines.LineCount - 1; i < pos.Line; i++)
 				{
 					Lines.InsertNewLine(i, Lines.GetLengthWONLCR(i));
-					to.Line += i;
 				}
 			}
 
@@ -314,6 +313,7 @@ namespace Telvinia.Data.RalroRix
 			if (pos.Column + cNum > startCol)
 			{
 				TxtBuffer.Insert(startOffset, text);
+				Lines.Insert(txtpos.Line, text.Length);
 			}
 			else
 			{
@@ -488,10 +488,10 @@ namespace Telvinia.Data.RalroRix
 			search = search.Replace("\n", "");
 			// Start at the beginning of the selection or at the end of the document if
 			// no text is currently selected.
-			int startindex = 0;
+			int startindex = TxtBuffer.Text.Length;
 			if (startbeforeselection)
 			{
-				startindex = HasSelected ? positionToOffset(SelectionStart) : TxtBuffer.Text.Length;
+				startindex = HasSelected ? ExDocumentIFTxt.GetTextOffsetWONLCR(this, SelectionStart) : TxtBuffer.Text.Length;
 			}
 
 			string text = TxtBuffer.Text;
@@ -615,7 +615,7 @@ namespace Telvinia.Data.RalroRix
 		public FormatInformation[] GetFormatAt(DocPosAbs pos)
 		{
 			DocPosAbs txtpos = GetTextPosition(pos);
-			int offset = ExDocumentIFTxt.GetTextOffsetWONLCR(this, txtpos);
+			int offset = ExDocumentIFTxt.PositionToTextOffsetWONLCR(this, txtpos);
 			FormatInformation[] keys = FormatMng.GetFormats(offset, 0);
 			foreach (FormatInformation key in keys)
 				key.Start -= offset;
@@ -632,7 +632,7 @@ namespace Telvinia.Data.RalroRix
 			int offset = ExDocumentIFTxt.GetTextOffsetWONLCR(this, pos);
 
 			FormatInformation formatInformation = this.GetFormatAt(pos)
-				.Where(p => p.Start >= offset)
+				.Where(p => p.Start <= 0)
 				.OrderBy(p => p.Start).Reverse().FirstOrDefault();
 			return formatInformation == null ? DefaultFormat.Format.Font : formatInformation.Format.Font;
 		}
@@ -669,8 +669,8 @@ namespace Telvinia.Data.RalroRix
 		/// </returns>
 		public FormatInformation[] GetFormats(DocPosAbs start, DocPosAbs end)
 		{
-			int s = positionToOffset(start);
-			int e = positionToOffset(end);
+			int s = ExDocumentIFTxt.GetTextOffsetWONLCR(this, start);
+			int e = ExDocumentIFTxt.GetTextOffsetWONLCR(this, end);
 
 			FormatInformation[] infos = FormatMng.GetFormats(s, e - s);
 
