@@ -195,11 +195,12 @@ namespace TelviniaTE.Tests
             Assert.Equal(new[] { "HMI_1 Screens:Start", "HMI_1 Textlists:Modes" }, bwl.Rows.Select(p => p.File + ":" + p.ImgName).OrderBy(p => p));
         }
 
-        const string Rdl = "<?xml version=\"1.0\" encoding=\"utf-8\"?>\r\n<Report>\r\n  <ReportSections>\r\n    <ReportSection>\r\n      <Body>\r\n        <ReportItems>\r\n"
+        const string Rdl = "<?xml version=\"1.0\" encoding=\"utf-8\"?>\r\n<!-- Charge -->\r\n<Report>\r\n  <ReportSections>\r\n    <ReportSection>\r\n      <Body>\r\n        <ReportItems>\r\n"
             + "          <Textbox Name=\"Title\">\r\n            <Paragraphs>\r\n              <Paragraph>\r\n                <TextRuns>\r\n                  <TextRun>\r\n                    <Value>Chargenbericht</Value>\r\n                  </TextRun>\r\n                </TextRuns>\r\n              </Paragraph>\r\n            </Paragraphs>\r\n          </Textbox>\r\n"
             + "        </ReportItems>\r\n      </Body>\r\n      <Page>\r\n      </Page>\r\n    </ReportSection>\r\n  </ReportSections>\r\n</Report>\r\n";
 
-        // an RDL report: its texts to the TE workbook (RDLRun), the translated workbook written into a copy of the report (IERDL)
+        // an RDL report: its texts to the TE workbook (RDLRun), the translated workbook written into a copy of the report (IERDL),
+        // with what stands beside its root tag
         [Fact]
         public void RdlReportTextsOutAndTranslationIn()
         {
@@ -227,7 +228,7 @@ namespace TelviniaTE.Tests
             Assert.Equal(new[] { "Wert", "Spalte", "Linie" }, new CVCSToComRDL(deen, true).Load(rdl).Rows.Select(r => r.Clls[0].txt));
         }
 
-        // Siemens PL resource tables, as CSV (in their code page; written with a Chinese column added and each cell closed by ';')
+        // Siemens PL resource tables, as CSV (in their code page; written with a Chinese column added)
         // and as workbook, through the harness with their ids kept
         [Fact]
         public void SiemensPLTablesThroughTheHarness()
@@ -239,7 +240,7 @@ namespace TelviniaTE.Tests
             spl.Vice();
             File.Copy(Path.Combine(d, "02", "pm.xlsx"), Path.Combine(d, "03", "pm.xlsx"));
             spl.Vers();
-            Assert.Equal(";de;en;zh;\r\nID_1;Tür;Door;;\r\n", File.ReadAllText(Path.Combine(d, "04", "pm.pmLanguage"), cp1252));
+            Assert.Equal(";de;en;zh\r\nID_1;Tür;Door;\r\n", File.ReadAllText(Path.Combine(d, "04", "pm.pmLanguage"), cp1252));
 
             string x = part4(dir());
             sheet(Path.Combine(x, "01", "pm.xlsx"), new[] { "Ignore", "de-DE", "en-US" }, new[] { "ID_1", "Tür", "Door" });

@@ -55,9 +55,13 @@ namespace Telvinia.Data.Base
         }
         public void WriteDoc(XROOT root)
         {
-            for (int i = 0; i < root.ChildTagCount; i++)
+            List<XElm> childs = root.ChildElms;
+            for (int i = 0; i < childs.Count; i++)
             {
-                this.WriteTagRec(root.getChild(i));
+                if (childs[i].isTag)
+                    this.WriteTagRec(childs[i] as XTag);
+                else if (childs[i] is XComTxt com)
+                    this.WriteComTxt(com);
             }
         }
         public bool doOpen(XTag tag)

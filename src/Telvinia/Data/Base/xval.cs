@@ -48,7 +48,7 @@ namespace Telvinia.Data.Base {
             this.crd = crd;
         }
 
-        public string getPWWithSalt() => crd.pw + INIT.sd.getSalt(Server);
+        public string getPWWithSalt() => INIT.sd.getSalt(Server) + crd.pw;
         public string getPWWithSalt(string pw) {
             return INIT.sd.getSalt(Server) + pw;
         }
@@ -162,6 +162,7 @@ namespace Telvinia.Data.Base {
             ChangeDate = dbpif.ChangeDate;
             CreateUser = dbpif.CreateUser;
             ChangeUser = dbpif.ChangeUser;
+            Version = dbpif.Version;
         }
 
         public DBProperties(System.String art, System.Int32 kundennr, System.String orgname, string projektnr, string languages, string projecttype, System.Boolean statefinished, System.Int32 version, System.DateTime createdate, System.DateTime changedate, System.String createuser, System.String changeuser) {
@@ -587,8 +588,9 @@ namespace Telvinia.Data.Base {
         private void versRow(StreamSinkIF ss, string sub, StrRow row) {
             var i = 0;
             foreach (var v in row.Clls) {
+                if (i > 0) ss.Write(sub, sep);
                 var c = cm[i++].GetBytes(v);
-                ss.Write(sub, c); ss.Write(sub, sep);
+                ss.Write(sub, c);
             }
             ss.Write(sub, nl);
         }

@@ -20,7 +20,7 @@ namespace Telvinia.TE.DataSource.CVMore
 
         public CVCSToComRDL(CulPair c, bool src) : base(
             FileAggregatorSingleFile.I,
-            FileExtEnum.json, FmtEnum.rdl)
+            FileExtEnum.rdl, FmtEnum.rdl)
         {
             Culs = c;
             Src = src;
