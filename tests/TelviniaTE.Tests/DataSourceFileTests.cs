@@ -111,6 +111,18 @@ namespace TelviniaTE.Tests
             roundTrip<WinCC7DataSourceCSV>(fn);
         }
 
+        // a WinCC VF tooltip line with fewer cells than languages loads, its missing text empty
+        [Fact]
+        public void WinCCVFShortTooltipLine()
+        {
+            string fn = copy("winccVF.txt");
+            File.WriteAllText(fn, File.ReadAllText(fn).Replace("[EndPicture]", "Tip1;T;Tipp\r\n[EndPicture]"));
+            FileDataSource ds = open(fn);
+            Assert.Equal(3, ds.Tbl.Rows.Count);
+            Assert.Equal(("Tipp", ""), (ds.Tbl.Rows[2].getTxtFF(culs(ds)[0]), ds.Tbl.Rows[2].getTxtFF(culs(ds)[1])));
+            ds.Close();
+        }
+
         // an EPLAN 5 row with fewer cells than languages loads, and its missing text can be given and saved
         [Fact]
         public void Eplan5RowWithoutTarget()

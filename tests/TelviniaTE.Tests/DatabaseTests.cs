@@ -147,7 +147,7 @@ namespace TelviniaTE.Tests
         }
 
         // a user made with his login role, role and entry at once (CreUsrAll) is entered under his name, with no trace of his
-        // password in the tables; RemUsrAll takes all three away again
+        // password in the tables; RemUsrAll takes all three away again; a role alone goes into TEMaster's roles too
         [Fact]
         public void UserMadeWithAllPartsKeepsThePasswordOutOfTheTables()
         {
@@ -160,6 +160,7 @@ namespace TelviniaTE.Tests
                     m.CreateParameter("rid", DbType.Guid, AdaDBTEMaster.I.getRoleID(m, u.Id)))));
             AdaDBTEMaster.I.RemUsrAll(dba, pg.Tem, un);
             Assert.Null(pg.Tem.GetUser(un));
+            AdaDBTEMaster.I.RemRol(dba, AdaDBTEMaster.I.InsRol(dba, un, "role alone"));
         }
 
         // the main window as Program.CreateMainForm makes it (run in UiAnswers.Run), logged in to tem, settings in a folder of its own

@@ -204,6 +204,35 @@ namespace TelviniaTE.Tests
             Assert.Equal(new[] { "suc 42", "fin", "err no", "fin" }, ends);
             Assert.Equal((true, false, false), (ok.Success, bad.Success, bad.Cancelled));
         });
+
+        // the hidden worker (a terminology's upgrade, run from a worker thread) reports a failed job too
+        [Fact]
+        public void HiddenWorkerReportsAFailedJob()
+        {
+            var ends = new List<string>();
+            var fin = new System.Threading.ManualResetEventSlim();
+            var t = new System.Threading.Thread(() => new PGWHidden(new BWEventHandlerDel(wa => throw new InvalidOperationException("no"),
+                c => ends.Add("suc"), c => ends.Add("err " + c.Error.Message), c => { ends.Add("fin"); fin.Set(); })).DoWorkerAndWait(false));
+            t.Start();
+            t.Join();
+            Assert.True(fin.Wait(5000));
+            Assert.Equal(new[] { "err no", "fin" }, ends);
+        }
+
+        // the keys of a search list move its selection; with nothing left after the filter, none goes out of the list
+        [Fact]
+        public void SearchListKeysOnAnEmptyFilter() => new UiAnswers().Run(() =>
+        {
+            var uc = new ucListInputSearchString("NONE") { ItemsAll = new List<string> { "Pumpe", "Ventil" } };
+            var tb = (ucTextInput)typeof(ucListInputSearch<string>).GetField("tb", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(uc);
+            void key(Keys k) => typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(tb.ValCtl, new object[] { new KeyEventArgs(k) });
+            key(Keys.Down);
+            Assert.Equal("Ventil", uc.SelectedItem);
+            tb.Val = "zz";
+            key(Keys.Home);
+            key(Keys.Down);
+            Assert.Null(uc.SelectedItem);
+        });
     }
 
     static class ExControlTests

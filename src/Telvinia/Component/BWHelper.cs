@@ -125,6 +125,12 @@ namespace Telvinia.Component {
 
 	public class PGWHidden : ProgressWorkerBase {
 		protected override void hCmpl(object o, RunWorkerCompletedEventArgs e) {
+			var ca = new ComplArgs(e);
+			if (e.Error != null)
+				bwe.Error(ca);
+			else if (!e.Cancelled)
+				bwe.Success(ca);
+			bwe.Final(ca);
 		}
 
 		public PGWHidden(BWEventHandlerBase bwe, bool silent = true) : base(bwe, "") {

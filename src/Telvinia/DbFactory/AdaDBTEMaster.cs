@@ -279,8 +279,10 @@ CREATE TABLE public.tbl_userroles
         }
         public void CreAll(DBAccess dba, string db) {
             using (var dbf = DBFacFac.PrvPG(dba, db, false)) {
+                bool made = false;
                 try {
                     CreDB(dbf);
+                    made = true;
 
                     try {
                         using (var dbf1 = DBFacFac.PrvPG(dba, "TEMaster", false)) {
@@ -289,8 +291,9 @@ CREATE TABLE public.tbl_userroles
                         }
                     } catch (Exception ex) {
                         DropDB(dbf);
+                        throw;
                     }
-                } catch (Exception ex) {
+                } catch (Exception ex) when (!made) {
                     // CreDB failed: an existing TEMaster stays
                 }
             }
@@ -383,7 +386,7 @@ ALTER FUNCTION public.uuid_generate_v4()
         }
 
         public Guid InsRol(DBAccess crd, string un, string srt) {
-            return InsRol(DBFacFac.PrvPG(crd, "postgres", false), un, srt);
+            return InsRol(DBFacFac.PrvPG(crd, "TEMaster", false), un, srt);
         }
         public Guid InsRol(DbFacIF dbf, string un, string srt, bool? admin = null) {
             using (var cn = dbf.OpenConnection()) {

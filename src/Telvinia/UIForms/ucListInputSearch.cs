@@ -29,9 +29,9 @@ namespace Telvinia.UIForms {
         case Keys.PageDown: ind = SelectedIndex + 5; break;
         case Keys.PageUp:   ind = SelectedIndex - 5; break;
         case Keys.End:      SelectedIndex = lb.Items.Count - 1; return;
-        case Keys.Home:     SelectedIndex = 0; return;
+        case Keys.Home:     SelectedIndex = Math.Min(0, lb.Items.Count - 1); return;
         default:            return;
-      } SelectedIndex = ExMath.Clamp(ind, 0, lb.Items.Count - 1); e.Handled = true; }
+      } SelectedIndex = ExMath.Clamp(ind, Math.Min(0, lb.Items.Count - 1), lb.Items.Count - 1); e.Handled = true; }
     [Browsable(false)] public string DisplayMember { get { return lb.DisplayMember; } set { lb.DisplayMember = value; } }
     public T LastItem { get; private set; } [Browsable(false)] public IEqualityComparer<T> Comparer { get; set; }
     void hChg() { if (Comparer.Equals(LastItem, SelectedItem)) return; onEdit(); LastItem = SelectedItem; }

@@ -341,7 +341,7 @@ namespace Telvinia.TE.DataSource
 
                 foreach (var cul in cols.Culs)
                 {
-                    txts.Add(cul, encoderLoad(clls[coli], cul.TextInfo.ANSICodePage));
+                    txts.Add(cul, encoderLoad(coli < clls.Length ? clls[coli] : "", cul.TextInfo.ANSICodePage));
                     coli++;
                 }
             }
